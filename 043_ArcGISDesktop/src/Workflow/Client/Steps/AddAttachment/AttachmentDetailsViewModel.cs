@@ -140,19 +140,21 @@ namespace ArcGIS.Desktop.Workflow.Client.Steps.AddAttachment
                                 var attachmentName = result.Item1;
                                 Stream attachmentData = result.Item2;
 
-                                // GetFullPath normalises the combined name, so a server-supplied
-                                // name such as "..\x" resolves outside the base folder and is
-                                // rejected by the StartsWith check. A rooted name replaces the
-                                // base entirely in Path.Combine and is rejected the same way.
-                                string baseFolder = Path.GetFullPath(@"C:\temp\");
-                                string dataPath = Path.GetFullPath(Path.Combine(baseFolder, attachmentName));
-                                if (!dataPath.StartsWith(baseFolder, StringComparison.OrdinalIgnoreCase))
-                                {
-                                    throw new IOException($"Attachment name {attachmentName} resolves outside {baseFolder}");
-                                }
-                                // The server stream is disposed here even when File.Create throws.
+                                // The server stream is disposed here even when the name check or
+                                // File.Create throws.
                                 using (attachmentData)
                                 {
+                                    // GetFullPath normalises the combined name, so a server-supplied
+                                    // name such as "..\x" resolves outside the base folder and is
+                                    // rejected by the StartsWith check. A rooted name replaces the
+                                    // base entirely in Path.Combine and is rejected the same way.
+                                    string baseFolder = Path.GetFullPath(@"C:\temp\");
+                                    string dataPath = Path.GetFullPath(Path.Combine(baseFolder, attachmentName));
+                                    if (!dataPath.StartsWith(baseFolder, StringComparison.OrdinalIgnoreCase))
+                                    {
+                                        throw new IOException($"Attachment name {attachmentName} resolves outside {baseFolder}");
+                                    }
+                                    Directory.CreateDirectory(baseFolder);
                                     using (FileStream fileStream = File.Create(dataPath))
                                     {
                                         attachmentData.CopyTo(fileStream);
@@ -222,7 +224,8 @@ namespace ArcGIS.Desktop.Workflow.Client.Steps.AddAttachment
                     // While SavingEdits is set, CanPauseProceed and CanRemove are false, which
                     // blocks download and remove during the save.
                     State = AttachmentState.SavingEdits;
-                    var alias = await WorkflowBackgroundTask.Run(() => WorkflowClientModule.JobsManager.UpdateAttachment(this.JobId, attachmentId, modifiedAlias, Folder));
+                    var savedAlias = modifiedAlias;
+                    var alias = await WorkflowBackgroundTask.Run(() => WorkflowClientModule.JobsManager.UpdateAttachment(this.JobId, attachmentId, savedAlias, Folder));
                     // A false result keeps the old Alias, so a later edit back to the same text is
                     // still treated as a change.
                     if (!alias)
@@ -230,7 +233,7 @@ namespace ArcGIS.Desktop.Workflow.Client.Steps.AddAttachment
                         ProjectHelper.ShowNotification(Properties.Resources.Error, Properties.Resources.FailedUpdatingAttachment, GENERIC_ERROR_ICON);
                         return;
                     }
-                    Alias = modifiedAlias;
+                    Alias = savedAlias;
                 }
 
             }
