@@ -107,7 +107,8 @@ namespace ArcGIS.Desktop.Workflow.Client.Steps
                         currentFeatureLayer.ClearSelection();
                         continue;
                     }
-                    using (var selectedFeaturesCursor = currentFeatureLayer.GetSelection().Search(null, true))
+                    using (var selection = currentFeatureLayer.GetSelection())
+                    using (var selectedFeaturesCursor = selection.Search(null, true))
                     {
                         // A do/while reads Current before the first MoveNext, so the first step
                         // only sees a null Current, which the null check skips.
