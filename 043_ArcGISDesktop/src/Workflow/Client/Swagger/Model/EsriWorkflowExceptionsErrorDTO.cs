@@ -1802,13 +1802,14 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model {
                 // text, which uses the EnumMember strings.
                 if (this.Name != null)
                     hashCode = hashCode * 59 + this.Name.GetHashCode();
-                // Details adds its own GetHashCode, not a hash built from its items, so two
-                // separate lists with the same strings usually add different amounts here. The
+                // Details adds a hash built from its items in order, so two separate lists with
+                // the same strings add the same amount here. The
                 // result is one wrapped int that is only meaningful within the running process,
                 // because string hashes in .NET differ from run to run. Don't store it or compare
                 // it across processes.
                 if (this.Details != null)
-                    hashCode = hashCode * 59 + this.Details.GetHashCode();
+                    foreach (var detail in this.Details)
+                        hashCode = hashCode * 59 + (detail == null ? 0 : detail.GetHashCode());
                 // Equal instances must give equal hashes for dictionary and set lookups to find
                 // them. Any member added to Equals needs the same null-skipping step here, in the
                 // same order.
