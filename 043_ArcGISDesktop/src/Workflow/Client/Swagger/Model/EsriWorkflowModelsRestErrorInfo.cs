@@ -1766,9 +1766,10 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
                 if (this.Name != null)
                     hashCode = hashCode * 59 + this.Name.GetHashCode();
                 if (this.Details != null)
-                    hashCode = hashCode * 59 + this.Details.GetHashCode();
-                // The result depends only on which fields are non-null and their own hash codes,
-                // so it is stable only while those fields do not change. An instance used as a
+                    foreach (var detail in this.Details)
+                        hashCode = hashCode * 59 + (detail == null ? 0 : detail.GetHashCode());
+                // The result depends only on which fields are non-null and the hash codes of their
+                // values, so it is stable only while those fields do not change. An instance used as a
                 // dictionary key must not be changed afterwards.
                 return hashCode;
             }
