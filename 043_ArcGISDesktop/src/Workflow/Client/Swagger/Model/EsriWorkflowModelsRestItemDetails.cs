@@ -203,7 +203,10 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
                 hashCode = (hashCode * 59) + this.CustomSMTP.GetHashCode();
                 if (this.Settings != null)
                 {
-                    hashCode = (hashCode * 59) + this.Settings.GetHashCode();
+                    foreach (var setting in this.Settings)
+                    {
+                        hashCode = (hashCode * 59) + (setting == null ? 0 : setting.GetHashCode());
+                    }
                 }
                 return hashCode;
             }
