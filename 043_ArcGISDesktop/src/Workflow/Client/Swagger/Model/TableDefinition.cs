@@ -245,9 +245,9 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
                 if (this.FeatureServiceProperties != null)
                     hashCode = (hashCode * 59) + this.FeatureServiceProperties.GetHashCode();
                 if (this.ExtendedPropertyDefinitions != null)
-                    hashCode = (hashCode * 59) + this.ExtendedPropertyDefinitions.GetHashCode();
+                    hashCode = this.ExtendedPropertyDefinitions.Aggregate(hashCode * 59, (h, item) => (h * 59) + (item == null ? 0 : item.GetHashCode()));
                 if (this.JobTemplates != null)
-                    hashCode = (hashCode * 59) + this.JobTemplates.GetHashCode();
+                    hashCode = this.JobTemplates.Aggregate(hashCode * 59, (h, item) => (h * 59) + (item == null ? 0 : item.GetHashCode()));
                 return hashCode;
             }
         }
