@@ -123,7 +123,8 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
                 int hashCode = 41;
                 // With TableDefinitions null, the hash stays at 41.
                 if (this.TableDefinitions != null)
-                    hashCode = (hashCode * 59) + this.TableDefinitions.GetHashCode();
+                    foreach (var item in this.TableDefinitions)
+                        hashCode = (hashCode * 59) + (item == null ? 0 : item.GetHashCode());
                 return hashCode;
             }
         }
