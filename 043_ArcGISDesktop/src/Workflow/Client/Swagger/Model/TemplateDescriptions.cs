@@ -106,7 +106,8 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
                 int hashCode = 41;
                 // With Templates null, the hash is 41.
                 if (this.Templates != null)
-                    hashCode = (hashCode * 59) + this.Templates.GetHashCode();
+                    foreach (var template in this.Templates)
+                        hashCode = (hashCode * 59) + (template == null ? 0 : template.GetHashCode());
                 return hashCode;
             }
         }
