@@ -144,7 +144,7 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
                 if (this.Message != null)
                     hashCode = (hashCode * 59) + this.Message.GetHashCode();
                 if (this.AutomationIds != null)
-                    hashCode = (hashCode * 59) + this.AutomationIds.GetHashCode();
+                    hashCode = (hashCode * 59) + this.AutomationIds.Aggregate(17, (h, id) => unchecked((h * 31) + (id != null ? id.GetHashCode() : 0)));
                 return hashCode;
             }
         }
