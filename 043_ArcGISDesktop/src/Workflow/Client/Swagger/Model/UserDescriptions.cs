@@ -105,7 +105,8 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
                 int hashCode = 41;
                 // With Users null, the hash is 41.
                 if (this.Users != null)
-                    hashCode = (hashCode * 59) + this.Users.GetHashCode();
+                    foreach (var user in this.Users)
+                        hashCode = (hashCode * 59) + (user == null ? 0 : user.GetHashCode());
                 return hashCode;
             }
         }
