@@ -118,6 +118,9 @@ namespace ArcGIS.Desktop.Workflow.Client.Utilities
 
     public void Open()
     {
+      lock (lockObj)
+        reconnectionCount = 0;
+      isDisconnecting = false;
       streamingConn.Open();
     }
     public void Retry()
@@ -251,8 +254,13 @@ namespace ArcGIS.Desktop.Workflow.Client.Utilities
     {
       if (disposing)
       {
-        // This only ends the reconnect loop, which checks the flag after its current wait.
+        // This ends the reconnect loop, which checks the flag after its current wait, and closes
+        // the connection.
         reconnected = true;
+        isDisconnecting = true;
+        webSocketClient.Closed -= ReconnectingWebSocket_Closed;
+        webSocketClient.Opened -= ReconnectingWebSocket_Opened;
+        streamingConn?.Close();
       }
     }
 
