@@ -44,6 +44,9 @@ namespace ArcGIS.Desktop.Workflow.Client.Utilities
 
 		[DllImport("gdi32")]
 		private static extern int DeleteObject(IntPtr o);
+
+		[DllImport("user32.dll", SetLastError = true)]
+		private static extern bool DestroyIcon(IntPtr hIcon);
 		#endregion
 
 		/// <summary>
@@ -80,9 +83,10 @@ namespace ArcGIS.Desktop.Workflow.Client.Utilities
 			}
 			finally
 			{
-				// In finally so the handle from SHGetFileInfo is passed to DeleteObject even when
+				// In finally so the handle from SHGetFileInfo is passed to DestroyIcon even when
 				// conversion throws.
-				DeleteObject(shfi.hIcon);
+				if (shfi.hIcon != IntPtr.Zero)
+					DestroyIcon(shfi.hIcon);
 			}
 		}
 
