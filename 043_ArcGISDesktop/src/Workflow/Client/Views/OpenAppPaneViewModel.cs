@@ -126,7 +126,7 @@ namespace ArcGIS.Desktop.Workflow.Client.Views
 
     public void Refresh()
     {
-      this.WebViewer.Reload();
+      this.WebViewer?.Reload();
     }
 
     /// <summary>
