@@ -151,7 +151,12 @@ namespace ArcGIS.Desktop.Workflow.Client
 				DialogHelper.ShowDialog(Resources.Error, Resources.ErrorConnecting + ex.Message, MessageType.OK);
 				return;
 			}
-			catch { }
+			catch(Exception ex)
+			{
+				Logger.Log(() => $"Unable to determine Workflow server for Portal {portal}: {ex}", 5, nameof(OnOnlineItemOpened));
+				DialogHelper.ShowDialog(Resources.Error, Resources.ErrorConnecting + ex.Message, MessageType.OK);
+				return;
+			}
 			var connInfo = new WorkflowConnectionInfo(serverUrl, portal, props.ItemId);
 			try
 			{
@@ -661,7 +666,7 @@ namespace ArcGIS.Desktop.Workflow.Client
 				//After an error and being asked by end user to retry, take our conn info and recreate connection
 				if(ConnectionInfo == null && tempConnInfo != null)
 				{
-					await ActivateInternal(tempConnInfo, false);
+					await ((IWorkflowClientModule)this).ActivateConnection(tempConnInfo, false);
 				}
 				else
 				{
