@@ -124,9 +124,8 @@ namespace ArcGIS.Desktop.Workflow.Client.WorkflowPane
 
         private async Task SetPortalSelectInfo(string portal, string itemId)
         {
-            // The items are loaded once by the SelectedPortal setter without waiting, and again
-            // here with waiting, so the lookup below sees a filled list.
-            SelectedPortal = portal;
+            // The items are loaded once here with waiting, so the lookup below sees a filled list.
+            SetProperty(ref selectedPortal, portal, () => SelectedPortal);
             await SetupWorkflowItems(portal);
             var workflowItemsWithItemId = WorkflowItems.Where(item => item.ID == itemId);
             if (workflowItemsWithItemId.Count() == 1)
