@@ -12,6 +12,7 @@ namespace ArcGIS.Desktop.Workflow.Client.WorkflowPane
   internal partial class WorkflowPane : UserControl
   {
     private string lastSearch;
+    private object lastSearchTab;
 
     public WorkflowPane()
     {
@@ -26,11 +27,12 @@ namespace ArcGIS.Desktop.Workflow.Client.WorkflowPane
       var searchQuery = string.IsNullOrWhiteSpace(JobSearchTextBox.Text)
         ? null
         : JobSearchTextBox.Text.Trim();
-      // Blank input and a repeat of the previous query are ignored, so losing focus right after
-      // pressing Search does not run the same search twice.
-      if (searchQuery == null || searchQuery == lastSearch)
+      // Blank input and a repeat of the previous query on the same tab are ignored, so losing focus
+      // right after pressing Search does not run the same search twice.
+      if (searchQuery == null || (searchQuery == lastSearch && ReferenceEquals(workflowPaneViewModel.SelectedTab, lastSearchTab)))
         return;
       lastSearch = searchQuery;
+      lastSearchTab = workflowPaneViewModel.SelectedTab;
       workflowPaneViewModel.SelectedTab.SavedSearch.SearchQuery = searchQuery;
       // Results are always sorted by job name ascending, whatever sort the tab had before.
       workflowPaneViewModel.SelectedTab.SavedSearch.SortFields = new List<SearchSortField>
