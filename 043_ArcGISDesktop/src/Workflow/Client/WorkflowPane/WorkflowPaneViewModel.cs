@@ -566,7 +566,15 @@ namespace ArcGIS.Desktop.Workflow.Client.WorkflowPane
         protected override Task UninitializeAsync()
         {
             WorkflowClientModule.ConnectionChanged -= WorkflowModule_ConnectionChanged;
+            WorkflowClientModule.PortalAvailabilityChanged -= WorkflowModule_PortalAvailabilityChanged;
             JobStateMessageEvent.Unsubscribe(OnJobStateMessage);
+            ItemSelectVM.PaneModeChanged -= ItemSelectVM_PaneModeChanged;
+
+            if (!FrameworkApplication.TestMode)
+            {
+                PortalAvailableStateEvent.Unsubscribe(OnPortalStateChange);
+                AGOLSignOnEvent.Unsubscribe(OnAGOLSignOn);
+            }
 
             return base.UninitializeAsync();
         }
@@ -695,16 +703,22 @@ namespace ArcGIS.Desktop.Workflow.Client.WorkflowPane
         internal async Task InitializeAsyncInternal(bool isProjectConnect = false)
         {
             //Subscribe to workflow client module events
+            WorkflowClientModule.ConnectionChanged -= WorkflowModule_ConnectionChanged;
             WorkflowClientModule.ConnectionChanged += WorkflowModule_ConnectionChanged;
+            WorkflowClientModule.PortalAvailabilityChanged -= WorkflowModule_PortalAvailabilityChanged;
             WorkflowClientModule.PortalAvailabilityChanged += WorkflowModule_PortalAvailabilityChanged;
 
+            JobStateMessageEvent.Unsubscribe(OnJobStateMessage);
             JobStateMessageEvent.Subscribe(OnJobStateMessage);
+            ItemSelectVM.PaneModeChanged -= ItemSelectVM_PaneModeChanged;
             ItemSelectVM.PaneModeChanged += ItemSelectVM_PaneModeChanged;
 
             //Subscribe to pro events
             if (!FrameworkApplication.TestMode)
             {
+                PortalAvailableStateEvent.Unsubscribe(OnPortalStateChange);
                 PortalAvailableStateEvent.Subscribe(OnPortalStateChange);
+                AGOLSignOnEvent.Unsubscribe(OnAGOLSignOn);
                 AGOLSignOnEvent.Subscribe(OnAGOLSignOn);
             }
 
