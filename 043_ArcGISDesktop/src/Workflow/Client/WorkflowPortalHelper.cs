@@ -53,7 +53,13 @@ namespace ArcGIS.Desktop.Workflow.Client
         {
             // Asks the portal whether it is an Enterprise portal or an online one, which decides
             // how the org id is found.
-            var portalInfo = await ArcGISPortalManager.Current.GetPortal(new Uri(connInfo.PortalUrl)).GetPortalInfoAsync();
+            var portal = ArcGISPortalManager.Current.GetPortal(new Uri(connInfo.PortalUrl));
+            if (portal == null)
+            {
+                Logger.Log(() => "Unable to find the specified portal: " + connInfo.PortalUrl, MessageType.Error, nameof(Initialize));
+                throw new AGOLException(string.Format(Resources.PortalNotAvailable));
+            }
+            var portalInfo = await portal.GetPortalInfoAsync();
 
             await updateOrgId(portalInfo.IsPortal);
         }
