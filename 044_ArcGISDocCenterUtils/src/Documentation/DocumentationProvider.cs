@@ -91,6 +91,10 @@ public class DocumentationProvider : IDisposable
     public async Task<DocumentationProvider> LoadAsync()
     {
         // Cleared first so calling LoadAsync again does not stack duplicate sets.
+        foreach (var oldDocSet in _docSets)
+        {
+            oldDocSet.Dispose();
+        }
         _docSets.Clear();
         try
         {
