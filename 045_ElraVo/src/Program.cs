@@ -31,7 +31,7 @@ namespace ElraVo
       if (name.Name.Contains("WebView2Loader"))
       {
         // Always the win-x64 folder, whatever the process architecture.
-        return Assembly.LoadFile(Path.Combine(AppContext.BaseDirectory, @"runtimes\win-x64\native", name.Name));
+        return Assembly.LoadFile(Path.Combine(AppContext.BaseDirectory, @"runtimes\win-x64\native", $"{name.Name}.dll"));
       }
 
       string assemblyPath = Path.Combine(AppContext.BaseDirectory, $"{name.Name}.dll");
