@@ -598,7 +598,10 @@ internal partial class Module1
 			try
 			{
 				// Only checks that the part can be opened; the reader is not used afterwards.
-				Lucene.Net.Index.IndexReader.Open(Lucene.Net.Store.FSDirectory.Open(value), readOnly: true);
+				using (var directory = Lucene.Net.Store.FSDirectory.Open(value))
+				using (Lucene.Net.Index.IndexReader.Open(directory, readOnly: true))
+				{
+				}
 			}
 			catch (Exception)
 			{
