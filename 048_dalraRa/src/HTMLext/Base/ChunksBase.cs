@@ -46,9 +46,9 @@ namespace HTMLext.Base
                     mapChunks.Add(key, new TPhrase());
                 chunks = mapChunks[key];
             }
-            // The append runs outside the dictionary lock, so two concurrent adds to the same key
-            // both reach List.Add unsynchronized.
-            chunks.AddChunk(data);
+            // The append runs outside the dictionary lock and is serialized per session instead.
+            lock (chunks)
+                chunks.AddChunk(data);
             return true;
         }
         /// <summary>
