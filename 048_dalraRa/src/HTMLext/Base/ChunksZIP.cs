@@ -33,17 +33,19 @@ namespace HTMLext.Base
                 throw new Exception("Undefined1");
             }
 
+            string prefFileName0 = null;
+            string prefFileName = null;
             try
             {
                 // - 5.2010 because of the specifics of its use ZIP divided by a common UID file and its contents ...
                 lock (Sync)
                 {
                     // Create the right file name with the name of the original
-                    var prefFileName0 = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+                    prefFileName0 = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
                     // The file is copied under its own name into a fresh directory. The whole
                     // directory is then zipped, so the archive holds exactly one entry, and
                     // GetData relies on that.
-                    var prefFileName = Path.Combine(Path.GetTempPath(), Path.ChangeExtension(Path.GetRandomFileName(), "FORZIP"));
+                    prefFileName = Path.Combine(Path.GetTempPath(), Path.ChangeExtension(Path.GetRandomFileName(), "FORZIP"));
                     Directory.CreateDirectory(prefFileName);
                     var prFile = Path.Combine(prefFileName, Path.GetFileName(fileName));
                     File.Copy(fileName, prFile);
@@ -53,10 +55,8 @@ namespace HTMLext.Base
                     base.Form(prefFileName0);
                     File.SetAttributes(prefFileName0, FileAttributes.Normal);
                     File.Delete(prefFileName0);
-                    // This line expects data.xml in the staging directory. If that file is absent,
-                    // SetAttributes throws and the catch below converts it into the generic
-                    // exception.
-                    File.SetAttributes(Path.Combine(prefFileName, "data.xml"), FileAttributes.Normal);
+                    // The copied file's attributes are reset so the staging directory can be removed.
+                    File.SetAttributes(prFile, FileAttributes.Normal);
                     Directory.Delete(prefFileName, true);
                     return true;
                 }
@@ -64,8 +64,25 @@ namespace HTMLext.Base
             // If the addition of absolute failures across the aggregated files 
             catch
             {
-                // Every failure inside the block becomes the same generic message, and temporary
-                // files created before the failure stay on disk.
+                // Every failure inside the block becomes the same generic message; temporary
+                // files created before the failure are removed where possible.
+                try
+                {
+                    if (prefFileName0 != null && File.Exists(prefFileName0))
+                    {
+                        File.SetAttributes(prefFileName0, FileAttributes.Normal);
+                        File.Delete(prefFileName0);
+                    }
+                    if (prefFileName != null && Directory.Exists(prefFileName))
+                    {
+                        foreach (var f in Directory.GetFiles(prefFileName))
+                            File.SetAttributes(f, FileAttributes.Normal);
+                        Directory.Delete(prefFileName, true);
+                    }
+                }
+                catch
+                {
+                }
                 throw new Exception("Undefined");
             }
         }
