@@ -236,8 +236,8 @@ namespace HTMLext.Converters.Excel
                 return;
             }
 
-            // An element carrying its own xmlns is written in that default namespace.
-            if ( attributes.ContainsKey("xmlns") )
+            // An unprefixed element carrying its own xmlns is written in that default namespace.
+            if ( attributes.ContainsKey("xmlns") && Name.IndexOf(":", StringComparison.Ordinal) < 0 )
             {
                 if ( Name.IndexOf(":", StringComparison.Ordinal) >= 0 )
                 {
