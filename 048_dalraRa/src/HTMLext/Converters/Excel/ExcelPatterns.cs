@@ -105,7 +105,7 @@ namespace HTMLext.Converters.Excel
     /// </summary>
     public static ExcelNode CreateXmlFromFile(string fileName)
     {
-      using (XmlReader reader = XmlReader.Create(new StreamReader(fileName)))
+      using (XmlReader reader = XmlReader.Create(new StreamReader(fileName), new XmlReaderSettings { CloseInput = true }))
       {
         return new ExcelNode(reader);
       }
@@ -113,7 +113,7 @@ namespace HTMLext.Converters.Excel
 
     public static ExcelNode CreateNodeFromFile(string fileName)
     {
-      using (XmlReader reader = XmlReader.Create(new StreamReader(fileName)))
+      using (XmlReader reader = XmlReader.Create(new StreamReader(fileName), new XmlReaderSettings { CloseInput = true }))
       {
         return new ExcelNode(reader)[0];
       }
