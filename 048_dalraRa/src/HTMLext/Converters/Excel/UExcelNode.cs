@@ -85,6 +85,17 @@ namespace HTMLext.Converters.Excel
                     return false;
                 }
             }
+            foreach (var k in d2)
+            {
+                if (ignore != null && (ignore.Name == node2.Name) && ignore.Attributes.ContainsKey(k.Key))
+                {
+                    continue;
+                }
+                if (!d1.ContainsKey(k.Key))
+                {
+                    return false;
+                }
+            }
             return true;
         }
 
