@@ -80,7 +80,7 @@ public static class ReportStyles
 	{
 		var reportStyles = ReportStylesFile;
 		if (!File.Exists(reportStyles)) throw new FileNotFoundException("Report styles file is not found: " + reportStyles);
-		var reader = XmlReader.Create(reportStyles);
+		using var reader = XmlReader.Create(reportStyles);
 		var excelNode = new ExcelNode(reader);
 		// Style entries are read from the first child of the root node.
 		var reportStyleNodes = excelNode[0];
