@@ -159,8 +159,8 @@ public static class UParser
 		// "12.9" becomes "12"; non-numeric text passes through unchanged.
 		if (nav.GetAttribute("decimals", "").Length == 0 && nav.GetAttribute("thousands", "").Length == 0)
 		{
-			if (!IsNumber(strNumber)) return strNumber;
-			return ((long)Double.Parse(strNumber, System.Globalization.NumberFormatInfo.InvariantInfo)).ToString();
+			if (!IsNumber(strNumber) || !Double.TryParse(strNumber, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.NumberFormatInfo.InvariantInfo, out double parsed)) return strNumber;
+			return ((long)parsed).ToString();
 		}
 
 		// If parsing fails, value is left at its default and is formatted in its place.
