@@ -103,7 +103,7 @@ namespace dalraRa.ReportingCore
             // to the web map utilities. Any other file is decoded as a bitmap.
             using (Stream stream = source.Directory.OpenRead(source.FileName))
             {
-                if (source.FileName.EndsWith("svg"))
+                if (source.FileName.EndsWith("svg", StringComparison.OrdinalIgnoreCase))
                 {
                     SvgParser parser = new SvgParser(stream);
 
@@ -114,7 +114,7 @@ namespace dalraRa.ReportingCore
                     return new Size(Twips.FromPx(svgSize.Width), Twips.FromPx(svgSize.Height));
                 }
 
-                if (source.FileName.EndsWith("json"))
+                if (source.FileName.EndsWith("json", StringComparison.OrdinalIgnoreCase))
                 {
                     return WebMapUtils.GetWebMapSize(source);
                 }
@@ -138,6 +138,7 @@ namespace dalraRa.ReportingCore
         {
             private Section currentSection;
             private int splitRowIndex;
+            private bool previousChunkEmpty;
             private Table splitSourceTable;
             protected abstract bool FillContent { get; }
 
@@ -227,13 +228,15 @@ namespace dalraRa.ReportingCore
             private void AddRows(int freeSpaceOnPage, Section splitChunk)
             {
                 // Rows are added while they fit. If a single row is taller than the free space, it
-                // is never added; that call returns an empty chunk with MorePages still true.
-                while (splitRowIndex < splitSourceTable.RowCount && splitChunk.Height + splitSourceTable.Rows[splitRowIndex].Height <= freeSpaceOnPage)
+                // is not added; that call returns an empty chunk with MorePages still true, and the
+                // next chunk then takes that row even though it does not fit.
+                while (splitRowIndex < splitSourceTable.RowCount && (splitChunk.Height + splitSourceTable.Rows[splitRowIndex].Height <= freeSpaceOnPage || (previousChunkEmpty && splitChunk.Table.Rows.Count == 0)))
                 {
                     AddRowToChunk(splitChunk.Table, splitSourceTable, splitRowIndex);
                     splitRowIndex++;
                 }
 
+                previousChunkEmpty = splitChunk.Table.Rows.Count == 0;
                 MorePages = splitRowIndex < splitSourceTable.RowCount;
                 Current = splitChunk;
             }
@@ -442,7 +445,7 @@ namespace dalraRa.ReportingCore
                         for (int c = 0; c < dynamicColumnCount; c++)
                         {
                             // j continues from the fixed columns and moves past one column per
-                            // resolved cell, so every dynamic column of every ring is visited in
+                            // dynamic column, so every dynamic column of every ring is visited in
                             // order.
                             if (table.GetMergeState(j, i) != MergeState.MergedUnder)
                             {
@@ -450,8 +453,8 @@ namespace dalraRa.ReportingCore
                                     table[j, i].Content = null;
                                 else
                                     ResolveGeneralCellContent(table[j, i], ringValues[rowValueIndex]);
-                                j++;
                             }
+                            j++;
                         }
                     }
                 }
@@ -673,17 +676,20 @@ namespace dalraRa.ReportingCore
             // downward as far as it needs.
             SizeF constraintSize = new SizeF((float)Twips.ToPx(cell.Size.Width), 0);
 
-            Graphics g = Graphics.FromImage(new Bitmap(1, 1));
-            g.PageUnit = GraphicsUnit.Pixel;
+            SizeF measuredSize;
+            using (Bitmap bitmap = new Bitmap(1, 1))
+            using (Graphics g = Graphics.FromImage(bitmap))
+            using (FontFamily fontFamily = FontFamily.Families.FirstOrDefault(
+                       f => f.Name == cell.FontFamily) ?? new FontFamily("Verdana"))
+            using (Font font = new Font(fontFamily, cell.FontSize, textContent.StyleFlags))
+            {
+                g.PageUnit = GraphicsUnit.Pixel;
 			
-			SizeF measuredSize = g.MeasureString(textContent.MultiLineText,
-                                                 new Font(
-                                                     FontFamily.Families.FirstOrDefault(
-                                                         f => f.Name == cell.FontFamily) ??
-                                                     new FontFamily("Verdana"), cell.FontSize,
-                                                     textContent.StyleFlags),
-                                                 constraintSize,
-                                                 DrawingUtils.GetStringFormat(textContent.Text));
+                measuredSize = g.MeasureString(textContent.MultiLineText,
+                                               font,
+                                               constraintSize,
+                                               DrawingUtils.GetStringFormat(textContent.Text));
+            }
 
 			// The pixel height is turned back into twips so it can be compared with the cell size
 			// in FillSection.
@@ -802,8 +808,8 @@ namespace dalraRa.ReportingCore
                     break;
 
                 case HyperlinkUrlSource.ReportData:
-                    // The URL is always taken from the first row; with no rows this throws.
-                    h.Url = Convert.ToString(rows[0].GetValue(h.UrlField));
+                    // The URL is always taken from the first row; with no rows it is empty.
+                    h.Url = rows.Length > 0 ? Convert.ToString(rows[0].GetValue(h.UrlField)) : "";
                     break;
             }
         }
@@ -840,7 +846,10 @@ namespace dalraRa.ReportingCore
                 }
             }
 
-            // If every row has a null ImageInfo, info stays null at this point.
+            // If every row has a null ImageInfo, the map is dropped.
+            if (info == null)
+                return null;
+
             image.Source = info.FileSource;
 
             if (image.Width == 0)
@@ -960,7 +969,11 @@ namespace dalraRa.ReportingCore
             // Only the text inside the first pair of parentheses is read, and it must split into
             // exactly four comma-separated parts. Any other shape leaves the value as empty text.
             int start = script.IndexOf("(", StringComparison.Ordinal);
+            if (start < 0)
+                return;
             int end = script.IndexOf(")", start, StringComparison.Ordinal);
+            if (end < 0)
+                return;
             string[] parts = script.Substring(start + 1, end - start - 1).Split(',');
             if (parts.Length != 4)
                 return;
@@ -1001,10 +1014,11 @@ namespace dalraRa.ReportingCore
         /// </summary>
         private static double Percent(double numerator, int numeratorDecimals, double denominator, int denominatorDecimals)
         {
-            if (denominator == 0)
+            double roundedDenominator = Round(denominator, denominatorDecimals);
+            if (roundedDenominator == 0)
                 return 0;
 
-            return Round(numerator, numeratorDecimals) / Round(denominator, denominatorDecimals) * 100;
+            return Round(numerator, numeratorDecimals) / roundedDenominator * 100;
         }
 
         private static double Round(double value, int decimals)
