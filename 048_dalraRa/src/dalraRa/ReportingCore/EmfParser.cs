@@ -318,6 +318,7 @@ namespace dalraRa.ReportingCore
         public EmfParser(EmfOutput output)
         {
             this.output = output;
+            SelectObject((uint)StockObject.SYSTEM_FONT);
         }
 
         public void Parse(string path)
@@ -406,6 +407,7 @@ namespace dalraRa.ReportingCore
 
                         case RecordType.EMR_EXTTEXTOUTW:
                             DrawText();
+                            stream.Position = recordPosition + recordSize;
                             break;
                     
                         case RecordType.EMR_RECTANGLE:
@@ -1058,9 +1060,20 @@ namespace dalraRa.ReportingCore
             float eDy = reader.ReadSingle();
 
             var xForm = new Matrix(eM11, eM12, eM21, eM22, eDx, eDy);
+            var scale = new Matrix(1 / pxPerPt, 0, 0, 1 / pxPerPt, 0, 0);
+            var inverseScale = scale;
+            inverseScale.Invert();
             
             switch ((ModifyWorldTransformMode) reader.ReadUInt32())
             {
+                case ModifyWorldTransformMode.MWT_IDENTITY:
+                    unitToPt = scale;
+                    break;
+
+                case ModifyWorldTransformMode.MWT_SET:
+                    unitToPt = xForm * scale;
+                    break;
+
                 case ModifyWorldTransformMode.MWT_LEFTMULTIPLY:
                     // result = Arg1 x Arg2
                     unitToPt = xForm * unitToPt;
@@ -1068,7 +1081,7 @@ namespace dalraRa.ReportingCore
 
                 case ModifyWorldTransformMode.MWT_RIGHTMULTIPLY:
                     // result = Arg2 x Arg1
-                    unitToPt *= xForm;
+                    unitToPt = unitToPt * inverseScale * xForm * scale;
                     break;
 
                 default:
