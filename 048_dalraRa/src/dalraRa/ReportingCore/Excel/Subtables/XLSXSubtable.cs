@@ -64,7 +64,7 @@ public class Regions
 	public void Delete(int col1, int row1)
 	{
 		var cell = new Cell(col1, row1);
-		for (int i = 0; i < regions.Count; i++)
+		for (int i = regions.Count - 1; i >= 0; i--)
 		{
 			if (regions[i].Contains(cell))
 				regions.RemoveAt(i);
