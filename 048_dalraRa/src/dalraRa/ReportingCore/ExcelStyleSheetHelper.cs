@@ -409,7 +409,7 @@ public class ExcelStyleSheetHelper
 
     private uint GetBorderID(Thick cellBorder, BorderStyleValues? style = null)
     {
-        var hash = (uint)cellBorder.GetHashCode();
+        var hash = GetHash(new uint[] { (uint)cellBorder.GetHashCode(), (uint)style.GetHashCode() });
 
         uint id;
         if (!m_border2Idx.TryGetValue(hash, out id))
@@ -436,9 +436,9 @@ public class ExcelStyleSheetHelper
 
             Fill? fill = null;
 
-            // White produces no fill entry and returns 0, the default no-fill id. Nothing is
-            // cached for white, so every white lookup comes back here.
-            if (excelColor != "FFFFFFFF")
+            // White or a fully transparent colour produces no fill entry and returns 0, the default
+            // no-fill id. Nothing is cached for these, so every such lookup comes back here.
+            if (excelColor != "FFFFFFFF" && color.A != 0)
             {
                 fill = new Fill();
 
