@@ -67,6 +67,8 @@ namespace dalraRa.ReportingCore
                 throw new ArgumentOutOfRangeException("ouputs");
 
             List<LayoutWriter> layoutWriters = new List<LayoutWriter>(outputs.Length);
+            try
+            {
             foreach (IReportOutput output in outputs)
             {
                 LayoutWriter writer;
@@ -108,6 +110,21 @@ namespace dalraRa.ReportingCore
 
                 writer.Init(output);
                 layoutWriters.Add(writer);
+            }
+            }
+            catch
+            {
+                foreach (LayoutWriter layoutWriter in layoutWriters)
+                {
+                    try
+                    {
+                        layoutWriter.Close();
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
+                throw;
             }
 
             // Every output was non-layout, so there is nothing to lay out.
