@@ -252,6 +252,7 @@ namespace dalraRa.ReportingCore
       byte[] buff = null;
       if (rti_list.Count > 0)
       {
+        rti_list.RemoveAll(t => t.IsToc);
         foreach (var r in rti_list)
         {
           (r.TemplateDirectory as InMemoryFileContainer).Freeze();
