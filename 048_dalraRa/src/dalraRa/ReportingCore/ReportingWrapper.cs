@@ -103,6 +103,7 @@ namespace dalraRa.ReportingCore
 			}
 
 			// Freezes each report's data container before rendering.
+			rtiList.RemoveAll(r => r.IsToc);
 			foreach (var reportInfo in rtiList)
 			{
 				(reportInfo.DataDirectory as InMemoryFileContainer).Freeze();
