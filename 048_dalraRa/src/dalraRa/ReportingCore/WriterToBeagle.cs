@@ -160,6 +160,7 @@ namespace dalraRa.ReportingCore
             if (!initialized)
             {
                 beagleExporter = this.CreateExporter();
+                imageCache = new Cache<FileSource, int>(AddImageSource);
                 beagleExporter.SetResolution(Data.ReportPageDPI, Data.ReportPageDPI);
 
                 this.pageSetup = pageSetup;
@@ -241,7 +242,9 @@ namespace dalraRa.ReportingCore
                 if (o.ContentType == ContentType.Image)
                 {
                     ImageObject image = (ImageObject)o;
-                    WriteImage(image.Source, image.Left, image.Top, image.Width, image.Height, true);
+                    int dx = section.ParentTableCell == null ? 0 : section.ParentTableCell.LeftUpperPoint.X;
+                    int dy = section.ParentTableCell == null ? 0 : section.ParentTableCell.LeftUpperPoint.Y;
+                    WriteImage(image.Source, image.Left + dx, image.Top + dy, image.Width, image.Height, true);
                 }
                 else
                 {
@@ -479,13 +482,17 @@ namespace dalraRa.ReportingCore
                     // is in points to match realHeight.
                     System.Drawing.Font font = new System.Drawing.Font(System.Drawing.FontFamily.Families.FirstOrDefault(f => (f.Name == fontFamilyName), new FontFamily("Verdana")), fontSize, textObject.StyleFlags);
                     SizeF textSize = new SizeF((float)realWidth, (float)realHeight);
-                    Graphics graph = Graphics.FromImage(new Bitmap(1, 1));
+                    Bitmap bitmap = new Bitmap(1, 1);
+                    Graphics graph = Graphics.FromImage(bitmap);
                     graph.PageUnit = GraphicsUnit.Point;
 					var measureString = graph.MeasureString(textObject.MultiLineText
 						, font, textSize, DrawingUtils.GetStringFormat(textObject.Text));
                     // Text taller than the cell leaves it top-aligned; Baseline is measured but
                     // not shifted.
                     double delta = realHeight - measureString.Height;
+                    graph.Dispose();
+                    bitmap.Dispose();
+                    font.Dispose();
                     if (delta > 0)
                     {
                         switch (cell.VAlign)
