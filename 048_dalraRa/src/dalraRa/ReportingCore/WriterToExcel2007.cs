@@ -226,7 +226,6 @@ namespace dalraRa.ReportingCore
       //increases the size of resulting file. Limit the number of page breaks by an arbitrary number
       if (m_pageBreaksCount >= 1022)
       {
-        m_rowBreaks = null;
         return;
       }
 
@@ -880,6 +879,7 @@ namespace dalraRa.ReportingCore
       worksheetDrawing.AddNamespaceDeclaration("a", "http://schemas.openxmlformats.org/drawingml/2006/main"); //neccessary namespace that is used by other namespaces      
       
       m_drawingsPart = m_worksheetPart.AddNewPart<DrawingsPart>(CreateNewRelationshipID());
+      m_imageSourceCache = new Cache<ReportingCoreBase.FileSource, string>(AddImageSource);
 
       m_drawingsPart.WorksheetDrawing = worksheetDrawing;
     }
@@ -925,7 +925,7 @@ namespace dalraRa.ReportingCore
       //sheet views are used to change view attributes of this particular worksheet
       SheetViews sheetViews = new SheetViews();
       //Tab of first worksheet is default selected; multiple tabs can be selected
-      SheetView sheetView = new SheetView() { TabSelected = true, WorkbookViewId = (UInt32)(0) } ;
+      SheetView sheetView = new SheetView() { TabSelected = m_sheets.ChildElements.Count == 1, WorkbookViewId = (UInt32)(0) } ;
       sheetViews.Append(sheetView);
 
       //sheet format properties specifies a set of sheet formatting attributes defaults for the current worksheet
