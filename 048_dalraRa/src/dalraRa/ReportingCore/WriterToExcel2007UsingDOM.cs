@@ -947,6 +947,9 @@ namespace dalraRa.ReportingCore
 
       m_drawingsPart = m_worksheetPart.AddNewPart<DrawingsPart>(CreateNewRelationshipID());
 
+      // Image relationship ids belong to one drawings part, so each new part starts a fresh cache.
+      m_imageSourceCache = new Cache<FileSource, string>(AddImageSource);
+
       m_drawingsPart.WorksheetDrawing = worksheetDrawing;
     }
 
@@ -990,7 +993,7 @@ namespace dalraRa.ReportingCore
       ws.AddNamespaceDeclaration("r", "http://schemas.openxmlformats.org/officeDocument/2006/relationships");
 
       Dxsc.SheetViews sheetViews1 = new Dxsc.SheetViews();
-      Dxsc.SheetView sheetView1 = new Dxsc.SheetView() { TabSelected = true, WorkbookViewId = (UInt32)0U };
+      Dxsc.SheetView sheetView1 = new Dxsc.SheetView() { TabSelected = m_sheets.ChildElements.Count == 1, WorkbookViewId = (UInt32)0U };
       sheetViews1.Append(sheetView1);
 
       Dxsc.SheetFormatProperties sheetFormatProperties1 = new Dxsc.SheetFormatProperties() { DefaultRowHeight = 15D };
