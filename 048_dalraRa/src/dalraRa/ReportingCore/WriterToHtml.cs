@@ -171,6 +171,7 @@ namespace dalraRa.ReportingCore {
         void WriteHr(Color color, int thickness) {
             output.WriteStartElement("hr");
             output.WriteAttributeString("color", ColorTranslator.ToHtml(color));
+            WriteStyle(GetStyleSetter("height", thickness));
             output.WriteEndElement();
         }
 
@@ -333,7 +334,7 @@ namespace dalraRa.ReportingCore {
             string src = string.Empty;
             // A .json source is not copied as it is; it is first converted to a PNG file, which is
             // then moved into the package.
-            if (Path.GetExtension(imageObject.Source.FileName).Equals(".json", StringComparison.InvariantCultureIgnoreCase)) {
+            if (string.Equals(Path.GetExtension(imageObject.Source.FileName), ".json", StringComparison.InvariantCultureIgnoreCase)) {
                 string json = this.ConvertMapOrSvgToPng(imageObject);
                 if (string.IsNullOrEmpty(json)) {
                     throw new Exception(string.Format("Cannot create PNG from web map {0}", imageObject.Source.FileName));
