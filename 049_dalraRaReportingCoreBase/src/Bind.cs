@@ -42,8 +42,16 @@ namespace dalraRa.ReportingCoreBase
 
             private void dataSource_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
             {
-                // A new DataContext may be a different ReportElement, so listeners are registered
-                // again on it.
+                // A new DataContext may be a different ReportElement, so listeners are removed
+                // from the old one and registered again on it.
+                ReportElement oldSource = e.OldValue as ReportElement;
+                if (oldSource != null && bind.SourceProperties != null)
+                {
+                    foreach (ReportProperty property in bind.SourceProperties)
+                    {
+                        oldSource.RemoveListener(property, this);
+                    }
+                }
                 UpdateTarget(true);
             }
 
