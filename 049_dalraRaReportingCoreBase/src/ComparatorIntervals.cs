@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.RegularExpressions;
 
 namespace dalraRa.ReportingCoreBase
@@ -137,7 +138,8 @@ namespace dalraRa.ReportingCoreBase
 
 		public static String CreateKey(Interval interval)
 		{
-			if (interval.IsSingleValue)
+			if (interval.IsSingleValue &&
+				(interval.Left.Type == IntervalBorderType.Equal || interval.Left.Value != interval.Right.Value))
 			{
 				String sign = IntervalSigns[interval.Left.Type].Item1;
 				Double value = interval.Left.Value;
@@ -181,7 +183,7 @@ namespace dalraRa.ReportingCoreBase
 		private static void ParseBorder(Match mc, String border_prefix, bool single_value, out IntervalBorder border)
 		{
 			Double value;
-			if (!Double.TryParse(mc.Groups[border_prefix + "_number"].Value, out value))
+			if (!Double.TryParse(mc.Groups[border_prefix + "_number"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
 				throw new Exception("undefined interval value");
 
 			// Throws KeyNotFoundException for an empty sign on the right side. The callers catch
