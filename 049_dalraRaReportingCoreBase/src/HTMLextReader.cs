@@ -43,10 +43,10 @@ namespace dalraRa.ReportingCoreBase
 			}
 			finally
 			{
-				reader_stm.Close();
-				reader.Dispose();
-				reader.Close();
-				reader.Dispose();
+				reader_stm?.Close();
+				reader?.Dispose();
+				reader?.Close();
+				reader?.Dispose();
 				reader = null;
 			}
 		}
@@ -142,8 +142,8 @@ namespace dalraRa.ReportingCoreBase
 				var query = new ReportDataQuery();
 				query.Name = "default";
 				query.Table = mainTable;
-				query.GroupBy.AddRange(groupFields.Select(f => new FieldReference(mainTable, f)));
-				query.Sortings.AddRange(sortings);
+				query.GroupBy.AddRange((groupFields ?? Enumerable.Empty<string>()).Select(f => new FieldReference(mainTable, f)));
+				query.Sortings.AddRange(sortings ?? Enumerable.Empty<Sorting>());
 				query.Joins.Add(new DataJoin { Table = "images" });
 				reportTemplate.Queries.Add(query);
 			}
@@ -999,7 +999,10 @@ namespace dalraRa.ReportingCoreBase
 			}
 			var rowIndex = 0;
 			if(!ReadToDescendant())
+			{
+				table.EndInit();
 				return;
+			}
 			do
 			{
 				if(reader.Name != "tr")
