@@ -15,7 +15,7 @@ namespace dalraRa.ReportingCoreBase
 
 		static HyperlinkObject()
 		{
-			Type owner = typeof(CurrentDateObject);
+			Type owner = typeof(HyperlinkObject);
 			UrlProperty = ReportProperty.Register(
 				"Url", typeof(string), owner, null);
 			UrlSourceProperty = ReportProperty.Register(
