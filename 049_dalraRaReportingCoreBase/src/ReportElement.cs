@@ -170,13 +170,12 @@ namespace dalraRa.ReportingCoreBase
 
         public void ApplyDynamicSetters(ReportDataSource data, DataRecord[] rows)
         {
-            if (bindings != null)
+            if (bindings != null && rows.Length > 0)
             {
                 foreach (ReportPropertyBinding binding in bindings)
                 {
-                    // Each binding reads rows[0], so an empty rows array throws here whenever
-                    // there are bindings. The trigger below, by contrast, is guarded by a length
-                    // check.
+                    // Each binding reads rows[0], so bindings are applied only when rows is not
+                    // empty. The trigger below is guarded by the same length check.
                     SetValue(binding.Property, binding.GetValue(data, rows[0]));
                 }
             }
@@ -573,13 +572,14 @@ namespace dalraRa.ReportingCoreBase
             List<WeakReference> deadHandlers = new List<WeakReference>();
             foreach (WeakReference h in handlers)
             {
-                if (!h.IsAlive)
+                var target = (IPropertyChangeListener)h.Target;
+                if (target == null)
                 {
                     deadHandlers.Add(h);
                 }
                 else
                 {
-                    ((IPropertyChangeListener)h.Target).OnPropertyChanged(this, property);
+                    target.OnPropertyChanged(this, property);
                 }
             }
             foreach (WeakReference deadHandler in deadHandlers)
