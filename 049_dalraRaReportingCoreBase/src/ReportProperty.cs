@@ -19,8 +19,8 @@ namespace dalraRa.ReportingCoreBase
         private static int globalIndexCount;
 
         /// <summary>
-        /// Keyed only by a hash of name and owner type. A hash collision makes Register throw on a
-        /// duplicate key, and FromName cannot tell the colliding properties apart.
+        /// Keyed by a hash of name and owner type. On a hash collision the property is stored at the
+        /// next free key, and FromName compares name and owner type to find the right property.
         /// </summary>
         private static Dictionary<int, ReportProperty> propertyByName = new Dictionary<int, ReportProperty>();
 
@@ -112,9 +112,14 @@ namespace dalraRa.ReportingCoreBase
             for (; ownerType != null; ownerType = ownerType.BaseType)
             {
                 ReportProperty result;
-                if (propertyByName.TryGetValue(getHashCode(name, ownerType), out result))
+                int key = getHashCode(name, ownerType);
+                while (propertyByName.TryGetValue(key, out result))
                 {
-                    return result;
+                    if (result.Name == name && result.OwnerType == ownerType)
+                    {
+                        return result;
+                    }
+                    key = unchecked(key + 1);
                 }
             }
             return null;
@@ -222,16 +227,7 @@ namespace dalraRa.ReportingCoreBase
                 }
             }
 
-            // The index must fit in the 16 bits used by GlobalIndex.
-            if (globalIndexCount >= 0xFFFF)
-            {
-                throw new InvalidOperationException("Too many report properties");
-            }
             ReportProperty property = new ReportProperty();
-            // The index is stored before the option bits are added, and it determines the sort
-            // order of properties in values.
-            property.packedData = globalIndexCount++;
-            propertyByName.Add(getHashCode(name, ownerType), property);
             property.LocalValueChangedCallback = changedCallback;
             property.CoerceCallback = coerceCallback;
             property.GetValueCallback = getValueCallback;
@@ -239,6 +235,28 @@ namespace dalraRa.ReportingCoreBase
             property.Type = type;
             property.Name = name;
             property.OwnerType = ownerType;
+            lock (propertyByName)
+            {
+                // The index must fit in the 16 bits used by GlobalIndex.
+                if (globalIndexCount >= 0xFFFF)
+                {
+                    throw new InvalidOperationException("Too many report properties");
+                }
+                // The index is stored before the option bits are added, and it determines the sort
+                // order of properties in values.
+                property.packedData = globalIndexCount++;
+                int key = getHashCode(name, ownerType);
+                ReportProperty existing;
+                while (propertyByName.TryGetValue(key, out existing))
+                {
+                    if (existing.Name == name && existing.OwnerType == ownerType)
+                    {
+                        throw new ArgumentException($"Property '{name}' is already registered for '{ownerType}'");
+                    }
+                    key = unchecked(key + 1);
+                }
+                propertyByName.Add(key, property);
+            }
             property.packedData |= (int)options;
             return property;
         }
@@ -247,7 +265,7 @@ namespace dalraRa.ReportingCoreBase
         {
             // Null sorts before every property.
             if (other == null)
-                return int.MinValue;
+                return 1;
             return GlobalIndex.CompareTo(other.GlobalIndex);
         }
 
