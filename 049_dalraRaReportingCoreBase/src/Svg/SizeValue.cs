@@ -1,6 +1,7 @@
 using System;
 using dalraRa.ReportingCoreBase.Svg;
 using System.IO.Compression;
+using System.Globalization;
 using System.Security.AccessControl;
 
 namespace dalraRa.ReportingCoreBase.Svg
@@ -27,20 +28,23 @@ namespace dalraRa.ReportingCoreBase.Svg
 						case "%":
 							type = SvgUnit.percent;
 							break;
+						case "in":
+							type = SvgUnit.inch;
+							break;
 						default:
 							// Names with no enum member leave type at its default value.
 							Enum.TryParse(unitName, out type);
 							break;
 					}
-					// float.Parse uses the current culture and throws on bad input.
-					result = float.Parse(value.Replace(unitName, ""));
+					// float.Parse uses the invariant culture and throws on bad input.
+					result = float.Parse(value.Replace(unitName, ""), CultureInfo.InvariantCulture);
 					break;
 				}
 			}
 			if (result == null)
 			{
 				this.type = SvgUnit.User;
-				value_ = float.Parse(value);
+				value_ = float.Parse(value, CultureInfo.InvariantCulture);
 			}
 			else
 			{
@@ -66,18 +70,22 @@ namespace dalraRa.ReportingCoreBase.Svg
 					{
 						type = SvgUnit.percent;
 					}
+					else if (unitName.Equals("in"))
+					{
+						type = SvgUnit.inch;
+					}
 					else
 					{
 						Enum.TryParse(unitName, out type);
 					}
-					result = float.Parse(value.Replace(unitName, ""));
+					result = float.Parse(value.Replace(unitName, ""), CultureInfo.InvariantCulture);
 					break;
 				}
 			}
 			if (result == null)
 			{
 				type = SvgUnit.User;
-				value_ = float.Parse(value);
+				value_ = float.Parse(value, CultureInfo.InvariantCulture);
 			}
 			else
 			{
@@ -93,7 +101,7 @@ namespace dalraRa.ReportingCoreBase.Svg
 
 		/// <summary>
 		/// Factors are in px per unit. For example, 1 in becomes 96 px, and 10 mm becomes about
-		/// 35.4 px.
+		/// 37.8 px.
 		/// </summary>
 		public static double ConvertPureUnit(double value, SvgUnit from, SvgUnit to)
 		{
@@ -105,13 +113,13 @@ namespace dalraRa.ReportingCoreBase.Svg
 			switch (from)
 			{
 				case SvgUnit.pt:
-					return 1.33f;
+					return 1.333333f;
 				case SvgUnit.pc:
-					return 15;
+					return 16;
 				case SvgUnit.mm:
-					return 3.543307f;
+					return 3.779528f;
 				case SvgUnit.cm:
-					return 35.43307f;
+					return 37.79528f;
 				case SvgUnit.inch:
 					return 96;
 
