@@ -94,10 +94,10 @@ namespace dalraRa.ReportingCoreBase
 					{
  						updatingDynamicColumns = true;
 						int shift = 0;
-						// When inserting just past the last dynamic column of the first ring, ring
+						// When inserting just past the last dynamic column of a ring, ring
 						// positions are offset by one extra ring width so the new column lands at
 						// the end of each ring.
-						if (columnIndex >= table.fixedColumnCount + table.dynamicColumnCount)
+						if ((columnIndex - table.fixedColumnCount) % table.dynamicColumnCount == 0)
 							shift = table.dynamicColumnCount;
 						foreach (int ringColumnIndex in table.GetRingColumns(columnIndex))
 						{
@@ -841,10 +841,9 @@ namespace dalraRa.ReportingCoreBase
 				column.EndInit();
 			}
 
-			// In a MultiRing copy, only the fixed columns and first ring are merged and copied
-			// from the source here. Later rings keep the cells that AddRing copied from the ring
-			// before them.
-			int _columnCount = copy.Type == TableType.MultiRing ? FixedColumnCount + DynamicColumnCount : ColumnCount;
+			// Every column, including each ring of a MultiRing copy, is merged and copied from
+			// the source here.
+			int _columnCount = ColumnCount;
 
 			for (int rowIndex = 0; rowIndex < RowCount; rowIndex++)
 			{
