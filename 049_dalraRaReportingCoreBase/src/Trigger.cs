@@ -54,7 +54,7 @@ namespace dalraRa.ReportingCoreBase
 					Double doubleValue;
 					// Invariant culture is tried first so a value such as "1.5" reads the same on
 					// every machine; the current culture is the fallback.
-					if (Double.TryParse(stringValue, NumberStyles.Any, CultureInfo.InvariantCulture, out doubleValue))
+					if (Double.TryParse(stringValue, NumberStyles.Any & ~NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out doubleValue))
 						comparable = doubleValue;
 					else if (Double.TryParse(stringValue, NumberStyles.Any, CultureInfo.CurrentCulture, out doubleValue))
 						comparable = doubleValue;
