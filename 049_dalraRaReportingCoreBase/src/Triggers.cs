@@ -325,13 +325,13 @@ namespace dalraRa.ReportingCoreBase
 		protected override String GetKey(DataRecord data)
 		{
 			FieldReference col = this.Field;
-			if (!data.HasColumn(col))
+			if (!data.HasColumn(col) || this.comparator == null)
 			{
 				return null;
 			}
 
-			// This relies on the comparator having been set by ReadInterval. A trigger with no
-			// keys has a null comparator here.
+			// The comparator is set by ReadInterval. A trigger with no keys has none and uses
+			// the Default case.
 			return this.comparator.GetKey(this, data.GetValue(col));
 		}
 
