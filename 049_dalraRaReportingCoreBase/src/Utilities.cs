@@ -120,6 +120,7 @@ namespace dalraRa.ReportingCoreBase
 				if ((regkeyUserBALocation = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"SOFTWARE\ESRI\BusinessAnalyst\GlobalProperties")) != null)
 				{
 					ignoreEsriUsedAdobePdf = regkeyUserBALocation.GetValue("UseAdobePdfLibrary") as string;	
+					regkeyUserBALocation.Close();
 				}
 				// Any value other than "false", including a missing key or a non-string value,
 				// gives true.
