@@ -125,12 +125,12 @@ namespace dalraRa.ReportingCoreBase
             // changes at the address are not seen afterwards.
             if (buffer == null)
             {
-                var response = WebRequest.Create(url).GetResponse();
-
+                using (var response = WebRequest.Create(url).GetResponse())
+                using (var responseStream = response.GetResponseStream())
                 using (var memoryStream = new MemoryStream())
                 {
                     // The whole response is copied into memory before any caller reads it.
-                    response.GetResponseStream().CopyTo(memoryStream);
+                    responseStream.CopyTo(memoryStream);
                     buffer = memoryStream.ToArray();
                 }
             }
