@@ -1,5 +1,6 @@
 using System;
 using System.Text.Json;
+using System.Text.Json.Serialization;
 using System.Drawing;
 using System.Text;
 
@@ -57,8 +58,22 @@ namespace dalraRa.ReportingCoreBase
 
 			public class WebMapJsonExportOptions
 			{
+				[JsonConverter(typeof(FractionalIntConverter))]
 				public int dpi { get; set; }
 				public double[] outputSize { get; set; }
+			}
+		}
+
+		private class FractionalIntConverter : JsonConverter<int>
+		{
+			public override int Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options)
+			{
+				return (int)Math.Round(reader.GetDouble());
+			}
+
+			public override void Write(Utf8JsonWriter writer, int value, JsonSerializerOptions options)
+			{
+				writer.WriteNumberValue(value);
 			}
 		}
 	}
