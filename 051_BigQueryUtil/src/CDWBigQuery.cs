@@ -144,13 +144,14 @@ namespace BigQueryUtil
 
             try
             {
-                // A null projectId is passed to Create as an empty string. An empty string from
-                // the caller goes through the else branch.
+                // A null projectId is replaced by the platform's default project, or an empty
+                // string when none is known. An empty string from the caller goes through the
+                // else branch.
                 if (projectId == null)
 
                     //Second parameter should be a
                     //GoogleCredentials instance
-                    ClientBQ = BigQueryClient.Create(string.Empty, GoogleCredentialBQ);
+                    ClientBQ = BigQueryClient.Create(Platform.Instance().ProjectId ?? string.Empty, GoogleCredentialBQ);
 
                 else
                     //Second parameter should be a
@@ -267,7 +268,7 @@ namespace BigQueryUtil
 
             // FileMode.Open throws if the file is missing. The open sits outside the try, so that
             // exception reaches the caller instead of errorResult.
-            using (FileStream parquetStreamIn = File.Open(parquetFilePath, FileMode.Open))
+            using (FileStream parquetStreamIn = File.Open(parquetFilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 try
                 {
@@ -284,7 +285,7 @@ namespace BigQueryUtil
                         
                         // The first line is the main error. Each entry of Errors follows on its
                         // own line, so the main error can show up twice.
-                        errorResult = resultBQ.Status.ErrorResult.ToString();
+                        errorResult = resultBQ.Status.ErrorResult.Message;
 
                         foreach (ErrorProto er in resultBQ.Status.Errors)
                         {
