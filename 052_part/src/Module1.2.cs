@@ -538,7 +538,7 @@ internal partial class Module1
     /// including less, greater or null, counts as not equal here.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool BstrEquals(ATL.CComBSTR* self, ATL.CComBSTR* bstrSrc) => Module1.VarBstrCmp(*(char**) self, *(char**) bstrSrc, 1024U, 0U) != 1;
+    internal static unsafe bool BstrEquals(ATL.CComBSTR* self, ATL.CComBSTR* bstrSrc) => Module1.VarBstrCmp(*(char**) self, *(char**) bstrSrc, 1024U, 0U) == 1;
 
     /// <summary>
     /// Uppercases the string's own buffer using its stored length, and skips empty or null strings.
