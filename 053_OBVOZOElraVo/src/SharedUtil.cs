@@ -49,11 +49,13 @@ namespace OBVOZO.ElraVo
             var instance = sender as BindableRichTextBox;
             // The document is replaced each time a new list is bound, so the paragraph always
             // starts empty and the collection-change handler can cast the first block to a
-            // Paragraph. A null list makes the subscription throw, and an earlier list keeps its
-            // handler attached.
+            // Paragraph. The handler is detached from an earlier list and attached only to a
+            // non-null new list.
             instance.Document = new FlowDocument(new Paragraph());
-            (e.NewValue as ObservableCollection<Inline>).CollectionChanged +=
-                instance.InlineCollectionChanged;
+            if (e.OldValue is ObservableCollection<Inline> oldList)
+                oldList.CollectionChanged -= instance.InlineCollectionChanged;
+            if (e.NewValue is ObservableCollection<Inline> newList)
+                newList.CollectionChanged += instance.InlineCollectionChanged;
         }
 
         private void InlineCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
@@ -72,10 +74,16 @@ namespace OBVOZO.ElraVo
                     break;
 
                 case NotifyCollectionChangedAction.Remove:
-                    // Remove always drops the last inline, whatever index was removed, so the
-                    // paragraph matches the list only when items are removed from the end. Replace
-                    // and Move are not handled at all.
-                    paragraph.Inlines.Remove(paragraph.Inlines.LastInline);
+                    // Remove drops each removed inline from the paragraph. Replace and Move
+                    // rebuild the paragraph from the list.
+                    foreach (Inline removed in e.OldItems)
+                        paragraph.Inlines.Remove(removed);
+                    break;
+
+                case NotifyCollectionChangedAction.Replace:
+                case NotifyCollectionChangedAction.Move:
+                    paragraph.Inlines.Clear();
+                    paragraph.Inlines.AddRange((IEnumerable<Inline>)sender);
                     break;
 
                 case NotifyCollectionChangedAction.Reset:
@@ -137,18 +145,18 @@ namespace OBVOZO.ElraVo
         /// </summary>
         public bool Exist<T>(string dsname) where T : Definition
         {
-            // Lookups are ordinal and case-sensitive through List.Contains, so "Parcels" and
-            // "parcels" count as different names.
+            // Lookups ignore letter case, as geodatabase names do, so "Parcels" and
+            // "parcels" count as the same name.
             if (typeof(T) == typeof(RasterDatasetDefinition))
             {
-                if (_rdlist.Contains(dsname))
+                if (_rdlist.Contains(dsname, StringComparer.OrdinalIgnoreCase))
                 {
                     return true;
                 }
             }
             else if (typeof(T) == typeof(TableDefinition))
             {
-                if (_tbllist.Contains(dsname))
+                if (_tbllist.Contains(dsname, StringComparer.OrdinalIgnoreCase))
                 {
                     return true;
                 }
@@ -157,7 +165,7 @@ namespace OBVOZO.ElraVo
             {
                 // A feature dataset name is also checked against feature class names, because the
                 // two share one namespace in a geodatabase.
-                if (_fdslist.Contains(dsname) || _fclist.Contains(dsname))
+                if (_fdslist.Contains(dsname, StringComparer.OrdinalIgnoreCase) || _fclist.Contains(dsname, StringComparer.OrdinalIgnoreCase))
                 {
                     return true;
                 }
@@ -166,7 +174,7 @@ namespace OBVOZO.ElraVo
             {
                 // Any other definition type, including FeatureClassDefinition, falls through to
                 // the feature class list.
-                if (_fclist.Contains(dsname))
+                if (_fclist.Contains(dsname, StringComparer.OrdinalIgnoreCase))
                 {
                     return true;
                 }
