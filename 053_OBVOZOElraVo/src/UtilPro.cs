@@ -46,7 +46,7 @@ namespace OBVOZO.ElraVo
             //アクティブPane判定
             var ActivePane = FrameworkApplication.Panes.ActivePane;
             // An already active match returns true without calling Activate.
-            if (ActivePane != null && ActivePane is IMapPane && ((IMapPane)ActivePane).MapView.Map.Name == mapname)
+            if (ActivePane != null && ActivePane is IMapPane && ((IMapPane)ActivePane).MapView?.Map?.Name == mapname)
             {
                 return true;
             }
