@@ -95,13 +95,6 @@ namespace ArcGIS.Pro.Help
     /// </summary>
     public void SetCurrentAddress(Uri address)
     {
-      _currentAddress = address.AbsolutePath;
-      if (_currentAddress.Contains("%20"))
-      {
-        _currentAddress = _currentAddress.Replace("%20", " ");
-      }
-      Notify();
-
       try
       {
         _browser.Source = address;
@@ -109,8 +102,16 @@ namespace ArcGIS.Pro.Help
       catch (Exception e)
       {
         var msg = e.Message;
+        MessageBox.Show(msg);
+        return;
       }
 
+      _currentAddress = address.AbsolutePath;
+      if (_currentAddress.Contains("%20"))
+      {
+        _currentAddress = _currentAddress.Replace("%20", " ");
+      }
+      Notify();
     }
 
     public bool HasNote
