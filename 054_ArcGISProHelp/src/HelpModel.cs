@@ -290,8 +290,8 @@ namespace ArcGIS.Pro.Help
             {
                 // fix bug NIM066477           
                 string title = attr.Value.Trim();
-                // Collapses each pair of whitespace characters into a single space in one pass.
-                topic.Title = Regex.Replace(title, "\\s\\s", " ");
+                // Collapses each run of two or more whitespace characters into a single space.
+                topic.Title = Regex.Replace(title, "\\s{2,}", " ");
             }
 
             attr = element.Attribute(PathAttribute);
@@ -572,13 +572,13 @@ namespace ArcGIS.Pro.Help
         internal void MoveBookmark(Bookmark targetBookmark, Bookmark sourceBookmark)
         { 
             // The source is put at the target's old index, then its XML element is moved next to
-            // the target to match: after it when it ends up last, else before.
+            // the target to match: after it when it moved down the list, else before.
             var index = _bookmarks.IndexOf(sourceBookmark);
             var newIndex = _bookmarks.IndexOf(targetBookmark);
             _bookmarks.Remove(sourceBookmark);
             _bookmarks.Insert(newIndex, sourceBookmark);
             sourceBookmark.Element.Remove();
-            if (_bookmarks.Count - 1 == newIndex)
+            if (index < newIndex)
             {
                 targetBookmark.Element.AddAfterSelf(sourceBookmark.Element);
             }
