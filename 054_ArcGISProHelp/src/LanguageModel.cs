@@ -85,7 +85,13 @@ namespace ArcGIS.Pro.Help
 			try
 			{
 				if (!string.IsNullOrEmpty(cultureName))
-					ci = new CultureInfo(cultureName);
+				{
+					try
+					{
+						ci = new CultureInfo(cultureName);
+					}
+					catch (ArgumentException) { }
+				}
 
 				RequestedLanguage = ci.NativeName;
 
@@ -129,7 +135,10 @@ namespace ArcGIS.Pro.Help
 					Thread.CurrentThread.CurrentUICulture = ci;
 				}
 			}
-			catch { }
+			catch
+			{
+				return false;
+			}
 			return true;
 		}
 		private bool AreResourcesAvailable(LanguageRegistrySettings settings, CultureInfo ci)
@@ -354,9 +363,9 @@ namespace ArcGIS.Pro.Help
 			{
 				if (string.Compare(lpksetting.Name, ci.Name, true) == 0 || string.Compare(lpksetting.Name, ci.TwoLetterISOLanguageName, true) == 0)
 				{
-					// IsHelpOutOfDate is set true when the pack version equals the product's
+					// IsHelpOutOfDate is set true when the pack version differs from the product's
 					// LPVersion, and false otherwise.
-					if (lpksetting.LPVersion == settings.LPVersion)
+					if (lpksetting.LPVersion != settings.LPVersion)
 						IsHelpOutOfDate = true;
 					else
 						IsHelpOutOfDate = false;
