@@ -319,7 +319,7 @@ namespace ArcGIS.Pro.Help
 
         public bool CanExpand()
         {
-            if (SelectedItem.Children != null && SelectedItem.Children.Count > 0)
+            if (SelectedItem != null && SelectedItem.Children != null && SelectedItem.Children.Count > 0)
             {
                 return true;
             }
@@ -331,7 +331,7 @@ namespace ArcGIS.Pro.Help
 
         public bool CanPrint()
         {
-            if (this.SelectedItem is TopicViewModel)
+            if (this.SelectedItem is TopicViewModel || this.SelectedItem is BookViewModel)
             {
                 return true;
             }
@@ -477,7 +477,7 @@ namespace ArcGIS.Pro.Help
                 string relativePath;
                 string prefix = App.Local.HelpPath + "/";
 
-                if (string.IsNullOrEmpty(prefix))
+                if (string.IsNullOrEmpty(App.Local.HelpPath))
                 {
                     prefix = "pro-app/";
                 }
