@@ -60,7 +60,8 @@ namespace ArcGIS.Pro.Help
         try
         {
           d = FSDirectory.Open(_indexLocation);
-          b = DirectoryReader.Open(d) != null;
+          using (var r = DirectoryReader.Open(d))
+            b = r != null;
         }
         catch { }
         finally
@@ -301,7 +302,7 @@ namespace ArcGIS.Pro.Help
         // nothing is left.
         for (string text = SplitOnKeywords(searchText, phrases); !string.IsNullOrEmpty(text); text = SplitOnKeywords(text, phrases))
         { }
-        // An OR binds both sides: a phrase followed by an OR phrase becomes OR itself. For "a b OR
+        // An OR binds both sides: a phrase followed by an OR phrase becomes OR itself, unless it is a NOT phrase. For "a b OR
         // c" the phrases are "a b " and "c", and both end up SHOULD. Item2 instances are shared,
         // e.g. all words split from one chunk, so the change applies to every phrase holding that
         // instance.
@@ -310,7 +311,7 @@ namespace ArcGIS.Pro.Help
           if (phrases.Count > i + 1)
           {
             var t = phrases[i];
-            if (phrases[i+1].Item2.Type.Equals("OR"))
+            if (phrases[i+1].Item2.Type.Equals("OR") && !t.Item2.Type.Equals("NOT"))
               t.Item2.Type = "OR";
           }
         }
