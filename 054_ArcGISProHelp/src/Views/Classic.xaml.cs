@@ -20,8 +20,8 @@ namespace ArcGIS.Pro.Help.Views
         GridLength _lastWidth;
         RootViewModel _rootVM;
         /// <summary>
-        /// Set only when the scroll viewer is first found, so every later restore returns to that
-        /// same offset.
+        /// Recorded at each bring-into-view, so the restore returns to the offset held just
+        /// before it.
         /// </summary>
         double _treeViewHorizScrollPos = 0.0;
         bool _treeViewResetHorizScroll = false;
@@ -165,9 +165,11 @@ namespace ArcGIS.Pro.Help.Views
                 if (_treeViewScrollViewer != null)
                 {
                     _treeViewScrollViewer.ScrollChanged += TreeViewScrollViewerScrollChanged;
-                    _treeViewHorizScrollPos = _treeViewScrollViewer.HorizontalOffset;
                 }
             }
+
+            if (_treeViewScrollViewer != null)
+                _treeViewHorizScrollPos = _treeViewScrollViewer.HorizontalOffset;
 
             // Arms a single restore for the next ScrollChanged caused by this bring-into-view.
             _treeViewResetHorizScroll = true;
