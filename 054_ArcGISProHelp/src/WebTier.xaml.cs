@@ -143,7 +143,7 @@ namespace ArcGIS.Pro.Help
         {
             // ZoomFactor 1.25 shows as "125%"; the slider works in percent, not as a factor.
             double currentScale = webBrowser.ZoomFactor * 100;
-            _updatedFromWithin = true;
+            _updatedFromWithin = ScaleUI.Value != currentScale;
             string scaleString = String.Format(Thread.CurrentThread.CurrentUICulture, "{0:0}%", currentScale);
             ScaleText.Text = scaleString;
             ScaleUI.Value = currentScale;
@@ -261,7 +261,11 @@ namespace ArcGIS.Pro.Help
             foreach (string s in pages)
             {
                 _isPrinting = true;
-                webBrowser.Source = new Uri(s);
+                Uri pageUri = new Uri(s);
+                if (pageUri.Equals(webBrowser.Source))
+                    webBrowser.Reload();
+                else
+                    webBrowser.Source = pageUri;
                 while(_isPrinting)
                     DoEvents();
 
@@ -294,7 +298,7 @@ namespace ArcGIS.Pro.Help
                 file = file.Substring(ipos);
                 topic += file;
 
-                Process process = new Process();
+                using Process process = new Process();
                 process.StartInfo.UseShellExecute = false;
                 var ci = CultureInfo.CurrentUICulture;
                 var dir = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
