@@ -159,6 +159,7 @@ namespace ArcGIS.Pro.Help
                 ArcGIS.Desktop.Framework.Utilities.Broadcast.Publish(guid, 101, arg);
 
                 Current.Shutdown();
+                return;
             }
             //Create a broadcaster listener awaiting arguments from a second instance of the app.
 
