@@ -261,7 +261,7 @@ namespace ArcGIS.Desktop.Framework.Chat
 					// caller receives null.
 					Trace.WriteLine(ex.Message);
 					DialogManager.ShowMessageBox(Desktop.Framework.Properties.Resources.URLWarning, "",
-						 MessageBoxButton.OK, MessageBoxImage.Question); //Open failed!
+						 MessageBoxButton.OK, MessageBoxImage.Warning); //Open failed!
 					return null;
 				}
 			}
