@@ -137,7 +137,7 @@ namespace ArcGIS.Desktop.Framework.Controls
 							var txt = new TextBlock();
 							txt.TextWrapping = TextWrapping.Wrap;
 							txt.VerticalAlignment = VerticalAlignment.Top;
-							txt.Text = screenTip.CmdWrapper.Tooltip;
+							txt.Text = cmdWrapper.Tooltip;
 							//set up the image
 							var tooltipImg = new Image();
 							tooltipImg.Source = img;
