@@ -273,9 +273,18 @@ namespace ArcGIS.Desktop.Internal.Framework
       {
         // showPosition is in device pixels, and dividing by the owner's device scale turns it into
         // DIPs. Example: at 150% scaling M11 is 1.5, so X 1500 becomes Left 1000.
-        Matrix m = PresentationSource.FromVisual(dialog.Owner).CompositionTarget.TransformToDevice;
-        dialog.Left = showPosition.Value.X / m.M11;
-        dialog.Top = showPosition.Value.Y / m.M22;
+        PresentationSource source = dialog.Owner != null ? PresentationSource.FromVisual(dialog.Owner) : null;
+        if (source != null && source.CompositionTarget != null)
+        {
+          Matrix m = source.CompositionTarget.TransformToDevice;
+          dialog.Left = showPosition.Value.X / m.M11;
+          dialog.Top = showPosition.Value.Y / m.M22;
+        }
+        else
+        {
+          dialog.Left = showPosition.Value.X;
+          dialog.Top = showPosition.Value.Y;
+        }
       }
 
       // A position set in code turns off saved-position restore, so the restored position cannot
