@@ -22,6 +22,7 @@ namespace ArcGIS.Desktop.Framework
         /// </summary>
         protected internal override void OnPopup()
         {
+            _Sets.Clear();
             foreach (Registry.Record s in ((FrameworkApplication)System.Windows.Application.Current).DockPaneSets)
             {
                 Add(s.Caption, "", false, true);
