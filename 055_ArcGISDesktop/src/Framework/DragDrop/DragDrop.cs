@@ -1014,8 +1014,8 @@ namespace ArcGIS.Desktop.Framework.DragDrop
         }
 
         /// <summary>
-        /// Returns true also when no item matches. In OnDrop that ends the loop, so no later
-        /// handler and no catch-all handler runs for that drop.
+        /// Returns false when no item matches. In OnDrop the loop then goes on, so later handlers
+        /// and the catch-all handler can still take the drop.
         /// </summary>
         private static bool DropInternal(DropInfo dropInfo, DropHandler handler, List<DropDataItem> dataList)
         {
@@ -1027,7 +1027,7 @@ namespace ArcGIS.Desktop.Framework.DragDrop
             List<DropDataItem> matchingDataList = CreateMatchingDataList(dropInfo, handler, dataList);
             if (matchingDataList.Count == 0)
             {
-                return true;
+                return false;
             }
 
             // A Pane handler is activated once before its first drop. Other handlers get keyboard
