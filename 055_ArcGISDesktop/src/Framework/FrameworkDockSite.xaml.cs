@@ -135,8 +135,8 @@ namespace ArcGIS.Desktop.Framework
 			// wParam carries key state in the low word and the wheel delta in the high word;
 			// lParam carries x and y. The short casts restore the sign: a high word of 0xFF88
 			// gives a delta of -120.
-			short keyState = (short)Util.LOWORD((int)wParam);
-			short delta = (short)Util.HIWORD((int)wParam);
+			short keyState = (short)Util.LOWORD(unchecked((int)wParam.ToInt64()));
+			short delta = (short)Util.HIWORD(unchecked((int)wParam.ToInt64()));
 			short xPos = (short)Util.LOWORD((int)lParam);
 			short yPos = (short)Util.HIWORD((int)lParam);
 
