@@ -80,7 +80,6 @@ namespace ArcGIS.Desktop.Framework
           string commandName = hyperlinkUri.ToString().Substring(8);
 
           //command uses<command:x> => Notifications.OnHyperlinkCommand(x)
-          link.Click += (s, a) =>
           {
             foreach (Notification n in Notifications)
             {
@@ -90,18 +89,15 @@ namespace ArcGIS.Desktop.Framework
                 break;
               }
             }
-          };
+          }
         }
         else
         {
           //show the navigated page in the default browser
-          link.Click += (s, a) =>
+          System.Diagnostics.Process.Start(new ProcessStartInfo()
           {
-            System.Diagnostics.Process.Start(new ProcessStartInfo()
-            {
-              FileName = hyperlinkUri.ToString(), UseShellExecute = true 
-            });
-          };
+            FileName = hyperlinkUri.ToString(), UseShellExecute = true 
+          });
         }
       }
     }
