@@ -52,9 +52,10 @@ namespace ArcGIS.Desktop.Framework
 					{
 						foreach (var subOp in opAsComp.Operations)
 						{
-							if (predicate(operation))
+							if (predicate(subOp))
 							{
 								searchResult.Add(operation);
+								break;
 							}
 						}
 					}
@@ -110,9 +111,21 @@ namespace ArcGIS.Desktop.Framework
 			{
 				// Caps the list at 100. Example: pushing onto 100 entries makes 101, and the
 				// oldest, at the bottom, is unlinked to return to 100.
+				Operation dropped = null;
+				int droppedIndex = -1;
 				lock (this._lock)
 				{
-					this._operations.RemoveLast();
+					if (this._operations.Count > 100)
+					{
+						dropped = this._operations.Last.Value;
+						droppedIndex = this._operations.Count - 1;
+						dropped.Dispose();
+						this._operations.RemoveLast();
+					}
+				}
+				if (dropped != null && ItemsChanged != null)
+				{
+					this.ItemsChanged(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, dropped, droppedIndex));
 				}
 			}
 		}
@@ -127,9 +140,9 @@ namespace ArcGIS.Desktop.Framework
 
 			// First() throws InvalidOperationException on an empty list, so callers check Count
 			// first.
-			operation = this.First();
 			lock (this._lock)
 			{
+				operation = this._operations.First();
 				this._operations.RemoveFirst();
 			}
 
