@@ -800,23 +800,32 @@ namespace ArcGIS.Desktop.Framework
 				this._groupedOperations = new List<Operation>();
 			}
 
-			//do whatever we need to do
-			action?.Invoke();
-
-			if (stopGrouping)
+			try
 			{
-				StopGrouping(this._groupName);
+				//do whatever we need to do
+				action?.Invoke();
+			}
+			finally
+			{
+				if (stopGrouping)
+				{
+					StopGrouping(this._groupName);
 
-				// Reset so the next outermost call starts a fresh group.
-				this._isGrouping = false;
-				this._groupName = string.Empty;
-				this._groupedOperations = null;
+					// Reset so the next outermost call starts a fresh group.
+					this._isGrouping = false;
+					this._groupName = string.Empty;
+					this._groupedOperations = null;
+				}
 			}
 		}
     
 		private void StopGrouping(string name)
 		{
 			List<Operation> originalOpList = this._groupedOperations;
+			if (originalOpList == null || originalOpList.Count == 0)
+			{
+				return;
+			}
 
 			// When created, only one category(could be subcategory) is grouped into one main category.
 			// Undo can be further broken down by subcategory, if we just use plain name for both cat and sub cat,
