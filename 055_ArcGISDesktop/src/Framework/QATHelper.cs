@@ -168,8 +168,9 @@ namespace ArcGIS.Desktop.Framework
 					Properties.Settings.Default.Save();
 					CustomizationWriter.Save(_configPath);
 				}
-				catch (Exception)
+				catch (Exception ex)
 				{
+					EventLog.Write(EventLog.EventType.Error, ex.Message);
 				}
 			}
 			else
@@ -459,7 +460,7 @@ namespace ArcGIS.Desktop.Framework
 				}
 			}
 
-			if (qatElements != "empty")
+			if (!string.IsNullOrEmpty(qatElements) && qatElements != "empty")
 			{
 				string[] items = qatElements.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
 				// A saved list replaces whatever is already on the bar.
