@@ -36,7 +36,7 @@ namespace ArcGIS.Desktop.Framework
 					// other than a RichTextBox.
 					RichTextBox richTextBox = ((RichTextBox)obj);
 
-					string rtfText = GetDocumentRTF(richTextBox);
+					string rtfText = GetDocumentRTF(richTextBox) ?? string.Empty;
 
 					FlowDocument doc = new FlowDocument();
 					TextRange range = new TextRange(doc.ContentStart, doc.ContentEnd);
@@ -53,7 +53,7 @@ namespace ArcGIS.Desktop.Framework
 
 					richTextBox.Document = doc;
 
-					// The text is written back as XAML, not RTF. Setting it raises this callback
+					// The text is written back as RTF. Setting it raises this callback
 					// again, which builds a fresh document. The Document == doc test makes
 					// handlers of replaced documents do nothing.
 					range.Changed += delegate (object sender2, System.EventArgs e2)
@@ -61,7 +61,7 @@ namespace ArcGIS.Desktop.Framework
 						if (richTextBox.Document == doc)
 						{
 							MemoryStream buffer = new MemoryStream();
-							range.Save(buffer, DataFormats.Xaml);
+							range.Save(buffer, DataFormats.Rtf);
 							SetDocumentRTF(richTextBox,
 								Encoding.UTF8.GetString(buffer.ToArray()));
 						}
@@ -92,7 +92,7 @@ namespace ArcGIS.Desktop.Framework
         {
           RichTextBox richTextBox = ((RichTextBox)obj);
 
-          string xaml = GetDocumentXaml(richTextBox);
+          string xaml = GetDocumentXaml(richTextBox) ?? string.Empty;
 
           var stream = new MemoryStream(Encoding.UTF8.GetBytes(xaml));
           try
