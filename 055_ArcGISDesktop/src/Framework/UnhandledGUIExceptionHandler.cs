@@ -165,7 +165,7 @@ namespace ArcGIS.Desktop.Framework
           e.Handled = true;
           return;
         }
-        else if (objExceptionType == typeof(COMException) && (eSink.HResult == unchecked((int)0x800401D0) || e.Exception.HResult == unchecked((int)0x800401D1) || e.Exception.HResult == unchecked((int)0x800401D2) || e.Exception.HResult == unchecked((int)0x800401D3) || e.Exception.HResult == unchecked((int)0x800401D4)))
+        else if (objExceptionType == typeof(COMException) && (eSink.HResult == unchecked((int)0x800401D0) || eSink.HResult == unchecked((int)0x800401D1) || eSink.HResult == unchecked((int)0x800401D2) || eSink.HResult == unchecked((int)0x800401D3) || eSink.HResult == unchecked((int)0x800401D4)))
         {
           //Handle exceptions that pop-up when accessing the Clipboard. These exceptions are unavoidable because of underlying CLR issues in .Net 4.0 and
           //because multiple tools and plugins can access the Clipboard simultaneously. We trap the exceptions in one place here and inform the users using a
