@@ -625,7 +625,7 @@ namespace ArcGIS.Desktop.Framework.Utilities
 
 		public static void SetField(this object target, string property, object value)
 		{
-			Field(target, property).SetValue(target, value);
+			Field(target, property)?.SetValue(target, value);
 		}
 
 		public static object GetField(this object target, string name)
@@ -691,9 +691,9 @@ namespace ArcGIS.Desktop.Framework.Utilities
 		public static object Call(this object target, string methodName, params object[] paramenters)
 		{
 			// Parameter types come from the runtime type of each argument. For example, passing a
-			// string selects an overload taking string, not one taking object. Null is returned,
-			// and nothing is invoked, when no method matches.
-			return Method(target, methodName, paramenters.Select(i => i.GetType()).ToArray())
+			// string selects an overload taking string, not one taking object. A null argument is
+			// matched as object. Null is returned, and nothing is invoked, when no method matches.
+			return Method(target, methodName, paramenters.Select(i => i?.GetType() ?? typeof(object)).ToArray())
 				?.Invoke(target, paramenters);
 		}
 	}
