@@ -104,7 +104,7 @@ public static class FocusBehavior
 
 		// A disabled TextBox cannot take focus, so while flagged it is only scrolled into view.
 		if (frameworkElement is TextBox && !frameworkElement.IsEnabled &&
-			 (bool)frameworkElement.GetValue(IsFocusedProperty))
+			 ((bool?)frameworkElement.GetValue(IsFocusedProperty)).GetValueOrDefault())
 		{
 			frameworkElement.BringIntoView();
 			return;
