@@ -31,7 +31,7 @@ public class ShowToolTipIfTrimmingBehavior : Behavior<FrameworkElement>
 			fe.UpdateLayout();
 
 			fe.Measure(new Size(double.MaxValue, double.MaxValue));
-			ToolTipService.SetIsEnabled(fe, (fe.ActualWidth < fe.DesiredSize.Width));
+			ToolTipService.SetIsEnabled(fe, (fe.ActualWidth < fe.DesiredSize.Width - fe.Margin.Left - fe.Margin.Right));
 		}
 	}
 }
