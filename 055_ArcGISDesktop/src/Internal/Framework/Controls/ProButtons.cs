@@ -140,6 +140,8 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
 		{
 			base.OnMouseEnter(e);
 			isMouseInside = true;
+			if (_timer != null)
+				_timer.Stop();
 		}
 
 		protected override void OnMouseLeave(MouseEventArgs e)
