@@ -50,6 +50,7 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
             new PropertyMetadata(null));
 
 		private bool _marqueeRepaired = false;
+		private bool _fontHandlersAttached = true;
 		public bool GridClipboardCopyEnabled = true;
         /// <summary>
         /// Font family, font size and both height settings all schedule UpdateAppearanceChanges
@@ -60,20 +61,15 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
 		public ProFlexGrid() : base()
         {
             Loaded += OnProFlexGrid_Loaded;
+            Unloaded += OnProFlexGrid_Unloaded;
 
 			DependencyPropertyDescriptor
 			.FromProperty(Control.FontFamilyProperty, typeof(Control))
-			.AddValueChanged(this, (_, _) =>
-			{
-				DelayedUpdateAppearanceChanges();
-			});
+			.AddValueChanged(this, OnFontChanged);
 
 			DependencyPropertyDescriptor
 			.FromProperty(Control.FontSizeProperty, typeof(Control))
-			.AddValueChanged(this, (_, _) =>
-			{
-				DelayedUpdateAppearanceChanges();
-			});
+			.AddValueChanged(this, OnFontChanged);
 
 			this.AutomationEnabled = true; // set this to trigger the change so the automation peer is not null.
             this.MergeManager = new ProFlexGridMergeManager();
@@ -205,6 +201,36 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
         private void OnProFlexGrid_Loaded(object sender, RoutedEventArgs e)
         {
             SetBottomRightBorderColor();  //Set the background colour for the bottom right border
+
+            if (!_fontHandlersAttached)
+            {
+                _fontHandlersAttached = true;
+                DependencyPropertyDescriptor
+                    .FromProperty(Control.FontFamilyProperty, typeof(Control))
+                    .AddValueChanged(this, OnFontChanged);
+                DependencyPropertyDescriptor
+                    .FromProperty(Control.FontSizeProperty, typeof(Control))
+                    .AddValueChanged(this, OnFontChanged);
+                DelayedUpdateAppearanceChanges();
+            }
+        }
+
+        private void OnProFlexGrid_Unloaded(object sender, RoutedEventArgs e)
+        {
+            if (!_fontHandlersAttached)
+                return;
+            _fontHandlersAttached = false;
+            DependencyPropertyDescriptor
+                .FromProperty(Control.FontFamilyProperty, typeof(Control))
+                .RemoveValueChanged(this, OnFontChanged);
+            DependencyPropertyDescriptor
+                .FromProperty(Control.FontSizeProperty, typeof(Control))
+                .RemoveValueChanged(this, OnFontChanged);
+        }
+
+        private void OnFontChanged(object sender, EventArgs e)
+        {
+            DelayedUpdateAppearanceChanges();
         }
 
 		public override void OnApplyTemplate()
