@@ -70,6 +70,7 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
       if (e.NewValue is bool filterResults && filterResults)
       {
         // The drop-down hook is added only when filtering turns on.
+        searchableComboBox.DropDownOpened -= searchableComboBox.SearchableComboBox_DropDownOpened;
         searchableComboBox.DropDownOpened += searchableComboBox.SearchableComboBox_DropDownOpened;
       }
     }
@@ -103,7 +104,7 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
 
       // Clearing the filter first makes the saved index refer to the full list when it is restored
       // below.
-      if (FilterResults && Items.Filter != null && SelectedIndex < 0)
+      if (FilterResults && Items.Filter != null)
         Items.Filter = null;
 
       if (comboBox?.Template.FindName("PART_EditableTextBox", comboBox) is TextBox textBox)
@@ -144,6 +145,7 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
         }
         else
         {
+          _searchTimer.Restart();
           _searchString += text;
         }
 
@@ -210,17 +212,17 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
               case Key.Back:  // backspace key
                 {
                   e.Handled = true;
-                  // Removes the character before the selection start; at position 0 nothing is
-                  // removed.
-                  before = before.Substring(0, Math.Max(0, index - 1));
+                  // Removes the selection, or with none the character before the caret; at
+                  // position 0 nothing is removed.
+                  before = before.Substring(0, Math.Max(0, index - (length > 0 ? 0 : 1)));
                   textBox.Text = before + after;
-                  textBox.SelectionStart = Math.Max(0, index - 1);
+                  textBox.SelectionStart = Math.Max(0, index - (length > 0 ? 0 : 1));
                   break;
                 }
               case Key.Decimal: // this is the period found on the number pad
                 {
                   e.Handled = true;
-                  textBox.Text = before + " " + after;
+                  textBox.Text = before + "." + after;
                   textBox.SelectionStart = index + 1;
                   break;
                 }
