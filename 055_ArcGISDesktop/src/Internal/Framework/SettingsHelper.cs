@@ -42,7 +42,7 @@ namespace ArcGIS.Desktop.Internal.Framework
         }
 
         if (!haveHandle)
-          return false;
+          return f();
 
         object local_value = null;
         object admin_value = null;
@@ -173,7 +173,7 @@ namespace ArcGIS.Desktop.Internal.Framework
         }
 
         if (!haveHandle)
-          return false;
+          return f();
 
         object local_value = null;
         object admin_value = null;
