@@ -231,6 +231,7 @@ namespace ArcGIS.Desktop.DataReviewer
       Core.Events.ProjectSavingEvent.Unsubscribe(OnProjectSaving);
       ArcGIS.Desktop.Core.Events.ProjectClosedEvent.Unsubscribe(OnProjectClosed);
       ArcGIS.Desktop.Internal.Core.Events.MetadataEditEvent.Unsubscribe(OnMetadataEvent);
+      ArcGIS.Desktop.Core.Events.ProjectItemsChangedEvent.Unsubscribe(OnProjectItemChanged);
       ArcGIS.Desktop.Mapping.Events.LayersAddedEvent.Unsubscribe(OnLayersAdded);
       ArcGIS.Desktop.Mapping.Events.LayersRemovedEvent.Unsubscribe(OnLayersRemoved);
       ArcGIS.Desktop.Mapping.Events.ActiveMapViewChangedEvent.Unsubscribe(OnActiveMapViewChanged);
@@ -510,7 +511,7 @@ namespace ArcGIS.Desktop.DataReviewer
       if (!dlgVM.DialogResult ?? true)
         return;
 
-      var drProjectItem = CurrentModule.GetInternalReviewerProjectItem("SessionResources");
+      var drProjectItem = CurrentModule.GetInternalReviewerProjectItem("DataReviewerResources");
       if (drProjectItem is not null && drProjectItem.IsContainer)
       {
         foreach (var sessionRowItemVM in dlgVM.SelectedSessions)
@@ -1329,6 +1330,7 @@ namespace ArcGIS.Desktop.DataReviewer
       catch (Exception e)
       {
         var message = String.Format("Error: GPFunctionCallback({0}, {1}, {2})", name, o, e.Message);
+        Application.Current.Dispatcher.Invoke(() => ErrorHandlingUtilities.ShowError(DataReviewerRes.DataReviewer, Internal.Framework.Controls.MessageType.Error, e));
       }
     }
 
@@ -1413,7 +1415,7 @@ namespace ArcGIS.Desktop.DataReviewer
                 visualReviewErrorDescriptions.Select(x => (
                     (int)x.errorType,
                     x.description,
-                    x.errorType == (int)CIMVisualResultType.CustomError && x.isAdd
+                    !(x.errorType == (int)CIMVisualResultType.CustomError && x.isAdd)
                 )).ToList(),
                 first.description);
             }
@@ -1523,6 +1525,7 @@ namespace ArcGIS.Desktop.DataReviewer
       catch (Exception e)
       {
         var message = String.Format("Error: GPFunctionCallback({0}, {1}, {2})", name, o, e.Message);
+        Application.Current.Dispatcher.Invoke(() => ErrorHandlingUtilities.ShowError(DataReviewerRes.DataReviewer, Internal.Framework.Controls.MessageType.Error, e));
       }
     }
     /// <summary>
