@@ -232,6 +232,8 @@ namespace ArcGIS.Desktop.DataReviewer.ReviewerBatchJobs
                         DestinationWorkspaceName = value;
                         SetProperty(ref _destinationWorkspace, null, () => DestinationWorkspace);
                     }
+                    NotifyPropertyChanged(nameof(DestinationWorkspacePath));
+                    NotifyPropertyChanged(nameof(IsReady));
                 }
             }
         }
@@ -539,9 +541,9 @@ namespace ArcGIS.Desktop.DataReviewer.ReviewerBatchJobs
                         var name = datasetNode.SelectSingleNode("Name").InnerText;
                         // Selects only this dataset's conversions whose Success text is exactly
                         // "True". The match is case sensitive, unlike the case-insensitive check
-                        // used for the error list above. The dataset name is placed inside single
-                        // quotes in the XPath expression.
-                        var convertResults = summaryNode.SelectNodes("ConvertResult[DatasetName='" + name + "' and Success='True']").OfType<XmlElement>().ToArray();
+                        // used for the error list above. The dataset name is compared after the
+                        // XPath selection.
+                        var convertResults = summaryNode.SelectNodes("ConvertResult[Success='True']").OfType<XmlElement>().Where(c => c.SelectNodes("DatasetName").OfType<XmlNode>().Any(d => d.InnerText == name)).ToArray();
                         if (convertResults.Length > 0)
                         {
                             var shortFileName = Path.GetFileName(datasetNode.SelectSingleNode("File").InnerText);
