@@ -191,8 +191,8 @@ namespace ArcGIS.Desktop.DataReviewer
           return;
         }
 
-        // If children are not loaded, defaultItem stays null, so the assignment below clears
-        // DefaultSession rather than setting it.
+        // If children are not loaded, defaultItem stays null, so the assignment below uses the
+        // chosen session directly.
         DataReviewerSessionItem defaultItem = null;
         if (_blnChildrenLoaded)
         {
@@ -208,7 +208,7 @@ namespace ArcGIS.Desktop.DataReviewer
           ((IProjectItemEdit)defaultItem)?.SetDefault(true);
         }
 
-        DefaultSession = defaultItem?.Session;
+        DefaultSession = defaultItem?.Session ?? session;
 
         Project.Current.SetDirty(true);
       }
