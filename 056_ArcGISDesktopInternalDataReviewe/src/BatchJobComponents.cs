@@ -72,7 +72,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer
 
         public override string ToString()
         {
-            return this.IsValid.ToString() + "," + this.ValidationErrorMessage.ToString();
+            return this.IsValid.ToString() + "," + this.ValidationErrorMessage;
         }
 
         /// <summary>
@@ -81,7 +81,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer
         /// </summary>
         public override bool Equals(Object obj)
         {
-            if (this.IsValid == (obj as ValidationResult).IsValid && this.ValidationErrorMessage.Equals((obj as ValidationResult).ValidationErrorMessage)) 
+            if (obj is ValidationResult && this.IsValid == (obj as ValidationResult).IsValid && string.Equals(this.ValidationErrorMessage, (obj as ValidationResult).ValidationErrorMessage)) 
                 return true;
             return false;
         }
