@@ -93,7 +93,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.Controls
             _initialized = false;
             try
             {
-                FieldsCollection.Clear();
+                UpdateUIProperties(tempFieldsCollection);
                 CommonFieldsProperties = commonFieldProperties;
                 if (CommonFieldsProperties == null || CommonFieldsProperties.SourceTables == null || commonFieldProperties.SourceTables.Count < 1)
                 {
