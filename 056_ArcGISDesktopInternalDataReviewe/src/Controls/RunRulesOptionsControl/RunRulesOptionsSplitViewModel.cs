@@ -567,7 +567,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.Controls.RunRulesOptionsControl
         /// </summary>
         internal async Task RunRulesAsync()
         {
-            RunRulesOptions options = _runRulesOptions;
+            RunRulesOptions options = new RunRulesOptions(_runRulesOptions);
             bool includeLayers = false;
             if((options.RunRuleMode & ServiceContracts.runRulesMode.VisibleLayers) !=0)
             {
@@ -691,11 +691,13 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.Controls.RunRulesOptionsControl
                     disabledText = ArcGIS.Desktop.Internal.DataReviewer.LocalResources.ReviewerRulesRes.NoMapOrRulesForActiveMap;
                 }
             }
-            catch 
+            catch (Exception ex)
             {
+                Trace.WriteLine("--------> DataReviewer : SetMapRunRulesState method failed. Error : " + ex.Message);
+                FrameworkApplication.State.Deactivate("esri_datareviewer_RunRulesState");
+                disabledText = ArcGIS.Desktop.Internal.DataReviewer.LocalResources.ReviewerRulesRes.NoMapOrRulesForActiveMap;
             }
-            // Any failure is swallowed. The state keeps its last value, and the text is whatever
-            // was set before the failure, often empty.
+            // Any failure turns the state off and reports the map or rules text.
             return disabledText;
         }
 
