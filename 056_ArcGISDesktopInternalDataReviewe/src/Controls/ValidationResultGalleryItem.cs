@@ -140,10 +140,11 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.Controls
 		internal static async Task<bool> CancelExecution(ValidationResultGalleryItem item)
 		{
 			bool isCancelled = false;
+			ValidationResultsContracts.validationResultItemStatus previousStatus = item.ItemStatus;
 			try
 			{
-				// IsCancelled is set before any native call, so it is true even if the cancel
-				// request later fails.
+				// IsCancelled is set before any native call, and is cleared again if the cancel
+				// request throws before it completes.
 				item.IsCancelled = true;
 				// If the status is queued when cancel is clicked, update the status to Cancelled and refresh the notification
 				if (item.ItemStatus == ValidationResultsContracts.validationResultItemStatus.Queued 
@@ -183,6 +184,12 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.Controls
 			{
 				// Any exception returns whatever result was obtained before the failure, false if
 				// the native call never completed.
+				System.Diagnostics.Trace.TraceError(ex.ToString());
+				if (!isCancelled)
+				{
+					item.IsCancelled = false;
+					item.ItemStatus = previousStatus;
+				}
 				return isCancelled;
 			}
 			return isCancelled;
