@@ -339,7 +339,12 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.Controls
       {
         // Cancels every run, then empties the full history.
         DataReviewerModule.CancelAllRunCheck();
-        _allValidationResults.Clear();
+        lock (_validationResultGalleries)
+        {
+          _allValidationResults.Clear();
+          _validationResultGalleries.Clear();
+        }
+        NotifyPropertyChanged(nameof(ValidationIsBusy));
       });
     }
 
