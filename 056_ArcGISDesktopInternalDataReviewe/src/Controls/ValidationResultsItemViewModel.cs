@@ -365,15 +365,15 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.Controls
 			{
 				var runRuleItem = item as ValidationResultGalleryItem;
 				// currentMap is captured once, when the drop-down opens. If no map is active,
-				// evaluating the filter throws.
-				return (runRuleItem.SourceMap.URI == currentMap.URI);
+				// no item matches.
+				return (runRuleItem.SourceMap.URI == currentMap?.URI);
 			};
 
 			// Remove the warning from the button
 			LargeImage = Application.Current.Resources["Geodatabase32"] as System.Windows.Media.ImageSource;
 
 			// Remove highlight from the gallery items once the drop down is opened
-			var openedItems = _itemCollection.Where(x => x.SourceMap.URI == currentMap.URI && 
+			var openedItems = _itemCollection.Where(x => x.SourceMap.URI == currentMap?.URI && 
 				(x.ItemStatus == ValidationResultsContracts.validationResultItemStatus.Completed ||
 				x.ItemStatus == ValidationResultsContracts.validationResultItemStatus.CompletedWithResults ||
 				x.ItemStatus == ValidationResultsContracts.validationResultItemStatus.Cancelled)).ToList();
