@@ -98,9 +98,11 @@ namespace ArcGIS.Desktop.Internal.DataReviewer
                 var result = await OpenReviewerRule(runGalleryItem, checkParameters, layerInfo.URI, checkName: checkName);
                 return result;
             }
-            catch
+            catch (Exception e)
             {
-                return new AIFunctionError("Could not Open Polygon gap is sliver check.", string.Empty);
+                var errMsg = $"Could not Open Polygon gap is sliver check: {e.Message}";
+                Mapping.Utilities.LogWarning(errMsg, false);
+                return new AIFunctionError(errMsg, string.Empty);
             }
         }
 
@@ -842,6 +844,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer
                  * Make predictions of what rules types should be ran on a particular layer based on its schmea properties.
                  */
                 predictResult = await AIUtilities.PredictDataQualityRulesAsync(layer, layerInfo.PositionInTableOfContents.ToString(), layerSchemaInfo, userRequest, conversationId, endUserLogs: true);
+                if (predictResult is AIFunctionError) return predictResult;
 
                 // The prediction result is a map keyed by layer id, then by section name. Only the
                 // "predicted_rules" section of the requested layer is kept; other keys are
