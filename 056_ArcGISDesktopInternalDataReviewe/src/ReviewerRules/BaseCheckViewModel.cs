@@ -546,9 +546,6 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
         {
             try
             {
-                // The flag is cleared before the tool runs, so a later MapViewChanged may queue
-                // another count while this one is still running.
-                Volatile.Write(ref _getcount_in_progress, 0);
                 var getCountResult = await Geoprocessing.ExecuteToolAsync(
                     "management.GetCount",
                     new List<string> { SelectedMapLayer.URI }
@@ -572,6 +569,12 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
             catch
             {
                 ShowIsUseSelection = false;
+            }
+            finally
+            {
+                // The flag is cleared once this count finishes, so a later MapViewChanged can
+                // queue another count.
+                Volatile.Write(ref _getcount_in_progress, 0);
             }
         }
     }
