@@ -311,6 +311,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
                         await LoadAvailableChecks();
                         await RemoveIncompatibleChecks();
                         UpdateCompositeChecks();
+                        UpdateCompositeCheckParameters();
                         NotifyPropertyChanged(@"DataChecks");
                         NotifyErrorChanged();
                         break;
@@ -365,6 +366,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
                 }
                 if (remove)
                 {
+                    DataChecks[ind].CompositeCheckModel.PropertyChanged -= DataChecks[ind].OnCheckErrorChanged;
                     DataChecks.RemoveAt(ind);
                 }
             }
