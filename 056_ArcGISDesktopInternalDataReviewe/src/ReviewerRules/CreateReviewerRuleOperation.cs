@@ -33,7 +33,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
       // The delete helper takes a list, so the single rule is wrapped in one.
       List<BaseReviewerValidationRule> _reviewerRules = new List<BaseReviewerValidationRule>();
       _reviewerRules.Add(_reviewerRule);
-      ReviewerRulesUtilities.DeleteRulesFromActivePane(_reviewerRules);
+      await ReviewerRulesUtilities.DeleteRulesFromActivePane(_reviewerRules);
     }
 
     protected override async Task RedoAsync()
@@ -84,6 +84,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
       catch (Exception ex)
       {
         Trace.WriteLine("--------> CreateReviewerRuleOperation::DoAsync encountered error: " + ex.Message);
+        throw;
       }
     } 
     #endregion
