@@ -395,8 +395,11 @@ internal class DifferentZIntersectionCheckViewModel : BaseCheckViewModel, IRevie
                 // one, so the tolerance keeps the same length and only its number changes. The
                 // fields are written directly rather than through the bound setters, so the
                 // parameters are saved and HasError is raised once instead of three times.
-                _toleranceLowerBound = SelectedLinearUnit.ConvertFromBase(origLinear.ConvertToBase(_toleranceLowerBound));
-                _toleranceUpperBound = SelectedLinearUnit.ConvertFromBase(origLinear.ConvertToBase(_toleranceUpperBound));
+                if (origLinear != null && SelectedLinearUnit != null)
+                {
+                    _toleranceLowerBound = SelectedLinearUnit.ConvertFromBase(origLinear.ConvertToBase(_toleranceLowerBound));
+                    _toleranceUpperBound = SelectedLinearUnit.ConvertFromBase(origLinear.ConvertToBase(_toleranceUpperBound));
+                }
                 SetCheckParameters();
                 NotifyPropertyChanged("ToleranceLowerBound");
                 NotifyPropertyChanged("ToleranceUpperBound");
