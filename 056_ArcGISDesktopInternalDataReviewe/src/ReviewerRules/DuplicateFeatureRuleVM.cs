@@ -129,6 +129,8 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
       }
       set
       {
+        if (_selectedSecondaryMapLayer != null)
+          _selectedSecondaryMapLayer.PropertyChanged -= SelectedSecondaryLayer_PropertyChanged;
         _selectedSecondaryMapLayer = value;
         NotifyPropertyChanged("SelectedSecondaryLayer");
       }
@@ -158,7 +160,12 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
         // Turning the option off clears the selected field names, which flows back to
         // FieldsToCompare through OnFieldChanged.
         if (!_hasFieldsToCompare)
-          FieldProperties.SelectedFieldNames = new string[] { };
+        {
+          if (FieldProperties != null)
+            FieldProperties.SelectedFieldNames = new string[] { };
+          else
+            FieldsToCompare = new string[] { };
+        }
         NotifyPropertyChanged("HasFieldsToCompare");
       }
     }
@@ -170,9 +177,8 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
       else
       {
         DuplicateFeatureRuleVM rev = other as DuplicateFeatureRuleVM;
-        // Field arrays and tags are compared by reference, so equal contents held in different
-        // arrays give 1.
-        if (this.Title == rev.Title && this.Notes == rev.Notes && this.Severity == rev.Severity && this.FieldsToCompare == rev.FieldsToCompare && this.Tags == rev.Tags)
+        // The compare-field lists are compared by their contents, in order.
+        if (this.Title == rev.Title && this.Notes == rev.Notes && this.Severity == rev.Severity && SameFields(this.FieldsToCompare, rev.FieldsToCompare) && this.Tags == rev.Tags)
         {
           if (this.SelectedSecondaryLayer?.ReviewerMapMember.URI == rev.SelectedSecondaryLayer?.ReviewerMapMember.URI)
           {
@@ -582,6 +588,13 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
     private void UpdateFieldsToCompare(FieldsProperties newProp)
     {
       FieldsToCompare = newProp.SelectedFieldNames;
+    }
+
+    private static bool SameFields(string[] a, string[] b)
+    {
+      if (a == null || b == null)
+        return a == b;
+      return a.SequenceEqual(b);
     }
     #endregion
   }
