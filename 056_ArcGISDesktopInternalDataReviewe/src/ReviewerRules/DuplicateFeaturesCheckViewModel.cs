@@ -570,8 +570,9 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 
             FieldsToIgnore = await QueuedTask.Run(() =>
             {
-                var secondarySystemFields = ReviewerRulesUtilities.GetSystemFields(
-                    (secondaryFeatureLayer.GetTable() as FeatureClass).GetDefinition());
+                using var secondaryTable = secondaryFeatureLayer.GetTable();
+                using var secondaryDefinition = (secondaryTable as FeatureClass).GetDefinition();
+                var secondarySystemFields = ReviewerRulesUtilities.GetSystemFields(secondaryDefinition);
                 var secondaryFields = secondaryFeatureLayer.GetFieldDescriptions()
                     .Where(x =>
                     {
@@ -603,8 +604,9 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
                     return new List<SelectableViewModel>();
                 }
 
-                var primarySystemFields = ReviewerRulesUtilities.GetSystemFields(
-                    (primaryFeatureLayer.GetTable() as FeatureClass).GetDefinition());
+                using var primaryTable = primaryFeatureLayer.GetTable();
+                using var primaryDefinition = (primaryTable as FeatureClass).GetDefinition();
+                var primarySystemFields = ReviewerRulesUtilities.GetSystemFields(primaryDefinition);
                 // A primary field is offered only when it is writable, is not a system field, and
                 // has a secondary field with the same name (case-insensitive) and the same type.
                 return primaryFeatureLayer.GetFieldDescriptions()
