@@ -38,9 +38,11 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
       : base(rule,  ReviewerRuleType.DuplicateVertex ,mapView)
     {
       var unit = CheckParameters.GetValueOrDefault("unit", "meter");
-      // An unknown unit key leaves no unit selected, and MinXYTolerance then has no unit to
+      // An unknown unit key falls back to meters, so MinXYTolerance always has a unit to
       // convert with.
-      _selectedLinearUnit = ReviewerRulesUtilities.LinearUnits.FirstOrDefault(x => Equals(x?.Key, unit));
+      _selectedLinearUnit = ReviewerRulesUtilities.LinearUnits.FirstOrDefault(x => Equals(x?.Key, unit))
+        ?? ReviewerRulesUtilities.LinearUnits.FirstOrDefault(x => Equals(x?.Key, "meter"))
+        ?? ReviewerRulesUtilities.LinearUnits.FirstOrDefault(x => x != null);
 
       // Commas are turned into dots and parsed with the invariant culture, so "0,5" and "0.5" both
       // give 0.5; a negative value leaves no tolerance.
