@@ -281,7 +281,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
       new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Journal, OnSelectedItemChanged));
 
     public static readonly DependencyProperty EnableItemSelectionProperty = DependencyProperty.Register(
-      " EnableItemSelection",
+      nameof(EnableItemSelection),
       typeof(bool),
       typeof(EvaluateCheckParametersView),
       new FrameworkPropertyMetadata(true, FrameworkPropertyMetadataOptions.Journal));
