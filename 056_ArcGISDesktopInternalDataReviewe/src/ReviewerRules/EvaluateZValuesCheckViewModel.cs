@@ -83,22 +83,22 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
         public double ValueLimit
         {
             // With feet selected, 3.048 m in the field reads as 10.
-            get => _selectedUnit.ConvertFromBase(_valueLimitMeters);
-            set => SetProperty(ref _valueLimitMeters, _selectedUnit.ConvertToBase(value), nameof(ValueLimit));
+            get => _selectedUnit?.ConvertFromBase(_valueLimitMeters) ?? _valueLimitMeters;
+            set => SetProperty(ref _valueLimitMeters, _selectedUnit?.ConvertToBase(value) ?? value, nameof(ValueLimit));
         }
 
         private double _upperLimitMeters;
         public double UpperLimit
         {
-            get => _selectedUnit.ConvertFromBase(_upperLimitMeters);
-            set => SetProperty(ref _upperLimitMeters, _selectedUnit.ConvertToBase(value), nameof(UpperLimit));
+            get => _selectedUnit?.ConvertFromBase(_upperLimitMeters) ?? _upperLimitMeters;
+            set => SetProperty(ref _upperLimitMeters, _selectedUnit?.ConvertToBase(value) ?? value, nameof(UpperLimit));
         }
 
         private double _lowerLimitMeters;
         public double LowerLimit
         {
-            get => _selectedUnit.ConvertFromBase(_lowerLimitMeters);
-            set => SetProperty(ref _lowerLimitMeters, _selectedUnit.ConvertToBase(value), nameof(LowerLimit));
+            get => _selectedUnit?.ConvertFromBase(_lowerLimitMeters) ?? _lowerLimitMeters;
+            set => SetProperty(ref _lowerLimitMeters, _selectedUnit?.ConvertToBase(value) ?? value, nameof(LowerLimit));
         }
 
         private bool _evaluationGoalHasError;
@@ -130,7 +130,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 
             // Replacing comma with dot lets a value stored as "1,5" parse as 1.5; if parsing fails
             // the limit stays 0.
-            if (double.TryParse(CheckParameters.GetValueOrDefault("elevationvaluelimit")?.Replace(',', '.'), out double valueLimit))
+            if (double.TryParse(CheckParameters.GetValueOrDefault("elevationvaluelimit")?.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out double valueLimit))
             {
                 _valueLimitMeters = _selectedUnit.ConvertToBase(valueLimit);
             }
@@ -138,13 +138,13 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
             // was missing or unreadable.
             CheckParameters["elevationvaluelimit"] = ValueLimit.ToString(CultureInfo.InvariantCulture);
 
-            if (double.TryParse(CheckParameters.GetValueOrDefault("elevationupperlimit")?.Replace(',', '.'), out double upperLimit))
+            if (double.TryParse(CheckParameters.GetValueOrDefault("elevationupperlimit")?.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out double upperLimit))
             {
                 _upperLimitMeters = _selectedUnit.ConvertToBase(upperLimit);
             }
             CheckParameters["elevationupperlimit"] = UpperLimit.ToString(CultureInfo.InvariantCulture);
 
-            if (double.TryParse(CheckParameters.GetValueOrDefault("elevationlowerlimit")?.Replace(',', '.'), out double lowerLimit))
+            if (double.TryParse(CheckParameters.GetValueOrDefault("elevationlowerlimit")?.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out double lowerLimit))
             {
                 _lowerLimitMeters = _selectedUnit.ConvertToBase(lowerLimit);
             }
