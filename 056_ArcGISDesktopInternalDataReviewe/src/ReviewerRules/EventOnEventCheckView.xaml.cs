@@ -15,12 +15,21 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 	  public EventOnEventCheckView()
 	  {
 		  Loaded += EventOnEventCheckView_Loaded;
+		  Unloaded += EventOnEventCheckView_Unloaded;
+		}
+
+		private void EventOnEventCheckView_Unloaded(object sender, RoutedEventArgs e)
+		{
+			if (_ruleVM != null)
+				_ruleVM.PropertyChanged -= RuleVM_PropertyChanged;
 		}
 
 		private void EventOnEventCheckView_Loaded(object sender, RoutedEventArgs e)
 		{
 			// DataContext is read here rather than in the constructor because it is only inherited
 			// once the view is loaded; a view without the rule VM builds its layout at once.
+			if (_ruleVM != null)
+				_ruleVM.PropertyChanged -= RuleVM_PropertyChanged;
 			_ruleVM = DataContext as EventOnEventRuleVM;
 			if (_ruleVM != null)
 			{
