@@ -611,7 +611,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
                                 {
                                     // Defaults are applied only if the connection resolves to a
                                     // feature class. Metadata values that are empty are ignored.
-                                    ArcGIS.Core.Data.FeatureClass selectedEventSourceFC = ReviewerUtils.GetFeatureClass(strConnectionXML);
+                                    using (ArcGIS.Core.Data.FeatureClass selectedEventSourceFC = ReviewerUtils.GetFeatureClass(strConnectionXML))
                                     if (selectedEventSourceFC != null)
                                     {
                                         if (!String.IsNullOrEmpty(tableInfo.RouteIDFieldName) && elVM.SelectedRouteIDField != tableInfo.RouteIDFieldName)
@@ -681,7 +681,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
                                 //Handle case when we add another route layer, but the overall rule has not been saved
                                 if (string.IsNullOrEmpty(routeLayerVM.SelectedRouteIDField) && firstSelectedRouteFCConnection != null)
                                 {
-                                    ArcGIS.Core.Data.FeatureClass selectedRouteSourceFC = ReviewerUtils.GetFeatureClass(strConnectionXML);
+                                    using (ArcGIS.Core.Data.FeatureClass selectedRouteSourceFC = ReviewerUtils.GetFeatureClass(strConnectionXML))
                                     if (selectedRouteSourceFC != null)
                                     {
                                         if (!String.IsNullOrEmpty(tableInfo.RouteIDFieldName) && routeLayerVM.SelectedRouteIDField != tableInfo.RouteIDFieldName)
