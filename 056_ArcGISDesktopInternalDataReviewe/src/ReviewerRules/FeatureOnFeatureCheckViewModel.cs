@@ -162,9 +162,9 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 			CheckParameters.TryGetValue("customrelation", out _de9IMText);
 			if (double.TryParse(CheckParameters.GetValueOrDefault("tolerance"), out double d))
 			{
-				// A parsed value below -1 loads as no tolerance. Any other value, including -1 and
-				// 0, is kept here; the Intersects-with-0 case is cleared further down.
-				_tolerance = d < -1 ? null : d;
+				// A negative parsed value, including -1, loads as no tolerance. Any other value,
+				// including 0, is kept here; the Intersects-with-0 case is cleared further down.
+				_tolerance = d < 0 ? null : d;
 			}
 
 			string unit = CheckParameters.GetValueOrDefault("unit");
@@ -620,7 +620,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 
 				if (isSetProperty)
 				{
-					if (_tolerance != null)
+					if (_tolerance != null && oldUnit != null)
 					{
 						// The old value is converted to the base unit and then into the new unit,
 						// e.g. 1 foot becomes 0.3048 meters. The backing field is written directly
@@ -670,10 +670,8 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 					}
 				}
 
-				// The change is raised under the name "Filter" rather than AttributeFilter.
-				// Bindings that listen for AttributeFilter are reached only through the error
-				// handler and the explicit notifications.
-				if (SetProperty(ref _attributeFilter, value, "Filter") && _attributeFilter.IsComparisonExpressionError == false)
+				// The change is raised under the name AttributeFilter.
+				if (SetProperty(ref _attributeFilter, value, nameof(AttributeFilter)) && _attributeFilter.IsComparisonExpressionError == false)
 				{
 					AttributeFilterText = _attributeFilter.Text;
 				}
@@ -819,11 +817,11 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 						!ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules.ReviewerUtils.InputFilterHasInvalidFieldType(_secondaryFilter, false) &&
 						!ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules.ReviewerUtils.InputFilterHasInvalidFieldType(_attributeFilter, false))
 				{
-					// For Intersects, a tolerance is optional, but one that is set must not be
-					// below the layer's XY tolerance.
+					// For Intersects, a tolerance is optional, but one that is set with a unit must
+					// not be below the layer's XY tolerance.
 					if (SpatialRelationship == esriSpatialRelEnum.esriSpatialRelIntersects)
 					{
-						if (Tolerance != null)
+						if (Tolerance != null && SelectedUnit != null)
 						{
 							return Tolerance.Value < MinTolerance;
 						}
@@ -914,7 +912,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 				if (columnName == nameof(Tolerance))
 				{
 					if (SpatialRelationship == esriSpatialRelEnum.esriSpatialRelIntersects && 
-						Tolerance != null && 
+						Tolerance != null && SelectedUnit != null &&
 						Tolerance.Value < MinTolerance)
 					{
 						return string.Format(LocalResources.ReviewerRulesRes.AdjacentVertexElevationChangeToleranceControlMessage, MinTolerance);
