@@ -21,6 +21,15 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
             : base()
         {
             Loaded += FeatureonFeatureCheckView_Loaded;
+            Unloaded += FeatureonFeatureCheckView_Unloaded;
+        }
+
+        private void FeatureonFeatureCheckView_Unloaded(object sender, RoutedEventArgs e)
+        {
+            if (_ruleVM != null)
+            {
+                _ruleVM.PropertyChanged -= FeatureOnFeatureRuleVM_PropertyChanged;
+            }
         }
 
         /// <summary>
@@ -39,6 +48,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
                 }
                 // Subscribed even when already selected, so an unselected rule can build its
                 // layout later when it becomes selected.
+                _ruleVM.PropertyChanged -= FeatureOnFeatureRuleVM_PropertyChanged;
                 _ruleVM.PropertyChanged += FeatureOnFeatureRuleVM_PropertyChanged;
             }
             else
@@ -60,11 +70,13 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
                 _guiInitialized = true;
                 // Only this path starts the expression builder; a rule already selected on load
                 // builds its layout but not the builder.
-                var initTask = Task.Factory.StartNew(async () =>
+                var ruleVM = _ruleVM;
+                var initTask = Task.Run(async () =>
                      {
-                         await _ruleVM.InitExpressionBuilder();
+                         await ruleVM.InitExpressionBuilder();
                          return;
                      });
+                Utilities.Utilities.SafeNotAwait(initTask);
             }
         }
     }
