@@ -224,7 +224,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 				{
 					// Changing the unit leaves the meter value alone, so MinTolerance and
 					// Tolerance must be re-raised to show the converted numbers.
-					CheckParameters["unit"] = _selectedUnitVM.Key ?? "";
+					CheckParameters["unit"] = _selectedUnitVM?.Key ?? "";
 					NotifyPropertyChanged(nameof(MinTolerance));
 					NotifyPropertyChanged(nameof(Tolerance));
 					NotifyPropertyChanged(nameof(HasError));
