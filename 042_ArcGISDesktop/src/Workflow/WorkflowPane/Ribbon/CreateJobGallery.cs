@@ -244,6 +244,10 @@ namespace ArcGIS.Desktop.Workflow.WorkflowPane.Ribbon
                             {
                                 DialogHelper.ShowDialog(Properties.Resources.Error, ex.Message, MessageType.Error);
                             }
+                            catch (Exception ex)
+                            {
+                                DialogHelper.ShowDialog(Properties.Resources.Error, ex.Message, MessageType.Error);
+                            }
                         };
                 }
 
