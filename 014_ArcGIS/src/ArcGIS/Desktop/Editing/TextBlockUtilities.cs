@@ -72,7 +72,7 @@ namespace ArcGIS.Desktop.Editing
 				// width of 120 against an actual width of 80 means the text is trimmed.
 				textBlock.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
 				// A null tooltip removes any earlier one once the text fits again.
-				ToolTipService.SetToolTip(textBlock, (textBlock.ActualWidth < textBlock.DesiredSize.Width || IsMultiLineText(textBlock.Text)) ? textBlock.Text : null);
+				ToolTipService.SetToolTip(textBlock, (textBlock.ActualWidth < textBlock.DesiredSize.Width - textBlock.Margin.Left - textBlock.Margin.Right || IsMultiLineText(textBlock.Text)) ? textBlock.Text : null);
 			}
 		}
 
