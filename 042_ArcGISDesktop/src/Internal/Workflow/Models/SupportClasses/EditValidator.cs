@@ -49,6 +49,10 @@ namespace ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses
         private Tuple<long, string> lastCreatedFeature = null;
 
         private Dictionary<string, Polygon> cachedMapAOIs = new Dictionary<string, Polygon>();
+        /// <summary>
+        /// Counts AOI requests, so only the latest one may set the current map and AOI.
+        /// </summary>
+        private int cacheRequestID = 0;
         private Dictionary<string, Dictionary<long, List<string>>> lastSelectedFeatures = new Dictionary<string, Dictionary<long, List<string>>>();
 
         private WeakReference<WorkflowConnectionInternal> connection;
@@ -435,6 +439,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses
         {
             // this method run on UI. Assumming that there's a current edit view open,
             // the map URI/AOI should already be cached.
+            cacheRequestID++;
 
             if (map == null || string.IsNullOrEmpty(map.URI))
             {
@@ -469,6 +474,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses
 
         private async void CacheAreaOfInterest(Map map)
         {
+            int requestID = ++cacheRequestID;
             if (map == null || string.IsNullOrEmpty(map.URI))
             {
                 // Map is empty, so clear the cached map uri and aoi extent
@@ -529,8 +535,15 @@ namespace ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses
                 }
             } 
 
-            // This runs after the awaits, so a pane change during loading can be overwritten by
-            // this map's AOI. A null AOI is cached too, which stops the lookup from being repeated
+            if (requestID != cacheRequestID)
+            {
+                // another map is current now, so only cache for lookup
+                cachedMapAOIs[map.URI] = aoi;
+                return;
+            }
+
+            // This runs after the awaits; a pane change during loading made a newer request, so
+            // this one returned above. A null AOI is cached too, which stops the lookup from being repeated
             // for this map.
             mapURI = map.URI;
             aoiExtent = aoi;
@@ -828,6 +841,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses
                                         lastSelectionItem.Add(oid, new List<string>() { feature.GetTable().GetName() });
                                     }
                                 }
+                                feature?.Dispose();
                             }
                         }
                     }

@@ -259,6 +259,10 @@ namespace ArcGIS.Desktop.Internal.Workflow.WorkflowPane.Ribbon
                         {
                             DialogHelper.ShowDialog(Resources.Error, e.Message, MessageType.Error);
                         }
+                        catch (Exception e)
+                        {
+                            DialogHelper.ShowDialog(Resources.Error, e.Message, MessageType.Error);
+                        }
                     });
                 }
 

@@ -12,6 +12,8 @@ namespace ArcGIS.Desktop.Internal.Workflow.WorkflowPane.Ribbon
 {
     internal class TakeJobsOfflineButton : Button
     {
+        private ConfigurationManager _subscribedManager;
+
         public TakeJobsOfflineButton()
         {
             try
@@ -24,17 +26,21 @@ namespace ArcGIS.Desktop.Internal.Workflow.WorkflowPane.Ribbon
             WorkflowModule.Current.ConnectionChanged += (s, e) =>
                 {
                     Update();
-                    // A new UserUpdated handler is added on each connection change. Earlier
-                    // handlers are never removed.
-                    WorkflowModule.GetManager<ConfigurationManager>(WorkflowModule.Path).UserUpdated 
-                    += (s2, e2) => { Update(); };
+                    // A UserUpdated handler is added only once per configuration manager.
+                    var manager = WorkflowModule.GetManager<ConfigurationManager>(WorkflowModule.Path);
+                    if (manager != _subscribedManager)
+                    {
+                        manager.UserUpdated += (s2, e2) => { Update(); };
+                        _subscribedManager = manager;
+                    }
                 };
 
             if (WorkflowModule.IsConnected)
             {
                 // Subscribes here only when already connected. Later connections subscribe through
                 // the handler above.
-                WorkflowModule.GetManager<ConfigurationManager>(WorkflowModule.Path).UserUpdated += (s, e) => { Update(); };
+                _subscribedManager = WorkflowModule.GetManager<ConfigurationManager>(WorkflowModule.Path);
+                _subscribedManager.UserUpdated += (s, e) => { Update(); };
             }
         }
 
