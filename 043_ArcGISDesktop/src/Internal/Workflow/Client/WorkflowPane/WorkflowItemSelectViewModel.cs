@@ -187,9 +187,10 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.WorkflowPane
 
         private async Task SetPortalSelectInfo(string portal, string itemId)
         {
-            // The setter starts its own load, so the items are loaded twice; this awaited call
+            // The setter's own load is skipped, so the items are loaded once; this awaited call
             // makes sure WorkflowItems is filled before matching.
-            SelectedPortal = portal;
+            SetProperty(ref selectedPortal, portal, () => SelectedPortal);
+            WorkflowClientModule.SetLastOpenedPortal(selectedPortal);
             await SetupWorkflowItems(portal);
             IEnumerable<PortalWorkflowItem> matchingItems = WorkflowItems.Where(item => item.ID == itemId);
             // Selects an item only when exactly one has the ID; for zero or duplicate matches the

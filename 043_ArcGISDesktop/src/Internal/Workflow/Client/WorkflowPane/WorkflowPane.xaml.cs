@@ -22,6 +22,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.WorkflowPane
         /// the handler, and this stops a repeated query from running twice.
         /// </summary>
         private string lastSearch;
+        private object lastSearchTab;
         #region Constructors
 
         /// <summary>
@@ -48,9 +49,10 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.WorkflowPane
             // Whitespace-only text becomes empty, and trimming means trailing spaces never count
             // as a new search.
             string search = (string.IsNullOrWhiteSpace(this.JobSearchTextBox.Text)) ? string.Empty : this.JobSearchTextBox.Text.Trim();
-            if (search != null && search != lastSearch)
+            if (search != null && (search != lastSearch || !ReferenceEquals(viewModel.SelectedTab, lastSearchTab)))
             {
                 lastSearch = search;
+                lastSearchTab = viewModel.SelectedTab;
 
                 viewModel.SelectedTab.SavedSearch.SearchQuery = search;
                 // Every new query resets sorting to job name ascending.

@@ -708,7 +708,8 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
                 }
                 if (this.CurrentSteps != null)
                 {
-                    hashCode = (hashCode * 59) + this.CurrentSteps.GetHashCode();
+                    foreach (var step in this.CurrentSteps)
+                        hashCode = (hashCode * 59) + (step == null ? 0 : step.GetHashCode());
                 }
                 if (this.JobStatus != null)
                 {
@@ -724,19 +725,23 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
                 }
                 if (this.ExtendedProperties != null)
                 {
-                    hashCode = (hashCode * 59) + this.ExtendedProperties.GetHashCode();
+                    foreach (var table in this.ExtendedProperties)
+                        hashCode = (hashCode * 59) + (table == null ? 0 : table.GetHashCode());
                 }
                 if (this.RelatedProperties != null)
                 {
-                    hashCode = (hashCode * 59) + this.RelatedProperties.GetHashCode();
+                    foreach (var table in this.RelatedProperties)
+                        hashCode = (hashCode * 59) + (table == null ? 0 : table.GetHashCode());
                 }
                 if (this.Holds != null)
                 {
-                    hashCode = (hashCode * 59) + this.Holds.GetHashCode();
+                    foreach (var hold in this.Holds)
+                        hashCode = (hashCode * 59) + (hold == null ? 0 : hold.GetHashCode());
                 }
                 if (this.ActiveVersions != null)
                 {
-                    hashCode = (hashCode * 59) + this.ActiveVersions.GetHashCode();
+                    foreach (var version in this.ActiveVersions)
+                        hashCode = (hashCode * 59) + (version == null ? 0 : version.GetHashCode());
                 }
                 // A set HasLocation adds its int value; null skips the step. So null and 0 hash
                 // differently, as they also differ in Equals.

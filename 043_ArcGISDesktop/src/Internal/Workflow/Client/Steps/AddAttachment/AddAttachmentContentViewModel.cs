@@ -67,10 +67,11 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Steps.AddAttachment
             set
             {
                 SetProperty(ref newLinkName, value, () => NewLinkName);
-                // The alias check overwrites validateError, so the shared error shows whichever
-                // field changed last.
+                // An empty alias overwrites validateError; a filled-in alias restores the link's
+                // own result.
                 HasAliasError = String.IsNullOrEmpty(newLinkName);
-                validateError = hasAliasError ? Properties.Resources.ErrorInputRequired : null;
+                if (hasAliasError) validateError = Properties.Resources.ErrorInputRequired;
+                else IsUrlValid(newLink);
             }
         }
 
