@@ -388,8 +388,8 @@ namespace dalraRa.ReportingCore
 
             DocOpenXmlSpreadsheet.SheetViews sheetViews1 = new DocOpenXmlSpreadsheet.SheetViews();
 
-            // Every sheet is marked TabSelected, so more than one tab may show as selected.
-            DocOpenXmlSpreadsheet.SheetView sheetView1 = new DocOpenXmlSpreadsheet.SheetView() { TabSelected = true, WorkbookViewId = (UInt32Value)0U };
+            // Only the first sheet is marked TabSelected, so the sheets do not open grouped.
+            DocOpenXmlSpreadsheet.SheetView sheetView1 = new DocOpenXmlSpreadsheet.SheetView() { TabSelected = m_sheets.ChildElements.Count == 1, WorkbookViewId = (UInt32Value)0U };
 
             sheetViews1.Append(sheetView1);
             
