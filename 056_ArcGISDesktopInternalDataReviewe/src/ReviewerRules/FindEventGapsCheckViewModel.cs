@@ -339,7 +339,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
             // The tolerance changes only when the stored value parses. A zero or negative value
             // falls back to the minimum tolerance. A missing or unparsable value leaves the field
             // at its default of 0 until UpdateLists raises it to the layer's M tolerance.
-            if (double.TryParse(CheckParameters.GetValueOrDefault("tolerance"), out var tol))
+            if (double.TryParse(CheckParameters.GetValueOrDefault("tolerance"), NumberStyles.Float, CultureInfo.InvariantCulture, out var tol))
             {
                 _tolerance = tol > 0 ? tol : _minTolerance;
             }

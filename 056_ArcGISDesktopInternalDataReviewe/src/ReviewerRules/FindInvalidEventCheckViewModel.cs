@@ -345,11 +345,10 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
             _selectedRouteIdField = CheckParameters.GetValueOrDefault("routeid");
             _selectedRouteFromDateField = CheckParameters.GetValueOrDefault("routefromdate");
             _selectedRouteToDateField = CheckParameters.GetValueOrDefault("routetodate");
-            // Parsed with the current culture, while UpdateCheckParameters writes the value with
-            // the invariant culture, so a decimal comma culture may fail to read back a stored
-            // value such as "0.5". A failed parse leaves _tolerance at its default of zero.
+            // Parsed with the invariant culture, as UpdateCheckParameters writes the value. A
+            // failed parse leaves _tolerance at its default of zero.
             if (double.TryParse(CheckParameters.GetValueOrDefault("tolerance"),
-                out double toleranceValue))
+                NumberStyles.Float, CultureInfo.InvariantCulture, out double toleranceValue))
             {
                 // A zero or negative stored tolerance falls back to _minTolerance, which is still
                 // zero here because no route has been loaded yet. The real floor is applied later

@@ -17,11 +17,19 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
     public InvalidEventCheckView()
     {
       this.Loaded += InvalidEventCheckView_Loaded;
+      this.Unloaded += InvalidEventCheckView_Unloaded;
+    }
 
+    private void InvalidEventCheckView_Unloaded(object sender, RoutedEventArgs e)
+    {
+      if (_ruleVM != null)
+        _ruleVM.PropertyChanged -= RuleVM_PropertyChanged;
     }
 
     private void InvalidEventCheckView_Loaded(object sender, RoutedEventArgs e)
     {
+      if (_ruleVM != null)
+        _ruleVM.PropertyChanged -= RuleVM_PropertyChanged;
       _ruleVM = DataContext as InvalidEventRuleVM;
 
       if (_ruleVM != null)

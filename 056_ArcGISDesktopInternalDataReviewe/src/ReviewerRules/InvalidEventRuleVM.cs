@@ -826,7 +826,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
                     if (lrsDataConn == null)
                         return;
                     string strConnectionXML = lrsDataConn.ToXml();
-                    FeatureClass featureClass = ReviewerUtils.GetFeatureClass(strConnectionXML);
+                    using FeatureClass featureClass = ReviewerUtils.GetFeatureClass(strConnectionXML);
                     if (featureClass == null)
                     {
                         return;
@@ -895,7 +895,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
                     var sLRSDataConn = SelectedSecondaryLayer.ReviewerMapMember.GetDataConnection();
 
                     string connectionXML = sLRSDataConn.ToXml();
-                    FeatureClass routeFC = ReviewerUtils.GetFeatureClass(connectionXML);
+                    using FeatureClass routeFC = ReviewerUtils.GetFeatureClass(connectionXML);
                     if (routeFC != null)
                     {
                         LRSRouteTableInfo routeSourceLayerTableInfo;
