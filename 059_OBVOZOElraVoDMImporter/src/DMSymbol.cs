@@ -160,7 +160,7 @@ namespace OBVOZO.ElraVo.DMImporter
             Pane currentpane = FrameworkApplication.Panes.ActivePane;
             // The active pane is matched by map name, while the fallback search below matches
             // other panes by caption.
-            if (currentpane != null && currentpane is IMapPane mapPane && mapPane.MapView.Map.Name == mapname)
+            if (currentpane != null && currentpane is IMapPane mapPane && mapPane.MapView?.Map?.Name == mapname)
             {
                 return true;
             }
