@@ -1,7 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses;
 using ArcGIS.Desktop.Internal.Workflow.Properties.Logging;
+using ArcGIS.Desktop.Internal.Workflow.Utilities;
+using ArcGIS.Desktop.Workflow.Models;
 using ArcGIS.Desktop.Workflow.Models.JobModels;
 using Xunit;
 
@@ -71,6 +75,23 @@ namespace Tests.Workflow
       Assert.Equal(new[] { 7, 3 }, records.Select(r => r.TypeID));
       Assert.Equal("editor", records[0].User);
       Assert.Equal(new System.DateTime(2024, 1, 6, 8, 0, 0), records[1].Date);
+    }
+
+    [Fact]
+    public async Task AJobDeletedBeforeItIsClosedComesBackAsNotClosed()
+    {
+      // The job service finds no job under the id any more, and closes whatever it is sent.
+      ServiceRegistry.SetService<ServiceContracts.IJobService>("closing.jtc", () => DispatchProxy.Create<ServiceContracts.IJobService, DeletedJobService>());
+      var manager = new JobsManager();
+      ((IInternalWorkflowManager)manager).Path = "closing.jtc";
+
+      Assert.Equal(new[] { "12" }, await manager.CloseJobsAsync(new[] { "12" }));
+    }
+
+    public class DeletedJobService : DispatchProxy
+    {
+      protected override object Invoke(MethodInfo method, object[] args) =>
+        method.Name == "GetJob" ? Task.FromResult<Job>(null) : Task.FromResult(new string[0]);
     }
   }
 }
