@@ -37,9 +37,10 @@ namespace Tests.WorkflowClient
       }
       public Lookups GetLookups(string lookupType, string orgId, string itemId, string token = null) =>
         JsonConvert.DeserializeObject<Lookups>("{\"lookups\":[{\"lookupType\":\"priority\",\"code\":2,\"value\":\"High\"},{\"lookupType\":\"priority\",\"code\":0,\"value\":\"Low\"}]}");
+      public string SavedSearchesJson = "{\"searches\":[{\"searchId\":\"s1\",\"name\":\"Mine\",\"folder\":\"Team\",\"sortIndex\":2,\"definition\":" +
+          "{\"q\":\"assignedTo=ann\",\"fields\":[\"jobName\"],\"displayNames\":[\"Job Name\"],\"sortFields\":[{\"fieldName\":\"dueDate\",\"sortOrder\":\"Asc\"}]}}]}";
       public SavedSearches GetSavedSearches(string orgId, string itemId, string token = null, string searchType = null) =>
-        JsonConvert.DeserializeObject<SavedSearches>("{\"searches\":[{\"searchId\":\"s1\",\"name\":\"Mine\",\"folder\":\"Team\",\"sortIndex\":2,\"definition\":" +
-          "{\"q\":\"assignedTo=ann\",\"fields\":[\"jobName\"],\"displayNames\":[\"Job Name\"],\"sortFields\":[{\"fieldName\":\"dueDate\",\"sortOrder\":\"Asc\"}]}}]}");
+        JsonConvert.DeserializeObject<SavedSearches>(SavedSearchesJson);
       public EsriWorkflowModelsRestItemDetails GetWorkflowItem(string orgId, string itemId, string token = null) => throw new NotSupportedException();
       public EsriWorkflowModelsRestJobTemplate GetJobTemplate(string jobTemplateId, string orgId, string itemId, string token = null) => throw new NotSupportedException();
       public JobTemplateDescriptions GetJobTemplates(string orgId, string itemId, string token = null) => throw new NotSupportedException();
@@ -67,7 +68,7 @@ namespace Tests.WorkflowClient
     {
       public IWorkflowPortalHelper PortalHelper { get; } = new PortalHelper();
       public ISwaggerApiFactory SwaggerApiFactory { get; } = new Factory();
-      public IWebSocketHandler MessageHandler => null;
+      public IWebSocketHandler MessageHandler { get; set; }
       public IMapLocker MapLocker => null;
       public WorkflowPaneViewModel WorkflowPane => null;
       public bool IsConnectedInternal => true;
@@ -120,6 +121,41 @@ namespace Tests.WorkflowClient
       Assert.Equal(new[] { "Job Name" }, search.DisplayNames);
       var sort = Assert.Single(search.SortFields);
       Assert.Equal(("dueDate", SortOrder.Asc), (sort.FieldName, sort.SortOrder));
+    }
+
+    // A saved search that the server sends without a definition is still listed, with no query.
+    [Fact]
+    public void ASavedSearchWithoutADefinitionIsListedWithoutAQuery()
+    {
+      var module = new Module();
+      ((Factory)module.SwaggerApiFactory).Routes.SavedSearchesJson = "{\"searches\":[{\"searchId\":\"s2\",\"name\":\"Open\"}]}";
+
+      var search = Assert.Single(new JobsManager(module).GetSavedSearches());
+      Assert.Equal(("Open", "s2"), (search.Name, search.SearchId));
+      Assert.Null(search.SearchQuery);
+    }
+
+    private sealed class Handler : IWebSocketHandler
+    {
+      public bool Open(string baseAddress, string orgId, string itemId, Func<string> generateToken, Func<string, string, ArcGIS.Desktop.Internal.Core.Web.IWebSocket> wsFactory = null) => true;
+      public void TryReconnectWebSocket() { }
+      public void Subscribe(System.Collections.Generic.List<string> jobIds, string senderId = null) { }
+      public void Unsubscribe(string subscriberId, System.Collections.Generic.List<string> jobIds) { }
+      public void UnsubscribeAll() { }
+      public bool SendStepResponse(object response) => true;
+      public bool IsMessageTooComplexForWebSocket(object response) => false;
+      public void Close() { }
+    }
+
+    // After unsubscribing from all jobs, the notification manager lists no subscribed jobs.
+    [Fact]
+    public void UnsubscribingFromAllJobsLeavesNoSubscribedJobs()
+    {
+      var notifications = new NotificationManager(new Module { MessageHandler = new Handler() });
+      notifications.SubscribeToJobs(new() { "j1", "j2" });
+
+      notifications.UnsubscribeFromAllJobs();
+      Assert.Empty(notifications.GetSubscribedJobIds());
     }
   }
 }

@@ -42,5 +42,17 @@ namespace Tests.WorkflowClient
       Assert.Equal(ItemType.SurveyForm, second.FeatureServiceProperties.ItemType);
       Assert.Equal(PortalType.Current, second.FeatureServiceProperties.PortalType);
     }
+
+    // Two copies of the same server answer are equal, so a set keeps only one of them.
+    [Fact]
+    public void TwoCopiesOfTheSameServerAnswerAreOneEntryInASet()
+    {
+      var json = @"{ ""success"": true, ""automationIds"": [ ""a1"", ""a2"" ] }";
+      var first = JsonConvert.DeserializeObject<UpdateAutomationsResult>(json);
+      var second = JsonConvert.DeserializeObject<UpdateAutomationsResult>(json);
+
+      Assert.Equal(first, second);
+      Assert.Single(new System.Collections.Generic.HashSet<UpdateAutomationsResult> { first, second });
+    }
   }
 }
