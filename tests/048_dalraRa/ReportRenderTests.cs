@@ -88,5 +88,34 @@ namespace Tests.dalraRa
 
             Assert.Throws<NotSupportedException>(() => Create(wrapper, "xml", 2));
         }
+
+        [Fact]
+        public void ReportIsCreatedAfterAFailedReportWithTableOfContents()
+        {
+            var wrapper = new ReportingWrapper(folder, "stores");
+            wrapper.AddTOC(Path.Combine(folder, "missing"));
+            Assert.ThrowsAny<Exception>(() => Create(wrapper, "csv"));
+
+            wrapper.AddTOC("");
+            Assert.Equal(3, File.ReadAllLines(wrapper.CreateReport("csv").Single()).Length);
+        }
+
+        [Fact]
+        public void DeletingACellRemovesEveryRegionThatHoldsIt()
+        {
+            var regions = new global::dalraRa.ReportingCore.Excel.Subtables.Regions();
+            regions.AddRegion(new global::dalraRa.ReportingCore.Excel.Subtables.Region(0, 0, 2, 2));
+            regions.AddRegion(new global::dalraRa.ReportingCore.Excel.Subtables.Region(1, 1, 3, 3));
+            regions.Delete(1, 1);
+            Assert.Empty(regions.AllRegions);
+        }
+
+        [Fact]
+        public void FormatNumberKeepsTextThatOnlyLooksNumeric()
+        {
+            var nav = new System.Xml.XPath.XPathDocument(new StringReader("<td/>")).CreateNavigator();
+            nav.MoveToFirstChild();
+            Assert.Equal(".", global::HTMLext.Converters.XParser.UParser.FormatNumber(".", nav, false));
+        }
     }
 }
