@@ -106,5 +106,41 @@ namespace Tests.dalraRaReportingCoreBase
                 Directory.Delete(folder, true);
             }
         }
+
+        [Fact]
+        public void OldTemplateWithoutGroupLoads()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "template_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                File.WriteAllText(Path.Combine(folder, "report.xml"),
+                    "<report version=\"9.3\" mainTable=\"stores\" sort=\"NAME\"><section type=\"Group\" level=\"1\">" +
+                    "<table width=\"100\" widths=\"100\"><tr height=\"12\"><td>A</td></tr></table></section></report>");
+                var template = new ReportTemplate();
+                template.Load(folder);
+
+                var query = template.Queries.Single();
+                Assert.Empty(query.GroupBy);
+                Assert.Equal("NAME", query.Sortings.Single().Field.Name);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void TriggerWithOnlyDefaultSettersAppliesThem()
+        {
+            var trigger = new OneFieldTrigger { Field = new FieldReference("NAME") };
+            trigger.AddDefaultSetter(TableCell.AlignProperty, new Setter(TableCell.AlignProperty, TextAlignment.Right));
+            var cell = new TableCell { Trigger = trigger };
+
+            var data = MakeData();
+            cell.ApplyDynamicSetters(data, data.QueryData(new ReportDataQuery { Table = "stores" }).ToArray());
+
+            Assert.Equal(TextAlignment.Right, cell.Align);
+        }
     }
 }
