@@ -57,6 +57,35 @@ namespace Tests.ArcGISProHelp
       }
     }
 
+    [Fact]
+    public void ANotPhraseBeforeAnOrPhraseStaysExcluded()
+    {
+      var culture = Thread.CurrentThread.CurrentUICulture;
+      Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
+      string helpPath = Path.Combine(Path.GetTempPath(), "help-search-" + Path.GetRandomFileName());
+      try
+      {
+        WriteIndex(Path.Combine(helpPath, "Index"), new[]
+        {
+          ("help/analysis/buffer.htm", "Buffer", "Creates buffer polygons around features.", "Buffering features at a distance."),
+          ("help/analysis/clip.htm", "Clip", "Extracts features that overlay the clip features.", "Clipping features with a polygon."),
+        });
+        var model = (HelpModel)RuntimeHelpers.GetUninitializedObject(typeof(HelpModel));
+        model.HelpPath = helpPath;
+        typeof(HelpModel).GetField("_searchIndex", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(model, Path.Combine(helpPath, "Index"));
+
+        var found = new Search(model).SearchSomething("features NOT buffers OR clip").Select(result => result.FileName);
+
+        Assert.Equal(new[] { "help/analysis/clip.htm" }, found);
+      }
+      finally
+      {
+        Thread.CurrentThread.CurrentUICulture = culture;
+        if (System.IO.Directory.Exists(helpPath))
+          System.IO.Directory.Delete(helpPath, true);
+      }
+    }
+
     static void WriteIndex(string path, IEnumerable<(string FileName, string Title, string Description, string Body)> topics)
     {
       var stem = new EnglishAnalyzer(LuceneVersion.LUCENE_48);
