@@ -77,5 +77,14 @@ namespace Tests.ArcGISDesktopDataReviewer
       Assert.Equal(0, rule.CompareTo(new FeatureOnFeatureRuleVM(new CIMFeatureOnFeatureRule() { ParticipatingLayers = saved.ParticipatingLayers, SecondaryLayers = saved.SecondaryLayers })));
       Assert.Equal(1, rule.CompareTo(otherRelation));
     }
+
+    [Fact]
+    public void DuplicateFeatureRulesComparingTheSameFieldsAreDuplicates()
+    {
+      var rule = new DuplicateFeatureRuleVM(new CIMDuplicateFeatureRule() { FieldsToCompare = new[] { "NAME" }, ParticipatingLayers = new[] { Layer("CIMPATH=map/roads.xml") } });
+      var same = new DuplicateFeatureRuleVM(new CIMDuplicateFeatureRule() { FieldsToCompare = new[] { "NAME" }, ParticipatingLayers = new[] { Layer("CIMPATH=map/roads.xml") } });
+
+      Assert.Equal(0, rule.CompareTo(same));
+    }
   }
 }

@@ -29,5 +29,14 @@ namespace Tests.ArcGISDesktopDataReviewer
       Assert.Equal(new[] { ServiceContracts.runRuleTypes.Attribute, ServiceContracts.runRuleTypes.Spatial },
                    DataReviewerModule.GetUniqueRuleTypeCategory(rules));
     }
+
+    [Fact]
+    public void ValidResultWithoutMessageFormatsAndEqualsNothingElse()
+    {
+      var valid = new ArcGIS.Desktop.Internal.DataReviewer.ValidationResult() { IsValid = true };
+
+      Assert.Equal("True,", valid.ToString());
+      Assert.False(valid.Equals(null));
+    }
   }
 }
