@@ -47,6 +47,10 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
                 // is restored; later passes start with nothing selected.
                 await PopulateSecondaryLayers(rule.SecondaryLayers?.ToArray()); // First pass, we want to seed the Initialized selections
             }
+            else
+            {
+                SecondaryMapLayers = Array.Empty<SelectableViewModel>();
+            }
 
             // Changing the primary layer rebuilds the list without saved names, so earlier
             // secondary choices are cleared.
