@@ -129,7 +129,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 						value.Errors.CollectionChanged += QueryErrors_CollectionChanged;
 					}
 					SetProperty(ref _queryExpression, value, "QueryExpression");
-					QueryExpressionText = _queryExpression.Text;
+					QueryExpressionText = _queryExpression?.Text;
 				}
 			}
 		}
