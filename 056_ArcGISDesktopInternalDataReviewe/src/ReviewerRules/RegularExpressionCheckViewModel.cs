@@ -71,7 +71,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 
                 // Fields are set before parsing, because parsed patterns attach only to fields
                 // already listed; saved patterns for missing fields are dropped.
-                FieldsViewModel.Initialize(stringFields!.Select(x => x.Name).ToArray());
+                FieldsViewModel.Initialize(stringFields?.Select(x => x.Name).ToArray() ?? Array.Empty<string>());
                 FieldsViewModel.ParseSearchGoal(CheckParameters.GetValueOrDefault("searchgoal"));
 
                 // Validation is skipped when nothing was saved, so an empty rule shows "Required"
