@@ -281,7 +281,10 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
             }
             set
             {
+                if (_queryExpression != null)
+                    _queryExpression.PropertyChanged -= OnExpressionPropertyChanged;
                 _queryExpression = value;
+                _queryExpression.PropertyChanged += OnExpressionPropertyChanged;
                 // Assigning a new expression replaces the filter text directly without raising
                 // DefinitionExpression.
                 _definitionExpression = _queryExpression.Text;
