@@ -31,10 +31,10 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules {
 
 		public RunDataCheckViewModel() {
 			RunCommand = new RelayCommand(() => {
-				// RunCommand is only enabled while IsReady, so SelectedRule is expected to be set
-				// when this runs.
+				// RunCommand is only enabled while a rule is selected and IsReady, so SelectedRule
+				// is expected to be set when this runs.
 				DataReviewerModule.RunRule(SelectedRule.Rule);
-			}, () => IsReady);
+			}, () => SelectedRule != null && IsReady);
 
 			BackCommand = new RelayCommand(() => {
 				// Parameters of the composite parent are updated before it is reopened, so edits
@@ -59,7 +59,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules {
 			StandaloneTablesAddedEvent.Subscribe(OnStandaloneTableAdded);
 			StandaloneTablesRemovedEvent.Subscribe(OnStandaloneTableRemoved);
 			// ReviewerRulesRunExecuted and DrawCompleteEvent both route here; UninitializeAsync
-			// does not unsubscribe from ReviewerRulesRunExecuted.
+			// unsubscribes from both.
 			ReviewerRulesRunExecuted.Subscribe(OnReviewerRulesRunExecuted);
 			DrawCompleteEvent.Subscribe(OnMapViewChanged);
 			ActiveMapViewChangedEvent.Subscribe(OnMapViewChanged);
@@ -100,6 +100,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules {
 			ActiveMapViewChangedEvent.Unsubscribe(OnMapViewChanged);
 			ProjectOpenedEvent.Unsubscribe(OnProjectOpened);
 			ProjectClosedEvent.Unsubscribe(OnProjectClosed);
+			ReviewerRulesRunExecuted.Unsubscribe(OnReviewerRulesRunExecuted);
 
 			return Task.CompletedTask;
 		}
