@@ -30,7 +30,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
         {
           var spatialRef = featureLayer.GetSpatialReference();
           //To exclude Unknown Spatial Reference
-          if (spatialRef is not null)
+          if (spatialRef is not null && primarySpatialReference is not null)
           {
             // Two different projected systems still match; only the geographic and projected flags
             // are compared.
