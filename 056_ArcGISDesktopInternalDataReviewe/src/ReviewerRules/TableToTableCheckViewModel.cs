@@ -136,6 +136,10 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
                     // HasError.
                     SelectedSecondaryLayer = value.FirstOrDefault(x => StringComparer.InvariantCulture.Equals(x.URI, oldSecondaryMapLayer));
                 }
+                else
+                {
+                    SelectedSecondaryLayer = null;
+                }
             }
         }
 
