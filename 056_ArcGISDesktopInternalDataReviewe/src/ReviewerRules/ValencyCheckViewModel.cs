@@ -729,6 +729,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
         public MapMember SelectedSecondaryLayer {
             get => _selectedSecondaryLayer;
             set {
+                var oldSecondaryLayerUri = _selectedSecondaryLayer?.URI;
                 SetProperty(ref _selectedSecondaryLayer, value);
 
                 if (value != null)
@@ -741,9 +742,9 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
                 }
 
                 // Field choices depend on the compared layer, so cached fields and existing rules
-                // are dropped, but only after initialization so restored rules survive the first
-                // load.
-                if (_initializedComparisonRules)
+                // are dropped when it changes, but only after initialization so restored rules
+                // survive the first load.
+                if (_initializedComparisonRules && !StringComparer.InvariantCulture.Equals(oldSecondaryLayerUri, value?.URI))
                 {
                     _currentFields = null;
                     ComparisonRules.Clear();
