@@ -50,6 +50,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 
                 ImageSource notStarted = System.Windows.Application.Current.Resources["GenericHourGlass16"] as ImageSource;
                 _dictImages.Add(CONST_NOTSTARTED, notStarted);
+                _dictImages.Add(CONST_QUEUED, notStarted);
 
                 ImageSource completed = System.Windows.Application.Current.Resources["GenericCheckMark16"] as ImageSource;
                 _dictImages.Add(CONST_COMPLETED, completed);
@@ -91,6 +92,8 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
                     return _dictImages[CONST_COMPLETED];
                 case validationResultItemStatus.CompletedWithResults:
                     return _dictImages[CONST_COMPLETED_WITHRESULTS];
+                case validationResultItemStatus.CompletedWithWarnings:
+                    return _dictImages[CONST_COMPLETED_WITHWARNINGS];
                 case validationResultItemStatus.NotStarted:
                     return _dictImages[CONST_NOTSTARTED];
                 case validationResultItemStatus.Cancelled:
