@@ -323,7 +323,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerTable
       for (int i = 0; i < itotalRecords; i++)
       {
         // Waits for each page to load, so copying touches every row of the source.
-        array[arrayIndex] = GetItem(i, true).Result;
+        array[arrayIndex] = GetItem(i);
         arrayIndex++;
       }
     }
@@ -352,7 +352,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerTable
             {
               Count = task.Result;
             }
-          });
+          }, QueuedTask.UIScheduler);
         }
 
         return _itotalCount;
@@ -458,7 +458,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerTable
 
       for (int i = 0; i < itotalRecords; i++)
       {
-        array.SetValue(GetItem(i, true).Result, index);
+        array.SetValue(GetItem(i), index);
         index++;
       }
     }
@@ -623,6 +623,8 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerTable
         _pages.Clear();
         for (int i = 0; i < iPageCount; i++)
           _pages.Add(i, null);
+        _lastItem = default(T);
+        _ilastIndex = -1;
       }
     }
 
@@ -872,6 +874,12 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerTable
                   // add the current item in the next chunk
                   items.Add(item);
                   iterator = GetPage(item.Index / _ipageSize);
+                  if (i == count - 1)
+                  {
+                    LoadItems(iterator, items);
+                    iterator.Loading = false;
+                    items.Clear();
+                  }
                 }
                 // handle last item in the list
                 else if (i == count - 1)
