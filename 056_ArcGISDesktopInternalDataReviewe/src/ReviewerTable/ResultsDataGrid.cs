@@ -115,6 +115,8 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerTable
 		private void OnLoaded(object sender, RoutedEventArgs e)
 		{
 			//get scrollviewer to create ScrollChanged event handler
+			if (_scrollViewer != null)
+				_scrollViewer.ScrollChanged -= OnScrollChanged;
 			_scrollViewer = this.FindVisualChild<ScrollViewer>(this, true);
 			if (_scrollViewer != null)
 				_scrollViewer.ScrollChanged += OnScrollChanged;
@@ -142,7 +144,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerTable
 		protected override void OnMouseDoubleClick(MouseButtonEventArgs e)
 		{
 			base.OnMouseDoubleClick(e);
-			DataGridColumnHeader columnHeader = e.Device.Target as DataGridColumnHeader;
+			DataGridColumnHeader columnHeader = GetElementFromMouseCursor<DataGridColumnHeader>();
 			if (columnHeader != null)
 				SortColumn(columnHeader.Column, AreKeyModifiersDown(ModifierKeys.Shift));
 			else
@@ -274,7 +276,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerTable
 							else
 							{
 								//use index one row up for down
-								if (e.Key == Key.Down && topIndex <= _shiftAnchorIndex)
+								if (e.Key == Key.Down && topIndex <= _shiftAnchorIndex && topIndex > 0)
 								{
 									// Moving Down while at or above the anchor deselects the row
 									// above, for example anchor 5, current 4 after Down deselects
@@ -283,7 +285,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerTable
 									if (SelectionManager.IsSelected(itemBelow))
 										SelectionManager.Select(itemBelow, ModifierKeys.Control);
 								}
-								else if (e.Key == Key.Up && topIndex >= _shiftAnchorIndex)
+								else if (e.Key == Key.Up && topIndex >= _shiftAnchorIndex && topIndex < Items.Count - 1)
 								{
 									//use index one row down for up
 									IListItem itemAbove = Items[topIndex + 1] as IListItem;
@@ -416,9 +418,9 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerTable
 					}
 
 					break;
-				// For Replace, the replaced entries' directions are written back to their columns.
+				// For Replace, the new entries' directions are written to their columns.
 				case NotifyCollectionChangedAction.Replace:
-					foreach (SortDescription desc in e.OldItems)
+					foreach (SortDescription desc in e.NewItems)
 					{
 						System.Windows.Controls.DataGridColumn col = GetColumn(desc.PropertyName);
 						if (col != null)
