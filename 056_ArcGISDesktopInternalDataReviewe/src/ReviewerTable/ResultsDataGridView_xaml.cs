@@ -81,8 +81,8 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerTable
 				case ServiceContracts.reviewerResultPhase.reviewerRPVerification:
 					return _dictImages[CONST_VERIFICATION];
 				default:
-					// Phases with no icon return the raw integer, not null.
-					return value;
+					// Phases with no icon produce no image.
+					return null;
 			}
 		}
 
