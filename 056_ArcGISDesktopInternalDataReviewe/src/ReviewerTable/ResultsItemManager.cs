@@ -432,19 +432,23 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerTable
             else if (_blnInitializing == true)
             {
                 // A second caller waits on the queued task thread for the first open to finish. It
-                // checks every 300 ms for up to 30 s, i.e. at most 100 checks, then returns
-                // whether or not initialisation completed.
+                // checks every 300 ms for up to 30 s, i.e. at most 100 checks, and stops early if
+                // the open ends. It throws if initialisation did not complete.
                 await QueuedTask.Run(() =>
                 {
                     int iCountdown = 30000; // 30 Seconds
                     int iPollingIntervals = 300; // 300ms 
                     int iWaitedTime = 0;
-                    while (_blnInitialized == false && iWaitedTime < iCountdown)
+                    while (_blnInitialized == false && _blnInitializing && iWaitedTime < iCountdown)
                     {
                         Thread.Sleep(iPollingIntervals);
                         iWaitedTime += iPollingIntervals;
                     }
                 });
+                if (!_blnInitialized)
+                {
+                    throw new Exception(string.Format("{0} is not initialized.", GetType().FullName));
+                }
             }
         }
 
@@ -567,11 +571,6 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerTable
                     }
                 }
 
-                if (0 < listNewProperties.Count)
-                {
-                    _strDelimitedProperties = string.Join(",", listNewProperties);
-                }
-                
                 var itemProperties = new ListItemPropertyCollection(StringComparer.OrdinalIgnoreCase);
 
                 foreach (string strPropertyName in listNewProperties)
@@ -591,6 +590,10 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerTable
                         // known until the next page header is read.
                         itemProperties.Add(itemInfo.Name.ToUpper(), new ListItemProperty(itemInfo,-1));
                     }
+                }
+                if (0 < listNewProperties.Count)
+                {
+                    _strDelimitedProperties = string.Join(",", listNewProperties);
                 }
                 _blnPropertiesInitialized = false;
                 _itemProperties = itemProperties;
