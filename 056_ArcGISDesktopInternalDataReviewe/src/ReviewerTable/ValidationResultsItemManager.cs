@@ -65,7 +65,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerTable
                 await this.Initialize();
             }
             // The relationship is matched by name, ignoring case. An unknown name throws.
-            DatasourceRelationship? relationship = (_datasourceManager as IRelatedFeatureDatasourceManager).Relationships.FirstOrDefault(relation => string.Equals(relation.Name, item.RelationshipName, StringComparison.OrdinalIgnoreCase));
+            DatasourceRelationship? relationship = (_datasourceManager as IRelatedFeatureDatasourceManager).Relationships.Select(relation => (DatasourceRelationship?)relation).FirstOrDefault(relation => string.Equals(relation.Value.Name, item.RelationshipName, StringComparison.OrdinalIgnoreCase));
             if (relationship == null)
             {
                 throw new Exception(string.Format("Relationship {0} for item {1} was not.", item.ID, item.RelationshipName));
