@@ -162,11 +162,12 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerTable
 			XmlSerializer mySerializer = new XmlSerializer(typeof(ViewDefinition));
 
 			// Open a stream to write the file to
-			TextWriter writer = new StreamWriter(strFile);
-			// If Serialize throws, the writer is not closed and the file handle stays open until
-			// finalization.
-			mySerializer.Serialize(writer, this);
-			writer.Close();
+			using (TextWriter writer = new StreamWriter(strFile))
+			{
+				// The writer is closed even if Serialize throws.
+				mySerializer.Serialize(writer, this);
+				writer.Close();
+			}
 		}
 
 		/// <summary>
