@@ -396,9 +396,8 @@ namespace ArcGIS.Desktop.Internal.DataReviewer
 			bool bHasEGDBSource = false;
 			Map currentMap = ReviewerRules.ReviewerRulesUtilities.GetCurrentActiveMap();
 
-			// An empty layer list short-circuits, so standalone tables are not inspected in a map
-			// that has no layers.
-			if ((currentMap == null) || (currentMap.Layers?.Count == 0))
+			// A map with neither layers nor standalone tables short-circuits.
+			if ((currentMap == null) || ((currentMap.Layers?.Count == 0) && (currentMap.StandaloneTables?.Count == 0)))
 				return bHasEGDBSource;
 
 			try
