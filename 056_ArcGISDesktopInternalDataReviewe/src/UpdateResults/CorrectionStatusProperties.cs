@@ -54,6 +54,12 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.UpdateResults
 			return other is CorrectionStatusProperties && Equals((CorrectionStatusProperties)other);
 		}
 
+		public override int GetHashCode()
+		{
+			System.StringComparer comparer = System.StringComparer.CurrentCultureIgnoreCase;
+			return comparer.GetHashCode(this.CorrectionStatus ?? "") * 31 + comparer.GetHashCode(this.CorrectionNotes ?? "");
+		}
+
 		#endregion Public Methods
 
 		#region Private Methods
