@@ -413,9 +413,9 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.UpdateResults
 
         private void DoLeftExpand()
         {
-            // After a drag that ended with this pane at 0, there is no useful last size, so both
+            // After a drag that ended with the right pane at 0, there is no useful last size, so both
             // panes fall back to the default star ratio.
-            if (this.SplitterCausedLastResize && this.LastLeftSize <= 0)
+            if (this.SplitterCausedLastResize && this.LastRightSize <= 0)
             {
                 this.LastLeftSize = this.DefaultLeftSize;
                 this.LastRightSize = this.DefaultRightSize;
@@ -451,7 +451,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.UpdateResults
 
         public void DoRightExpand()
         {
-            if (this.SplitterCausedLastResize && this.LastRightSize <= 0)
+            if (this.SplitterCausedLastResize && this.LastLeftSize <= 0)
             {
                 this.LastLeftSize = this.DefaultLeftSize;
                 this.LastRightSize = this.DefaultRightSize;
