@@ -59,7 +59,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.UpdateResults
                                                 fe.RenderSize.Height);
 
                         // Bring it into view
-                        fe.BringIntoView();
+                        fe.BringIntoView(bringIntoViewRect);
 
                         // Handled
                         e.Handled = true;
