@@ -347,7 +347,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.UpdateResults
 
 					//no need to move the child if the parent group is not changing
 					if (oldGroupName.ToUpper() == strTargetGroupName.ToUpper())
-						return oldGroup;
+						continue;
 
 					// GroupName is rewritten from Status here. The insert step below places a
 					// child in a new group only when its GroupName equals that group's name.
@@ -377,11 +377,11 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.UpdateResults
 				//no need to move the child if the parent group is not changing
 				if (oldGroupName.ToUpper() == strTargetGroupName.ToUpper() || oldgroup != null)
 				{
-					// When the target group already exists, every moved item is appended to it,
-					// whatever its GroupName.
+					// When the target group already exists, moved items whose GroupName matches it
+					// are appended to it.
 					foreach (var child in itemsToUpdate)
 					{
-						if (oldgroup != null)
+						if (oldgroup != null && child.GroupName == oldgroup.GroupName)
 							oldgroup.Children.Add(child);
 					}
 
