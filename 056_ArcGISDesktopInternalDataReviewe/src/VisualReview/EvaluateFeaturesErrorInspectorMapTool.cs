@@ -71,17 +71,17 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.VisualReview
         {
             base.OnUpdate();
             Enabled = false;
-            if (GeoType == SketchGeometryType.Point)
+            if (GeoType == SketchGeometryType.Point && FrameworkApplication.CurrentTool != "esri_editing_SketchPointTool")
             {
                 FrameworkApplication.SetCurrentToolAsync("esri_editing_SketchPointTool");
                 FrameworkApplication.CurrentTool = "esri_editing_SketchPointTool";
             }
-            if (GeoType == SketchGeometryType.Line)
+            if (GeoType == SketchGeometryType.Line && FrameworkApplication.CurrentTool != "esri_editing_SketchLineTool")
             {
                 FrameworkApplication.SetCurrentToolAsync("esri_editing_SketchLineTool");
                 FrameworkApplication.CurrentTool = "esri_editing_SketchLineTool";
             }
-            if (GeoType == SketchGeometryType.Polygon)
+            if (GeoType == SketchGeometryType.Polygon && FrameworkApplication.CurrentTool != "esri_editing_SketchPolygonTool")
             {
                 FrameworkApplication.SetCurrentToolAsync("esri_editing_SketchPolygonTool");
                 FrameworkApplication.CurrentTool = "esri_editing_SketchPolygonTool";
