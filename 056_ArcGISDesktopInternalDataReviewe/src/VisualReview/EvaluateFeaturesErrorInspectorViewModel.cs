@@ -438,10 +438,10 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.VisualReview
                                     string wknClause = new StringBuilder(@"FeatureClassID = ")
                                         .Append(((BasicFeatureLayer) layer).GetTable().GetID()).ToString();
                                     var queryFilter = new QueryFilter { WhereClause = wknClause };
-                                    RowCursor rowCursor = featureClass.Search(queryFilter, true);
+                                    using RowCursor rowCursor = featureClass.Search(queryFilter, true);
                                     while (rowCursor.MoveNext())
                                     {
-                                        Feature feature = rowCursor.Current as Feature;
+                                        using Feature feature = rowCursor.Current as Feature;
                                         long foid = Convert.ToInt64(feature[@"FeatureObjectID"]);
                                         if (allSelectedOIDs.Contains(foid))
                                         {
@@ -477,7 +477,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.VisualReview
                             try
                             {
                                 // A false result returns before the features without sketches are
-                                // marked. An exception is swallowed, and they are still marked.
+                                // marked. An exception is shown, and they are still marked.
                                 if (!await EditingModuleInternal.AddFeatureVisualReviewError(UIPropertiesViewModel.ErrorTypeValue,
                                         UIPropertiesViewModel.Description2,
                                         UIPropertiesViewModel.SelectedSeverity,
@@ -487,9 +487,9 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.VisualReview
                                         }))
                                     return;
                             }
-                            catch
+                            catch (Exception ex)
                             {
-                                // ignored
+                                ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message, LocalResources.EvaluateFeaturesViewRes.ErrorCaption);
                             }
                         }
 
@@ -725,7 +725,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.VisualReview
                                         .Append(((BasicFeatureLayer) layer).GetTable().GetID())
                                         .Append(@" AND FeatureObjectID = ").Append(featureId).ToString();
                                     var queryFilter = new QueryFilter { WhereClause = wknClause };
-                                    RowCursor rowCursor = featureClass.Search(queryFilter, true);
+                                    using RowCursor rowCursor = featureClass.Search(queryFilter, true);
                                     while (rowCursor.MoveNext())
                                     {
                                         oids.Add(rowCursor.Current.GetObjectID());
@@ -760,8 +760,9 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.VisualReview
 
                         SketchMode = geometryTool;
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message, LocalResources.EvaluateFeaturesViewRes.ErrorCaption);
                     }
                 }
             }
@@ -1173,7 +1174,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.VisualReview
                                 string wknClause = @"FeatureClassID is not NULL";
                                 var queryFilter = new QueryFilter {WhereClause = wknClause};
 
-                                RowCursor rowCursor = featureClass.Search(queryFilter, true);
+                                using (RowCursor rowCursor = featureClass.Search(queryFilter, true))
                                 while (rowCursor.MoveNext())
                                 {
                                     var feature = rowCursor.Current as Feature;
@@ -2103,7 +2104,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.VisualReview
 
         private async Task LoadVisualReviewErrorDescriptions()
         {
-            var layers = GetCurrentSelection().Select(x => x.Key).ToList();
+            var layers = GetCurrentSelection()?.Select(x => x.Key).ToList() ?? new List<BasicFeatureLayer>();
 
             if (layers.Count == 0)
                 return;
