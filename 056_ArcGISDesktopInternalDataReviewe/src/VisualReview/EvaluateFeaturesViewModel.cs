@@ -131,9 +131,9 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.VisualReview
                     }
                 });
 
-                // The workspace OID width is queried here only before initialization; once
-                // initialized, InitializePane has already set it.
-                if (!IsInitialized && !string.IsNullOrEmpty(workspacePath))
+                // The workspace OID width is queried again here whenever the results workspace
+                // changes.
+                if (!string.IsNullOrEmpty(workspacePath))
                 {
                     using (var progSource = new ProgressorSource())
                     {
@@ -542,6 +542,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.VisualReview
 
         private bool CanCommitFeature()
         {
+            SelectedFeatureHas64BitOID = false;
             var description = string.IsNullOrEmpty(Description) ? "" : Description.TrimEnd();
 
             var firstItem = TreeViewModel.ItemSelection.SelectedItems.FirstOrDefault() as TreeViewItemViewModel;
@@ -872,7 +873,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.VisualReview
 
             var listOIDs = listItems.Select(item => item.ID).ToList();
 
-            if (1 < listOIDs.Count)
+            if (1 < listOIDs.Count || allItemsChecked)
             {
                 await _featureInspector.LoadAsync(layer, listOIDs);
             }
@@ -2157,6 +2158,11 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.VisualReview
                 });
             }
 
+            if (IsSelectToolActive)
+            {
+                ListenToMapSelection();
+            }
+
             _inspectorViewModel.OpenAsync();
             _featureInspector.AllowEditing = false;
             HasSelection = MapView.Active != null && MapView.Active.Map != null && 0 < MapView.Active.Map.SelectionCount;
@@ -2192,6 +2198,8 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.VisualReview
             {
                 LayersMovedEvent.Unsubscribe(_layerOrderToken);
             }
+
+            UnlistenToMapSelection();
 
             _inspectorViewModel.CloseAsync();
 
