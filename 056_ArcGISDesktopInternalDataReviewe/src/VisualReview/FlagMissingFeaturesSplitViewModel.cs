@@ -415,7 +415,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.VisualReview
         return;
 
       bool bResult = await DataReviewerModule.ReviewerWorkspaceManager.CommitMissingFeature(MapUtilities.GetID(Project.Current), strURI, strReviewerPath, sessId, strSubTypeDesc, Description, Notes, mapPoint.ToXml(), intSev);
-      if (bResult)
+      if (!bResult)
       {
         ErrorHandlingUtilities.ShowError(DataReviewerRes.DataReviewer, FlagMissingFeaturesRes.IncompatibleSR, MessageType.Error);
         return;
@@ -625,7 +625,8 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.VisualReview
         // text.
         if (!bActived)
           FrameworkApplication.State.Deactivate("esri_datareviewer_FlagMissingFeaturesState");
-        UpdateSelectedSourceName();
+        if (SelectedItem != null)
+          UpdateSelectedSourceName();
         NotifyPropertyChanged(() => ScreenTipDisabledText);
       }
     }
