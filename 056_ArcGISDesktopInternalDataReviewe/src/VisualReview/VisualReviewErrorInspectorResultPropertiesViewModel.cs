@@ -57,11 +57,11 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.VisualReview
                 // edit it.
                 Description = readOnly ? name : "";
                 // For index 2, Description2 prefixes the type name and a space. With a
-                // 20-character name the box allows 235 characters, so the combined text is 256 at
+                // 20-character name the box allows 234 characters, so the combined text is 255 at
                 // most.
                 if (index == 2)
                 {
-                    DescriptionLength = 255 - SelectedErrorType.Length;
+                    DescriptionLength = 255 - SelectedErrorType.Length - 1;
                 }
                 else
                 {
