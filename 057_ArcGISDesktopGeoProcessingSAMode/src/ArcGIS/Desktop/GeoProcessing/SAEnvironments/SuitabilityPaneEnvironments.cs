@@ -116,7 +116,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAEnvironments
 
             //first fetch the XML.
             if (String.IsNullOrEmpty(_environmentsInfo))
-                await QueuedTask.Run(() => { try { _environmentsInfo = _service.QueryEnvironmentsInfo(); } catch { } }, progressor);
+                await QueuedTask.Run(() => { try { _environmentsInfo = _service.QueryEnvironmentsInfo(); } catch (Exception ex) { System.Diagnostics.Trace.TraceError(ex.ToString()); } }, progressor);
 
             // If the query failed or returned nothing, the pane stays empty and _env_last keeps
             // its previous value.
