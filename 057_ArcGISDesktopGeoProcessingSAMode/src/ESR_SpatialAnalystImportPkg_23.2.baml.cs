@@ -26,6 +26,8 @@ internal partial class SACompareUtil
             return;
         if (cvm.OverviewMapsVM == null || cvm.CompareMapsVM == null)
             return;
+        var overviewSuitabilityRow = cvm.OverviewMapsVM.OverviewSuitabilitySelectedStatisticRow;
+        var overviewCriteriaRow = cvm.OverviewMapsVM.OverviewCriteriaSelectedStatisticRow;
 
         object series = null, seriesData = null;
         ArcGIS.Desktop.GeoProcessing.SAModels.DiscreteChartSeries discreteSeriesData = null;
@@ -250,15 +252,15 @@ internal partial class SACompareUtil
             {
                 if (mapType == eCompareMapsType.OverviewSuitability)
                 {
-                    cvm.OverviewMapsVM.OverviewSuitabilitySelectedStatisticRow.Series = outseries;
-                    cvm.OverviewMapsVM.OverviewSuitabilitySelectedStatisticRow.SeriesData = outserieData;
-                    cvm.OverviewMapsVM.OverviewSuitabilitySelectedStatisticRow.DiscreteSeriesData = outdiscreteSeries;
+                    overviewSuitabilityRow.Series = outseries;
+                    overviewSuitabilityRow.SeriesData = outserieData;
+                    overviewSuitabilityRow.DiscreteSeriesData = outdiscreteSeries;
                 }
                 else if (mapType == eCompareMapsType.OverviewCriteria)
                 {
-                    cvm.OverviewMapsVM.OverviewCriteriaSelectedStatisticRow.Series = outseries;
-                    cvm.OverviewMapsVM.OverviewCriteriaSelectedStatisticRow.SeriesData = outserieData;
-                    cvm.OverviewMapsVM.OverviewCriteriaSelectedStatisticRow.DiscreteSeriesData = outdiscreteSeries;
+                    overviewCriteriaRow.Series = outseries;
+                    overviewCriteriaRow.SeriesData = outserieData;
+                    overviewCriteriaRow.DiscreteSeriesData = outdiscreteSeries;
                 }
             }
         }
