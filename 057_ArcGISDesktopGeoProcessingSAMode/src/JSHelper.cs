@@ -4,6 +4,7 @@ using ArcGIS.Desktop.Framework;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Web;
@@ -113,7 +114,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
             Math.Round(backgroundColor.Values[0]) + "," +
             Math.Round(backgroundColor.Values[1]) + "," +
             Math.Round(backgroundColor.Values[2]) + "," +
-            (backgroundColor.Values[3] / 100.0) + ")";
+            (backgroundColor.Values[3] / 100.0).ToString(CultureInfo.InvariantCulture) + ")";
 
         // The culture strings are escaped because they are placed inside JavaScript string
         // literals.
@@ -133,7 +134,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
             Math.Round(miscColor.Values[0]) + "," +
             Math.Round(miscColor.Values[1]) + "," +
             Math.Round(miscColor.Values[2]) + "," +
-            (miscColor.Values[3] / 100.0) + ")";
+            (miscColor.Values[3] / 100.0).ToString(CultureInfo.InvariantCulture) + ")";
 
         InvokeScript0($"SetMiscColor(\"{style}\",{(int)colorType})");
       }
