@@ -78,7 +78,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                 baseName = "Locate_Regions";
             // The timestamp suffix makes each run's service name differ from earlier runs with the
             // same base name.
-            string serviceName = baseName + DateTime.Now.ToString("_yyyyMMddHHmmddf");
+            string serviceName = baseName + DateTime.Now.ToString("_yyyyMMddHHmmssf");
             // Every file-name, path and listed punctuation character becomes an underscore. This
             // includes '-' and ':', so the name contains only the remaining characters.
             string invalidChars = new string(Path.GetInvalidFileNameChars()) + new string(Path.GetInvalidPathChars()) + "[{(#@^&$~`:-,;)}]";
@@ -114,13 +114,13 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                 // "minof" take these branches. A numeric value is inserted as written, and any
                 // other non-empty text is treated as a raster URL.
                 if (cellSize.Value == "MAXOF".ToLower())
-                    cellSizeJSON = "\n{\"cellSIze\": \"MAXOF\"}";
+                    cellSizeJSON = "\n\"cellSIze\": \"MAXOF\"";
                 else if (cellSize.Value == "MINOF".ToLower())
-                    cellSizeJSON = "\n{\"cellSIze\": \"MINOF\"}";
+                    cellSizeJSON = "\n\"cellSIze\": \"MINOF\"";
                 else if (isNumber)
-                    cellSizeJSON = "\n{\"cellSIze\": " + cellSize.Value + "}";
+                    cellSizeJSON = "\n\"cellSIze\": " + cellSize.Value;
                 else if (!string.IsNullOrEmpty(cellSize.Value))
-                    cellSizeJSON = "\n{\"cellSIze\": {\n\"url\": \"" + cellSize.Value + "\"}";
+                    cellSizeJSON = "\n\"cellSIze\": {\n\"url\": \"" + cellSize.Value + "\"}";
             }
             settingsJSON += cellSizeJSON;
 
@@ -150,9 +150,9 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
             if (!extent.Equals(default(KeyValuePair<string, string>)))
             {
                 if (extent.Value == "MAXOF".ToLower())
-                    extentJSON = "\n{\"extent\": \"MAXOF\"}";
+                    extentJSON = "\n\"extent\": \"MAXOF\"";
                 else if (extent.Value == "MINOF".ToLower())
-                    extentJSON = "\n{\"extent\": \"MINOF\"}";
+                    extentJSON = "\n\"extent\": \"MINOF\"";
                 else
                 {
                     // The extent must be four space-separated values in the order xmin ymin xmax
@@ -161,7 +161,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                     string[] coords = extent.Value.Split(' ');
                     if (coords.Length == 4)
                     {
-                        extentJSON = "\n{\"extent\": {\n";
+                        extentJSON = "\n\"extent\": {\n";
                         extentJSON = extentJSON + "\"xmin\": " + coords[0] + ",\n";
                         extentJSON = extentJSON + "\"ymin\": " + coords[1] + ",\n";
                         extentJSON = extentJSON + "\"xmax\": " + coords[2] + ",\n";
@@ -179,6 +179,8 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                 }
             }
             settingsJSON += extentJSON;
+            if (!string.IsNullOrEmpty(settingsJSON))
+                settingsJSON = "{" + string.Join(",", new[] { cellSizeJSON, outSRJSON, extentJSON }.Where(s => s.Length > 0)) + "\n}";
             outputItemInfo.SettingsJSON = settingsJSON;
 
             // Clear the previous run's status before starting, so the panel does not show an old
@@ -216,7 +218,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                     dynamic serviceItemInfo = new ExpandoObject();
                     serviceItemInfo.ProcessingTemplateName = suitabilityParams.SuitabilityMapLayerName;
                     // The timestamp gives each run its own template category.
-                    string templateCategory = "Custom/Custom" + currentTime.ToString("_yyyyMMddHHmmddf");
+                    string templateCategory = "Custom/Custom" + currentTime.ToString("_yyyyMMddHHmmssf");
                     serviceItemInfo.ProcessingTemplateCategory = templateCategory ?? "";
                     serviceItemInfo.SettingsJSON = outputItemInfo.SettingsJSON;
                     serviceItemInfo.OutputWebItemInfo = outputItemInfo.OutputWebItemInfo;
@@ -332,25 +334,29 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                         () => SubmitLocateRegionsJob(toolParamsPS, toolParams, fxName, fxCategoryID),
                         BackgroundProgressor.None);
 
-                    // Reading Result waits for the background submission to finish, so the job ID
+                    // Awaiting the background submission lets it finish, so the job ID
                     // and the job object exist before polling starts.
-                    string jobID = remapCalculate.Result.ID;
+                    string jobID = (await remapCalculate).ID;
 
                     cancelableProgressor.Status = SaModelsResources.WaitFor + _locateRegionsLayerName + SaModelsResources.ServiceToComp;
 
                     esriOnlineSAMJobStatus status = esriOnlineSAMJobStatus.esriOnlineSAMJobNew;
-                    // Polls until the job is Succeeded, TimedOut or Failed. Any other status, such
-                    // as New or running, is polled again at once.
+                    // Polls until the job is Succeeded, TimedOut, Failed, cancelled or deleted. Any
+                    // other status, such as New or running, is polled again at once.
                     for (; ; )
                     {
                         status = await remapCalculate.Result.GetStatusAsync();
                         if (status == esriOnlineSAMJobStatus.esriOnlineSAMJobSucceeded ||
                                   status == esriOnlineSAMJobStatus.esriOnlineSAMJobTimedOut ||
-                                  status == esriOnlineSAMJobStatus.esriOnlineSAMJobFailed)
+                                  status == esriOnlineSAMJobStatus.esriOnlineSAMJobFailed ||
+                                  status == esriOnlineSAMJobStatus.esriOnlineSAMJobCancelling ||
+                                  status == esriOnlineSAMJobStatus.esriOnlineSAMJobCancelled ||
+                                  status == esriOnlineSAMJobStatus.esriOnlineSAMJobDeleting ||
+                                  status == esriOnlineSAMJobStatus.esriOnlineSAMJobDeleted)
                             break;
                     }
 
-                    // TimedOut and Failed both end here in the error message box, and the status
+                    // Every final state but Succeeded ends here in the error message box, and the status
                     // panel is not updated.
                     if (status == esriOnlineSAMJobStatus.esriOnlineSAMJobSucceeded)
                     {
