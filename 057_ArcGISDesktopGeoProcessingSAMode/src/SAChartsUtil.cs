@@ -516,7 +516,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                     cc_series = PlotComparisonContinuousTransformHistogram(_transformConnect, _transformSeries, _transformContinuousSeriesData);
                 }
 
-                if (cc_series != null)
+                if (cc_series != null && cc_series.Item2 != null)
                 {
                     var XY = new { series = new object[] { cc_series.Item1 } };
                     string ChartPropertiesJson = JsonConvert.SerializeObject(cimChart);
@@ -670,7 +670,9 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 
                     if (paramInfo != null)
                     {
-                        pane.StatisticParamsInModelsVM.ExploreParamsOVM.SetSelectedParameterInfo(plotInfo.Item1, plotInfo.Item2, null);
+                        // The parameter read before the await keeps the series, even if another one is chosen meanwhile.
+                        paramInfo.Series = plotInfo.Item1;
+                        paramInfo.SeriesData = plotInfo.Item2;
                     }
                     else
                     {
@@ -1249,11 +1251,10 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 
                 if (ii < binSize && i == indexes[ii])
                 {
-                    // The curve value is mapped from [dMin, dMax] onto 1..10 and used directly as
-                    // an index into the 10-color ramp. For example, v = dMax gives 10, which is
-                    // clamped to 9 below. v = dMin gives 1, so index 0 is only reached when the
-                    // value is clamped.
-                    int scheme = Convert.ToInt32(tutil.LinearTransform(v, dMin, dMax, 1.0, 10.0));
+                    // The curve value is mapped from [dMin, dMax] onto 1..10 and shifted to a
+                    // 0-based index into the 10-color ramp. For example, v = dMax gives 9 and
+                    // v = dMin gives 0.
+                    int scheme = Convert.ToInt32(tutil.LinearTransform(v, dMin, dMax, 1.0, 10.0)) - 1;
                     if (scheme < 0)
                         scheme = 0;
                     else if (scheme >= histSize)
