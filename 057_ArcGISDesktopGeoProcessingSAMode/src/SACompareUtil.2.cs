@@ -209,20 +209,20 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                     {
                         pPara.HasSavedNormalize = true;
                         var pNormalizedSavedDatapaths = (string[])pValueArray1.GetValue("NormalizedSavedConnects");
+                        var pActiveModelRows = pPara.ComparisonModelRows.Where(x => x.IsActive).ToList();
                         for (int i = 0; i < pNormalizedSavedDatapaths.Length; i++)
                         {
-                            // The returned normalized connections are indexed against
-                            // ComparisonModelRows by position. This stays aligned only while every
-                            // row is active.
-                            pPara.ComparisonModelRows[i].SuitabilityNormalizedConnect = pNormalizedSavedDatapaths[i];
-                            var pModelLayer = pSAUtil.FindMatchingLayerBasic(pCMVM.ComparisonModelLayer.Layers, pPara.ComparisonModelRows[i].ComparisonItem);
+                            // The returned normalized connections are indexed against the active
+                            // ComparisonModelRows by position, matching the order they were sent.
+                            pActiveModelRows[i].SuitabilityNormalizedConnect = pNormalizedSavedDatapaths[i];
+                            var pModelLayer = pSAUtil.FindMatchingLayerBasic(pCMVM.ComparisonModelLayer.Layers, pActiveModelRows[i].ComparisonItem);
                             if (null != pModelLayer
                                 && pModelLayer is GroupLayer pSuitabilityModelLayer
                                 && null != pSuitabilityModelLayer)
                             {
                                 // The normalized layer is found by the naming convention "<map
                                 // name> Normalized" inside the model's group layer.
-                                var pLayerName = $"{pPara.ComparisonModelRows[i].SuitabilityMapName} Normalized";
+                                var pLayerName = $"{pActiveModelRows[i].SuitabilityMapName} Normalized";
                                 var pNormalizedLayer = pSAUtil.FindMatchingLayerBasic(pSuitabilityModelLayer.Layers, pLayerName);
                                 if (null != pNormalizedLayer)
                                     await pSAUtil.SetRasterDataConnectionForLayer(pNormalizedLayer, pNormalizedSavedDatapaths[i]);
