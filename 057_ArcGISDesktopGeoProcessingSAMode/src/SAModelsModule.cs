@@ -51,7 +51,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                     _module = FrameworkApplication.FindModule("esri_samodels_module") as SAModelsModule;
                 // Returns null once this module has been disposed, so callers must null-check even
                 // after the first successful lookup.
-                return _module._disposed ? null : _module;
+                return _module == null || _module._disposed ? null : _module;
             }
         }
         internal static IInternalMappingModule MappingInternal
@@ -223,9 +223,9 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
             if (projectWindow == null)
                 return;
 
-            // The selection is read on a thread-pool thread, so the fields below change after this
-            // method returns; readers may see stale or half-updated values.
-            ThreadPool.QueueUserWorkItem(_ =>
+            // The selection is read on the calling thread, so the fields below are set before this
+            // method returns.
+            new Action(() =>
             {
                 if (_disposed)
                     return;
@@ -252,7 +252,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                 // instead.
                 if (projectWindow?.SelectionCount == 0 && projectWindow is IProjectView)
                     _catalogViewItem = (projectWindow as IProjectView)?.CurrentItem;
-            });
+            }).Invoke();
         }
 
         internal static ISpatialAnalystService SAService
