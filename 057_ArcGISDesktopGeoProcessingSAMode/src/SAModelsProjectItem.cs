@@ -72,7 +72,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                 }
                 else if (TypeID == CatalogSAM.ComparisonTypeId)
                 {
-                    imgSrc = Application.Current.Resources["SuitabilitYComparisonComparisonModel16"] as ImageSource;
+                    imgSrc = Application.Current.Resources["SuitabilityComparisonComparisonModel16"] as ImageSource;
                 }
 
                 return Task.FromResult(imgSrc);
@@ -327,7 +327,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                 string samName = System.IO.Path.GetFileName(this.Path);
                 string sampath = System.IO.Path.GetDirectoryName(this.Path);
                 FileInfo sampathinfo = new FileInfo(sampath);
-                if (sampathinfo.Length == 0)
+                if (!sampathinfo.Exists || sampathinfo.Length == 0)
                 {
                     return;
                 }
@@ -340,7 +340,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                 string samName = System.IO.Path.GetFileName(this.Path);
                 string sampath = System.IO.Path.GetDirectoryName(this.Path);
                 FileInfo sampathinfo = new FileInfo(sampath);
-                if (sampathinfo.Length == 0)
+                if (!sampathinfo.Exists || sampathinfo.Length == 0)
                 {
                     return;
                 }
@@ -541,19 +541,21 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 
         Task IProjectItemRename.RenameAsync(string newName)
         {
-            return QueuedTask.Run(() =>
-            {
-                ((IProjectItemRename)this).Rename(newName);
-            });
+            return QueuedTask.Run(() => RenameCoreAsync(newName));
         }
 
         /// <summary>
         /// Runs on the queued worker thread: RenameAsync wraps this in QueuedTask.Run, and
         /// InternalRename's synchronous Wait on the geoprocessing task depends on not being on the
-        /// UI thread. Being async void, exceptions thrown after the first await are not returned to
-        /// the caller of RenameAsync.
+        /// UI thread. RenameAsync returns the task of RenameCoreAsync, so its exceptions reach the
+        /// caller of RenameAsync; Rename itself is async void.
         /// </summary>
         async void IProjectItemRename.Rename(string newName)
+        {
+            await RenameCoreAsync(newName);
+        }
+
+        private async Task RenameCoreAsync(string newName)
         {
             Interop.ThrowOnWrongThread();
             String refreshPath = String.Empty;
@@ -631,10 +633,10 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                     }
                     if (foo != null)
                     {
-                        // The clash check compares newName exactly as typed, ignoring case,
-                        // against sibling files with the container extension, so a name typed
-                        // without the extension does not match an existing "x.sam".
-                        var model = foo.FirstOrDefault(x => x.Name.Equals(newName, StringComparison.OrdinalIgnoreCase));
+                        // The clash check compares the previewed file name, extension included,
+                        // ignoring case, against sibling files with the container extension; the
+                        // container's own file is no clash.
+                        var model = foo.FirstOrDefault(x => x.Name.Equals(newItemInfoValue.name, StringComparison.OrdinalIgnoreCase) && !x.Name.Equals(currentName, StringComparison.OrdinalIgnoreCase));
                         if (model != null)
                         {
                             DialogManager.ShowMessageBox("'" + newName + "':" + SaModelsResources.ContainerExists, SaModelsResources.ErrorTitle, MessageBoxButton.OK, MessageBoxImage.Error);
@@ -643,7 +645,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                     }
                 }
 
-                if (string.Compare(newName, currentName, StringComparison.OrdinalIgnoreCase) == 0)
+                if (string.Compare(newItemInfoValue.name, currentName, StringComparison.OrdinalIgnoreCase) == 0)
                     return;
 
                 //--------------------------------
@@ -654,7 +656,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                 string oldPath = _itemInfoValue.catalogPath;
                 List<string> @params = new List<string>();
                 @params.Add(oldPath);
-                @params.Add(newName);
+                @params.Add(newItemInfoValue.name);
                 var task = Geoprocessing.ExecuteToolAsync("management.Rename", @params.ToArray(), null, null, null, GPExecuteToolFlags.AddOutputsToMap | GPExecuteToolFlags.RefreshProjectItems);
                 task.Wait();
                 var ret = task.Result;
