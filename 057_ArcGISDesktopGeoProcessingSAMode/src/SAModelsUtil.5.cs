@@ -191,7 +191,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                             {
                                 // When the rebuild fails, a layer with the row's raster name is
                                 // removed from the group so a stale entry is not left behind.
-                                IReadOnlyList<Layer> mapLayers = pSMapView.GetLayersAsFlattenedList();
+                                IReadOnlyList<Layer> mapLayers = grpLayer.Layers;
                                 if (mapLayers != null)
                                 {
                                     Layer lyr = mapLayers.FirstOrDefault(x => x.Name == sp.SuitRows[i].RasterName);
@@ -654,12 +654,15 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                         INativePropertySet irp = GetRasterProperties(row.XmlDataConn);
                         if (irp != null)
                         {
-                            // These casts assume the property set holds all four keys as doubles;
-                            // the transform block below checks the keys first.
-                            row.CriterionMin = (double)irp.GetValue("StatsMin");
-                            row.CriterionMax = (double)irp.GetValue("StatsMax");
-                            row.CriterionMean = (double)irp.GetValue("StatsMean");
-                            row.CriterionStdv = (double)irp.GetValue("StatsStdv");
+                            // These casts assume the keys hold doubles; like the transform block
+                            // below, the keys are checked first.
+                            if (irp.ContainsKey("StatsMin") && irp.ContainsKey("StatsMax") && irp.ContainsKey("StatsMean") && irp.ContainsKey("StatsStdv"))
+                            {
+                                row.CriterionMin = (double)irp.GetValue("StatsMin");
+                                row.CriterionMax = (double)irp.GetValue("StatsMax");
+                                row.CriterionMean = (double)irp.GetValue("StatsMean");
+                                row.CriterionStdv = (double)irp.GetValue("StatsStdv");
+                            }
                         }
                     }
                 }
