@@ -515,16 +515,16 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 					storedScaleIndex = -1;
 				}
 				// The stored pair is reset only when it names a known scale that differs from the
-				// control's ScaleIndex. The reset then takes the bounds of the stored index from
-				// scaleFrom and scaleTo, so a stored index of 2 gives 1 to 5.
+				// control's ScaleIndex. The reset then takes the bounds of the control's ScaleIndex
+				// from scaleFrom and scaleTo, so a ScaleIndex of 2 gives 1 to 5.
 				if (storedScaleIndex >= 0 && storedScaleIndex < scaleLabels.Count && storedScaleIndex != scaleIndex)
 				{
 					fromScale = 1.0;
 					toScale = 10.0;
-					if (storedScaleIndex >= 0 && storedScaleIndex < scaleFrom.Length)
+					if (scaleIndex >= 0 && scaleIndex < scaleFrom.Length)
 					{
-						fromScale = Convert.ToDouble(scaleFrom[storedScaleIndex]);
-						toScale = Convert.ToDouble(scaleTo[storedScaleIndex]);
+						fromScale = Convert.ToDouble(scaleFrom[scaleIndex]);
+						toScale = Convert.ToDouble(scaleTo[scaleIndex]);
 					}
 				}
 				resultContext.suitabilityJobURL = string.Empty;
@@ -557,8 +557,8 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 					{
 						INativePropertySet transformProperties = null;
 						// Only rows with a transform category of 0 or more and a transform
-						// connection get a transform entry. Other rows still add their data
-						// connection and weight below, so those two lists can be longer than the
+						// connection get a transform entry. With criteria input, other rows are
+						// skipped too, so the data connections and weights stay aligned with the
 						// transform lists.
 						if (item3.TransformCategory >= 0 && !string.IsNullOrEmpty(item3.XmlXfmConn))
 						{
@@ -713,6 +713,10 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 							transformCategoryList.Add(item3.TransformCategory);
 							transformPropertiesList.Add(transformProperties);
 						}
+						else if (useCriteria)
+						{
+							continue;
+						}
 						dataConnections.Add(item3.XmlDataConn);
 						// The stored weight is used as is when WeightByIndex is 0; any other index
 						// treats it as a percentage, so 25 becomes 0.25.
@@ -739,7 +743,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 					// A timestamp suffix keeps repeated runs from reusing the same output item
 					// name. Path characters and the listed punctuation are then replaced with
 					// underscores.
-					string outputName = layerName.Replace(' ', '_') + DateTime.Now.ToString("_yyyyMMddHHmmddf");
+					string outputName = layerName.Replace(' ', '_') + DateTime.Now.ToString("_yyyyMMddHHmmssf");
 					string invalidChars = new string(Path.GetInvalidFileNameChars()) + new string(Path.GetInvalidPathChars()) + "[{(#@^&$~`:-,;)}]";
 					for (int k = 0; k < invalidChars.Length; k++)
 					{
@@ -768,7 +772,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 					}
 					dynamic processingTemplate = new ExpandoObject();
 					processingTemplate.ProcessingTemplateName = suitabilityLayerName;
-					string templateCategory = "Custom/Custom" + DateTime.Now.ToString("_yyyyMMddHHmmddf");
+					string templateCategory = "Custom/Custom" + DateTime.Now.ToString("_yyyyMMddHHmmssf");
 					processingTemplate.ProcessingTemplateCategory = templateCategory ?? "";
 					processingTemplate.RFTXML = functionChainXml;
 					processingTemplate.SettingsJSON = outputSettings.SettingsJSON;
@@ -789,7 +793,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 					cancelableProgressorSource.Status = suitabilityLayerName + LocalResources.SaModelsResources.ServiceSubmit;
 					runContext.fxName = processingTemplate.ProcessingTemplateName;
 					runContext.fxCategoryID = processingTemplate.ProcessingTemplateCategory;
-					// The job is submitted on a background thread. Reading Result blocks until the
+					// The job is submitted on a background thread. Awaiting it waits until the
 					// submission returns, and polling then repeats until a terminal state is
 					// reached.
 					Task<SAMJob> suitabilityJob = BackgroundTask.Run(TaskPriority.normal, (Func<SAMJob>)runContext.SubmitSuitabilityJob, BackgroundProgressor.None, TaskContinuationOptions.None);
@@ -797,9 +801,9 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 					esriOnlineSAMJobStatus suitabilityStatus;
 					do
 					{
-						suitabilityStatus = await suitabilityJob.Result.GetStatusAsync();
+						suitabilityStatus = await (await suitabilityJob).GetStatusAsync();
 					}
-					while (suitabilityStatus != esriOnlineSAMJobStatus.esriOnlineSAMJobSucceeded && suitabilityStatus != esriOnlineSAMJobStatus.esriOnlineSAMJobTimedOut && suitabilityStatus != esriOnlineSAMJobStatus.esriOnlineSAMJobFailed && suitabilityStatus != esriOnlineSAMJobStatus.esriOnlineSAMJobCancelled && suitabilityStatus != esriOnlineSAMJobStatus.esriOnlineSAMJobCancelling);
+					while (suitabilityStatus != esriOnlineSAMJobStatus.esriOnlineSAMJobSucceeded && suitabilityStatus != esriOnlineSAMJobStatus.esriOnlineSAMJobTimedOut && suitabilityStatus != esriOnlineSAMJobStatus.esriOnlineSAMJobFailed && suitabilityStatus != esriOnlineSAMJobStatus.esriOnlineSAMJobCancelled && suitabilityStatus != esriOnlineSAMJobStatus.esriOnlineSAMJobCancelling && suitabilityStatus != esriOnlineSAMJobStatus.esriOnlineSAMJobDeleting && suitabilityStatus != esriOnlineSAMJobStatus.esriOnlineSAMJobDeleted);
 					resultContext.suitabilityJobURL = suitabilityJob.Result.GetImageServiceURL();
 					// Any terminal state other than Succeeded, or a missing image service URL,
 					// stops the run before the locate step.
@@ -876,7 +880,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 					{
 						locateLayerName = GetSuitabilityNameFromResources(eSuitabilityLayerType.SuitableLocations);
 					}
-					string locateOutputName = name + "_" + locateLayerName + DateTime.Now.ToString("_yyyyMMddHHmmddf");
+					string locateOutputName = name + "_" + locateLayerName + DateTime.Now.ToString("_yyyyMMddHHmmssf");
 					invalidChars = new string(Path.GetInvalidFileNameChars()) + new string(Path.GetInvalidPathChars()) + "[{(#@^&$~`:-,;)}]";
 					for (int k = 0; k < invalidChars.Length; k++)
 					{
@@ -909,7 +913,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 						}
 						dynamic locateTemplate = new ExpandoObject();
 						locateTemplate.ProcessingTemplateName = locateLayerName;
-						string locateCategory = "Custom/Custom" + locateStartTime.ToString("_yyyyMMddHHmmddf");
+						string locateCategory = "Custom/Custom" + locateStartTime.ToString("_yyyyMMddHHmmssf");
 						locateTemplate.ProcessingTemplateCategory = locateCategory ?? "";
 						locateTemplate.SettingsJSON = locateSettings.SettingsJSON;
 						locateTemplate.OutputWebItemInfo = locateSettings.OutputWebItemInfo;
@@ -1016,7 +1020,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 						cancelableProgressorSource.Status = LocalResources.SaModelsResources.WaitFor + locateLayerName.Replace('_', ' ') + LocalResources.SaModelsResources.ServiceToComp;
 						// The URL is read before polling starts. A success status with an empty
 						// URL is still reported as a failure below.
-						locateRegionsURL = locateRegionsJob.Result.GetImageServiceURL();
+						locateRegionsURL = (await locateRegionsJob).GetImageServiceURL();
 						do
 						{
 							locateRegionsStatus = await locateRegionsJob.Result.GetStatusAsync();
