@@ -675,8 +675,11 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                                 LayerType = "RasterLayer"
                             };
 
-                            // OutGroupLayer is overwritten right after being set, so this path
-                            // adds the layer only once, without placing it in every model group.
+                            // first pass: place the output layer in the suitability models group layers
+                            gp_result = await Geoprocessing.ExecuteToolAsync(SAModelConstants.SA_MAKE_RASTER_LAYER, Geoprocessing.MakeValueArray(newSuitLayerParams, true));
+                            if (gp_result.IsCanceled || gp_result.IsFailed) { return; }
+
+                            // second pass: add it to the current map with its properties
                             newSuitLayerParams.OutGroupLayer = SAModelConstants.Nothing;
                             gp_result = await Geoprocessing.ExecuteToolAsync(SAModelConstants.SA_MAKE_RASTER_LAYER, Geoprocessing.MakeValueArray(newSuitLayerParams, true));
                             if (gp_result.IsCanceled || gp_result.IsFailed) { return; }
