@@ -113,6 +113,8 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
           else
             continue;
         }
+        else if (pm.SuitabilityModelInputIndex == 0)
+          continue;
         LstXmlDataConn.Add(suitRow.XmlDataConn);
         // With percent weighting, WeightByIndex is nonzero and the weight is divided by 100, so 40
         // becomes 0.4. Otherwise the value is passed through unchanged.
@@ -163,15 +165,12 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
           });
 
           string outNameWithoutExt = _suitabilityMapLayerName;
-          // The raster view file name replaces the layer name only when a layer name is already
-          // set. When the layer name is null, outNameWithoutExt stays null and the Replace call
-          // below throws.
-          if (!string.IsNullOrEmpty(_suitabilityMapLayerName))
+          // The raster view file name replaces the layer name only when no layer name is set.
+          if (string.IsNullOrEmpty(_suitabilityMapLayerName))
             outNameWithoutExt = System.IO.Path.GetFileNameWithoutExtension(pm.OutSuitabilityRasterView);
-          // The timestamp suffix keeps repeated runs from reusing one item name. Its format
-          // repeats "dd" where seconds would normally go, so two runs within the same minute on
-          // the same day get the same suffix apart from tenths of a second.
-          string outName = outNameWithoutExt.Replace(' ', '_') + startTime.ToString("_yyyyMMddHHmmddf");
+          // The timestamp suffix keeps repeated runs from reusing one item name. It includes
+          // seconds and tenths of a second.
+          string outName = outNameWithoutExt.Replace(' ', '_') + startTime.ToString("_yyyyMMddHHmmssf");
 
           // Spaces, invalid file and path characters, and the listed punctuation all become
           // underscores, so "Site Model (v2)" ends up as "Site_Model__v2_" before the suffix.
@@ -205,7 +204,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
           properties.ProcessingTemplateName = _suitabilityMapLayerName;
           var CustomPath = @"Custom/Custom";
           var timestamp = System.DateTime.Now;
-          properties.ProcessingTemplateCategory = CustomPath + timestamp.ToString("_yyyyMMddHHmmddf");
+          properties.ProcessingTemplateCategory = CustomPath + timestamp.ToString("_yyyyMMddHHmmssf");
           properties.RFTXML = fxchainString;
           properties.SettingsJSON = serviceItem.SettingsJSON;
           properties.OutputWebItemInfo = serviceItem.OutputWebItemInfo;
@@ -225,21 +224,23 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
           var analysisTask = BackgroundTask.Run<SAMJob>(TaskPriority.normal,
                          () => PerformToolExecute(progDlg, toolParams, fxName, fxCategoryID, outputWebItemInfo),
                          ArcGIS.Core.Threading.Tasks.BackgroundProgressor.None, TaskContinuationOptions.None);
-          // Reading Result blocks this thread until PerformToolExecute has returned the job, so
-          // the polling below always works on a submitted job.
-          var jobId = analysisTask.Result.ID;
+          // Awaiting the task lets PerformToolExecute return the job first, so the polling below
+          // always works on a submitted job.
+          var jobId = (await analysisTask).ID;
 
           cancelableProgressSource.Status = SaModelsResources.WaitFor + _suitabilityMapLayerName + SaModelsResources.ServiceToComp;
           esriOnlineSAMJobStatus status;
-          // This loop polls with no delay and stops only on succeeded, cancelling or failed, so a
-          // job stuck in any other state keeps it spinning.
+          // This loop polls with no delay and stops on any final state: succeeded, timed out,
+          // cancelling, cancelled, deleting, deleted or failed.
           do
           {
             status = await analysisTask.Result.GetStatusAsync();
           }
           while (status != esriOnlineSAMJobStatus.esriOnlineSAMJobSucceeded &&
-                 status != esriOnlineSAMJobStatus.esriOnlineSAMJobCancelling && status != esriOnlineSAMJobStatus.esriOnlineSAMJobFailed);
-          // A job that ends in cancelling or failed shows an error dialog but leaves the status
+                 status != esriOnlineSAMJobStatus.esriOnlineSAMJobCancelling && status != esriOnlineSAMJobStatus.esriOnlineSAMJobFailed &&
+                 status != esriOnlineSAMJobStatus.esriOnlineSAMJobTimedOut && status != esriOnlineSAMJobStatus.esriOnlineSAMJobCancelled &&
+                 status != esriOnlineSAMJobStatus.esriOnlineSAMJobDeleting && status != esriOnlineSAMJobStatus.esriOnlineSAMJobDeleted);
+          // A job that ends in any state but succeeded shows an error dialog but leaves the status
           // properties as they were reset above.
           if (status == esriOnlineSAMJobStatus.esriOnlineSAMJobSucceeded)
           {
