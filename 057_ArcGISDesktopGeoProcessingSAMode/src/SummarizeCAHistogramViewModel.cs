@@ -48,9 +48,13 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                 SetProperty(ref _summarizeCAHistogramWebBrowser, value, () => SummarizeCAHistogramWebBrowser);
                 if (value != null)
                 {
-                    // The helper is rebuilt for each non-null browser; assigning null keeps the
+                    // The helper is rebuilt for each non-null browser; assigning null drops the
                     // old helper.
                     _jsHelper = new JSEvaluateHelper(this, value);
+                }
+                else
+                {
+                    _jsHelper = null;
                 }
             }
         }
@@ -92,8 +96,8 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                 return;
             }
 
-            // Assumes a statistic item is selected; SelectedSummarizeCAStatisticItem is
-            // dereferenced further down without a null check.
+            // A statistic item may not be selected; SelectedSummarizeCAStatisticItem is
+            // read further down with a null-conditional access.
             EvaluateSummarizeViewModel.CriterionAreaStatInfo saStatRow = symPRO.EvaluateSummarize.SummarizeCAHistogramItem;
             if (saStatRow == null)
             {
@@ -142,7 +146,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                 return;
             }
 
-            _cimChart.GeneralProperties.Title = LocalResources.SaModelsResources.HistoTitle1 + symPRO.EvaluateSummarize.SelectedSummarizeCAStatisticItem.StatisticName;
+            _cimChart.GeneralProperties.Title = LocalResources.SaModelsResources.HistoTitle1 + symPRO.EvaluateSummarize.SelectedSummarizeCAStatisticItem?.StatisticName;
 
             // Default mouse mode
             MouseModeType mouseModeType = MouseModeType.MouseModeType_Select;
