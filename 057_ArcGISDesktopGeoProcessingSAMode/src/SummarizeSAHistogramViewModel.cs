@@ -59,6 +59,10 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                 {
                     _jsHelper = new JSEvaluateHelper(this, value);
                 }
+                else
+                {
+                    _jsHelper = null;
+                }
             }
         }
         public EvaluateSummarizeViewModel.SuitabilityAreaStatInfo SummarizeSAHistogramItem
@@ -158,8 +162,8 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                 return;
             }
 
-            // Assumes a statistic item is selected; a null selection throws here.
-            _cimChart.GeneralProperties.Title = LocalResources.SaModelsResources.HistoTitle1 + symPRO.EvaluateSummarize.SelectedSummarizeSAStatisticItem.StatisticName;
+            // A statistic item may not be selected; the title then has no statistic name.
+            _cimChart.GeneralProperties.Title = LocalResources.SaModelsResources.HistoTitle1 + symPRO.EvaluateSummarize.SelectedSummarizeSAStatisticItem?.StatisticName;
 
             // Default mouse mode
             MouseModeType mouseModeType = MouseModeType.MouseModeType_Select;
