@@ -907,7 +907,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                 if (UpdateFuncLimitRef(ref locFuncMax, threshInfo.limit, difScales) || threshInfo.bLowCutDefault)
                 {
                     threshInfo.funcMax = locFuncMax;
-                    defLimitEncoded = Math.Log(threshInfo.funcMax) / -num2;
+                    defLimitEncoded = Math.Log(threshInfo.funcMax) / num2;
                     threshInfo.lowCutDef = threshInfo.bLowCutDefault ? (threshInfo.lowCutDef > defLimitEncoded ? threshInfo.lowCutDef : defLimitEncoded) : defLimitEncoded;
                     threshInfo.bLowCutDefault = true;
                     funcMinValue = Math.Exp(threshInfo.lowCutDef * num2);
@@ -916,7 +916,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                         funcMinValue = threshInfo.funcMax;
                     }
                 }
-                funcMinValue = threshInfo.funcMin;
+                funcMaxValue = threshInfo.funcMin;
             }
             else
             {
@@ -1748,16 +1748,11 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                 // + 0.5 * 9 = 5.5.
                 aa = (_toScale - _fromScale) / (threshInfo.funcMax - threshInfo.funcMin);
                 string diffConverted = Convert.ToString(aa);
-                // A factor of exactly 0 or 1 leaves the value unmapped.
-                if (!(aa == 0 || aa == 1 || diffConverted == "0"))
+                // A factor of exactly 0 leaves the value unmapped.
+                if (!(aa == 0 || diffConverted == "0"))
                 {
-                    if (_fromScale > _toScale)
-                    {
-                        double tempRange = _fromScale;
-                        _toScale = _fromScale;
-                        _fromScale = _toScale;
-                    }
-
+                    // A reversed scale (from above to) keeps its order: the factor is negative, so
+                    // funcMin maps to _fromScale and funcMax to _toScale, for every sample alike.
                     funcValue = locFuncValue;
                     locFuncValue = double.NaN;
                     if (_fromScale == 0)
