@@ -316,11 +316,10 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                     }
                 }
 
-                // Values are read for the first field only, which must exist whenever a layer was
-                // found.
-                int[] values = GeoprocessingModule.SAService.GetRasterFieldValues(lyrCon, lyr.HasJoin, qFields[0]);
+                // Values are read for the first field only, when one was found.
+                int[] values = (qFields.Count() > 0) ? GeoprocessingModule.SAService.GetRasterFieldValues(lyrCon, lyr.HasJoin, qFields[0]) : null;
 
-                if (values != null)
+                if ((values != null) && (values.Length > 0))
                 {
                     foreach (int val in values)
                     {
@@ -343,10 +342,12 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
             // Only clauses after the first show a conjunction. The first shows a filler in its
             // place.
             bool showConj = (clauseCount > 0);
-            // The remove ID is built from the count, for example CIQ3 for the third row. After a
-            // removal, a later add can repeat an ID still in use, and RemoveQueryClause removes
-            // only the first match.
-            string rowId = "CIQ" + Convert.ToString(clauseCount + 1);
+            // The remove ID is built from the count, for example CIQ3 for the third row. If that
+            // ID is still in use after a removal, the next free number is taken instead.
+            int rowNum = clauseCount + 1;
+            while (_validateSuitabilityQueryRows.Any(x => x.EQRemoveID == "CIQ" + Convert.ToString(rowNum)))
+                rowNum++;
+            string rowId = "CIQ" + Convert.ToString(rowNum);
 
             _validateSuitabilityQueryRows.Add(new ValidateSuitabilityQueryClause
             {
@@ -418,11 +419,14 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                     updRow.EQSelectedLayer = layerName;
                     updRow.EQLayerIndex = layerIndex;
                     updRow.HasJoin = lyr.HasJoin;
+                    updRow.IsInteger = lyr.IsInteger;
+                    updRow.EQValueField = lyr.ValueField;
+                    updRow.EQFieldIndex = 0;
                     string xxx = string.Empty;
 
                     GeoprocessingModule.SAService.GetRasterFields(lyr.LayerConnect, lyr.HasJoin, true, out string[] fields, out int[] fTypes);
 
-                    if (fields != null)
+                    if (fields != null && fields.Length > 0)
                     {
                         updRow.EQFieldItems = new ObservableCollection<string>(fields);
                         updRow.EQFieldTypes = new ObservableCollection<int>(fTypes);
@@ -432,6 +436,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                     else
                     {
                         xxx = "Value";
+                        updRow.EQFieldText = xxx;
                         updRow.EQFieldItems = new ObservableCollection<string>() { xxx };
                         updRow.EQFieldTypes = new ObservableCollection<int>() { 1 };
                     }
@@ -806,8 +811,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 
             if (_validateSuitabilityQueryRows != null)
             {
-                // Only the first clause on this layer gets the new connection. Other clauses on
-                // the same layer keep their old one.
+                // Every clause on this layer gets the new connection.
                 qClause = _validateSuitabilityQueryRows.FirstOrDefault(x => x.LayerName == updLayer.Name);
 
                 if (qClause != null)
@@ -817,6 +821,11 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 
                 foreach (ValidateSuitabilityQueryClause iQclause in _validateSuitabilityQueryRows)
                 {
+                    if (iQclause.LayerName == updLayer.Name)
+                    {
+                        iQclause.LayerConnect = updConnect;
+                    }
+
                     // Rows with no selected layer are moved to the new name as well.
                     if (string.IsNullOrEmpty(iQclause.EQSelectedLayer) || (iQclause.EQSelectedLayer == oldName))
                     {
