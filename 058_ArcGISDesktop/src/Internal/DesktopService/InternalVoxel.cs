@@ -73,11 +73,11 @@ namespace ArcGIS.Desktop.Internal.DesktopService
 		/// </summary>
 		void QueryDataSourceInfo([MarshalAs(UnmanagedType.BStr)] string datasourcePath, out IVoxelVolumeInterop[] volumeInterops, [MarshalAs(UnmanagedType.BStr)] out string warnings);
 		/// <summary>
-		/// The variable IDs are a SAFEARRAY of ints, despite the BStr MarshalAs on that parameter.
+		/// The variable IDs are a SAFEARRAY of ints.
 		/// The result is a SAFEARRAY of doubles.
 		/// </summary>
 		[return: ComAliasName("ESRI.ArcGIS.ItemIndex.EsriCollectionT<double>")]
-		double[] QueryVariablePrecisionEstimates([MarshalAs(UnmanagedType.BStr)] string datasourcePath, [MarshalAs(UnmanagedType.BStr)] string volumeSignature, [MarshalAs(UnmanagedType.BStr), In, ComAliasName("ESRI.ArcGIS.ItemIndex.EsriCollectionT<int>")] int[] variableIds);
+		double[] QueryVariablePrecisionEstimates([MarshalAs(UnmanagedType.BStr)] string datasourcePath, [MarshalAs(UnmanagedType.BStr)] string volumeSignature, [In, ComAliasName("ESRI.ArcGIS.ItemIndex.EsriCollectionT<int>")] int[] variableIds);
 		/// <summary>
 		/// The property values go through object[] with MarshalAs Struct, so each element is
 		/// marshaled as a VARIANT. Each value must be a type that can be converted to a VARIANT.
@@ -168,10 +168,10 @@ namespace ArcGIS.Desktop.Internal.DesktopService
 		/// </summary>
 		void UIUpdateOrientationTiltDirection(int projectID, [MarshalAs(UnmanagedType.BStr)] string mapPath, [MarshalAs(UnmanagedType.BStr)] string layerPath, VoxelPlaneSet set, int slice_index, double orientation, double tilt, bool clip_forward, bool updateViaGUI, out double new_position, out double new_max_position);
 		/// <summary>
-		/// The item indices are a SAFEARRAY of ints, despite the BStr MarshalAs. Each element of
+		/// The item indices are a SAFEARRAY of ints. Each element of
 		/// values is marshaled as a VARIANT.
 		/// </summary>
-		void UpdateVoxelStaticSectionProperties(int projectID, [MarshalAs(UnmanagedType.BStr)] string mapPath, [MarshalAs(UnmanagedType.BStr)] string layerPath, [In, MarshalAs(UnmanagedType.BStr), ComAliasName("ESRI.ArcGIS.ItemIndex.EsriCollectionT<esriVoxelPropertyIndexType>")] int[] itemIndices, VoxelStaticSectionProperty prop, [In, MarshalAs(UnmanagedType.Struct), ComAliasName("ESRI.ArcGIS.ItemIndex.EsriCollectionT<esriVoxelPropertyType>")] object[] values);
+		void UpdateVoxelStaticSectionProperties(int projectID, [MarshalAs(UnmanagedType.BStr)] string mapPath, [MarshalAs(UnmanagedType.BStr)] string layerPath, [In, ComAliasName("ESRI.ArcGIS.ItemIndex.EsriCollectionT<esriVoxelPropertyIndexType>")] int[] itemIndices, VoxelStaticSectionProperty prop, [In, MarshalAs(UnmanagedType.Struct), ComAliasName("ESRI.ArcGIS.ItemIndex.EsriCollectionT<esriVoxelPropertyType>")] object[] values);
 		[return: ComAliasName("ESRI.ArcGIS.ItemIndex.EsriCollectionT<ArcGIS.Desktop.Internal.DesktopService.ILegendGroupInterop>")]
 		ILegendGroupInterop[] QueryVariableProfileLegendGroups(int repositoryID, [MarshalAs(UnmanagedType.BStr)] string layerPath, [MarshalAs(UnmanagedType.BStr)] string variable);
 		[return: ComAliasName("ESRI.ArcGIS.ItemIndex.EsriCollectionT<BSTR>")]
