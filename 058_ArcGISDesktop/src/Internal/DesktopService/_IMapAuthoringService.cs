@@ -96,7 +96,7 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         /// zero-based index. The count argument and the array length must agree, or the wrong
         /// number of elements is marshalled.
         /// </summary>
-        IAddDataResultInterop AddItemInfoData(ref CreateLayerArgs args, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1)] ItemInfoValue[] itemInfoValues, int itemInfoValuesSize, SceneLayerType preferredSceneLayerType);
+        IAddDataResultInterop AddItemInfoData(ref CreateLayerArgs args, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 2)] ItemInfoValue[] itemInfoValues, int itemInfoValuesSize, SceneLayerType preferredSceneLayerType);
         [return: MarshalAs(UnmanagedType.BStr)]
         string AddData(ref CreateLayerArgs args, [MarshalAs(UnmanagedType.BStr)] string dataConnectionXml);
         /// <summary>
@@ -840,7 +840,7 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         /// invoked during the call.
         /// </summary>
         void UpdateDatasources(int repositoryID, [MarshalAs(UnmanagedType.BStr)] string itemIdentifier,
-                               [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 2)] UpdateDatasourceArgs[] updateArgs, int updateArgsSize,
+                               [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 3)] UpdateDatasourceArgs[] updateArgs, int updateArgsSize,
                                [MarshalAs(UnmanagedType.VariantBool)] bool validate, IDataSourcesEditorCallback callback, IDataSourcesStatusUpdateCallback statusCallback);
 
         [return: MarshalAs(UnmanagedType.VariantBool)]
