@@ -142,7 +142,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Annotation
 
           await QueuedTask.Run(() =>
           {
-            var fds = DataFactory.GetDataset(projectItem) as FeatureDataset;
+            using (var fds = DataFactory.GetDataset(projectItem) as FeatureDataset)
             if (fds != null)
             {
               using (var fdEdfn = fds.GetDefinition())
