@@ -35,6 +35,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Annotation.Wizards
     private readonly BulkObservableCollection<Item> _featureClasses = new BulkObservableCollection<Item>();
     private readonly ReadOnlyObservableCollection<Item> _featureClassesReadOnly;
     private bool _featureClassesLoaded;
+    private INotifyPropertyChanged _subscribedWizardContent;
     private bool _isFeatureLinked;
     private Item _linkedFeatureClass;
 
@@ -521,8 +522,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Annotation.Wizards
         if (_featureClasses.Count <= 0)
         {
           // Items are added inside one suspend/resume block so the bound list raises a single
-          // change notification. The load runs only while the list is empty, so a repeated load
-          // after another ProjectItem change or re-initialisation adds no duplicates.
+          // change notification. The load runs only while the list is empty; a ProjectItem change
+          // clears it first, and a repeated load after re-initialisation adds no duplicates.
           using (var suspend = new AutoSuspendNotification(_featureClasses))
           {
             foreach (var i in items)
@@ -613,7 +614,10 @@ namespace ArcGIS.Desktop.Internal.Mapping.Annotation.Wizards
         return;
 
       // Input properties
-      FeatureClassWizardContent.PropertyChanged += OnWizardContentPropertyChanged;
+      if (_subscribedWizardContent != null)
+        _subscribedWizardContent.PropertyChanged -= OnWizardContentPropertyChanged;
+      _subscribedWizardContent = FeatureClassWizardContent;
+      _subscribedWizardContent.PropertyChanged += OnWizardContentPropertyChanged;
 
       // Make sure we have something for these.
       if (_generalPlacementProperties == null)
@@ -651,8 +655,16 @@ namespace ArcGIS.Desktop.Internal.Mapping.Annotation.Wizards
     {
       if (e.PropertyName == "ProjectItem")
       {
-        // A new project item starts a load, but the load adds nothing if the list is already
-        // filled.
+        // A new project item clears the list and the linked class, then starts a fresh load.
+        _featureClasses.Clear();
+        _featureClassesLoaded = false;
+        _linkedFeatureClass = null;
+        if (FeatureClassWizardContent != null)
+          FeatureClassWizardContent.LinkedFeatureClass = null;
+        NotifyPropertyChanged(() => LinkedFeatureClass);
+        NotifyPropertyChanged(() => HasFeatureClasses);
+        NotifyPropertyChanged(() => IsFeatureLinkedEnabled);
+        NotifyPropertyChanged(() => IsValid);
         if (FeatureClassWizardContent?.ProjectItem != null)
           ArcGIS.Desktop.Internal.Models.Utilities.Util.NonAwaitCall(() => LoadFeatureClasses());
         return;
