@@ -71,6 +71,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Bim
 				// reads only the names back.
 				textureFolderSubKey.SetValue(path, string.Empty);
 			}
+			textureFolderSubKey?.Close();
 		}
 
 		internal void RemoveTextureFolder(string path)
@@ -86,6 +87,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Bim
 			{
 				textureFolderSubKey.DeleteValue(path);
 			}
+			textureFolderSubKey?.Close();
 		}
 
 		protected override Task CommitAsync()
@@ -149,6 +151,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Bim
 				return;
 			}
 			string[] valueNames = textureFolderSubKey.GetValueNames();
+			textureFolderSubKey.Close();
 			foreach (string path in valueNames)
 			{
 				if (!UserFolders.Contains(path))
