@@ -149,7 +149,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
 
     /// <summary>
     /// AxisWidth is the sum of the bar widths plus 60 for the labels. For example, widths 20, 30
-    /// and 50 give 160. A null collection sets AxisWidth to 0 and raises no change notification.
+    /// and 50 give 160. A null collection sets AxisWidth to 0.
     /// </summary>
     public void SetInfos(ObservableCollection<BasicBarChartInfo> infos)
     {
@@ -157,6 +157,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
       _axisWidth = 0;
       if (_infos == null)
       {
+        NotifyPropertyChanged(nameof(AxisWidth));
+        NotifyPropertyChanged(nameof(Infos));
         return;
       }
 
