@@ -51,7 +51,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
       else
       {
         // Store the incoming default control tooltip.
-        SetDefaultToolTip(fe, (string)fe.ToolTip);
+        if (fe.IsEnabled || string.IsNullOrEmpty((string)e.OldValue))
+          SetDefaultToolTip(fe, (string)fe.ToolTip);
 
         // This makes the EnabledStateChanged work for the control.
         ToolTipService.SetShowOnDisabled(fe, true);
@@ -59,6 +60,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
         SetToolTip(fe);
 
         // Subscribe to the IsEnabledChanged Event.
+        fe.IsEnabledChanged -= OnEnabledStateChanged;
         fe.IsEnabledChanged += OnEnabledStateChanged;
       }
     }
