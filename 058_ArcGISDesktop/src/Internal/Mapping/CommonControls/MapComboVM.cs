@@ -65,6 +65,10 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
 			if (container != null)
 			{
 				var curViewingMode = this._viewingMode;
+				if (!string.IsNullOrEmpty(selectedPath))
+				{
+					this._selectedMapItem = null;
+				}
 				// The first pass only finds the selected item. When filtering is on and no mode
 				// was set, the selected map's own mode becomes the filter.
 				if (!string.IsNullOrEmpty(selectedPath))
@@ -96,6 +100,10 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
 			// The "none" entry is always added last, whether or not the project has any maps.
 			var itemNone = new MapItem();
 			items.Add(itemNone);
+			if ((container == null) && !string.IsNullOrEmpty(selectedPath))
+			{
+				this._selectedMapItem = null;
+			}
 			ItemsSource = items;
 			// A path that matches no map selects "none".
 			if (!string.IsNullOrEmpty(selectedPath) && (this._selectedMapItem == null))
