@@ -154,7 +154,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
 
         private async Task SelectCurrentTransformsAsync()
         {
-            if (_cimMapDefinition.DatumTransforms != null)
+            if (_cimMapDefinition?.DatumTransforms != null)
             {
                 foreach (var mapDefinedDataumTransform in _cimMapDefinition.DatumTransforms)
                 {
@@ -178,7 +178,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
                 }
             }
 
-            if (_cimMapDefinition.HVDatumTransforms != null)
+            if (_cimMapDefinition?.HVDatumTransforms != null)
             {
                 foreach (var mapDefinedDataumTransform in _cimMapDefinition.HVDatumTransforms)
                 {
@@ -574,7 +574,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
                 var lhsHV = lhs.Transformations.ElementAt(i);
                 var rhsHV = rhs.Transformations.ElementAt(i);
 
-                if (lhsHV.Wkid > 0 && lhsHV.Wkid != rhsHV.Wkid && !lhsHV.Wkt.Equals(rhsHV.Wkt))
+                if (!((lhsHV.Wkid > 0 && lhsHV.Wkid == rhsHV.Wkid) || lhsHV.Wkt.Equals(rhsHV.Wkt)))
                 {
                     return false;
                 }
