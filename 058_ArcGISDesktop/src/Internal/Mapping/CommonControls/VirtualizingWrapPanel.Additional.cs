@@ -414,7 +414,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
                 }
                 rcChild.Y = previousLineOffset.Y + distanceBetweenLines;
             }
-            rcChild.X = outerSpacing;
+            rcChild.X = 0;
 
             ArrangeLine(isHorizontal, itemStorageProvider, children, ref i, children.Count - 1, childSizeWidthDefined, childSizeHeightDefined, definedChildSize, outerSpacing, innerSpacing,
                 areContainersUniformlySized, uniformOrAverageContainerSize, ref rcChild, ref previousLineSize, ref previousLineOffset);
@@ -478,9 +478,10 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
                     {
                         itemIndex = 0;
                     }
-                    // The distance runs from the previous child's item index to this child's row
+                    // The distance runs from the previous child's row start to this child's row
                     // start.
-                    ComputeDistance(items, itemStorageProvider, isHorizontal, areContainersUniformlySized, uniformOrAverageContainerSize, previousChildItemIndex, itemIndex - previousChildItemIndex, out distanceBetweenLines);
+                    var previousItemIndex = previousChildItemIndex - (previousChildItemIndex % itemsPerRowCount);
+                    ComputeDistance(items, itemStorageProvider, isHorizontal, areContainersUniformlySized, uniformOrAverageContainerSize, previousItemIndex, itemIndex - previousItemIndex, out distanceBetweenLines);
                 }
                 rcChild.Y = previousChildOffset.Y + distanceBetweenLines;
                 rcChild.X = outerSpacing + tilePerRowIndex * (rcChild.Width + innerSpacing);
