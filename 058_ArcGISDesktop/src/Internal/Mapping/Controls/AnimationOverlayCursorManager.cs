@@ -113,7 +113,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls
 		{
 			Cursor cursor = null;
 			bool needToLoad = false;
-			if (_cursorName2CursorMap.ContainsKey(cursorName) == true)
+			if (_cursorName2CursorMap.ContainsKey(cursorName) == false)
 				needToLoad = true;
 			else
 			{
