@@ -533,7 +533,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls
 										var centerScreenX = 0d;
 										var centerScreenY = 0d;
 										_parentMapView.WorldToClient3D(_lookAtPoint.X, _lookAtPoint.Y, _lookAtPoint.Z, ref centerScreenX, ref centerScreenY);
-										if (Double.IsNaN(lookAtScreenX))
+										if (Double.IsNaN(centerScreenX))
 											rotationYRatio = (lookAtScreenY - viewSize.Height * 0.5) / viewSize.Height;
 										else
 										{
@@ -610,7 +610,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls
 					else if (UseScale)
 					{
 						updatedCamera.Pitch = -90;
-						updatedCamera.EyeXYZ.Z = (Scale.Value * (_parentMapView.Map?.MapScales.ElevationUnit?.MetersPerUnit) ?? 1) +
+						updatedCamera.EyeXYZ.Z = (Scale.Value * (_parentMapView.Map?.MapScales.ElevationUnit?.MetersPerUnit ?? 1)) +
 							(_parentMapView.GetCameraGroundElevation() / _parentMapView.GetHeightMetersPerUnit());
 					}
 					else if (UseFOV)
