@@ -20,8 +20,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls
 
       // Target view size is divided by device scale to compare in the same device units as the
       // screen position.
-      double viewHeightInDevice = overlayGraphic.TargetViewHeight / overlayGraphic.DeviceScale.X;
-      double viewWidthInDevice = overlayGraphic.TargetViewWidth / overlayGraphic.DeviceScale.Y;
+      double viewHeightInDevice = overlayGraphic.TargetViewHeight / overlayGraphic.DeviceScale.Y;
+      double viewWidthInDevice = overlayGraphic.TargetViewWidth / overlayGraphic.DeviceScale.X;
 
       Vector nativeToScreenPosition = overlayGraphic.NativeToScreen(overlayGraphic.OBB.AABBExtent.TopLeft);
       left = nativeToScreenPosition.X;
