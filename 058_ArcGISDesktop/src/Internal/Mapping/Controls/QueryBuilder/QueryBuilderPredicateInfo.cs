@@ -593,7 +593,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.QueryBuilder
 
       if (clause.ValueIsField)
       {
-        clause.Field.TypeInfo.FormatFieldName(itemValue);
+        return clause.Field.TypeInfo.FormatFieldName(itemValue);
       }
       string value = clause.Field.ParseValue(itemValue);
       return clause.Field.FormatFieldValue(value);
