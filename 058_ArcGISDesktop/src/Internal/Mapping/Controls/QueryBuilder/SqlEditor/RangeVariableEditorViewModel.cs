@@ -218,7 +218,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.QueryBuilder.SqlEditor
     /// <summary>
     /// Only Int to Double and Double to Int are carried over, read from the typed value. Every
     /// other pair returns null, which gives an empty editor. Convert.ToInt32 rounds halves to even
-    /// (2.5 becomes 2, 3.5 becomes 4) and throws for values outside the int range.
+    /// (2.5 becomes 2, 3.5 becomes 4); a value outside the int range also gives an empty editor.
     /// </summary>
     private object TryConvert(SingleValueEditorViewModel valueEditor, BindVariableType newDataType)
     {
@@ -232,7 +232,15 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.QueryBuilder.SqlEditor
         newDataType == BindVariableType.Int)
       {
         if (valueEditor.DoubleValue.HasValue)
-          return Convert.ToInt32(valueEditor.DoubleValue.Value);
+        {
+          try
+          {
+            return Convert.ToInt32(valueEditor.DoubleValue.Value);
+          }
+          catch (OverflowException)
+          {
+          }
+        }
       }
 
       return null;
