@@ -30,7 +30,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.QueryBuilder.SqlEditor
 
     protected void FireValueChanged()
     {
-      ValueChanged(this, new EventArgs());
+      var handler = ValueChanged;
+      if (handler != null)
+        handler(this, new EventArgs());
     }
 
     public abstract object[] GetValueArray();
