@@ -164,6 +164,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.RangeSlider
 				if (members.Count < 1)
 					throw new Exception("RangeViewModel - Initialize failed - MapMember not found");
 
+				if (_fieldInfoVM != null)
+					_fieldInfoVM.PropertyChanged -= FieldInfoVM_PropertyChanged;
+				Uninitialize();
 				_fieldInfoVM = new RangeSliderFieldInfoViewModel(members);
 				await _fieldInfoVM.Initialize();
 				// Attached only after Initialize completes, so RangeWasEdited changes raised while
