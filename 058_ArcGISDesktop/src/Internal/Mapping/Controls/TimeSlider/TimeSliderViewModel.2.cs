@@ -151,7 +151,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.TimeSlider
                     EndTime = endExtent;
                   }
                 }
-                else if (!EndTimeLocked || !EndTimeLocked || SliderEndTime > sliderStartExtent)
+                else if (!StartTimeLocked && (!UseEndTime || !EndTimeLocked || SliderEndTime > sliderStartExtent))
                 {
                   StartTime = startExtent;
                 }
@@ -250,9 +250,10 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.TimeSlider
         #endregion
 
       }
+      bool stepQueued = singleStep;
       if (singleStep)
       {
-        _stepQueueCount++;
+        Interlocked.Increment(ref _stepQueueCount);
       }
       await Task.Run(() =>
         {
@@ -476,7 +477,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.TimeSlider
                             EndTime = endExtent;
                           }
                         }
-                        else if (!EndTimeLocked || !EndTimeLocked || SliderEndTime > sliderStartExtent)
+                        else if (!StartTimeLocked && (!UseEndTime || !EndTimeLocked || SliderEndTime > sliderStartExtent))
                         {
                           StartTime = startExtent;
                         }
@@ -597,9 +598,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.TimeSlider
               }
             }
           }
-          if (singleStep)
+          if (stepQueued)
           {
-            _stepQueueCount--;
+            Interlocked.Decrement(ref _stepQueueCount);
           }
           return;
         });
