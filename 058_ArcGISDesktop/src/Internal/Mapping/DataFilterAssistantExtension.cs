@@ -222,7 +222,7 @@ RULES (Strict)
 				return new AIFunctionError($"The active definition query for {layerInfo.Name} could not be disabled");
 			}
 
-			return new AIFunctionResult(AIDefinitionQuery.From(layer.ActiveDefinitionQuery));
+			return new AIFunctionResult($"The active definition query for {layerInfo.Name} has been disabled");
 		}
 
 
