@@ -64,8 +64,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttachedProperties
     #endregion
 
     /// <summary>
-    /// Ctrl and Shift presses only record state and return. Tab and Ctrl+A read those flags rather
-    /// than the live keyboard state.
+    /// Ctrl and Shift presses only record state and return. Tab and Ctrl+A read those flags, which
+    /// are refreshed from the keyboard state before any other key is handled.
     /// </summary>
     private static void OnPreviewKeyDown(object sender, KeyEventArgs e)
     {
@@ -92,6 +92,11 @@ namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttachedProperties
         RightShiftIsDown = true;
         return;
       }
+
+      LeftCtrlIsDown = Keyboard.IsKeyDown(Key.LeftCtrl);
+      RightCtrlIsDown = Keyboard.IsKeyDown(Key.RightCtrl);
+      LeftShiftIsDown = Keyboard.IsKeyDown(Key.LeftShift);
+      RightShiftIsDown = Keyboard.IsKeyDown(Key.RightShift);
 
       var focusedElement = e.OriginalSource as FrameworkElement;
       if (focusedElement == null)
