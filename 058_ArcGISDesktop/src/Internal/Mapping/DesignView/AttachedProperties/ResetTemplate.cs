@@ -75,10 +75,16 @@ namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttachedProperties
         listener.PropertyName = propertyName;
       }
 
+      private WeakReference<ContentPresenter> _target;
+
       private ContentPresenter Target
       {
-        get;
-        set;
+        get
+        {
+          ContentPresenter target;
+          return _target != null && _target.TryGetTarget(out target) ? target : null;
+        }
+        set { _target = new WeakReference<ContentPresenter>(value); }
       }
 
       private string PropertyName
@@ -89,12 +95,13 @@ namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttachedProperties
 
       public void DataContext_PropertyChanged(object sender, PropertyChangedEventArgs e)
       {
-        if (e.PropertyName == PropertyName)
+        var target = Target;
+        if (target != null && e.PropertyName == PropertyName)
         {
           //Trick to force resetTemplate
-          var oldValue = Target.ContentTemplate;
-          Target.ContentTemplate = null;
-          Target.ContentTemplate = oldValue;
+          var oldValue = target.ContentTemplate;
+          target.ContentTemplate = null;
+          target.ContentTemplate = oldValue;
         }
       }
 
