@@ -144,9 +144,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules
 			//Resetting the CommonFieldsList for event rule only  
 			if (control.Name == "EventOnEventRouteFromDateFieldsCbx" || control.Name == "EventOnEventRouteToDateFieldsCbx" || control.Name == "EventOnEventRouteRouteIDFieldsCbx")
 			{
-				// An existing list is refilled only while nothing is selected, and an empty result
+				// An existing list is refilled, and an empty result
 				// returns before notifying, so the earlier entries stay.
-				if (control._commonFieldslist != null && string.IsNullOrEmpty(control.SelectedItem))
+				if (control._commonFieldslist != null)
 				{
 					if (commonFieldList.Count == 0)
 						return;
@@ -164,6 +164,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules
 				else if (control._commonFieldslist == null)
 					control._commonFieldslist = commonFieldList;
 			}
+			else
+				control._commonFieldslist = commonFieldList;
 			control.NotifyPropertyChanged("CommonFieldsList");
 		}
 		#endregion
