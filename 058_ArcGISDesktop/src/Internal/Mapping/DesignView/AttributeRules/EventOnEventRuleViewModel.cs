@@ -747,7 +747,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules
 			if (result.Length == 0)
 				return result;
 
-			_eventsFields.Add(eventName.ToUpper(), result);
+			_eventsFields[eventName.ToUpper()] = result;
 			return result;
 		}
 
