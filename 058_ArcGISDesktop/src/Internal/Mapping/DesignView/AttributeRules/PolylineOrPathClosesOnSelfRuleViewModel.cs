@@ -259,9 +259,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules
 			{
 				case "Name":
 					this.NotifyPropertyChanged("NameIsEmpty");
-					// A name change only refreshes NameIsEmpty and does not mark the rule
-					// Modified.
-					return;
+					// A name change refreshes NameIsEmpty and marks the rule Modified.
+					break;
 				case "UpperLimit":
 				case "LowerLimit":
 				case "ValueLimit":
