@@ -565,17 +565,18 @@ namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules
                     // The name is removed together with a comma so the list stays comma-separated.
                     // For example, unchecking B turns "A,B,C" into "A,C", unchecking C turns
                     // "A,B,C" into "A,B", and a lone "A" becomes "".
-                    if (tempStr.Contains(testViewModel.Name + ","))
+                    string namePattern = $@"\b{Regex.Escape(testViewModel.Name)}\b";
+                    if (Regex.IsMatch(tempStr, namePattern + ",", RegexOptions.IgnoreCase))
                     {
-                        tempStr = tempStr.Replace(testViewModel.Name + ",", string.Empty);
+                        tempStr = Regex.Replace(tempStr, namePattern + ",", string.Empty, RegexOptions.IgnoreCase);
                     }
-                    else if (tempStr.Contains("," + testViewModel.Name))
+                    else if (Regex.IsMatch(tempStr, "," + namePattern, RegexOptions.IgnoreCase))
                     {
-                        tempStr = tempStr.Replace("," + testViewModel.Name, string.Empty);
+                        tempStr = Regex.Replace(tempStr, "," + namePattern, string.Empty, RegexOptions.IgnoreCase);
                     }
                     else
                     {
-                        tempStr = tempStr.Replace(testViewModel.Name, string.Empty);
+                        tempStr = Regex.Replace(tempStr, namePattern, string.Empty, RegexOptions.IgnoreCase);
                     }
                 }
             }
