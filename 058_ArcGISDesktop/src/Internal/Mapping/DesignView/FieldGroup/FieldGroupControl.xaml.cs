@@ -69,6 +69,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.DesignView.FieldGroup
         }
         catch 
         {
+          isManualEditCommit = false;
           Trace.WriteLine(@"====================> FieldsPaneView::FieldsViewDataGrid_CellEditEnding");
         }
       }
@@ -86,6 +87,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.DesignView.FieldGroup
       }
       catch 
       {
+        isManualEditCommit = false;
         Trace.WriteLine(@"====================> FieldsPaneView::MaskedTextBox_LostFocus");
       }
 
