@@ -83,6 +83,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.DesignView.FieldGroup
 			_fieldGroupViews = new ObservableCollection<FieldGroupViewModel>();
 			foreach (FieldGroupViewModel fgvm in fieldGroups)
 			{
+				fgvm.PropertyChanged += FieldGroup_PropertyChanged;
 				_fieldGroupViews.Add(fgvm);
 			}
 
@@ -159,10 +160,14 @@ namespace ArcGIS.Desktop.Internal.Mapping.DesignView.FieldGroup
 				}
 			}
 			// Each pair (i, u) with i < u is compared once, as sets of field names, so order and
-			// repeats are ignored: [X, Y] and [Y, X] count as identical. Pairs whose later group
+			// repeats are ignored: [X, Y] and [Y, X] count as identical. Pairs where either group
 			// is Deleted are skipped.
 			for (int i = 0; i < _fieldGroupViews.Count(); i++)
 			{
+				if (_fieldGroupViews[i].EditState == DesignViewEditState.Deleted)
+				{
+					continue;
+				}
 				HashSet<string> baseFgvmFieldNameSet = new HashSet<string>();
 				foreach (FieldGroupsFieldViewModel field in _fieldGroupViews[i].SelectedFields)
 				{
