@@ -63,9 +63,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.DesignView
           {            
             for (var j = 0; j < currentFieldList.Items.Count; j++)            
             {
-              // Rows are matched by their container's Item. A row with no generated container
-              // makes this throw, and the empty catch below swallows that.
-              if (((SubtypeFieldInfoViewModel)((DataGridRow)currentFieldList.ItemContainerGenerator.ContainerFromIndex(j)).Item).Equals(attrInfoSelect))
+              // Rows are matched by their item, so rows with no generated container are still
+              // compared.
+              if (currentFieldList.Items[j] is SubtypeFieldInfoViewModel rowItem && rowItem.Equals(attrInfoSelect))
               {
                 // Column 0 is the cell focused for the match.
                 var cell = Helper.GetCell(currentFieldList, j, 0);
@@ -281,11 +281,14 @@ namespace ArcGIS.Desktop.Internal.Mapping.DesignView
         {
           isManualEditCommit = true;
           ((DataGrid)sender).CommitEdit(DataGridEditingUnit.Cell, true);
-          isManualEditCommit = false;
         }
         catch
         {
           Trace.WriteLine("====================> FieldsPaneView::FieldsViewDataGrid_CellEditEnding");
+        }
+        finally
+        {
+          isManualEditCommit = false;
         }
       }
 
