@@ -321,7 +321,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Dimensions
       set { SetValue(EnableForceUnloadProperty, value); }
     }
     public static readonly DependencyProperty EnableForceUnloadProperty =
-      DependencyProperty.Register("TemplateSelector", typeof(bool),
+      DependencyProperty.Register("EnableForceUnload", typeof(bool),
         typeof(DimensionStyleEditingControl), new PropertyMetadata(false));
     #endregion
     #region Privates
