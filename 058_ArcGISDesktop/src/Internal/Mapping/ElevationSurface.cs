@@ -167,7 +167,10 @@ namespace ArcGIS.Desktop.Internal.Mapping
 				});
 			}
 			catch
-			{ }
+			{
+				DialogManager.ShowMessageBox(LocalResources.AddDataRes.InvalidElevationSource, LocalResources.AddDataRes.AddDataWarningCaption, MessageBoxButton.OK, MessageBoxImage.Warning);
+				return;
+			}
 
 			if (dataAdded)
 			{
