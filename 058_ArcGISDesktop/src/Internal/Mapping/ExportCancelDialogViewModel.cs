@@ -50,6 +50,8 @@ namespace ArcGIS.Desktop.Internal.Mapping {
 					// Set only on success. DoCancel skips the cancel action only in that case.
 					_isFinished = true;
 				} catch (Exception) {
+					_isCancelled = true;
+					NotifyPropertyChanged(() => IsCancelled);
 					_cancelAction();
 				}
 			});
