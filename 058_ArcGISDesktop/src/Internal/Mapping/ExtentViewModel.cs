@@ -112,6 +112,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
 			ExtentMaxM = defaultExtentValue;
 			UnitAbbreviation = DataSourceViewRes.QuestionMark;
 			ZUnitAbbreviation = "";
+			_extentRowsCollection.Clear();
 
 			// A null property set, a missing or empty EXTENT, or failed deserialization all leave
 			// the zeros and add no rows.
