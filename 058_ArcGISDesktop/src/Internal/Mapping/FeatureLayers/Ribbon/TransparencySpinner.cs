@@ -24,6 +24,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.FeatureLayers.Ribbon
     // The following is a temp fix for a deep, underlying fragility in the map selection code.
     protected bool _ignoreApply;
 
+    private Action _unhookSelectedLayers;
+
     public TransparencySpinner()
     {
       // The selection handler is hooked only if a table of contents exists at construction; a
@@ -31,7 +33,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.FeatureLayers.Ribbon
       if (MappingModule.ActiveTOC != null && MappingModule.ActiveTOC.SelectedLayers != null)
       {
         UpdateState();
-        MappingModule.ActiveTOC.SelectedLayers.CollectionChanged += SelectedLayersChanged;
+        var selectedLayers = MappingModule.ActiveTOC.SelectedLayers;
+        selectedLayers.CollectionChanged += SelectedLayersChanged;
+        _unhookSelectedLayers = () => selectedLayers.CollectionChanged -= SelectedLayersChanged;
       }
       MapMemberPropertiesChangedEvent.Subscribe(LayerChanged);
     }
@@ -53,9 +57,10 @@ namespace ArcGIS.Desktop.Internal.Mapping.FeatureLayers.Ribbon
         return;
       _disposed = true;
 
-      if (MappingModule.ActiveTOC != null && MappingModule.ActiveTOC.SelectedLayers != null)
+      if (_unhookSelectedLayers != null)
       {
-        MappingModule.ActiveTOC.SelectedLayers.CollectionChanged -= SelectedLayersChanged;
+        _unhookSelectedLayers();
+        _unhookSelectedLayers = null;
       }
       MapMemberPropertiesChangedEvent.Unsubscribe(LayerChanged);
     }
