@@ -140,34 +140,33 @@ namespace ArcGIS.Desktop.Internal.Mapping
                     overridenRenderer = featureLayer.CreateRenderer(uccrd) as CIMClassBreaksRenderer;
 
                     // Only applied when no lower label was given; the renderer's MinimumLabel is
-                    // then set from the first non-null visual variable's maximum value. The value
-                    // taken is the maximum, not the minimum, as the code stands.
+                    // then set from the first non-null visual variable's minimum value.
                     if (string.IsNullOrEmpty(lowerLabel))
                     {
-                        // query max value in renderer
+                        // query min value in renderer
                         var visualVar = overridenRenderer.VisualVariables.FirstOrDefault((val) => val != null);
                         // Stays 0 when the first visual variable is neither a color nor a
                         // multilevel color variable, so the label then reads as zero in the
                         // renderer's number format.
-                        double maxVal = 0;
+                        double minVal = 0;
                         if (visualVar is CIMColorVisualVariable colorVV)
                         {
-                            maxVal = colorVV.MaxValue;
+                            minVal = colorVV.MinValue;
                         }
                         else if (visualVar is CIMMultilevelColorVisualVariable multilevelColVV)
                         {
-                            // Only the first level is read; its MaxValue stands for the whole
+                            // Only the first level is read; its MinValue stands for the whole
                             // multilevel variable here.
-                            maxVal = multilevelColVV.Levels[0].MaxValue;
+                            minVal = multilevelColVV.Levels[0].MinValue;
                         }
-                        var minLabelTxt = Convert.ToString(maxVal);
+                        var minLabelTxt = Convert.ToString(minVal);
                         // When the renderer carries a number format, it is serialized to XML and
                         // the map authoring service formats the value, so the label matches the
                         // legend's formatting instead of the raw Convert.ToString text.
                         if (overridenRenderer.NumberFormat is not null)
                         {
                             var numericFormat = ArcGIS.Core.Internal.CIM.XmlUtil.SerializeCartoXObject(overridenRenderer.NumberFormat);
-                            minLabelTxt = MappingModule.Current.MapAuthoringService.QueryFormattedStringFromNumberFormat(numericFormat, maxVal);
+                            minLabelTxt = MappingModule.Current.MapAuthoringService.QueryFormattedStringFromNumberFormat(numericFormat, minVal);
                         }
                         overridenRenderer.MinimumLabel = minLabelTxt;
                     }
