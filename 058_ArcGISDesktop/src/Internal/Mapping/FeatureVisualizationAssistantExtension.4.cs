@@ -390,9 +390,10 @@ namespace ArcGIS.Desktop.Internal.Mapping
                             visualVariable.VariableType = SizeVisualVariableType.Value;
                         }
 
-                        // The heading takes the requested field name. It is null when the request
-                        // had no field key.
-                        visualVariable.AuthoringInfo.Heading = sizeVisualVariableField;
+                        // The heading takes the requested field name when the request changed the
+                        // field. Otherwise the existing or requested heading stays.
+                        if (fieldChangedInRequest)
+                            visualVariable.AuthoringInfo.Heading = sizeVisualVariableField;
 
                         // The histogram always uses 10 bins here, whatever numberOfHistogramBins
                         // the request set. The properties are read from the size variable's height
@@ -616,16 +617,17 @@ namespace ArcGIS.Desktop.Internal.Mapping
                                 {
                                     if (transparencyValues[i] != null)
                                     {
-                                        // -1 marks an entry that could not be read as a number.
-                                        // Such entries are skipped, and that slot keeps its
-                                        // earlier value.
+                                        // Entries that cannot be read as a number are skipped,
+                                        // and that slot keeps its earlier value.
                                         var value = -1.0;
+                                        bool parsed = false;
                                         try
                                         {
                                             value = transparencyValues[i].GetValue<double>();
+                                            parsed = true;
                                         }
                                         catch { }
-                                        if (value != -1.0)
+                                        if (parsed)
                                         {
                                             // Transparency is a percentage, so values are clamped
                                             // into 0..100. For example, 120 becomes 100 and -5
@@ -652,15 +654,18 @@ namespace ArcGIS.Desktop.Internal.Mapping
                                 {
                                     if (dataValues[i] != null)
                                     {
-                                        // Same sentinel as for transparency values. Data values
+                                        // Entries that cannot be read as a number are skipped,
+                                        // and that slot keeps its earlier value. Data values
                                         // are not clamped.
                                         double value = -1.0;
+                                        bool parsed = false;
                                         try
                                         {
                                             value = dataValues[i].GetValue<double>();
+                                            parsed = true;
                                         }
                                         catch { }
-                                        if (value != -1.0)
+                                        if (parsed)
                                         {
                                             // A missing array gets two slots, one per end of the
                                             // data range. Extra entries throw and fail the update.
