@@ -101,6 +101,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
           FieldDescription[] fieldInfos = null;
 
           updatedRenderer = (layer.GetRenderer() as CIMClassBreaksRenderer);
+          useDefaultSymbol = updatedRenderer.UseDefaultSymbol;
+          defaultLabel = updatedRenderer.DefaultLabel;
             // Properties with no dedicated handler are patched into this JSON text. It is turned
             // back into a renderer after the loop, so the handled properties are written onto that
             // rebuilt object afterwards.
@@ -130,11 +132,11 @@ namespace ArcGIS.Desktop.Internal.Mapping
                     // The field list is queried at most once and shared with the heading lookups
                     // further down.
                     fieldInfos ??= layer.QueryLayerFieldInfo();
-                    // Partial, case-insensitive match on either alias or name, because the request
-                    // can hold an alias or loose text instead of the exact field name. The first
-                    // matching field wins, so a short value can pick an unintended field. When
-                    // nothing matches, the field stays unchanged.
-                    FieldDescription matchedField = fieldInfos.FirstOrDefault(x => x.Alias.Contains(classificationFieldFromRequest, StringComparison.OrdinalIgnoreCase) || x.Name.Contains(classificationFieldFromRequest, StringComparison.OrdinalIgnoreCase));
+                    // Case-insensitive match on either alias or name, because the request can hold
+                    // an alias or loose text instead of the exact field name. An exact match wins,
+                    // otherwise the first field containing the text. When nothing matches, the
+                    // field stays unchanged.
+                    FieldDescription matchedField = FindRequestedField(fieldInfos, classificationFieldFromRequest);
                     if (matchedField != null)
                     {
                       updatedClassificationField = matchedField.Name;
@@ -149,7 +151,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
                   if (!string.IsNullOrEmpty(normFieldFromRequest))
                   {
                     fieldInfos ??= layer.QueryLayerFieldInfo();
-                    FieldDescription matchedField = fieldInfos.FirstOrDefault(x => x.Alias.Contains(normFieldFromRequest, StringComparison.OrdinalIgnoreCase) || x.Name.Contains(normFieldFromRequest, StringComparison.OrdinalIgnoreCase));
+                    FieldDescription matchedField = FindRequestedField(fieldInfos, normFieldFromRequest);
                     if (matchedField != null)
                     {
                       updatedNormalizationField = matchedField.Name;
@@ -376,6 +378,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
           updatedRenderer.DefaultLabel = defaultLabel;
 
           bool regenerateBreaks = RegenerateBreaks(parsedUpdatedProperties);
+          bool refreshHeading = false;
 
           //If we have a  valid classification field that was specified and it is different from the existing classification field in the JSON, update the renderer with the new properties 
           //and regenerate breaks
@@ -395,6 +398,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
               updatedRenderer.Heading = selectedField.Alias;
             }
 
+            refreshHeading = true;
             regenerateBreaks = true;
             updated = true;
           }
@@ -407,14 +411,18 @@ namespace ArcGIS.Desktop.Internal.Mapping
             // normalizationType in the request sets a different method further down.
             updatedRenderer.NormalizationType = DataNormalizationMethod.ByField;//default to by field normalization method
 
+            refreshHeading = true;
             regenerateBreaks = true;
             updated = true;
           }
 
-          // Normalization text is added to the heading for the current type. This runs before a
-          // requested normalizationType is applied, so the heading follows the type the renderer
-          // had before that change.
-          switch (updatedRenderer.NormalizationType)
+          // When a field or the normalization changes, normalization text is added to the heading for
+          // the type that applies after this update; any earlier normalization text is removed first.
+          refreshHeading |= updatedDataNormalizationMethod.HasValue;
+          if (refreshHeading)
+            updatedRenderer.Heading = StripNormalizationHeading(updatedRenderer.Heading);
+          if (refreshHeading)
+          switch (updatedDataNormalizationMethod ?? updatedRenderer.NormalizationType)
           {
             case DataNormalizationMethod.ByField:
               FieldDescription selectedField = null;
