@@ -66,6 +66,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
           // the outer catch, which reports failure.
           updatedRenderer = layer.GetRenderer() as CIMClassBreaksRenderer;
           var rendererJSON = updatedRenderer.ToJson();
+          useDefaultSymbol = updatedRenderer.UseDefaultSymbol;
+          defaultLabel = updatedRenderer.DefaultLabel;
           bool regenBreaks;
           foreach (var property in properties)
           {
@@ -83,11 +85,10 @@ namespace ArcGIS.Desktop.Internal.Mapping
                   if (fieldInfos == null)
                     fieldInfos = layer.QueryLayerFieldInfo();
 
-                  // The first field whose alias or name contains the requested text wins. For
-                  // example, "pop" matches whichever of POP2010 or POPDENSITY comes first.
-                  FieldDescription newClassificationField = fieldInfos.FirstOrDefault(
-                    x => x.Alias.Contains(classificationFieldFromRequest, StringComparison.OrdinalIgnoreCase) ||
-                    x.Name.Contains(classificationFieldFromRequest, StringComparison.OrdinalIgnoreCase));
+                  // An exact alias or name match wins. Otherwise the first field whose alias or name
+                  // contains the requested text wins. For example, "pop" matches whichever of
+                  // POP2010 or POPDENSITY comes first.
+                  FieldDescription newClassificationField = FindRequestedField(fieldInfos, classificationFieldFromRequest);
                   if (newClassificationField != null)
                     updatedClassificationField = newClassificationField.Name;
                 }
@@ -100,9 +101,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
                   if (fieldInfos == null)
                     fieldInfos = layer.QueryLayerFieldInfo();
 
-                  FieldDescription normalizationField = fieldInfos.FirstOrDefault(
-                    x => x.Alias.Contains(normFieldFromRequest, StringComparison.OrdinalIgnoreCase) ||
-                    x.Name.Contains(normFieldFromRequest, StringComparison.OrdinalIgnoreCase));
+                  FieldDescription normalizationField = FindRequestedField(fieldInfos, normFieldFromRequest);
                   if (normalizationField != null)
                     updatedNormalizationField = normalizationField.Name;
                 }
@@ -173,7 +172,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
             }
           }
           // Rebuilt unconditionally, so UseDefaultSymbol and DefaultLabel are always overwritten.
-          // They become false and empty when the request does not set them.
+          // They keep the renderer's current values when the request does not set them.
           updatedRenderer = CIMClassBreaksRenderer.FromJson(rendererJSON);
           updatedRenderer.UseDefaultSymbol = useDefaultSymbol;
           updatedRenderer.DefaultLabel = defaultLabel;
@@ -205,9 +204,11 @@ namespace ArcGIS.Desktop.Internal.Mapping
             regenBreaks = true;
             updated = true;
           }
-          // This uses the renderer's normalization type before any requested normalizationType is
-          // applied further down. The heading text can therefore describe the old method.
-          switch (updatedRenderer.NormalizationType)
+          // This uses the requested normalization type when one is given, so the heading describes
+          // the method that is applied further down. Earlier normalization text is removed first.
+          var previousHeading = updatedRenderer.Heading;
+          updatedRenderer.Heading = StripNormalizationHeading(updatedRenderer.Heading);
+          switch (updatedDataNormalizationMethod ?? updatedRenderer.NormalizationType)
           {
             case DataNormalizationMethod.ByField:
               {
@@ -222,23 +223,23 @@ namespace ArcGIS.Desktop.Internal.Mapping
                                                 string.Compare(val.DatabaseField.Name, updatedRenderer.NormalizationField, true) == 0);
                   }
                 }
-                // The normalization suffix is appended to the existing heading each time this
-                // runs, unless the field change above reset it.
+                // The normalization suffix is appended to the heading, from which any earlier
+                // normalization text was removed above.
                 updatedRenderer.Heading = updatedRenderer.Heading + SymbolizerRes.ClassBreaksNormalizeByField +
                                                 (normalizationField == null ? updatedRenderer.NormalizationField : normalizationField.Alias);
-                updated = true;
+                updated |= updatedRenderer.Heading != previousHeading;
                 break;
               }
             case DataNormalizationMethod.Log:
               {
                 updatedRenderer.Heading = SymbolizerRes.ClassBreaksNormalizeByLog + updatedRenderer.Heading;
-                updated = true;
+                updated |= updatedRenderer.Heading != previousHeading;
                 break;
               }
             case DataNormalizationMethod.PercentOfTotal:
               {
                 updatedRenderer.Heading = updatedRenderer.Heading + SymbolizerRes.ClassBreaksNormalizeByPercent;
-                updated = true;
+                updated |= updatedRenderer.Heading != previousHeading;
                 break;
               }
             default: break;
@@ -399,6 +400,29 @@ namespace ArcGIS.Desktop.Internal.Mapping
             "");
       return new AIFunctionResult(
                  string.Format(AIAssistantRes.FeatureLayerVizSkill_UpdateRendererPass, layer.Name), false);
+    }
+
+    // The field whose alias or name is the requested text (case ignored); otherwise the first field
+    // whose alias or name contains it, or null.
+    private static FieldDescription FindRequestedField(FieldDescription[] fieldInfos, string requested) =>
+      fieldInfos.FirstOrDefault(x => string.Compare(x.Alias, requested, true) == 0 || string.Compare(x.Name, requested, true) == 0) ??
+      fieldInfos.FirstOrDefault(x => x.Alias.Contains(requested, StringComparison.OrdinalIgnoreCase) || x.Name.Contains(requested, StringComparison.OrdinalIgnoreCase));
+
+    private static string StripNormalizationHeading(string heading)
+    {
+      if (string.IsNullOrEmpty(heading))
+        return heading;
+      var byLog = SymbolizerRes.ClassBreaksNormalizeByLog;
+      while (!string.IsNullOrEmpty(byLog) && heading.StartsWith(byLog, StringComparison.Ordinal))
+        heading = heading.Substring(byLog.Length);
+      var byField = SymbolizerRes.ClassBreaksNormalizeByField;
+      var index = string.IsNullOrEmpty(byField) ? -1 : heading.IndexOf(byField, StringComparison.Ordinal);
+      if (index >= 0)
+        heading = heading.Substring(0, index);
+      var byPercent = SymbolizerRes.ClassBreaksNormalizeByPercent;
+      while (!string.IsNullOrEmpty(byPercent) && heading.EndsWith(byPercent, StringComparison.Ordinal))
+        heading = heading.Substring(0, heading.Length - byPercent.Length);
+      return heading;
     }
   }
 }
