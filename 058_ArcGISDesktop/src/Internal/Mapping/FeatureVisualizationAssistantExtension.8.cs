@@ -53,6 +53,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
         string valueFieldThree = null;
         bool updateAllSymbols = false;
         JsonNode templateSymbolJsonNode = null;
+        string newAllOtherValuesLabel = null;
         // Reading the renderer, the CIM edits and the field lookups run on the MCT. Results are
         // passed out through the locals declared above.
         await QueuedTask.Run(async () =>
@@ -89,7 +90,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
               }
               else if (string.Compare(item, "allOtherValuesLabel", true) == 0)
               {
-                uVRender.DefaultLabel = jsonNode.ToString();
+                newAllOtherValuesLabel = jsonNode.ToString();
                 updated = true;
               }
               else if (string.Compare(item, "colorRamp", true) == 0)
@@ -183,8 +184,11 @@ namespace ArcGIS.Desktop.Internal.Mapping
         }
 
         // Rebuilding from JSON replaces the object read earlier. Any direct edits made before this
-        // line, such as DefaultLabel, are kept only if they show in the JSON read before the loop.
+        // line are kept only if they show in the JSON read before the loop.
         uVRender = CIMUniqueValueRenderer.FromJson(rendererJSON);
+
+        if (newAllOtherValuesLabel != null)
+          uVRender.DefaultLabel = newAllOtherValuesLabel;
 
         if (newAllOtherValuesSymbol != null)
         {
@@ -223,10 +227,10 @@ namespace ArcGIS.Desktop.Internal.Mapping
         {
           if (fieldInfo == null)
             fieldInfo = layer.QueryLayerFieldInfo();
-          // Matching is a case-insensitive substring test on alias or name, and the first match
-          // wins. For example, "pop" can match "POPULATION". If nothing matches, the requested
-          // text is kept as is.
-          FieldDescription fdOne = fieldInfo.FirstOrDefault(x => x.Alias.Contains(valueFieldOne, StringComparison.OrdinalIgnoreCase) || x.Name.Contains(valueFieldOne, StringComparison.OrdinalIgnoreCase));
+          // Matching is case-insensitive on alias or name: an exact match wins, otherwise the first
+          // field containing the text. For example, "pop" can match "POPULATION". If nothing
+          // matches, the requested text is kept as is.
+          FieldDescription fdOne = FindRequestedField(fieldInfo, valueFieldOne);
           if (fdOne != null)
             valueFieldOne = fdOne.Name;
         }
@@ -234,7 +238,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
         {
           if (fieldInfo == null)
             fieldInfo = layer.QueryLayerFieldInfo();
-          FieldDescription fdTwo = fieldInfo.FirstOrDefault(x => x.Alias.Contains(valueFieldTwo, StringComparison.OrdinalIgnoreCase) || x.Name.Contains(valueFieldTwo, StringComparison.OrdinalIgnoreCase));
+          FieldDescription fdTwo = FindRequestedField(fieldInfo, valueFieldTwo);
           if (fdTwo != null)
             valueFieldTwo = fdTwo.Name;
         }
@@ -242,7 +246,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
         {
           if (fieldInfo == null)
             fieldInfo = layer.QueryLayerFieldInfo();
-          FieldDescription fdThree = fieldInfo.FirstOrDefault(x => x.Alias.Contains(valueFieldThree, StringComparison.OrdinalIgnoreCase) || x.Name.Contains(valueFieldThree, StringComparison.OrdinalIgnoreCase));
+          FieldDescription fdThree = FindRequestedField(fieldInfo, valueFieldThree);
           if (fdThree != null)
             valueFieldThree = fdThree.Name;
         }
