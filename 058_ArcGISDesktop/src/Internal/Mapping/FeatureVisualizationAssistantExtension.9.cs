@@ -68,6 +68,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
                     // If the layer's renderer is not proportional, this is null and the next line
                     // throws. The catch below then turns that into a failure result.
                     updatedRenderer = layer.GetRenderer() as CIMProportionalRenderer;
+                    useNullSymbol = updatedRenderer.UseDefaultSymbol;
+                    nullLabel = updatedRenderer.DefaultLabel;
                     // Properties with no dedicated handler are written into this JSON copy. The
                     // typed edits further down are applied only after the renderer has been
                     // rebuilt from it.
@@ -88,12 +90,11 @@ namespace ArcGIS.Desktop.Internal.Mapping
                                         // field name actually needs matching.
                                         if (fieldInfos == null)
                                             fieldInfos = layer.QueryLayerFieldInfo();
-                                        // This is a substring match on alias or name, and the
-                                        // first hit wins. For example, a request for "pop" can
+                                        // An exact alias or name match wins, otherwise the first
+                                        // substring hit. For example, a request for "pop" can
                                         // resolve to a field called "POP2020". If nothing matches,
                                         // the renderer's field is left unchanged.
-                                        var classificationField = fieldInfos.FirstOrDefault(x => x.Alias.Contains(classificationFieldFromRequest, StringComparison.OrdinalIgnoreCase) ||
-                                        x.Name.Contains(classificationFieldFromRequest, StringComparison.OrdinalIgnoreCase));
+                                        var classificationField = FindRequestedField(fieldInfos, classificationFieldFromRequest);
                                         if (classificationField != null)
                                             updatedClassificationField = classificationField.Name;
                                     }
@@ -105,8 +106,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
                                     {
                                         if (fieldInfos == null)
                                             fieldInfos = layer.QueryLayerFieldInfo();
-                                        var curfield = fieldInfos.FirstOrDefault(x => x.Alias.Contains(normFieldFromRequest, StringComparison.OrdinalIgnoreCase) ||
-                                        x.Name.Contains(normFieldFromRequest, StringComparison.OrdinalIgnoreCase));
+                                        var curfield = FindRequestedField(fieldInfos, normFieldFromRequest);
                                         if (curfield != null)
                                             updatedNormalizationField = curfield.Name;
                                     }
@@ -159,8 +159,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
                     // line. That is why every typed setter below has to come after it.
                     updatedRenderer = CIMProportionalRenderer.FromJson(rendererJSON);
                     // Both of these are set on every call, even when the request does not mention
-                    // them. If they are absent, the default symbol is turned off and its label is
-                    // cleared. Neither assignment marks the renderer as updated.
+                    // them. If they are absent, the renderer's current values are kept. Neither
+                    // assignment marks the renderer as updated.
                     updatedRenderer.UseDefaultSymbol = useNullSymbol;
                     updatedRenderer.DefaultLabel = nullLabel;
                     //Update any all at once fields
@@ -369,8 +369,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
                                                 string fieldFromRequest = updatedFieldName.ToString();
                                                 if (fieldInfos == null)
                                                     fieldInfos = layer.QueryLayerFieldInfo();
-                                                var classificationField = fieldInfos.FirstOrDefault(x => x.Alias.Contains(fieldFromRequest, StringComparison.OrdinalIgnoreCase) ||
-                                                x.Name.Contains(fieldFromRequest, StringComparison.OrdinalIgnoreCase));
+                                                var classificationField = FindRequestedField(fieldInfos, fieldFromRequest);
 
                                                 if (classificationField != null)
                                                 {
@@ -421,6 +420,12 @@ namespace ArcGIS.Desktop.Internal.Mapping
                     int? viewerId = -1;
                     if (activeMapView != null)
                         viewerId = activeMapView.ViewerID;
+
+                    if (dotDensityItems.Count > 0)
+                    {
+                        updatedRenderer.FieldNames = dotDensityItems.Select(x => x.fieldName).ToArray();
+                        updatedRenderer.FieldLabels = dotDensityItems.Select(x => x.fieldLabel).ToArray();
+                    }
 
                     //Find the dot value from the above modified renderer
                     if (updateDotValue)
