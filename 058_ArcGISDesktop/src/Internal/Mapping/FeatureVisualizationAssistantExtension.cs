@@ -151,24 +151,24 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
                     if (!string.IsNullOrEmpty(normalizationFieldName))
                     {
-                        // Normalization is chosen by substring, not by looking the name up among
-                        // the fields. Any name containing "log" gives Log normalization, and any
-                        // containing "percent" or "total" gives Percentage. For example,
-                        // "Pop_Total" selects Percentage and is never used as a field. The "log"
-                        // test runs first, so "LogTotal" gives Log.
-                        if (normalizationFieldName.Contains("log", StringComparison.CurrentCultureIgnoreCase))
+                        // A name that matches a layer field is used as the normalization field.
+                        // Otherwise normalization is chosen by substring. Any name containing "log"
+                        // gives Log normalization, and any containing "percent" or "total" gives
+                        // Percentage. For example, "Pop_Total" selects Percentage when no such
+                        // field exists. The "log" test runs first, so "LogTotal" gives Log.
+                        bool normalizationIsField = featureLayer.GetFieldDescriptions().Exists(f => string.Equals(f.Name, normalizationFieldName, StringComparison.OrdinalIgnoreCase));
+                        if (!normalizationIsField && normalizationFieldName.Contains("log", StringComparison.CurrentCultureIgnoreCase))
                         {
                             graduatedSymbolsRendererDefinition.NormalizationType = DataNormalizationMethod.Log;
                         }
-                        else if (normalizationFieldName.Contains("percent", StringComparison.CurrentCultureIgnoreCase) || normalizationFieldName.Contains("total", StringComparison.CurrentCultureIgnoreCase))
+                        else if (!normalizationIsField && (normalizationFieldName.Contains("percent", StringComparison.CurrentCultureIgnoreCase) || normalizationFieldName.Contains("total", StringComparison.CurrentCultureIgnoreCase)))
                         {
                             graduatedSymbolsRendererDefinition.NormalizationType = DataNormalizationMethod.Percentage;
                         }
                         else
                         {
                             // Only this branch passes the name on as a NormalizationField. This
-                            // also covers names that are not real fields, because this method does
-                            // not check the normalization field.
+                            // also covers names that are not real fields and match no keyword.
                             graduatedSymbolsRendererDefinition.NormalizationType = DataNormalizationMethod.Field;
                             graduatedSymbolsRendererDefinition.NormalizationField = normalizationFieldName;
                         }
@@ -417,15 +417,17 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
                     if (!string.IsNullOrEmpty(normalizationFieldName))
                     {
-                        // This uses the same substring rule as the graduated renderer: "log" is
-                        // checked first, then "percent" or "total", and only otherwise is the text
-                        // used as a field name.
-                        if (normalizationFieldName.Contains("log", StringComparison.CurrentCultureIgnoreCase))
+                        // A name matching a layer field is used as the field. Otherwise this uses
+                        // the same substring rule as the graduated renderer: "log" is checked
+                        // first, then "percent" or "total", and only otherwise is the text used
+                        // as a field name.
+                        bool normalizationIsField = featureLayer.GetFieldDescriptions().Exists(f => string.Equals(f.Name, normalizationFieldName, StringComparison.OrdinalIgnoreCase));
+                        if (!normalizationIsField && normalizationFieldName.Contains("log", StringComparison.CurrentCultureIgnoreCase))
                         {
                             proportionalRendererDefinition.NormalizationType = DataNormalizationMethod.Log;
                         }
-                        else if (normalizationFieldName.Contains("percent", StringComparison.CurrentCultureIgnoreCase) ||
-                            normalizationFieldName.Contains("total", StringComparison.CurrentCultureIgnoreCase))
+                        else if (!normalizationIsField && (normalizationFieldName.Contains("percent", StringComparison.CurrentCultureIgnoreCase) ||
+                            normalizationFieldName.Contains("total", StringComparison.CurrentCultureIgnoreCase)))
                         {
                             proportionalRendererDefinition.NormalizationType = DataNormalizationMethod.Percentage;
                         }
