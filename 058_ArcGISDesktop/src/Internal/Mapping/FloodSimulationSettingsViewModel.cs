@@ -36,7 +36,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
 			ActiveMapViewChangedEvent.Subscribe(OnActiveMapViewChanged);
 
 			if (MappingModule.ActiveMapViewInternal != null)
-				MappingModule.ActiveMapViewInternal.Controls.PropertyChanged += ViewControls_PropertyChanged;
+				PropertyChangedEventManager.AddHandler(MappingModule.ActiveMapViewInternal.Controls, ViewControls_PropertyChanged, string.Empty);
 		}
 
 		/// <summary>
@@ -341,11 +341,11 @@ namespace ArcGIS.Desktop.Internal.Mapping
 		private void OnActiveMapViewChanged(ActiveMapViewChangedEventArgs e)
 		{
 			if (e.OutgoingView?.MapViewInternal != null)
-				e.OutgoingView.MapViewInternal.Controls.PropertyChanged -= ViewControls_PropertyChanged;
+				PropertyChangedEventManager.RemoveHandler(e.OutgoingView.MapViewInternal.Controls, ViewControls_PropertyChanged, string.Empty);
 
 			if (e.IncomingView?.MapViewInternal != null)
 			{
-				e.IncomingView.MapViewInternal.Controls.PropertyChanged += ViewControls_PropertyChanged;
+				PropertyChangedEventManager.AddHandler(e.IncomingView.MapViewInternal.Controls, ViewControls_PropertyChanged, string.Empty);
 				PlaybackPosition = e.IncomingView.MapViewInternal.Controls.SimPlayPosition.ToString("F2");
 				GetRainParams();
 
