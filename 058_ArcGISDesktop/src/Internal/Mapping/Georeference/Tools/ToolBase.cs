@@ -41,10 +41,14 @@ namespace ArcGIS.Desktop.Internal.Mapping.Georeference.Tools
 
       // Get the active map view.
       var mapView = ArcGIS.Desktop.Mapping.MappingModule.ActiveMapViewInternal;
-      // With no active map view, activation and deactivation both stop here, and that includes
-      // unsubscribing.
+      // With no active map view, activation and deactivation both stop here; deactivation still
+      // unsubscribes first.
       if (mapView == null)
+      {
+        if (!active && _subscribedEvents != null)
+          UnsubscribeFromEvents();
         return;
+      }
       if (active)
       {
         mapView.UserInputMode = UserInputMode.Default;
