@@ -36,9 +36,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
     void SetDistanceAttributeName(string distanceAttributeName);
     string[] GetRestrictionAttributeNames();
     /// <summary>
-    /// Takes no argument, unlike every other setter here, so it passes no names across.
+    /// Takes the names as an array, like the matching getter.
     /// </summary>
-    void SetRestrictionAttributeNames();
+    void SetRestrictionAttributeNames(string[] restrictionAttributeNames);
     IMapTransportationNetworkTravelModeParameterValueInterop[] GetParameterValues();
     void SetParameterValues(IMapTransportationNetworkTravelModeParameterValueInterop[] values);
     esriNetworkForwardStarBacktrack GetAllowedUTurnType();
