@@ -309,13 +309,19 @@ namespace ArcGIS.Desktop.Internal.Mapping.Identify
         {
           using (var client = new WebClient())
           {
+            client.DownloadFileCompleted += (s, e) =>
+            {
+              if (e.Error != null)
+                ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(e.Error.Message, Mapping.LocalResources.PopupsDockPaneRes.DownloadFile);
+            };
             // The file is fetched again by URL in the background. A URI that cannot be parsed
             // throws here and is caught below, so no file is written.
             client.DownloadFileAsync(new Uri(url), outputFile);
           }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+          ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message, Mapping.LocalResources.PopupsDockPaneRes.DownloadFile);
         }
       });
 
