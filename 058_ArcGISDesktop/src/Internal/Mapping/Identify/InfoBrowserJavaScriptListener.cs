@@ -76,9 +76,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.Identify
     /// <summary> JS listener hook </summary>
     public void OnItemClick(int elementId)
     {
-      // These hooks do not check for a detached control, so a call after Detach throws.
-      _infoBrowserControl.CommandsHandler.SetActiveItem(elementId);
-      _infoBrowserControl.CommandsHandler.OnItemClick();
+      // These hooks do nothing once the control has been detached.
+      var control = _infoBrowserControl;
+      if (control == null)
+        return;
+      control.CommandsHandler.SetActiveItem(elementId);
+      control.CommandsHandler.OnItemClick();
     }
 
     /// <summary>JS listener hook</summary>
@@ -115,13 +118,19 @@ namespace ArcGIS.Desktop.Internal.Mapping.Identify
     /// <summary> JS listener hook </summary>
     public void SetActivePopupItem(int elementId)
     {
-      _infoBrowserControl.CommandsHandler.SetActiveItem(elementId);
+      var control = _infoBrowserControl;
+      if (control == null)
+        return;
+      control.CommandsHandler.SetActiveItem(elementId);
     }
 
     /// <summary> JS listener hook </summary>
     public void SetPopupItem(int elementId, string json)
     {
-      _infoBrowserControl.CommandsHandler.AddItem(elementId, json);
+      var control = _infoBrowserControl;
+      if (control == null)
+        return;
+      control.CommandsHandler.AddItem(elementId, json);
     }
 
     public void TraceIt(string message)
