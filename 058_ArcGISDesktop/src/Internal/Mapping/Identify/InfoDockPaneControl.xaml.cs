@@ -17,11 +17,13 @@ namespace ArcGIS.Desktop.Internal.Mapping.Identify
     protected override double SplitVerticalRatio
     {
       get { return Properties.Settings.Default.PopupMainSplitVerticalRatio; }
+      set { Properties.Settings.Default.PopupMainSplitVerticalRatio = value; }
     }
 
     protected override double SplitHorizontalRatio
     {
       get { return Properties.Settings.Default.PopupMainSplitHorizontalRatio; }
+      set { Properties.Settings.Default.PopupMainSplitHorizontalRatio = value; }
     }
 
     protected override bool SplitVertically

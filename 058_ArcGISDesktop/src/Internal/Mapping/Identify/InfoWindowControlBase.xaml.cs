@@ -114,11 +114,13 @@ namespace ArcGIS.Desktop.Internal.Mapping.Identify
     protected virtual double SplitVerticalRatio
     {
       get { return Properties.Settings.Default.PopupAltSplitVerticalRatio; }
+      set { Properties.Settings.Default.PopupAltSplitVerticalRatio = value; }
     }
 
     protected virtual double SplitHorizontalRatio
     {
       get { return Properties.Settings.Default.PopupAltSplitHorizontalRatio; }
+      set { Properties.Settings.Default.PopupAltSplitHorizontalRatio = value; }
     }
 
     protected virtual bool SplitVertically
@@ -395,9 +397,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Identify
 
         // user drags / clicks the grid splitters
         if (SplitVertical)
-          Properties.Settings.Default.PopupMainSplitVerticalRatio = SplitGrid.RowDefinitions[0].ActualHeight / (SplitGrid.RowDefinitions[0].ActualHeight + SplitGrid.RowDefinitions[2].ActualHeight);
+          SplitVerticalRatio = SplitGrid.RowDefinitions[0].ActualHeight / (SplitGrid.RowDefinitions[0].ActualHeight + SplitGrid.RowDefinitions[2].ActualHeight);
         else
-          Properties.Settings.Default.PopupMainSplitHorizontalRatio = SplitGrid.ColumnDefinitions[0].ActualWidth / (SplitGrid.ColumnDefinitions[0].ActualWidth + SplitGrid.ColumnDefinitions[2].ActualWidth);
+          SplitHorizontalRatio = SplitGrid.ColumnDefinitions[0].ActualWidth / (SplitGrid.ColumnDefinitions[0].ActualWidth + SplitGrid.ColumnDefinitions[2].ActualWidth);
 
         Properties.Settings.Default.Save();
       });
