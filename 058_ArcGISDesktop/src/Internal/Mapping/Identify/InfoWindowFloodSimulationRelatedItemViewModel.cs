@@ -143,7 +143,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Identify
                 string uri = PopupService.GenerateFloodSimElementPopup(id, mapMemberID, resultsXml, this.ElementKey, simElementPropsXml, AttributeResults);
                 this.PopupContent.HtmlURI = new Uri(uri);
             }
-            catch (Exception) { }
+            catch (Exception) { return null; }
 
             return PopupContent;
         }
