@@ -281,8 +281,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Identify
 		protected void SaveAs()
 		{
 			Utilities.StartOnUIThread(async () => {
-				// Any failure in the dialog, script or file write ends the save silently; nothing
-				// is reported to the user.
+				// Any failure in the dialog, script or file write ends the save and is reported
+				// to the user.
 				try
 				{
 					if (!VerifyBrowser)
@@ -343,8 +343,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Identify
 						file.Write(html);
 					}
 				}
-				catch (Exception)
+				catch (Exception ex)
 				{
+					System.Windows.MessageBox.Show(ex.Message, "Save As", MessageBoxButton.OK, MessageBoxImage.Error);
 				}
 			});
 		}
