@@ -91,6 +91,10 @@ namespace ArcGIS.Desktop.Internal.Mapping.IntegratedMeshLayer
 						if (!success)
 						{
 							//delete the feature class if it has been imported
+							if (isImport && string.IsNullOrEmpty(_fullFCName))
+							{
+								_fullFCName = _featureClassName;
+							}
 							await RollBack(cancellableProgressor);
 							return;
 						}
