@@ -412,7 +412,7 @@ public interface IClassBreakResultInterop
 
 	double GetMaxSymbolSize();
 
-	void SetMaxSymbolSize();
+	void SetMaxSymbolSize(double size);
 
 	bool GetNoClassificationField();
 
