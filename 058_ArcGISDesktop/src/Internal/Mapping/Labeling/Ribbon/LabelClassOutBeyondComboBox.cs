@@ -87,7 +87,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Labeling.Ribbon
       // Differing minimum scales give null instead of a number. Otherwise the first class stands
       // for all. Its CIM value is converted through the active map view's scale manager, or used
       // as is when no map view is active.
-      if (MultiSelect.IsDifferent(labelClasses, x => x.MinimumScale))
+      if (labelClasses.Count == 0 || MultiSelect.IsDifferent(labelClasses, x => x.MinimumScale))
         return Task.FromResult<double?>(null);
 
       // get scale with ReferenceScale
