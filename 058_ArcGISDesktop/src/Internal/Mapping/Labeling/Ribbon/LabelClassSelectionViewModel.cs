@@ -82,7 +82,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Labeling.Ribbon
       get { return _keytip; }
       set
       {
-        SetProperty(ref _keytip, value, () => _keytip);
+        SetProperty(ref _keytip, value, () => Keytip);
       }
     }
 
