@@ -219,6 +219,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
           return IsExpanded;
         case LinkChartEntityProperty.Name:
           return Name;
+        case LinkChartEntityProperty.LayerURI:
+          return LayerURI;
         case LinkChartEntityProperty.KeyFields:
           return KeyFieldNames;
         case LinkChartEntityProperty.LabelFieldName:
