@@ -301,7 +301,11 @@ public class LinkChartFilter :
         ValueSetURI = value.ValueAsString();
         break;
       case LinkChartFilterProperty.ValueSet:
-        ReplaceValueSetImpl(value.ValueAsStringArray());
+        var valueSet = value.ValueAsStringArray();
+        if (valueSet != null)
+        {
+          ReplaceValueSetImpl(valueSet);
+        }
         break;
     }
   }
