@@ -28,6 +28,7 @@ public sealed class LinkChartFilterGroup : LinkChartFilterGroupBase
 	private string _description;
 	private bool _enabled = true;
 	private ObservableCollection<LinkChartFilter> _filters = new();
+	private ReadOnlyObservableCollection<LinkChartFilter> _readOnlyFilters;
 
 	#endregion Values
 
@@ -107,7 +108,7 @@ public sealed class LinkChartFilterGroup : LinkChartFilterGroupBase
 	/// <summary>
 	/// Gets the <see cref="ReadOnlyObservableCollection{LinkChartFilter}"/> for this filter group
 	/// </summary>
-	public ReadOnlyObservableCollection<LinkChartFilter> Filters => new (_filters);
+	public ReadOnlyObservableCollection<LinkChartFilter> Filters => _readOnlyFilters ??= new (_filters);
 
 	/// <summary>
 	/// Gets the <see cref="LinkChart"/> containing this filter group.
