@@ -53,14 +53,14 @@ public sealed class LinkChartPropertyFilter : LinkChartFilter
   }
 
   /// <summary>
-  /// The data type is written to the backing field, so no PropertyChanged is raised. An unreadable
+  /// The data type is written through the property setter, so PropertyChanged is raised. An unreadable
   /// value falls back to the enum default.
   /// </summary>
   internal override void UpdateProperty(LinkChartFilterProperty prop, object value)
   {
     if (prop == LinkChartFilterProperty.PropertyFilter_DataType)
     {
-      _propertyDataType = value.ValueAsEnum<LinkChartFilterPropertyDataType>(default);
+      PropertyDataType = value.ValueAsEnum<LinkChartFilterPropertyDataType>(default);
     }
     else
     {
