@@ -598,7 +598,16 @@ namespace ArcGIS.Desktop.Internal.Mapping.Locate
 
 				// While this lookup runs, _busy is true, so any further click on this session is
 				// dropped rather than queued.
-				var popups = await MapFindManager.ReverseGeocodeStreamingPopupAsync(Project.Current.GetID(), _mapView, _findProvider, mouseLocation, Progressor.None);
+				IEnumerable<PopupContent> popups = null;
+				try
+				{
+					popups = await MapFindManager.ReverseGeocodeStreamingPopupAsync(Project.Current.GetID(), _mapView, _findProvider, mouseLocation, Progressor.None);
+				}
+				catch
+				{
+					// A failed lookup is treated as one that found nothing.
+					popups = null;
+				}
 
 				lock (_busyLock)
 				{
