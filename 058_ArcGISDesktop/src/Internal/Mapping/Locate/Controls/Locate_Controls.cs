@@ -149,6 +149,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Locate.Controls
         });
 
         NotifyPropertyChanged("FeatureItems");
+        m_isAllChecked = m_featureItems.TrueForAll(it => it.IsItemChecked);
         NotifyPropertyChanged("IsAllChecked");
       }
     }
