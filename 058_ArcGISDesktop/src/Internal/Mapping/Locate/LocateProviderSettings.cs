@@ -421,6 +421,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Locate
                 {
                     var layerDefn = tempLayer.GetDefinition();
                     layerDefn.Searchable = true;
+                    tempLayer.SetDefinition(layerDefn);
                 }
 
                 IDisplayTable table = tempLayer;
@@ -472,7 +473,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Locate
                     else
                     {                        
                         // only when you add a new service/Layer locator do many of these get set.
-                        if (fldsList.SelectMany(idxfld1 => idxfld1, (idxfld1, idxfld2) => new { idxfld1, idxfld2 })
+                        if (fldsList != null && fldsList.SelectMany(idxfld1 => idxfld1, (idxfld1, idxfld2) => new { idxfld1, idxfld2 })
                             .Where(a => a.idxfld2.Name == fldDesc.Name)
                             .Select(a => a.idxfld2).FirstOrDefault() is ArcGIS.Core.Data.Field dbFld &&
                             isSearchableField(fldDesc) && addingNew)
