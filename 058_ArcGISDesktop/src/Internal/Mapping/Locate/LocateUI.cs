@@ -159,7 +159,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Locate {
                 if (SetProperty(ref _searchModeValue, value, () => SearchModeValue))
                 {
                     //Force the setter regardles of the change.
-                    SrcCIMFieldDesc.Searchable = true;
+                    if (SrcCIMFieldDesc != null)
+                        SrcCIMFieldDesc.Searchable = true;
 
                     _searchModeTooltip = MapFindRes.FieldNoSelectionTooltip;
                     // The comparison ignores case. Any value that matches neither resource string,
@@ -184,7 +185,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Locate {
                     }
                     else
                     {
-                        SrcCIMFieldDesc.Searchable = false;
+                        if (SrcCIMFieldDesc != null)
+                            SrcCIMFieldDesc.Searchable = false;
                         _currentSearchMode = SearchFlags.SearchDisable;
                     }
 
