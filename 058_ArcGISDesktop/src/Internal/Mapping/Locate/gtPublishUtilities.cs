@@ -74,7 +74,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Locate
                 }
 
                 String sURL = portalURL
-                            + "sharing/rest/portals/self/isServiceNameAvailable?name=" + itemName + "&type=" + itemType + "&f=json";
+                            + "sharing/rest/portals/self/isServiceNameAvailable?name=" + Uri.EscapeDataString(itemName) + "&type=" + Uri.EscapeDataString(itemType) + "&f=json";
                 EsriHttpClient httpClient = new EsriHttpClient();
                 EsriHttpResponseMessage response = httpClient.Get(sURL);
 
@@ -129,6 +129,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Locate
 
                 return null;
             }, TaskCreationOptions.None);
+
+            if (items == null)
+                return false;
 
             foreach (Item i in items)
             {
@@ -360,9 +363,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Locate
 
         internal void stop(bool as_error, bool has_warnings)
         {
-            // The early return only fires for a status of exactly eCompleted. A job stopped while
-            // running gets eCompleted|eNeverRun, so a later stop runs again.
-            if (_status == status.eCompleted)
+            // The early return fires for any status with eCompleted set, including the
+            // eCompleted|eNeverRun given to a job stopped while running.
+            if ((_status & status.eCompleted) == status.eCompleted)
                 return;
 
             this._text = null;
