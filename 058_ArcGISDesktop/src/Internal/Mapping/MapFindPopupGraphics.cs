@@ -63,10 +63,6 @@ namespace ArcGIS.Desktop.Internal.Mapping
     //** Note: This method may be called multiple times per popup.
     public async void HandlePopupSelected(PopupContent popupContent)
     {
-      // This can run once per result shown, so the previous result's graphics are cleared before
-      // drawing the new ones.
-      await RemoveGraphics();
-  
       if (popupContent != null)
       {
         //** Use a lock to ensure this method is not reentrant.
@@ -79,6 +75,14 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
           _drawing = true;
         }
+      }
+
+      // This can run once per result shown, so the previous result's graphics are cleared before
+      // drawing the new ones.
+      await RemoveGraphics();
+  
+      if (popupContent != null)
+      {
 
         Task<int> loc_task = null;
         Task<int> result_task = null;
