@@ -69,7 +69,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
       // The ids are copied into new HashSets, so duplicates collapse. For example, a list [5, 5,
       // 7] becomes {5, 7}.
-      return new MapMemberIDSetInternal(default, dict.ToDictionary(kvp => (MapMember)kvp.Key, kvp => kvp.Value.ToHashSet()));
+      return new MapMemberIDSetInternal(fMapMember?.Map, dict.ToDictionary(kvp => (MapMember)kvp.Key, kvp => kvp.Value.ToHashSet()));
     }
 
     /// <summary>
@@ -379,8 +379,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
       {
         var member = pair.Key;
         var ids = pair.Value;
-        // A member missing from other yields an empty array here. So a member with an empty id set
-        // in this set matches a member absent from other.
+        // A member missing from other makes the sets differ, even when its id set here is empty.
+        if (!other.MapMemberIDSetDict.ContainsKey(member))
+          return false;
         var otherIds = other.GetObjectIDs(member);
 
         if ((ids != null || otherIds != null) && (ids is null || otherIds == null || ids.Count != otherIds.Count || !ids.SetEquals(otherIds)))
@@ -406,7 +407,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
     }
 
     public override int GetHashCode()
-      => MapMemberIDSetDict.GetHashCode();
+      => unchecked(MapMemberIDSetDict.Aggregate(MapMemberIDSetDict.Count, (h, kvp) => h ^ (kvp.Key.GetHashCode() * 31 + kvp.Value.Count)));
 
     public static bool operator ==(MapMemberIDSetInternal left, MapMemberIDSetInternal right)
     {
