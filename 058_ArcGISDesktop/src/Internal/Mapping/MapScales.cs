@@ -178,7 +178,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
 			if ((refreshHeights || !creatingMap) && doPublish)
 				PublishScalesChangedEvent();
 			//Save dormant properties.
-			if (isLocked && (snapToMapScales != (bool)properties.GetValue(ArcGIS.Desktop.Mapping.MapProperty.SnapToScales)))
+			if (isLocked && properties.ContainsKey(ArcGIS.Desktop.Mapping.MapProperty.SnapToScales) && (snapToMapScales != (bool)properties.GetValue(ArcGIS.Desktop.Mapping.MapProperty.SnapToScales)))
 				SaveToMap();
 		}
 
