@@ -229,6 +229,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
       }
       catch (Exception)
       {
+        ToMapView()?.ConnectToEvents(true);
       }
       IsSettingDefinition = false;
     }
@@ -761,7 +762,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
       List<DataSourceCategory> versionableCategories = DataSourceCategorization.GetVersionableDataSourceCategories(_map);
 
       // null if map is not local 
-      if (versionableCategories.Count < 0)
+      if (versionableCategories is null)
         return;
 
       // No versionable data sources
