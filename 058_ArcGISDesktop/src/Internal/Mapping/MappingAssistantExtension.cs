@@ -410,7 +410,7 @@ class MappingAssistantExtension
   {
     if (MapView.Active == null || MapView.Active.Map == null)
     {
-      return new AIFunctionResult(LocalResources.AIAssistantRes.MappingSkills_NoActiveMap);
+      return new AIFunctionError(LocalResources.AIAssistantRes.MappingSkills_NoActiveMap);
     }
 
     if (inputLayerInfo == null)
@@ -421,7 +421,7 @@ class MappingAssistantExtension
     Layer layer = MapView.Active.Map.FindLayer(inputLayerInfo.URI);
     if (layer is null)
     {
-      return new AIFunctionResult(string.Format(LocalResources.AIAssistantRes.MappingSkills_InvalidLayerName, inputLayerInfo.Name));
+      return new AIFunctionError(string.Format(LocalResources.AIAssistantRes.MappingSkills_InvalidLayerName, inputLayerInfo.Name));
     }
 
     // The schema is loaded once per instance and cached. It is reloaded only while the cached
@@ -461,7 +461,7 @@ class MappingAssistantExtension
 
         foreach (var jsonProperty in jsonObject)
         {
-          var deserializeAs = jsonProperty.Value.GetValueKind();
+          var deserializeAs = jsonProperty.Value?.GetValueKind() ?? JsonValueKind.Null;
 
           // Only scalar values can be deserialized into a single property. Objects, arrays and
           // nulls are recorded as invalid values.
@@ -469,6 +469,8 @@ class MappingAssistantExtension
           {
             messagesForSkippedProperties += string.Format(LocalResources.AIAssistantRes.MappingSkills_UpdatePropertyValueInvalid, jsonProperty.Key, layer.Name);
             messagesForSkippedProperties += Environment.NewLine;
+
+            continue;
           }
           
           var propDetails = GetLayerProperty(layer, jsonProperty.Key);
@@ -631,17 +633,15 @@ class MappingAssistantExtension
 
     foreach (var layer in matchingLayers)
     {
-      // An exact case-insensitive match takes precedence. Only the first such layer is kept, and
-      // the loop stops there.
+      // An exact case-insensitive match takes precedence. Every such layer is collected.
       if (layer.Name.Equals(layerName, StringComparison.CurrentCultureIgnoreCase))
       {
         candidatesList.Add(layer);
-        break;
       }
     }
 
     // With no exact match, every partial match is returned. The query is re-evaluated by ToList.
-    if (candidatesList.Count != 1)
+    if (candidatesList.Count == 0)
     {
       candidatesList = matchingLayers.ToList();
     }
