@@ -278,7 +278,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Object3DRenderingFilter
           {
             foreach (var filterState in filterBlockAuthoringInfo.FilterStates)
             {
-              var values = filterState.SelectedValues.ToList();
+              var values = filterState.SelectedValues?.ToList() ?? new List<string>();
               values.Sort();
               visibleFilterTypes[filterState.FilterType] = values;
             }
@@ -326,6 +326,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Object3DRenderingFilter
       {
         {
           // turn on filter blocks
+          x.PropertyChanged -= managerFilterType_PropertyChanged;
           x.IsChecked = normallyVisibleTypes.Contains(x.Name);
           x.IsDisabled = disabledTypes.Contains(x.Name);
           x.PropertyChanged += managerFilterType_PropertyChanged;
