@@ -108,6 +108,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Operations
       catch
       {
         Trace.WriteLine("--- ReorderTimelineLayersOperation : InternalDo failed ---");
+        return false;
       }
       finally
       {
