@@ -102,6 +102,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Operations
       catch
       {
         Trace.WriteLine("--- ReorderTimelineSwimlanesOperation : InternalDo failed ---");
+        return false;
       }
       finally
       {
