@@ -59,8 +59,14 @@ namespace ArcGIS.Desktop.Internal.Mapping.Operations
     protected override async Task DoAsync()
     {
       _map.AddingMemberViaOperation = true;
-      _ungroupedLayerPaths = await _map.UngroupLayerAsync(_groupLayerPath, Progressor.None);
-      _map.AddingMemberViaOperation = false;
+      try
+      {
+        _ungroupedLayerPaths = await _map.UngroupLayerAsync(_groupLayerPath, Progressor.None);
+      }
+      finally
+      {
+        _map.AddingMemberViaOperation = false;
+      }
     }
 
     protected override Task RedoAsync()
@@ -73,8 +79,14 @@ namespace ArcGIS.Desktop.Internal.Mapping.Operations
       _map.AddingMemberViaOperation = true;
       // Regroups under the original name and path. The returned path replaces the stored one so
       // that redo ungroups the recreated group.
-      _groupLayerPath = await _map.GroupLayersAsync(_ungroupedLayerPaths, _groupLayerName, _groupLayerPath, Progressor.None);
-      _map.AddingMemberViaOperation = false;
+      try
+      {
+        _groupLayerPath = await _map.GroupLayersAsync(_ungroupedLayerPaths, _groupLayerName, _groupLayerPath, Progressor.None);
+      }
+      finally
+      {
+        _map.AddingMemberViaOperation = false;
+      }
     }
   }
 }
