@@ -179,8 +179,6 @@ namespace ArcGIS.Desktop.Internal.Mapping
           url = RelativeToAbsolutePath(Project.Current.HomeFolderPath, url);
       }
 
-      url = url.ToLower();
-
       byte[] data = null;
       try
       {
@@ -197,7 +195,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
         // It's not a web image
         if (data == null || data.Length == 0)
         {
-          using (var fileStream = new FileStream(url, FileMode.Open))
+          using (var fileStream = new FileStream(url, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
           {
             data = new byte[fileStream.Length];
             if (fileStream.Length == 0)
@@ -536,6 +534,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
       }
 
+      if (result.EndsWith(", "))
+        result = result.Substring(0, result.Length - 2);
+
       return result;
     }
 
@@ -568,9 +569,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
       }
 
-      // if result = 'xyz',
-      if (result.Length > 0 && result[result.Length - 1] == ',')
-        result = result.Substring(0, result.Length - 1);
+      // if result = 'xyz', 
+      if (result.EndsWith(", "))
+        result = result.Substring(0, result.Length - 2);
 
       return result;
     }
