@@ -338,6 +338,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
 			// The axis fields above were set directly, bypassing their setters, so the binding is
 			// refreshed here.
 			NotifyPropertyChanged("ShowMaxAxisCheckBox");
+			NotifyPropertyChanged("MaintainMaximumAxis");
+			NotifyPropertyChanged("MaximumAxisValue");
 
 			LoadTitleAndCaption(chartInfo.Title, chartInfo.Caption, false, chartInfo.AltText);
 
@@ -426,13 +428,13 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
 			SetDisplayText(_titleViewModel.TextItem);
 
 			// For normalize text of the form "Population {POP}", the tokens are "Population" and
-			// "POP", and the second token is stored. A first token equal to the "none" text stores
+			// "POP", and the last token is stored. A first token equal to the "none" text stores
 			// null.
 			char[] splitChar = { ' ', '{', '}' };
 			if (!string.IsNullOrEmpty(CurrentNormalizeField))
 			{
 				var splitNormalizeField = CurrentNormalizeField.Split(splitChar, StringSplitOptions.RemoveEmptyEntries);
-				chartInfo.NormalizeField = splitNormalizeField[0] == PopupsDockPaneRes.ChartNormalizeFieldNone ? null : splitNormalizeField[1];
+				chartInfo.NormalizeField = splitNormalizeField[0] == PopupsDockPaneRes.ChartNormalizeFieldNone ? null : splitNormalizeField[splitNormalizeField.Length - 1];
 			}
 			else
 				chartInfo.NormalizeField = null;
