@@ -136,6 +136,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
 		{
 			_isDirtyProperty = true;
 			var changed = base.SetProperty(ref backingField, value, name);
+			_isDirtyProperty = false;
 
 			return changed;
 		}
