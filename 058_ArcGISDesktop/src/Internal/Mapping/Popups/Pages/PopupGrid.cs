@@ -1184,6 +1184,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
 				}
 			}
 
+			if ((edgeType == EdgeType.Top && offset >= element.RowSpan)
+				|| (edgeType == EdgeType.Bottom && -offset >= element.RowSpan))
+			{
+				return false;
+			}
+
 			// Update second - since all edges are certainly in bounds
 			foreach (var item in affectedItemsWithEdge)
 			{
@@ -1371,6 +1377,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
 			for (int i = 0; i < suggestions.Count; i++)
 			{
 				var suggestion = suggestions[i];
+				currOrientation = Orientation.Vertical;
 				if (suggestion.Item3 == Orientation.Horizontal)
 				{
 					// Side fills start at weight 0 and top or bottom fills start at 2. A side fill
