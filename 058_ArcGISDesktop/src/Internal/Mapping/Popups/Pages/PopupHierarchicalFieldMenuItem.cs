@@ -403,9 +403,11 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
 				// In a numeric-only menu, an expression whose return type is no longer numeric is
 				// dropped instead of refreshed.
 				_menuItems.Remove(menuItem);
+				_encodedFieldNames = null;
 				return;
 			}
 			menuItem.OnItemUpdated();
+			_encodedFieldNames = null;
 		}
 
 		/// <summary>
@@ -450,7 +452,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
 			if (!string.IsNullOrEmpty(schemaAndHost))
 			{
 				string matches = EncodedFieldNames?
-					.FirstOrDefault(item => schemaAndHost.Contains(item));
+					.FirstOrDefault(item => !string.IsNullOrEmpty(item) && schemaAndHost.Contains(item));
 				return !string.IsNullOrEmpty(matches);
 			}
 			return false;
