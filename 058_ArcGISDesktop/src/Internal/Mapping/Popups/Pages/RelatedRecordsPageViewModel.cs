@@ -105,7 +105,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
 			{
 				if (!string.IsNullOrEmpty(SelectedRelationship?.DisplayName))
 				{
-					DisplayText = SelectedRelationship?.Name;
+					DisplayText = SelectedRelationship?.DisplayName;
 				}
 			}
 
@@ -201,29 +201,29 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
 				_titleViewModel.Hint = cimRelationshipname;
 			}
 
-			// With no stored sort order, nothing is selected here and the SelectedRelationship
-			// getter falls back to the first relationship.
-			if (cimDataSortOrders == null || cimDataSortOrders.Length < 1)
-			{
-				return;
-			}
-
-			// Names are matched case-insensitively. GroupBy keeps the first of any exact-duplicate
-			// names.
+			// Names are matched case-insensitively. GroupBy keeps the first of any names that
+			// match.
 			Dictionary<string, PopupRelationship> relationshipsByName = relationships
-				.GroupBy(r => r.Name)
+				.GroupBy(r => r.Name.ToLower())
 				.Select(r => r.First())
 				.ToDictionary(r => r.Name.ToLower(), r => r);
 
 			// Selecting through the property also picks the relationship's first field as the sort
 			// field. The stored order below then overrides that choice.
-			if (!relationshipsByName.ContainsKey(cimRelationshipname.ToLower()))
+			if (string.IsNullOrEmpty(cimRelationshipname) || !relationshipsByName.ContainsKey(cimRelationshipname.ToLower()))
 			{
 				return;
 			}
 
 			// Set selected relationship.
 			PopupRelationship relationship = SelectedRelationship = relationshipsByName[cimRelationshipname.ToLower()];
+
+			// With no stored sort order, no sort field is kept.
+			if (cimDataSortOrders == null || cimDataSortOrders.Length < 1)
+			{
+				SelectedSortByField = null;
+				return;
+			}
 
 			// Set selected sort options.
 			if (relationship?.FieldInfos is null || relationship.FieldInfos.Count < 1)
@@ -232,7 +232,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
 			}
 
 			Dictionary<string, PopupInfoField> infoFieldsByName = relationship.FieldInfos
-				.GroupBy(f => f.Field.Name)
+				.GroupBy(f => f.Field.Name.ToLower())
 				.Select(f => f.First())
 				.ToDictionary(f => f.Field.Name.ToLower(), f => f);
 
