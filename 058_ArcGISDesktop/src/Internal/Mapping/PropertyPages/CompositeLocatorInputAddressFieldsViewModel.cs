@@ -39,6 +39,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.PropertyPages
     {
       await base.InitializeAsync();
 
+      UninitializeNotification();
+
       if (LocatorPropertiesManager == null || LocatorPropertiesManager.FindProviders == null || LocatorPropertiesManager.FindProviders.Count < 1)
         return;
 
@@ -103,6 +105,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.PropertyPages
     private void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
     {
       IsModified = true;
+    }
+
+    protected override void Uninitialize()
+    {
+      UninitializeNotification();
+      base.Uninitialize();
     }
 
     protected override Task CommitAsync()
