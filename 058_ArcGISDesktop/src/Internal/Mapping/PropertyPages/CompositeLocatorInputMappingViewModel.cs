@@ -106,8 +106,15 @@ namespace ArcGIS.Desktop.Internal.Mapping.PropertyPages
                     // Clear the validation keys of the removed locator so its errors no longer
                     // count against the composite.
                     IsCompositeValid(true, currName + "_AliasName");
-                    IsCompositeValid(true, "LocatorAliasName." + currName);
-                    IsCompositeValid(true, "ParticipatingLocator." + currName);
+                    IsCompositeValid(true, "LocatorAliasName." + currName.Replace(" ", "_"));
+                    IsCompositeValid(true, "ParticipatingLocator." + currName.Replace(" ", "_"));
+                    if (lp?.MappingFields != null)
+                    {
+                        foreach (var f in lp.MappingFields)
+                        {
+                            IsCompositeValid(true, "FieldMapping." + currName.Replace(" ", "_") + "." + f.Name.Replace(" ", "_"));
+                        }
+                    }
                     this.NotifyPropertyChanged("Children");
                     this.NotifyPropertyChanged("CurrSelLocator");
                 }, true);
@@ -347,7 +354,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.PropertyPages
             {
                 if (SetProperty(ref _currSelLocator, value, () => CurrSelLocator))
                 {
-                    IsCompositeValid(_currSelLocator.IsValid, "ParticipatingLocator." + _currSelLocator.CLOrigName.Replace(" ", "_"));
+                    if (_currSelLocator != null) IsCompositeValid(_currSelLocator.IsValid, "ParticipatingLocator." + _currSelLocator.CLOrigName.Replace(" ", "_"));
                     if (CurrSelLocator != null)
                     {
                         CurrSelLocator.IsSelected = true;
