@@ -124,7 +124,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.PropertyPages
     {
       base.Uninitialize();
 
-      if (IsSelected)
+      if (IsSelected && _elevationPropertyManager != null)
       {
         // Remembers the selected page so the sheet can reopen on it; this assumes the manager is
         // still set when a page is selected.
