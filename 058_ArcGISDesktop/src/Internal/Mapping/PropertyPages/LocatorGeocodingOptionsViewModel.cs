@@ -357,28 +357,28 @@ namespace ArcGIS.Desktop.Internal.Mapping.PropertyPages
 
           if (string.Compare(GetPropertyValue(_sectionID, "Interpolate.SideValue.Left", "value"), _left_side_value) != 0)
           {
-            // Side and parity values have no domain, so the typed text is inserted as it stands.
-            xmlFragment = xmlFragment + string.Format("<property ref=\"Interpolate.SideValue.Left\" value=\"{0}\" />", _left_side_value);
+            // Side and parity values have no domain, so the typed text is escaped and inserted.
+            xmlFragment = xmlFragment + string.Format("<property ref=\"Interpolate.SideValue.Left\" value=\"{0}\" />", System.Security.SecurityElement.Escape(_left_side_value));
           }
 
           if (string.Compare(GetPropertyValue(_sectionID, "Interpolate.SideValue.Right", "value"), _right_side_value) != 0)
           {
-            xmlFragment = xmlFragment + string.Format("<property ref=\"Interpolate.SideValue.Right\" value=\"{0}\" />", _right_side_value);
+            xmlFragment = xmlFragment + string.Format("<property ref=\"Interpolate.SideValue.Right\" value=\"{0}\" />", System.Security.SecurityElement.Escape(_right_side_value));
           }
 
           if (string.Compare(GetPropertyValue(_sectionID, "ParityBothValue", "value"), _parity_both_value) != 0)
           {
-            xmlFragment = xmlFragment + string.Format("<property ref=\"ParityBothValue\" value=\"{0}\" />", _parity_both_value);
+            xmlFragment = xmlFragment + string.Format("<property ref=\"ParityBothValue\" value=\"{0}\" />", System.Security.SecurityElement.Escape(_parity_both_value));
           }
 
           if (string.Compare(GetPropertyValue(_sectionID, "ParityEvenValue", "value"), _parity_even_value) != 0)
           {
-            xmlFragment = xmlFragment + string.Format("<property ref=\"ParityEvenValue\" value=\"{0}\" />", _parity_even_value);
+            xmlFragment = xmlFragment + string.Format("<property ref=\"ParityEvenValue\" value=\"{0}\" />", System.Security.SecurityElement.Escape(_parity_even_value));
           }
 
           if (string.Compare(GetPropertyValue(_sectionID, "ParityOddValue", "value"), _parity_odd_value) != 0)
           {
-            xmlFragment = xmlFragment + string.Format("<property ref=\"ParityOddValue\" value=\"{0}\" />", _parity_odd_value);
+            xmlFragment = xmlFragment + string.Format("<property ref=\"ParityOddValue\" value=\"{0}\" />", System.Security.SecurityElement.Escape(_parity_odd_value));
           }
 
           if (string.Compare(GetPropertyValue(_sectionID, "GeometryFromDisplayFields", "value"), _geometry_from_display_fields) != 0)
