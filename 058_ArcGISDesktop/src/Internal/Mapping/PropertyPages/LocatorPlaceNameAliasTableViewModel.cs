@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
+using System.Security;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using ArcGIS.Desktop.Core;
@@ -128,6 +129,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.PropertyPages
             // InitializeNotification walks _aliasTableDomain and would otherwise attach a second
             // time.
             UninitializeNotification();
+            _aliasTableDomain.Clear();
 
             List<DomainValue> aliasTableDomain = this.GetPropertyDomain(_sectionID, "PNAT_AliasTable");
             string aliasTable = this.GetPropertyValue(_sectionID, "PNAT_AliasTable", "value");
@@ -149,9 +151,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.PropertyPages
                 else
                   at.DisplayName = at.Name;
 
-                // Only the selected table gets a path and fields. Unlike InitializeAsync, this
-                // loop adds to _aliasTableDomain only that match, appending it to the existing
-                // list.
+                // Only the selected table gets a path and fields. As in InitializeAsync, every
+                // entry is added to the rebuilt _aliasTableDomain.
                 if (dv.Value == aliasTable)
                 {
                   at.Path = aliasTablePath;
@@ -182,8 +183,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.PropertyPages
                   else
                     at.AddressFields = GetPropertyFields(_sectionID, "PNAT_AddressFields");
                   _curAliasTable = at;
-                  _aliasTableDomain.Add(at);
                 }
+                _aliasTableDomain.Add(at);
               }
 
               InitializeNotification();
@@ -193,12 +194,11 @@ namespace ArcGIS.Desktop.Internal.Mapping.PropertyPages
 
               if (ValidateProperty("CurAliasTable"))
                 this.IsModified = true;
+              else
+                this.IsModified = false;
             }
           }
         }
-        // This runs after the valid case too, so the page always ends up unmodified after a
-        // browse, whatever validation found.
-        this.IsModified = false;
       }
       catch (Exception ex)
       {
@@ -351,25 +351,25 @@ namespace ArcGIS.Desktop.Internal.Mapping.PropertyPages
         {
           // to generate the xml input
 
-          this._currentFindProvider = null;
+          this._currentFindProvider = findProvider;
           string alternateXml = "<section>";
           alternateXml += string.Format("<name>{0}</name>", _sectionName);
           alternateXml += string.Format("<sectionid>{0}</sectionid>", _sectionID);
           // With no table, only the table property is written as "<None>" and the field properties
-          // are left out. The XML names and values are inserted as they are, without escaping.
+          // are left out. The names and values are escaped.
           if (_curAliasTable == null || _curAliasTable.Name == "<None>")
           {
             alternateXml += string.Format("<property ref=\"PNAT_AliasTable\" value=\"&lt;None&gt;\" />");
           }
           else
           {
-            alternateXml += string.Format("<property ref=\"PNAT_AliasTable\" value=\"{0}\" path=\"{1}\" />", _curAliasTable.Name, _curAliasTable.Path);
+            alternateXml += string.Format("<property ref=\"PNAT_AliasTable\" value=\"{0}\" path=\"{1}\" />", SecurityElement.Escape(_curAliasTable.Name), SecurityElement.Escape(_curAliasTable.Path));
             alternateXml += string.Format("<property ref=\"PNAT_AliasField\" value=\"\">");
             alternateXml += string.Format("<fields>");
             if (_curAliasTable.AliasField == null)
               alternateXml += string.Format("<field name=\"Alias Field\" value=\"&lt;None&gt;\" />");
             else
-              alternateXml += string.Format("<field name=\"Alias Field\" value=\"{0}\" />", _curAliasTable.AliasField.RawValue);
+              alternateXml += string.Format("<field name=\"Alias Field\" value=\"{0}\" />", SecurityElement.Escape(_curAliasTable.AliasField.RawValue));
             alternateXml += string.Format("</fields>");
             alternateXml += string.Format("</property>");
 
@@ -379,7 +379,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.PropertyPages
               alternateXml += string.Format("<fields>");
               foreach (LocatorField lf in _curAliasTable.AddressFields)
               {
-                alternateXml += string.Format("<field name=\"{0}\" value=\"{1}\" />", lf.Name, lf.RawValue);
+                alternateXml += string.Format("<field name=\"{0}\" value=\"{1}\" />", SecurityElement.Escape(lf.Name), SecurityElement.Escape(lf.RawValue));
               }
               alternateXml += string.Format("</fields>");
               alternateXml += string.Format("</property>");
@@ -494,7 +494,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.PropertyPages
           LocatorField aliasField = _curAliasTable.AliasField;
           // The alias field is checked first. If it is required and unset, the address fields are
           // not looked at.
-          if (!RequiredSetNone(aliasField))
+          if (aliasField == null || !RequiredSetNone(aliasField))
           {
             // AddressFields is expected to be non-null here because it is enumerated without a
             // check.
