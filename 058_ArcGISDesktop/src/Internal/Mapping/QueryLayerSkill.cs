@@ -186,8 +186,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
         else
         {
           string str1 = this._viewModel.SelectedTables.Count == 0 ? QueryTableRes.TablesNotSelected + "\n" : string.Empty;
-          // The InvalidQuery prefix is left out for a cancel, because the query was never judged.
-          string str2 = isCanceled ? string.Empty : QueryTableRes.InvalidQuery + "\n";
+          // The InvalidQuery prefix is left out for a cancel, because the query was never judged,
+          // and when the message already holds that text.
+          string str2 = isCanceled || validationErrorMessage.Contains(QueryTableRes.InvalidQuery) ? string.Empty : QueryTableRes.InvalidQuery + "\n";
           item.ValidationMessage = str1 + str2 + validationErrorMessage;
           retryCount = 0L;
         }
