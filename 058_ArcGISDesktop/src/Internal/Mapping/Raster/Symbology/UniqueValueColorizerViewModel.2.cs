@@ -449,7 +449,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Raster.Symbology
 
     public override async Task ShowSymbolPickerAsync(LegendClass selectedLegendClass, int symbolIndex = -1)
     {
-      await base.ShowSymbolPickerAsync(selectedLegendClass);
+      await base.ShowSymbolPickerAsync(selectedLegendClass, symbolIndex);
 
       try
       {
@@ -563,7 +563,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Raster.Symbology
             if (countLookup.TryGetValue(values[0], out count))
             {
               countLookup.TryGetValue(values[0], out count);
-              countLookup[values[0]] = count + 1;
+              countLookup[values[0]] = count + uvClass.GetCount();
             }
             else
               countLookup.Add(values[0], uvClass.GetCount());
