@@ -188,9 +188,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Raster.Symbology
 
 					//Find the items to move for group groups[groupIndex]
 					List<Tuple<int, CIMRasterUniqueValueClass>> itemsToMove = groupIndexAndClasses.FindAll((val) => val.Item1 == groupIndex);
-					if (itemsToMove == null || itemsToMove.Count == 0)
+					if (itemsToMove == null)
 					{
-						continue;
+						itemsToMove = new List<Tuple<int, CIMRasterUniqueValueClass>>();
 					}
 
 					//remove them from the collection
@@ -205,7 +205,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Raster.Symbology
 					// directly after it.
 					if (itemToDropAfterTuple.Item1 == groupIndex)
 					{
-						foreach (var itemToMove in itemsToMove)
+						foreach (var itemToMove in groupIndexAndClasses)
 						{
 							groupClasses.Insert(insertIter++, itemToMove.Item2);
 						}
@@ -352,8 +352,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.Raster.Symbology
 				_enableDragdrop = false;
 				await ShowSymbolPicker();
 			}
-            catch (Exception)
+            catch (Exception exc)
             {
+				Trace.WriteLine(@"--- Symbology dock pane : begin ---");
+				Trace.WriteLine(exc.Message);
+				Trace.WriteLine(@"--- Symbology dock pane : end ---");
+				_enableDragdrop = true;
             }
             
         }
@@ -600,7 +604,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Raster.Symbology
 
 			if (newUniqueValueSymbolizer.UseDefaultColor)
 			{
-				newUniqueValueSymbolizer.UseDefaultColor = !newUniqueValueSymbolizer.UseDefaultColor;
+				newUniqueValueSymbolizer.IsDefaultColorVisible = newVisibilityValue;
 			}
 
 			rasterLayer.Colorizer = newUniqueValueSymbolizer;
