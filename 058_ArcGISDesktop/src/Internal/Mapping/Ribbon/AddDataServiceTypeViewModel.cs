@@ -60,7 +60,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Ribbon
 
     public override int GetHashCode()
     {
-      return base.GetHashCode();
+      return ServiceType.GetHashCode();
     }
 
     public override string ToString()
