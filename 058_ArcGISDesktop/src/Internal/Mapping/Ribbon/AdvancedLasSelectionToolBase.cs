@@ -162,11 +162,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.Ribbon
 
         if (_mapView.Map != null && _activeLayer != null)
         {
+          var oldLayer = _activeLayer;
           _activeLayer = null;
 
           Util.NonAwaitCall(() =>
           {
-            return LasSelectionUtilities.EnableActiveLASLayer(_mapView.Map, _activeLayer, false);
+            return LasSelectionUtilities.EnableActiveLASLayer(_mapView.Map, oldLayer, false);
           }, nameof(ResetTool));
         }
       }
