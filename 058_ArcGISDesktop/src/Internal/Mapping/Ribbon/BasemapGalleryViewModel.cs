@@ -101,7 +101,13 @@ namespace ArcGIS.Desktop.Internal.Mapping.Ribbon
       try
       {
         await AddOnlineItems();
-
+      }
+      catch
+      {
+        //swallow for now
+      }
+      try
+      {
         AddLocalItems();
       }
       catch
