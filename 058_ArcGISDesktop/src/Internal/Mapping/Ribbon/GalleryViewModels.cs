@@ -60,7 +60,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Ribbon
         {
           // A failure is traced with its full exception and also reported to the user.
           Trace.WriteLine(string.Format("{0}: {1}", Resources.BookmarkUpdateError, ex.ToString()));
-          DialogManager.ShowMessageBox(Resources.BookmarkUpdateError, Resources.BookmarkDefaultName, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Question);
+          DialogManager.ShowMessageBox(Resources.BookmarkUpdateError, Resources.BookmarkDefaultName, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
         }
       }
     }
