@@ -74,13 +74,13 @@ namespace ArcGIS.Desktop.Internal.Mapping.Ribbon
             var mapView = MappingModule.ActiveMapView;
             // With no active map view there is nothing to measure, so the tool deactivates instead
             // of checking itself.
-            if (mapView == null || mapView.MapViewInternal == null)
+            if (active && (mapView == null || mapView.MapViewInternal == null))
             {
                 return DeactivateTool();
             }
             else
             {
-                IsChecked = true; //If we're here, the tool is active
+                IsChecked = active; //Checked state follows activation
             }
 
             Type mapViewType = typeof(MapViewInternal);
