@@ -75,10 +75,6 @@ namespace ArcGIS.Desktop.Internal.Mapping.Ribbon
 			// pane's state.
 			bool mapChanged = !(mapID == _mapID);
 
-			// Stored before the awaits, so a second call during the query sees no change and uses
-			// the old flags.
-			_mapID = mapID;
-
 			var pane = ArcGIS.Desktop.Framework.FrameworkApplication.Panes?.ActivePane;
 			var state = pane?.State;
 
@@ -90,7 +86,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Ribbon
 			if (outgoingMapID != null)
 			{
 				// Leaving a different map clears both states on this pane and publishes nothing.
-				if (_mapID != outgoingMapID)
+				if (mapID != outgoingMapID)
 				{
 					state.Deactivate("esri_mapping_mapHasAtLeastOneSyncEnabledLayerState");
 					state.Deactivate("esri_mapping_mapHasAtLeastOneSyncableLayerState");
@@ -101,6 +97,10 @@ namespace ArcGIS.Desktop.Internal.Mapping.Ribbon
 			var incomingMapURI = incomingMap.URI;
 			if (string.IsNullOrEmpty(incomingMapURI))
 				return;
+
+			// Stored before the awaits, so a second call during the query sees no change and uses
+			// the old flags.
+			_mapID = mapID;
 
 			// Each flag has its own try, so a failed first query still lets the second run; on
 			// failure the state is deactivated but the cached flag is kept.
