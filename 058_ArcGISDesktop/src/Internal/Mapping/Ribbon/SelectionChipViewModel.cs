@@ -107,9 +107,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Ribbon
             list.Add(Tuple.Create<int, int>(((IInternalMapMember) layer).ID, (int) num));
           }
         }
-        // Index 1 is the first feature row, since index 0 is always a header when the list is not
-        // empty.
-        this.CurrentItemIndex = 1;
+        // -1 makes the next forward step land on index 1, the first feature row, since index 0 is
+        // always a header when the list is not empty.
+        this.CurrentItemIndex = -1;
         Func<Layer, long, Tuple<ImageSource, string>> func = await Editor.QueryTemplateIconFeatures(this.CurrentPointSelection, 16, 16);
         foreach (SelectedItemViewModel selectedItemViewModel in tempList)
         {
@@ -175,11 +175,11 @@ namespace ArcGIS.Desktop.Internal.Mapping.Ribbon
         return (SelectedItemViewModel) null;
       int currentItemIndex = this.CurrentItemIndex;
       this.CurrentItemIndex = currentItemIndex - 1;
-      if (currentItemIndex - 1 == 0)
+      if (currentItemIndex - 1 <= 0)
         this.CurrentItemIndex = this.SelectedItemsList.Count - 1;
       SelectedItemViewModel selectedItemViewModel = this.SelectedItemsList[this.CurrentItemIndex];
       if (selectedItemViewModel.IsLayer)
-        selectedItemViewModel = this.SelectedItemsList[this.CurrentItemIndex];
+        selectedItemViewModel = this.SelectedItemsList[--this.CurrentItemIndex];
       this.FlashFeature((object) selectedItemViewModel);
       this.NotifyPropertyChanged("CurrentItemIndex");
       return selectedItemViewModel;
