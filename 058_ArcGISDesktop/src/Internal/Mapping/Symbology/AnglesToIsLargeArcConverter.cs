@@ -25,7 +25,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       if (values.Count() != 2)
         return true;
 
-      if (!(values[0] is double))
+      if (!(values[0] is double) || !(values[1] is double))
         return true;
 
       double startAngle = (double)values[0];
