@@ -136,17 +136,17 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 							continue;
 						foreach (var aCIMObject in layerPair.Value)
 						{
-							// The break leaves only this layer's list, so later layers can still
-							// set the other flag.
+							// Every entry of this layer's list is checked, so one layer can set
+							// both flags.
 							if (aCIMObject is CIMAnimatedSymbolProperties)
 							{
 								hasAnimatedSymbols = true;
-								break;
+								continue;
 							}
 							else if (aCIMObject is CIMWaterFill)
 							{
 								hasWaterFills = true;
-								break;
+								continue;
 							}
 						}
 					}
@@ -210,12 +210,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 						if (aCIMObject is CIMAnimatedSymbolProperties)
 						{
 							hasAnimatedSymbols = true;
-							break;
+							continue;
 						}
 						else if (aCIMObject is CIMWaterFill)
 						{
 							hasWaterFills = true;
-							break;
+							continue;
 						}
 					}
 				}
