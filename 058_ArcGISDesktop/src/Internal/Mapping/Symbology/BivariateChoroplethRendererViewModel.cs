@@ -203,8 +203,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
             LabelExpressionEngine.Arcade, false, false, false);
         var expressionBuilderVM = new ExpressionBuilderPopupViewModel(viewModel);
         DialogManager.ShowDialog(expressionBuilderVM);
-        // Returns only when the dialog result has no value; a false result still goes on.
-        if (!expressionBuilderVM.DialogResult.HasValue)
+        // Returns unless the dialog result is true, so a cancelled dialog applies nothing.
+        if (expressionBuilderVM.DialogResult != true)
           return;
         // Runs once the dialog has a result, before checking whether anything changed.
         SymbolizerUtils.SetLayerSymbologyContentProviderFlags(SelectedLayer, true, true, errorMessage,
@@ -407,7 +407,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
               FieldTypesToDisplay = _allowedFieldTypes
             };
             await RegenerateBivariateBreaks(null, false, true, true, false, false, true, false,
-              SymbolizerRes.BivariateChoroplethField1Updated, null, false);
+              SymbolizerRes.BivariateChoroplethField2Updated, null, false);
             return;
           }
         }
