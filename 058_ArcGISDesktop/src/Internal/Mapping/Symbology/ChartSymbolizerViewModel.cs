@@ -30,6 +30,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
     {
       bool errorMessage = false;
       string message = null;
+      bool busySet = false;
       try
       {
         if (ViewModelInitialized)
@@ -37,6 +38,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
         if (!SetBusy())
           return;
+        busySet = true;
 
         // The flags are raised before the null check because the finally block always lowers them
         // again.
@@ -63,7 +65,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
           List<string> chartFields = new List<string>();
           // The current renderer's chart fields are reused, so switching between pie, bar and
           // stacked keeps the same fields. With no fields, the definition keeps its own defaults.
-          var currentChartRenderer = featureRendererInfo.GetRendererWorkerThread() as CIMChartRenderer;
+          var currentChartRenderer = featureRendererInfo.GetRendererWorkerThread(CurrentRendererTarget) as CIMChartRenderer;
           if (currentChartRenderer != null && currentChartRenderer.FieldNames != null && currentChartRenderer.FieldNames.Length > 0)
             chartFields = currentChartRenderer.FieldNames.ToList();
 
@@ -173,7 +175,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
         // Any warning such as the missing-fields message reaches the content provider here.
         SymbolizerUtils.SetLayerSymbologyContentProviderFlags(SelectedLayer, false, false, errorMessage , message,false);
-        ClearBusy();
+        if (busySet)
+          ClearBusy();
       }
     }
 
@@ -264,10 +267,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
     {
       string message = null;
       bool errorMessage = false;
+      bool busySet = false;
       try
       {
         if (!SetBusy())
           return;
+        busySet = true;
 
         // This is cleared first, so any failure below leaves the view model uninitialized.
         ViewModelInitialized = false;
@@ -340,7 +345,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
               SymbolizerUtils.LayerSymbologyContentProviderErrorMessage(SelectedLayer, true, errorMessageOut);
           }
         }
-        ClearBusy();
+        if (busySet)
+          ClearBusy();
       }
     }
 
