@@ -66,7 +66,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
         SymbolizerUtils.SetLayerSymbologyContentProviderFlags(_layer, true, true, errorMessage, null, true, null);
 
         if (!CanRedo)
-          await Task.FromResult(0);
+          return;
 
         await UpdateDockPane(_updatedMinimumBreak);
       }
@@ -101,7 +101,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
         SymbolizerUtils.SetLayerSymbologyContentProviderFlags(_layer, true, true, errorMessage, null, true, null);
 
         if (!CanUndo)
-          await Task.FromResult(0);
+          return;
 
         await UpdateDockPane(_oldMinimumBreak);
       }
