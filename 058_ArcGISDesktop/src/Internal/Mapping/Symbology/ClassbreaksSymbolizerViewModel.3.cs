@@ -134,6 +134,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
         {
             bool errorMessage = false;
             string message = null;
+            bool busySet = false;
 
             try
             {
@@ -148,6 +149,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
                 if (!SetBusy())
                     return;
+                busySet = true;
 
                 // Keeps the previous value for the undo operation, because SampleSize is
                 // overwritten on the next line.
@@ -483,7 +485,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
                             rendererTarget = CurrentRendererTarget
                         };
 
-                        classBreakArgs.normalizationField = classBreaksSymbolizer.NormalizationType == DataNormalizationMethod.NoChange ? classBreaksSymbolizer.NormalizationField : string.Empty;
+                        classBreakArgs.normalizationField = classBreaksSymbolizer.NormalizationType != DataNormalizationMethod.NoChange ? classBreaksSymbolizer.NormalizationField : string.Empty;
                         classBreakArgs.isTrueProportional = false;
                         classBreakArgs.numberFormatXML = 
                             this.NumberFormat == null ? null : XmlUtil.SerializeCartoXObject(this.NumberFormat);
@@ -510,7 +512,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
                     // is rebuilt. It is set back to true only after AddClassBreaks completes.
                     ViewModelInitialized = false;
 
-                    if (classBreaksSymbolizer.ColorRamp == null)
+                    if (colorRampXML != null)
                         CurrentColorRamp = new ColorRampItem(colorRampForQuery, colorRampXML);
 
                     ValuesColumnSortAscending = classBreaksSymbolizer.ShowInAscendingOrder;
@@ -591,7 +593,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
             {
                 // Runs on every exit path, including the early returns inside the try. The flags
                 // carry the sampling message when one was set.
-                ClearBusy();
+                if (busySet)
+                    ClearBusy();
 
                 SymbolizerUtils.SetLayerSymbologyContentProviderFlags(
                     SelectedLayer, /*sampledSymbologyEnabled*/false, /*symbologyDisabled*/false,
