@@ -327,7 +327,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
                 classBreaksSymbolizer.Heading += SymbolizerRes.ClassBreaksNormalizeByField + (normalizationFieldDescription != null ? normalizationFieldDescription.Alias : SelectedNormalizationField);
                 break;
               case DataNormalizationMethod.Log:
-                classBreaksSymbolizer.Heading = SymbolizerRes.ClassBreaksNormalizeByLog + (field != null ? field.Alias : string.Empty);
+                classBreaksSymbolizer.Heading += SymbolizerRes.ClassBreaksNormalizeByLog + (field != null ? field.Alias : string.Empty);
                 break;
               case DataNormalizationMethod.PercentOfTotal:
                 classBreaksSymbolizer.Heading += SymbolizerRes.ClassBreaksNormalizeByPercent;
