@@ -135,6 +135,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 			// value until something else refreshes the binding.
 			ColorRamp = _ColorRampGalleryVM.ColorRamp.GetCIMColorRamp();
 			DisplayName = _ColorRampGalleryVM.ColorRamp.DisplayName;
+			SetRampTypeIndex();
+			OnNotifyPropertyChanged("ShowColorSchemeTypeCombo");
 		}
 
 		private void SaveCurrentRamp(object sender, RoutedEventArgs e)
