@@ -204,9 +204,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       Size sizePrevious = e.PreviousSize;
       Size sizeNew = e.NewSize;
 
-      // The first layout from 0x0 is skipped. ColorImage builds itself lazily, and becoming
-      // visible triggers a rebuild.
-      if ((sizePrevious.Width == 0) && (sizePrevious.Height == 0))
+      // The first layout from 0x0 is skipped while no image exists yet. ColorImage builds itself
+      // lazily, and becoming visible triggers a rebuild.
+      if ((sizePrevious.Width == 0) && (sizePrevious.Height == 0) && (_colorImage == null))
         return;
 
       if ((sizeNew.Width == 0) || (sizeNew.Height == 0))
