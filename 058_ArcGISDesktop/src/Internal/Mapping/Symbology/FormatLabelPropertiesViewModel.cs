@@ -34,6 +34,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
     private ColorizerViewModelBase _colorizerViewModel;
     private VoxelStretchSymbolizerViewModel _voxelStretchSymbolizerViewModel;
     private NumberFormatPickerProperties _numberFormatPickerProps;
+    private CIMNumberFormat _hookedNumberFormat;
     private bool _labelFormattingAvailable = true;
     #endregion
 
@@ -64,6 +65,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
           NumberFormatPickerProps.PropertyChanged += NumberFormatPickerProps_PropertyChanged;
           if (NumberFormatPickerProps.CurrentNumberFormat != null)
             NumberFormatPickerProps.CurrentNumberFormat.PropertyChanged += CurrentNumberFormat_PropertyChanged;
+          _hookedNumberFormat = NumberFormatPickerProps.CurrentNumberFormat;
         }
       }
     }
@@ -110,11 +112,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       // later edits to it are seen, then push the new format straight away.
       if (e.PropertyName == "CurrentNumberFormat")
       {
-        if (NumberFormatPickerProps.CurrentNumberFormat != null)
-          NumberFormatPickerProps.CurrentNumberFormat.PropertyChanged -= CurrentNumberFormat_PropertyChanged;
+        if (_hookedNumberFormat != null)
+          _hookedNumberFormat.PropertyChanged -= CurrentNumberFormat_PropertyChanged;
         NumberFormatPickerProps.CurrentNumberFormat = npp.CurrentNumberFormat;
         if (NumberFormatPickerProps.CurrentNumberFormat != null)
           NumberFormatPickerProps.CurrentNumberFormat.PropertyChanged += CurrentNumberFormat_PropertyChanged;
+        _hookedNumberFormat = NumberFormatPickerProps.CurrentNumberFormat;
         UpdateNumberFormat(npp.CurrentNumberFormat);
       }
     }
@@ -337,7 +340,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
         {
           // Returning inside the try still runs the finally block, so the provider flags are reset
           // even when nothing is updated.
-          if (_classBreaksRendererViewModel == null && _unclassedChoroplethRendererViewModel == null)
+          if (_classBreaksRendererViewModel == null && _unclassedChoroplethRendererViewModel == null && _binningUnclassedRendererViewModel == null)
           {
             await Task.FromResult(0);
             return;
