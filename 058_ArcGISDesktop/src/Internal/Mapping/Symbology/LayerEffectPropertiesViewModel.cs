@@ -362,11 +362,18 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
                 ScrollToLastItem = true;
             }
 
+            if (!_parentViewModel.SetBusy())
+            {
+                _parentViewModel.Modified = true;
+                if (scrollIntoView)
+                {
+                    ScrollToLastItem = false;
+                }
+                return;
+            }
+
             try
             {
-                if (!_parentViewModel.SetBusy())
-                    return;
-
                 // Clear previous errors in content provider.
                 SymbolizerUtils.SetLayerSymbologyContentProviderFlags(_parentViewModel.SelectedLayer, true, true, !String.IsNullOrEmpty(priorErrorMessage), priorErrorMessage, true, null);
 
@@ -433,7 +440,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
             {
                 // Set any updated error in content provider.
                 string updatedErrorMessage = SymbolizerUtils.AppendToSymbologyContentProvideErrorMessage(_parentViewModel.SelectedLayer, message);
-                // Runs on every path, including the early return when SetBusy fails. The flags are
+                // Runs on every path once busy has been set. The flags are
                 // always rewritten with the final error state, and busy is always cleared.
                 SymbolizerUtils.SetLayerSymbologyContentProviderFlags(_parentViewModel.SelectedLayer, false, false, !String.IsNullOrEmpty(updatedErrorMessage), updatedErrorMessage, false, null);
                 if (!string.IsNullOrEmpty(updatedErrorMessage))
