@@ -535,6 +535,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
             case FeatureRendererType.BivariateChoroplethRenderer:
               SymbolizerBase = new BivariateChoroplethRendererViewModel(layer as ArcGIS.Desktop.Mapping.FeatureLayer, this.SelectedRendererTarget, removeClustering);
               break;
+            default:
+              SymbolizerBase = null;
+              break;
           }
 
           if (this.SymbolizerBase is null)
