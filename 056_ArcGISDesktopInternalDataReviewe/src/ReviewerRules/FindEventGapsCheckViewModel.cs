@@ -299,7 +299,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
         {
             // Nothing is configured when no event source is chosen or the events map lacks it. The
             // builder then stays uninitialized.
-            if (!string.IsNullOrEmpty(SelectedEventSource) && _events.TryGetValue(SelectedEventSource, out EventInfo eventInfo))
+            if (!string.IsNullOrEmpty(SelectedEventSource) && _events != null && _events.TryGetValue(SelectedEventSource, out EventInfo eventInfo))
             {
                 var lrsEvent = eventInfo.LRSEventTableInfo;
 
