@@ -67,10 +67,10 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
             public double Tolerance { get; }
 
             public IEnumerable<string> IDFieldNames =>
-                    _fields.Where(x => x.type == esriFieldType.esriFieldTypeString).Select(x => x.name.ToUpper());
+                    (_fields ?? Array.Empty<(esriFieldType type, string name)>()).Where(x => x.type == esriFieldType.esriFieldTypeString).Select(x => x.name.ToUpper());
 
             public IEnumerable<string> DateTimeFieldNames =>
-                    _fields.Where(x => x.type == esriFieldType.esriFieldTypeDate).Select(x => x.name.ToUpper());
+                    (_fields ?? Array.Empty<(esriFieldType type, string name)>()).Where(x => x.type == esriFieldType.esriFieldTypeDate).Select(x => x.name.ToUpper());
         }
 
         private IEnumerable<string> _eventRouteIdFields;
@@ -634,7 +634,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 
                     // With no matching route, SelectedInputRoute is null and the lookup yields a
                     // default RouteInfo.
-                    RouteInfo routeInfo = _routes.GetValueOrDefault(SelectedInputRoute);
+                    RouteInfo routeInfo = SelectedInputRoute is null ? default : _routes.GetValueOrDefault(SelectedInputRoute);
                     LRSRouteTableInfo routeTableInfo = routeInfo.TableInfo;
                     RouteIdFields = routeInfo.IDFieldNames.ToArray();
                     RouteFromDateFields = routeInfo.DateTimeFieldNames.ToArray();
@@ -644,7 +644,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
                     SelectedRouteToDateField = FirstOrDefault(RouteToDateFields, oldRouteToDateField, StringComparer.CurrentCultureIgnoreCase);
                     if (UseMeasureTolerance)
                     {
-                        MinTolerance = _routes.GetValueOrDefault(SelectedInputRoute).Tolerance;
+                        MinTolerance = routeInfo.Tolerance;
                         if (Tolerance < MinTolerance)
                         {
                             Tolerance = MinTolerance;
