@@ -29,6 +29,8 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Ribbon
     internal class LasZRangeFilterViewModel : CustomControl, IDisposable, IControlParent, IDataErrorInfo
     {
         private bool _isRefreshing;
+        // The table of contents hooked at construction, so Dispose unhooks the same one.
+        private readonly MapTOC _toc = ActiveTOC;
         private double _extentZMinInMeters;
         private double _extentZMaxInMeters;
         private bool _isZMinFilterActive;
@@ -41,7 +43,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Ribbon
             ZMinTextVM = new DoubleTextVM(this, nameof(ZMin), MetersDisplayUnit);
             ZMaxTextVM = new DoubleTextVM(this, nameof(ZMax), MetersDisplayUnit);
 
-            ActiveTOC.SelectedLayers.CollectionChanged += OnTocSelectedLayersChanged;
+            _toc.SelectedLayers.CollectionChanged += OnTocSelectedLayersChanged;
             MapMemberPropertiesChangedEvent.Subscribe(OnMapMemberPropertiesChanged, false);
 
             //fire and forget
@@ -51,7 +53,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Ribbon
 
         public void Dispose()
         {
-            ActiveTOC.SelectedLayers.CollectionChanged -= OnTocSelectedLayersChanged;
+            _toc.SelectedLayers.CollectionChanged -= OnTocSelectedLayersChanged;
             MapMemberPropertiesChangedEvent.Unsubscribe(OnMapMemberPropertiesChanged);
         }
 

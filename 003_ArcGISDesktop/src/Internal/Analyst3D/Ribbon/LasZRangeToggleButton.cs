@@ -15,16 +15,19 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Ribbon
     /// </summary>
     internal sealed class LasZRangeToggleButton : ToggleButtonBase, IDisposable
     {
+        // The table of contents hooked at construction, so Dispose unhooks the same one.
+        private readonly ArcGIS.Desktop.Internal.Mapping.MapTOC _toc = Analyst3DModule.MappingInternal.ActiveTOC;
+
         public LasZRangeToggleButton()
         {
             MapMemberPropertiesChangedEvent.Subscribe(OnMapMemberChanged, false);
-            Analyst3DModule.MappingInternal.ActiveTOC.SelectedLayers.CollectionChanged += SelectedLayersChanged;
+            _toc.SelectedLayers.CollectionChanged += SelectedLayersChanged;
         }
 
         void IDisposable.Dispose()
         {
             MapMemberPropertiesChangedEvent.Unsubscribe(OnMapMemberChanged);
-            Analyst3DModule.MappingInternal.ActiveTOC.SelectedLayers.CollectionChanged -= SelectedLayersChanged;
+            _toc.SelectedLayers.CollectionChanged -= SelectedLayersChanged;
         }
 
         public override Task<bool?> QueryAsync()
