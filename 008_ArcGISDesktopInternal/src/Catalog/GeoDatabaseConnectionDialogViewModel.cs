@@ -405,7 +405,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
       }
       set
       {
-        SetProperty(ref _initialHistoricalMarkerName, value, () => _initialHistoricalMarkerName);
+        SetProperty(ref _initialHistoricalMarkerName, value, () => InitialHistoricalMarkerName);
       }
     }
 
