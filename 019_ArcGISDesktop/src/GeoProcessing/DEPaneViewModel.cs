@@ -487,7 +487,7 @@ namespace ArcGIS.Desktop.GeoProcessing
           // CIM values are 0-255 for RGB and 0-100 for alpha, and CSS wants alpha in 0-1. For
           // example, {51.4, 102, 204, 100} gives "rgba(51,102,204,1)". Math.Round rounds halves to
           // even, so 50.5 gives 50.
-          string strColor = "rgba(" + Math.Round(miscColor.Values[0]).ToString() + "," + Math.Round(miscColor.Values[1]).ToString() + "," + Math.Round(miscColor.Values[2]).ToString() + "," + (miscColor.Values[3] / 100).ToString() + ")";
+          string strColor = "rgba(" + Math.Round(miscColor.Values[0]).ToString() + "," + Math.Round(miscColor.Values[1]).ToString() + "," + Math.Round(miscColor.Values[2]).ToString() + "," + (miscColor.Values[3] / 100).ToString(System.Globalization.CultureInfo.InvariantCulture) + ")";
 
           InvokeScript0("SetMiscColor(\"" + strColor + "\"," + ((int)colorType).ToString() + ")");
         }
@@ -526,7 +526,7 @@ namespace ArcGIS.Desktop.GeoProcessing
       {
         try
         {
-          string strColor = "rgba(" + Math.Round(backgroundColor.Values[0]).ToString() + "," + Math.Round(backgroundColor.Values[1]).ToString() + "," + Math.Round(backgroundColor.Values[2]).ToString() + "," + (backgroundColor.Values[3] / 100).ToString() + ")";
+          string strColor = "rgba(" + Math.Round(backgroundColor.Values[0]).ToString() + "," + Math.Round(backgroundColor.Values[1]).ToString() + "," + Math.Round(backgroundColor.Values[2]).ToString() + "," + (backgroundColor.Values[3] / 100).ToString(System.Globalization.CultureInfo.InvariantCulture) + ")";
 
           InvokeScript0("SetCulture(\"" + culture + "\",\"" + UICulture + "\",\"" + strColor + "\")");
         }
