@@ -396,7 +396,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
     public ObservableCollection<FeatureGuideFieldItem> FieldItems
     {
       get { return _fieldItems; }
-      set { SetProperty(ref _fieldItems, value, () => _fieldItems); }
+      set { SetProperty(ref _fieldItems, value, () => FieldItems); }
     }
     private ObservableCollection<FeatureGuideFieldItem> GetElementFieldItems(CIMTableField[] fields)
     {
@@ -458,7 +458,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       get { return _sortFieldItems; }
       set
       {
-        SetProperty(ref _sortFieldItems, value, () => _sortFieldItems);
+        SetProperty(ref _sortFieldItems, value, () => SortFieldItems);
       }
     }
 
@@ -843,7 +843,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
     public ObservableCollection<FeatureGuideExportFieldItem> ExportFieldItems
     {
       get { return _exportFields; }
-      set { SetProperty(ref _exportFields, value, () => _exportFields); }
+      set { SetProperty(ref _exportFields, value, () => ExportFieldItems); }
     }
     private FeatureGuideExportFieldItem _selectedExportFieldItem;
     public FeatureGuideExportFieldItem SelectedExportFieldItem

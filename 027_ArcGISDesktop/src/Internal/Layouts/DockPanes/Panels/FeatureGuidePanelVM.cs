@@ -511,7 +511,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 		}
 		set
 		{
-			SetProperty(ref _fieldItems, value, () => _fieldItems);
+			SetProperty(ref _fieldItems, value, () => FieldItems);
 		}
 	}
 
