@@ -107,7 +107,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Dire
             {
                 // Only a change to true triggers a refresh; setting the same value again does
                 // nothing.
-                if (SetProperty(ref _updateDirectionsData, value, () => _updateDirectionsData))
+                if (SetProperty(ref _updateDirectionsData, value, () => UpdateDirections))
                 {
                     if (_updateDirectionsData == true)
                     {
