@@ -26,10 +26,12 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
             {
                 SetProperty(ref _influenceHistogramWebBrowser
                     , value, () => CriteriaInfluenceHistogramWebBrowser);
-                // Only a non-null browser gets a helper. Assigning null leaves the previous
-                // _jsHelper in place.
+                // Only a non-null browser gets a helper. Assigning null drops the previous
+                // _jsHelper.
                 if (value is not null)
                     _jsHelper = new JSEvaluateHelper(this, value);
+                else
+                    _jsHelper = null;
             }
         }
         #region WebBrowser events

@@ -88,7 +88,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
     private static string ToRgba(CIMColor color)
     {
       return "rgba(" + Math.Round(color.Values[0]) + "," + Math.Round(color.Values[1]) + "," + Math.Round(color.Values[2]) + "," +
-        (color.Values[3] / 100.0) + ")";
+        (color.Values[3] / 100.0).ToString(System.Globalization.CultureInfo.InvariantCulture) + ")";
     }
 
     public void SetCulture(string culture, string UICulture, CIMColor backgroundColor)

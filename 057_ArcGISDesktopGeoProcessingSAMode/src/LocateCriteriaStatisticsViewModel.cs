@@ -80,7 +80,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
         return;
 
       // set the title
-      _locateCriteriaStatsTitle = SaModelsResources.StatisticsFor + evPane.EvaluateLocate.SelectedLocateCriteriaStatisticItem.StatisticName;
+      _locateCriteriaStatsTitle = SaModelsResources.StatisticsFor + evPane.EvaluateLocate.SelectedLocateCriteriaStatisticItem?.StatisticName;
       NotifyPropertyChanged(() => LocateCriteriaStatsTitle);
 
       // Min

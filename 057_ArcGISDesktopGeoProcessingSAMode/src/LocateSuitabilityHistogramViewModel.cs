@@ -20,9 +20,13 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                 SetProperty(ref _locateSuitabilityHistogramWebBrowser, value, () => LocateSuitabilityHistogramWebBrowser);
                 if (value != null)
                 {
-                    // The JS helper is rebuilt for each new non-null web view; setting null keeps
+                    // The JS helper is rebuilt for each new non-null web view; setting null drops
                     // the previous helper.
                     _jsHelper = new JSEvaluateHelper(this, value);
+                }
+                else
+                {
+                    _jsHelper = null;
                 }
             }
         }

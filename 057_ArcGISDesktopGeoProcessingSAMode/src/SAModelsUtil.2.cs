@@ -401,7 +401,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 			double dMin = double.NaN, dMax = double.NaN;
 
 			var xProps = GeoprocessingModule.SAService.GetRasterProperties2(uri);
-			if (xProps != null)
+			if (xProps != null && xProps.ContainsKey("StatsMin") && xProps.ContainsKey("StatsMax"))
 			{
 				dMin = (double)xProps.GetValue("StatsMin");
 				dMax = (double)xProps.GetValue("StatsMax");

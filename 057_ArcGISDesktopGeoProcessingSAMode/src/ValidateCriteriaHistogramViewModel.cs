@@ -47,8 +47,8 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
             {
                 this.SetProperty(ref _validateCriteriaHistogramWebBrowser, value, () => ValidateCriteriaHistogramWebBrowser);
                 // A new helper is bound to each non-null browser, so plots go to the current
-                // instance; a null value keeps the previous helper.
-                if (value != null) { _jsHelper = new JSEvaluateHelper(this, value); }
+                // instance; a null value drops the previous helper.
+                _jsHelper = (value != null) ? new JSEvaluateHelper(this, value) : null;
             }
         }
         #endregion

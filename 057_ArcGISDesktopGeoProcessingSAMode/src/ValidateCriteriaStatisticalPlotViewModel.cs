@@ -43,9 +43,9 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
             set
             {
                 this.SetProperty(ref _validateCriteriaStatisticalPlotWebBrowser, value, () => ValidateCriteriaStatisticalPlotWebBrowser);
-                // A new helper is bound to each non-null browser; a null value keeps the previous
-                // helper, so plots still target the old instance.
-                if (value != null) { _jsHelper = new JSEvaluateHelper(this, value); }
+                // A new helper is bound to each non-null browser; a null value drops the previous
+                // helper, so plots do not target the old instance.
+                _jsHelper = (value != null) ? new JSEvaluateHelper(this, value) : null;
             }
         }
         #endregion

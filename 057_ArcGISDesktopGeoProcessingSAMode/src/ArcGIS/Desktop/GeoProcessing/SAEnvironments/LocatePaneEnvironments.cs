@@ -92,7 +92,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAEnvironments
                     {
                         _environmentsInfo = _service.QueryEnvironmentsInfo();
                     }
-                    catch { }
+                    catch (Exception ex) { System.Diagnostics.Trace.TraceError(ex.ToString()); }
                 }, progressor);
 
             if (string.IsNullOrEmpty(_environmentsInfo))
