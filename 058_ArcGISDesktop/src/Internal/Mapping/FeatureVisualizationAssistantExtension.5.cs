@@ -236,9 +236,10 @@ namespace ArcGIS.Desktop.Internal.Mapping
                     if (classBreaksResult != null)
                     {
                         // This runs only when regeneration happened, so AuthoringInfo was already
-                        // created in the loop. The heading is the field from the request, and is
-                        // empty if none was given.
-                        visualVariable.AuthoringInfo.Heading = colorVisualVariableField;
+                        // created in the loop. The heading takes the field from the request when
+                        // the request changed the field. Otherwise the existing or requested heading stays.
+                        if (fieldChangedInRequest)
+                            visualVariable.AuthoringInfo.Heading = colorVisualVariableField;
                         var stats = new ClassBreaksStatistics(classBreaksResult.GetStatistics());
                         // The value range and the slider range are both reset to the data extent.
                         // For example, data from 3 to 97 gives MinValue 3, MaxValue 97 and sliders

@@ -32,10 +32,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
     void SetDistanceAttributeName(string distanceAttributeName);
     string[] GetRestrictionAttributeNames();
     /// <summary>
-    /// Takes no arguments, unlike the other setters, so the interface offers no way to pass the
-    /// restriction names.
+    /// Takes the names as an array, like the matching getter.
     /// </summary>
-    void SetRestrictionAttributeNames();
+    void SetRestrictionAttributeNames(string[] restrictionAttributeNames);
     INetworkTravelModeParameterValueInterop[] GetParameterValues();
     void SetParameterValues(INetworkTravelModeParameterValueInterop[] values);
     esriNetworkForwardStarBacktrack GetAllowedUTurnType();

@@ -61,18 +61,18 @@ public sealed class LinkChartFieldFilter : LinkChartFilter
   }
 
   /// <summary>
-  /// Field and FieldType are written to the backing fields, so no PropertyChanged is raised for
-  /// them. An unreadable field type falls back to string.
+  /// Field and FieldType are written through the property setters, so PropertyChanged is raised
+  /// for them. An unreadable field type falls back to string.
   /// </summary>
   internal override void UpdateProperty(LinkChartFilterProperty prop, object value)
   {
     switch (prop)
     {
       case LinkChartFilterProperty.FieldFilter_Field:
-        _field = value.ValueAsString();
+        Field = value.ValueAsString();
         break;
       case LinkChartFilterProperty.FieldFilter_FieldType:
-        _fieldType = value.ValueAsEnum<esriFieldType>(esriFieldType.esriFieldTypeString);
+        FieldType = value.ValueAsEnum<esriFieldType>(esriFieldType.esriFieldTypeString);
         break;
       default:
         base.UpdateProperty(prop, value);

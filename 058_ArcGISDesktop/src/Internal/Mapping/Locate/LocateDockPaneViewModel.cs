@@ -41,6 +41,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Locate
 				{
 					layerDef = featureLayer.GetDefinition();
 					layerDef.Searchable = true;
+					featureLayer.SetDefinition(layerDef);
 				}
 				displayTable = featureLayer;
 				// For a relationship query table, index names come from both the source and
@@ -61,7 +62,11 @@ namespace ArcGIS.Desktop.Internal.Mapping.Locate
 				if (tempTable == null)
 					return null;
 				if (addingNew)
-					tempTable.GetDefinition().Searchable = true;
+				{
+					var tableDef = tempTable.GetDefinition();
+					tableDef.Searchable = true;
+					tempTable.SetDefinition(tableDef);
+				}
 				displayTable = tempTable;
 				cimDataConnection = tempTable.GetDataConnection();
 			}

@@ -68,8 +68,14 @@ namespace ArcGIS.Desktop.Internal.Mapping.Operations
       _map.AddingMemberViaOperation = true;
       // The returned paths replace the stored ones, so a redo groups the layers where they now
       // sit.
-      _ungroupedLayerPaths = await _map.UngroupLayerAsync(_groupLayerPath, Progressor.None);
-      _map.AddingMemberViaOperation = false;
+      try
+      {
+        _ungroupedLayerPaths = await _map.UngroupLayerAsync(_groupLayerPath, Progressor.None);
+      }
+      finally
+      {
+        _map.AddingMemberViaOperation = false;
+      }
     }
   }
 }

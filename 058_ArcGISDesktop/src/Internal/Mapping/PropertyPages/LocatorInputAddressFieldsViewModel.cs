@@ -166,8 +166,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.PropertyPages
           sectionString += string.Format("<name>{0}</name>", _sectionName);
           sectionString += string.Format("<sectionid>{0}</sectionid>", _sectionID);
 
-          // Built by string concatenation; field names and values are inserted as they stand, with
-          // no XML escaping.
+          // Built by string concatenation; field names and values are XML-escaped.
           sectionString += string.Format("<property ref=\"IAF_InputFields\" value=\"\">");
           //update all the fields
           if ((_inputFields != null) && (_inputFields.Count > 0))
@@ -188,7 +187,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.PropertyPages
                 }
               }
 
-              sectionString += string.Format("<field name=\"{0}\" value=\"{1}\" />", field.Name, ruleString);
+              sectionString += string.Format("<field name=\"{0}\" value=\"{1}\" />", System.Security.SecurityElement.Escape(field.Name), System.Security.SecurityElement.Escape(ruleString));
             }
             sectionString += string.Format("</fields>");
           }

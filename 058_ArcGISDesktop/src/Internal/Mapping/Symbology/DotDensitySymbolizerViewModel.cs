@@ -300,9 +300,11 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 			// Stays true only for the duration of this method; the finally block clears it.
 			_intializingFromRenderer = true;
 			string appendErrorMessage;
+			bool busySet = false;
 			try
 			{
 				if (!SetBusy()) return;
+				busySet = true;
 
 				// init with no busy checks
 				bool currentValueOfViewModelInitialized = ViewModelInitialized;
@@ -535,7 +537,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 			}
 			finally
 			{
-				// Error reporting is skipped once disposed, but busy is always cleared.
+				// Error reporting is skipped once disposed, but busy set here is always cleared.
 				_intializingFromRenderer = false;
 				if (!Disposed)
 				{
@@ -550,7 +552,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 						SymbolizerUtils.LayerSymbologyContentProviderErrorMessage(SelectedLayer, true, appendErrorMessage);
 				}
 				//busy check with no init
-				ClearBusy();
+				if (busySet)
+					ClearBusy();
 			}
 		}
 

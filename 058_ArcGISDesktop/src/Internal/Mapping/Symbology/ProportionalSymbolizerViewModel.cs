@@ -105,12 +105,14 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
 			string message = null;
 			bool errorMessage = false;
+			bool busySet = false;
 			try
 			{
 				if (!SetBusy())
 				{
 					return;
 				}
+				busySet = true;
 
 				if (!background)
 				{
@@ -220,7 +222,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 			}
 			finally
 			{
-				// After disposal the pane is not told anything. ClearBusy still runs.
+				// After disposal the pane is not told anything. ClearBusy still runs once SetBusy has.
 				if (!Disposed)
 				{
 					string symbologyContentProviderMessage = SymbolizerUtils.AppendToSymbologyContentProvideErrorMessage(SelectedLayer, message);
@@ -236,7 +238,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 					}
 				}
 
-                ClearBusy();
+                if (busySet)
+                    ClearBusy();
 			}
 		}
 
@@ -457,6 +460,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 		{
 			// Exceptions are traced and swallowed, so a failed initialization leaves the view
 			// model in whatever state it reached.
+			bool busySet = false;
 			try
 			{
 				if (ViewModelInitialized)
@@ -466,6 +470,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 				{
 					return;
 				}
+				busySet = true;
 
 				// These defaults are set before the renderer is read, so
 				// InitUIFromExistingRenderer can overwrite them from the existing renderer.
@@ -512,7 +517,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 			}
 			finally
 			{
-				ClearBusy();
+				if (busySet)
+					ClearBusy();
 			}
 		}
 

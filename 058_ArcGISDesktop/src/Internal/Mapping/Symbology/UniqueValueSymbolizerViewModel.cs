@@ -411,6 +411,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       bool errorMessage = false;
       string message = null;
       string helpContextID = null;
+      bool busySet = false;
 
       try
       {
@@ -422,6 +423,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
         // SetBusy returning false means another operation holds the busy state.
         if (!SetBusy())
           return;
+        busySet = true;
 
         SymbolizerUtils.SetLayerSymbologyContentProviderFlags(SelectedLayer, true, true, errorMessage, null, true, null);
 
@@ -648,7 +650,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       finally
       {
         SymbolizerUtils.SetLayerSymbologyContentProviderFlags(SelectedLayer, false, false, errorMessage, message, false, helpContextID);
-        ClearBusy();
+        if (busySet)
+          ClearBusy();
       }
     }
 

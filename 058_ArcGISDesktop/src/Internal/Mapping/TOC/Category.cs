@@ -17,6 +17,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
 	{
 		#region Fields
 		protected BulkObservableCollection<MapMember> _members = new BulkObservableCollection<MapMember>();
+		private ReadOnlyObservableCollection<MapMember> _readOnlyMembers;
 		protected Category _subCategory;
 		#endregion
 
@@ -49,8 +50,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
 
 		internal ReadOnlyObservableCollection<MapMember> Members
 		{
-			// A new read-only wrapper over the live member list on each call.
-			get { return new ReadOnlyObservableCollection<MapMember>(_members); }
+			// One read-only wrapper over the live member list, made on first use.
+			get { return _readOnlyMembers ??= new ReadOnlyObservableCollection<MapMember>(_members); }
 		}
 
 		internal Category SubCategory

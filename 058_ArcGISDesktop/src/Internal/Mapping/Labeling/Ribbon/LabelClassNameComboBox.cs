@@ -30,12 +30,14 @@ namespace ArcGIS.Desktop.Internal.Mapping.Labeling.Ribbon
     private bool _suspendOnSelectionChange = false;
     private LabelClassSelectionViewModel _vm;
     private string _differentValuesStr = LocalResources.MapPropertyManagerRes.DifferentValues;
+    // The table of contents hooked at construction, so Dispose unhooks the same one.
+    private readonly MapTOC _toc = MappingModule.ActiveTOC;
 
     public LabelClassNameComboBox()
     {
       // Four subscriptions; Dispose removes exactly these four, so add any new one in both places.
-      MappingModule.ActiveTOC.SelectedLayers.CollectionChanged += SelectedLayersChanged;
-      MappingModule.ActiveTOC.SelectedLabelClasses.CollectionChanged += SelectedLabelClasses_CollectionChanged;
+      _toc.SelectedLayers.CollectionChanged += SelectedLayersChanged;
+      _toc.SelectedLabelClasses.CollectionChanged += SelectedLabelClasses_CollectionChanged;
       FeatureLayerLabelClassesChangedEvents.Subscribe(FeatureLayerLabelClassesChanged);
       LabelClassPropertiesChangedEvent.Subscribe(LabelClassPropertiesChanged);
 
@@ -72,8 +74,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Labeling.Ribbon
     /// </summary>
     public void Dispose()
     {
-      MappingModule.ActiveTOC.SelectedLayers.CollectionChanged -= SelectedLayersChanged;
-      MappingModule.ActiveTOC.SelectedLabelClasses.CollectionChanged -= SelectedLabelClasses_CollectionChanged;
+      _toc.SelectedLayers.CollectionChanged -= SelectedLayersChanged;
+      _toc.SelectedLabelClasses.CollectionChanged -= SelectedLabelClasses_CollectionChanged;
       FeatureLayerLabelClassesChangedEvents.Unsubscribe(FeatureLayerLabelClassesChanged);
       LabelClassPropertiesChangedEvent.Unsubscribe(LabelClassPropertiesChanged);
     }

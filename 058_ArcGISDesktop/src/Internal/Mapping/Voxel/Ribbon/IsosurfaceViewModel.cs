@@ -25,6 +25,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Voxel.Ribbon
 	{
 		#region private members
 		private bool _disposed;
+		// The table of contents hooked at construction, so Dispose unhooks the same one.
+		private readonly MapTOC _toc = MappingModule.ActiveTOC;
 		private bool _busy;
 		private bool _initializing;
 		private object _initializingLock = new object();
@@ -46,8 +48,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Voxel.Ribbon
 		#region constructors
 		public IsosurfaceViewModel()
 		{
-			MappingModule.ActiveTOC.SelectedLayers.CollectionChanged += SelectedLayers_CollectionChanged;
-			MappingModule.ActiveTOC.SelectedIsosurfaces.CollectionChanged += IsosurfaceViewModel_CollectionChanged;
+			_toc.SelectedLayers.CollectionChanged += SelectedLayers_CollectionChanged;
+			_toc.SelectedIsosurfaces.CollectionChanged += IsosurfaceViewModel_CollectionChanged;
 
 			VoxelIsosurfacePropertyChangedEvent.Subscribe(OnVoxelIsosurfacePropertyChanged);
 			VoxelIsosurfaceCreatedEvent.Subscribe(OnVoxelIsosurfaceCreated);
@@ -438,8 +440,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Voxel.Ribbon
 			if (_disposed)
 				return;
 
-			MappingModule.ActiveTOC.SelectedLayers.CollectionChanged -= SelectedLayers_CollectionChanged;
-			MappingModule.ActiveTOC.SelectedIsosurfaces.CollectionChanged -= IsosurfaceViewModel_CollectionChanged;
+			_toc.SelectedLayers.CollectionChanged -= SelectedLayers_CollectionChanged;
+			_toc.SelectedIsosurfaces.CollectionChanged -= IsosurfaceViewModel_CollectionChanged;
 
 			VoxelIsosurfacePropertyChangedEvent.Unsubscribe(OnVoxelIsosurfacePropertyChanged);
 			VoxelIsosurfaceCreatedEvent.Unsubscribe(OnVoxelIsosurfaceCreated);
