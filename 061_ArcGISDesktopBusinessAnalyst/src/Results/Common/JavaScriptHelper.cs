@@ -167,7 +167,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.Results.Common
       string argBackgroundColor = "undefined";
       // Alpha is divided by 100 for CSS, so Values {255,128,0,50} gives "rgba(255,128,0,0.5)".
       if (backgroundColor != null)
-        argBackgroundColor = "\"" + "rgba(" + Math.Round(backgroundColor.Values[0]) + "," + Math.Round(backgroundColor.Values[1]) + "," + Math.Round(backgroundColor.Values[2]) + "," + (backgroundColor.Values[3] / 100d) + ")" + "\"";
+        argBackgroundColor = "\"" + "rgba(" + Math.Round(backgroundColor.Values[0]) + "," + Math.Round(backgroundColor.Values[1]) + "," + Math.Round(backgroundColor.Values[2]) + "," + (backgroundColor.Values[3] / 100d).ToString(CultureInfo.InvariantCulture) + ")" + "\"";
 
       await InvokeScript0("SetCulture(\"" + culture.Name + "\",\"" + UIName + "\"," + argBackgroundColor + ")");
     }
