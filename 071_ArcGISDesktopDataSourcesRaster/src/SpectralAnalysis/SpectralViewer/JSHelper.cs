@@ -58,7 +58,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.SpectralAnalysis.SpectralViewer
     }
 
     private static string ToCSS(CIMColor color) =>
-      $"rgba({Math.Round(color.Values[0])},{Math.Round(color.Values[1])},{Math.Round(color.Values[2])},{(color.Values.Length > 3 ? color.Values[3] : 100) / 100.0})";
+      FormattableString.Invariant($"rgba({Math.Round(color.Values[0])},{Math.Round(color.Values[1])},{Math.Round(color.Values[2])},{(color.Values.Length > 3 ? color.Values[3] : 100) / 100.0})");
 
     /// <summary>The chart's JSON; the viewer's series also carry their wavelength units and RGB handles.</summary>
     private static string ToChartJSON(CIMChart chart)
