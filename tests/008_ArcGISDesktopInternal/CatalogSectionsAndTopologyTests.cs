@@ -54,6 +54,21 @@ namespace Tests.Catalog
       Assert.Equal("m", extent.UnitAbbreviation);
     }
 
+    // Job: a page that reads its data source again (as the geostatistics source page does) shows the new
+    // extent's rows in place of the old ones.
+    [Fact]
+    public async System.Threading.Tasks.Task ExtentSectionReadAgainShowsOnlyTheNewRows()
+    {
+      var extent = new ArcGIS.Desktop.Internal.Mapping.ExtentViewModel();
+      var envelope = new ArcGIS.Core.Internal.CIM.EnvelopeN { XMin = 1, YMin = 2, XMax = 3, YMax = 4, SpatialReference = new ArcGIS.Core.Internal.CIM.UnknownCoordinateSystem() };
+      await extent.Initialize(new PropertySet().Add("EXTENT", ArcGIS.Core.Internal.CIM.XmlUtil.SerializeCartoXObject(envelope)));
+      envelope.YMax = 40;
+      await extent.Initialize(new PropertySet().Add("EXTENT", ArcGIS.Core.Internal.CIM.XmlUtil.SerializeCartoXObject(envelope)));
+
+      Assert.Equal(4, extent.ExtentRowsCollection.Count);
+      Assert.Equal(40.0, extent.ExtentTop);
+    }
+
     // The create topology wizard's commit names each rule as the add rule tool does: the words of the rule and
     // its shapes, hyphenated where the tool's names are.
     [Theory]
