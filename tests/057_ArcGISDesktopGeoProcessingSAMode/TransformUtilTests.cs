@@ -22,6 +22,27 @@ namespace Tests.ArcGISDesktopGeoProcessingSAModels
     }
 
     [Fact]
+    public void CurveAsWideAsTheScale_StillLandsOnTheScale()
+    {
+      // Data 50..100 on a ramp from 0 to 100 gives curve values 0.5..1, as wide as the scale 5..5.5.
+      var curve = new TransformUtil().GetTransformCurve((int)SuitabilityParameters.XForm.Linear, 11, 50, 100, 75, 10,
+        5, 5.5, 0, 100, 0, 50, 0, 100, 0, NoCuts);
+
+      for (int i = 0; i < 11; i++)
+        Assert.Equal(5 + i * 0.05, curve.Item2[i], 5);
+    }
+
+    [Fact]
+    public void LinearCurve_OnAReversedScale_RunsFromItsHighToItsLowEnd()
+    {
+      var curve = new TransformUtil().GetTransformCurve((int)SuitabilityParameters.XForm.Linear, 11, 0, 100, 50, 10,
+        10, 1, 0, 100, 0, 0, 0, 100, 0, NoCuts);
+
+      for (int i = 0; i < 11; i++)
+        Assert.Equal(10 - i * 0.9, curve.Item2[i], 5);
+    }
+
+    [Fact]
     public void UnknownCurveOrTooFewSamplesOrCutFlags_GiveNoCurve()
     {
       var util = new TransformUtil();
