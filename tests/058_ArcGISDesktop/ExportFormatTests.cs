@@ -75,5 +75,24 @@ namespace Tests.ArcGISDesktopMapping
       Assert.True(format.HasGeoTiffTags);
       Assert.Equal(150, format.Resolution);
     }
+
+    // Job: an export that fails behind the cancel dialog runs its clean-up once, also when the dialog then
+    // closes, and the dialog reports it as cancelled.
+    [Fact]
+    public async System.Threading.Tasks.Task AFailedExportRunsItsCancelActionOnce()
+    {
+      int cancels = 0;
+      var vm = new ArcGIS.Desktop.Internal.Mapping.ExportCancelDialogViewModel("Export", "Exporting", "Cancelling",
+        () => throw new InvalidOperationException(), () => cancels++);
+      var closed = new System.Threading.Tasks.TaskCompletionSource();
+      // The view closes on the request, and closing takes the cancel path.
+      vm.RequestClose += (_, _) => { vm.OnClosing(); closed.TrySetResult(); };
+
+      vm.OnInitialized();
+      await closed.Task.WaitAsync(TimeSpan.FromSeconds(10));
+
+      Assert.Equal(1, cancels);
+      Assert.True(vm.IsCancelled);
+    }
   }
 }

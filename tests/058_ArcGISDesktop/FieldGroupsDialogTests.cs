@@ -45,5 +45,22 @@ namespace Tests.ArcGISDesktopMapping
       Assert.True(dialog.DialogResult);
       Assert.False(first.HasValidationError || repeat.HasValidationError);
     }
+
+    // A deleted group does not count as a duplicate of a later group with the same fields.
+    [Fact]
+    public void ADeletedGroupDoesNotBlockALaterGroupOfTheSameFields()
+    {
+      var kind = new FieldViewModel("Kind", esriFieldType.esriFieldTypeString);
+      var size = new FieldViewModel("Size", esriFieldType.esriFieldTypeInteger);
+      var deleted = Group("Sizes", kind, size);
+      deleted.EditState = DesignViewEditState.Deleted;
+      var dialog = new FieldGroupDialogViewModel(null, new FieldGroupViewModel[0], new[] { kind, size }, "Pipes");
+      dialog.FieldGroupControlViewModel.FieldGroupViews.Add(deleted);
+      dialog.FieldGroupControlViewModel.FieldGroupViews.Add(Group("Dimensions", size, kind));
+
+      dialog.OnOK();
+
+      Assert.True(dialog.DialogResult);
+    }
   }
 }

@@ -15,5 +15,19 @@ namespace Tests.ArcGISDesktopMapping
       Assert.StartsWith("_" + DateTime.Now.Year + "_", stamp);
       Assert.Equal(stamp, gtPublishUtility.GetTimeStamp());
     }
+
+    // Job: a publishing job stopped by an error message stays failed when its process-end message follows.
+    [Fact]
+    public void AJobStoppedByAnErrorStaysFailedWhenItsProcessEnds()
+    {
+      var progress = new progress_type();
+      progress.start(null);
+
+      progress.stop(true, false);
+      progress.stop(false, false);
+
+      Assert.True(progress.IsError);
+      Assert.Equal("Failed", progress.StatusText);
+    }
   }
 }

@@ -73,5 +73,29 @@ namespace Tests.ArcGISDesktopMapping
       Assert.Equal("true", properties["WriteXYCoordFields"]);
       Assert.Equal("false", properties["ShowElapsedTime"]);
     }
+
+    // Job: the place-name alias table page writes back a table whose path holds an ampersand and an
+    // address field mapped to none, and the definition keeps both values as they were read.
+    [Fact]
+    public async Task PlaceNameAliasTableIsWrittenBackEscaped()
+    {
+      var provider = new FindProvider { Name = "Places", Path = @"C:\data\Places.loc" };
+      var manager = new LocatorPropertyManager(new[] { provider });
+      manager.SetLocatorDefinition(provider,
+        "<locator><section><name>Place Name Alias Table</name><sectionid>2</sectionid>" +
+        "<property ref=\"PNAT_AliasTable\" value=\"Aliases\" path=\"C:\\data\\R&amp;D.gdb\\Aliases\"><domain><value>&lt;None&gt;</value><value>Aliases</value></domain></property>" +
+        "<property ref=\"PNAT_AliasField\" value=\"\"><fields><field name=\"Alias Field\" value=\"ALIAS\" /></fields></property>" +
+        "<property ref=\"PNAT_AddressFields\" value=\"\"><fields><field name=\"City\" value=\"&lt;None&gt;\" /></fields></property>" +
+        "</section></locator>");
+      var page = new LocatorPlaceNameAliasTableViewModel();
+      await page.InitializeAsync(manager);
+      await page.CommitAsyncInternal();
+
+      var section = Section(manager.GetLocatorDefinitionToModify(provider), "2");
+      var table = section.GetElementsByTagName("property").OfType<XmlElement>().Single(p => p.GetAttribute("ref") == "PNAT_AliasTable");
+      Assert.Equal(@"C:\data\R&D.gdb\Aliases", table.GetAttribute("path"));
+      var city = section.GetElementsByTagName("field").OfType<XmlElement>().Single(f => f.GetAttribute("name") == "City");
+      Assert.Equal("<None>", city.GetAttribute("value"));
+    }
   }
 }

@@ -1,4 +1,5 @@
 using System;
+using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
 using Xunit;
@@ -31,6 +32,16 @@ namespace Tests.ArcGISDesktopMapping
       Assert.Same(timeline, internalMap.FindTimeline("CIMPATH=map/timeline1.json"));
       Assert.Null(internalMap.FindLinkChart("CIMPATH=map/linkchart2.json"));
       Assert.Throws<ArgumentException>(() => internalMap.FindLinkChart(""));
+    }
+
+    // Job: a link chart filter's value set follows the updates the engine sends; one with no values keeps it.
+    [Fact]
+    public void AFilterValueSetUpdateWithNoValuesKeepsTheSet()
+    {
+      var filter = new LinkChartPropertyFilter(new LinkChartFilterGroup(new LinkChart()));
+      filter.UpdateProperty(LinkChartFilterProperty.ValueSet, new[] { "a", "b" });
+      filter.UpdateProperty(LinkChartFilterProperty.ValueSet, null);
+      Assert.Equal(new[] { "a", "b" }, filter.ValueSetCollection);
     }
   }
 }

@@ -33,6 +33,22 @@ namespace Tests.ArcGISDesktopMapping
       Assert.Equal(2, right.TotalCount());
     }
 
+    // Job: two selections are the same only when they hold the same members and IDs, and equal ones hash alike.
+    [Fact]
+    public void EqualSetsHashAlikeAndAMissingMemberMakesThemDiffer()
+    {
+      var roads = new FeatureLayer();
+      var parcels = new FeatureLayer();
+      var a = MapMemberIDSetInternal.FromDictionary(new Dictionary<MapMember, List<long>> { { roads, new List<long> { 1, 2 } } });
+      var b = MapMemberIDSetInternal.FromDictionary(new Dictionary<MapMember, List<long>> { { roads, new List<long> { 2, 1 } } });
+      Assert.Equal(a, b);
+      Assert.Equal(a.GetHashCode(), b.GetHashCode());
+
+      var noIDs = MapMemberIDSetInternal.FromDictionary(new Dictionary<MapMember, List<long>> { { roads, new List<long>() } });
+      var other = MapMemberIDSetInternal.FromDictionary(new Dictionary<MapMember, List<long>> { { parcels, new List<long> { 7 } } });
+      Assert.NotEqual(noIDs, other);
+    }
+
     [Fact]
     public void NegativeObjectIDsAreRefused()
     {

@@ -13,6 +13,8 @@ namespace Tests.ArcGISDesktopMapping
       public Page(IPopupPageController pageController) : base(pageController) { }
       public int Commits;
       public void Edit() => SetIsDirty(true);
+      private string _name = string.Empty;
+      public string Name { get => _name; set => SetDirtyProperty(ref _name, value); }
       protected override Task CommitInternal(string message = "")
       {
         Commits++;
@@ -43,6 +45,17 @@ namespace Tests.ArcGISDesktopMapping
       await pane.NavigateBackward();
       Assert.Same(home, pane.ActivePage);
       Assert.Equal(0, home.Commits);
+    }
+
+    // Job: setting a page's edited value to the one it has leaves the page clean, also when its title changes next.
+    [Fact]
+    public void AnUnchangedValueLeavesThePageClean()
+    {
+      var page = new Page(new PopupsDockPaneViewModel());
+      page.Name = string.Empty;
+      page.Title = "Fields";
+
+      Assert.False(page.IsDirty);
     }
   }
 }

@@ -49,6 +49,14 @@ namespace Tests.ArcGISDesktopMapping
       Assert.Equal(@"NAME LIKE '%50\%%' ESCAPE '\'", clause.SqlText);
     }
 
+    // An IN list whose value names a field compares with that field, not with a quoted text.
+    [Fact]
+    public void AnInListOfAFieldNameComparesWithTheField()
+    {
+      var clause = new QueryBuilderExpressionClause(ZoneCode, QueryBuilderPredicates.esriSQL_IN, "OLD_ZONE") { ValueIsField = true };
+      Assert.Equal("\"ZONE CODE\" IN (OLD_ZONE)", clause.SqlText);
+    }
+
     // Checking: without a source, or with a clause that lacks the value its predicate needs, the
     // expression is not valid; the incomplete clause is left out of the text.
     [Fact]

@@ -45,6 +45,22 @@ namespace Tests.ArcGISDesktopMapping
       Assert.Equal(9L, rule.AttributeRuleCategory);
     }
 
+    // Unchecking a field whose name ends another listed name removes only that field.
+    [Fact]
+    public void UncheckingAFieldLeavesALongerNameEndingInItWhole()
+    {
+      var rule = new UnnecessaryPolygonBoundariesRuleViewModel(AttributeRuleType.Validation, new WorkspaceViewModel(), "Parcels");
+      var subzone = new ReviewerFieldItemViewModel(rule) { Name = "SUBZONE" };
+      var zone = new ReviewerFieldItemViewModel(rule) { Name = "ZONE" };
+      var owner = new ReviewerFieldItemViewModel(rule) { Name = "OWNER" };
+      subzone.IsChecked = true;
+      zone.IsChecked = true;
+      owner.IsChecked = true;
+
+      zone.IsChecked = false;
+      Assert.Equal("SUBZONE,OWNER", rule.IgnoreAttributes);
+    }
+
     // Job: the reviewer checks a projected polygon table offers for constraint rules.
     [Fact]
     public void AProjectedPolygonTableOffersThePolygonConstraintChecks()
