@@ -154,7 +154,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
                 if (SetProperty(ref _width, value, (() => Width)))
                 {
                     // Before Init there are no symbols, so only the stored value changes.
-                    if (_symbols == null)
+                    if (_symbols == null || !_width.HasValue)
                         return;
 
                     SetWidth(_width.Value);
@@ -174,9 +174,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
                 foreach (var symbolRef in _symbols)
                 {
                     var lineSymbol = symbolRef?.Symbol as CIMLineSymbol;
-                    if (symbolRef != null)
+                    if (lineSymbol != null)
                     {
-                        SymbolUtil.ApplySymbolSize(lineSymbol, _width.Value);
+                        SymbolUtil.ApplySymbolSize(lineSymbol, value);
                     }
                 }
             });
