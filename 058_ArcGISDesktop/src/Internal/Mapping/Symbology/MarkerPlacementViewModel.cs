@@ -293,7 +293,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
                 Properties = new(5)
                 {
                     new GenericProperty<bool>(this, PropertyType.Boolean, LocalRes.SymbolRes.PlacePerPart, Placement, "PlacePerPart"),
-                    new GenericProperty<PlacementGridType>(this, PropertyType.Enumerator, LocalRes.SymbolRes.Method, Placement, "Method")
+                    new GenericProperty<PlacementPolygonCenterMethod>(this, PropertyType.Enumerator, LocalRes.SymbolRes.Method, Placement, "Method")
                         { Values =Util.PlacementPolygonCenterMethodItems },
                     new GenericProperty<double>(this, PropertyType.SignedDoubleWithUnits, LocalRes.SymbolRes.OffsetX, Placement, "OffsetX"),
                     new GenericProperty<double>(this, PropertyType.SignedDoubleWithUnits, LocalRes.SymbolRes.OffsetY, Placement, "OffsetY"),
@@ -325,7 +325,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
                     new GenericProperty<double>(this, PropertyType.SignedDoubleWithUnits, LocalRes.SymbolRes.OffsetY, Placement, "OffsetY"),
                 };
 
-                GenericProperty<bool>.GetProperty(Properties, Placement, "Clipping")
+                GenericProperty<PlacementClip>.GetProperty(Properties, Placement, "Clipping")
                     .SetIsEnabledProperty(_parentLayerVM, "Is3DContext", o => !_parentLayerVM.Is3DContext);
             }
 
