@@ -137,6 +137,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 			StyleType destinationStyleType = style.StyleType;
 			// Only one downgrade warning is shown per paste, however many symbols qualify.
 			bool messageShownOnce = false;
+			string destinationStylePath = _LastSelectedStyle;
 
 			// The copy runs on the queued worker thread and is not awaited, so the dialog closes
 			// while items are still being saved.
@@ -180,7 +181,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 						{
 							// A key already used in the destination is cleared so that saving
 							// assigns a new one instead of overwriting.
-							if (StyleSearchManager.LookupStyleItem(StyleItemType.Unknown, _LastSelectedStyle, item.Key) != null) // See if key already exists
+							if (StyleSearchManager.LookupStyleItem(StyleItemType.Unknown, destinationStylePath, item.Key) != null) // See if key already exists
 							{
 								item.Key = string.Empty; // name conflict..remove key so a new one will be assigned
 							}
@@ -190,7 +191,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 							// The source path is read before the interop object is pointed at the
 							// destination, and both are passed to the save.
 							string path = item.StylePath;
-							item.Interop.SetStylePath(_LastSelectedStyle); // set the new style path
+							item.Interop.SetStylePath(destinationStylePath); // set the new style path
 
 							MappingModule.Current.StyleService.SaveStyleItemInterop(item.Interop, path); // save it to the new style path
 							item.Key = item.Interop.GetKey(); // refresh key just incase a conflict occurred
@@ -200,7 +201,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 					// The change event reports only the first item's type, or Unknown for an empty
 					// list.
 					StyleItemType itemType = (_Items.Count > 0) ? _Items[0].ItemType : StyleItemType.Unknown;
-					StyleContentChangedEvents.Publish(new StyleContentChangedEventArgs(_LastSelectedStyle, StyleContentChangedEventArgs.ChangeType.Add, itemType));		
+					StyleContentChangedEvents.Publish(new StyleContentChangedEventArgs(destinationStylePath, StyleContentChangedEventArgs.ChangeType.Add, itemType));		
 				}
 				catch
 				{
