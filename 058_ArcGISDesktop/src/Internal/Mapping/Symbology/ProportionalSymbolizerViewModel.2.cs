@@ -235,10 +235,10 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
             proportionalRenderer.BackgroundSymbol = updatedSymbolRef;
           }
         }
-        else if (_editingDefaultSymbol || ((selectedLegendClass != null) && (groupIndex == 1) && !proportionalRenderer.UseExclusionSymbol))
+        else if (_editingDefaultSymbol || ((selectedLegendClass != null) && (groupIndex == 1) && proportionalRenderer.UseDefaultSymbol))
         {
-          // This branch also handles a legend class in CIM group 1 when the exclusion symbol is
-          // off. When initialized, the renderer object is left untouched; the symbol is cached in
+          // This branch also handles a legend class in CIM group 1 when the default symbol is
+          // used. When initialized, the renderer object is left untouched; the symbol is cached in
           // the field and ApplyAsync runs instead of the undo/redo operation below.
           if (ViewModelInitialized)
           {
