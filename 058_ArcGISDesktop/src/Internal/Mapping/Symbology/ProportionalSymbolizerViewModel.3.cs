@@ -205,7 +205,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
           // When several size variables exist, the X-axis one drives the panel. A single variable
           // is used directly.
           if (sizeVariables.Count() > 1)
-            sizeVisualVariable = (sizeVariables.First((x) => ((CIMSizeVisualVariable)x).Axis == SizeVisualVariableAxis.XAxis)) as CIMSizeVisualVariable;
+            sizeVisualVariable = (sizeVariables.FirstOrDefault((x) => ((CIMSizeVisualVariable)x).Axis == SizeVisualVariableAxis.XAxis)) as CIMSizeVisualVariable;
 
           if (sizeVisualVariable == null)
             sizeVisualVariable = sizeVariables.FirstOrDefault() as CIMSizeVisualVariable;
@@ -225,7 +225,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
         }
       }
 
-      IsSizeBounded = _maximumSymbolSize > 0;
+      IsSizeBounded = MaximumSymbolSize > 0;
 
       return valueRepresentation;
     }
@@ -487,7 +487,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
         };
 
         var item = new StyleItemInternal(ArcGIS.Desktop.Mapping.StyleItemType.PointSymbol, vectorMarkerSymbol, markerLabel[i]);
-        _styleItems.Add(item);
+        StyleItems.Add(item);
       }
 
       NotifyPropertyChanged(nameof(StyleItems));
