@@ -262,8 +262,10 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 			if (transparencyVisualVariable == null)
 				return false;
 
-			// Only ValueExpressionInfo is written back. The variable's Field is not changed here.
+			// ValueExpressionInfo is written back and the variable's Field is cleared, since the
+			// field was converted into the expression on load.
 			transparencyVisualVariable.ValueExpressionInfo = ExpressionInfo;
+			transparencyVisualVariable.Field = null;
 			return true;
 		}
 
