@@ -326,10 +326,10 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 				if (_groupSymbolPreview != null)
 					_groupedSymbolPreviewWidth = _groupSymbolPreview.Width;
 
-				// The width uses the same 0 to 20 range as the height. With no preview, the
-				// initial 30 is above it, so 20 is returned.
-				if (_groupedSymbolPreviewWidth < 0.0 || _groupedSymbolPreviewWidth > 20.0)
-					_groupedSymbolPreviewWidth = 20.0;
+				// The width uses a 0 to 30 range. With no preview, the initial 30 is
+				// returned.
+				if (_groupedSymbolPreviewWidth < 0.0 || _groupedSymbolPreviewWidth > 30.0)
+					_groupedSymbolPreviewWidth = 30.0;
 
 				return _groupedSymbolPreviewWidth;
 			}
