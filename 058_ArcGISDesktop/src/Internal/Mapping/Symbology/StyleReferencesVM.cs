@@ -145,9 +145,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
 		private void OnSelectedItemChanged()
 		{
-			// Remove is enabled when at least one referenced style is checked. IsChecked.Value
-			// throws if an item in this list has a null check state.
-			this.IsRemoveEnabled = ReferencedStyles.Where(x => x.IsChecked.Value).FirstOrDefault() != null ? true : false;
+			// Remove is enabled when at least one referenced style is selected.
+			this.IsRemoveEnabled = ReferencedStyles.Where(x => x.IsSelected).FirstOrDefault() != null ? true : false;
 		}
 		#endregion
 
