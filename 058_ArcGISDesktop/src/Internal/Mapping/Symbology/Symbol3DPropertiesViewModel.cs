@@ -463,7 +463,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 			}
 			set
 			{
-				if (SetProperty(ref _haloSize, value, () => HaloSize))
+				if (SetProperty(ref _haloSize, value, () => HaloSize) && value.HasValue)
 				{
 					// Writes the same halo size to every selected point symbol.
 					ApplyProperty(x => x.HaloSize = value.Value);
