@@ -63,7 +63,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
         // SelectedField.
         if (FieldsPickerProps != null)
           FieldsPickerProps.PropertyChanged -= FieldsPickerProps_PropertyChanged;
-        if (SetProperty(ref _properties, value, () => FieldsPickerProps))
+        SetProperty(ref _properties, value, () => FieldsPickerProps);
         {
           if (FieldsPickerProps != null)
             FieldsPickerProps.PropertyChanged += FieldsPickerProps_PropertyChanged;
@@ -122,7 +122,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       CanDelete = canDelete;
 
 
-      CanEditValueFieldExpression = (!canDelete && parent.CurrentRendererTarget != RendererTarget.Clusters);
+      CanEditValueFieldExpression = (!canDelete && _parentViewModel?.CurrentRendererTarget != RendererTarget.Clusters);
 
       var fieldPickerProps = new FieldsPickerProperties(layer);
       if (_parentViewModel != null)
@@ -288,7 +288,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       int result = 13;
       foreach (var value in _fieldValues)
       {
-        result += value.GetHashCode();
+        result += StringComparer.CurrentCultureIgnoreCase.GetHashCode(value);
       }
       return result;
     }
