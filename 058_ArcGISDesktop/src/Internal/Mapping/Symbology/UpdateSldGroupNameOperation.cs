@@ -222,9 +222,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
                 if (layerSymContentProvider == null)
                     return;
 
-                // Only Redo passes the names in old-to-new order with the redo flag true; every
-                // other operation type passes them reversed with the flag false.
-                if (_currentOperationType == OperationType.Redo)
+                // Do and Redo pass the names in old-to-new order, with the redo flag true only for
+                // Redo; Undo passes them reversed with the flag false.
+                if (_currentOperationType == OperationType.Redo || _currentOperationType == OperationType.Do)
                     await layerSymContentProvider.OnLayerSldGroupNameUpdated(_layer, _oldGroupName, _newGroupName, _viewModelRefreshID, _currentOperationType == OperationType.Redo, _sldViewType);
                 else
                     await layerSymContentProvider.OnLayerSldGroupNameUpdated(_layer, _newGroupName, _oldGroupName, _viewModelRefreshID, _currentOperationType == OperationType.Redo, _sldViewType);
