@@ -346,8 +346,22 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
 			((ILayerContainerInternal)groupLayer).InternalLayers.CollectionChanged += Members_CollectionChanged;
 			groupLayer.InternalStandaloneTables.CollectionChanged += Members_CollectionChanged;
 
+			foreach (GroupLayer subgroup in ((ILayerContainer)groupLayer).GetSnapshot().OfType<GroupLayer>())
+				WatchNestedGroupLayer(subgroup);
+
 			foreach (MapMember member in GetAllLayerMembersButComposites(groupLayer))
 				Assign(member);
+		}
+
+		private void WatchNestedGroupLayer(GroupLayer groupLayer)
+		{
+			((ILayerContainerInternal)groupLayer).InternalLayers.CollectionChanged -= Members_CollectionChanged;
+			((ILayerContainerInternal)groupLayer).InternalLayers.CollectionChanged += Members_CollectionChanged;
+			groupLayer.InternalStandaloneTables.CollectionChanged -= Members_CollectionChanged;
+			groupLayer.InternalStandaloneTables.CollectionChanged += Members_CollectionChanged;
+
+			foreach (GroupLayer subgroup in ((ILayerContainer)groupLayer).GetSnapshot().OfType<GroupLayer>())
+				WatchNestedGroupLayer(subgroup);
 		}
 
 		/// <summary>
