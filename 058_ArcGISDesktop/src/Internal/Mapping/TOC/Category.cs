@@ -151,7 +151,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
 			// that text is replaced, which keeps the suffix. Otherwise the whole name becomes
 			// newText.
 			if (Name.Split('(')[0].TrimEnd() == oldText)
-				Name = Name.Replace(oldText, newText);
+				Name = newText + Name.Substring(oldText.Length);
 			else
 				Name = newText;
 		}
