@@ -46,7 +46,10 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
 			// bug 3139167: if there are no patches, check that the kmlContainer is still fresh.
 			// else skip reading the KMLContainer children.
 			if (legendPatches == null && (kmlContainer as IKMLFeature).GetIsStale())
+			{
+				kmlContainer.FinishReading();
 				return;
+			}
 			var count = kmlContainer.GetCount();
 			for (int i = 0; i < count; i++)
 			{
