@@ -520,7 +520,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
 									bool allLoaded = true;
 									TraverseChildren(memberItem, (child) =>
 									{
-										if (!memberItem.IsLoaded)
+										if (!child.IsLoaded)
 											allLoaded = false;
 									});
 									if (allLoaded)
