@@ -35,6 +35,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
           TOCView originalView = activeTOCViewModel.TOCMapViewModel.TOCView;
         }
       }
+      if (MappingModule.ActiveMapViewInternal == null)
+        return;
       // Apply the view
       var view = CreateView(MappingModule.ActiveMapViewInternal.Map);
       await MappingModule.ActiveTOC.ApplyView(view);
