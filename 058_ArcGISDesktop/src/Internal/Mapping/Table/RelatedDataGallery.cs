@@ -139,7 +139,11 @@ namespace ArcGIS.Desktop.Internal.Mapping.Table
           base.Add((object)modelItem);
         }
       }
-      catch { }
+      catch (System.Exception ex)
+      {
+        base.HasFailedToLoadItems = true;
+        base.LoadingMessage = ex.Message;
+      }
     }
 
     /// <summary>
