@@ -231,8 +231,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Tiles3D
                     return;
                 }
                 string errors = null;
-                // The data source check runs on the QueuedTask thread. Its failures are only
-                // traced inside this lambda.
+                // The data source check runs on the QueuedTask thread. Its failures are traced
+                // and their message is kept as the error text.
                 await QueuedTask.Run(() =>
                 {
                     try
@@ -242,6 +242,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Tiles3D
                     catch (Exception ex)
                     {
                         Trace.WriteLine(ex.Message);
+                        errors = ex.Message;
                     }
                 });
 
