@@ -80,8 +80,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Timelineing
 			}
 			catch (Exception ex)
 			{
-				if (EventLog.ShouldLog(EventLog.EventType.Verbose))
-					EventLog.Write(EventLog.EventType.Verbose, $"Exception encountered while initializing object. {this.GetType()}");
+				if (EventLog.ShouldLog(EventLog.EventType.Warning))
+					EventLog.Write(EventLog.EventType.Warning, $"Exception encountered while initializing object. {this.GetType()} property {property}: {ex}");
 			}
 		}
 
