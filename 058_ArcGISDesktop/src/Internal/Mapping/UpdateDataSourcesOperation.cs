@@ -81,7 +81,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
       }
       catch (Exception e)
       {
-        return;
+        throw;
       }
       finally
       {
