@@ -278,8 +278,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPage
             // per member in the same order.
             ICIMPayload[] payloads = QueryMapMemberDefinitions(
               Project.Current.GetID(), mapMemberPaths, CIMPayloadFormat.BenCode);
-            // Any failure while loading definitions stops the loop silently. Members after it are
-            // absent from the maps, yet the manager still counts as initialized.
+            // Any failure while loading definitions stops the loop and is passed on to the caller,
+            // so the manager is not marked initialized.
             try
             {
               //Store the definitions
@@ -345,6 +345,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPage
             }
             catch
             {
+              throw;
             }
           }
         });
@@ -588,6 +589,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPage
       }
       catch
       {
+        throw;
       }
     }
     #endregion Critical Methods
@@ -659,11 +661,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPage
     {
       try
       {
-        // Failures are swallowed, so callers always see a completed task.
+        // Failures are passed on to the caller.
         await UpdateMapMemberDefinitionsAsync(repository, mapPaths, mapMemberPaths, mapMemberXMLs, Progressor.None); 
       }
       catch
       {
+        throw;
       }
     }
 
@@ -675,6 +678,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPage
       }
       catch
       {
+        throw;
       }
     }
   }
