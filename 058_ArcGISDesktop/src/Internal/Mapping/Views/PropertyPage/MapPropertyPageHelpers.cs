@@ -127,10 +127,10 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPage
         }
         catch (Exception)
         {
-
+          throw;
         }
 
-        // Views rotated before a failing step are still in the returned list.
+        // Only views whose camera was changed are in the returned list.
         return originalMapViews;
       }
 
@@ -169,12 +169,13 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPage
             // Both rotation dictionaries must contain every map URI, or the indexer throws.
             if (updatedMapRotations[maps[i].URI] != originalMapRotations[maps[i].URI])
             {
-              if (originalMapViews[i] != null)
+              MapViewInternal originalView = originalMapViews?.FirstOrDefault(x => x != null && x.Map == maps[i]);
+              if (originalView != null)
               {
                 // The camera is reset only if the view still shows the same map.
-                if (originalMapViews[i].Map == maps[i])
+                if (originalView.Map == maps[i])
                 {
-                  var view = originalMapViews[i];
+                  var view = originalView;
 
                   var camera = view.Camera;
                   camera.Heading = originalMapRotations[maps[i].URI] * -1;
@@ -193,7 +194,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPage
         }
         catch (Exception)
         {
-
+          throw;
         }
       }
     }
