@@ -76,6 +76,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.ElevationSurfaces
 		private void InitializeVerticalUnits(Unit verticalUnit)
 		{
 			_verticalUnits = new ObservableCollection<LinearDisplayUnit>();
+			_selectedVerticalUnits = null;
 			foreach (LinearDisplayUnit unit in DisplayUnitEnvironment.GetEnvironment.MapLinearUnits)
 			{
 				_verticalUnits.Add(unit);
@@ -272,7 +273,6 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.ElevationSurfaces
 				string currentDataConnectionXML = string.Empty;
 				bool sourceExists = false;
 				Unit cimVerticalUnit = null;
-				IsVCSDefined = false;
 				ICoordinateSystemInfoInterop[] coordSystemInterops = null;
 				// Serialization, the CIM comparison and the coordinate system query run on the
 				// queued task thread.
@@ -297,7 +297,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.ElevationSurfaces
 						// only when at least one source is checked without a match. If the surface
 						// has no sources, coordSystemInterops stays null and the method returns
 						// without changes.
-						cimVerticalUnit = result.Item1[0].VerticalUnit.ToCIMUnit();
+						cimVerticalUnit = result.Item1[0].VerticalUnit?.ToCIMUnit();
 						coordSystemInterops = MappingModule.Current.SpatialReferenceService.QueryElevationSourceHorizontalAndVerticalCoordinateSystemInfo(dataConnectionXML);
 					}
 				});
@@ -312,6 +312,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.ElevationSurfaces
 					return;
 				}
 
+				IsVCSDefined = false;
 				// Any category other than vertical is treated as horizontal. Only the first entry
 				// of each kind is used.
 				var horizontalCoordSystemInterop = (coordSystemInterops.Where((x) => x.GetCategory() != CoordinateSystemCategories.CoordinateSystemCategoryVertical)).FirstOrDefault();
