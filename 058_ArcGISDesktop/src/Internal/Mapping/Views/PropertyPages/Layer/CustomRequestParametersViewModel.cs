@@ -315,10 +315,10 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.Layer
     }
     private void AddCustomRequestParameter()
     {
-      // Adds at most one blank row. This row is created without this view model as its callback,
-      // unlike the one added by CreateNewRow.
+      // Adds at most one blank row. Like the one added by CreateNewRow, this row uses this view
+      // model as its callback.
       if (!CustomRequestParameters.Any(p => string.IsNullOrEmpty(p.PropertyName) && string.IsNullOrEmpty(p.PropertyValue)))
-        CustomRequestParameters.Add(new CustomParameterItemViewModel());        
+        CustomRequestParameters.Add(new CustomParameterItemViewModel(this));
     }
     #endregion custom
 
