@@ -742,9 +742,10 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.Layer.NetworkDatas
                 LayerPropertiesManager.LayerDefinitionModified = false;
                 LayerPropertiesManager.LayerDrawingModified = false;
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                // ignored
+                Trace.WriteLine($"--------> NDSLayerTravelModePropertyPage : Commit failed: \n{e}");
+                throw;
             }
         }
 
