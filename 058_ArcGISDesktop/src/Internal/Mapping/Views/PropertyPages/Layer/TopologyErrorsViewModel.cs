@@ -227,6 +227,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.Layer
 		/// <returns></returns>
 		private async Task ExportToFile()
 		{
+			if (_errors == null)
+				return;
+
 			BrowseEnvironment browser = new BrowseEnvironment("esri_browseDialogFilters_textFiles_csv");
 
 			browser.Title = TopologyLayerRes.ExportToFile;
@@ -256,7 +259,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.Layer
 				var csvText = ErrorsToCSV();
 
 				// convert the csv string to byte array for writing to the output csv file
-				byte[] buffer = Encoding.Unicode.GetBytes(csvText);
+				byte[] buffer = Encoding.Unicode.GetPreamble().Concat(Encoding.Unicode.GetBytes(csvText)).ToArray();
 
 				try
 				{
@@ -282,9 +285,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.Layer
 		async Task GenerateSummary()
 		{
 			// The summary is built at most once per initialization, and InitializeAsync resets
-			// _errors to null to allow it again. If retrieval below fails or returns null, _errors
-			// stays an empty non-null collection, so later clicks stop here until the page is
-			// reinitialized.
+			// _errors to null to allow it again. If retrieval below fails, _errors is reset to null
+			// so it can be tried again; if it returns null, _errors stays an empty non-null
+			// collection, so later clicks stop here until the page is reinitialized.
 			if (_errors != null)
 				return;
 
@@ -301,6 +304,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.Layer
 			catch (Exception e)
 			{
 				Trace.WriteLine("--------> TopologyErrorsViewModel : GenerateSummary failed, exception while retrieving topology errors properties: \n" + e);
+				_errors = null;
+				DialogManager.ShowMessageBox(e.Message, string.Empty, MessageBoxButton.OK, MessageBoxImage.Error);
 				return;
 			}
 
@@ -438,7 +443,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.Layer
 				_errors = null;
 				ShowErrors = false;
 				CanGenerateSummary = true;
-				CanExportToFile = true;
+				CanExportToFile = false;
 
 				NotifyPropertyChanged("Errors");
 				NotifyPropertyChanged("ShowErrors");
