@@ -414,12 +414,11 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.Map
     }
 
     /// <summary>
-    /// Hash uses Name and the XML, while == compares Name, the HV flag and Error. Two transforms
-    /// that are equal yet differ in XML can therefore hash differently.
+    /// Hash uses Name with the same comparison as ==, so transforms that are equal hash alike.
     /// </summary>
     public override int GetHashCode()
     {
-      return (Name != null ? Name.GetHashCode() : 0) ^ (DatumTransformationXml != null ? DatumTransformationXml.GetHashCode() : 0);
+      return Name != null ? StringComparer.InvariantCulture.GetHashCode(Name) : 0;
     }
 
     public static bool operator ==(Transform x, Transform y)
