@@ -439,13 +439,17 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.Map
           targetVerticalWkid, targetVerticalWkt);
       });
 
-      // A null result leaves only Transform.None. UpdateTransformationError is not called here, so
-      // the error text is not refreshed after this step.
+      // A null result leaves only Transform.None. The error text is refreshed in either case.
       if (availableTransforms == null)
+      {
+        UpdateTransformationError();
         return;
+      }
 
       foreach (var availableTransform in availableTransforms)
         _availableTransforms.Add(new Transform(availableTransform));
+
+      UpdateTransformationError();
     }
 
     private string GetXYCoordinateSystemName(CoordinateSystem xyCoordinateSystem)
