@@ -151,7 +151,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.Timeline
           // Apply changes to data sources
           if (dataSourcesToRemove.Any())
             await timelineSDK.RemoveTimelineLaneDataSourceAsync(dataSourcesToRemove.ToArray());
-          else if (dataSourcesToAdd.Any())
+          if (dataSourcesToAdd.Any())
             await timelineSDK.InsertTimelineLaneDataSourceAsync(currentTimelineLayer.Swimlane, currentTimelineLayer, dataSourcesToAdd.ToArray());
 
           // Display field changes are applied only after every layer has been processed. Inserts
