@@ -43,7 +43,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.Timeline
     {
       base.Uninitialize();
       // Records this page's ID on the manager when it is the selected page at close.
-      if (IsSelected)
+      if (IsSelected && _propertyManager != null)
         _propertyManager.LastSelectedPageId = ID;
       PropertyManager = null;
     }
