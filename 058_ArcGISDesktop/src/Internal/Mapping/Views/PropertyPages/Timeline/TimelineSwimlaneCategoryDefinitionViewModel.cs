@@ -170,6 +170,10 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.Timeline
         }
       }
 
+      // No lane had exactly one map member source, so the page stays disabled.
+      if (FieldAndUniqueValuesVm == null)
+        return;
+
       // Subscribed only after loading, so changes made during initialization do not mark the page
       // modified.
       FieldAndUniqueValuesVm.PropertyChanged += FieldAndUniqueValuesVmPropertyChanged;
