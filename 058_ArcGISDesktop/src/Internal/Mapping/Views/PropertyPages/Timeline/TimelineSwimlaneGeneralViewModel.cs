@@ -202,11 +202,11 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.Timeline
           }
           else
           {
-            // From the second lane on, a differing alias replaces a non-blank name with the
+            // From the second lane on, a differing alias replaces the name with the
             // placeholder.
-            if (!string.Equals(cimTimelineSwimlane.Alias, SwimlaneName))
+            if (!string.Equals(cimTimelineSwimlane.Alias ?? string.Empty, SwimlaneName))
             {
-              if (!string.IsNullOrWhiteSpace(SwimlaneName))
+              if (!string.Equals(SwimlaneName, _differentValuesStr))
                 SwimlaneName = _differentValuesStr;
             }
 
