@@ -100,7 +100,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.Voxel
       get { return this._optimizeForPerformance; }
       set
       {
-        if (this.SetProperty(ref this._optimizeForPerformance, value, () => this.OptimizeForPerformance))
+        if (this.SetProperty(ref this._optimizeForPerformance, value, () => this.OptimizeForPerformance) && this.IsInitialized)
         {
           this.IsModified = true;
         }
