@@ -235,23 +235,26 @@ namespace ArcGIS.Desktop.Internal.Mapping.Voxel.Ribbon
 
 		/// <summary>
 		/// Applies the last debounced value to the selected isosurface on the worker thread.
-		/// SelectedIsosurface is read when the task runs, not when the tick fires.
+		/// SelectedIsosurface and Value are read when the tick fires.
 		/// </summary>
 		private void _valueChangedDelayTimer_Tick(object sender, EventArgs e)
 		{
 			_valueChangedDelayTimer.Stop();
+
+			var isosurface = SelectedIsosurface;
+			var value = Value;
 
 			QueuedTask.Run(
 				() =>
 				{
 					MappingModule.Current.VoxelLayerService.UpdateVoxelIsosurface(
 						InternalProjectExtensions.GetID(ArcGIS.Desktop.Core.Project.Current),
-						SelectedIsosurface.VoxelLayer.Map.URI,
-						SelectedIsosurface.VoxelLayer.URI,
-						new[] { SelectedIsosurface.Variable },
-						new[] { SelectedIsosurface.ItemIndex },
+						isosurface.VoxelLayer.Map.URI,
+						isosurface.VoxelLayer.URI,
+						new[] { isosurface.Variable },
+						new[] { isosurface.ItemIndex },
 						VoxelIsosurfaceProperty.Value,
-						new object[] { Value });
+						new object[] { value });
 				});
 		}
 		#endregion
@@ -302,7 +305,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Voxel.Ribbon
 
 				await QueuedTask.Run(() =>
 				{
-					_voxelLayer.QueryVariableStatistics(SelectedIsosurface.Variable, out valueMinimum, out valueMaximum);
+					SelectedIsosurface.VoxelLayer.QueryVariableStatistics(SelectedIsosurface.Variable, out valueMinimum, out valueMaximum);
 				});
 
 				ValueMinimum = valueMinimum;
@@ -382,6 +385,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Voxel.Ribbon
 			get => _selectedIsosurface;
 			set
 			{
+				if (_valueChangedDelayTimer.IsEnabled && value != _selectedIsosurface)
+					_valueChangedDelayTimer_Tick(this, EventArgs.Empty);
+
 				if (SetProperty(ref _selectedIsosurface, value, () => SelectedIsosurface))
 				{
 					InitializeIsosurfaceValuePropertiesAsync();
@@ -446,6 +452,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Voxel.Ribbon
 			VoxelIsosurfacePropertyChangedEvent.Unsubscribe(OnVoxelIsosurfacePropertyChanged);
 			VoxelIsosurfaceCreatedEvent.Unsubscribe(OnVoxelIsosurfaceCreated);
 			VoxelIsosurfaceRemovedEvent.Unsubscribe(OnVoxelIsosurfaceRemoved);
+
+			if (_valueChangedDelayTimer.IsEnabled)
+				_valueChangedDelayTimer_Tick(this, EventArgs.Empty);
 
 			_valueChangedDelayTimer.Tick -= _valueChangedDelayTimer_Tick;
 
