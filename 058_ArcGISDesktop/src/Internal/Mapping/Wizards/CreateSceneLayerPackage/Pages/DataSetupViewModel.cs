@@ -430,9 +430,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Wizards.CreateSceneLayerPackage.Pages
             if (!(payload.ViewModels[0] is TOCLayerViewModel tocLayerVM))
                 return;
 
-            // Unlike the drag-over check, any feature layer is accepted here; anything that is not
-            // multipatch is treated as Point.
-            if (!(tocLayerVM.Layer is FeatureLayer) && !(tocLayerVM.Layer is IInternalLasDatasetLayer) && !(tocLayerVM.Layer is BuildingLayer))
+            // As in the drag-over check, only point or multipatch feature layers are accepted; a
+            // feature layer that is not multipatch is treated as Point.
+            if (!IsLayerTypeValid(tocLayerVM.Layer))
                 return;
 
             if (tocLayerVM.Layer is FeatureLayer featLayer)
