@@ -45,7 +45,7 @@ namespace ArcGIS.Desktop.Mapping
 
               // Read focus again after the move. If it landed on another non-item control, the key
               // is marked handled so WPF does not move focus a second time. If it reached the
-              // TreeViewItem, the key stays unhandled.
+              // TreeViewItem, the key is marked handled as well so focus stays on that item.
               focusedElement = Keyboard.FocusedElement as UIElement;
               if (focusedElement != null)
               {
@@ -53,6 +53,10 @@ namespace ArcGIS.Desktop.Mapping
                 {
                   e.Handled = true;
                   return;
+                }
+                else
+                {
+                  e.Handled = true;
                 }
               }
             }
