@@ -174,9 +174,11 @@ namespace ArcGIS.Desktop.Mapping
             foreach (var keyframe in SelectedKeyframes)
             {
               var index = Keyframes.IndexOf(keyframe);
-              if (index <= 0)
+              if (index <= 0 || Keyframes[index].FilteredOut)
                 continue;
-              var t = tNew[index - frame] - (index == frame ? _vm.Keyframes[index - 1].Keyframe.TrackTime : tNew[index - frame - 1]);
+              // tNew holds visible keyframes only, so the raw index is mapped to its visible position.
+              var pos = Keyframes.Skip(frame).Take(index - frame).Count(x => !x.FilteredOut);
+              var t = tNew[pos] - (pos == 0 ? _vm.Keyframes[index - 1].Keyframe.TrackTime : tNew[pos - 1]);
               // Only gaps over 1 s, or at least an even share of the new total, are adjusted.
               // Small gaps keep their length.
               if (t > 1 || t >= newDuration / (SelectedKeyframes.Count + 1))
@@ -185,7 +187,7 @@ namespace ArcGIS.Desktop.Mapping
                 dt += tdelta;
                 t += tdelta;
                 // A step moves this keyframe and every one after it, so later gaps stay unchanged.
-                for (var k = index - frame; k < tNew.Count; k++)
+                for (var k = pos; k < tNew.Count; k++)
                   tNew[k] += tdelta;
                 if (Math.Round(dt, 3) == 0)
                   break;
