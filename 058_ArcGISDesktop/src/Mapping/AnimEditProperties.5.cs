@@ -1151,7 +1151,7 @@ namespace ArcGIS.Desktop.Mapping
           if (key.Keyframe.Weather != null)
           {
             // Wrapped into 0..359 degrees: -90 becomes 270, and 725 becomes 5.
-            int val = (int)(value + 0.1);
+            int val = (int)Math.Floor(value + 0.1);
             while (val < 0)
               val += 360;
             while (val >= 360)
