@@ -34,7 +34,7 @@ namespace ArcGIS.Desktop.Mapping
       {
         if (updateCamera)
         {
-          var newCam = cimNewCurrentKeyframe.Camera;
+          var newCam = cimNewCurrentKeyframe.Camera == null ? null : AnimCopyHelper.CopyKeyframeCamera(cimNewCurrentKeyframe.Camera);
           if (newCam?.Camera != null)
           {
             // A keyframe with no camera, or with its camera transition locked, takes a full copy
