@@ -430,11 +430,14 @@ namespace ArcGIS.Desktop.Mapping
             }
             catch (Exception)
             {
+                img?.Dispose();
                 return;
             }
+            int imgWidth = img.Width, imgHeight = img.Height;
+            img.Dispose();
             // The box spans the image's pixel size from the origin, e.g. 640 by 480 gives 0,0 to
             // 640,480. The builder runs through QueuedTask.
-            graphic.Box = await QueuedTask.Run(() => EnvelopeBuilder.CreateEnvelope(0, 0, img.Width, img.Height, null));
+            graphic.Box = await QueuedTask.Run(() => EnvelopeBuilder.CreateEnvelope(0, 0, imgWidth, imgHeight, null));
             overlay.Alias = System.IO.Path.GetFileName(imageFile);
             overlay.InvalidateGraphicSize();
             _vm.RefreshScreenGraphicOverlay(overlay, true, true);
