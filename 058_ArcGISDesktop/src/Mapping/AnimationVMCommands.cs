@@ -429,6 +429,11 @@ namespace ArcGIS.Desktop.Mapping
         _vm.CopyingMap = false;
         if (_exportCanceled || string.IsNullOrEmpty(mapURI))
         {
+          if (!_exportCanceled)
+          {
+            _vm.ExportError = LocalResources.AnimationRes.ExportFailed;
+            _vm.ExportFailed = true;
+          }
           _vm.ExportingVideo = false;
           _exportCanceled = false;
           // The map is removed only when it is a copy distinct from the working map.
@@ -589,7 +594,8 @@ namespace ArcGIS.Desktop.Mapping
           int gigsOfMemoryRequestIsSafe = 1;
           try
           {
-            gigsOfMemoryRequestIsSafe = (int)Math.Min(Math.Round(new PerformanceCounter("Memory", "Available MBytes").NextValue() / ((double)Environment.WorkingSet / 1000000.0)) + 1, (double)unusedThreadCount / 2.0);
+            using (var memoryCounter = new PerformanceCounter("Memory", "Available MBytes"))
+              gigsOfMemoryRequestIsSafe = (int)Math.Min(Math.Round(memoryCounter.NextValue() / ((double)Environment.WorkingSet / 1000000.0)) + 1, (double)unusedThreadCount / 2.0);
           }
           catch { }
           exportHandler.ViewCount = Math.Max(1, Math.Min(6, gigsOfMemoryRequestIsSafe));
@@ -728,7 +734,10 @@ namespace ArcGIS.Desktop.Mapping
                   {
                     File.Copy(imageFile, savePreviewFilePath, true);
                   }
-                  catch (Exception) { }
+                  catch (Exception e)
+                  {
+                    ArcGIS.Desktop.Internal.Framework.DialogManager.ShowMessageBox(string.IsNullOrWhiteSpace(e.Message) ? LocalResources.AnimationRes.ExportFailed : e.Message, LocalResources.AnimationRes.AnimationExportTitle, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+                  }
                 }
                 else
                 {
