@@ -46,12 +46,13 @@ namespace ArcGIS.Desktop.Mapping
       CIMViewKeyframe keyframe = null;
       var mapView = CurrentMapView;
       var map = mapView?.Map;
-      // The _capturingKeyFrame flag blocks re-entry across the awaits below. It is cleared only at
-      // the normal end of the method, so an exception thrown after this point leaves it set and
-      // every later call returns null.
+      // The _capturingKeyFrame flag blocks re-entry across the awaits below. It is cleared when the
+      // method ends, whether normally or by an exception.
       if ((map == null) || _capturingKeyFrame)
         return keyframe;
       _capturingKeyFrame = true;
+      try
+      {
 
       // Index 0 means the keyframe is placed before the first one, so the distance is measured
       // from the new camera to keyframe 0 instead of from keyframe index-1 to the new camera.
@@ -639,6 +640,11 @@ namespace ArcGIS.Desktop.Mapping
       // assigned, so the early return yields null.
       _capturingKeyFrame = false;
       return keyframe2;
+      }
+      finally
+      {
+        _capturingKeyFrame = false;
+      }
     }
   }
 }
