@@ -208,6 +208,7 @@ namespace ArcGIS.Desktop.Mapping.Assistant.QueryLayer
       {
         var errorMessage = $"{QueryTableRes.UnknownError}: {error.HResult}: {error.Message}";
         this.ErrorMessage = errorMessage;
+        IsLoading = false;
       }
     }
 
