@@ -91,12 +91,17 @@ namespace ArcGIS.Desktop.Mapping
 
 		/// <summary>
 		/// Commits an edit. Exits early when a rename is already running, or when the trimmed name
-		/// still equals the original, so a whitespace-only change does nothing.
+		/// still equals the original, so a whitespace-only change just restores the original name.
 		/// </summary>
 		public override async void Rename()
 		{
-			if (_renaming || _name.Trim() == _originalName)
+			if (_renaming)
 				return;
+			if (_name.Trim() == _originalName)
+			{
+				Name = _originalName;
+				return;
+			}
 
 			// A blank name, an empty folder or a name already used on this map restores the
 			// original name and stops there.
