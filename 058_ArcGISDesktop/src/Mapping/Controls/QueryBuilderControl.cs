@@ -42,7 +42,7 @@ namespace ArcGIS.Desktop.Mapping.Controls
 				DesignTimeBorder.Visibility = Visibility.Collapsed;
 				// Content is built without waiting. Until InitializeAsync completes,
 				// ControlContent is null, so ClearExpression and ValidateExpressionAsync return
-				// early, and changes to ConfigureControl are dropped.
+				// early, and changes to ConfigureControl are deferred.
 				Internal.Models.Utilities.Util.NonAwaitCall(
 					() => CreateRealContent());
 			}
@@ -99,10 +99,13 @@ namespace ArcGIS.Desktop.Mapping.Controls
 			if (source is not QueryBuilderControl control)
 				return;
 
-			// Changes that arrive while the control is initializing or reconfiguring are dropped,
-			// not queued.
+			// Changes that arrive while the control is initializing or reconfiguring are deferred
+			// and applied once it finishes.
 			if (control._ignoreCallbacks)
+			{
+				control._configurePending = true;
 				return;
+			}
 
 			Internal.Models.Utilities.Util.NonAwaitCall(
 				async () =>
@@ -149,6 +152,11 @@ namespace ArcGIS.Desktop.Mapping.Controls
 						// The flag is cleared even if initialization throws. IsInitialized then
 						// stays false.
 						control._ignoreCallbacks = false;
+						if (control._configurePending)
+						{
+							control._configurePending = false;
+							OnConfigureControlPropertyChanged(control, default);
+						}
 					}
 				});
 		}
@@ -215,9 +223,9 @@ namespace ArcGIS.Desktop.Mapping.Controls
 			{
 				var oldValue = e.OldValue.ToString();
 				var newValue = e.NewValue.ToString();
-				// The comparison ignores case. A change from "NAME = 'a'" to "name = 'A'" raises
-				// no ExpressionChanged event.
-				if (string.Compare(e.OldValue.ToString(), e.NewValue.ToString(), true) != 0)
+				// The comparison is case-sensitive. A change from "NAME = 'a'" to "name = 'A'" raises
+				// an ExpressionChanged event.
+				if (string.Compare(e.OldValue.ToString(), e.NewValue.ToString(), StringComparison.Ordinal) != 0)
 				{
 					control.OnExpressionChanged();
 					return;
@@ -339,6 +347,8 @@ namespace ArcGIS.Desktop.Mapping.Controls
 
 		private bool _ignoreCallbacks;
 
+		private bool _configurePending;
+
 		private QueryBuilderExpression _props = null;
 
 		/// <summary>
@@ -391,6 +401,11 @@ namespace ArcGIS.Desktop.Mapping.Controls
 			finally
 			{
 				_ignoreCallbacks = false;
+				if (_configurePending)
+				{
+					_configurePending = false;
+					OnConfigureControlPropertyChanged(this, default);
+				}
 			}
 		}
 
