@@ -407,12 +407,14 @@ namespace ArcGIS.Desktop.Mapping.Controls
 			if (SearchPauseAutoSearch)
 				return;
 
-			// Only one search runs at a time. A request made during a search is kept only as a
-			// flag, not with its parameter, and is acted on when the running search finishes.
+			// Only one search runs at a time. A request made during a search is kept as a flag,
+			// with any new text stored in SearchText, and is acted on when the running search finishes.
 			if (_searchIsBusy)
 			{
 				// Since we're pausing this search wait until a search
 				// is complete to see if this search is still valid.
+				if (param is null || param is string)
+					SearchText = param as string ?? string.Empty;
 				_nextSearchPending = true;
 				return;
 			}
@@ -520,7 +522,7 @@ namespace ArcGIS.Desktop.Mapping.Controls
 					// thread.
 					ActionOnGuiThread(() =>
 					{
-						Search(param);
+						Search(SearchFilterStyle);
 					});
 				}
 			}
