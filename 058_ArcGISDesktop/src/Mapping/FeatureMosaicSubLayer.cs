@@ -70,7 +70,7 @@ namespace ArcGIS.Desktop.Mapping
 		protected override internal void SyncProperty(LayerProperty prop, object value)
 		{
 			// A null value is ignored and the current sub-layer type is kept.
-			if (value == null)
+			if (prop == LayerProperty.MosaicSubLayerType && value == null)
 				return;
 			// value must be a boxed MosaicSubLayerType or its underlying integer type, or an
 			// InvalidCastException is thrown.
