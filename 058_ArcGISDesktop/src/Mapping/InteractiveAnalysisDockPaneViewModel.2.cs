@@ -127,7 +127,7 @@ namespace ArcGIS.Desktop.Mapping
 					newCam = new CameraInfo(cam);
 					newCam.EyeXYZ.X = hitPt.X;
 					newCam.EyeXYZ.Y = hitPt.Y;
-					newCam.EyeXYZ.Z = hitPt.Z + metersToHit;
+					newCam.EyeXYZ.Z = hitPt.Z + metersToHit / unitsZtoMetersConv;
 				}
 
 				if (!MapPositionHelpers.NearEqualCameras(newCam, mapView.Camera, mapView, true, true))
@@ -197,7 +197,7 @@ namespace ArcGIS.Desktop.Mapping
 				{
 					var jpegEncoder = new JpegBitmapEncoder();
 					jpegEncoder.Frames.Add(BitmapFrame.Create(bmp));
-					using (var fileStream = new FileStream(_imagePath, FileMode.OpenOrCreate, FileAccess.Write))
+					using (var fileStream = new FileStream(_imagePath, FileMode.Create, FileAccess.Write))
 					{
 						jpegEncoder.Save(fileStream);
 					}
@@ -359,7 +359,7 @@ namespace ArcGIS.Desktop.Mapping
 
 			if (progressor != null)
 				progressor.Status = InteractiveAnalysisRes.Starting;
-			var reader = new StreamReader(Assembly.GetExecutingAssembly().GetManifestResourceStream("ArcGIS.Desktop.Mapping.Map.DetectObjects.py"));
+			using var reader = new StreamReader(Assembly.GetExecutingAssembly().GetManifestResourceStream("ArcGIS.Desktop.Mapping.Map.DetectObjects.py"));
 			string py = reader.ReadToEnd();
 			py = py.Replace("__Model__", _emdInfos[DeepLearningModel].Item1);
 			// Forward slashes keep backslashes in the paths from being read as escape sequences in
@@ -398,7 +398,7 @@ namespace ArcGIS.Desktop.Mapping
 					FileName = pyBat,
 					Arguments = pyFileName,
 				};
-				var proc = new Process();
+				using var proc = new Process();
 				try
 				{
 					proc.StartInfo = si;
