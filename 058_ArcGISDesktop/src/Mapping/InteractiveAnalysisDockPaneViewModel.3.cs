@@ -168,7 +168,7 @@ namespace ArcGIS.Desktop.Mapping
 
             foreach (Layer l in LineLayers)
             {
-              if (l.Container == LineLayer && _selection.Contains(l) && _selection[l] != null)
+              if (l.Container == LineLayer && _selection?.Contains(l) == true && _selection[l] != null)
               {
                 ids.AddRange(_selection[l].ToArray());
               }
@@ -396,12 +396,12 @@ namespace ArcGIS.Desktop.Mapping
       double d = ToMeters(distance, unit);
 
       // "almost in degrees" - the viewshed math is done in Cartesian and then you are convert the angular distance to mapdistance (in the spatial ref units) from there 
-      if (view.SpatialReference.Unit.UnitType == UnitType.Angular)
+      if (view.SpatialReference.Unit.UnitType == UnitType.Cartesian)
       {
-        // Angular units: meters divided by the unit's ConversionFactor.
+        // Cartesian units: meters divided by the unit's ConversionFactor.
         return (d / view.SpatialReference.Unit.ConversionFactor);
       }
-      else if (view.SpatialReference.Unit.UnitType == UnitType.Cartesian)
+      else if (view.SpatialReference.Unit.UnitType == UnitType.Angular)
       {
         //Cartesian to Degrees (longitude) distance
         return (d * Math.PI / 20015077.0 / view.SpatialReference.Unit.ConversionFactor);
