@@ -441,6 +441,7 @@ namespace ArcGIS.Desktop.Mapping
 				return;
 			}
 			List<double> list = new List<double>();
+			List<int> list3 = new List<int>();
 			foreach (int num in ii)
 			{
 				// Negative ids are skipped in both passes.
@@ -448,6 +449,7 @@ namespace ArcGIS.Desktop.Mapping
 				{
 					continue;
 				}
+				int count = list.Count;
 				WKSPointZ eyeXYZ = default(WKSPointZ);
 				double width = 0.0;
 				double height = 0.0;
@@ -511,6 +513,10 @@ namespace ArcGIS.Desktop.Mapping
 					activeMapViewInternal.Controls.GetExploratoryAnalysisSliceSphere(num, ref eyeXYZ, ref num4, ref cullInfo);
 					list.Add(eyeXYZ.Z);
 				}
+				if (list.Count > count)
+				{
+					list3.Add(num);
+				}
 			}
 			if (list.Count == 0)
 			{
@@ -539,7 +545,7 @@ namespace ArcGIS.Desktop.Mapping
 				}
 			}
 			int num7 = 0;
-			foreach (int num8 in ii)
+			foreach (int num8 in list3)
 			{
 				if (num8 < 0)
 				{
