@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.Mapping
 
 		/// <summary>
 		/// The LAS point classification code.
-		/// Valid values are 0 - 31 where ASPRS defines the following values :
+		/// Valid values are 0 - 31 (0 - 255 for LAS 1.4 point record formats 6 to 10) where ASPRS defines the following values :
 		/// <list type="table">
 		/// <item> 0 </item><item> Processed, but unclassified </item>
 		/// </list>
@@ -55,9 +55,10 @@ namespace ArcGIS.Desktop.Mapping
 		/// <returns><c>true</c> if edits on classification properties are possible.</returns>
 		internal bool IsValid()
 		{
-			// -1 is the initial value and means no class code is set. Values below -1 make the
-			// object invalid.
-			if (ClassCode < -1)
+			// -1 is the initial value and means no class code is set. Values below -1 or above 255
+			// make the object invalid. LAS 1.4 point record formats 6 to 10 take codes up to 255,
+			// older formats up to 31.
+			if (ClassCode < -1 || ClassCode > 255)
 				return false;
 			return true;
 		}
