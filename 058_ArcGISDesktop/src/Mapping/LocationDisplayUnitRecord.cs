@@ -768,7 +768,7 @@ namespace ArcGIS.Desktop.Mapping
       // assigned.
       var vm = new DirectionFormatViewModel(UnitHelper.CopyNumberFormat(_directionFormat.ValueObject) as CIMDirectionFormat);
       DialogManager.ShowDialog(vm, _parent);
-      if (vm.DialogResult == null)
+      if (vm.DialogResult != true)
         return;
       DirectionFormat = vm.NumericFormat;
       _parent?.SetModified();
