@@ -313,6 +313,7 @@ namespace ArcGIS.Desktop.Mapping
         {
           if (calledFromApplicationUI)
           {
+            messages.Add(LocalResources.AddDataRes.AddDataFailedParcelFabric);
             return new Tuple<string[], string[]>(path.ToArray(), messages.ToArray());
           }
           else
