@@ -98,7 +98,7 @@ namespace ArcGIS.Desktop.Mapping
 				|| type == "Scene Service" || type == "Stream Service" || type == "Video Layer" || type == "Vector Tile Service" || type == "Vector Tile Package"
 				|| type == "Tile Package" || type == "Feature Collection" || type == "WMS" || type == "WMS Group Layer" || type == "WMTS"
 				|| type == "Layer Package" || type == "Layer" || type == "Scene Package" || type == "KML" || type == "S-57 Cell" || type == "S-101 Cell"
-				|| type == "CAD Drawing" || typeID.Contains("portal_url_grouplayer")
+				|| type == "CAD Drawing" || (!String.IsNullOrEmpty(typeID) && typeID.Contains("portal_url_grouplayer"))
 			)
 				return true;
 
