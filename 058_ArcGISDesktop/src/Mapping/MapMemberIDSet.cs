@@ -148,7 +148,7 @@ namespace ArcGIS.Desktop.Mapping
 		/// </summary>
 		/// <param name="other">the other <see cref="MapMemberIDSet"/>.</param>
 		/// <returns><c>true</c> if the specified <see cref="MapMemberIDSet"/> is equal to this instance, otherwise <c>false</c>.</returns>
-		public bool Equals(MapMemberIDSet other) => InternalIDSet.Equals(other.InternalIDSet);
+		public bool Equals(MapMemberIDSet other) => !(other is null) && InternalIDSet.Equals(other.InternalIDSet);
 
 		/// <summary>
 		/// Determines whether the other object is equal to the instance.
@@ -157,12 +157,12 @@ namespace ArcGIS.Desktop.Mapping
 		/// <returns><c>true</c> if the specified object is equal to this instance, otherwise <c>false</c>.</returns>
 		public override bool Equals(object obj)
 		{
-			// A null argument counts as equal only when this set has no members. Operator ==
+			// A null argument is never equal. Operator ==
 			// returns false for a null operand before reaching this, so the rule applies only to
 			// direct Equals(object) calls.
 			if (obj == null)
 			{
-				return this.ToDictionary().Count == 0;
+				return false;
 			}
 			// Same instance, so the dictionary comparison can be skipped.
 			if (ReferenceEquals(this, obj))
