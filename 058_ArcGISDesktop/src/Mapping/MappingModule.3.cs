@@ -433,6 +433,8 @@ namespace ArcGIS.Desktop.Mapping
       var progSrc = new CancelableProgressorSource(new ProgressDialog(Properties.Resources.MapImport_Title, Properties.Resources.MapImport_Cancel, 1, false));
       try
       {
+      try
+      {
         var itemInfoValue = ItemInfoHelper.GetItemInfoValue(mobileScenePath, String.Empty);
         // Returning here, or after an empty map URI, skips the notification below.
         if (itemInfoValue.HasValue == false)
@@ -452,7 +454,8 @@ namespace ArcGIS.Desktop.Mapping
       {
         Trace.WriteLine(string.Format("{0}: {1}", Properties.Resources.ImportError, ex.ToString()));
         ArcGIS.Desktop.Internal.Framework.DialogManager.ShowMessageBox(string.Format(Properties.Resources.ImportError, mobileScenePath), Properties.Resources.MapImport_Title,
-         MessageBoxButton.OK, MessageBoxImage.Question);
+         MessageBoxButton.OK, MessageBoxImage.Error);
+        return mapUri;
       }
 
       var imported = String.Format("{0}{1}", Properties.Resources.MapImportNotification_Imported, mobileScenePath);
@@ -462,6 +465,11 @@ namespace ArcGIS.Desktop.Mapping
         timestamp: DateTime.Now, imageFilename: string.Empty));
 
       return mapUri;
+      }
+      finally
+      {
+        progSrc.Dispose();
+      }
     }
 
     #region Analyst3DServiceCallback members
