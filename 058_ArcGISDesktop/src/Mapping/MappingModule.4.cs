@@ -522,7 +522,7 @@ namespace ArcGIS.Desktop.Mapping {
 
     internal Task<ArcGIS.Core.CIM.CIMSymbolReference> InternalUpdateUseRealWorldSymbolSizesFlag(bool useRealWorldUnits, string symbolXml, Progressor progressor) {
       if (string.IsNullOrEmpty(symbolXml))
-        return null;
+        return Task.FromResult<ArcGIS.Core.CIM.CIMSymbolReference>(null);
 
       return QueuedTask.Run(() => {
         // The map scale for the symbol is read when the queued work runs, not when this method is
