@@ -361,9 +361,9 @@ namespace ArcGIS.Desktop.Mapping
 
                     try
                     {
-                        var postData = new FormUrlEncodedContent(estimatorMap);
-                        var client = new EsriHttpClient();
-                        EsriHttpResponseMessage response = await QueuedTask.Run(() => client.Post(estimatorRequestUrl, postData));
+                        using var postData = new FormUrlEncodedContent(estimatorMap);
+                        using var client = new EsriHttpClient();
+                        using EsriHttpResponseMessage response = await QueuedTask.Run(() => client.Post(estimatorRequestUrl, postData));
                         // A non-success status throws here, and the catch below turns it into
                         // -1.0.
                         response.EnsureSuccessStatusCode();
