@@ -512,7 +512,7 @@ namespace ArcGIS.Desktop.Mapping
 		internal Task<Tuple<INativePropertySet, INativePropertySet>> InternalQuerySpatialReferenceAsync(int wkid, string wkt)
 		{
 			// The category decides which lookups run. Vertical fills only the second slot and
-			// leaves the first null. Geographic or Projected fills the second slot with the
+			// leaves the first null. Projected fills the second slot with the
 			// projected system's properties and the first with its geographic system. Image fills
 			// them from the image system's map system. Anything else gets a geographic lookup
 			// only.
@@ -538,7 +538,7 @@ namespace ArcGIS.Desktop.Mapping
 						if (vcs != null)
 							vertcsresult = vcs.GetProperties();
 					}
-					else if (category == CoordinateSystemCategories.Geographic || category == CoordinateSystemCategories.Projected)
+					else if (category == CoordinateSystemCategories.Projected)
 					{
 						IProjectedCoordinateSystemInterop pcs = Current.SpatialReferenceService.QueryProjectedCoordinateSystemInfo(wkid, wkt);
 						if (pcs != null)
