@@ -45,7 +45,7 @@ namespace ArcGIS.Desktop.Mapping
           var groupId = linkChartFilterGroupIds[i];
           var linkChart = ((IInternalMap)map)?.FindLinkChart(linkChartPath);
           if (linkChart is null) continue;
-          linkChart.OnLinkChartFilterGroupsRemoved(linkChartFilterGroupIds);
+          linkChart.OnLinkChartFilterGroupsRemoved(new string[] { groupId });
         }
       });
     }
@@ -86,7 +86,7 @@ namespace ArcGIS.Desktop.Mapping
         var map = Internal.FindMap(mapPath);
         List<LinkChartFilter> updateFilters = new List<LinkChartFilter>();
         List<LinkChartFilterGroup> updateFilterGroups = new List<LinkChartFilterGroup>();
-        var linkChart = ((IInternalMap)map).FindLinkChart(linkChartPath);
+        var linkChart = ((IInternalMap)map)?.FindLinkChart(linkChartPath);
         
         // not in this map, so bail
         if (linkChart is null)
