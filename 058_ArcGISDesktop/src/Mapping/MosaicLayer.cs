@@ -393,9 +393,11 @@ namespace ArcGIS.Desktop.Mapping
             // 1) IsTimeEnabled (based on what fields are configured in the service definition)
             // 2) the CIM properties which override the time settings.
             // So we only support extent-only time (otherwise we can't set the time anywhere).
+            if (supportsTime && timeParams != null && timeParams.IsExtentOnlyTime != true)
+                supportsTime = false;
             if (supportsTime && timeParams?.IsExtentOnlyTime == true)
             {
-                // Null parameters, or parameters that are not extent-only, keep the base result.
+                // Null parameters keep the base result.
                 // For extent-only time, any offset makes it unsupported.
                 if (timeParams.TimeOffset != null)
                     supportsTime = false;
