@@ -110,9 +110,9 @@ namespace ArcGIS.Desktop.Mapping
 
         protected internal override void SyncProperty(LayerProperty prop, object value)
         {
-            // A null value is ignored, so sync can never clear the cached flag and never reaches
-            // base.
-            if (value == null)
+            // A null value for the function-raster flag is ignored, so sync can never clear the
+            // cached flag.
+            if (value == null && prop == LayerProperty.IsFunctionRasterLayer)
                 return;
 
             // This property is handled here only. It is not forwarded to base.
