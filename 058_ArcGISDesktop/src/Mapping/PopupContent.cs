@@ -455,7 +455,7 @@ namespace ArcGIS.Desktop.Mapping
 
                 //For the link chart layer, XPosition and YPosition will be NaN, but the Geometry will exist
                 //use this instead of failing out
-                if(LinkChartLayerFlag == LinkChartLayerFlag.None && LinkChartLayerFlag.HasFlag(LinkChartLayerFlag.Geometry))
+                if(LinkChartLayerFlag.HasFlag(LinkChartLayerFlag.None) && LinkChartLayerFlag.HasFlag(LinkChartLayerFlag.Geometry))
                 {
                     x = WorldClickPoint.Value.X;
                     y = WorldClickPoint.Value.Y;
@@ -647,7 +647,7 @@ namespace ArcGIS.Desktop.Mapping
                     Uri htmlFileUri = new Uri(filePath);
                     if (htmlFileUri.IsFile)
                     {
-                        File.Delete(htmlFileUri.AbsolutePath);
+                        File.Delete(htmlFileUri.LocalPath);
                     }
                 }
             }
