@@ -42,11 +42,12 @@ namespace ArcGIS.Desktop.Mapping
         // as it will not be focusable
         if (InputManager.Current.MostRecentInputDevice is KeyboardDevice)
           return;
-        // ClearFocus removes keyboard focus wherever it is, not only inside this grid. In a tree
-        // that also uses
+        // ClearFocus removes keyboard focus wherever it is, so it is called only when the focus is
+        // inside this grid. In a tree that also uses
         // ClearSelectionWhenLosingKeyboardFocusOrOnPreviewMouseLeftButtonUpBehavior, the resulting
         // null NewFocus also clears the selected layer.
-        Keyboard.ClearFocus();
+        if (((UIElement)sender).IsKeyboardFocusWithin)
+          Keyboard.ClearFocus();
       }
     }
   }
