@@ -57,9 +57,9 @@ namespace ArcGIS.Desktop.Mapping
 
         AssociatedObject.IsPopupOpen = false;
 
-        // shift pressed, move to the last element, if not go forwards
+        // shift pressed, move to the previous element, if not go forwards
         if ((Keyboard.Modifiers & ModifierKeys.Shift) == ModifierKeys.Shift)
-          parent.MoveFocus(new TraversalRequest(FocusNavigationDirection.Last));
+          parent.MoveFocus(new TraversalRequest(FocusNavigationDirection.Previous));
         else
           parent.MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
       }
