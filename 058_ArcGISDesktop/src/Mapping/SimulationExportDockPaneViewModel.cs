@@ -336,7 +336,7 @@ namespace ArcGIS.Desktop.Mapping
 				{
 					return _timeStepText;
 				}
-				return TimeStep.ToString("F3").TrimEnd('0').TrimEnd('.');
+				return TimeStep.ToString("F3").TrimEnd('0').TrimEnd(CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator.ToCharArray());
 			}
 			set
 			{
@@ -799,7 +799,17 @@ namespace ArcGIS.Desktop.Mapping
 						if (svt.Include)
 						{
 							var pathToCRFBundle = new StringBuilder();
-							BuildCRFBundlePath(svt.Name, ref pathToCRFBundle);
+
+							string exportValueTypeName = _waterDepthName;
+
+							if (svt.Name == LocalResources.SimulationRes.WaterAbsoluteHeight)
+								exportValueTypeName = _waterAbsoluteHeightName;
+							else if (svt.Name == LocalResources.SimulationRes.WaterVelocity)
+								exportValueTypeName = _waterVelocityName;
+							else if (svt.Name == LocalResources.SimulationRes.WaterSpeed)
+								exportValueTypeName = _waterSpeedName;
+
+							BuildCRFBundlePath(exportValueTypeName, ref pathToCRFBundle);
 							var crfBundlePath = pathToCRFBundle.ToString();
 
 							if (Directory.Exists(crfBundlePath))
