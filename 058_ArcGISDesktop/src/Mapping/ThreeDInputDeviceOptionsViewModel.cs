@@ -292,7 +292,7 @@ namespace ArcGIS.Desktop.Mapping
           // The condition below also requires that the ID differ from the entry's current command.
           // Syncing this ID from a newly selected entry therefore neither reconfigures the button
           // nor marks the page modified.
-          var newValue = MouseButtonFunctionOptions.Where(o => o.ID == _selectedMBFnID).SingleOrDefault();          
+          var newValue = MouseButtonFunctionOptions.Where(o => o.ID == _selectedMBFnID).FirstOrDefault();          
           // update only when the id belongs to a plugin
           if (_selectedMBtnEntry != null && newValue != null && _selectedMBtnEntry.CID != newValue.ID)
           {            
@@ -686,18 +686,21 @@ namespace ArcGIS.Desktop.Mapping
       try
       {
         var json = File.ReadAllText(file);
-        // The page is marked modified only when the device manager accepts the JSON. Read or parse
-        // exceptions end the import silently.
+        // The page is marked modified only when the device manager accepts the JSON. A read
+        // failure or a file the device manager refuses ends the import with an error message.
         if (MappingModule.Current.DeviceManager.Deserialize(json))
         {
           IsModified = true;
           MappingModule.Current.DeviceManager.IsModified = true;
           NotifyPropertyChanged("MouseButtonMapping");
         }
+        else
+          throw new InvalidDataException();
 
       }
-      catch
+      catch (Exception ex)
       {
+        ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message, ArcGIS.Desktop.Internal.Framework.FrameworkApplication.ProductID);
       }
 
     }
@@ -707,15 +710,17 @@ namespace ArcGIS.Desktop.Mapping
       try
       {
 
-        // A cancelled dialog returns an empty path. File.WriteAllText then throws, and the catch
-        // ends the export without writing.
+        // A cancelled dialog returns an empty path, which ends the export without writing.
         var file = GetFile(NavigationOptionsViewRes.ThreeDButtonMappingExport, true);
+        if (string.IsNullOrEmpty(file))
+          return;
         var json = MappingModule.Current.DeviceManager.Serialize();
         File.WriteAllText(file, json);
 
       }
-      catch
+      catch (Exception ex)
       {
+        ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message, ArcGIS.Desktop.Internal.Framework.FrameworkApplication.ProductID);
       }
     }
 
