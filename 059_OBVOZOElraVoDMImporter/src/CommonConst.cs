@@ -67,8 +67,8 @@ namespace OBVOZO.ElraVo.DMImporter
         /// JGD2000 needs only the second. JGD2011 data uses an empty string.
         /// </summary>
         public static string TRANSFORM_Tokyo = "JGD_2000_To_JGD_2011_NTv2_1 + Tokyo_To_JGD_2011_2_NTv2";
-        public static string TRANSFORM_JGD2000 = "";
-        public static string TRANSFORM_JGD2011 = "JGD_2000_To_JGD_2011_NTv2_1";
+        public static string TRANSFORM_JGD2000 = "JGD_2000_To_JGD_2011_NTv2_1";
+        public static string TRANSFORM_JGD2011 = "";
         public static string FILENAME_CHK_JIS = "文字コード.txt";
         public static string FILENAME_CHK_3D = "座標区分.txt";
         public static Dictionary<string, FCInfo> FCDefinitions = new Dictionary<string, FCInfo> { };
