@@ -521,6 +521,13 @@ internal class DM
                         return -1;
                     }
                     break;
+                case "E8":
+                    m_E8.Reset();
+                    if (ReadData(ref m_E8) == false)
+                    {
+                        return -1;
+                    }
+                    break;
                 case "G":
                     m_G.Reset();
                     if (ReadData(ref m_G) == false)
@@ -540,6 +547,7 @@ internal class DM
                     if (UtilString.ToSht(m_strLine.Substring(16, 2).Trim()) == 1)
                     {
                         m_HL.Reset();
+                        m_HG.Reset();
                         if (ReadHead(ref m_HL) == false)
                         {
                             return -1;
@@ -1589,8 +1597,8 @@ internal class DM
             // A zero or negative column or row count gives an empty or invalid array, and no value
             // lines are read.
             pData.aryZ = new double[pData.lngCntX, pData.lngCntY];
-            // Twelve 7-column values are read per line. The column advances before the read, so
-            // every line's values start at column 7, not column 0.
+            // Twelve 7-column values are read per line. The column advances after the read, so
+            // every line's values start at column 0.
             for (int i = 0; i < pData.aryZ.Length; i++)
             {
                 if (i % 12 == 0)
@@ -1601,9 +1609,9 @@ internal class DM
                         return false;
                     }
                 }
-                intPst += intLen;
                 // Values fill X fastest: with 3 columns, index 4 goes to [1,1].
                 pData.aryZ[i % pData.lngCntX, (int)(i / pData.lngCntX)] = UtilString.ToDbl(UtilString.SubStringB(m_strLine, intPst, intLen).Trim());
+                intPst += intLen;
             }
         }
         catch
@@ -1701,9 +1709,8 @@ internal class DM
             {
                 if (i % 3 == 0)
                 {
-                    // Reset reuses the same polygon object that was added to the list, so every
-                    // entry in the list shares this one instance.
-                    poly.Reset();
+                    // Each triangle gets its own polygon object, so list entries are independent.
+                    poly = new();
                 }
 
                 if (i % 4 == 0)
