@@ -258,17 +258,29 @@ namespace OBVOZO.ElraVo.DMImporter
 							{
 								await Project.Current.SetIsEditingEnabledAsync(true);
 							}
-							if (!edit.Execute())
+							try
 							{
-								throw new Exception(edit.ErrorMessage);
-							}
-							//フィーチャクラスオブジェクトをクリア
-							dicFC.Values.ToList().ForEach(fc => fc.Dispose());
+								try
+								{
+									if (!edit.Execute())
+									{
+										throw new Exception(edit.ErrorMessage);
+									}
+								}
+								finally
+								{
+									//フィーチャクラスオブジェクトをクリア
+									dicFC.Values.ToList().ForEach(fc => fc.Dispose());
+								}
 
-							await Project.Current.SaveEditsAsync();
-							if (!isEditingEnabled)
+								await Project.Current.SaveEditsAsync();
+							}
+							finally
 							{
-								await Project.Current.SetIsEditingEnabledAsync(false);
+								if (!isEditingEnabled)
+								{
+									await Project.Current.SetIsEditingEnabledAsync(false);
+								}
 							}
 						}
 					}
