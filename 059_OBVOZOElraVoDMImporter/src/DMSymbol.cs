@@ -117,7 +117,17 @@ namespace OBVOZO.ElraVo.DMImporter
                             }
                         }).Where(fc => fc != null).ToList();
 
-                        CreateLayers(fdName, fclist, map, dataStore);
+                        try
+                        {
+                            CreateLayers(fdName, fclist, map, dataStore);
+                        }
+                        finally
+                        {
+                            foreach (FeatureClass fc in fclist)
+                            {
+                                fc.Dispose();
+                            }
+                        }
                     }
 
                     if (IsCancel)
@@ -255,16 +265,17 @@ namespace OBVOZO.ElraVo.DMImporter
             foreach (FeatureClass fc in fclist)
             {
                 // Only the first row of each class that has lngScale is read. When several such
-                // classes exist, the last one read wins, and an empty class would make Current
-                // null.
+                // classes exist, the last one read wins, and an empty class is skipped.
                 if (fc.GetDefinition().FindField("lngScale") >= 0)
                 {
                     using (RowCursor cursor = fc.Search(null, true))
                     {
-                        cursor.MoveNext();
-                        using (Feature feature = (Feature)cursor.Current)
+                        if (cursor.MoveNext())
                         {
-                            lngScale = Convert.ToInt32(feature["lngScale"]);
+                            using (Feature feature = (Feature)cursor.Current)
+                            {
+                                lngScale = Convert.ToInt32(feature["lngScale"]);
+                            }
                         }
                     }
                 }
@@ -326,9 +337,12 @@ namespace OBVOZO.ElraVo.DMImporter
                             {
                                 // The alternative symbol file in the 99 subfolder is only used
                                 // when at least one row has shtFigKbn=99.
-                                if (fc.Select(new QueryFilter() { WhereClause = "shtFigKbn=99" }, SelectionType.ObjectID, SelectionOption.OnlyIDs).GetCount() > 0)
+                                using (Selection sel = fc.Select(new QueryFilter() { WhereClause = "shtFigKbn=99" }, SelectionType.ObjectID, SelectionOption.OnlyIDs))
                                 {
-                                    lyrfile = lyrfile2;
+                                    if (sel.GetCount() > 0)
+                                    {
+                                        lyrfile = lyrfile2;
+                                    }
                                 }
                             }
                         }
@@ -362,7 +376,7 @@ namespace OBVOZO.ElraVo.DMImporter
                     // DISTINCT CODE is sent as the subfields. The returned field may be named CODE
                     // or "DISTINCT CODE", depending on the workspace, so both names are tried
                     // below.
-                    QueryDef qd = new() { Tables = fcname, SubFields = "DISTINCT CODE" };
+                    QueryDef qd = new() { Tables = fc.GetName(), SubFields = "DISTINCT CODE" };
                     try
                     {
                         using (RowCursor rc = gdb.Evaluate(qd, false))
