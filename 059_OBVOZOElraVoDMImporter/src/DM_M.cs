@@ -111,6 +111,7 @@ namespace OBVOZO.ElraVo.DMImporter
       this.shtPhEnd3 = 0;
       // pPoly is cleared in place rather than replaced, so outside references to it stay valid.
       this.pPoly.Reset();
+      this.pPnt.Reset();
       return true;
     }
   }
