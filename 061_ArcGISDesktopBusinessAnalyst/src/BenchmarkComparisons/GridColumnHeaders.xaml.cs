@@ -45,7 +45,10 @@ namespace ArcGIS.Desktop.BusinessAnalyst.BenchmarkComparisons
       if (cellType == GridCellType.TopLeft) return _topLeftHeaderTemplate;
       if (cellType == GridCellType.ColumnHeader) return _columnHeaderTemplate;
 
-      if (cellType == GridCellType.Cell) return _cellTemplate;
+      if (cellType == GridCellType.Cell)
+        return (Grid.Columns.Any() ? Grid.Columns[range?.Column ?? 0]?.Index : 0) == 0
+          ? _cellTemplateFirstColumn
+          : _cellTemplate;
 
       return base.GetCellContentType(cellType, range);
     }
@@ -153,9 +156,11 @@ namespace ArcGIS.Desktop.BusinessAnalyst.BenchmarkComparisons
 
       // The row-header width is sized to the widest number, the total row count, measured in Segoe
       // UI 11 plus 5 pixels; with 250 rows it fits the text "250".
-      using var graphics = System.Drawing.Graphics.FromImage(new System.Drawing.Bitmap(1, 1));
-      var textsize = graphics.MeasureString(Grid.Rows.Count.ToString(),
-        new System.Drawing.Font(new System.Drawing.FontFamily("Segoe UI"), 11));
+      using var bitmap = new System.Drawing.Bitmap(1, 1);
+      using var graphics = System.Drawing.Graphics.FromImage(bitmap);
+      using var fontFamily = new System.Drawing.FontFamily("Segoe UI");
+      using var font = new System.Drawing.Font(fontFamily, 11);
+      var textsize = graphics.MeasureString(Grid.Rows.Count.ToString(), font);
 
       // This runs for every row header prepared, so the width follows the current row count.
       Grid.RowHeaders.Columns[0].Width = new GridLength(textsize.Width + 5);
