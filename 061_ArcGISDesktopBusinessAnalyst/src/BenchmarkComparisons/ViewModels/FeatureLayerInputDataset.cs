@@ -128,6 +128,11 @@ namespace ArcGIS.Desktop.BusinessAnalyst.BenchmarkComparisons.ViewModels
         {
             return await QueuedTask.Run(() =>
             {
+                if (_featureLayer == null || _featureLayer.GetFeatureClass() == null)
+                {
+                    return null;
+                }
+
                 //In ArcGIS Pro when an SDE table is read, it returns a fully qualified
                 //name (Ex: "database.owner.TEST"), but we need
                 //the name after the last decimal. We check if the source table is an
