@@ -1,6 +1,7 @@
 using ArcGIS.Desktop.Core.Events;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Mapping;
 using System;
@@ -57,7 +58,8 @@ namespace ArcGIS.Desktop.BusinessAnalyst.BenchmarkComparisons.ViewModels {
 
 				ViewModel ??= await PropertiesViewModel.CreateAsync();
 				await ViewModel.UpdateAsync(selectedFeatureLayer);
-			} catch(Exception) {
+			} catch(Exception ex) {
+				MessageBox.Show(ex.Message);
 			}
 		}
 	}
