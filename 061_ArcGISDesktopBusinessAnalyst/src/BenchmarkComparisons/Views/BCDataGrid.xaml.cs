@@ -61,7 +61,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.BenchmarkComparisons.Views
         public static bool IsStdDevRow(this DataRowView view)
         {
             // Compares the raw cell text with the localized standard deviation label.
-            return view.Row["OBJECTID"].ToString() != BenchmarkComparisonsRes.BenchmarkStatisticsStandardDeviation;
+            return view.Row["OBJECTID"].ToString() == BenchmarkComparisonsRes.BenchmarkStatisticsStandardDeviation;
         }
 
     }
