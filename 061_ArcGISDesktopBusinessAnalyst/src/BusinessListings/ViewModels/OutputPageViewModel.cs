@@ -121,6 +121,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.BusinessListings.ViewModels
         private string ValidateOutputFilePath()
         {
             string errorMessage;
+            ShowAlreadyExistsWarning = false;
             // The format check runs first, so an invalid name reports the filename error even when
             // it is also empty.
             if (!ValidationTools.ValidateFCPath(DatabaseSupportService, PageModel.OutputFilePath,
