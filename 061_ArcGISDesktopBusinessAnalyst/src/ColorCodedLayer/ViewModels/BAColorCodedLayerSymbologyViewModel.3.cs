@@ -18,16 +18,23 @@ namespace ArcGIS.Desktop.BusinessAnalyst.ColorCodedLayer.ViewModels
 	using DataSourceType = ArcGIS.Desktop.BusinessAnalyst.DataCollection.DataSource.DataSourceType;
 	internal partial class BAColorCodedLayerSymbologyViewModel : DefaultViewModelBase, IResultsPaneSync
 	{
+		private int _onlineUpdateDepth;
+
 		internal async Task UpdateSymbologyControlAsync()
 		{
+			bool pausedTracking = false;
 			try
 			{
 				if (_dataSourceSettings?.SourceType == DataSourceType.Online)
 				{
 					Calculating = true;
+					pausedTracking = true;
 					// Online sources pause map-contents selection tracking while recalculating;
 					// the finally block re-subscribes and clears Calculating.
-					TOCSelectionChangedEvent.Unsubscribe(OnTocSelectionChanged);
+					if (_onlineUpdateDepth++ == 0)
+					{
+						TOCSelectionChangedEvent.Unsubscribe(OnTocSelectionChanged);
+					}
 				}
 				// Serializes overlapping refreshes so two runs never rebuild breaks or ramp colors
 				// at once.
@@ -112,8 +119,8 @@ namespace ArcGIS.Desktop.BusinessAnalyst.ColorCodedLayer.ViewModels
 			}
 			finally
 			{
-				// Same condition as on entry, so tracking is only restored where it was paused.
-				if (_dataSourceSettings.SourceType == DataSourceType.Online)
+				// Tracking is only restored where it was paused, once the last overlapping run ends.
+				if (pausedTracking && --_onlineUpdateDepth == 0)
 				{
 					TOCSelectionChangedEvent.Subscribe(OnTocSelectionChanged);
 					Calculating = false;
