@@ -92,7 +92,16 @@ namespace ArcGIS.Desktop.BusinessAnalyst.ColorCodedLayer.ViewModels
 		/// </summary>
 		public void Clear()
 		{
+			if (_selectedLayer != null)
+			{
+				((PropertyChangedBase)_selectedLayer).PropertyChanged -= OnSelectedLayerPropertyChanged;
+			}
 			_selectedLayer = null;
+		}
+
+		private void OnSelectedLayerPropertyChanged(object o, PropertyChangedEventArgs e)
+		{
+			this.LayerPropertyChanged?.Invoke(o, e);
 		}
 
 		private bool UpdateSelectedLayer()
@@ -106,11 +115,12 @@ namespace ArcGIS.Desktop.BusinessAnalyst.ColorCodedLayer.ViewModels
 			}
 			if (layer != null)
 			{
-				_selectedLayer = layer as GroupLayer;
-				((PropertyChangedBase)_selectedLayer).PropertyChanged += delegate(object o, PropertyChangedEventArgs e)
+				if (_selectedLayer != null)
 				{
-					this.LayerPropertyChanged?.Invoke(o, e);
-				};
+					((PropertyChangedBase)_selectedLayer).PropertyChanged -= OnSelectedLayerPropertyChanged;
+				}
+				_selectedLayer = layer as GroupLayer;
+				((PropertyChangedBase)_selectedLayer).PropertyChanged += OnSelectedLayerPropertyChanged;
 			}
 			return layer != null;
 		}
