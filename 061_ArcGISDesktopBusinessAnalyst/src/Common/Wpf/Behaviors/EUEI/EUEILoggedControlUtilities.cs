@@ -39,7 +39,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.Common.Wpf.Behaviors.EUEI
         string tempEnvironment = temp.Result;
 
         // Get the environment from a datasourceinfo if it doesn't exist.
-        if (string.IsNullOrEmpty(tempEnvironment))
+        if (string.IsNullOrEmpty(tempEnvironment) && BAServicesManager.Instance.DataSourceService != null)
         {
           ServiceContracts.DataSourceInfo info = BAServicesManager.Instance.DataSourceService.GetDataSource(tempEnvironment);
           tempEnvironment = BAServicesManager.Instance.DataSourceService.SerializeDataSource(info);
