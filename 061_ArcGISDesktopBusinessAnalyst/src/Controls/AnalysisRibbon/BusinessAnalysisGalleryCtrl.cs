@@ -350,11 +350,12 @@ namespace ArcGIS.Desktop.BusinessAnalyst.Controls.AnalysisRibbon
         return this._openDataSourceSetupCommand ?? (this._openDataSourceSetupCommand = new RelayCommand((Func<Task>) (async () =>
         {
           // Blocks a second country switcher from opening while one is already open. The flag is
-          // reset only on the normal path at the end, so an exception from an earlier await leaves
-          // it set and further clicks return here.
+          // reset in the finally block at the end, whether or not an exception occurs.
           if (this._isOpenCountrySwitcher)
             return;
           this._isOpenCountrySwitcher = true;
+          try
+          {
           this.ClosePopup();
           // With no current data source, default DataSourceInfo is serialized and compared
           // instead.
@@ -389,13 +390,18 @@ namespace ArcGIS.Desktop.BusinessAnalyst.Controls.AnalysisRibbon
                   // Published after the environment is set, so subscribers read the new value.
                   BADataSourceChangedEvent.Publish(new BADataSourceChangedEventArgs(newSettings));
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                  ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message);
                 }
               }
             }
           }
-          this._isOpenCountrySwitcher = false;
+          }
+          finally
+          {
+            this._isOpenCountrySwitcher = false;
+          }
         }), true));
       }
     }
@@ -604,7 +610,8 @@ namespace ArcGIS.Desktop.BusinessAnalyst.Controls.AnalysisRibbon
         string name3 = "BusinessAnalystDropDownGroups";
         // The list always holds five items, so Aggregate never runs on an empty sequence.
         string AppName = values.Aggregate<string>((Func<string, string, string>) ((x, y) => x + ";" + y));
-                userKey.SetValue(name3, AppName);
+                using (userKey)
+                  userKey.SetValue(name3, AppName);
       }
       catch
       {
