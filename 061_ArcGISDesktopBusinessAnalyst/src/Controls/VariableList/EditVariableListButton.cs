@@ -12,7 +12,7 @@ using ArcGIS.Desktop.Core.Events;
 namespace ArcGIS.Desktop.BusinessAnalyst.Controls.VariableList
 {
 	/// <summary>
-	/// Context-menu button that opens the selected variable list in the editor, read-only.
+	/// Context-menu button that opens the selected variable list in the editor for editing.
 	/// </summary>
 	internal class EditVariableListButton : Button
 	{
@@ -28,7 +28,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.Controls.VariableList
 				if (item.IsInvalid)
 					return;
 
-				BusinessAnalyst.VariableList.VariableListApi.VariableListEditor_ShowDialog(item.Path, readOnly: true);
+				BusinessAnalyst.VariableList.VariableListApi.VariableListEditor_ShowDialog(item.Path, readOnly: false);
 			}
 		}
 
