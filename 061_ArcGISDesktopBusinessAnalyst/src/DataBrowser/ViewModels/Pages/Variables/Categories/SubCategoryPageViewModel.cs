@@ -51,14 +51,14 @@ namespace ArcGIS.Desktop.BusinessAnalyst.DataBrowser.ViewModels.Pages.Variables.
 
         public IDataCollectionHeader Model { get; }
 
-        protected override Task<System.Collections.Generic.IEnumerable<IGroupVariableViewModel>> GetGroupVariablesAsync()
+        protected override async Task<System.Collections.Generic.IEnumerable<IGroupVariableViewModel>> GetGroupVariablesAsync()
         {
             try
             {
                 // Variables are grouped by category alias, and a group with a null or empty alias
                 // takes this subcategory's alias. For example, aliases "A", "A" and "" give two
                 // groups, "A" and Model.Alias.
-                return Task.Run<System.Collections.Generic.IEnumerable<IGroupVariableViewModel>>(async () => (await (await RootViewModel.RootModel.ValueAsync).DataProvider.GetDataCollectionAsync(Model.DataCollectionID)).Variables.ToArray().GroupBy(variable => variable.Category.Alias).ToArray().Select(group => new GroupVariableViewModel(RootViewModel, !string.IsNullOrEmpty(group.Key) ? group.Key : Model.Alias, RootViewModel.VariablesManager.GetVariableViewModels(group))).ToArray());
+                return await Task.Run<System.Collections.Generic.IEnumerable<IGroupVariableViewModel>>(async () => (await (await RootViewModel.RootModel.ValueAsync).DataProvider.GetDataCollectionAsync(Model.DataCollectionID)).Variables.ToArray().GroupBy(variable => variable.Category.Alias).ToArray().Select(group => new GroupVariableViewModel(RootViewModel, !string.IsNullOrEmpty(group.Key) ? group.Key : Model.Alias, RootViewModel.VariablesManager.GetVariableViewModels(group))).ToArray());
             }
             catch (COMException ex)
             {
