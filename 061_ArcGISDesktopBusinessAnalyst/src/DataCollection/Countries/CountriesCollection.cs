@@ -41,7 +41,8 @@ namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection.Countries
 
       //initializing alpha filters
       this.EnumerableFilters = _variables.Select(variable => new { variable, character = variable.Alias.Substring(0, 1) })
-        .Select(a => new Common.EnumerableFilter(a.character, a.character, new[] { a.character }))
+        .GroupBy(a => a.character)
+        .Select(g => new Common.EnumerableFilter(g.Key, g.Key, new[] { g.Key }))
         .ToList<IEnumerableFilter>();
     }
 
