@@ -252,7 +252,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.EvaluateSite.ViewModels
                     // loading.
                     PointsUnits = ImpedanceUnit.GetUnitsByType(ImpedanceUnitType.Distance);
                     SelectedDistanceUnit = ImpedanceUnit.GetDefaultUnitByType(ImpedanceUnitType.Distance);
-                    IsValid = true;
+                    CheckValidity();
                 }
 
                 DriveTimeChecked = _selectedGPToolMenuItem.ItemType ==
@@ -369,7 +369,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.EvaluateSite.ViewModels
         private async void SetTravelModeParameters()
         {
             IsLoading = true;
-            IsValid = true;
+            CheckValidity();
 
             try
             {
