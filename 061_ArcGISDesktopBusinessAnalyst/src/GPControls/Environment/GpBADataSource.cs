@@ -66,9 +66,16 @@ namespace ArcGIS.Desktop.BusinessAnalyst.GPControls.Environment
 
 		private async Task update_async()
 		{
-			DataSourceInfo dataSourceInfo = await DeserializeDataSourceInfoAsync(getValueRaw());
+			try
+			{
+				DataSourceInfo dataSourceInfo = await DeserializeDataSourceInfoAsync(getValueRaw());
 
-			GpBADataSourceValue = new GpBADataSourceValue(dataSourceInfo);
+				GpBADataSourceValue = new GpBADataSourceValue(dataSourceInfo);
+			}
+			catch (Exception)
+			{
+				GpBADataSourceValue = new GpBADataSourceValue(getValueRaw());
+			}
 			notify(() => GpBADataSourceValue);
 		}		
 		#endregion
@@ -84,29 +91,34 @@ namespace ArcGIS.Desktop.BusinessAnalyst.GPControls.Environment
 		private async Task ShowCountrySwitcherAsync()
 		{
 			// Guards against a second click opening another switcher while the first is still
-			// awaiting; the flag is only cleared on the normal path, so an exception leaves it
-			// set.
+			// awaiting; the flag is cleared however the method exits.
 			if (_isSwitcherOpen) return;
 			_isSwitcherOpen = true;
 
-			// Seeds the switcher with the source currently stored in the environment value, not
-			// the displayed one.
-			IDataSourceSettings settings = CountrySwitcherSettings.Create(await DeserializeDataSourceInfoAsync(getValueRaw()));
-			settings = await CountrySwitcherApi.ShowCountrySwitcherAsync(settings);
-			// A null result means the user cancelled; the stored value and subscribers are left
-			// untouched.
-			if (settings != null)
+			try
 			{
-				DataSourceInfo? info = DataSourceSettingsTools.GetInfoFromSettings(settings);
-				if (info.HasValue)
+				// Seeds the switcher with the source currently stored in the environment value, not
+				// the displayed one.
+				IDataSourceSettings settings = CountrySwitcherSettings.Create(await DeserializeDataSourceInfoAsync(getValueRaw()));
+				settings = await CountrySwitcherApi.ShowCountrySwitcherAsync(settings);
+				// A null result means the user cancelled; the stored value and subscribers are left
+				// untouched.
+				if (settings != null)
 				{
-					// Setting Value before publishing means listeners see the new environment
-					// string already in place.
-					Value = await SerializeDataSourceInfoAsync(info.Value);
-					BADataSourceChangedEvent.Publish(new BADataSourceChangedEventArgs(settings));
+					DataSourceInfo? info = DataSourceSettingsTools.GetInfoFromSettings(settings);
+					if (info.HasValue)
+					{
+						// Setting Value before publishing means listeners see the new environment
+						// string already in place.
+						Value = await SerializeDataSourceInfoAsync(info.Value);
+						BADataSourceChangedEvent.Publish(new BADataSourceChangedEventArgs(settings));
+					}
 				}
 			}
-			_isSwitcherOpen = false;
+			finally
+			{
+				_isSwitcherOpen = false;
+			}
 		}
 
 		#endregion
