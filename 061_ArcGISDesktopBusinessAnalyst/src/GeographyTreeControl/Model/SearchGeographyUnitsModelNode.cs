@@ -44,7 +44,7 @@ internal class SearchGeographyUnitsModelNode : GeographyUnitsModelNode
         return EnumerableTools.MakeSequence(branches.Count, index => branches.GetUnit(index), null)
                               .Select(geographyUnit =>
                                               GeographyUnitsTreeModelFactory.CreateGeographyUnitsModel(Branch,
-                                                                                                       (Branch?.Levels).Length +
+                                                                                                       (Branch?.Levels?.Length ?? 0) +
                                                                                                        1, geographyUnit));
         }
     }
