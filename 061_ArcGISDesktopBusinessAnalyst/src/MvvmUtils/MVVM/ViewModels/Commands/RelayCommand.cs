@@ -843,6 +843,8 @@ namespace ArcGIS.Desktop.BusinessAnalyst.MvvmUtils.MVVM.ViewModels.Commands
 				}
 				catch (Exception e)
 				{
+					_isExecuteAfterCheckRequested = false;
+					_executeAfterCheckParameter = null;
 				}
 				finally
 				{
@@ -1119,7 +1121,8 @@ namespace ArcGIS.Desktop.BusinessAnalyst.MvvmUtils.MVVM.ViewModels.Commands
 		private class AsyncCancellable : Async, IAsyncCancellableCommand
 		{
 			private readonly Func<CancellationToken, Task> _executeFunc;
-			private readonly CancellationTokenSource _cancellationTokenSource;
+			private CancellationTokenSource _cancellationTokenSource;
+			private readonly TimeSpan _timeout;
 
 			private IAsyncCommand _cancelCommand;
 
@@ -1189,10 +1192,11 @@ namespace ArcGIS.Desktop.BusinessAnalyst.MvvmUtils.MVVM.ViewModels.Commands
 				_executeFunc = executeFunc;
 
 				// A default (zero) timeout creates a source without a timer. Any other value
-				// starts the timer here, so the token cancels that long after the command is
-				// constructed, whether or not it is running. For example, a 30-second timeout
-				// cancels the token 30 seconds after creation.
-				_cancellationTokenSource = timeout == default ? new CancellationTokenSource() : new CancellationTokenSource(timeout);
+				// starts the timer when each execution begins, so the token cancels that long
+				// after the run starts. For example, a 30-second timeout cancels the token 30
+				// seconds after the run begins.
+				_timeout = timeout;
+				_cancellationTokenSource = new CancellationTokenSource();
 			}
 
 			public AsyncCancellable(Func<CancellationToken, Task> executeFunc, Expression<Func<bool>> canExecuteExpression, bool isAlreadyComplete, TimeSpan timeout)
@@ -1201,7 +1205,8 @@ namespace ArcGIS.Desktop.BusinessAnalyst.MvvmUtils.MVVM.ViewModels.Commands
 				_executeFunc = executeFunc;
 
 				// Same timeout rule as the other constructor.
-				_cancellationTokenSource = timeout == default ? new CancellationTokenSource() : new CancellationTokenSource(timeout);
+				_timeout = timeout;
+				_cancellationTokenSource = new CancellationTokenSource();
 			}
 
 			/// <inheritdoc/>
@@ -1302,14 +1307,14 @@ namespace ArcGIS.Desktop.BusinessAnalyst.MvvmUtils.MVVM.ViewModels.Commands
 				get
 				{
 					// Created on first access and cached. It is enabled only while this command is
-					// idle and no cancellation is pending. The command parameter is converted with
+					// running and no cancellation is pending. The command parameter is converted with
 					// TimeSpan.Parse on its string form, so "00:00:05" gives five seconds. A null
 					// parameter or text that does not parse makes the cancel command fail, with
 					// the exception recorded on that cancel command.
 					return _cancelCommand ??=
 						CreateObserving<TimeSpan>(
 							async timeout => await TryCancelAsync(timeout),
-							() => !IsExecuting && !IsBeingCanceled,
+							() => IsExecuting && !IsBeingCanceled,
 							parameter => TimeSpan.Parse(parameter.ToString()));
 				}
 			}
@@ -1346,7 +1351,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.MvvmUtils.MVVM.ViewModels.Commands
 
 			protected override Task OnExecute(object? parameter)
 			{
-				// The token lets executeFunc observe Cancel and the constructor timeout.
+				// The token lets executeFunc observe Cancel and the run's timeout.
 				return _executeFunc.Invoke(CancellationToken);
 			}
 
@@ -1354,6 +1359,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.MvvmUtils.MVVM.ViewModels.Commands
 			{
 				// The failure exception is stored before the result is reported, so CancelAsync's
 				// catch sees IsFailed and attaches LastFailureException as the inner exception.
+				IsBeingCanceled = false;
 				base.OnFailed(failureException);
 
 				SetCancellationResult(CancellationResult.NotCanceledButFailed);
@@ -1371,6 +1377,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.MvvmUtils.MVVM.ViewModels.Commands
 				LastFailureException = null;
 				// WasCanceled describes only the latest run, so it is reset at each start.
 				WasCanceled = false;
+				_cancellationTokenSource = _timeout == default ? new CancellationTokenSource() : new CancellationTokenSource(_timeout);
 
 				OnCanExecuteChanged();
 
