@@ -117,16 +117,15 @@ namespace ArcGIS.Desktop.BusinessAnalyst.ReportEditor
 
                     UpdateBasemaps(xmlDoc, root);
 
-                    // The XML is written to a string and then to UTF-8 bytes, so the result is
+                    // The XML is written out as UTF-8 bytes, so the result is
                     // text rather than the original file bytes.
-                    using (StringWriter sw = new StringWriter())
-                    using (XmlWriter xw = XmlWriter.Create(sw))
+                    using (MemoryStream ms = new MemoryStream())
+                    using (XmlWriter xw = XmlWriter.Create(ms, new XmlWriterSettings { Encoding = new UTF8Encoding(false) }))
                     {
                         xmlDoc.WriteTo(xw);
                         xw.Flush();
 
-                        var metadataResource = sw.GetStringBuilder().ToString();
-                        bytes = System.Text.Encoding.UTF8.GetBytes(metadataResource);
+                        bytes = ms.ToArray();
                     }
                 }
                 else
