@@ -170,7 +170,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.ReportPlayer.Configuration
             // country IDs in CreateDefaultSettings.
             yield return System.Globalization.RegionInfo.CurrentRegion.TwoLetterISORegionName.ToUpperInvariant();
             yield return @"US";
-            yield return @"Canada";
+            yield return @"CA";
         }
 
         internal static IReadOnlyList<ICountry> GetCountries()
@@ -198,7 +198,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.ReportPlayer.Configuration
 
                     // Candidates are tried in the order GetDefaultCountryIds yields them, so an
                     // online environment country wins over the current region, then "US", then
-                    // "Canada". If none matches an available country ID, the first country in the
+                    // "CA". If none matches an available country ID, the first country in the
                     // list is used, which throws if the list is empty.
                     var c = GetDefaultCountryIds().SelectMany(countryId => countries,
                             (countryId, country) => new { countryId, country })
