@@ -64,10 +64,10 @@ namespace ArcGIS.Desktop.BusinessAnalyst.ReportPlayer.Configuration
                         var rootObject = JsonTools.Deserialize<RootObject>(await response.Content.ReadAsStringAsync().ConfigureAwait(false));
 
 
-                        // A response without results returns an empty list that is not cached and
-                        // has no straight-line entry.
+                        // A response without results returns a list holding only straight line,
+                        // which is not cached.
                         if (rootObject.results == null)
-                            return new TravelModesInfo(new List<TravelMode>(), string.Empty);
+                            return new TravelModesInfo(new List<TravelMode> { TravelMode.StraightLine }, string.Empty);
 
                         defaultTravelMode = rootObject.results.FirstOrDefault(x => string.Equals(x.paramName, "defaultTravelMode", StringComparison.InvariantCulture)).value as string;
                         dynamic supportedModes = rootObject.results.FirstOrDefault(x => string.Equals(x.paramName, "supportedTravelModes", StringComparison.InvariantCulture));
