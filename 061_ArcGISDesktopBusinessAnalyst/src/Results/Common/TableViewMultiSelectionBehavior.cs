@@ -92,7 +92,8 @@ namespace ArcGIS.Desktop.BusinessAnalyst.Results.Common
           foreach (var item in e.OldItems)
           {
             var index = FindDataRowIndex(AssociatedObject.SelectedItems, item as DataRowView);
-            AssociatedObject.SelectedItems.RemoveAt(index);
+            if (index >= 0)
+              AssociatedObject.SelectedItems.RemoveAt(index);
           }
         }
 
