@@ -230,10 +230,10 @@ namespace ArcGIS.Desktop.BusinessAnalyst.StatisticalDataCollection.Common
     /// <returns>list of SDCX</returns>
     public static IDictionary<string, SDCX> GetSdcxCollections(Project project)
     {
-      // Distinct is case-sensitive while the dictionary is not, so two paths differing only in
-      // case would throw on a duplicate key.
+      // Distinct uses the same case-insensitive comparison as the dictionary, so paths differing
+      // only in case are loaded once.
       return GetSDCXPaths(project)
-        .Distinct() // filter items with the same path
+        .Distinct(StringComparer.OrdinalIgnoreCase) // filter items with the same path
         .Select(path => GetSDCX(path))
         .Where(x => x != null)
         .ToDictionary(x => x.SDCXPath, StringComparer.OrdinalIgnoreCase);
