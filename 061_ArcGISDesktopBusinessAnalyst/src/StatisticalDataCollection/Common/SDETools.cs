@@ -46,9 +46,9 @@ namespace ArcGIS.Desktop.BusinessAnalyst.StatisticalDataCollection.Common
 
       foreach (string keyValuePairString in keyValuePair)
       {
-        string[] keyValue = keyValuePairString.Split('=');
-        // A piece without '=' is skipped, and so is a value that itself contains '=', because that
-        // splits into three or more parts.
+        string[] keyValue = keyValuePairString.Split(new char[] { '=' }, 2);
+        // A piece without '=' is skipped; a value that itself contains '=' is kept whole, since
+        // only the first '=' separates key from value.
         if (keyValue != null && keyValue.Length == 2)
         {
           // A duplicate key keeps its last value.
