@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.StatisticalDataCollection.Views
 	{
 		public static readonly DependencyProperty UseArrowNavigationProperty =
 			DependencyProperty.RegisterAttached(
-				"GetUseArrowNavigation",
+				"UseArrowNavigation",
 				typeof(bool),
 				typeof(ArrowNavigationBehavior),
 				new PropertyMetadata(false, OnUseArrowNavigationChanged));
