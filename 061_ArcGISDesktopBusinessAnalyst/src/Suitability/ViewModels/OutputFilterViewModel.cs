@@ -118,7 +118,9 @@ namespace ArcGIS.Desktop.BusinessAnalyst.Suitability.ViewModels
 			// model.
 			IsSuspended = true;
 
-			// Max is set before Min so Min is clamped against the new Max.
+			// Min is reset first so Max is not clamped against the old Min; Max is set before
+			// Min so Min is clamped against the new Max.
+			ScoreMin = ScoreTotalMin;
 			ScoreMax = finalScoreRange.Max;
 			ScoreMin = finalScoreRange.Min;
 
