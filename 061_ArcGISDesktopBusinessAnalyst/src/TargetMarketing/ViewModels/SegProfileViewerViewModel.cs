@@ -272,10 +272,10 @@ namespace ArcGIS.Desktop.BusinessAnalyst.TargetMarketing.ViewModels
                     IGPResult gpResult = await Geoprocessing.ExecuteToolAsync(@"ExportSegmentationProfile", Geoprocessing.MakeValueArray(arguments.ToArray()), nameValuePairs, cps.Progressor,
                       GPExecuteToolFlags.Default | GPExecuteToolFlags.AddToHistory);
 
-                    // A failed tool run returns without saving edits. The user is shown no error
-                    // here.
+                    // A failed tool run shows the tool messages and returns without saving edits.
                     if (gpResult.ErrorCode != 0)
                     {
+                        Geoprocessing.ShowMessageBox(gpResult.Messages, LocalResources.TargetMarketing.TargetMarketingRes.SegProfileViewer_ExportCaption, GPMessageBoxStyle.Error);
                         return;
                     }
                     // By default we are going to write to the default gdb so we can just save edits even if the table is external.
@@ -295,7 +295,10 @@ namespace ArcGIS.Desktop.BusinessAnalyst.TargetMarketing.ViewModels
             // the geodatabase treats table names.
             using (ArcGIS.Core.Data.Geodatabase gdb = new ArcGIS.Core.Data.Geodatabase(new FileGeodatabaseConnectionPath(new Uri(gdbPath))))
             {
-              nameExists = gdb.GetDefinitions<TableDefinition>().Any(x => x.GetName().Equals(outputTableName, StringComparison.OrdinalIgnoreCase));
+              var definitions = gdb.GetDefinitions<TableDefinition>();
+              nameExists = definitions.Any(x => x.GetName().Equals(outputTableName, StringComparison.OrdinalIgnoreCase));
+              foreach (var definition in definitions)
+                definition.Dispose();
             }
           });
 
