@@ -57,7 +57,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.ViewModels.VariablesEditor.Variable.Bas
             {
                 // With aliases, the field value is turned back into the alias key by comparing
                 // strings, and null is returned if no alias matches.
-                return _aliases.FirstOrDefault(k => k.Value.ToString().Equals(PropertyValueToValue(valueProperty))).Key;
+                return _aliases.FirstOrDefault(k => k.Value.ToString().Equals(valueProperty?.ToString())).Key;
             }
             return PropertyValueToValue(valueProperty);
         }
