@@ -46,6 +46,10 @@ namespace ArcGIS.Desktop.BusinessAnalyst.ViewModels.VariablesEditor.Variable
         protected override TEnum ValueToPropertyValue(string field)
         { 
             TEnum value;
+            if (_aliases == null)
+            {
+                return (TEnum)Enum.Parse(typeof(TEnum), field);
+            }
             // First tries the string as an alias key, then as the enum name, so "Sum" is matched
             // both by its alias and by its own name; no match at all throws.
             if (!_aliases.TryGetValue(field, out value))
