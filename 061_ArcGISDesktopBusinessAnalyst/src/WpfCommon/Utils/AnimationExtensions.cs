@@ -98,6 +98,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.WpfCommon.Utils
 			// a.B and the path is "C".
 			Storyboard.SetTarget(timeline, CompiledCache[memberExpression.Expression]());
 			Storyboard.SetTargetProperty(timeline, new PropertyPath(memberExpression.Member.Name));
+			CompiledCache.Remove(memberExpression.Expression);
 
 			return timeline;
 		}
@@ -243,6 +244,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.WpfCommon.Utils
 					Expression.Lambda<Func<DependencyObject>>(memberExpression.Expression).Compile());
 			}
 			DependencyObject target = CompiledCache[memberExpression.Expression]();
+			CompiledCache.Remove(memberExpression.Expression);
 
 			Storyboard.SetTarget(animation, target);
 			Storyboard.SetTargetProperty(animation, new PropertyPath(memberExpression.Member.Name));
@@ -282,8 +284,8 @@ namespace ArcGIS.Desktop.BusinessAnalyst.WpfCommon.Utils
 		/// </summary>
 		public static Storyboard FadeOut(this Storyboard storyboard, UIElement element, TimeSpan duration, IEasingFunction easingFunction = null, TimeSpan? beginTime = null, FillBehavior fillBehavior = FillBehavior.HoldEnd)
 		{
-			// The Hidden key frame uses the fade duration, so without a beginTime the element is
-			// hidden only once opacity reaches 0. For example, with 0.5 s the opacity falls from 1
+			// The Hidden key frame falls at the end of the fade, so the element is hidden only
+			// once opacity reaches 0. For example, with 0.5 s the opacity falls from 1
 			// to 0 and the element is hidden at 0.5 s.
 			return storyboard.Animate(
 				() => element.Opacity,
@@ -297,7 +299,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.WpfCommon.Utils
 				Visibility.Hidden,
 				duration,
 				null,
-				beginTime,
+				beginTime + duration,
 				fillBehavior);
 		}
 
