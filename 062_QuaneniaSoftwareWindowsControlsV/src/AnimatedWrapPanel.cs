@@ -23,13 +23,13 @@ namespace QuaneniaSoftware.Windows.Controls.Views {
         /// <summary>Identifies the ItemHeight dependency property.</summary>
         public static readonly DependencyProperty ItemHeightProperty =
             DependencyProperty.Register("ItemHeight", typeof(double), typeof(AnimatedWrapPanel),
-            new FrameworkPropertyMetadata(double.NaN),
+            new FrameworkPropertyMetadata(double.NaN, FrameworkPropertyMetadataOptions.AffectsMeasure | FrameworkPropertyMetadataOptions.AffectsArrange),
             ValidationHelper.ValidateDoubleIsPositiveOrNaN);
 
         /// <summary>Identifies the ItemWidth dependency property.</summary>
         public static readonly DependencyProperty ItemWidthProperty =
             DependencyProperty.Register("ItemWidth", typeof(double), typeof(AnimatedWrapPanel),
-            new FrameworkPropertyMetadata(double.NaN),
+            new FrameworkPropertyMetadata(double.NaN, FrameworkPropertyMetadataOptions.AffectsMeasure | FrameworkPropertyMetadataOptions.AffectsArrange),
             ValidationHelper.ValidateDoubleIsPositiveOrNaN);
 
         /// <summary>Identifies the Orientation dependency property.</summary>
