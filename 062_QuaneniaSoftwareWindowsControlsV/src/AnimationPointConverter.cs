@@ -85,7 +85,7 @@ namespace QuaneniaSoftware.Windows.Controls.Views
 						}
 						if (!found) {
 							Double parsedValue;
-							if (Double.TryParse(text, out parsedValue)) x = y = parsedValue;
+							if (Double.TryParse(text, NumberStyles.Float | NumberStyles.AllowThousands, culture, out parsedValue)) x = y = parsedValue;
 						}
 					}
 					else {
@@ -115,7 +115,7 @@ namespace QuaneniaSoftware.Windows.Controls.Views
 							
 							if (!found) {
 								Double parsedValue;
-								if (Double.TryParse(text, out parsedValue)) x = parsedValue;
+								if (Double.TryParse(text, NumberStyles.Float | NumberStyles.AllowThousands, culture, out parsedValue)) x = parsedValue;
 							}
 						}
 						
@@ -144,7 +144,7 @@ namespace QuaneniaSoftware.Windows.Controls.Views
 
 							if (!found) {
 								Double parsedValue;
-								if (Double.TryParse(text, out parsedValue)) y = parsedValue;
+								if (Double.TryParse(text, NumberStyles.Float | NumberStyles.AllowThousands, culture, out parsedValue)) y = parsedValue;
 							}
 						}
 					}
