@@ -298,9 +298,12 @@ namespace QuaneniaSoftware.Windows.Controls.Views {
 			if (canceled) {
 				if (this.flipData != null) {
 					AnimationState = BookAnimationState.Canceling;
+					BookPageFlipData cancelingFlipData = this.flipData;
 					// The completion callback runs after the storyboard finishes, so
 					// AnimationState stays Canceling while the page settles.
 					UpdateMousePosition(this.flipData.NearestEdgePoint, () => {
+						if (this.flipData != cancelingFlipData)
+							return;
 						AnimationState = BookAnimationState.None;
 						RaisePageCurlDeactivatedEvent();
 						ClearFlipData();
@@ -369,9 +372,12 @@ namespace QuaneniaSoftware.Windows.Controls.Views {
 			if (canceled) {
 				if (flipData != null) {
 					AnimationState = BookAnimationState.Canceling;
+					BookPageFlipData cancelingFlipData = flipData;
 					// Cancel animates the corner back to its own edge. PageFlipped is still
 					// raised, with the original corner, after it settles.
 					UpdateMousePosition(flipData.NearestEdgePoint, () => {
+						if (flipData != cancelingFlipData)
+							return;
 						AnimationState = BookAnimationState.None;
 						RaisePageFlippedEvent();
 						ClearFlipData();
@@ -418,9 +424,12 @@ namespace QuaneniaSoftware.Windows.Controls.Views {
 						}
 						// Clamped so a flip at the first or last spread cannot leave the valid
 						// range. Setting the index also clears flipData through its change
-						// callback.
+						// callback, so it is put back for the event and cleared after it.
+						BookPageFlipData committedFlipData = flipData;
 						SelectedViewIndex = MathHelper.Range(newIndex, 0, ViewCount - 1);
+						flipData = committedFlipData;
 						RaisePageFlippedEvent();
+						ClearFlipData();
 					});
 				}
 			}
