@@ -35,13 +35,13 @@ namespace QuaneniaSoftware.Windows.Controls.Views.Primitives {
 		/// <param name="value">The angle in radians.</param>
 		/// <returns>The normalized angle.</returns>
 		public static double NormalizeRadians(this double value) {
-			// Each step moves by π, not 2π, so the result is reduced modulo π while staying in
-			// [-π, π); for instance 4 becomes 4 - π, about 0.86.
+			// Each step moves by 2π, so the result is reduced modulo 2π while staying in
+			// [-π, π); for instance 4 becomes 4 - 2π, about -2.28.
 			while ((value < -Math.PI) || (value >= Math.PI)) {
 				if (value >= Math.PI)
-					value -= Math.PI;
+					value -= 2 * Math.PI;
 				else if (value <= -Math.PI)
-					value += Math.PI;
+					value += 2 * Math.PI;
 			}
 
 			// Return the normalized value
