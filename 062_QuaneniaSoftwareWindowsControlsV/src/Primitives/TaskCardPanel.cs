@@ -328,7 +328,7 @@ namespace QuaneniaSoftware.Windows.Controls.Views.Primitives {
 			}
 
 			// If there is a dragged child to this board, make space for it
-			if (targetColumn == this.owner)
+			if ((targetColumn != null) && (targetColumn == this.owner))
 				offset += this.GetSizeExtent(draggedChildSize) + childSpacing;
 
 			offset = Math.Max(0, offset - childSpacing);
