@@ -410,11 +410,10 @@ namespace QuaneniaSoftware.Windows.Controls.Views {
 		protected override void OnItemsChanged(NotifyCollectionChangedEventArgs e) {
 			base.OnItemsChanged(e);
 			
-			// Sort orders are renumbered only after load and only for added items; removals leave
-			// gaps until the next add.
+			// Sort orders are renumbered only after load, for added or removed items.
 			if ((this.IsLoaded) && (e != null)) {
-				if (e.Action == NotifyCollectionChangedAction.Add) {
-					if (e.NewItems != null) {
+				if ((e.Action == NotifyCollectionChangedAction.Add) || (e.Action == NotifyCollectionChangedAction.Remove)) {
+					if ((e.NewItems != null) || (e.Action == NotifyCollectionChangedAction.Remove)) {
 						this.UpdateColumnSortOrdersIfNotDragging();
 					}
 				}
