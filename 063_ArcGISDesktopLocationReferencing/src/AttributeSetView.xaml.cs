@@ -727,7 +727,7 @@ namespace ArcGIS.Desktop.LocationReferencing
 
 		/// <summary>
 		/// Handles the minus key on the numeric keypad. In a text box it writes a literal "-" at
-		/// the caret. In numeric boxes it swallows the key.
+		/// the caret, except for date and time fields. In numeric boxes it swallows the key.
 		/// </summary>
 		private void Subtract_PreviewKeyDown(object sender, KeyEventArgs e)
 		{
@@ -742,7 +742,10 @@ namespace ArcGIS.Desktop.LocationReferencing
 				{
 					DetailedAttributeViewModel viewmodel = field.DataContext as DetailedAttributeViewModel;
 					if (viewmodel.Type == FieldType.DateOnly || viewmodel.Type == FieldType.TimeOnly || viewmodel.Type == FieldType.TimestampOffset)
+					{
 						e.Handled = true;
+						return;
+					}
 
 					// The "-" is written at the caret and the caret moves past it. For example,
 					// "12|34" becomes "12-|34". Any selected text is kept, not replaced.
