@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using System.Windows.Media;
 
 namespace ArcGIS.Desktop.LocationReferencing
 {
@@ -30,8 +31,11 @@ namespace ArcGIS.Desktop.LocationReferencing
                 return;
 
             //now trasverse the visual tree, to get the dependency object having a DataContext
-            for (var element = dep as FrameworkElement; element != null; element = element.Parent as FrameworkElement)
+            for (var current = dep; current != null; current = GetParent(current))
             {
+                var element = current as FrameworkElement;
+                if (element == null)
+                    continue;
                 // CanExecute may be called once per ancestor, so it should stay cheap and free of
                 // side effects.
                 if (command.CanExecute(element.DataContext))
@@ -43,6 +47,13 @@ namespace ArcGIS.Desktop.LocationReferencing
                     break;
                 }
             }
+        }
+
+        private static DependencyObject GetParent(DependencyObject dep)
+        {
+            if (dep is Visual)
+                return VisualTreeHelper.GetParent(dep);
+            return LogicalTreeHelper.GetParent(dep);
         }
 
         /// <summary>
@@ -232,6 +243,9 @@ namespace ArcGIS.Desktop.LocationReferencing
         {
             var ui = sender as UIElement;
             if (ui == null)
+                return;
+
+            if (e.ChangedButton != MouseButton.Left)
                 return;
 
             //extract the ICommand stored in the attached property
