@@ -175,6 +175,16 @@ namespace ArcGIS.Desktop.LocationReferencing
       {
         Parent.ShowProgress(true, EditRouteViewRes.Validating);
 
+        // When the view model is instantiated, the layers are enabled for selection of calibration point features, so we only need to check that the Network layer is currently present and visible
+        if (!(await ToolUtilities.IsNetworkLayerPresentAndVisible(_calibrationPointModel.NetworkLayerId, LocationReferencingModule.LocationReferencing.LRExtension, ToolRes.PleaseAddLayerMessage, ToolNameRes.DeleteCalibrationPoint)) || networkLayerInfo == null)
+        {
+          // With the network layer gone, the graphic and model are dropped so a point must be
+          // picked again.
+          await _calibrationGraphics.Clear(MapUtilities.ActiveMapViewInternal);
+          ResetModel();
+          return false;
+        }
+
         // check that the calibration point layer is present and visible
         Tuple<bool, bool> calibrationPointLayerPresentAndVisible =
           ToolUtilities.IsCalibrationPointLayerPresentAndVisible(networkLayerInfo.Lrs.CalibrationPointServiceLayerId, LocationReferencingModule.LocationReferencing.LRExtension);
@@ -189,16 +199,6 @@ namespace ArcGIS.Desktop.LocationReferencing
         if (!calibrationPointLayerPresentAndVisible.Item2)
         {
           SetValidationMessage(string.Format(ToolRes.MakeLayerVisibleMessage, ToolRes.CalibrationPoint), ValidationMessageType.Error);
-          return false;
-        }
-
-        // When the view model is instantiated, the layers are enabled for selection of calibration point features, so we only need to check that the Network layer is currently present and visible
-        if (!(await ToolUtilities.IsNetworkLayerPresentAndVisible(_calibrationPointModel.NetworkLayerId, LocationReferencingModule.LocationReferencing.LRExtension, ToolRes.PleaseAddLayerMessage, ToolNameRes.DeleteCalibrationPoint)))
-        {
-          // With the network layer gone, the graphic and model are dropped so a point must be
-          // picked again.
-          await _calibrationGraphics.Clear(MapUtilities.ActiveMapViewInternal);
-          ResetModel();
           return false;
         }
 
