@@ -72,9 +72,8 @@ namespace ArcGIS.Desktop.LocationReferencing
                                                                                                     true,
                                                                                                     true,
                                                                                                     false);
-            // Only the calibration point layers are null-checked here. The network layer list is
-            // used unguarded inside the loop below.
-            if (presentCalibrationPointLayers == null)
+            // Both layer lists are null-checked here, as both are used inside the loop below.
+            if (presentCalibrationPointLayers == null || presentNetworkLayers == null)
                 return;
 
             System.Windows.Point mousePoint = MapUtilities.MouseLocation();
