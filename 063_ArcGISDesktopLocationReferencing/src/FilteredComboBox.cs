@@ -388,10 +388,10 @@ namespace ArcGIS.Desktop.LocationReferencing
 							{
 								if (this.Text == string.Empty)
 								{
-									// A string implements IEnumerable, so _newValue stays
-									// non-null. The filter assignment further down then targets
-									// the default view of this empty string.
-									_newValue = string.Empty;
+									// _newValue keeps pointing at the current ItemsSource, so the
+									// filter assignment further down targets the default view of
+									// the real items.
+									_newValue = this.ItemsSource;
 									ClearFilter();
 
 									// if current DataContext is LocationOffsetControlViewModel, clear location matches
