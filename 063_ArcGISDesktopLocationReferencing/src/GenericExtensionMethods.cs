@@ -247,7 +247,7 @@ namespace ArcGIS.Desktop.LocationReferencing
       var first = source.FirstOrDefault();
       foreach (var cur in source.Skip(1))
       {
-        if (!first.Equals(cur))
+        if (!object.Equals(first, cur))
           return default(T);
       }
       return first;
