@@ -236,7 +236,7 @@ namespace ArcGIS.Desktop.LocationReferencing
 
                 // Each matching feature is offered in turn; the loop stops at the first one where
                 // the user picks a measure, and a cancelled dialog moves on to the next feature.
-                RowCursor rowCursor = _networkFeatureClass.Search(queryFilter, true);
+                using (RowCursor rowCursor = _networkFeatureClass.Search(queryFilter, true))
                 while (rowCursor.MoveNext())
                 {
                     Feature ftr = rowCursor.Current as Feature;
