@@ -421,8 +421,8 @@ namespace ArcGIS.Desktop.LocationReferencing
         intersectingLayerFCNames.Add(FieldUtilities.GetUnqualifiedFieldName(item.FeatureClassName));
         intersectingIDFields.Add(FieldUtilities.GetUnqualifiedFieldName(item.IdFieldName));
         descriptionFields.Add(FieldUtilities.GetUnqualifiedFieldName(item.DescriptionFieldName));
-        // The name separator is passed through the same unqualifying helper as the field names.
-        nameSeparators.Add(FieldUtilities.GetUnqualifiedFieldName(item.NameSeparator));
+        // The name separator is shown as stored, without the unqualifying helper used for field names.
+        nameSeparators.Add(item.NameSeparator);
       }
       IntersectingLayerFCNames = intersectingLayerFCNames;
       IntersectingIDFields = intersectingIDFields;
