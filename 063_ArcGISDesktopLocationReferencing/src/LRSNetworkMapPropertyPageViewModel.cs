@@ -133,7 +133,11 @@ namespace ArcGIS.Desktop.LocationReferencing
       // worker thread.
       return await QueuedTask.Run(async () =>
       {
-        return (await ExtendsLayer.GetFeatureClass(lrsNetworkLayer)).GetDefinition().GetSpatialReference();
+        using (var featureClass = await ExtendsLayer.GetFeatureClass(lrsNetworkLayer))
+        using (var definition = featureClass.GetDefinition())
+        {
+          return definition.GetSpatialReference();
+        }
       });
     }
 
