@@ -166,8 +166,8 @@ namespace ArcGIS.Desktop.LocationReferencing
                                         var item = LocksGrid.Items[i] as LRSLockModel;
                                         // Shift:  Toggle selection
                                         item.IsSelected = !item.IsSelected;
-                                        // Highlight state is the opposite of the new selected state
-                                        item.IsHighlighted = !item.IsSelected;
+                                        // Highlight state matches the new selected state
+                                        item.IsHighlighted = item.IsSelected;
                                     }
                                 }
                                 else
@@ -181,8 +181,8 @@ namespace ArcGIS.Desktop.LocationReferencing
                                         var item = LocksGrid.Items[i] as LRSLockModel;
                                         // Shift:  Toggle selection
                                         item.IsSelected = !item.IsSelected;
-                                        // Highlight state is the opposite of the new selected state
-                                        item.IsHighlighted = !item.IsSelected;
+                                        // Highlight state matches the new selected state
+                                        item.IsHighlighted = item.IsSelected;
                                     }
                                 }
                                 // Update the selected list in the VM
@@ -234,6 +234,10 @@ namespace ArcGIS.Desktop.LocationReferencing
         {
             // Uses DisplayIndex to pick the current cell out of the row content, which keeps only
             // the focused cell's text for a copy. This needs a current cell when the copy happens.
+            if (LocksGrid.CurrentCell.Column == null)
+            {
+                return;
+            }
             var cell = e.ClipboardRowContent[LocksGrid.CurrentCell.Column.DisplayIndex];
             e.ClipboardRowContent.Clear();
             e.ClipboardRowContent.Add(cell);
