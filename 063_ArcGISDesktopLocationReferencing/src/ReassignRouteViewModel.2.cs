@@ -251,9 +251,9 @@ namespace ArcGIS.Desktop.LocationReferencing
 							if (feature[SelectedNetworkLayer.Network.PersistedFeatureClassRouteIdFieldName].ToNullableString() == ToRouteId)
 							{
 								var lineOrder = feature[SelectedNetworkLayer.Network.LineOrderFieldName].ToNullableLong();
-								// The target route must sit earlier on the line than the source
+								// The target route must not sit earlier on the line than the source
 								// route; a missing line order also fails.
-								if (lineOrder == null || lineOrder >= LineOrder)
+								if (lineOrder == null || lineOrder < LineOrder)
 								{
 									return EditRouteViewRes.WrongLineOrders;
 								}
@@ -295,10 +295,10 @@ namespace ArcGIS.Desktop.LocationReferencing
 
 					ArcGIS.Core.Data.Feature toFeature = null;
 					// On station series networks that are not postmile the stretch may end on
-					// another route, found by its name; otherwise it ends on the source route.
+					// another route, found by its id; otherwise it ends on the source route.
 					if (IsStationSeriesNetwork(SelectedNetworkLayer) && !SelectedNetworkLayer.Network.IsPostmile())
 					{
-						queryFilter.WhereClause = SelectedNetworkLayer.Network.RouteNameFieldName + "=" + ((string)ToRouteName).EscapeSingleQuotes().Enquote();
+						queryFilter.WhereClause = SelectedNetworkLayer.Network.PersistedFeatureClassRouteIdFieldName + "=" + ((string)ToRouteId).EscapeSingleQuotes().Enquote();
 						v.AddTemporalFilter(queryFilter);
 						using (var rows = _networkFeatureClass.Search(queryFilter, false))
 						{
