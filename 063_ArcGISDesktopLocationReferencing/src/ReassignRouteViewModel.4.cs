@@ -269,6 +269,7 @@ namespace ArcGIS.Desktop.LocationReferencing
                                 {
                                     if ((nextRouteRow = targetRouteUnionRouteFeatureRows.Current as Feature) != null)
                                     {
+                                        maxLineOrder = nextRouteRow[SelectedNetworkLayer.Network.LineOrderFieldName].ToNullableLong();
                                         var lastTargetRoute = lastRouteRow == null ? null : lastRouteRow.GetShape() as Polyline;
                                         MapPoint lastToPoint = lastTargetRoute.IsNullOrEmpty() ? null : lastTargetRoute.ToPoint();
 
