@@ -49,7 +49,7 @@ namespace ArcGIS.Desktop.LocationReferencing
           }
 
           var reassigningSeveralRoutes = IsStationSeriesNetwork(SelectedNetworkLayer) &&
-                                         !SelectedNetworkLayer.Network.IsPostmile() && RouteName != ToRouteName;
+                                         !SelectedNetworkLayer.Network.IsPostmile() && RouteId != ToRouteId;
 
           // 1.
           QueryFilter qF = new QueryFilter();
@@ -78,7 +78,7 @@ namespace ArcGIS.Desktop.LocationReferencing
               }
             }
 
-            f = srcNetworkFeatures.First(f => f[SelectedNetworkLayer.Network.RouteNameFieldName].ToNullableString() == ToRouteName);
+            f = srcNetworkFeatures.First(f => f[SelectedNetworkLayer.Network.PersistedFeatureClassRouteIdFieldName].ToNullableString() == ToRouteId);
             var toLineOrder = f[SelectedNetworkLayer.Network.LineOrderFieldName].ToNullableLong().Value;
 
             srcNetworkFeatures = srcNetworkFeatures.Where(f => f[SelectedNetworkLayer.Network.LineOrderFieldName].ToNullableLong().Value >= LineOrder &&
@@ -115,7 +115,7 @@ namespace ArcGIS.Desktop.LocationReferencing
             WorkspaceUtilities.GetDBMSType(_networkFeatureClass));
 
           qF = null;
-          Geodatabase geodatabase = _networkFeatureClass.GetDatastore() as Geodatabase;
+          using Geodatabase geodatabase = _networkFeatureClass.GetDatastore() as Geodatabase;
 
 
 
@@ -125,6 +125,7 @@ namespace ArcGIS.Desktop.LocationReferencing
             return ReassignRouteViewRes.UnableToReassign;
           }
           calibrationPointFeatureClass = dataset.OpenFeatureClass(SelectedNetworkLayer.GetCalibrationPointNameForClientConnection(), _networkFeatureClass);
+          using FeatureClass ownedCalibrationPointFeatureClass = calibrationPointFeatureClass;
           if (calibrationPointFeatureClass == null)
           {
             return ReassignRouteViewRes.UnableToReassign;
@@ -482,9 +483,9 @@ namespace ArcGIS.Desktop.LocationReferencing
         Feature fromRouteFeature = null;
         using (var rowCursor = _networkFeatureClass.Search(qF, false))
         {
-          // MoveNext's result is ignored. If no row matches, Current is used as is.
-          rowCursor.MoveNext();
-          fromRouteFeature = rowCursor.Current as Feature;
+          // If no row matches, the feature stays null.
+          if (rowCursor.MoveNext())
+            fromRouteFeature = rowCursor.Current as Feature;
         }
 
         // This is a naive approach to fetching to route feature. However we are going to fetch the Polylines again
@@ -498,8 +499,8 @@ namespace ArcGIS.Desktop.LocationReferencing
           temporal.AddTemporalFilter(qF, false);
           using (var rowCursor = _networkFeatureClass.Search(qF, false))
           {
-            rowCursor.MoveNext();
-            toRouteFeature = rowCursor.Current as Feature;
+            if (rowCursor.MoveNext())
+              toRouteFeature = rowCursor.Current as Feature;
           }
         }
         else
@@ -522,8 +523,13 @@ namespace ArcGIS.Desktop.LocationReferencing
         Feature selctedRouteFeature = null;
         using (var rowCursor = _networkFeatureClass.Search(qF, false))
         {
-          rowCursor.MoveNext();
-          selctedRouteFeature = rowCursor.Current as Feature;
+          if (rowCursor.MoveNext())
+            selctedRouteFeature = rowCursor.Current as Feature;
+        }
+
+        if (fromRouteFeature == null || toRouteFeature == null)
+        {
+          return newGaps;
         }
 
         // If the selected route is null, then reassign is happening on separate routes
