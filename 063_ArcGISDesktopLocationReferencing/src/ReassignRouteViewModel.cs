@@ -45,8 +45,8 @@ namespace ArcGIS.Desktop.LocationReferencing
 				// while the copy is set from it afterwards.
 				ValidateChangedSourceMeasure(true);
                 // Setting the display value overwrites the full-precision copy with the rounded
-                // value; PopulateRouteMeasure sets FromMeasure after its full-precision value, so
-                // a picked route end keeps only the rounded measure.
+                // value; PopulateRouteMeasure sets its full-precision value after FromMeasure, so
+                // a picked route end keeps the unrounded measure.
                 this.FromMeasureFullPrecision = this._routeInfo.FirstM;
 				if ( FromMeasure.HasValue && ! double.IsNaN(FromMeasure.Value) )
 					ClearError( ()=> FromMeasureStr );
@@ -189,7 +189,7 @@ namespace ArcGIS.Desktop.LocationReferencing
 
                 this.ReassignToMeasureFullPrecision = this._reassignToMeasure;
                 if (ReassignToMeasure.HasValue && !double.IsNaN(ReassignToMeasure.Value))
-					ClearError( ()=> ReassignFromMeasureStr );
+					ClearError( ()=> ReassignToMeasureStr );
 			}
 		}
 
@@ -614,10 +614,10 @@ namespace ArcGIS.Desktop.LocationReferencing
 							// The start is the lower-M end of the route, whichever way the line
 							// was digitized, and the end below is the higher-M end.
 							FromMeasureClickPoint = fromM < toM ? shape.FromPoint() : shape.ToPoint();
-                            FromMeasureFullPrecision = fromM < toM ? fromM : toM;
                             // Full precision is kept apart from the rounded display value, so the
                             // whole-route tolerance check works on the unrounded measure.
                             FromMeasure = fromM < toM ? Math.Round(fromM, msPrecision, MidpointRounding.ToEven) : Math.Round(toM, msPrecision, MidpointRounding.ToEven);
+                            FromMeasureFullPrecision = fromM < toM ? fromM : toM;
 							FromMeasureStr = FromMeasure.Value.ToString(this.MeasureFormat);
 							// In transfer-to-line mode the first attribute row holds the start
 							// measure and the last row holds the end measure, so each one is
@@ -631,8 +631,8 @@ namespace ArcGIS.Desktop.LocationReferencing
 						{
 							this._lrExtension.ToMeasurePoint = null;
 							ToMeasureClickPoint = fromM < toM ? shape.ToPoint() : shape.FromPoint();
-                            ToMeasureFullPrecision = fromM < toM ? toM : fromM;
                             ToMeasure = fromM < toM ? Math.Round(toM, msPrecision, MidpointRounding.ToEven) : Math.Round(fromM, msPrecision, MidpointRounding.ToEven);
+                            ToMeasureFullPrecision = fromM < toM ? toM : fromM;
 							ToMeasureStr = ToMeasure.Value.ToString(this.MeasureFormat);
 							if (this.SelectedMethod == ReassignRouteViewRes.Method_TransferToAnotherLine && this._lrExtension.NewRouteAttributes.Count > 0)
 							{
