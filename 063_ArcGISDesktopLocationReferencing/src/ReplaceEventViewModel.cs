@@ -243,6 +243,7 @@ namespace ArcGIS.Desktop.LocationReferencing
       // Cleared after the graphics, so RewireExtension finds no shape and draws nothing until new
       // input is given.
       this.EventModel.EventShape = null;
+      this.EventModel.ToEventShape = null;
       this.EventModel.CoordinateShape = null;
       this.EventModel.ToCoordinateShape = null;
       this.EventModel.GCFactor = null;
