@@ -891,7 +891,7 @@ namespace ArcGIS.Desktop.LocationReferencing
 					|| (selectedNetworkLayer.Network.NetworkId != SelectedEventLayer.Network.NetworkId &&
 					!selectedNetworkLayer.Network.PersistedFeatureClassName.Equals(SelectedEventLayer.Network.PersistedFeatureClassName)))
 				{
-					RouteMatches.Clear();
+					ClearAutocompleteRouteNamesCache();
 				}
 
 				IsSplitEventMode = isSplitEventMode;
