@@ -127,11 +127,11 @@ namespace ArcGIS.Desktop.LocationReferencing
 
     /// <summary>
     /// Runs only on the finalizer thread. After the parameterless constructor _onOkPressedCmd is
-    /// still null, so this call would throw there.
+    /// still null, so the call is skipped then.
     /// </summary>
     ~SelectIntersectionViewModel()
     {
-      _onOkPressedCmd.Disconnect();
+      _onOkPressedCmd?.Disconnect();
     }
   } //class SelectIntersectionViewModel
 } //namespace
