@@ -53,6 +53,9 @@ namespace ArcGIS.Desktop.LocationReferencing
 			if (Disposed)
 				return;
 
+			if (_initialized)
+				ActiveMapViewChangedEvent.Unsubscribe(OnMapChangedAsync);
+
 			if (PopupViewModel != null)
 			{
 				PopupViewModel.RoutePickerActivated -= SelectionChangedAsync;
@@ -96,13 +99,19 @@ namespace ArcGIS.Desktop.LocationReferencing
 						// model to unhook.
 						bool notFirstUse = LastActiveMapId != -1;
 						if (notFirstUse )
+						{
+							_lrExtension.GetTranslateViewModel(LastActiveMapId).RoutePickerActivated -= SelectionChangedAsync;
 							_lrExtension.GetTranslateViewModel(LastActiveMapId).UnhookEvents();
+						}
 
 						LastActiveMapId = mapid;
 
 						PopupViewModel = _lrExtension.GetTranslateViewModel(mapid);
-
+						// Read before HookEvents, which initializes a model on its first use.
 						bool initialized = PopupViewModel.IsInitialized;
+						PopupViewModel.HookEvents();
+						PopupViewModel.RoutePickerActivated += SelectionChangedAsync;
+
 						// A model that has never been initialized has no popup context to swap; it
 						// is set up when first used.
 						if (notFirstUse && initialized)
