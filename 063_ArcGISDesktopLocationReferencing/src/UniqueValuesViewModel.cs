@@ -125,7 +125,7 @@ namespace ArcGIS.Desktop.LocationReferencing
 
     ~UniqueValuesViewModel()
     {
-      _onAddPressedCmd.Disconnect();
+      _onAddPressedCmd?.Disconnect();
     }
 
     public string DialogTitle
