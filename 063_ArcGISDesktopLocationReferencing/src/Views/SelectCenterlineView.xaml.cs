@@ -70,6 +70,9 @@ namespace ArcGIS.Desktop.LocationReferencing.Views
     /// </summary>
     private void OidsList_OnMouseDoubleClick(object sender, MouseButtonEventArgs e)
     {
+      if (OidsList.SelectedIndex < 0)
+        return;
+
       DialogResult = true;
       Close();
     }
