@@ -62,7 +62,11 @@ namespace ArcGIS.Desktop.LocationReferencing
     private void OnPreviewPressed()
     {
       if (_window == null)
+      {
         _window = WizardData.PreviewWindow;
+        if (_window != null)
+          _window.Closed += _window_Closed;
+      }
       if (_window == null)
       {
         _window = new TemplatePreview
@@ -74,8 +78,8 @@ namespace ArcGIS.Desktop.LocationReferencing
           Width = 500,
           Height = 400
         };
-        // The handler is attached only when this footer creates the window. A window reused from
-        // WizardData does not clear this footer's reference when it closes.
+        // The handler is attached when this footer creates the window or first reuses one from
+        // WizardData, so this footer's reference is cleared when the window closes.
         _window.Closed += _window_Closed;
         WizardData.PreviewWindow = _window;
         ((_window.DataContext) as TemplatePreviewVM).TemplateWizardData = WizardData;
