@@ -92,7 +92,9 @@ namespace ArcGIS.Desktop.LocationReferencing
       ReferentField = new TemplateReferentField();
 
       //Reset Feature Count fields
+      SelectedFeatureCountFieldIndex = -1;
       FeatureCountFields = new ObservableCollection<TemplateFeatureCountField>();
+      SelectedFeatureCountNameInTable = string.Empty;
       FeatureCountNamesInTable = new List<string>();
     }
 
