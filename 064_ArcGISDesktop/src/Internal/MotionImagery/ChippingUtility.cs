@@ -93,9 +93,9 @@ namespace ArcGIS.Desktop.Internal.MotionImagery
         public Task MouseLeftButtonDownAsync(MouseButtonEventArgs e, Matrix transform)
         {
             Point cursor = transform.Transform(e.GetPosition(e.Source as IInputElement));
-            // The first corner is captured on the UI thread, and only the box update runs on the
-            // queued task.
-            return QueuedTask.Run(() => { _boxVM.Update(cursor); });
+            // The first corner is captured and applied to the box on the UI thread.
+            _boxVM.Update(cursor);
+            return Task.CompletedTask;
         }
     }
 }
