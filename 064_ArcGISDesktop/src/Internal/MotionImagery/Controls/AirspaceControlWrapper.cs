@@ -49,6 +49,8 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.Controls
 
     private Thickness _ucMargin;
 
+    private Window _parentWindow;
+
     /// <summary>
     /// -1 means no aspect ratio is enforced. Otherwise it is width / height of the content.
     /// </summary>
@@ -64,7 +66,6 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.Controls
 
       DataContext = this;
       UserControl = control;
-      UserContent.Margin = new Thickness(0);
 
       if (control is VideoPlayerOverlayControl videoOverlayControl)
       {
@@ -77,7 +78,21 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.Controls
         UserContentMargin = control.Control.Margin;
       }
 
+      UserContent.Margin = new Thickness(0);
+
       Loaded += OnLoaded;
+      Unloaded += OnUnloaded;
+    }
+
+    /// <summary>
+    /// Detaches the handlers attached in OnLoaded.
+    /// </summary>
+    private void OnUnloaded(object sender, RoutedEventArgs e)
+    {
+      if (_parentWindow != null)
+        _parentWindow.SizeChanged -= ParentWindow_SizeChanged;
+      _parentWindow = null;
+      UserContent.SizeChanged -= UserContent_SizeChanged;
     }
 
     /// <summary>
@@ -779,7 +794,12 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.Controls
 
       // The handlers are attached only after _window is set, so they never compare against an
       // empty window.
+      if (_parentWindow != null)
+        _parentWindow.SizeChanged -= ParentWindow_SizeChanged;
+      _parentWindow = parent;
+      parent.SizeChanged -= ParentWindow_SizeChanged;
       parent.SizeChanged += ParentWindow_SizeChanged;
+      UserContent.SizeChanged -= UserContent_SizeChanged;
       UserContent.SizeChanged += UserContent_SizeChanged;
     }
 
