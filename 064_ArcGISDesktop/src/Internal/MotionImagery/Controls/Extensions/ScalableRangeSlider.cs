@@ -130,11 +130,11 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.Controls.Extensions
             throw new ArgumentOutOfRangeException("value:", "RangeInterval cannot be less than 0");
           }
 
-          // The value is non-negative here, so RangeMaximum grows by the interval and Maximum
-          // widens to keep it inside. IsInternalUpdate stops the RangeMaximum callback from laying
+          // The value is non-negative here, so RangeMaximum is kept at least RangeMinimum plus the
+          // interval and Maximum widens to keep it inside. IsInternalUpdate stops the RangeMaximum callback from laying
           // out early, so layout runs once after both are updated.
           slider.IsInternalUpdate = true;
-          slider.RangeMaximum = Math.Max(slider.RangeMaximum, slider.RangeMaximum + value);
+          slider.RangeMaximum = Math.Max(slider.RangeMaximum, slider.RangeMinimum + value);
           slider.Maximum = Math.Max(slider.Maximum, slider.RangeMaximum);
           slider.IsInternalUpdate = false;
           slider.CalculateRanges();
@@ -162,6 +162,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.Controls.Extensions
       _decreaseRepeatButton = this.EnforceInstance<RepeatButton>("PART_DecreaseRepeatButton");
       _increaseRepeatButton = this.EnforceInstance<RepeatButton>("PART_IncreaseRepeatButton");
       InitializeEvents();
+      CalculateRanges();
       CalculateSizes();
     }
 
