@@ -19,7 +19,11 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.Controls.Extensions
 
     private static void OnIsCheckedExternalChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
-      (d as SplitButton)?.SetBinding(IsCheckedProperty, e.NewValue as Binding);
+      var binding = e.NewValue as Binding;
+      if (binding != null)
+        (d as SplitButton)?.SetBinding(IsCheckedProperty, binding);
+      else if (d is SplitButton)
+        BindingOperations.ClearBinding(d, IsCheckedProperty);
     }
   }
 }
