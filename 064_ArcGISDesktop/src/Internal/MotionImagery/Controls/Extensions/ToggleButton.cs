@@ -60,7 +60,10 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.Controls.Extensions
 
     private static void OnIsCheckedExternalChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
-      (d as ToggleButton)?.SetBinding(IsCheckedProperty, e.NewValue as Binding);
+      if (e.NewValue == null)
+        BindingOperations.ClearBinding(d, IsCheckedProperty);
+      else
+        (d as ToggleButton)?.SetBinding(IsCheckedProperty, e.NewValue as Binding);
     }
   }
 }
