@@ -151,9 +151,9 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.Controls.ToolOverlays
 			AreaDisplayUnit GetInteractiveAreaDisplayUnit(AreaDisplayUnit measuredUnit)
 			{
 				if (SelectedUnit.DisplayNamePlural == MeasureResultsRes.Units_Metric)
-					return GetAreaDisplayUnit(_measured * measuredUnit.SquareMetersPerUnit > 1000000 ? 109414 /* SquareKilometers */ : 109404 /* SquareMeters */);
+					return GetAreaDisplayUnit(Math.Abs(_measured) * measuredUnit.SquareMetersPerUnit > 1000000 ? 109414 /* SquareKilometers */ : 109404 /* SquareMeters */);
 				if (SelectedUnit.DisplayNamePlural == MeasureResultsRes.Units_Imperial)
-					return GetAreaDisplayUnit(_measured * measuredUnit.SquareMetersPerUnit > 2590000 ? 109439 /* Square Miles */ : 109405 /* Square Feet */);
+					return GetAreaDisplayUnit(Math.Abs(_measured) * measuredUnit.SquareMetersPerUnit > 2590000 ? 109439 /* Square Miles */ : 109405 /* Square Feet */);
 				return SelectedUnit as AreaDisplayUnit;
 			}
 
