@@ -150,8 +150,8 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.ExportDialogs
 
           // Geodatabase prefixes follow feature-name rules; others follow the general name check.
           if (_isGDBPrefix
-            ? Utilities.IsValidFeatureName(ProductPrefix)
-            : Utilities.IsValidName(ProductPrefix, true))
+            ? Utilities.IsValidFeatureName(productPrefix)
+            : Utilities.IsValidName(productPrefix, true))
             return null;
 
           return ["Invalid ProductPrefix"];
