@@ -353,7 +353,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery
     {
       // This also makes mapURI's map the current one for the indexer and the typed accessors. The
       // cast throws if the stored value isn't of type T, for example an int read as bool.
-      if (Load(_mapID = GetMapID(mapURI)).TryGetValue(key, out object result))
+      if (Load(_mapID = GetMapID(_mapURI = mapURI)).TryGetValue(key, out object result))
         return (T)result;
       return default;
     }
