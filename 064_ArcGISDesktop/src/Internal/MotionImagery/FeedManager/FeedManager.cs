@@ -64,7 +64,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.FeedManager {
       }
       if (scheme.Equals("http", StringComparison.OrdinalIgnoreCase) ||
           scheme.Equals("https", StringComparison.OrdinalIgnoreCase)) {
-        var ext = System.IO.Path.GetExtension(new Uri(source).AbsoluteUri);
+        var ext = System.IO.Path.GetExtension(new Uri(source).AbsolutePath);
         return ext.Equals(".m3u8", StringComparison.OrdinalIgnoreCase) ||
                ext.Equals(".mpd", StringComparison.OrdinalIgnoreCase);
       }
