@@ -12,6 +12,7 @@ using System.Windows.Threading;
 namespace ArcGIS.Desktop.Internal.MotionImagery.FeedManager {
   internal partial class FeedManagerDockPaneView : UserControl {
     private readonly DispatcherTimer _mouseClickTimer;
+    private System.EventHandler _pendingClickHandler;
     string _originalText;
     public FeedManagerDockPaneView() {
       InitializeComponent();
@@ -155,7 +156,9 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.FeedManager {
       // A delayed edit starts only for a plain click on the text of the single feed that is
       // already selected.
       if (fe is TextBlock && feeds.Count == 1 && feeds.Contains(feedVM) && !feedVM.IsInEditMode && Keyboard.Modifiers is ModifierKeys.None) {
+        _mouseClickTimer.Tick -= _pendingClickHandler;
         _mouseClickTimer.Tick += handler;
+        _pendingClickHandler = handler;
         _mouseClickTimer.Start();
       }
     }
@@ -166,6 +169,8 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.FeedManager {
       }
       // A double-click stops the timer so the pending single-click edit does not start.
       _mouseClickTimer.Stop();
+      _mouseClickTimer.Tick -= _pendingClickHandler;
+      _pendingClickHandler = null;
     }
     /// <summary>
     /// Runs on every focus loss of a feed's TextBox and records a rename with the current text.
