@@ -878,13 +878,13 @@ namespace ArcGIS.Desktop.Internal.MotionImagery
 		{
 			// Maps an absolute timestamp onto the video timeline: offset from the first timestamp
 			// seen, shifted by StartTime. Example: initial 12:00:00, StartTime 5 s, time 12:00:10
-			// gives 15 s. Throws ArgumentOutOfRangeException if the result falls outside 0..(end -
-			// start), and NullReferenceException if no timestamp has been received yet or the
+			// gives 15 s. Throws ArgumentOutOfRangeException if the result falls outside 0..end,
+			// and NullReferenceException if no timestamp has been received yet or the
 			// start or end is unknown.
 			if (InitialTimeStamp is { } initific && StartTime is { } start && EndTime is { } end)
 			{
 				TimeSpan desired = time - initific + start;
-				if (desired < TimeSpan.Zero || desired > end - start)
+				if (desired < TimeSpan.Zero || desired > end)
 				{
 					throw new ArgumentOutOfRangeException(nameof(time),
 						"Input DateTime comes before the start or after the end of the video.");
