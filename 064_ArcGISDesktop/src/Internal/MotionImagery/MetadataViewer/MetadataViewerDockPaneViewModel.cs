@@ -61,12 +61,15 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.MetadataViewer
             }
             set
             {
-                if (SetProperty(ref _dtFormat, value) && ulong.TryParse(_klv0601[PrecisionTimeStamp], out ulong ts))
+                lock (_lock0601)
                 {
-                    // The raw stamp is in microseconds; integer division by 1000 gives
-                    // milliseconds. For example 1700000000123456 becomes 1700000000123 ms after
-                    // the epoch, so the last three digits are dropped.
-                    _klv0601[FormattedTimeStamp] = DateTime.UnixEpoch.AddMilliseconds(ts / 1000).ToString(DateTimeFormat);
+                    if (SetProperty(ref _dtFormat, value) && ulong.TryParse(_klv0601[PrecisionTimeStamp], out ulong ts))
+                    {
+                        // The raw stamp is in microseconds; integer division by 1000 gives
+                        // milliseconds. For example 1700000000123456 becomes 1700000000123 ms after
+                        // the epoch, so the last three digits are dropped.
+                        _klv0601[FormattedTimeStamp] = DateTime.UnixEpoch.AddMilliseconds(ts / 1000).ToString(DateTimeFormat);
+                    }
                 }
             }
         }
@@ -153,8 +156,14 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.MetadataViewer
 
                 // Clearing also empties each collection's key map (see ClearItems), so the new
                 // player starts with fresh rows.
-                _klv0102.Clear();
-                _klv0601.Clear();
+                lock (_lock0102)
+                {
+                    _klv0102.Clear();
+                }
+                lock (_lock0601)
+                {
+                    _klv0601.Clear();
+                }
 
                 _player = player;
                 if (_player != null)
@@ -211,10 +220,13 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.MetadataViewer
         {
             _ = BackgroundTask.Run(() =>
             {
-                for (int i = 0; i < e.KLV.Count(); i++)
+                lock (_lock0102)
                 {
-                    e.KLV.GetKeyValue(i, out string key, out object value);
-                    _klv0102[key] = value?.ToString() ?? string.Empty;
+                    for (int i = 0; i < e.KLV.Count(); i++)
+                    {
+                        e.KLV.GetKeyValue(i, out string key, out object value);
+                        _klv0102[key] = value?.ToString() ?? string.Empty;
+                    }
                 }
             });
         }
@@ -223,15 +235,18 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.MetadataViewer
         {
             _ = BackgroundTask.Run(() =>
             {
-                for (int i = 0; i < e.KLV.Count(); i++)
+                lock (_lock0601)
                 {
-                    e.KLV.GetKeyValue(i, out string key, out object value);
-                    _klv0601[key] = value?.ToString() ?? string.Empty;
-                    // A derived formatted row is added for the time stamp whenever its raw value
-                    // parses as an unsigned integer.
-                    if (key == PrecisionTimeStamp && ulong.TryParse(value?.ToString(), out ulong usecs))
+                    for (int i = 0; i < e.KLV.Count(); i++)
                     {
-                        _klv0601[FormattedTimeStamp] = DateTime.UnixEpoch.AddMilliseconds(usecs / 1000).ToString(DateTimeFormat);
+                        e.KLV.GetKeyValue(i, out string key, out object value);
+                        _klv0601[key] = value?.ToString() ?? string.Empty;
+                        // A derived formatted row is added for the time stamp whenever its raw value
+                        // parses as an unsigned integer.
+                        if (key == PrecisionTimeStamp && ulong.TryParse(value?.ToString(), out ulong usecs))
+                        {
+                            _klv0601[FormattedTimeStamp] = DateTime.UnixEpoch.AddMilliseconds(usecs / 1000).ToString(DateTimeFormat);
+                        }
                     }
                 }
             });
