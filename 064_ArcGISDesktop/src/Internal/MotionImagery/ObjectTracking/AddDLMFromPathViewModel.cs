@@ -63,6 +63,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.ObjectTracking
         /// </summary>
         private bool CanAdd()
         {
+            PortalItem = string.Empty;
             try
             {
                 // A relative path or other text that is not a URI throws here and lands in the
