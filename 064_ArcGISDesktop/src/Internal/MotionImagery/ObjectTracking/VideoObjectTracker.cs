@@ -179,8 +179,8 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.ObjectTracking
             //Create and show a progress dialog while initializing the model.
             progress.Show();
 
-            // Exceptions thrown here are swallowed. IsActive stays false, and the error box below
-            // reports errorMsg, which may still be empty.
+            // Exceptions thrown here are caught. IsActive stays false, and the error box below
+            // reports errorMsg, which then falls back to the exception message.
             var x = _iPlayer.EnableObjectTracking(info, this, out errorMsg);
 
             if (x != null)
@@ -196,8 +196,9 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.ObjectTracking
               CanExport = _videoPlayer.IsCameraTransformValid;
             }
           }
-          catch (Exception)
+          catch (Exception ex)
           {
+            errorMsg = string.IsNullOrEmpty(errorMsg) ? ex.Message : errorMsg;
 
           }
           finally
