@@ -918,6 +918,8 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.ObjectTracking
         /// </summary>
         private void ObjectTrackerTargetUpdated(object sender, List<TrackerObject> targets)
         {
+            lock (_viewLock)
+            {
             if (sender is VideoObjectTracker objTracker)
             {
                 if (targets != null)
@@ -981,6 +983,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.ObjectTracking
             else
             {
                 _targetCollection.Clear();
+            }
             }
         }
         /// <summary>
