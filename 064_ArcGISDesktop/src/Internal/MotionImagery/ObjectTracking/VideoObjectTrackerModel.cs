@@ -131,9 +131,9 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.ObjectTracking
                     string modelFile = $@"{modelFolder}{System.IO.Path.DirectorySeparatorChar}motion_imagery_autodetecor.dat";
                     if (File.Exists(modelFile))
                     {
-                        // GetFileNameWithoutExtension drops anything after the last dot, so a
-                        // folder "yolo.v2" is listed as "yolo".
-                        string modelName = System.IO.Path.GetFileNameWithoutExtension(modelFolder);
+                        // The full folder name is listed, so a folder "yolo.v2" is listed as
+                        // "yolo.v2".
+                        string modelName = System.IO.Path.GetFileName(modelFolder);
                         int index = VideoObjectTrackerModel.DLAutoDetectorModelList.FindIndex(m => m == modelName);
                         if (index >= 0)
                         {
@@ -178,7 +178,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.ObjectTracking
                             };
                             // Name and Path must be set before this call because they build the
                             // config file path; if the saved file is valid, Copy also overwrites
-                            // Name and Path with the saved values.
+                            // Name with the saved value, while Path stays the current .emd.
                             dlModel.Deserialize();
                             VideoObjectTrackerModel.DLTrackingModelList.Add(dlModel);
 
@@ -275,6 +275,8 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.ObjectTracking
             try
             {
                 var setting = JsonConvert.DeserializeObject<VideoObjectTrackerModel>(File.ReadAllText($@"{folder}{System.IO.Path.DirectorySeparatorChar}{Name}.config.json"));
+                if (setting != null)
+                    setting.Path = Path;
                 Copy(setting);
             }
             catch (Exception)
