@@ -152,7 +152,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery
     /// </summary>
     private static char[] InvalidFileNameChars => _filename ?? (_filename = $"{new string(Path.GetInvalidFileNameChars())}[{{(#@^&$%~`':-,;)}}]".ToCharArray());
 
-    private static char[] InvalidFilePathChars => _filepath ?? (_filepath = $"{new string(Path.GetInvalidPathChars())}[{{(#@^&$%~`':-,;)}}]".ToCharArray());
+    private static char[] InvalidFilePathChars => _filepath ?? (_filepath = $"{new string(Path.GetInvalidPathChars())}[{{(#@^&$%~`',;)}}]".ToCharArray());
 
     internal static bool TryFormat(TimeSpan? time, out string formatted)
     {
