@@ -369,7 +369,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.VideoSearch
 				// with an active map.
 				if (SelectedFeatureLayer == null)
 				{
-					SelectedFeatureLayer = FeatureLayers.FirstOrDefault();
+					SelectedFeatureLayer = FeatureLayers?.FirstOrDefault();
 				}
 			}
 		}
@@ -563,8 +563,10 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.VideoSearch
 			{
 
 			}
-
-			SearchState = SearchState.Idle;
+			finally
+			{
+				SearchState = SearchState.Idle;
+			}
 		}
 
 		private readonly IVideoSearchService service = ServiceManager.Find<IVideoSearchService>();
@@ -845,6 +847,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.VideoSearch
 				// is hidden.
 				if (searchTool != null)
 				{
+					searchTool.VideoSearchBoxSelected -= OnSearchBoxSelected;
 					searchTool = null;
 					DeactivateSearchBox();
 				}
@@ -957,10 +960,10 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.VideoSearch
 			ExtentUpperLeft = new WKSPoint() { X = envelope.XMin, Y = envelope.YMax };
 			ExtentLowerRight = new WKSPoint() { X = envelope.XMax, Y = envelope.YMin };
 
-			// Setting SearchByExtent before BoundingBox means the map extent still overwrites the
-			// given envelope whenever neither CurrentMapExtent nor FeatureLayer is on.
-			SearchByExtent = true;
+			// Setting BoundingBox before SearchByExtent keeps the map extent from overwriting the
+			// given envelope.
 			BoundingBox = true;
+			SearchByExtent = true;
 
 			NotifyPropertyChanged("ExtentUpperLeft");
 			NotifyPropertyChanged("ExtentLowerRight");
