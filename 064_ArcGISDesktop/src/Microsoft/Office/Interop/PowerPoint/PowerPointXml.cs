@@ -198,7 +198,7 @@ namespace Microsoft.Office.Interop.PowerPoint
     /// <summary>
     /// Untitled msoTrue opens the file as an untitled copy.
     /// </summary>
-    [DispId(2005)]
+    [DispId(2004)]
     [return: MarshalAs(UnmanagedType.Interface)]
     Presentation Open(
         [In, MarshalAs(UnmanagedType.BStr)] string FileName,
