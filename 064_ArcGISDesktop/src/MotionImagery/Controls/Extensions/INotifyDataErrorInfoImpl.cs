@@ -38,7 +38,7 @@ namespace ArcGIS.Desktop.MotionImagery.Controls.Extensions
 		{
 			// Form reads as invalid while a validation is in flight.
 			SetIsValid(false);
-			IsValidating = false;
+			IsValidating = true;
 			// Each run takes a new ID so a stale result can be told apart from the latest one.
 			validator.CurrentID++;
 
@@ -73,6 +73,8 @@ namespace ArcGIS.Desktop.MotionImagery.Controls.Extensions
 			catch
 			{
 				// Any validator exception is reported as a single error rather than propagated.
+				if (validator.CurrentID == v?.ID)
+					Validations.Remove(propertyName);
 				Errors[propertyName] = new() { "Unknown Validation Error" };
 			}
 			finally
