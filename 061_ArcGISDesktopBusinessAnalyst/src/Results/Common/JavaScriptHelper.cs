@@ -124,7 +124,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.Results.Common
                 { 
         return await webBrowser.ExecuteScriptAsync(script);
                 }
-                catch (Exception ex) { Trace.WriteLine("JsHelper InvokeScript : " + ex.Message); }
+                catch (Exception ex) { jsParams_.lockData_.Release(); Trace.WriteLine("JsHelper InvokeScript : " + ex.Message); }
       }
       return null;
     }
