@@ -196,7 +196,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.Topology
                 return;
             var csvErrors = ErrorsToCSV();
             // Write result to file. 
-            var encodedText = Encoding.Unicode.GetBytes(csvErrors);
+            var encodedText = Encoding.Unicode.GetPreamble().Concat(Encoding.Unicode.GetBytes(csvErrors)).ToArray();
             // FileMode.Create truncates an existing file; the dialog has already asked before
             // overwriting. Write errors are not caught here.
             using (FileStream sourceStream = new FileStream(outPath, FileMode.Create, FileAccess.Write, FileShare.None, 4096, true))
