@@ -71,8 +71,13 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
 		public async override void Rename()
 		{
-			// A name that differs only by surrounding whitespace is not a rename.
-			if (_renaming || _name.Trim() == _originalName) return;
+			if (_renaming) return;
+			// A name that differs only by surrounding whitespace is not a rename; the original name comes back.
+			if (_name.Trim() == _originalName)
+			{
+				Name = _originalName;
+				return;
+			}
 			
 			if (string.IsNullOrWhiteSpace(_name) || !CanRename())
 			{

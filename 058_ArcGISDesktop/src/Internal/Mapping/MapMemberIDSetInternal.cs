@@ -393,9 +393,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     public override bool Equals(object obj)
     {
-      // Compared with null, a set with no members counts as equal.
+      // A null argument is never equal.
       if (obj is null)
-        return MapMemberIDSetDict.Count == 0;
+        return false;
 
       if (ReferenceEquals(this, obj))
         return true;

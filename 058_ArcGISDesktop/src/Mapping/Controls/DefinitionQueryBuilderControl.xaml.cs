@@ -105,9 +105,11 @@ namespace ArcGIS.Desktop.Mapping.Controls
 
 		/// <summary>
 		/// True in design mode and while CreateRealContent runs; ConfigureControl changes arriving
-		/// then are dropped, not queued.
+		/// then are deferred and applied once it finishes.
 		/// </summary>
 		private bool _ignoreCallbacks;
+
+		private bool _configurePending;
 		#endregion
 
 		#region constructor
@@ -173,6 +175,7 @@ namespace ArcGIS.Desktop.Mapping.Controls
 			// current object triggers no rebuild.
 			if (control._ignoreCallbacks)
 			{
+				control._configurePending = true;
 				return;
 			}
 
@@ -289,6 +292,11 @@ namespace ArcGIS.Desktop.Mapping.Controls
 			finally
 			{
 				_ignoreCallbacks = false;
+				if (_configurePending)
+				{
+					_configurePending = false;
+					Util.NonAwaitCall(CreateRealContent(), nameof(CreateRealContent));
+				}
 			}
 
 		}

@@ -192,8 +192,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
         }
 
         /// <summary>
-        /// Refresh for the Advanced view. The position reported is _newPosition for Redo and
-        /// _oldPosition for every other type; the redo flag is true only for Redo.
+        /// Refresh for the Advanced view. The position reported is _newPosition for Do and Redo and
+        /// _oldPosition for Undo; the redo flag is true only for Redo.
         /// </summary>
         public async void OnSldGroupMoved_Advanced()
         {
@@ -211,7 +211,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
                 if (layerSymContentProvider == null)
                     return;
 
-                await layerSymContentProvider.OnLayerSldGroupMoved_Advanced(_layer, _nameOfGroupToBeMoved, _currentOperationType == OperationType.Redo ? _newPosition : _oldPosition, _viewModelRefreshID, _currentOperationType == OperationType.Redo);
+                await layerSymContentProvider.OnLayerSldGroupMoved_Advanced(_layer, _nameOfGroupToBeMoved, _currentOperationType != OperationType.Undo ? _newPosition : _oldPosition, _viewModelRefreshID, _currentOperationType == OperationType.Redo);
             });
         }
 

@@ -280,10 +280,10 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
                 if (layerSymContentProvider == null)
                     return;
 
-                // Redo reports the move from the old group and row index into the new group at the
-                // insert index. Other types report the reverse, from the new group back to the old
+                // Do and Redo report the move from the old group and row index into the new group at
+                // the insert index. Undo reports the reverse, from the new group back to the old
                 // one. The redo flag is false either way.
-                if (_currentOperationType == OperationType.Redo)
+                if (_currentOperationType == OperationType.Redo || _currentOperationType == OperationType.Do)
                     await layerSymContentProvider.OnLayerSldRowMoved(_layer, _groupInfoWithMovedRow.GetOldName(), _indexOfMovedRowInOldGroup, _groupInfoWithMovedRow.GetChildren().Count(), _newGroupName, _newGroupIndex, _insertIndexInNewGroup, _viewModelRefreshID, false, _sldViewType);
                 else
                     await layerSymContentProvider.OnLayerSldRowMoved(_layer, _newGroupName, _insertIndexInNewGroup, _groupInfoWithMovedRow.GetChildren().Count(), _groupInfoWithMovedRow.GetOldName(), _oldGroupIndex, _indexOfMovedRowInOldGroup, _viewModelRefreshID, false, _sldViewType);
