@@ -384,8 +384,8 @@ namespace ArcGIS.Desktop.LocationReferencing
       }
 
       double length = (await GetReassignSegment()).Item2;
+      ReassignToMeasure = GenericExtensionMethods.Round(ReassignFromMeasureFullPrecision + length, SelectedNetworkLayer.Network.MeasuresDisplayPrecision, MidpointRounding.ToEven);
       ReassignToMeasureFullPrecision = ReassignFromMeasureFullPrecision + length;
-      ReassignToMeasure = GenericExtensionMethods.Round(ReassignToMeasureFullPrecision, SelectedNetworkLayer.Network.MeasuresDisplayPrecision, MidpointRounding.ToEven);
       ReassignToMeasureStr = ReassignToMeasure.Value.ToString(MeasureFormat);
     }
 
