@@ -36,5 +36,23 @@ namespace Tests.ArcGISDesktopMapping
       Assert.Equal("GONE", SymbolizerUtils.CheckForInvalidFieldNameInArcadeExpression("$feature['GONE']"));
       Assert.Null(SymbolizerUtils.CheckForInvalidFieldNameInArcadeExpression("$feature.A + $feature.B"));
     }
+
+    // Job: a transparency driven by a field is edited as the expression that reads it; an edited expression is
+    // what the page shows when it is opened again.
+    [Fact]
+    public async System.Threading.Tasks.Task EditedTransparencyExpressionIsKept()
+    {
+      CIMVisualVariable transparency = new CIMTransparencyVisualVariable { Field = "POP" };
+      var field = new TransparencyFieldViewModel(null, "Transparency", true, false);
+      await field.Initialize(transparency);
+      Assert.Equal("$feature.POP", field.ExpressionInfo.Expression);
+
+      field.ExpressionInfo = new CIMExpressionInfo { Expression = "$feature.POP / 2" };
+      Assert.True(field.UpdateVisualVariableProperties(ref transparency));
+
+      var reopened = new TransparencyFieldViewModel(null, "Transparency", true, false);
+      await reopened.Initialize(transparency);
+      Assert.Equal("$feature.POP / 2", reopened.ExpressionInfo.Expression);
+    }
   }
 }

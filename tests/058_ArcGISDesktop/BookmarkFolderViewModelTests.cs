@@ -19,5 +19,19 @@ namespace Tests.ArcGISDesktopMapping
       Assert.Equal("Trips", folder.Name);
       Assert.Equal("Trips", folder.FolderName);
     }
+
+    // Job: the user only adds spaces around a folder's name and leaves the edit; the folder keeps its name as it was.
+    [Fact]
+    public void ANameWithOnlyAddedSpacesComesBackAsItWas()
+    {
+      var map = new MapBookmarksViewModel("CIMPATH=map/map.xml", "Map", null);
+      var folder = new BookmarkFolderViewModel("Trips", map, null);
+
+      folder.IsInEditMode = true;
+      folder.Name = " Trips ";
+      folder.IsInEditMode = false;
+
+      Assert.Equal("Trips", folder.Name);
+    }
   }
 }

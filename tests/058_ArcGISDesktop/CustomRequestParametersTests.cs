@@ -37,5 +37,19 @@ namespace Tests.ArcGISDesktopMapping
       await CustomParametersUtilities.UpdateDataConnection(connection, CustomParametersUtilities.GetUpdatedCustomRequestParameters(page.CustomRequestParameters));
       Assert.Equal(new[] { ("token", "abc") }, connection.CustomParameters.Select(p => (p.Key, p.Value)));
     }
+
+    // Job: the user adds a row with the page's add button and types a WMS request word into it; the row is checked like the others.
+    [Fact]
+    public void ARowAddedWithTheAddButtonIsChecked()
+    {
+      var page = new CustomRequestParametersViewModel { IsWMSLayer = true, IsInitialized = true };
+      page.AddCustomRequestParameterCmd.Execute(null);
+      var row = page.CustomRequestParameters.Single();
+
+      row.PropertyName = "bbox";
+
+      Assert.True(row.HasError);
+      Assert.False(page.CanCreateNewRow());
+    }
   }
 }

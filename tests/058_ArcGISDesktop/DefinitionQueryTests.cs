@@ -66,5 +66,17 @@ namespace Tests.ArcGISDesktopMapping
       Assert.Equal(new[] { "New", "Old", "Recent" }, inserted.Select(f => f.Name));
       Assert.Equal("C = 3", active.DefinitionExpression);
     }
+
+    // Job: a mosaic's footprint layer drops its definition query when the engine reports it cleared.
+    [Fact]
+    public void MosaicFootprintLayerClearsItsQueryWhenTheEngineReportsNone()
+    {
+      var footprint = new FeatureMosaicSubLayer();
+      footprint.SyncProperty(LayerProperty.DefinitionQuery, "YEAR > 2020");
+      Assert.Equal("YEAR > 2020", footprint.DefinitionQuery);
+
+      footprint.SyncProperty(LayerProperty.DefinitionQuery, null);
+      Assert.Equal(string.Empty, footprint.DefinitionQuery);
+    }
   }
 }

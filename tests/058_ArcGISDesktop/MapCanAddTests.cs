@@ -19,5 +19,13 @@ namespace Tests.ArcGISDesktopMapping
       Assert.True(Map.CanAdd("portal_url_sceneservice_Point", MapType.Scene, MapViewingMode.SceneLocal, null));
       Assert.False(Map.CanAdd("portal_url_sceneservice_Voxel", MapType.Scene, MapViewingMode.SceneLocal, null));
     }
+
+    // Job: an item with no type id and an unknown item type is refused, not failed on.
+    [Fact]
+    public void ItemWithoutTypeIDOfAnUnknownTypeIsRefused()
+    {
+      Assert.False(Map.CanAdd(null, MapType.Map, MapViewingMode.Map, "Notebook"));
+      Assert.True(Map.CanAdd(null, MapType.Map, MapViewingMode.Map, "Map Service"));
+    }
   }
 }

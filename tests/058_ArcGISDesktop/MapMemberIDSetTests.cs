@@ -49,6 +49,17 @@ namespace Tests.ArcGISDesktopMapping
       Assert.NotEqual(noIDs, other);
     }
 
+    // Job: no selection equals null, not even an empty one, and comparing with null does not fail.
+    [Fact]
+    public void NoSelectionEqualsNull()
+    {
+      var empty = MapMemberIDSetInternal.FromDictionary(new Dictionary<MapMember, List<long>>());
+      Assert.False(empty.Equals((object)null));
+      var publicSet = empty.ToPublicMapMemberIDSet();
+      Assert.False(publicSet.Equals((object)null));
+      Assert.False(publicSet.Equals((MapMemberIDSet)null));
+    }
+
     [Fact]
     public void NegativeObjectIDsAreRefused()
     {
