@@ -49,6 +49,22 @@ namespace Tests.ArcGISDesktopBusinessAnalyst
     }
 
     [Fact]
+    public void OutputPageDropsTheAlreadyExistsWarningForANameTheDatabaseRejects()
+    {
+      string folder = Directory.CreateTempSubdirectory().FullName;
+      File.WriteAllText(Path.Combine(folder, "Shops"), "");
+      var page = new OutputPageViewModel(new OutputPageModel(new Services()));
+      page.OutputFilePath = Path.Combine(folder, "Shops");
+      Assert.True(page.ShowAlreadyExistsWarning);
+
+      page.OutputFilePath = Path.Combine(folder, "coffee shops");
+
+      Assert.False(page.IsValid);
+      Assert.Equal(BusinessListingsRes.Output_IncorrectFilename, page.OutputFilePathError);
+      Assert.False(page.ShowAlreadyExistsWarning);
+    }
+
+    [Fact]
     public void OutputPageRefusesANameTheDatabaseRejects()
     {
       var page = new OutputPageViewModel(new OutputPageModel(new Services()));

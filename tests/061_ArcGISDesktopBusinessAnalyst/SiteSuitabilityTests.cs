@@ -75,5 +75,20 @@ namespace Tests.ArcGISDesktopBusinessAnalyst
       Assert.True(viewModel.OutputFilterViewModel.IsFinalScoreFieldExist);
       Assert.Equal(0, model.RangeWrites);
     }
+
+    // Job: loading a range that lies wholly below the one shown (e.g. after switching layers) shows the stored bounds.
+    [Fact]
+    public async Task OutputFilterLoadsARangeBelowTheShownOne()
+    {
+      var model = new Model { Range = new FinalScoreFilterRange { Min = 0.6, Max = 0.9 } };
+      var viewModel = new SiteSuitabilityViewModel(null, model);
+      await viewModel.OutputFilterViewModel.UpdateScoreFilterRangeAsync();
+
+      model.Range = new FinalScoreFilterRange { Min = 0.1, Max = 0.3 };
+      await viewModel.OutputFilterViewModel.UpdateScoreFilterRangeAsync();
+
+      Assert.Equal(0.3, viewModel.OutputFilterViewModel.ScoreMax);
+      Assert.Equal(0.1, viewModel.OutputFilterViewModel.ScoreMin);
+    }
   }
 }
