@@ -30,5 +30,18 @@ namespace Tests.ArcGISDesktopLocationReferencing
       Assert.Equal(new[] { "&" }, page.NameSeparators);
       Assert.Throws<Exception>(() => page.LoadLRSIntersectionProperties(new LrsLayerInfo { Network = info.Network }, null));
     }
+
+    [Fact]
+    public void PageShowsANameSeparatorWithAPeriodAsStored()
+    {
+      var intersection = new IntersectionClass { Name = "owner.Intersections", RouteIdFieldName = "owner.ROUTEID" };
+      intersection.IntersectingFeatureClassNames.Add(new IntersectingFeatureClassProperties { FeatureClassName = "owner.Roads", IdFieldName = "owner.RID", DescriptionFieldName = "NAME", NameSeparator = "." });
+      var info = new LrsLayerInfo { IntersectionClass = intersection, Network = new Network { Name = "Routes", UnitsOfMeasure = esriUnits.esriMeters } };
+      var page = new LRSIntersectionPropertyPageViewModelCommon();
+
+      page.LoadLRSIntersectionProperties(info, 0.001, 0.5, double.NaN, 0.0001, double.NaN, double.NaN, "Meter", "");
+
+      Assert.Equal(new[] { "." }, page.NameSeparators);
+    }
   }
 }
