@@ -34,5 +34,17 @@ namespace Tests.MotionImagery
       Assert.Throws<ArgumentOutOfRangeException>(() => player.Seek(stamp.AddSeconds(61), SeekType.PreciseTime));
       Assert.Throws<ArgumentOutOfRangeException>(() => player.Seek(stamp.AddSeconds(-10), SeekType.PreciseTime));
     }
+
+    // Job: a date near the end of a video whose timeline starts after zero still lies inside it and is sought.
+    [Fact]
+    public void SeekingToADateNearTheEndOfAVideoThatStartsLaterIsAccepted()
+    {
+      var player = new Player();
+      var stamp = new DateTime(2024, 5, 1, 12, 0, 0, DateTimeKind.Utc);
+      player.CurrentTimeStamp = stamp;
+      player.ReportTimes(TimeSpan.FromSeconds(5), TimeSpan.FromSeconds(65));
+
+      player.Seek(stamp.AddSeconds(58), SeekType.PreciseTime);
+    }
   }
 }
