@@ -797,7 +797,6 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.Controls
       if (_parentWindow != null)
         _parentWindow.SizeChanged -= ParentWindow_SizeChanged;
       _parentWindow = parent;
-      parent.SizeChanged -= ParentWindow_SizeChanged;
       parent.SizeChanged += ParentWindow_SizeChanged;
       UserContent.SizeChanged -= UserContent_SizeChanged;
       UserContent.SizeChanged += UserContent_SizeChanged;
