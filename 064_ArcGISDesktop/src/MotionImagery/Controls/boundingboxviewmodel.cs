@@ -191,8 +191,8 @@ namespace ArcGIS.Desktop.MotionImagery.Controls
                         => Convert.ToInt32(Math.Floor(value * scale / 96));
 
                     // dpi-independent pixels (Top/Left/Width/Height) to device pixels (Y/X/Height/Width)
-                    var Y = Dip2Device(Top, graphics.DpiX);
-                    var X = Dip2Device(Left, graphics.DpiY);
+                    var Y = Dip2Device(Top, graphics.DpiY);
+                    var X = Dip2Device(Left, graphics.DpiX);
                     var Width = Dip2Device(this.Width, graphics.DpiX);
                     var Height = Dip2Device(this.Height, graphics.DpiY);
                   
