@@ -110,6 +110,13 @@ namespace OBVOZO.ElraVo.MOJImporter
                 }
             }
 
+            //編集が無効なら先に有効にしておき、終了後に元に戻す
+            var wasEditingEnabled = Project.Current.IsEditingEnabled;
+            if (!wasEditingEnabled)
+            {
+                await Project.Current.SetIsEditingEnabledAsync(true);
+            }
+
             //変換処理をバックグラウンドで実行
             await QueuedTask.Run(() =>
             {
@@ -286,9 +293,8 @@ namespace OBVOZO.ElraVo.MOJImporter
                 }
                 finally
                 {
-                    // Setting IsCancel to true in finally also blocks ConvertMain callbacks that
-                    // are still pending. The caches are cleared here while those callbacks may
-                    // still read them.
+                    // Setting IsCancel to true in finally marks the run as ended. The caches are
+                    // cleared here after every theme's edit has run.
                     this.IsCancel = true;
 
                     _bufPolys.Clear();
@@ -303,6 +309,12 @@ namespace OBVOZO.ElraVo.MOJImporter
                 return System.Threading.Tasks.Task.CompletedTask;
 
             }, System.Threading.Tasks.TaskCreationOptions.None); // QueuedTask こっこまで
+
+            if (!wasEditingEnabled)
+            {
+                await Project.Current.SaveEditsAsync();
+                await Project.Current.SetIsEditingEnabledAsync(false);
+            }
         }
 
         private void CreateFC(string fcname, string dataType)
@@ -471,9 +483,9 @@ namespace OBVOZO.ElraVo.MOJImporter
         }
 
         /// <summary>
-        /// This is async void, so the caller continues to the next theme without awaiting the edit
-        /// and save. An exception thrown after the first await is not caught by Execute's
-        /// try/catch.
+        /// This is async void, so the caller continues to the next theme without awaiting the
+        /// save. An exception thrown after the first await is not caught by Execute's
+        /// try/catch, so it is reported here.
         /// </summary>
         private async void ConvertMain(string fcname, string dataType, int idxList)
         {
@@ -780,6 +792,10 @@ namespace OBVOZO.ElraVo.MOJImporter
                         }
 
                 }
+                catch (Exception ex)
+                {
+                    ProgressReport(TraceLevel.Error, ex.Message + ex.StackTrace, stop: true);
+                }
                 finally
                 {
                     fc?.Dispose();
@@ -872,10 +888,10 @@ namespace OBVOZO.ElraVo.MOJImporter
             var wky = gm_point.SelectSingleNodeFast("zmn:GM_Point.position/zmn:DirectPosition/zmn:Y", _mgr).Value;
 
             double wkpoint;
-            if (!double.TryParse(wkx, out wkpoint)) { wkpoint = 0; }
+            if (!double.TryParse(wkx, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out wkpoint)) { wkpoint = 0; }
             double x = wkpoint;
 
-            if (!double.TryParse(wky, out wkpoint)) { wkpoint = 0; }
+            if (!double.TryParse(wky, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out wkpoint)) { wkpoint = 0; }
             double y = wkpoint;
 
             X = x;
@@ -1179,12 +1195,12 @@ namespace OBVOZO.ElraVo.MOJImporter
             var node = nodeHead.SelectSingleNodeFast(name + "/zmn:X", mgr);
             if (node == null) { return null; }
             double x = 0;
-            if (!double.TryParse(node.Value, out x)) { return null; }
+            if (!double.TryParse(node.Value, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out x)) { return null; }
 
             node = nodeHead.SelectSingleNodeFast(name + "/zmn:Y", mgr);
             if (node == null) { return null; }
             double y = 0;
-            if (!double.TryParse(node.Value, out y)) { return null; }
+            if (!double.TryParse(node.Value, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out y)) { return null; }
 
             // X and Y are swapped here in the same way as in nodeToPoint, so corner points line up
             // with the cached points.
