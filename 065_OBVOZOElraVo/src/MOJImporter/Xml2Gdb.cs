@@ -132,7 +132,7 @@ namespace OBVOZO.ElraVo.MOJImporter
                     }
                     break;
                 case FieldType.Double:
-                    if (System.Double.TryParse(val, out double wfval))
+                    if (System.Double.TryParse(val, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out double wfval))
                     {
                         row[pos] = wfval;
                         return true;
