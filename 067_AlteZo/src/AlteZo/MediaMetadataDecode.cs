@@ -27,6 +27,7 @@ namespace AlteZo {
         static extern void MediaMetadataDecode_releaseDecodedMetadataItemPointerArray(IntPtr decoded);
 
         private IntPtr cmetadata;
+        private static readonly Dictionary<DecodedMetadataItem_s[], IntPtr> nativeKLVArrays = new Dictionary<DecodedMetadataItem_s[], IntPtr>();
 
         public static Double extractDouble(DecodedMetadataItem_s value) {
             if(value.value_type != MetadataValueTypes.METADATA_VALTYPE_FLOAT)
@@ -201,6 +202,8 @@ namespace AlteZo {
             IntPtr outPtr = new IntPtr();
             int retVal = MediaMetadataDecode_decodeKLV(klvInNative,ref outPtr);
             decoded = new DecodedMetadataItem_s[retVal];
+            if(outPtr != IntPtr.Zero)
+                lock(nativeKLVArrays) nativeKLVArrays[decoded] = outPtr;
             for(int i = 0; i < retVal; i++)
             {
                 // Unlike the instance decode, decodeKLV returns a contiguous struct array, so the
@@ -242,6 +245,8 @@ namespace AlteZo {
                 DecodedMetadataItem_s item = (DecodedMetadataItem_s)Marshal.PtrToStructure(dItemPtr, typeof(DecodedMetadataItem_s));
                 decoded[i] = item;
             }
+            if(nItems != 0)
+                MediaMetadataDecode_releaseDecodedMetadataItemPointerArray(decodedPtr);
             for(int i = 0; i < esd.Length; i++)
             {
                 IntPtr esdDataPtr = Marshal.ReadIntPtr(esdInNative,i*Marshal.SizeOf(typeof(IntPtr)));
@@ -256,7 +261,13 @@ namespace AlteZo {
 
         public static void releaseDecodedMetadataItemArray(DecodedMetadataItem_s[] decoded)
         {
-            MediaMetadataDecode_releaseDecodedMetadataItemArray(Marshal.GetIUnknownForObject(decoded));
+            IntPtr nativeArray;
+            lock(nativeKLVArrays)
+            {
+                if(!nativeKLVArrays.TryGetValue(decoded, out nativeArray)) return;
+                nativeKLVArrays.Remove(decoded);
+            }
+            MediaMetadataDecode_releaseDecodedMetadataItemArray(nativeArray);
         }
     }
 
