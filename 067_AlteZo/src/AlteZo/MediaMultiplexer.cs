@@ -70,8 +70,15 @@ namespace AlteZo {
         public void Dispose()
         {
             MediaMultiplexer_destroy(this.cmultiplexer);
-            if(this.sinkPtr != IntPtr.Zero)
+            if(this.sinkPtr != IntPtr.Zero) {
                 Marshal.DestroyStructure(this.sinkPtr,typeof(MultiplexerDataSink_C_s));
+                Marshal.FreeHGlobal(this.sinkPtr);
+                this.sinkPtr = IntPtr.Zero;
+            }
+            if(this.sink.opaque != IntPtr.Zero) {
+                Marshal.Release(this.sink.opaque);
+                this.sink.opaque = IntPtr.Zero;
+            }
         }
 
         public void setNumTracks(int numTracks)
@@ -95,6 +102,8 @@ namespace AlteZo {
             // The format is freed once the native call returns, so the native side must copy what
             // it needs.
             Marshal.FreeHGlobal(fmtPtr); fmtPtr = IntPtr.Zero;
+            if(consumerC == IntPtr.Zero)
+                throw new MediaException();
 
             // The returned pointer is copied into a struct; the consumer callbacks it holds are
             // invoked through the redirector.
@@ -121,6 +130,8 @@ namespace AlteZo {
             IntPtr consumerC = MediaMultiplexer_setVideoTrack(this.cmultiplexer,iPtr,oPtr);
             Marshal.FreeHGlobal(iPtr); iPtr = IntPtr.Zero;
             Marshal.FreeHGlobal(oPtr); oPtr = IntPtr.Zero;
+            if(consumerC == IntPtr.Zero)
+                throw new MediaException();
             
             this.vidconsumer = new VideoRedirector((VideoConsumer_C_s)Marshal.PtrToStructure(consumerC,typeof(VideoConsumer_C_s)));
 
