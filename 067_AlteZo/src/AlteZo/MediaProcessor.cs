@@ -264,12 +264,16 @@ namespace AlteZo
             // The consumer reaches native code as a COM IUnknown pointer. The static redirect
             // callbacks turn it back into the managed object through this opaque value.
             vid_consume.opaque = Marshal.GetIUnknownForObject(consumer);
-            // The unmanaged block is allocated and filled only on the first call. Later calls hand
-            // the same block to the native side again.
+            // The unmanaged block is allocated only on the first call. Later calls refresh the
+            // same block and hand it to the native side again.
             if (vidConsumerPtr == IntPtr.Zero)
             {
                 vidConsumerPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(VideoConsumer_C_s)));
                 Marshal.StructureToPtr(vid_consume, vidConsumerPtr, false);
+            }
+            else
+            {
+                Marshal.StructureToPtr(vid_consume, vidConsumerPtr, true);
             }
             // Frames for tracknum are routed through the shared consumer block.
             MediaProcessor_setVideoConsumer(cprocessor, tracknum, vidConsumerPtr);
@@ -285,6 +289,10 @@ namespace AlteZo
                 klvConsumerPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(KLVConsumer_C_s)));
                 Marshal.StructureToPtr(klv_consume, klvConsumerPtr, false);
             }
+            else
+            {
+                Marshal.StructureToPtr(klv_consume, klvConsumerPtr, true);
+            }
             MediaProcessor_setKLVConsumer(cprocessor, tracknum, klvConsumerPtr);
         }
 
@@ -297,6 +305,10 @@ namespace AlteZo
             {
                 esdConsumerPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(ESDConsumer_C_s)));
                 Marshal.StructureToPtr(esd_consume, esdConsumerPtr, false);
+            }
+            else
+            {
+                Marshal.StructureToPtr(esd_consume, esdConsumerPtr, true);
             }
             MediaProcessor_setESDConsumer(cprocessor, esdConsumerPtr);
         }
@@ -319,6 +331,10 @@ namespace AlteZo
                 statusConsumerPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(StatusUpdateConsumer_C_s)));
                 Marshal.StructureToPtr(status_consume, statusConsumerPtr, false);
             }
+            else
+            {
+                Marshal.StructureToPtr(status_consume, statusConsumerPtr, true);
+            }
             MediaProcessor_setStatusUpdateConsumer(cprocessor, statusConsumerPtr);
         }
 
@@ -331,6 +347,10 @@ namespace AlteZo
             {
                 mediaConsumerPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(MediaConsumer_C_s)));
                 Marshal.StructureToPtr(media_consume, mediaConsumerPtr, false);
+            }
+            else
+            {
+                Marshal.StructureToPtr(media_consume, mediaConsumerPtr, true);
             }
             MediaProcessor_setMediaConsumer(cprocessor, type, mediaConsumerPtr);
         }
@@ -510,23 +530,38 @@ namespace AlteZo
 
             if (vidConsumerPtr != IntPtr.Zero)
             {
+                Marshal.Release(vid_consume.opaque);
                 Marshal.DestroyStructure(vidConsumerPtr, typeof(VideoConsumer_C_s));
+                Marshal.FreeHGlobal(vidConsumerPtr);
+                vidConsumerPtr = IntPtr.Zero;
             }
             if (klvConsumerPtr != IntPtr.Zero)
             {
+                Marshal.Release(klv_consume.opaque);
                 Marshal.DestroyStructure(klvConsumerPtr, typeof(KLVConsumer_C_s));
+                Marshal.FreeHGlobal(klvConsumerPtr);
+                klvConsumerPtr = IntPtr.Zero;
             }
             if (esdConsumerPtr != IntPtr.Zero)
             {
+                Marshal.Release(esd_consume.opaque);
                 Marshal.DestroyStructure(esdConsumerPtr, typeof(ESDConsumer_C_s));
+                Marshal.FreeHGlobal(esdConsumerPtr);
+                esdConsumerPtr = IntPtr.Zero;
             }
             if (mediaConsumerPtr != IntPtr.Zero)
             {
+                Marshal.Release(media_consume.opaque);
                 Marshal.DestroyStructure(mediaConsumerPtr, typeof(MediaConsumer_C_s));
+                Marshal.FreeHGlobal(mediaConsumerPtr);
+                mediaConsumerPtr = IntPtr.Zero;
             }
             if (statusConsumerPtr != IntPtr.Zero)
             {
+                Marshal.Release(status_consume.opaque);
                 Marshal.DestroyStructure(statusConsumerPtr, typeof(StatusUpdateConsumer_C_s));
+                Marshal.FreeHGlobal(statusConsumerPtr);
+                statusConsumerPtr = IntPtr.Zero;
             }
         }
 
