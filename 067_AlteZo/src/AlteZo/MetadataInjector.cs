@@ -76,6 +76,20 @@ namespace AlteZo
                 Marshal.DestroyStructure(sinkPtr, typeof(MultiplexerDataSink_C_s));
             }
             MetadataInjector_destroy(this.cinjector);
+            Marshal.FreeHGlobal(statusConsumerPtr);
+            Marshal.FreeHGlobal(sinkPtr);
+            statusConsumerPtr = IntPtr.Zero;
+            sinkPtr = IntPtr.Zero;
+            if (status_consume.opaque != IntPtr.Zero)
+            {
+                Marshal.Release(status_consume.opaque);
+                status_consume.opaque = IntPtr.Zero;
+            }
+            if (sink.opaque != IntPtr.Zero)
+            {
+                Marshal.Release(sink.opaque);
+                sink.opaque = IntPtr.Zero;
+            }
         }
 
         public KLVInjector getKLVInjector()
@@ -110,11 +124,16 @@ namespace AlteZo
         {
             // The sink travels to native code as an IUnknown pointer and is recovered in
             // dataSinkRedirect. The block is allocated only on the first call.
+            IntPtr oldSink = this.sink.opaque;
             this.sink.opaque = Marshal.GetIUnknownForObject(_sink);
             if (this.sinkPtr == IntPtr.Zero)
             {
                 this.sinkPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(MultiplexerDataSink_C_s)));
-                Marshal.StructureToPtr(this.sink, this.sinkPtr, false);
+            }
+            Marshal.StructureToPtr(this.sink, this.sinkPtr, false);
+            if (oldSink != IntPtr.Zero)
+            {
+                Marshal.Release(oldSink);
             }
             if (MetadataInjector_setOutputSink(this.cinjector, this.sinkPtr) != 0)
             {
@@ -128,13 +147,21 @@ namespace AlteZo
         {
             // Same pattern as the sink: the IUnknown pointer goes in the opaque field, and the
             // unmanaged block is allocated once.
+            IntPtr oldConsumer = status_consume.opaque;
             status_consume.opaque = Marshal.GetIUnknownForObject(consumer);
             if (statusConsumerPtr == IntPtr.Zero)
             {
                 statusConsumerPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(MetadataInjectorStatusUpdateConsumer_C_s)));
-                Marshal.StructureToPtr(status_consume, statusConsumerPtr, false);
             }
-            MetadataInjector_setStatusUpdateConsumer(cinjector, statusConsumerPtr);
+            Marshal.StructureToPtr(status_consume, statusConsumerPtr, false);
+            if (oldConsumer != IntPtr.Zero)
+            {
+                Marshal.Release(oldConsumer);
+            }
+            if (MetadataInjector_setStatusUpdateConsumer(cinjector, statusConsumerPtr) != 0)
+            {
+                throw new MediaException();
+            }
         }
 
         public void openFile(string file)
