@@ -168,7 +168,7 @@ namespace RalveNia
             canonicalRequestHash.Add(method);
             // This must equal the path used in the request URL below, or the signed and sent
             // requests differ.
-            canonicalRequestHash.Add("/" + destFileName);
+            canonicalRequestHash.Add(new Uri("https://" + host + "/" + destFileName).AbsolutePath);
             // Empty canonical query string, since the request URL has no query.
             canonicalRequestHash.Add("");
             canonicalRequestHash.Add(canonicalHeaders);
@@ -211,9 +211,10 @@ namespace RalveNia
                 }
                 wr.Method = method;
 
-                Stream s = wr.GetRequestStream();
-                s.Write(requestPayload, 0, requestPayload.Length);
-                s.Close();
+                using (Stream s = wr.GetRequestStream())
+                {
+                    s.Write(requestPayload, 0, requestPayload.Length);
+                }
 
                 using (WebResponse response = wr.GetResponse())
                 {
