@@ -12,8 +12,8 @@ namespace AvDLL
         public static byte[] Data(this StrokeType st, CGMLineStyle style, int strokeWidth, Color color)
         {
             byte[] dataLstyle = style.Data(st);
-            // The colour element is always the edge colour, whatever the stroke type.
-            byte[] col = color.Data(CGMColorExtension.CGMColorType.EDGE);
+            // The colour element matches the stroke type: edge colour for EDGE, line colour otherwise.
+            byte[] col = color.Data(st == StrokeType.EDGE ? CGMColorExtension.CGMColorType.EDGE : CGMColorExtension.CGMColorType.LINE);
             byte[] sw;
 
             if (st == StrokeType.EDGE)
@@ -126,14 +126,17 @@ namespace AvDLL
                 Font f = null;
                 try
                 {
-                    f = new Font(new FontFamily(idx[i].Replace("_", " ")), fnt.Size);
+                    using (FontFamily ff = new FontFamily(idx[i].Replace("_", " ")))
+                        f = new Font(ff, fnt.Size);
                 }
                 catch (System.Exception e)
                 {
                     System.Console.WriteLine(e.ToString());
                 }
-                if (f != null && f.Equals(fnt))
-                    return i + 1;
+                if (f != null)
+                    using (f)
+                        if (f.Equals(fnt))
+                            return i + 1;
             }
             return 1;
         }
