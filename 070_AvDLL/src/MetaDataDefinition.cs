@@ -133,7 +133,7 @@ namespace AvDLL
             definitions.Add(MetaDataUID.UID_IMAGE_SOURCE_SENSOR, new MetaDataDefinition("11", "Image Source Sensor", "060E2B34010101010420010201010000", "Sn", "Sensor Name", "060E2B34010101010420010201010000", "Image Source Device", "String", "ISO 646", typeof(System.String), "img_src_dev"));
 
             // IMAGE COORDINATE SYSTEM
-            definitions.Add(MetaDataUID.UID_IMAGE_COORDINATE_SYSTEM, new MetaDataDefinition("12", "Image Coordinate System", "060E2B34010101010701010100000000", "Ic", "Image Coordinate System", "060E2B34010101010701010100000000", "Image Coordinate System", "String", "ISO 646", typeof(System.Double), "coord_sys"));
+            definitions.Add(MetaDataUID.UID_IMAGE_COORDINATE_SYSTEM, new MetaDataDefinition("12", "Image Coordinate System", "060E2B34010101010701010100000000", "Ic", "Image Coordinate System", "060E2B34010101010701010100000000", "Image Coordinate System", "String", "ISO 646", typeof(System.String), "coord_sys"));
 
             // SENSOR LATITUDE
             definitions.Add(MetaDataUID.UID_SENSOR_LATITUDE, new MetaDataDefinition("13", "Sensor Latitude", "060E2B34010101030701020102040200", "Sa", "Sensor Latitude", "060E2B34010101030701020102040200", "Device Latitude", "Degrees", "int32", typeof(System.Double), "sen_y"));
@@ -238,7 +238,7 @@ namespace AvDLL
             definitions.Add(MetaDataUID.UID_TARGET_ERROR_ESTIMATE_LE90, new MetaDataDefinition("46", "Target Error Estimate - LE90", "060E2B34010101010E01010308000000", null, null, null, null, "Meters", "uint16", typeof(System.Double), "tgt_err_y"));
 
             // GENERIC FLAG DATA 01
-            definitions.Add(MetaDataUID.UID_GENERIC_FLAG_DATA_01, new MetaDataDefinition("47", "Generic Flag Data", "01060E2B34010101010E01010301000000", null, null, null, null, "None", "uint8", typeof(System.Int32), "meta_flags"));
+            definitions.Add(MetaDataUID.UID_GENERIC_FLAG_DATA_01, new MetaDataDefinition("47", "Generic Flag Data", "060E2B34010101010E01010301000000", null, null, null, null, "None", "uint8", typeof(System.Int32), "meta_flags"));
 
             // DIFFERENTIAL PRESSURE
             definitions.Add(MetaDataUID.UID_DIFFERENTIAL_PRESSURE, new MetaDataDefinition("49", "Differential Pressure", "060E2B34010101010E01010101000000", null, null, null, null, "Millibar", "uint16", typeof(System.Double), "met_dif_pres"));
