@@ -330,7 +330,7 @@ namespace AvDLL
             {
                 // The arc offsets are relative to the center; e.g. center (50,50) and ax1 (10,0)
                 // give a start point at (60,50).
-                return new CGMCircularArc(center.X, center.Y, r, center.X + ax1.Width, center.Y + ax1.Height, center.X + ax2.Width, center.Y + ax2.Height, type) { StrokeColor = linec, FillColor = fillc, FillStyle = fill, StrokeStyle = line, StrokeWidth = linew };
+                return new CGMCircularArc(center.X, center.Y, r, center.X + ax1.Width, center.Y + ax1.Height, center.X + ax2.Width, center.Y + ax2.Height, type) { StrokeColor = linec, FillColor = fillc, FillStyle = fill, StrokeStyle = line, StrokeWidth = linew, HatchStyle = hatch };
             }
 
             /// <summary>
@@ -386,9 +386,9 @@ namespace AvDLL
             /// </returns>
             public static Object CreateEllipticalArc(Point center, Size bound, Size ax1, Size ax2, Color linec, Color fillc, CGMArcCloseType type = CGMArcCloseType.OPEN, int linew = 1, CGMLineStyle line = CGMLineStyle.SOLID, CGMFillStyle fill = CGMFillStyle.EMPTY, CGMHatchStyle hatch = CGMHatchStyle.NONE)
             {
-                // bound is a half-size from the center, so the two ends lie at center minus and
-                // plus bound.
-                return new CGMEllipticalArc(center.X, center.Y, center.X - bound.Width, center.Y - bound.Height, center.X + bound.Width, center.Y + bound.Height, center.X + ax1.Width, center.Y + ax1.Height, center.X + ax2.Width, center.Y + ax2.Height, type) { StrokeColor = linec, FillColor = fillc, FillStyle = fill, StrokeStyle = line, StrokeWidth = linew };
+                // bound is a half-size from the center, so the two conjugate diameter ends lie at
+                // center plus bound.Width along x and center plus bound.Height along y.
+                return new CGMEllipticalArc(center.X, center.Y, center.X + bound.Width, center.Y, center.X, center.Y + bound.Height, center.X + ax1.Width, center.Y + ax1.Height, center.X + ax2.Width, center.Y + ax2.Height, type) { StrokeColor = linec, FillColor = fillc, FillStyle = fill, StrokeStyle = line, StrokeWidth = linew, HatchStyle = hatch };
             }
 
 
