@@ -2511,8 +2511,9 @@ namespace AvDLL
             : this(lic, vid, null)
         {
             this.StateReceiver = sr;
-            // This second init overwrites avHandle, leaving the first native player from the
-            // chained constructor undestroyed.
+            // The native player from the chained constructor is destroyed before this second
+            // init replaces avHandle.
+            NativeMethods.AVDestroy(this.avHandle);
             init(lic == null ? null : lic.Data, vid == null ? false : true, aud == null ? false : true, false, false, false, false, false);
             this.video = vid; this.audio = aud;
         }
@@ -2521,6 +2522,7 @@ namespace AvDLL
             : this(lic, vid, null)
         {
             this.StateReceiver = sr;
+            NativeMethods.AVDestroy(this.avHandle);
             init(lic == null ? null : lic.Data, false, aud == null ? false : true, false, false, false, false, vid == null ? false : true);
             this.frameReady = vid; 
             this.audio = aud;
@@ -2595,9 +2597,8 @@ namespace AvDLL
         /// </summary>
         ~Player()
         {
-            // Only loaded players are destroyed here, so a player that never loaded keeps its
-            // native handle after finalization.
-            if (Loaded && !Destroyed) Destroy();
+            // Any player still holding a native handle is destroyed here, loaded or not.
+            if (!Destroyed) Destroy();
         }
 
         private void init()
@@ -2865,7 +2866,7 @@ namespace AvDLL
                 // had cleared it.
                 this.PreferRawFrameAccessHint = true;
             }
-            else if (this.mon == null) this.init(); // called by dup; avoid redundant init call
+            else if (this.Destroyed) this.init(); // called by dup; avoid redundant init call
 
             // AVLoad blocks until the source is ready or the timeout in milliseconds passes.
             Boolean result = NativeMethods.AVLoad(this.avHandle, loc, separateKLVProcessor, timeout);
@@ -2890,16 +2891,23 @@ namespace AvDLL
                     // While this flag is set, Callback does not deliver parsed KLV, metadata or
                     // empty annotation events, and watches for the stop condition.
                     this.bDoNotConveyMeta = true;
-                    // Each AVHookInit with null removes the hook and returns the previous one, so
-                    // it can be restored after the pre-scan.
+                    // Each AVHookInit returns the previous hook, so it can be restored after the
+                    // pre-scan; null removes a hook, and the metadata hook stays when metadata is
+                    // wanted so its stop check can run.
                     av_callback v = NativeMethods.AVHookInit(this.avHandle, Player.AvCallTypes.AVCALL_VIDEO, null);
                     av_callback a = NativeMethods.AVHookInit(this.avHandle, Player.AvCallTypes.AVCALL_AUDIO, null);
                     av_callback r = NativeMethods.AVHookInit(this.avHandle, Player.AvCallTypes.AVCALL_DATA_RAW, null);
-                    av_callback d = NativeMethods.AVHookInit(this.avHandle, Player.AvCallTypes.AVCALL_METADATA, null);
-                    // Playback runs until Callback calls Stop, on corner point data or after five
+                    av_callback d = NativeMethods.AVHookInit(this.avHandle, Player.AvCallTypes.AVCALL_METADATA, this.bMeta ? this.avCallback : null);
+                    // Playback runs until Stop is called, on corner point data or after five
                     // seconds of stream time.
                     this.Play();
-                    while (!this.Stopped) ;
+                    while (!this.Stopped)
+                    {
+                        if (this.PositionInfo.Current - this.PositionInfo.Start >= 5000000000)
+                            this.Stop();
+                        Thread.Sleep(30);
+                    }
+                    this.bDoNotConveyMeta = false;
                     // The original hooks are restored in the same types they were removed from.
                     NativeMethods.AVHookInit(this.avHandle, Player.AvCallTypes.AVCALL_VIDEO, v);
                     NativeMethods.AVHookInit(this.avHandle, Player.AvCallTypes.AVCALL_AUDIO, a);
@@ -3291,9 +3299,10 @@ namespace AvDLL
                 {
                     bitmapData = output.LockBits(new Rectangle(0, 0, w, h), ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
 
-                    // The copy assumes rows of exactly w * 3 bytes; e.g. 100 x 50 copies 15000
-                    // bytes.
-                    NativeMethods.CopyMemory(bitmapData.Scan0, pFrame, w * h * 3);
+                    // The frame has rows of exactly w * 3 bytes, so each row is copied into its
+                    // possibly padded bitmap row.
+                    for (int row = 0; row < h; row++)
+                        NativeMethods.CopyMemory(IntPtr.Add(bitmapData.Scan0, row * bitmapData.Stride), IntPtr.Add(pFrame, row * w * 3), w * 3);
                     // True means the caller's bitmap was filled; false means output is a new
                     // bitmap the caller now owns.
                     return output == input;
@@ -3520,7 +3529,7 @@ namespace AvDLL
                 {
                     try
                     {
-                        recordingSink = new FileStream(dest, FileMode.OpenOrCreate);
+                        recordingSink = new FileStream(dest, FileMode.Create);
                         try
                         {
                             // Holding the buffers lock stops the recorder worker from rotating
@@ -3760,9 +3769,10 @@ namespace AvDLL
                     try
                     {
                         bitmapData = bitmap.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
-                        // The copy assumes a 24-bit frame with no row padding, width * height * 3
-                        // bytes.
-                        NativeMethods.CopyMemory(bitmapData.Scan0, pFrame, width * height * 3);
+                        // The source is a 24-bit frame with no row padding, so each row is copied
+                        // into its possibly padded bitmap row.
+                        for (int row = 0; row < height; row++)
+                            NativeMethods.CopyMemory(IntPtr.Add(bitmapData.Scan0, row * bitmapData.Stride), IntPtr.Add(pFrame, row * width * 3), width * 3);
                     }
                     catch (Exception e)
                     {
@@ -3792,18 +3802,21 @@ namespace AvDLL
             if (eType == AvCallTypes.AVCALL_DATA && this.klv != null)
             {
                 LinkedList<KLVData> datas = new LinkedList<KLVData>();
+                Dictionary<KLVData, uint> uids = new Dictionary<KLVData, uint>();
                 KLVDataListEntry ent = KLVDataListEntry.Init(pFrame);
+                bool cornerSeen = false;
                 // The list ends at the sentinel entry, whose p_name is null.
                 while (ent.p_name != null)
                 {
                     // An entry whose UID matches an earlier one updates that item instead of
                     // adding a new one.
-                    IEnumerable<KLVData> se = datas.Where(en => (en.Key.Equals(ent.UID)));
+                    IEnumerable<KLVData> se = datas.Where(en => (uids[en] == ent.UID));
                     KLVData rDat = null;
                     if (se.Count() == 0)
                     {
                         rDat = new KLVData();
                         datas.AddLast(rDat);
+                        uids[rDat] = ent.UID;
                     }
                     else
                     {
@@ -3862,6 +3875,9 @@ namespace AvDLL
                             rDat.Value = ent.BinaryData;
                             break;
                     }
+                    // UIDs 19 to 26 are the corner points that end the metadata pre-scan.
+                    if (ent.UID >= 19 && ent.UID <= 26)
+                        cornerSeen = true;
                     // Next must be read even when an item was dropped, or the loop would repeat
                     // the same entry.
                     ent = ent.Next;
@@ -3873,16 +3889,8 @@ namespace AvDLL
                 {
                     foreach (KLVData cur in datas)
                     {
-                        // This tests ent, which here is the sentinel ending the list, not cur.
-                        if (ent.UID == 19
-                            || ent.UID == 20
-                            || ent.UID == 21
-                            || ent.UID == 22
-                            || ent.UID == 23
-                            || ent.UID == 24
-                            || ent.UID == 25
-                            || ent.UID == 26
-                            )
+                        // This tests whether any entry of the list carried a corner point.
+                        if (cornerSeen)
                         {
                             this.bDoNotConveyMeta = false;
                             this.Stop();
@@ -3906,7 +3914,7 @@ namespace AvDLL
                 while (ent.p_name != null)
                 {
                     // The same UID update rule as parsed KLV applies here.
-                    IEnumerable<MetaData> se = datas.Where(en => (en.Identifier.Equals(ent.UID)));
+                    IEnumerable<MetaData> se = datas.Where(en => (en.Identifier == (MetaDataUID)ent.UID));
                     MetaData rDat = null;
                     if (se.Count() == 0)
                     {
