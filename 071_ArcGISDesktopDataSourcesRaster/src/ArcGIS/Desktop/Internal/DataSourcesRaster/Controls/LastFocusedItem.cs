@@ -85,12 +85,11 @@ namespace ArcGIS.Desktop.Internal.DataSourcesRaster.Controls
                                        elem,
                                        sb = elem as SearchTextBox
                                    })
-                                   .Where(a => a.sb != null)
+                                   .Where(a => a.sb != null && !string.IsNullOrEmpty(a.sb.Text))
                                    .Select(a => a.sb)
                                    .FirstOrDefault();
 
-                // Only the first search box found counts; if it is empty, a later box with text is
-                // not considered.
+                // The first search box found that has text is used.
                 if (sb != null && !string.IsNullOrEmpty(sb.Text))
                 {
                     // Putting the caret at the end lets typing continue the existing search text.
