@@ -106,6 +106,7 @@ namespace ArcGIS.Desktop.Internal.DataSourcesRaster.RasterProcessing
 				if (_allAnalyisJobVMs == null)
 					_allAnalyisJobVMs = new Collection<RasterAnalysisJobViewModel>();
 				_allAnalyisJobVMs.Add(activeRasterAnalysisJobViewModel);
+				ActiveRasterAnalysisJob = activeRasterAnalysisJobViewModel;
 
 			}
 			catch (Exception ex)
