@@ -216,10 +216,10 @@ namespace ArcGIS.Desktop.Internal.DesktopService
 		void ConnectLayer(int repositoryID, string layerPath, bool bConnect);
 
 		/// <summary>
-		/// coordsX and coordsY use the default array marshalling, which copies in only, so values
-		/// written by the native side are not seen by the caller.
+		/// coordsX and coordsY are marshalled in and out, so values written by the native side are
+		/// copied back to the caller.
 		/// </summary>
-		void CalculateFilmCoords(IOrthoWorkspaceInfoInterop wksInfo, string cameraID, int imageId, double[] coordsX, double[] coordsY);
+		void CalculateFilmCoords(IOrthoWorkspaceInfoInterop wksInfo, string cameraID, int imageId, [In, Out] double[] coordsX, [In, Out] double[] coordsY);
 
 		[return: MarshalAs(UnmanagedType.VariantBool)]
 		bool IsDrone2MapAdvanced();
