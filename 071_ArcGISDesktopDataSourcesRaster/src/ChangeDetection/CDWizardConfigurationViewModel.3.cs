@@ -53,7 +53,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ChangeDetection
 					};
 					Settings.IsPixelValueChange = pixelValueChangeMethods.Contains(wzData.ChangeDetectionMethod);
 					// Only the two-color view method turns off classifying the difference.
-					wzData.IsClassifyDifferenceEnabled = Settings.SelectedMethod != ChangeDetectionMethod.TwoColorViewChange;
+					wzData.IsClassifyDifferenceEnabled = wzData.ChangeDetectionMethod != ChangeDetectionMethod.TwoColorViewChange;
 				}
 				else if (e.PropertyName == "FromRaster")
 				{
