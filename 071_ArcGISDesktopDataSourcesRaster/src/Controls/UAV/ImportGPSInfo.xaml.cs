@@ -48,8 +48,9 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Controls.UAV
           {
             foreach (var field in record)
             {
-              (record as IDisposable)?.Dispose();
+              (field as IDisposable)?.Dispose();
             }
+            (record as IDisposable)?.Dispose();
           }
         }
         (OrientationParameters as IDisposable).Dispose();
