@@ -25,31 +25,31 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Controls.UAV
         /// </summary>
         private void UpdateStdFieldIndicesNoHeaders(int splitLength)
         {
-            // Each default is capped at splitLength. With 9 columns, StdX gets 7 and StdY gets 8,
-            // while StdZ, StdOmega, StdPhi and StdKappa all get 9.
+            // Each default is capped at the last column index. With 9 columns, StdX gets 7,
+            // while StdY, StdZ, StdOmega, StdPhi and StdKappa all get 8.
             var stdX = GetItemFromCollection(OrientationParameters.FieldMappings, "StdX");
             if (stdX != null && stdX.FieldIndex < 0)
-                stdX.FieldIndex = Math.Min(7, splitLength);
+                stdX.FieldIndex = Math.Min(7, splitLength - 1);
 
             var stdY = GetItemFromCollection(OrientationParameters.FieldMappings, "StdY");
             if (stdY != null && stdY.FieldIndex < 0)
-                stdY.FieldIndex = Math.Min(8, splitLength);
+                stdY.FieldIndex = Math.Min(8, splitLength - 1);
 
             var stdZ = GetItemFromCollection(OrientationParameters.FieldMappings, "StdZ");
             if (stdZ != null && stdZ.FieldIndex < 0)
-                stdZ.FieldIndex = Math.Min(9, splitLength);
+                stdZ.FieldIndex = Math.Min(9, splitLength - 1);
 
             var stdOmega = GetItemFromCollection(OrientationParameters.FieldMappings, "StdOmega");
             if (stdOmega != null && stdOmega.FieldIndex < 0)
-                stdOmega.FieldIndex = Math.Min(10, splitLength);
+                stdOmega.FieldIndex = Math.Min(10, splitLength - 1);
 
             var stdPhi = GetItemFromCollection(OrientationParameters.FieldMappings, "StdPhi");
             if (stdPhi != null && stdPhi.FieldIndex < 0)
-                stdPhi.FieldIndex = Math.Min(11, splitLength);
+                stdPhi.FieldIndex = Math.Min(11, splitLength - 1);
 
             var stdKappa = GetItemFromCollection(OrientationParameters.FieldMappings, "StdKappa");
             if (stdKappa != null && stdKappa.FieldIndex < 0)
-                stdKappa.FieldIndex = Math.Min(12, splitLength);
+                stdKappa.FieldIndex = Math.Min(12, splitLength - 1);
         }
     }
 }
