@@ -97,10 +97,9 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Controls.UAV
                             OrientationParameters.NotificationInfo.Message = OrthoMappingResources.GPSVCSConsistentWithDEMMsg;
                             OrientationParameters.NotificationInfo.IsVisible = true;
                         }
-                        else
+                        else if (OrientationParameters.NotificationInfo != null)
                         {
-                            // This branch also runs when NotificationInfo is null and option 0 is
-                            // set, so NotificationInfo must exist here.
+                            // Any other option hides the notification when one exists.
                             OrientationParameters.NotificationInfo.IsVisible = false;
                         }
                         break;
