@@ -200,7 +200,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Controls
             if (_child == null)
                 return;
 
-            // OverrideCursor applies to the whole application until MouseLeave restores the arrow.
+            // OverrideCursor applies to the whole application until MouseLeave clears it.
             Mouse.OverrideCursor = Cursors.Hand;
         }
 
@@ -209,7 +209,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Controls
             if (_child == null)
                 return;
 
-            Mouse.OverrideCursor = Cursors.Arrow;
+            Mouse.OverrideCursor = null;
         }
     }
 }
