@@ -119,15 +119,15 @@ namespace ArcGIS.Desktop.DataSourcesRaster
     /// leaves it false, and a later call tries again. The flag also takes whatever the load
     /// returns, so a false result allows another attempt.
     /// </summary>
-    internal static Task LoadObjectDetectionModelAsync()
+    internal static async Task LoadObjectDetectionModelAsync()
     {
       // if already completed in an earlier instance of the module, return
       if (IsObjectDetectionModelLoaded)
-        return Task.CompletedTask;
+        return;
 
       using (var progDlg = new ArcGIS.Desktop.Framework.Threading.Tasks.ProgressorSource(ImageClassificationResources.LoadObjectDetectionModel, false))
       {
-        return QueuedTask.Run(() =>
+        await QueuedTask.Run(() =>
         {
           try
           {
@@ -283,7 +283,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster
           if (Directory.Exists(pathToCopy))
           {
             DialogManager.ShowMessageBox(string.Format(OrthoMappingResources.WorkspaceExists,
-                                         selItem.Name), dlgTitle, MessageBoxButton.OK, MessageBoxImage.Question);
+                                         selItem.Name), dlgTitle, MessageBoxButton.OK, MessageBoxImage.Exclamation);
             continue;
           }
           var itemInternal = selItem as IItemInternal;
@@ -347,7 +347,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster
         if (Directory.Exists(wksCopyPath))
         {
           DialogManager.ShowMessageBox(string.Format(OrthoMappingResources.WorkspaceExists,
-                                       itwDialogViewModel.SelectedWksItem.Name), dlgTitle, MessageBoxButton.OK, MessageBoxImage.Question);
+                                       itwDialogViewModel.SelectedWksItem.Name), dlgTitle, MessageBoxButton.OK, MessageBoxImage.Exclamation);
           return;
         }
         // not possible - no direction/type for this conversion
