@@ -33,19 +33,23 @@ namespace ArcGIS.Desktop.DataSourcesRaster
     {
       try
       {
+        if (value == null)
+        {
+          writer.WriteNull();
+          return;
+        }
         // JToken.FromObject is used only to classify the value; the writing itself walks the
         // original object.
         var t = JToken.FromObject(value);
         switch (t.Type)
         {
           case JTokenType.Object:
-            // WriteObject writes only IDictionary<string, object>; any other object shape writes
-            // nothing, which can leave the output without the value its property name expects.
+            // WriteObject walks IDictionary<string, object>; any other object shape is written
+            // through its JToken form.
             WriteObject(writer, value);
             break;
           case JTokenType.Array:
-            // WriteArray writes only an IEnumerable<object>, so arrays of value types such as
-            // int[] are skipped.
+            // WriteArray walks any IEnumerable, including arrays of value types such as int[].
             WriteArray(writer, value);
             break;
           default:
@@ -55,9 +59,9 @@ namespace ArcGIS.Desktop.DataSourcesRaster
       }
       catch (Exception exc)
       {
-        // Write failures are reported and swallowed, so serialization goes on with this value
-        // missing.
+        // Write failures are reported and then rethrown.
         DataSourcesRasterUtils.ProcessException(GetType().Name, "WriteValue", exc, "");
+        throw;
       }
     }
 
@@ -66,7 +70,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster
       if (writer == null)
         return;
 
-      var array = value as IEnumerable<Object>;
+      var array = value as System.Collections.IEnumerable;
       if (array != null)
       {
         writer.WriteStartArray();
@@ -91,6 +95,10 @@ namespace ArcGIS.Desktop.DataSourcesRaster
           WriteValue(writer, kvp.Value);
         }
         writer.WriteEndObject();
+      }
+      else
+      {
+        JToken.FromObject(value).WriteTo(writer);
       }
     }
 
@@ -124,7 +132,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster
             var dt = (DateTime)reader.Value;
             // Dates come back as sortable strings, with milliseconds only when they are non-zero,
             // e.g. "2020-01-02T03:04:05" or "2020-01-02T03:04:05.120".
-            return dt.ToString(dt.Millisecond > 0 ? "yyyy-MM-ddTHH:mm:ss.fff" : "s");
+            return dt.ToString(dt.Millisecond > 0 ? "yyyy-MM-ddTHH:mm:ss.fff" : "s", System.Globalization.CultureInfo.InvariantCulture);
           default:
             throw new JsonSerializationException(String.Format("Unexpected token when converting IDictionary<string, object>: {0}", reader.TokenType));
         }
@@ -132,7 +140,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster
       catch (Exception exc)
       {
         DataSourcesRasterUtils.ProcessException(GetType().Name, "ReadValue", exc, "");
-        // Read errors are reported and then rethrown, unlike write errors.
+        // Read errors are reported and then rethrown.
         throw;
       }
     }
