@@ -168,8 +168,11 @@ namespace ArcGIS.Desktop.DataSourcesRaster
       }
       catch (Exception ex)
       {
-        // Exceptions are swallowed; the caller sees a null result and Status stays as it was.
+        // Exceptions are not rethrown; the caller sees a null result, Status is set to error and
+        // the message is kept in StatusMessage.
         Trace.WriteLine(ex.Message);
+        Status = esriHistoryItemStatus.esriHistoryItemStatusError;
+        StatusMessage = ex.Message;
       }
       finally
       {
@@ -182,7 +185,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster
         {
           Status = esriHistoryItemStatus.esriHistoryItemStatusError;
         }
-        else if (IsCanceled)
+        else if (IsCanceled || lastResult.IsCanceled)
         {
           Status = esriHistoryItemStatus.esriHistoryItemStatusCancel;
         }
