@@ -369,6 +369,11 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Georeferencing
 						IsFormatsEnabled = false;
 						Format = "";
 					}
+					else if (!IsFormatsEnabled)
+					{
+						IsFormatsEnabled = true;
+						Format = "TIFF";
+					}
 					Location = path;
 				}
 			}
@@ -396,7 +401,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Georeferencing
 					extension = string.Empty;
 				if (!System.IO.Path.GetExtension(_name).Equals(extension, StringComparison.OrdinalIgnoreCase))
 				{
-					Name = System.IO.Path.ChangeExtension(System.IO.Path.GetFileNameWithoutExtension(_name), extension);
+					Name = System.IO.Path.ChangeExtension(System.IO.Path.GetFileNameWithoutExtension(_name), String.IsNullOrEmpty(extension) ? null : extension);
 				}
 
 				// Name already carries the extension at this point, so the path is the complete
