@@ -150,9 +150,9 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Georeferencing
         // when it is on it stops the session and saves. The solve and refresh below run in both
         // cases.
         if (!IsEditOn)
-          _georeferencingEditor.Start(_transformType == AffineTransformType.Similarity ? esriGeorefTransformationTypes.esriGTT_Similarity : _transformType == AffineTransformType.Affine ? esriGeorefTransformationTypes.esriGTT_Affine : esriGeorefTransformationTypes.esriGTT_Projective);
+          await _georeferencingEditor.Start(_transformType == AffineTransformType.Similarity ? esriGeorefTransformationTypes.esriGTT_Similarity : _transformType == AffineTransformType.Affine ? esriGeorefTransformationTypes.esriGTT_Affine : esriGeorefTransformationTypes.esriGTT_Projective);
         else
-          _georeferencingEditor.Stop(saveChanges: true);
+          await _georeferencingEditor.Stop(saveChanges: true);
 
         await AdjustActions();
         UpdateResidualSymbols();
@@ -225,7 +225,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Georeferencing
       GetNextInputXYCommand = new RelayCommand(() => CreateLinkFromCoordinates()
       , () => freezeCoordinates);
 
-      ImportXYCommand = new RelayCommand(() =>
+      ImportXYCommand = new RelayCommand(async () =>
       {
         var dlg = new Microsoft.Win32.OpenFileDialog
         {
@@ -238,8 +238,15 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Georeferencing
         // Process open file dialog box results
         if (dlg.ShowDialog() == true)
         {
-          // The import is started without awaiting, so the dialog command returns at once.
-          _ = LoadPointsFromCSV(dlg.FileName);
+          // The import is awaited, and any failure is reported to the user.
+          try
+          {
+            await LoadPointsFromCSV(dlg.FileName);
+          }
+          catch (Exception ex)
+          {
+            System.Windows.MessageBox.Show(ex.Message, Title);
+          }
         }
       });
 
@@ -610,9 +617,10 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Georeferencing
       // (1, 2, 3) becomes (3, 2, 1).
       if (_sourceLayer)
       {
+        var oldColor1 = color1;
         Color1 = color3;
         Color2 = color2;
-        Color3 = color1;
+        Color3 = oldColor1;
       }
       else
       {
@@ -638,7 +646,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Georeferencing
         // This branch checks the backing fields rather than the public properties. It switches the
         // current symbol type to the residual line, so the CurrentSymbolType setter also runs
         // UpdateVisibility.
-        if (!_viewResiduals == true && !_viewResidualsXY == true)
+        if (_viewResiduals == true || _viewResidualsXY == true)
         {
           ResidualLineVisible = true;
           GetSymbol();
@@ -915,7 +923,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Georeferencing
 
       // Task.Result is read only after ShowProgressorWhile has awaited the task. A solve and table
       // refresh happen only when CreateLink reports success.
-      if ((bool)task.Result == true)
+      if (task.Status == TaskStatus.RanToCompletion && (bool)task.Result == true)
       {
         await AdjustActions();
         await _georeferencingEditor.RefreshLinksTable();
@@ -971,8 +979,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Georeferencing
 
     public void OnClosed()
     {
-      // On close, editing is toggled through the same path as the Edit button.
-      if (EditCommand.CanExecute(null))
+      // On close, an active edit session is ended through the same path as the Edit button.
+      if (IsEditOn && EditCommand.CanExecute(null))
         EditCommand.Execute(null);
 
       if (ImportCommand.CanExecute(null))
@@ -994,14 +1002,14 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Georeferencing
 
       if (!wasEditing)
       {
-        _georeferencingEditor.Start();
+        await _georeferencingEditor.Start();
       }
 
       await _georeferencingEditor.ExportLinks(fileName);
 
       if (!wasEditing)
       {
-        _georeferencingEditor.Stop(saveChanges: false);
+        await _georeferencingEditor.Stop(saveChanges: false);
       }
     }
 
@@ -1016,14 +1024,14 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Georeferencing
 
       if (!wasEditing)
       {
-        _georeferencingEditor.Start();
+        await _georeferencingEditor.Start();
       }
 
       await _georeferencingEditor.ImportLinks(fileName);
 
       if (!wasEditing)
       {
-        _georeferencingEditor.Stop(saveChanges: true);
+        await _georeferencingEditor.Stop(saveChanges: true);
       }
 
       await AdjustActions();
