@@ -38,8 +38,10 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageClassification
 
                 await RenderAssessmentResultAsync(result.ReturnValue, _settings.ReferenceDataset);
             }
-            catch
+            catch (System.Exception ex)
             {
+                IsValid = false;
+                ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message, Title);
             }
         }
     }
