@@ -73,8 +73,11 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageClassification.DL
                 }
             }
 
+            sourceBitmap.Dispose();
             // convert bitmap back to bitmapImage
-            return Bitmap2BitmapImage(modified_bitmap);
+            BitmapImage result = Bitmap2BitmapImage(modified_bitmap);
+            modified_bitmap.Dispose();
+            return result;
         }
         /* Convert BitmapImage to Bitmap
          *
