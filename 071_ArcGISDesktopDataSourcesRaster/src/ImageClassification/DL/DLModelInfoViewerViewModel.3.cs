@@ -385,7 +385,8 @@ h5.caption {
             {
                 // UseShellExecute is required on .NET 8 to open a document with its associated
                 // program. Without it, Start would try to run the HTML file as an executable.
-                new Process { StartInfo = { UseShellExecute = true, FileName = reportPath } }.Start();
+                using (var process = new Process { StartInfo = { UseShellExecute = true, FileName = reportPath } })
+                    process.Start();
             }
             catch (Exception e)
             {
