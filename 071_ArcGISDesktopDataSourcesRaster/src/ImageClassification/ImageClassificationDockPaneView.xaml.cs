@@ -43,8 +43,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageClassification
 
     private bool IsUpperCase()
     {
-      // Shift or Caps Lock gives upper case; both together still count as upper case here.
-      return (Keyboard.IsKeyDown(Key.LeftShift) || Keyboard.IsKeyDown(Key.RightShift) || Keyboard.IsKeyToggled(Key.CapsLock));
+      // Shift or Caps Lock gives upper case; both together give lower case, as in normal typing.
+      return ((Keyboard.IsKeyDown(Key.LeftShift) || Keyboard.IsKeyDown(Key.RightShift)) != Keyboard.IsKeyToggled(Key.CapsLock));
     }
   }
 }
