@@ -48,6 +48,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageClassification
                     if (!string.IsNullOrEmpty(searchText))
                     {
                         // create a cancelable progress dialog - for now, don't need callback to cancel
+                        _autoSemanticObjectDetectionProgressor?.Dispose();
                         _autoSemanticObjectDetectionProgressor = new CancelableProgressorSource(
                             string.Format(RasterResources.AutoSemanticObjectDetection, searchText),
                             RasterResources.CancelAutoSemanticObjectDetection);
