@@ -38,16 +38,24 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageClassification.Review
                     parameters.Add(Settings.OutputAccuracyTable);
                     parameters.Add(Settings.OutputAccuracyReport);
 
-                    // An index of -1 means no field is chosen. The field is then left out of the
-                    // list rather than passed as empty.
+                    // An index of -1 means no field is chosen. The field is then passed as empty
+                    // so the later arguments keep their positions.
                     if (Settings.DetectedClassValueField != -1)
                     {
                         parameters.Add(Settings.DetectedClassValueFields[Settings.DetectedClassValueField]);
+                    }
+                    else
+                    {
+                        parameters.Add(string.Empty);
                     }
 
                     if (Settings.GroundTruthClassValueField != -1)
                     {
                         parameters.Add(Settings.GroundTruthClassValueFields[Settings.GroundTruthClassValueField]);
+                    }
+                    else
+                    {
+                        parameters.Add(string.Empty);
                     }
 
                     // Specify IOU
@@ -115,6 +123,13 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageClassification.Review
                         await AddToMap(Settings.OutputConfusionMatrix);
                     }
                 }
+            }
+            catch (System.Exception ex)
+            {
+                Settings.IsMessageLabelVisible = true;
+                Settings.MessageLabelText = string.Format(ImageClassificationResources.Failed, ImageClassificationResources.AutoReview);
+                Settings.MessageLabelTooltip = ex.Message;
+                Settings.MessageType = "Error";
             }
             finally
             {
