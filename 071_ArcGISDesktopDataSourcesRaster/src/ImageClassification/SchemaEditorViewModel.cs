@@ -45,16 +45,17 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageClassification
             if (currentClassVM == null)
               return;
 
-            currentClassVM.alias = className.Alias;
-            currentClassVM.name = className.Name;
             // A non-numeric value throws here and shows the failure message without closing
             // silently.
-            currentClassVM.classVal = int.Parse(className.Value);
+            var newClassVal = int.Parse(className.Value);
             var color = className.Color as ArcGIS.Core.CIM.CIMRGBColor;
             // CIM alpha is a 0–100 percentage and WPF wants 0–255, so Alpha 100 gives 255 and
             // Alpha 50 gives 127. A non-RGB colour makes the cast null, throws here, and reports
             // failure.
             var colorMedia = System.Windows.Media.Color.FromArgb((byte)(255 * (color.Alpha / 100)), (byte)color.R, (byte)color.G, (byte)color.B);
+            currentClassVM.alias = className.Alias;
+            currentClassVM.name = className.Name;
+            currentClassVM.classVal = newClassVal;
             currentClassVM.color = colorMedia.ToString();
             currentClassVM.description = className.Description;
             selectedClassVM.UpdateProperties(currentClassVM);
