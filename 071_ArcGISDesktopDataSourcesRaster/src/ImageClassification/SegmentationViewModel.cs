@@ -49,12 +49,14 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageClassification
                     toolsList.Add(GetLocalSegmentationGPToolInfo(_colorizedAfrFile, _settings.OutputLocation, clsgParameters));
                 }
 
-                // The bare catch swallows every failure from template creation or tool execution,
-                // so IsValid keeps its previous value when an exception occurs.
+                // A failure from template creation or tool execution is shown to the user
+                // and marks IsValid as false.
                 IsValid = await ExecuteGPToolsAsync(toolsList, GPExecuteToolFlags.AddOutputsToMap | GPExecuteToolFlags.RefreshProjectItems, null);
             }
-            catch
+            catch (Exception ex)
             {
+                IsValid = false;
+                ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message, LocalResources.ImageClassificationResources.SegmentationToolName);
             }
         }
 
