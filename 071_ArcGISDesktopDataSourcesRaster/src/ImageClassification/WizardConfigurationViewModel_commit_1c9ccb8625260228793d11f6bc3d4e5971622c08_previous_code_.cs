@@ -107,21 +107,30 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageClassification
                 // path alone.
                 if (e.PropertyName == "UseDefaultSchema" && settings.UseDefaultSchema)
                 {
-                    var _classificationSchemaDefaultContent = RFxEditorUtils.SerializeJSONObject(BuiltInSchemas.DefaultSchema);
-                    var schemaDirectory = settings.OutputLocation;
-                    // A schema file cannot live inside a geodatabase, so the file goes in the
-                    // folder that contains it.
-                    if (ImageClassificationUtils.IsGDBPath(schemaDirectory))
-                        schemaDirectory = Path.GetDirectoryName(schemaDirectory);
-                    // A unique path keeps repeated toggles from overwriting an earlier default
-                    // schema file.
-                    var defaultSchemaPath = ImageClassificationUtils.GetUniqueFilePath(schemaDirectory, LocalResources.ImageClassificationResources.DefaultSchemaName, "ecs");
-                    File.WriteAllText(defaultSchemaPath, _classificationSchemaDefaultContent);
-                    wizData.ClassificationSchema = defaultSchemaPath;
-                    // Only the display name is kept in settings, while the wizard gets the full
-                    // file path. Setting the display name also re-raises the event, which the
-                    // guard ignores.
-                    settings.SchemaFileOrWKName = LocalResources.ImageClassificationResources.DefaultSchemaName;
+                    try
+                    {
+                        var _classificationSchemaDefaultContent = RFxEditorUtils.SerializeJSONObject(BuiltInSchemas.DefaultSchema);
+                        var schemaDirectory = settings.OutputLocation;
+                        // A schema file cannot live inside a geodatabase, so the file goes in the
+                        // folder that contains it.
+                        if (ImageClassificationUtils.IsGDBPath(schemaDirectory))
+                            schemaDirectory = Path.GetDirectoryName(schemaDirectory);
+                        // A unique path keeps repeated toggles from overwriting an earlier default
+                        // schema file.
+                        var defaultSchemaPath = ImageClassificationUtils.GetUniqueFilePath(schemaDirectory, LocalResources.ImageClassificationResources.DefaultSchemaName, "ecs");
+                        File.WriteAllText(defaultSchemaPath, _classificationSchemaDefaultContent);
+                        wizData.ClassificationSchema = defaultSchemaPath;
+                        // Only the display name is kept in settings, while the wizard gets the full
+                        // file path. Setting the display name also re-raises the event, which the
+                        // guard ignores.
+                        settings.SchemaFileOrWKName = LocalResources.ImageClassificationResources.DefaultSchemaName;
+                    }
+                    catch (Exception ex)
+                    {
+                        Trace.WriteLine("**********Begin: WizardConfigurationViewModel.OnPropertyChanged()***********");
+                        Trace.WriteLine(ex.Message);
+                        Trace.WriteLine("**********End: WizardConfigurationViewModel.OnPropertyChanged()***********");
+                    }
                 }
                 else if (!settings.UseDefaultSchema)
                 {
@@ -156,6 +165,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageClassification
                                 {
                                     File.Copy(settings.SchemaFileOrWKName, newFileName);
                                     settings.SchemaFileOrWKName = newFileName;
+                                    wizData.ClassificationSchema = newFileName;
                                 }
                             }
                         }
