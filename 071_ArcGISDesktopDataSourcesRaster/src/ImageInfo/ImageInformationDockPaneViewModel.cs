@@ -430,7 +430,11 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageInfo
       _rasterGeoreferencingDisplayInfos = new List<GeoreferencingDisplayInfo>();
 
       // An empty list gets one placeholder transform so that one display entry is always produced.
-      // A null GeometricInfo would throw on Add.
+      // A null GeometricInfo is first replaced with an empty list.
+      if (subRaster.GeometricInfo == null)
+      {
+        subRaster.GeometricInfo = new List<GeometricTransform>();
+      }
       if ((subRaster.GeometricInfo == null) || (subRaster.GeometricInfo.Count == 0))
       {
         subRaster.GeometricInfo.Add(new GeometricTransform { XformXML = "", SensorProperties = new Dictionary<string, object>() });
@@ -458,11 +462,10 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageInfo
                 t.SensorProperties.TryGetValue(fieldName, out val);
               }
 
-              // A missing key leaves "" here, but a key present with a null value throws on
-              // ToString.
-              string val_str = val.ToString();
+              // A missing key, or a key present with a null value, leaves "" here.
+              string val_str = val?.ToString() ?? "";
 
-              Type val_type = val.GetType();
+              Type val_type = val?.GetType();
               // An extent object is shown as "[ xmin, ymin ] - [ xmax, ymax ]". A two-element
               // array is shown as metres, for example [0.5, 0.6] becomes "[ 0.5m, 0.6m ]".
               if (val is Newtonsoft.Json.Linq.JObject)
@@ -495,7 +498,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageInfo
         displayInfo.LocationProperties = new ReadOnlyCollection<object>(displayInfo.SensorDetailProperties);
 
         displayInfo.SensorModel = (t.SensorProperties != null) && t.SensorProperties.ContainsKey("sensor_model") ?
-          t.SensorProperties["sensor_model"].ToString() :
+          t.SensorProperties["sensor_model"]?.ToString() ?? ImageInformationResources.NoSensorModelTerm :
           ImageInformationResources.NoSensorModelTerm;
         _rasterGeoreferencingDisplayInfos.Add(displayInfo);
       }
@@ -507,7 +510,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageInfo
         foreach (KeyValuePair<string, object> entry in subRaster.GeometricFunctionArguments)
         {
           string propertyName = entry.Key;
-          string propertyValue = entry.Value.ToString();
+          string propertyValue = entry.Value?.ToString();
 
           // -9999 marks an unset function argument and is shown as "Undefined".
           if (propertyValue == "-9999")
@@ -569,8 +572,9 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageInfo
         return;
       }
 
-      // This handler is attached again on every refresh with no matching detach, so several
-      // refreshes can leave it subscribed more than once on the same view.
+      // This handler is detached before it is attached again, so repeated refreshes leave it
+      // subscribed once on the same view.
+      DataSourcesRasterModule.MappingInternal.ActiveMapView.PropertyChanged -= OnPropertyChanged;
       DataSourcesRasterModule.MappingInternal.ActiveMapView.PropertyChanged += OnPropertyChanged;
       MapView mapView = MapView.Active;
       if (mapView == null) { return; }
@@ -721,7 +725,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageInfo
         ImageInformation imageInfo = JsonConvert.DeserializeObject<ImageInformation>(imageInfoJSON);
 
         this.SubRasterNames = new ObservableCollection<string>();
-        foreach (SubRaster subRaster in imageInfo.SubRasters)
+        foreach (SubRaster subRaster in imageInfo.SubRasters ?? Enumerable.Empty<SubRaster>())
         {
           string name = subRaster.Name;
           this.SubRasterNames.Add(name);
@@ -770,9 +774,9 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageInfo
 
         // Populate BandValues so the names of the bands will show properly
         ObservableCollection<SpectralBandValue> bandValues = new ObservableCollection<SpectralBandValue>();
-        // Returning here skips the colorizer lookup and leaves DataSourceIsLoaded false for images
-        // without band metadata.
-        if (this.SpectralBands == null) return;
+        // Images without band metadata get an empty band value list, and the colorizer lookup
+        // still runs.
+        if (this.SpectralBands != null)
         foreach(SpectralBand band in this.SpectralBands.Bands)
         {
           SpectralBandValue bandValue = new SpectralBandValue
@@ -1062,6 +1066,11 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageInfo
 
       _imageSupportDataViewModel?.Uninitialize();
 
+      if (DataSourcesRasterModule.MappingInternal.ActiveMapView != null)
+      {
+        DataSourcesRasterModule.MappingInternal.ActiveMapView.PropertyChanged -= OnPropertyChanged;
+      }
+
       if(_locationInformationView != null)
       {
         _locationInformationView.Filter -= LocationInformationView_Filter;
@@ -1091,14 +1100,16 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageInfo
       {
         await RefreshAsync();
 
-        ((INotifyCollectionChanged)DataSourcesRasterModule.MappingInternal.ActiveTOC.SelectedLayers).CollectionChanged += SelectedLayersChanged;
+        if (DataSourcesRasterModule.MappingInternal.ActiveTOC?.SelectedLayers is INotifyCollectionChanged shownLayers)
+          shownLayers.CollectionChanged += SelectedLayersChanged;
       }
       else
       {
         // Make sure the docked tool is off
         await this.EnableLiveMode();
 
-        ((INotifyCollectionChanged)DataSourcesRasterModule.MappingInternal.ActiveTOC.SelectedLayers).CollectionChanged -= SelectedLayersChanged;
+        if (DataSourcesRasterModule.MappingInternal.ActiveTOC?.SelectedLayers is INotifyCollectionChanged hiddenLayers)
+          hiddenLayers.CollectionChanged -= SelectedLayersChanged;
       }
     }
 
