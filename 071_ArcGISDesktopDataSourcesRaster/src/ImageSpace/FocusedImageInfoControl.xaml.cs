@@ -110,11 +110,11 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageSpace
 				{
 					dataSource = imageInfo.GetValue(Consts.DatasetName) as string;
 					dataSource = dataSource.Trim();
-					// Replace removes every occurrence of the suffix, e.g. "D:\img\Container"
+					// Only the trailing suffix is removed, e.g. "D:\img\Container"
 					// becomes "D:\img".
 					if (dataSource.EndsWith(Consts.Container))
 					{
-						dataSource = dataSource.Replace(Consts.Container, String.Empty);
+						dataSource = dataSource.Substring(0, dataSource.Length - Consts.Container.Length);
 					}
 				}
 
