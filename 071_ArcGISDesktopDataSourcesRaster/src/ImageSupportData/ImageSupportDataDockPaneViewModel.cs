@@ -15,6 +15,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageSupportData
     private string _mapName = "";
     private string _layerName = "";
     private string _dataConnectionXml = "";
+    private int _refreshVersion;
 
     /// <summary>
     /// Provides the ViewModel for the ImageSupportDataDockPane
@@ -50,6 +51,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageSupportData
     /// </summary>
     protected async Task RefreshAsync()
     {
+      int version = ++_refreshVersion;
       if (AreNoLayersSelected())
       {
         DataSourceIsLoaded = false;
@@ -81,17 +83,26 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageSupportData
       {
         return selectedLayer.GetDefinition();
       });
+      if (version != _refreshVersion)
+        return;
 
       // The connection XML is read from the layer definition fetched above, so this must run after
       // the QueuedTask completes.
-      DataConnectionXml = await ImageSupportDataUtilities.GetDataConnectionXmlFromLayer(cimLayerDef);
+      var dataConnectionXml = await ImageSupportDataUtilities.GetDataConnectionXmlFromLayer(cimLayerDef);
+      if (version != _refreshVersion)
+        return;
+      DataConnectionXml = dataConnectionXml;
 
       // Initialize the Image Support Data information
       await _imageSupportDataViewModel.InitializeImageSupportDataAsync(DataConnectionXml);
+      if (version != _refreshVersion)
+        return;
       // Reapplies an active search to the newly loaded data so the results match the new layer;
       // whitespace-only text is treated as no search.
       if (_imageSupportDataViewModel.SearchText?.Trim().Length > 0)
         await this.Search();
+      if (version != _refreshVersion)
+        return;
 
       // Set only after loading and any search finish, so the view never reports a half-loaded
       // source as ready.
@@ -131,10 +142,11 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageSupportData
         // Refreshes before subscribing, so the pane shows the current selection at once and later
         // changes arrive through SelectedLayersChanged.
         await RefreshAsync();
-        ((System.Collections.Specialized.INotifyCollectionChanged)DataSourcesRasterModule.MappingInternal.ActiveTOC.SelectedLayers).CollectionChanged += SelectedLayersChanged;
+        if (DataSourcesRasterModule.MappingInternal.ActiveTOC?.SelectedLayers is System.Collections.Specialized.INotifyCollectionChanged shownLayers)
+          shownLayers.CollectionChanged += SelectedLayersChanged;
       }
-      else
-        ((System.Collections.Specialized.INotifyCollectionChanged)DataSourcesRasterModule.MappingInternal.ActiveTOC.SelectedLayers).CollectionChanged -= SelectedLayersChanged;
+      else if (DataSourcesRasterModule.MappingInternal.ActiveTOC?.SelectedLayers is System.Collections.Specialized.INotifyCollectionChanged hiddenLayers)
+        hiddenLayers.CollectionChanged -= SelectedLayersChanged;
     }
 
     /// <summary>
@@ -158,6 +170,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageSupportData
     {
       // Clears the labels first, so a selection that ends in an early return still leaves no stale
       // layer shown.
+      _refreshVersion++;
       ResetInfo();
       if (AreNoLayersSelected())
       {
