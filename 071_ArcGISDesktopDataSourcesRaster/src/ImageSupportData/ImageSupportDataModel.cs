@@ -86,7 +86,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageSupportData
       // Escape any invalid xml characters.
       string cleanText = text.Replace(" & ", " &amp; ");
       // from xml spec valid chars: https://www.w3.org/TR/xml/#charsets any Unicode character, excluding the surrogate blocks, FFFE, and FFFF.
-      const string re = @"[^\x09\x0A\x0D\x20-\xD7FF\xE000-\xFFFD\x10000-x10FFFF]";
+      const string re = @"[^\u0009\u000A\u000D\u0020-\uD7FF\uE000-\uFFFD\uD800-\uDFFF]|[\uD800-\uDBFF](?![\uDC00-\uDFFF])|(?<![\uD800-\uDBFF])[\uDC00-\uDFFF]";
       // Characters outside the listed ranges are removed, not escaped, so the text can change
       // length.
       return Regex.Replace(cleanText, re, "");
@@ -190,8 +190,10 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageSupportData
           SuccessfullyLoaded = false;
           return;
         }
-        XmlReader readerXslt = XmlReader.Create(xsltFilePath);
-        xslTransform.Load(readerXslt, settings, resolver);
+        using (XmlReader readerXslt = XmlReader.Create(xsltFilePath))
+        {
+          xslTransform.Load(readerXslt, settings, resolver);
+        }
       }
       catch (Exception e)
       {
@@ -240,11 +242,11 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageSupportData
       if (dateRegex.Match(dateValue).Success)
       {
         string pattern = "yyyyMMddHHmmss";
-        if (DateTime.TryParseExact(dateValue, pattern, null, DateTimeStyles.None, out DateTime result))
+        if (DateTime.TryParseExact(dateValue, pattern, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime result))
         {
           pattern = "yyyy-MM-ddTHH:mm:ssZ";
           // The trailing Z is written as a literal, and the parsed value is not converted to UTC.
-          return result.ToString(pattern);
+          return result.ToString(pattern, CultureInfo.InvariantCulture);
         }
       }
       return null;
