@@ -205,7 +205,16 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageSupportData
         // Paths are always sent rooted, so "a/b" becomes "/a/b".
         if (!path.StartsWith("/"))
           path = "/" + path;
-        string info = await DataSourcesRasterModule.GetImageSupportDataNodeDetails(path, _dataConnectionXml);
+        string info;
+        try
+        {
+          info = await DataSourcesRasterModule.GetImageSupportDataNodeDetails(path, _dataConnectionXml);
+        }
+        catch (Exception)
+        {
+          DetailsStatusMessage = ImageSupportDataResources.LoadIsdNodeDetailsErrorMessage;
+          return;
+        }
         // Only a FieldType of exactly "base64" sets the flag; the comparison is case-sensitive.
         var isBase64Val = FieldType == "base64";
         var dataModel = new ImageSupportDataNodeValueViewModel();
