@@ -21,6 +21,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageSupportData
     private bool _dataSourceIsLoaded = false;
     private string _dataSourceStatus = ImageSupportDataResources.NoLayerSelectedMessage;
     private string _xmlString = "";
+    private int _loadVersion;
 
     private string _searchText = ""; // tracks incremental changes to the search box
 
@@ -64,6 +65,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageSupportData
 
     public async Task InitializeImageSupportDataAsync(string dataConnectionXml)
     {
+      int loadVersion = ++_loadVersion;
       try
       {
         DataSourceIsLoaded = false;
@@ -72,7 +74,11 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageSupportData
           return;
 
         DataSourceStatus = ImageSupportDataResources.Loading;
-        XmlString = await ((IInternalDataSourcesRasterModule)DataSourcesRasterModule.Current).GetImageSupportDataAsync(dataConnectionXml);
+        var xmlString = await ((IInternalDataSourcesRasterModule)DataSourcesRasterModule.Current).GetImageSupportDataAsync(dataConnectionXml);
+        // A later load has started meanwhile, so this older result is dropped.
+        if (loadVersion != _loadVersion)
+          return;
+        XmlString = xmlString;
         // Setting XmlString replaces ImageSupportDataModel, so DataConnectionXml must be assigned
         // after it, on the new model.
         this.ImageSupportDataModel.DataConnectionXml = dataConnectionXml;
@@ -258,10 +264,12 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageSupportData
     /// </summary>
     public async void ExportJson(object templateObj, string exportPath = "")
     {
+      if (this.ImageSupportDataModel == null)
+        return;
       // load entire tree from top
       var json = await ((IInternalDataSourcesRasterModule)DataSourcesRasterModule.Current).GetImageSupportDataByPathAsync(this.ImageSupportDataModel.DataConnectionXml, "/?JSON");
 
-      if (json.Length > 0)
+      if (!string.IsNullOrEmpty(json))
       {
         // browse for a file to save this to
         var fileSavePath = RFxEditorUtils.ShowSaveDialog(ImageSupportDataResources.SaveJson, "esri_browseDialogFilters_json_file", "", ".json");
