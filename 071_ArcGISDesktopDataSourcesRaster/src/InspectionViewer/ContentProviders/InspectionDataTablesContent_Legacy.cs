@@ -43,10 +43,14 @@ namespace ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.ContentProviders
                     {
                         if (cellContent is TextBlock textBlock)
                         {
-                            // With no matching field, value is null and value.Value below throws,
-                            // so every date column needs a matching attribute in the entry's
-                            // details.
+                            // With no matching field, value is null and the cell is left empty,
+                            // so an entry's details need not hold every date field.
                             var value = inspectionEntry.Details?.Values?.FirstOrDefault(x => _fieldName.Equals(x.FieldName));
+                            if (value == null)
+                            {
+                                textBlock.Text = string.Empty;
+                                return;
+                            }
 
                             // An empty or whitespace format leaves the converter unset, so the raw
                             // value is shown with its default ToString.
@@ -504,9 +508,9 @@ namespace ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.ContentProviders
         private void ClearSelection(IReadOnlyList<InspectionFeature> doNotClearFeatures = null)
         {
             bool requiresClearSelection = false;
-            // Features kept by doNotClearFeatures still keep IsSelected set, yet
-            // ClearSelectedInspectionFeatures empties the whole shared selection, so they drop out
-            // of the shared state while still flagged as selected.
+            // Features kept by doNotClearFeatures keep IsSelected set and stay in the shared
+            // selection; only the cleared features are removed from the shared state.
+            List<InspectionFeature> clearedFeatures = new List<InspectionFeature>();
             foreach (var entry in CurrentInspectionState.Instance.SelectedInspectionFeatures)
             {
                 // only clear an entry if it is not in the do not clear features
@@ -514,13 +518,21 @@ namespace ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.ContentProviders
                 {
                     requiresClearSelection = true;
                     entry.IsSelected = false;
+                    clearedFeatures.Add(entry);
                 }
             }
 
             // only executes if anything was selected
             if (requiresClearSelection)
             {
-                CurrentInspectionState.Instance.ClearSelectedInspectionFeatures();
+                if (doNotClearFeatures == null || doNotClearFeatures.Count == 0)
+                {
+                    CurrentInspectionState.Instance.ClearSelectedInspectionFeatures();
+                }
+                else
+                {
+                    CurrentInspectionState.Instance.RemoveSelectedInspectionFeatures(clearedFeatures);
+                }
 
                 if (!_isSilentSelectionChange)
                 {
