@@ -60,12 +60,12 @@ namespace ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Model.Feature
                         return polygonGeometry.Extent.Center;
                     }
 
-                    // The new point is built in Web Mercator whatever the polygon's own spatial
-                    // reference, so the 2-unit offset is in that system's units.
+                    // The new point is built in the polygon's own spatial reference, so the
+                    // 2-unit offset is in that system's units.
                     double x = polygonGeometry.Extent.Center.X;
 					double y = polygonGeometry.Extent.YMax + 2;
 
-					return MapPointBuilder.CreateMapPoint(x, y, SpatialReferences.WebMercator);
+					return MapPointBuilder.CreateMapPoint(x, y, polygonGeometry.SpatialReference);
 				}
 
 				// Non-polygons, and polygons with no extent, are anchored on the geometry itself,
