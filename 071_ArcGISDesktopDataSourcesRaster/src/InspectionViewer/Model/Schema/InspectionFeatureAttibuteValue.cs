@@ -42,9 +42,9 @@ namespace ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Model.Schema
             set
             {
                 // handle long to int conversion
-                if (value is long v)
+                if (value is long v && v >= int.MinValue && v <= int.MaxValue)
                 {
-                    // Json.NET reads JSON whole numbers as long, so they are narrowed here so that
+                    // Json.NET reads JSON whole numbers as long, so those that fit are narrowed here so that
                     // code unboxing the value as int works after a round trip.
                     _value = (int)v;
                 }
