@@ -13,7 +13,15 @@ namespace ArcGIS.Desktop.DataSourcesRaster
     {
       JToken token;
       bool ret = xObj.TryGetValue(name, StringComparison.OrdinalIgnoreCase, out token);
-      TryGetValue(token, out v);
+      try
+      {
+        v = token.Value<T>();
+      }
+      catch
+      {
+        v = default(T);
+        return false;
+      }
 
       // A null converted value also counts as a failure, even when the member exists.
       return ret && v != null;
