@@ -40,10 +40,10 @@ namespace ArcGIS.Desktop.DataSourcesRaster.MultidimensionalRaster.Controls
 
             if (Settings.PlayTimeDirectionCmd == null)
             {
-                // The direction command gets the method group IsTimePlaybackOff as its can-execute
-                // check, not a lambda.
+                // The direction command gets a lambda reading IsTimePlaybackOff as its can-execute
+                // check.
                 Settings.PlayTimeDirectionCmd = new RelayCommand(
-                () => OnSetPlayTimeDirection(), IsTimePlaybackOff
+                () => OnSetPlayTimeDirection(), () => IsTimePlaybackOff
                 );
             }
 
@@ -51,7 +51,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.MultidimensionalRaster.Controls
             {
 
                 Settings.PlayRangeDirectionCmd = new RelayCommand(
-                () => OnSetPlayRangeDirection(), IsRangePlaybackOff
+                () => OnSetPlayRangeDirection(), () => IsRangePlaybackOff
                 );
             }
 
