@@ -88,8 +88,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.MultidimensionalRaster.Controls
             {
                 try
                 {
-                    var featureClass = layer.GetFeatureClass();
-                    var selCount = layer.GetSelection();
+                    using var featureClass = layer.GetFeatureClass();
+                    using var selCount = layer.GetSelection();
                     List<Geometry> g2 = new();
                     SpatialReference sref = null;
 
