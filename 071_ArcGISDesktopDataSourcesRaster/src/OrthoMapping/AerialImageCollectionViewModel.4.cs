@@ -16,8 +16,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
     internal partial class AerialImageCollectionViewModel : ImageCollectionViewModelBase
     {
         /// <summary>
-        /// Handles every Settings property change; exceptions are swallowed, so a failing step
-        /// silently skips the dirty marking and parameter refresh below.
+        /// Handles every Settings property change; exceptions are traced, and a failing step
+        /// skips the dirty marking and parameter refresh below.
         /// </summary>
         private void OnSettingsChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
@@ -185,8 +185,10 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
                 Util.NonAwaitCall(() => OnParametersChanged(), "OnSettingsChanged");
                 this.IsDirty = true;
             }
-            catch
-            { }
+            catch (System.Exception ex)
+            {
+                OrthoUtils.ProcessException(nameof(AerialImageCollectionViewModel), nameof(OnSettingsChanged), ex);
+            }
         }
     }
 }
