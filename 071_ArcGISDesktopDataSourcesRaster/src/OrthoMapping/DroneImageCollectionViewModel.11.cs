@@ -31,7 +31,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
                     return camera.CameraProperties;
 
                 INativePropertySet matchedInfo = await DataSourcesRasterModule.GetClosestMatchCameraParametersAsync(camera.Make, camera.Model, camera.FocalLength, camera.Columns, camera.Rows);
-                ObservableNativePSWrapper matchedWrapper = matchedInfo == null ? null : OrthoUtils.MakeObservable(matchedInfo, ONPSWSyncMode.Implicit);
+                using ObservableNativePSWrapper matchedWrapper = matchedInfo == null ? null : OrthoUtils.MakeObservable(matchedInfo, ONPSWSyncMode.Implicit);
                 IReadOnlyCollection<string> memberNames = matchedWrapper?.DynamicMemberNames;
 
                 // These casts throw if the dynamic members are missing or have another type, which
@@ -109,7 +109,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
                     newInfo.SetValue("Columns", columns);
 
                 // The flag stores the result of IsFLenValid as it is.
-                camera.InvalidFocalLength = Settings.InvalidFocalLength = IsFLenValid(OrthoUtils.MakeObservable(newInfo, ONPSWSyncMode.Implicit));
+                using ObservableNativePSWrapper newWrapper = OrthoUtils.MakeObservable(newInfo, ONPSWSyncMode.Implicit);
+                camera.InvalidFocalLength = Settings.InvalidFocalLength = IsFLenValid(newWrapper);
                 camera.IsCameraModelNotInDatabase = Settings.IsCameraModelNotInDatabase = false;
                 return newInfo;
             }
