@@ -18,7 +18,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 
             foreach (Item item in items)
             {
-                if (!string.IsNullOrEmpty(item.Path) && !(Settings.GenericFolderInfo.Files?.Contains(item.Path)))
+                if (!string.IsNullOrEmpty(item.Path) && !(Settings.GenericFolderInfo.Files?.Contains(item.Path) ?? false))
                 {
                     Settings.GenericFolderInfo.Files?.Add(item.Path);
                 }
