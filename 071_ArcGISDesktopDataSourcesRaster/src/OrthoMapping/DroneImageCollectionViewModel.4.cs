@@ -37,13 +37,13 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
                                 "{4}," +
                                 "{5}," +
                                 "{6}",
-                                img.Name,
+                                CsvField(img.Name),
                                 img.Latitude.ToString(CultureInfo.InvariantCulture),
                                 img.Longitude.ToString(CultureInfo.InvariantCulture),
                                 img.Altitude.ToString(CultureInfo.InvariantCulture),
                                 img.DateTaken.ToString(CultureInfo.InvariantCulture),
-                                img.CameraID,
-                                img.ImageFile);
+                                CsvField(img.CameraID),
+                                CsvField(img.ImageFile));
                         }
                     }
                 }
@@ -58,6 +58,16 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
                 OrthoUtils.ProcessException(nameof(DroneImageCollectionViewModel), nameof(SaveImageCollectionInfoToFile), ex);
             }
 
+        }
+
+        /// <summary>
+        /// Returns the value as a CSV field, quoted when it holds a comma, quote or line break.
+        /// </summary>
+        private static string CsvField(object value)
+        {
+            var text = value?.ToString() ?? string.Empty;
+            if (text.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0) return text;
+            return "\"" + text.Replace("\"", "\"\"") + "\"";
         }
     }
 }
