@@ -34,7 +34,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
       if (options != null)
         options["CameraProperties"] = _cameraProperties;
 
-      wksData.Cameras = _cameras;
+      if (wksData != null)
+        wksData.Cameras = _cameras;
     }
   }
 }
