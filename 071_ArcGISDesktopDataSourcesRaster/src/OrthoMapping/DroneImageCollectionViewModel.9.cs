@@ -64,10 +64,10 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
                     // filled in, so manual edits are kept.
                     if (OrthoUtils.IsGenericUAVSensorType(aisp.aisl.Settings.RasterType) && !aisp.aisl.Settings.EditedCameraProperties)
                     {
-                        // Camera settings come from the first record of the batch, even when that
-                        // record is not a valid image; it is taken only when this batch added at
+                        // Camera settings come from the first valid image record of the batch;
+                        // it is taken only when this batch added at
                         // least one new photo.
-                        var imageRecord = batch.FirstOrDefault();
+                        var imageRecord = batch.FirstOrDefault(r => r.IsValidImage);
 
                         if (imageRecord != null)
                         {
