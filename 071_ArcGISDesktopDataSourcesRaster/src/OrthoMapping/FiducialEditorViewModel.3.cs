@@ -91,8 +91,14 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 
           // _isLoading marks the span in which fiducials are queried.
           _isLoading = true;
-          await QueryFiducialsAsync();
-          _isLoading = false;
+          try
+          {
+            await QueryFiducialsAsync();
+          }
+          finally
+          {
+            _isLoading = false;
+          }
 
           for (int i = 0; i < c_viewers; i++)
           {
