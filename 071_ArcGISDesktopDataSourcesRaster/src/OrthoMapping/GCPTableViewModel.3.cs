@@ -39,7 +39,10 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
       {
         // A null tuple sets the stored point to null instead of throwing.
         _gcp = gcp?.Item1;
-        await FlashGCPAsync(SelectedItem.IsGCP);
+        var selectedItem = SelectedItem;
+        if (selectedItem is null)
+          return;
+        await FlashGCPAsync(selectedItem.IsGCP);
       }
     }
 }
