@@ -116,15 +116,15 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
             this.AddRasterProductItem("DSMGenerationParameters", "DSM", esriOrthoWksItemType.ProductDSM, toolInfos, prodURIs, processingParams);
           if (generateDSMOrtho)
             this.AddRasterProductItem("DSMOrthomosaicGenerationParameters", "True_Ortho", esriOrthoWksItemType.ProductDSMOrthomosaic, toolInfos, prodURIs, processingParams);
-          if (generateDSMMesh)
+          if (!this.IsObliqueCollection && generateDSMMesh)
             this.AddProductItem(esriOrthoWksItemType.ProductDSMMesh, toolInfos, prodURIs, processingParams);
-          if (generateMesh)
+          if (!isSatellite && generateMesh)
             this.AddProductItem(esriOrthoWksItemType.ProductMesh, toolInfos, prodURIs, processingParams);
-          if (generateGaussianSplats)
+          if (!isSatellite && generateGaussianSplats)
             this.AddProductItem(esriOrthoWksItemType.ProductGaussianSplats, toolInfos, prodURIs, processingParams);
           // The point cloud needs no extra tool; its path inside the results folder is only
           // registered.
-          if (generatePointCloud)
+          if (!isSatellite && generatePointCloud)
           {
             string pointCloudProductPath = OrthoUtils.GetRMProductPathWithinResultsFolder(this.WorkspaceInfo, esriOrthoWksItemType.ProductPointCloud, "");
             prodURIs.Add(new WksProdItemURI(pointCloudProductPath, esriOrthoWksItemType.ProductPointCloud, ""));
