@@ -128,15 +128,15 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
               this.AddRasterProductInfo("DSMGenerationParameters", "DSM", esriOrthoWksItemType.ProductDSM, ref toolInfos, ref prodURIs, ref processingParams);
             if (doDSMOrthoProcessing)
               this.AddRasterProductInfo("DSMOrthomosaicGenerationParameters", "True_Ortho", esriOrthoWksItemType.ProductDSMOrthomosaic, ref toolInfos, ref prodURIs, ref processingParams);
-            if (doDSMMeshProcessing)
+            if (!this.IsObliqueCollection && doDSMMeshProcessing)
               this.AddSceneProductInfo(esriOrthoWksItemType.ProductDSMMesh, ref toolInfos, ref prodURIs, ref processingParams);
-            if (do3DMeshProcessing)
+            if (!isSatellite && do3DMeshProcessing)
               this.AddSceneProductInfo(esriOrthoWksItemType.ProductMesh, ref toolInfos, ref prodURIs, ref processingParams);
-            if (doGaussianSplatsProcessing)
+            if (!isSatellite && doGaussianSplatsProcessing)
               this.AddSceneProductInfo(esriOrthoWksItemType.ProductGaussianSplats, ref toolInfos, ref prodURIs, ref processingParams);
             // The point cloud adds no tool; only its expected path within the results folder is
             // recorded.
-            if (do3DPointCloudProcessing)
+            if (!isSatellite && do3DPointCloudProcessing)
             {
               string productPathWithinResultsFolder = OrthoUtils.GetRMProductPathWithinResultsFolder(WorkspaceInfo, esriOrthoWksItemType.ProductPointCloud, "");
               prodURIs.Add(new OrthoMapper.OrthoMapperSession.WksProdItemURI(productPathWithinResultsFolder, esriOrthoWksItemType.ProductPointCloud, ""));
