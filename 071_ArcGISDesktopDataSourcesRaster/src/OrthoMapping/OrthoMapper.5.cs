@@ -168,6 +168,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
                                 geomFunctionParams.SetValue("DEMConnection", geometricFxArgs.DEMConnection);
                                 geomFunctionParams.SetValue("DEM", geometricFxArgs.DEM);
                                 geomFunctionParams.SetValue("ConstantZ", 0.0);
+                                geomFunctionParams.SetValue("UseAverageZFromDEM", false);
                                 // DEM mode forces ConstantZ to 0.0, so a constant height left over
                                 // from an earlier ConstantZ or AverageZFromMetadata choice is not
                                 // carried into this run.
@@ -179,8 +180,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
                                 geomFunctionParams.SetValue("DEMConnection", geometricFxArgs.DEMConnection);
                                 geomFunctionParams.SetValue("DEM", geometricFxArgs.DEM);
                                 // Only this case is reached here, so the comparison always yields
-                                // true. UseAverageZFromDEM is never reset to false in the other
-                                // cases; a value set on an earlier call stays in the parameter
+                                // true. The DEM case resets UseAverageZFromDEM to false; the other
+                                // cases leave a value set on an earlier call in the parameter
                                 // set.
                                 geomFunctionParams.SetValue("UseAverageZFromDEM", geometricFxArgs.ElevationSourceType == esriElevationSrcType.AverageZFromDEM);
                                 break;
