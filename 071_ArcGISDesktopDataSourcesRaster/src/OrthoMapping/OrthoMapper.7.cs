@@ -254,7 +254,11 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 
 							this.IsAdjustmentRunning = true;
 
-							bool succeeded = await this.ExecuteGPToolsAsync(adjustmentTaskInfos, GPExecuteToolFlags.None, null, false, true);
+							bool succeeded = false;
+
+							try
+							{
+							succeeded = await this.ExecuteGPToolsAsync(adjustmentTaskInfos, GPExecuteToolFlags.None, null, false, true);
 
 							if (succeeded)
 
@@ -310,10 +314,14 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 									await this._tiePointEditorVM.RefreshAsync();
 								}
 							}
+							}
+							finally
+							{
 							// Runs whether or not the tools succeeded, so the temp folder from the
 							// block adjustment path is removed on failure too. Other paths pass an
 							// empty string.
 							OrthoUtils.DeleteTempFolder(tempFolder);
+							}
 
 							result = succeeded;
 						}
