@@ -66,7 +66,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 				// The adjustment must come after every step that writes control points.
 				mdlPst.Add(PrepareComputeBlockAdjustmentToolInfo(blkAdjParams, itemPaths[esriOrthoWksItemType.ControlPoints], itemPaths[esriOrthoWksItemType.SolutionTable], itemPaths[esriOrthoWksItemType.SolutionPoints]));
 				IDictionary<esriOrthoWksItemType, string> dictionary;
-				if (nextState == esriOrthoWksState.Adjustment_RefinedPlus)
+				if (nextState == esriOrthoWksState.Adjustment_Refined)
 				{
 					if (type == esriOrthoWksType.AerialScanned)
 					{
