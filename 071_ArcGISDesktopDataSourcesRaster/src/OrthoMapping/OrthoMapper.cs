@@ -622,7 +622,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 			// Copying never overwrites an existing folder; the user is told and null is returned.
 			if (Directory.Exists(destination))
 			{
-				DialogManager.ShowMessageBox(string.Format(MB.WorkspaceExists, destination), MB.FailedToPaste, MessageBoxButton.OK, MessageBoxImage.Question);
+				DialogManager.ShowMessageBox(string.Format(MB.WorkspaceExists, destination), MB.FailedToPaste, MessageBoxButton.OK, MessageBoxImage.Exclamation);
 				return null;
 			}
 
