@@ -57,7 +57,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 			if(dynObj.PyramidBuilderProps is IDisposable)
 			{
 				(dynObj.PyramidBuilderProps as INotifyPropertyChanged).PropertyChanged -= OnPyramidBuilderPropsChanged;
-				dynObj.Parent = null;
+				dynObj.PyramidBuilderProps.Parent = null;
 				(dynObj.PyramidBuilderProps as IDisposable).Dispose();
 				dynObj.PyramidBuilderProps = null;
 			}
