@@ -52,6 +52,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
     public override async Task UninitializeAsync()
     {
       // Every cached subpage is torn down, including ones no longer shown.
+      if (_loaderOptionsPages[_currWksType] == null)
+        _loaderOptionsPages[_currWksType] = ImageCollectionLoaderOptionsVM;
       foreach (IContentProviderSubPage loaderOptionsVM in _loaderOptionsPages.Values)
       {
         if (loaderOptionsVM != null)
