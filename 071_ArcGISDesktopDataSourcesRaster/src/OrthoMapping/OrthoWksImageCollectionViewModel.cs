@@ -46,12 +46,15 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 
     public override async Task UninitializeAsync()
     {
-      // Uninitializes every cached subpage, not only the visible one.
+      // Uninitializes every cached subpage and the visible one.
       foreach (IContentProviderSubPage collectionVM in _imgCollectionPages.Values)
       {
         if (collectionVM != null)
           await collectionVM.UninitializeAsync();
       }
+
+      if (ImageCollectionPropertiesVM != null && !_imgCollectionPages.ContainsValue(ImageCollectionPropertiesVM))
+        await ImageCollectionPropertiesVM.UninitializeAsync();
 
       await base.UninitializeAsync();
     }
