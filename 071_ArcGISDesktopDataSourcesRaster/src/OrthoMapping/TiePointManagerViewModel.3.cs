@@ -185,7 +185,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
                     var view = mapControl?.GetMapControlView();
                     // Rotations are applied in a second pass, after every viewer has its image.
                     // The camera is only set when the heading changes.
-                    if (_imageRotations.Count > 0)
+                    if (_imageRotations.Count > 0 && view != null)
                     {
                         var camera = view.ViewCamera;
                         var heading = GetRotationAngle(i);
