@@ -17,6 +17,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
             int ptType = (selPoint.Type == tiePointType) ? multiTiePointType : tiePointType;
             selPoint.TypeStr = ptType == tiePointType ? "TP" : "MTP";
             selPoint.IsMTP = ptType == multiTiePointType;
+            selPoint.Type = ptType;
             // The local display fields are set before the stored point is updated, so they already
             // show the new type if the update fails.
             await _blkGeorefSupport.UpdateGCPPropertyAsync(new int[] { selPoint.OID }, 
