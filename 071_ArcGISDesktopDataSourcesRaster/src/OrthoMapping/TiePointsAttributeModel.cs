@@ -96,9 +96,9 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
             // Unlike Status, IsUsed is true only for exactly 1, so a status of 2 reads as used
             // text but IsUsed false.
             IsUsed = status == 1;
-            // IsMTP is true for type 1, the same value TypeStr labels "TP", so the flag and the
-            // label disagree.
-            IsMTP = type == 1;
+            // IsMTP is true for every type other than 1, matching the values TypeStr labels
+            // "MTP".
+            IsMTP = type != 1;
         }
     }
 }
