@@ -168,6 +168,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.PulsarISD.SensorModel.CSM.ViewModels
                 if (m_fieldSize > 0)
                 {  // We have a valid/non-null set of input arguments.
                     m_containsBinaryData = aContainsBinaryData;
+                    m_isUnprocessedDataStream = true;
                     m_maxFieldSize = m_fieldSize;
 
                     string fldDesc = aRawDataStreamDesc == null ? ISDViewModelCnst.STR_EMPTY : aRawDataStreamDesc.Trim();
@@ -426,10 +427,10 @@ namespace ArcGIS.Desktop.DataSourcesRaster.PulsarISD.SensorModel.CSM.ViewModels
             {
                 // Returns an empty string after Cleanup or when the field is invalid. An empty
                 // value is written as STR_DISP_EMPTY_STR so the attribute is never blank.
-                return !m_DataFieldViewModelCleaned && m_isValid ? ISDViewModelCnst.STR_DISP_OUTPUT_FIELD + m_fieldTag + "\" " +
-                            ISDViewModelCnst.STR_DISP_OUTPUT_NAME + m_fieldName + "\" " + ISDViewModelCnst.STR_DISP_OUTPUT_SIZE +
+                return !m_DataFieldViewModelCleaned && m_isValid ? ISDViewModelCnst.STR_DISP_OUTPUT_FIELD + System.Security.SecurityElement.Escape(m_fieldTag) + "\" " +
+                            ISDViewModelCnst.STR_DISP_OUTPUT_NAME + System.Security.SecurityElement.Escape(m_fieldName) + "\" " + ISDViewModelCnst.STR_DISP_OUTPUT_SIZE +
                             m_fieldSize.ToString() + "\" " + ISDViewModelCnst.STR_DISP_OUTPUT_VALUE + ((m_fieldValue != null &&
-                            m_fieldValue.Length > 0) ? m_fieldValue : ISDViewModelCnst.STR_DISP_EMPTY_STR) + "\"" : ISDViewModelCnst.STR_EMPTY; 
+                            m_fieldValue.Length > 0) ? System.Security.SecurityElement.Escape(m_fieldValue) : ISDViewModelCnst.STR_DISP_EMPTY_STR) + "\"" : ISDViewModelCnst.STR_EMPTY; 
             }
 
             private set
