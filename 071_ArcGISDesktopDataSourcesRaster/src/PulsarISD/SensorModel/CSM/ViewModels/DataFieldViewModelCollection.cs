@@ -285,9 +285,10 @@ namespace ArcGIS.Desktop.DataSourcesRaster.PulsarISD.SensorModel.CSM.ViewModels
                     if (m_dataFieldVMCollection.Contains(aDataFieldVM))
                     {
                         m_dataFieldVMCollection.Remove(aDataFieldVM);
-                        // The binary entry is keyed by tag, so removing one field clears the flag
-                        // for any other field that shares its tag.
-                        if (m_binaryDataFields.ContainsKey(fldTag))
+                        // The binary entry is keyed by tag, so it is kept while another binary field
+                        // shares its tag.
+                        if (m_binaryDataFields.ContainsKey(fldTag) &&
+                            !m_dataFieldVMCollection.Exists(f => f.BinaryData == true && string.Equals(f.FieldTag, fldTag)))
                         {
                             m_binaryDataFields.Remove(fldTag);
                         }
