@@ -67,7 +67,9 @@ namespace ArcGIS.Desktop.DataSourcesRaster.PulsarISD.SensorModel.CSM.ViewModels
       { ; }
       else
       {
-        // The fields may already have been assigned from the rejected input before this throw.
+        // Drop any reference taken from the rejected input before this throw; this object never owned it.
+        m_ISDViewModel = null;
+        m_fqISDFileName = null;
         throw new ArgumentException("ERROR: null/Invalid input ImageSupportDataViewModel object.");
       }
     }//ISDViewModelInfo()
