@@ -2179,7 +2179,16 @@ namespace ArcGIS.Desktop.DataSourcesRaster.PulsarISD.SensorModel.CSM.ViewModels
     /// <summary>
     /// Checks the host process name on each read.
     /// </summary>
-    public Boolean IsArcMSP => Process.GetCurrentProcess().ProcessName == "ArcMSP";
+    public Boolean IsArcMSP
+    {
+      get
+      {
+        using (var process = Process.GetCurrentProcess())
+        {
+          return process.ProcessName == "ArcMSP";
+        }
+      }
+    }
 
     public string SecurityClassificationFull =>
       m_ISDModel != null ? m_ISDModel.GetHighestSecurityClassificationMarking() : string.Empty;
