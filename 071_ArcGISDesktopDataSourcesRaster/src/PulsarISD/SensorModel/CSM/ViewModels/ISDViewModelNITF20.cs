@@ -426,7 +426,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.PulsarISD.SensorModel.CSM.ViewModels
                                             lStdDataSegmentVM.SegmentIndex = dataSegmentIndex;
 
                                             lStdDataSegmentVM.SecurityClassification = GetDataSegmentField(dataSegmentIndex, lISDModelNITF, 
-                                                ISDViewModelCnst.KEY_CSM_NITF_METADATA_LABEL_SEGMENT, ISDViewModelCnst.NITF20_LS_FIELD_LID); // KEY_CSM_NITF_METADATA_LABEL_SEGMENT | NITF20_LS_FIELD_LID
+                                                ISDViewModelCnst.KEY_CSM_NITF_METADATA_LABEL_SEGMENT, ISDViewModelCnst.NITF20_LS_FIELD_LSCLAS); // KEY_CSM_NITF_METADATA_LABEL_SEGMENT | NITF20_LS_FIELD_LSCLAS
 
                                             m_LabelSegmentsMetadata.Add(lStdDataSegmentVM);
                                             // Cleared after the add, so the per-iteration cleanup
@@ -620,7 +620,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.PulsarISD.SensorModel.CSM.ViewModels
                                             lStdDataSegmentVM.SegmentIndex = dataSegmentIndex;
 
                                             lStdDataSegmentVM.SecurityClassification = GetDataSegmentField(dataSegmentIndex, lISDModelNITF, 
-                                                ISDViewModelCnst.KEY_CSM_NITF_METADATA_SYMBOL_SEGMENT, ISDViewModelCnst.NITF20_SS_FIELD_SID); // KEY_CSM_NITF_METADATA_SYMBOL_SEGMENT | NITF20_SS_FIELD_SID
+                                                ISDViewModelCnst.KEY_CSM_NITF_METADATA_SYMBOL_SEGMENT, ISDViewModelCnst.NITF20_SS_FIELD_SSCLAS); // KEY_CSM_NITF_METADATA_SYMBOL_SEGMENT | NITF20_SS_FIELD_SSCLAS
 
                                             m_SymbolSegmentsMetadata.Add(lStdDataSegmentVM);
                                             // Cleared after the add so that the cleanup below
