@@ -447,7 +447,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.PulsarISD.SensorModel.CSM.ViewModels
                                             graphicSegmentVM.DataSegmentID = GetVersionSpecificID(indexGraphicSegmentMetadata, isdModelNITF, ISDViewModelCnst.KEY_CSM_NITF_METADATA_GRAPHIC_SEGMENT);
 
                                             graphicSegmentVM.SegmentIndex = indexGraphicSegmentMetadata;
-                                            graphicSegmentVM.SecurityClassification = GetDataSegmentField(indexGraphicSegmentMetadata, isdModelNITF, ISDViewModelCnst.KEY_CSM_NITF_METADATA_GRAPHIC_SEGMENT, ISDViewModelCnst.NITF21_GS_FIELD_SID);
+                                            graphicSegmentVM.SecurityClassification = GetDataSegmentField(indexGraphicSegmentMetadata, isdModelNITF, ISDViewModelCnst.KEY_CSM_NITF_METADATA_GRAPHIC_SEGMENT, ISDViewModelCnst.NITF21_GS_FIELD_SSCLAS);
 
                                             m_GraphicSegmentsMetadata.Add(graphicSegmentVM);
                                             graphicSegmentVM = null;
