@@ -141,12 +141,12 @@ namespace ArcGIS.Desktop.DataSourcesRaster.PulsarISD.SensorModel.CSM.ViewModels
                 // Each value is closed by a quote, so every STR_DISP_OUTPUT constant is expected
                 // to end with an opening quote. An empty or null value is shown as the
                 // empty-string marker.
-                return (ISDViewModelCnst.STR_DISP_OUTPUT_FIELD + m_fieldTag + "\" " +
-                        ISDViewModelCnst.STR_DISP_OUTPUT_NAME +  m_fieldName + "\" " +
+                return (ISDViewModelCnst.STR_DISP_OUTPUT_FIELD + System.Security.SecurityElement.Escape(m_fieldTag) + "\" " +
+                        ISDViewModelCnst.STR_DISP_OUTPUT_NAME +  System.Security.SecurityElement.Escape(m_fieldName) + "\" " +
                         ISDViewModelCnst.STR_DISP_OUTPUT_SIZE + m_fieldSize.ToString() + "\" " +
                         ISDViewModelCnst.STR_DISP_OUTPUT_TYPE + m_fieldType + "\" " +
                         ISDViewModelCnst.STR_DISP_OUTPUT_VALUE +
-                        ((m_fieldValue != null && m_fieldValue.Length > 0 ) ? m_fieldValue : ISDViewModelCnst.STR_DISP_EMPTY_STR) + "\""
+                        ((m_fieldValue != null && m_fieldValue.Length > 0 ) ? System.Security.SecurityElement.Escape(m_fieldValue) : ISDViewModelCnst.STR_DISP_EMPTY_STR) + "\""
                 );
             }
         }
@@ -208,8 +208,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.PulsarISD.SensorModel.CSM.ViewModels
                 {
                     string
                     xmlSer = m_xmlSerializationNodeBegin +
-                            " " + ISDViewModelCnst.STR_DISP_OUTPUT_FIELD + m_fieldTag + "\" " +
-                            ISDViewModelCnst.STR_DISP_OUTPUT_NAME + m_fieldName + "\" " +
+                            " " + ISDViewModelCnst.STR_DISP_OUTPUT_FIELD + System.Security.SecurityElement.Escape(m_fieldTag) + "\" " +
+                            ISDViewModelCnst.STR_DISP_OUTPUT_NAME + System.Security.SecurityElement.Escape(m_fieldName) + "\" " +
                             ISDViewModelCnst.STR_DISP_OUTPUT_SIZE + m_fieldSize.ToString() + "\" " +
                             ISDViewModelCnst.STR_DISP_OUTPUT_TYPE + m_fieldType + "\"";
 
@@ -217,8 +217,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.PulsarISD.SensorModel.CSM.ViewModels
                     // used.
                     if (m_fieldValue != null && m_fieldValue.Length > 0)
                     {
-                        // The value is appended as given, with no XML escaping.
-                        xmlSer += ">" + m_fieldValue + m_xmlSerializationNodeEnd;
+                        // The value is appended with XML special characters escaped.
+                        xmlSer += ">" + System.Security.SecurityElement.Escape(m_fieldValue) + m_xmlSerializationNodeEnd;
                     }
                     else
                     {
