@@ -649,7 +649,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.PulsarISD.SensorModel.CSM.ViewModels
 
                 aDataSegmentTREs = null;
               }
-              else
+              else if (aTREViewModels.Count == 1)
               {
                 aTreDataFieldVMCollections.Add(aTREViewModels[0]);
               }
