@@ -20,7 +20,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.PulsarISD.SensorModel.CSM.ViewModels
     }
 
     /// <summary>
-    /// Requires a non-empty list with no nulls and every Type equal to the first entry's trimmed
+    /// Requires a non-empty list with no nulls and every trimmed Type equal to the first entry's trimmed
     /// Type; otherwise it throws ArgumentException.
     /// </summary>
     public NITFStdDataSegmentViewModelCollection(List<NITFStdDataSegmentViewModel> aNITFStdDataSegmentVMs, 
@@ -48,10 +48,10 @@ namespace ArcGIS.Desktop.DataSourcesRaster.PulsarISD.SensorModel.CSM.ViewModels
           string aVMType = null;
           for (int i = 0; ((i < aNITFStdDataSegmentVMs.Count) && (aValid == true)); i++)
           {
-            // The comparison uses the untrimmed Type of each entry against the trimmed first Type,
-            // so padding on an entry's Type makes the whole list rejected.
+            // The comparison uses the trimmed Type of each entry against the trimmed first Type,
+            // so padding on an entry's Type does not matter.
             if ((aValid = ((aNITFStdDataSegmentVMs[i] != null) && 
-                           ((aVMType = aNITFStdDataSegmentVMs[i].Type) != null)) ? (m_type.CompareTo(aVMType) == 0)
+                           ((aVMType = aNITFStdDataSegmentVMs[i].Type) != null)) ? (m_type.CompareTo(aVMType.Trim()) == 0)
                                                                                  : (false)) == true)
             {
               m_nitfStdDataSegmentViewModels.Add(aNITFStdDataSegmentVMs[i]);
