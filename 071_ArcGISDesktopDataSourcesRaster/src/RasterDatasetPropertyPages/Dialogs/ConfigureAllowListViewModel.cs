@@ -84,8 +84,9 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterDatasetPropertyPages.Dialogs
       {
         string label = domainValue.Trim();
         // Special Case for Mosaic Methods
-        if (string.Compare(propName, "AllowedMosaicMethods") == 0)
-          _mosaicMethodLookup.TryGetValue(domainValue, out label);
+        string mosaicLabel;
+        if (string.Compare(propName, "AllowedMosaicMethods") == 0 && _mosaicMethodLookup.TryGetValue(domainValue.Trim(), out mosaicLabel))
+          label = mosaicLabel;
 
         CheckBoxListItemViewModel checkBoxListItemViewModel = new CheckBoxListItemViewModel(label, domainValue.Trim(), OnChecked);
         // Membership is tested on untrimmed tokens. "A, B" only matches a domain entry spelled "
@@ -248,8 +249,12 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterDatasetPropertyPages.Dialogs
       foreach (var allowListItem in allowListSet)
       {
         string intoMethodToken = allowListItem;
+        string mosaicLabel;
         if (string.Compare(_properties.PropertyName, "AllowedMosaicMethods") == 0)
-          _mosaicMethodLookup.TryGetValue(allowListItem, out intoMethodToken);
+        {
+          if (_mosaicMethodLookup.TryGetValue(allowListItem.Trim(), out mosaicLabel))
+            intoMethodToken = mosaicLabel;
+        }
         defaultMethodList.Add(new KeyValuePair<string, string>(intoMethodToken, allowListItem));
       }
 
