@@ -150,7 +150,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterDatasetPropertyPages
                 var cim = await imageServiceLayer.GetImageServiceInfoAsync();
                 if (cim != null)
                 {
-                    allowedFieldsStr = cim.GetValue("ALLOWED_FIELDS") as string;
+                    allowedFieldsStr = cim.GetValue("ALLOWED_FIELDS") as string ?? string.Empty;
                 }
             }
 
