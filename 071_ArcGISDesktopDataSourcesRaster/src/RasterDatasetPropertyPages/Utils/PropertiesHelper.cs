@@ -20,7 +20,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterDatasetPropertyPages.Utils
         {
             { "MaxImageHeight", new MosaicPropertyAttributes(eMosaicDefaultPropertyGroup.eMosaicImage, LocalResources.RasterResources.MaxImageHeight, (int)4100) },
             { "MaxImageWidth", new MosaicPropertyAttributes(eMosaicDefaultPropertyGroup.eMosaicImage, LocalResources.RasterResources.MaxImageWidth, (int)15000) },
-            { "AllowedCompressions", new MosaicPropertyAttributes(eMosaicDefaultPropertyGroup.eMosaicImage, LocalResources.RasterResources.AllowedCompressions, "None,JPEG,LZ777,LERC")},
+            { "AllowedCompressions", new MosaicPropertyAttributes(eMosaicDefaultPropertyGroup.eMosaicImage, LocalResources.RasterResources.AllowedCompressions, "None,JPEG,LZ77,LERC")},
             { "DefaultResamplingMethod", new MosaicPropertyAttributes(eMosaicDefaultPropertyGroup.eMosaicImage, LocalResources.RasterResources.DefaultResamplingMethod, (int)1) },
             { "MaxMosaicImageCount", new MosaicPropertyAttributes(eMosaicDefaultPropertyGroup.eMosaicImage, LocalResources.RasterResources.MaxMosaicImageCount, (int)20) },
             { "CellSizeTolerance", new MosaicPropertyAttributes(eMosaicDefaultPropertyGroup.eMosaicImage, LocalResources.RasterResources.CellSizeTolerance, (double)0.8) },
