@@ -43,12 +43,14 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterDatasetPropertyPages.Utils
             if (value.GetType() == typeof(int) && greaterThanZero && ((int)value) > 0)
                 return true;
 
-            // Anything that is not a string becomes null for TryParse here and fails. This
-            // includes a boxed int that skipped the fast path above.
+            // A boxed int that skipped the fast path above is taken as is; anything else that is
+            // not a string becomes null for TryParse here and fails.
             int outVal = 0;
+            if (value.GetType() == typeof(int))
+                outVal = (int)value;
             // Parsing uses the current culture, so sign and whitespace rules follow the user's
             // locale. Thousands separators and decimals are rejected.
-            if (int.TryParse(value as string, System.Globalization.NumberStyles.Integer, CultureInfo.CurrentCulture, out outVal))
+            if (value.GetType() == typeof(int) || int.TryParse(value as string, System.Globalization.NumberStyles.Integer, CultureInfo.CurrentCulture, out outVal))
             {
                 bool retVal = true ;
                 if (greaterThanZero)
@@ -76,10 +78,12 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterDatasetPropertyPages.Utils
                 return true;
 
             double outVal = 0.0;
+            if (value.GetType() == typeof(double))
+                outVal = (double)value;
             // NumberStyles.Any also accepts thousands separators, exponents, parentheses and
             // currency symbols in the current culture. For example, "1,5" is 1.5 under a
             // comma-decimal culture but 15 under en-US.
-            if (double.TryParse(value as string, System.Globalization.NumberStyles.Any, CultureInfo.CurrentCulture, out outVal))
+            if (value.GetType() == typeof(double) || double.TryParse(value as string, System.Globalization.NumberStyles.Any, CultureInfo.CurrentCulture, out outVal))
             {
                 bool retVal = true;
                 if (greaterThanZero)
