@@ -203,21 +203,21 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterEditing
         /// </summary>
         protected override async Task<bool> UndoRedoAsync(bool undo)
         {
-            // The add step is undone or redone before the companion remove-all step, so undo
-            // reverses the order in which DoAsync ran them.
+            // The add step is undone before the companion remove-all step and redone after it,
+            // so undo reverses, and redo repeats, the order in which DoAsync ran them.
+            if (!undo && HasAutoRemovedRegionsOnAdd)
+                await DataSourcesRasterModule.PixelEditor.RedoOperationAsync(new[] { _removeOnAddOpID });
+
             var res = await base.UndoRedoAsync(undo);
 
-            if (HasAutoRemovedRegionsOnAdd)
+            if (undo && HasAutoRemovedRegionsOnAdd)
             {
                 var ids = new[] { _removeOnAddOpID };
 
                 // This goes through DataSourcesRasterModule.PixelEditor rather than the session,
                 // so it still runs when the session reference is gone and the base call returned
                 // false.
-                if (undo)
-                    await DataSourcesRasterModule.PixelEditor.UndoOperationAsync(ids);
-                else
-                    await DataSourcesRasterModule.PixelEditor.RedoOperationAsync(ids);
+                await DataSourcesRasterModule.PixelEditor.UndoOperationAsync(ids);
             }
 
             // Only the base result is returned. The companion step's outcome is not reported.
