@@ -100,13 +100,16 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
                         try
                         {
                             object layerInput = null;
-                             // A picked layer is opened as a table input here and stored even when
-                             // the result is null.
-                             layerInput = await Host.OpenLayerAsTableInputAsync(selectedLayer);
+                             // A picked layer is opened as a raster input here and stored only when
+                             // the result is not null.
+                             layerInput = await Host.OpenLayerAsRasterInputAsync(selectedLayer);
 
                             // StoreValueAsync(rasterInput) must be performed on managed thread to keep host's _managedArgValues in
                             //  sync with native (inside OpenRasterInputAsync) with PBJS objects
-                            base.Input = layerInput;
+                            if (layerInput != null)
+                            {
+                                base.Input = layerInput;
+                            }
                         }
                         catch
                         {
