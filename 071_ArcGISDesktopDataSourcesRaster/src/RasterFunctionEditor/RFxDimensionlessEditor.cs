@@ -19,12 +19,12 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
                 // Attributes take the form "raster;filter"; either part may be omitted, and each
                 // overrides its default argument name.
                 var splittedAttributes = Attributes.Trim().Split(';');
-                if (splittedAttributes.Length > 0)
+                if (splittedAttributes.Length > 0 && !string.IsNullOrWhiteSpace(splittedAttributes[0]))
                 {
                     _rasterArgName = splittedAttributes[0].Trim();
                 }
 
-                if (splittedAttributes.Length > 1)
+                if (splittedAttributes.Length > 1 && !string.IsNullOrWhiteSpace(splittedAttributes[1]))
                 {
                     _filterArgName = splittedAttributes[1].Trim();
                 }
