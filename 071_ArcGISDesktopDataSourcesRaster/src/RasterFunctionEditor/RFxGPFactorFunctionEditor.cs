@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DataSourcesRaster.RasterFunctionEditor;
@@ -125,12 +126,12 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
                 // A token that fails to parse becomes 0 rather than stopping the load.
                 var parameterValues = tokens.Skip(1).Select((token) =>
                 {
-                    double.TryParse(token, out var result);
+                    double.TryParse(token, NumberStyles.Float, CultureInfo.InvariantCulture, out var result);
                     return result;
                 }).ToArray();
-                // Values map to parameters by position in the type's parameter list; more tokens
-                // than that list has entries would index past its end.
-                for (var i = 0; i != parameterValues.Count(); ++i)
+                // Values map to parameters by position in the type's parameter list; tokens
+                // beyond that list's entries are ignored.
+                for (var i = 0; i < Math.Min(parameterValues.Length, NumericParametersByFactorType[factorFunctionType].Length); ++i)
                 {
                     // This only assigns values and does not change ActiveNumericParameters, so the
                     // active set still follows the picker's change handler.
@@ -161,7 +162,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
                     (item) => item.Value.Split(' ').Select(nameAndDefault =>
                     {
                         Enum.TryParse(nameAndDefault.Split('=')[0], out ParameterNames name);
-                        double.TryParse(nameAndDefault.Split('=')[1], out var defaultValue);
+                        double.TryParse(nameAndDefault.Split('=')[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var defaultValue);
                         return new NameAndDefault()
                         {
                             Name = name,
@@ -272,7 +273,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
                 // read them back by position.
                 foreach (var nameAndDefault in NumericParametersByFactorType[factorFunctionType])
                 {
-                    value += " " + NumericParameters[nameAndDefault.Name].Value;
+                    value += " " + NumericParameters[nameAndDefault.Name].Value.ToString(CultureInfo.InvariantCulture);
                 }
                 ArgumentValue = value;
             }
