@@ -25,7 +25,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
                 {
                     // The variable list and the view-model list are walked in step, so the item at
                     // each index must belong to the same variable; a shorter view-model list
-                    // throws and the empty catch drops the whole save.
+                    // throws and the save is not committed.
                     var vm = vmList[iVm++];
                     variable.Name = (string)(vm as dynamic).Name;
                     // A view model counts as public only when both CanBePublic and IsPublic are
@@ -43,6 +43,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
             }
             catch
             {
+                throw;
             }
         }
 
