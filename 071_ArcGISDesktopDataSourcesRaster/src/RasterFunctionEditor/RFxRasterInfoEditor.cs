@@ -71,8 +71,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
         DatasourcePropsVM.IsInRasterFunctionMode = true;
 
         // Passing no raster builds the view from the argument values already loaded, without
-        // reading any raster.
-        InitializeDatasourcePropertiesVM(null);
+        // reading any raster. With no stored info, the view is built from the input raster.
+        InitializeDatasourcePropertiesVM(_rasterInfo == null ? Host.GetArgumentValue(_rasterArgName) as IRasterFunctionInputRaster : null);
 
         RFxArgTypeRasterEditor rasterEditor = new RFxArgTypeRasterEditor();
         rasterEditor.IsNestedChild = true;
@@ -252,7 +252,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
             double result = double.NaN;
             // An entry that does not parse as a double is stored as null, which means no NoData
             // for that band.
-            if (double.TryParse(splits[i], out result))
+            if (i < splits.Length && double.TryParse(splits[i], out result))
             {
               values[i] = result;
             }
