@@ -72,7 +72,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
 							if (envelope.TryGetValue("ymax", out object YMax))
 								Settings.YMax = YMax;
 							// int.MinValue stays as the wkid when the envelope carries no spatial
-							// reference, and is still passed to CreateSpatialReference.
+							// reference, and the envelope is then built without one.
 							int wkid = int.MinValue;
 							if (envelope.TryGetValue("spatialReference", out object spatRef))
 							{
@@ -87,7 +87,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
 							// to succeed.
 							_extent = await QueuedTask.Run(() =>
 							{
-								SpatialReference sr = SpatialReferenceBuilder.CreateSpatialReference(wkid);
+								SpatialReference sr = (wkid == int.MinValue) ? null : SpatialReferenceBuilder.CreateSpatialReference(wkid);
 								return ArcGIS.Core.Geometry.EnvelopeBuilder.CreateEnvelope(
 									                                                  (double)Settings.XMin,
 																					  (double)Settings.YMin,
