@@ -27,7 +27,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster
       {
         // A faulted or canceled search gives an empty list here, so reading the result never
         // throws.
-        if (!task.IsCompleted)
+        if (task.Status != TaskStatus.RanToCompletion)
           return Enumerable.Empty<ICustomizeCommand>();
 
         return task.Result.Select(rfx => (ICustomizeCommand)new RFxCustomizationCommand(rfx));
