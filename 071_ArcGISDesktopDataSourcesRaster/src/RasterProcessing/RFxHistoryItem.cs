@@ -52,7 +52,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterProcessing
 
         // Runs before any message refresh so that the later refresh reads the updated messages
         // rather than stale ones.
-        if(string.IsNullOrEmpty(RemoteJobID) && Status == esriHistoryItemStatus.esriJobExecuting)
+        if(!string.IsNullOrEmpty(RemoteJobID) && Status == esriHistoryItemStatus.esriJobExecuting)
         {
           //this is for polling scenario,
           //have to force dirty here, 
