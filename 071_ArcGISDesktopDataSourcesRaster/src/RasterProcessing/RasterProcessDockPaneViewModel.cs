@@ -72,7 +72,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterProcessing
 
 		protected override void OnActivate(bool active)
 		{
-			_activated = true;
+			_activated = active;
 			base.OnActivate(_activated);
 		}
 
