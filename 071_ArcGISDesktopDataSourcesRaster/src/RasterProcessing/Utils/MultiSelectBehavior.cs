@@ -30,19 +30,23 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterProcessing.Utils
       if (listBox != null)
       {
         ResetSelectedItems(listBox);
-        // A new handler is added each time the bound list changes. Handlers from earlier bindings
-        // stay attached.
-        listBox.SelectionChanged += (a, b) =>
-        {
-          ResetSelectedItems(listBox);
-        };
+        // The handler is detached before it is attached, so only one stays attached.
+        listBox.SelectionChanged -= OnListBoxSelectionChanged;
+        listBox.SelectionChanged += OnListBoxSelectionChanged;
       }
+    }
+
+    private static void OnListBoxSelectionChanged(object sender, SelectionChangedEventArgs e)
+    {
+      ResetSelectedItems((ListBox)sender);
     }
 
     private static void ResetSelectedItems(ListBox listBox)
     {
       var selectedItems = GetSelectedItems(listBox);
-      // The bound list must be non-null and writable.
+      // The bound list must be writable.
+      if (selectedItems == null)
+        return;
       selectedItems.Clear();
 
       if (listBox.SelectedItems != null)
