@@ -125,7 +125,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterTypePropertyPages
     }
 
     /// <summary>
-    /// This setter does not raise a change notification or set IsModified. Setting null or empty
+    /// This setter does not raise a change notification. Setting null or empty
     /// lets the automatic cell size take over again.
     /// </summary>
     public string InterpolationCellSize
@@ -134,6 +134,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterTypePropertyPages
       set 
       { 
         _interpolationCellSize = value;
+        IsModified = true;
         if (!String.IsNullOrEmpty(_interpolationCellSize))
         {
           _isInterpolationCellSizeModified = true;
@@ -250,9 +251,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterTypePropertyPages
 
         // get the interpolation grid cell size -- if there is no value, use the "Default"
         double iCellsSize = 0;
-        // A missing, unparsable or zero value leaves 0, which shows the default text. A stored
-        // double is not a string, so the "as string" also yields 0.
-        Double.TryParse(nativePS.GetValue("InterpolationCellSize") as string, out iCellsSize);
+        // A missing, unparsable or zero value leaves 0, which shows the default text.
+        Double.TryParse(Convert.ToString(nativePS.GetValue("InterpolationCellSize")), out iCellsSize);
         if (iCellsSize == 0)
         {
           // This writes the field directly, so no change notification is raised and the
@@ -304,12 +304,17 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterTypePropertyPages
     {
       base.Uninitialize();
 
-      _importVariablesCommand.Disconnect();
-      _onSelectAllVariables.Disconnect();
+      if (_importVariablesCommand != null)
+        _importVariablesCommand.Disconnect();
+      if (_onSelectAllVariables != null)
+        _onSelectAllVariables.Disconnect();
 
-      foreach (var varInfo in _variableInfoCollection)
+      if (_variableInfoCollection != null)
       {
-        varInfo.PropertyChanged -= VariableInfo_PropertyChanged;
+        foreach (var varInfo in _variableInfoCollection)
+        {
+          varInfo.PropertyChanged -= VariableInfo_PropertyChanged;
+        }
       }
     }
 
