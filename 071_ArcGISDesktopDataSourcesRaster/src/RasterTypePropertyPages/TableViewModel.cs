@@ -29,8 +29,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterTypePropertyPages
         private ReadOnlyObservableCollection<KeyValuePair<string, string>> _tagFieldNames;
 
         /// <summary>
-        /// Stored values are read through the public setters, so loading them also sets IsModified
-        /// and a later commit writes them back even if the user changed nothing.
+        /// Stored values are read through the public setters, and IsModified is cleared after loading
+        /// so a later commit writes nothing unless the user changed something.
         /// </summary>
         protected override async Task InitializeAsync()
         {
@@ -67,6 +67,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterTypePropertyPages
             object nameFieldNameObj = pset.GetValue("TableNameField");
             if (nameFieldNameObj != null)
                 ActiveNameFieldName = nameFieldNameObj as string;
+            IsModified = false;
 
             // Each fallback list holds just the active field name, so the combo can show the
             // current choice when no catalog field list was stored.
