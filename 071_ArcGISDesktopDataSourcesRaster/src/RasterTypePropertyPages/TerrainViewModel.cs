@@ -69,6 +69,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterTypePropertyPages
                 ActiveInterpolationType = (int)interpType == 0
                                              ? RasterResources.RTInterpolateLinear
                                              : RasterResources.RTInterpolateNaturalNeighbor;
+            IsModified = false;
 
             List<KeyValuePair<string, string>> sinterpol = new List<KeyValuePair<string, string>>();
             sinterpol.Add(new KeyValuePair<string, string>(RasterResources.RTInterpolateLinear, RasterResources.RTInterpolateLinear));
@@ -115,8 +116,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterTypePropertyPages
             if (!IsModified || RasterTypePropertiesManager == null)
                 return Task.FromResult(0);
 
-            // Failures while writing are traced and swallowed, so the page closes without
-            // reporting them.
+            // Failures while writing are traced and shown to the user.
             try
             {
 
@@ -142,6 +142,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterTypePropertyPages
             {
                 Trace.WriteLine("TerrainViewModel::Commit Failed");
                 Trace.WriteLine(Ex.Message);
+                ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(Ex.Message);
             }
 
             return Task.FromResult(0);
