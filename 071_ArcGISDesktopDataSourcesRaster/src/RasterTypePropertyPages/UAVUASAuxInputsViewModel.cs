@@ -21,7 +21,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterTypePropertyPages
         public ImportGPSInfoViewModel ImportGPSInfoVM { get; private set; } = null;
 
         /// <summary>
-        /// Any exception is traced and swallowed. ImportGPSInfoVM then stays null, which
+        /// Any exception is traced and reported to the user. ImportGPSInfoVM then stays null, which
         /// Uninitialize and CommitAsync reach through their own catch blocks.
         /// </summary>
         protected override async Task InitializeAsync()
@@ -107,6 +107,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterTypePropertyPages
             catch (Exception e)
             {
                 Trace.WriteLine($"UAVUASAuxInputsViewModel : {e.Message}");
+                MessageBox.Show(e.Message);
             }
         }
 
@@ -178,6 +179,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterTypePropertyPages
             catch(Exception e)
             {
                 Trace.WriteLine($"UAVUASAuxInputsViewModel : {e.Message}");
+                MessageBox.Show(e.Message);
             }
         }
     }
