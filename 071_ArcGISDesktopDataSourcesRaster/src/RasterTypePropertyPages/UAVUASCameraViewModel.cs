@@ -69,6 +69,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterTypePropertyPages
         /// </summary>
         protected override void Uninitialize()
         {
+            if (EditCameraInfoVM == null) return;
             ((INotifyPropertyChanged)EditCameraInfoVM.CameraParameters).PropertyChanged -= OnCameraParametersChanged;
         }
 
@@ -77,7 +78,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterTypePropertyPages
             await base.CommitAsync();
 
             // If nothing was edited, the raster type properties are left untouched.
-            if (!EditCameraInfoVM.IsDirty) return;
+            if (EditCameraInfoVM == null || !EditCameraInfoVM.IsDirty) return;
             if (RasterTypePropertiesManager == null) return;
 
             var RTParams = RasterTypePropertiesManager?.GetRasterTypeProperties();
