@@ -165,7 +165,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RemoteTask
             _taskCompletionSource = new TaskCompletionSource<IGPResult>();
 
             // Run the job submission and polling on a thread pool thread
-            _isExecuting = ThreadPool.QueueUserWorkItem(async _ =>
+            _isExecuting = true;
+            ThreadPool.QueueUserWorkItem(async _ =>
             {
                 var result = await RunAsync(prevTaskJobID, queryProgress);
                 _callback = null;
@@ -249,7 +250,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RemoteTask
                     // Any status at or above Succeeded is treated as terminal, so the loop stops
                     // on success, failure or cancellation. Output is added to the map only on
                     // success and only when the flag asks for it.
-                    if (jobInfo.Status >= esriRemoteJobStatus.Succeeded)
+                    if (jobInfo != null && jobInfo.Status >= esriRemoteJobStatus.Succeeded)
                     {
                         remoteResult = new RemoteJobResult(_taskParams, jobInfo, _paramsInfo);
                         if (jobInfo.Status == esriRemoteJobStatus.Succeeded
@@ -435,6 +436,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RemoteTask
                                 var obj = strMessages[i].ToJSONObject();
                                 obj?.TryGetMemberValue("messageType", out msgType);
                                 obj?.TryGetMemberValue("description", out description);
+                                description ??= strMessages[i];
 
                                 messages[i - _lastQueryMsgsCount] = new RemoteJobMessage() { Type = msgType, Text = description };
                             }
