@@ -27,6 +27,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.SAR
     /// </summary>
     internal class ToolsGalleryViewModel : Gallery
     {
+        private int _selectionVersion;
+
         public ToolsGalleryViewModel()
         {
             TOCSelectionChangedEvent.Subscribe(onTOCSelectionChanged, false);
@@ -78,37 +80,47 @@ namespace ArcGIS.Desktop.DataSourcesRaster.SAR
 
         private async void onTOCSelectionChanged(MapViewEventArgs args)
         {
+            int version = ++_selectionVersion;
             var layer = MappingModule.MapTOC_MostRecentlySelectedRasterLayer as BasicRasterLayer;
             if (layer == null)
             {
                 Enabled = false;
                 return;
             }
-            // The data connection is serialized on the queued worker thread, and the source
-            // information is then queried from that text.
-            var layerSB = await QueuedTask.Run(() => { return XmlUtil.SerializeCartoXObject(((MapMember)layer).GetDataConnection()); });
-            var dataInfoProps = await DataSourcesRasterModule.QueryAllDataSourceInfoAsync(layerSB, null, Progressor.None);
-
-            var rasterMetadaProp = dataInfoProps.GetValue("RasterMetadata");
-
-            // the purpose here is to find out if we're unprocessed, apart from an ApplyOrbitCorrection step
-            var rasterHistoryProps = dataInfoProps.GetValue("ProcessingHistory") as INativePropertySet;
-            // No processing history counts as unprocessed, so the wizard is enabled.
-            if (rasterHistoryProps is null)
+            try
             {
+                // The data connection is serialized on the queued worker thread, and the source
+                // information is then queried from that text.
+                var layerSB = await QueuedTask.Run(() => { return XmlUtil.SerializeCartoXObject(((MapMember)layer).GetDataConnection()); });
+                var dataInfoProps = await DataSourcesRasterModule.QueryAllDataSourceInfoAsync(layerSB, null, Progressor.None);
+                if (version != _selectionVersion)
+                    return;
+
+                var rasterMetadaProp = dataInfoProps.GetValue("RasterMetadata");
+
+                // the purpose here is to find out if we're unprocessed, apart from an ApplyOrbitCorrection step
+                var rasterHistoryProps = dataInfoProps.GetValue("ProcessingHistory") as INativePropertySet;
+                // No processing history counts as unprocessed, so the wizard is enabled.
+                if (rasterHistoryProps is null)
+                {
+                    Enabled = true;
+                    return;
+                }
+
+                // Example: a history holding only ApplyOrbitCorrection stays enabled, while any other
+                // single step, or any two steps, disables the wizard.
+                if (rasterHistoryProps.Count() > 1 || (rasterHistoryProps.Count() == 1 && !rasterHistoryProps.ContainsKey("ApplyOrbitCorrection")))
+                {
+                    Enabled = false;
+                    return;
+                }
+
                 Enabled = true;
-                return;
             }
-
-            // Example: a history holding only ApplyOrbitCorrection stays enabled, while any other
-            // single step, or any two steps, disables the wizard.
-            if (rasterHistoryProps.Count() > 1 || (rasterHistoryProps.Count() == 1 && !rasterHistoryProps.ContainsKey("ApplyOrbitCorrection")))
+            catch (Exception exc)
             {
-                Enabled = false;
-                return;
+                DataSourcesRasterUtils.ProcessException("ToolsGalleryViewModel", "onTOCSelectionChanged", exc);
             }
-
-            Enabled = true;
         }
     }
 }
