@@ -56,9 +56,10 @@ namespace ArcGIS.Desktop.DataSourcesRaster.SpectralAnalysis
                     var feature = RFxEditorUtils.ShowClippingGeometryBrowser(false)?.FirstOrDefault();
                     if (feature is IItemInternal eItem)
                     {
-                        // Both the stored region and the picker text take the browsed item; the
-                        // picker text uses its catalog path.
-                        var itemInfo = Settings.BackgroundRegion = eItem.ItemInfoValue;
+                        // Both the stored region and the picker text take the browsed item's
+                        // catalog path.
+                        dynamic itemInfo = eItem.ItemInfoValue;
+                        Settings.BackgroundRegion = itemInfo.catalogPath;
                         if (Settings.BackgroundRegionPicker is LayerListViewModel pViewModel)
                             pViewModel.TextInput = itemInfo.catalogPath;
                     }
