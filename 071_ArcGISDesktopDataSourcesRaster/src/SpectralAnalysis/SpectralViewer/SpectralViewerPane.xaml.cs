@@ -422,14 +422,17 @@ namespace ArcGIS.Desktop.DataSourcesRaster.SpectralAnalysis.SpectralViewer
       // Check to see if Dispose has already been called.
       if (!_disposed)
       {
-        // The cleanup steps run in this order before the browser is disposed.
-        DisconnectFromEvents();
-        UnsubscribeFromMapViewPropertyChange();
-        DeleteDynamicSpectralProfileFromChart();
-        UninitializeSketchTools();
-        UnsubscribeToMapLayersCollectionChanged();
+        if (disposing)
+        {
+          // The cleanup steps run in this order before the browser is disposed.
+          DisconnectFromEvents();
+          UnsubscribeFromMapViewPropertyChange();
+          DeleteDynamicSpectralProfileFromChart();
+          UninitializeSketchTools();
+          UnsubscribeToMapLayersCollectionChanged();
 
-        WebBrowser.Dispose();
+          WebBrowser.Dispose();
+        }
 
         if (disposing)
         {
