@@ -66,6 +66,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.StereoMapping
             Application.Current.Resources["RasterImageDisplayStretchTypeStandardDeviation32"] as ImageSource));
         }
       }
+      else
+        Properties.ImageBands = null; // no band names; the band lists below read it
 
       // Contrast and brightness come from the base colorizer type, so they are read for any
       // colorizer kind. They stay 0 when there is none.
@@ -170,9 +172,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.StereoMapping
       Properties.BlueBandInfo = CreateObservableImageBandProperty("BlueBandID", StereoResources.BlueBandID, Properties.ImageBands, colorizerBlueBandIndex, "_bluCbo");
 
       Properties.DRAInfo = CreateObservableBoolProperty("DRA", StereoResources.DRA, isDRAChkChecked, "_draChkBox");
-      // hints is dereferenced here without the null check used above, so a null hints throws at
-      // this point even though the earlier block tolerates it.
-      Properties.IsHistogramEnabled = hints.HasHist;
+      // With no hints there is no histogram data, so the histogram stays disabled.
+      Properties.IsHistogramEnabled = hints != null && hints.HasHist;
       // The histogram command can run only when histogram data exists, and the tooltip below says
       // why when it cannot.
       Properties.ShowHistogramCmd = new CommandInfo(new RelayCommand(OnShowHistogram,
