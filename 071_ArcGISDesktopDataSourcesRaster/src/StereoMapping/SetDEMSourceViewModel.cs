@@ -111,9 +111,10 @@ namespace ArcGIS.Desktop.DataSourcesRaster.StereoMapping
         {
           // The path alone is not stored; the connection is resolved from the item, and if that
           // comes back empty the displayed value and DEMConnection stay unchanged.
-          Settings.DEMConnection = await ItemInfoHelper.GetDataConnectionFromItemInfoValueAsync(((IItemInternal)dem).ItemInfoValue);
-          if (!string.IsNullOrEmpty(Settings.DEMConnection))
+          var connection = await ItemInfoHelper.GetDataConnectionFromItemInfoValueAsync(((IItemInternal)dem).ItemInfoValue);
+          if (!string.IsNullOrEmpty(connection))
           {
+            Settings.DEMConnection = connection;
             Settings.DEMPropInfo.PropertyValue = Settings.DEM = dem.Path;
             // Copied out so the caller can read the chosen connection after the dialog closes.
             DEMConnection = Settings.DEMConnection;
