@@ -205,12 +205,20 @@ namespace ArcGIS.Desktop.DataSourcesRaster.StereoMapping
             if (!Enabled || !_isModified)
                 return;
 
-            await DataSourcesRasterModule.StereoMapper.ActiveSession.SetStereoCursorZSensitivitySettingsAsync(_useDefaultCursorZDelta,
+            try
+            {
+                await DataSourcesRasterModule.StereoMapper.ActiveSession.SetStereoCursorZSensitivitySettingsAsync(_useDefaultCursorZDelta,
                         _cursorZDelta,
                         _cursorZDeltaUnitsPECode,
                         _cursorZAccelerationFactor,
                         _cursorZDecelerationFactor,
                         _cursorZScaleSync);
+            }
+            catch (Exception e)
+            {
+                DataSourcesRasterUtils.ProcessException(nameof(StereoCursorSensitvityControlVM), nameof(OnApply), e, "");
+                return;
+            }
 
             // Cleared only after the await, so a failed save keeps the edits pending.
             _isModified = false;
