@@ -104,7 +104,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Utils.FrameCamera
 		internal bool IsGroupValid(string[] definedCameraIDs)
 		{
 			bool tableStatus = !string.IsNullOrEmpty(_framesTablePropInfo.PropertyValue);
-			if (tableStatus && HasEOTable)
+			if (!tableStatus && HasEOTable)
 				tableStatus = true;
 
 			// The SRS counts only when the frames table is set.
