@@ -133,8 +133,11 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Utils.HyperSpectral
             else
             {
               var valid = vM.MinBands.Select(it => it.ToString()).Contains(minBand);
-              vM.EnableOK = true;
-              return ValidationResult.ValidResult;
+              if (valid || string.IsNullOrEmpty(minBand))
+              {
+                vM.EnableOK = true;
+                return ValidationResult.ValidResult;
+              }
             }
             break;
         }
