@@ -66,10 +66,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Utils.HyperSpectral
 
                     // OK depends only on the band checks. The path's existence decides the
                     // returned result separately.
-                    if (enableOk)
-                    {
-                        vm.EnableOK = true;
-                    }
+                    vm.EnableOK = enableOk;
 
                     return new FileInfo(vm.InputImageFile).Exists || new
                         DirectoryInfo(vm.InputImageFile).Exists ? ValidationResult.ValidResult : new ValidationResult(false, LocalResources.RasterResources.ErrorFileDoesNotExist);
