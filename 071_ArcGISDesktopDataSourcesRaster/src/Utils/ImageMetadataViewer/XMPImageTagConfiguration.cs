@@ -382,9 +382,9 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Utils.ImageMetadataViewer
     {
       get
       {
-        // This is built from XmpAltitude, the unprefixed tags, not from AbsoluteAltitude. For
-        // example, "GPSAltitude" becomes "gpsaltitude".
-        _altitudeLowercaseKeys ??= (XmpAltitude?.ToList() ?? new()).ConvertAll(d => d.ToLower());
+        // This is built from AbsoluteAltitude, the prefixed tags. For example,
+        // "drone-dji:AbsoluteAltitude" becomes "drone-dji:absolutealtitude".
+        _altitudeLowercaseKeys ??= (AbsoluteAltitude?.ToList() ?? new()).ConvertAll(d => d.ToLower());
         return _altitudeLowercaseKeys;
       }
     }
@@ -471,7 +471,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Utils.ImageMetadataViewer
     {
       get
       {
-        // The same source and result as AltitudeLowercaseKeys, but with its own cached copy.
+        // Built from the unprefixed XmpAltitude tags, unlike AltitudeLowercaseKeys.
         _xmpAltitudeLowercaseKeys ??= (XmpAltitude?.ToList() ?? new()).ConvertAll(d => d.ToLower());
         return _xmpAltitudeLowercaseKeys;
       }
