@@ -24,7 +24,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Utils
 			stringsComposedCameraTypes.Add(esriEOCameraType.LocalString);
 			var strsImageName = System.IO.File.ReadAllLines(ImageNameComposerParameters.EOFile);
 			dynamic resultFields = AddFields(strsImageName);
-			if (strsImageName != null)
+			if (resultFields != null)
 			{
 				stringsComposed.AddRange(resultFields);
 			}
