@@ -43,8 +43,11 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Utils.STAC.Models
                 catch (TaskCanceledException ex) when (ex.InnerException is TimeoutException)
                 {
                     // retry flips rather than being set, so a first timeout retries once and a
-                    // second timeout ends the loop with response null and an empty errorMessage.
+                    // second timeout ends the loop with response null and the timeout message.
                     retry = !retry;
+                    if (!retry)
+                        errorMessage = ex.Message;
+                    httpClient.Dispose();
                     httpClient = await GetHttpClientAsync(url, customHeaderValues, false);
                     // The rebuilt client gets 200 seconds instead of 60; a new client is needed
                     // because Timeout cannot be changed after a client has sent a request.
@@ -59,6 +62,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Utils.STAC.Models
                         retry = true;
                         // Passing true discards the cached proxy so the credentials just entered
                         // are read again.
+                        httpClient.Dispose();
                         httpClient = await GetHttpClientAsync(url, customHeaderValues, true);
                     }
                     else
@@ -86,6 +90,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Utils.STAC.Models
                     errorMessage = response.ReasonPhrase;
             }
 
+            response?.Dispose();
+            httpClient.Dispose();
             return new Tuple<ResponseStatus, string>(new ResponseStatus(retStatus, errorMessage), responseBody);
         }
 
@@ -113,8 +119,11 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Utils.STAC.Models
                 catch (TaskCanceledException ex) when (ex.InnerException is TimeoutException)
                 {
                     // Same one-retry rule as the GET path: a second timeout leaves response null
-                    // and no error message.
+                    // and reports the timeout message.
                     retry = !retry;
+                    if (!retry)
+                        errorMessage = ex.Message;
+                    httpClient.Dispose();
                     httpClient = await GetHttpClientAsync(url, customHeaderValues, false);
                     httpClient.Timeout = TimeSpan.FromSeconds(200);
                 }
@@ -123,6 +132,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Utils.STAC.Models
                     if (e.HttpRequestError == HttpRequestError.ProxyTunnelError && !_proxyDlgCancelled)
                     {
                         retry = true;
+                        httpClient.Dispose();
                         httpClient = await GetHttpClientAsync(url, customHeaderValues, true);
                     }
                     else
@@ -150,6 +160,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Utils.STAC.Models
                     errorMessage = response.ReasonPhrase;
             }
 
+            response?.Dispose();
+            httpClient.Dispose();
             return new Tuple<ResponseStatus, string>(new ResponseStatus(retStatus, errorMessage), responseBody);
         }
 
