@@ -187,9 +187,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Utils.STAC
             if (json == null)
                 return false;
             json.TryGetValueAsString("type", out var typeObj);
-            // This assumes a "type" member is present, because typeObj is dereferenced without a
-            // null check.
-            return typeObj.Equals("FeatureCollection", StringComparison.OrdinalIgnoreCase);
+            // A missing or non-string "type" member gives false.
+            return string.Equals(typeObj, "FeatureCollection", StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>
@@ -221,7 +220,10 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Utils.STAC
             (ResponseStatus respons, string data) = await STACRequestHelper.Instance.GetRequestAsync(RootURL, headers);
             if (!respons.Success)
                 return false;
-            var catalogDict = new Dictionary<string, object>(PortalUtils.ToJSONObject(data), StringComparer.OrdinalIgnoreCase);
+            var catalogJson = PortalUtils.ToJSONObject(data);
+            if (catalogJson == null)
+                return false;
+            var catalogDict = new Dictionary<string, object>(catalogJson, StringComparer.OrdinalIgnoreCase);
             if (catalogDict == null)
                 return false;
 
