@@ -119,7 +119,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Utils.STAC
             string path = string.Empty;
             // Assets are looked up ignoring case. An unknown name, or an item with no assets,
             // returns an empty string.
-            if (_assetsDict.TryGetValue(name, out var asset))
+            if (_assetsDict != null && _assetsDict.TryGetValue(name, out var asset))
             {
                 // asset is a local copy of the struct, so the verified path is not written back to
                 // the dictionary, and the next call probes the paths again.
@@ -203,8 +203,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Utils.STAC
 
         private string _sourceHref = string.Empty;
         /// <summary>
-        /// _assetsDict is created only when the feature has "assets". Without it, the lookups and
-        /// the NASA remap that use _assetsDict cannot run.
+        /// _assetsDict is created only when the feature has "assets". Without it, the asset lookups
+        /// find nothing and the NASA remap is skipped.
         /// </summary>
         public STACItemAssets(string sourceHref, Dictionary<string, object> feature, STACCollectionInfo? collectionInfo, Uri baseUri, bool isMapNasaED)
         {
@@ -240,7 +240,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Utils.STAC
             // choose the Planetary Computer metadata rule.
             var collectionLink = STACUtilities.GetHrefOfRel("collection", _links);
             _sourceHref = sourceHref;
-            if (isMapNasaED)
+            if (isMapNasaED && _assetsDict != null)
                 RemapAssetsForNasaEarthData(collectionInfo);
 
             if (collectionLink.Contains("planetarycomputer", StringComparison.OrdinalIgnoreCase))
@@ -251,7 +251,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Utils.STAC
 
         private Tuple<string, string>? MatchedPathFromCollection(STACCollectionInfo collectionInfo, string path)
         {
-            if (collectionInfo.CollectionAssets == null)
+            if (collectionInfo?.CollectionAssets == null)
                 return null;
             foreach (STACItemAssetInfo assetInfo in collectionInfo.CollectionAssets)
             {
@@ -302,9 +302,11 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Utils.STAC
                             var strPath = remap.Item2 + asset.Path.Substring(index + remap.Item1.Length);
                             asset.Path = strPath;
                             // STACItemAsset is a struct, so the changed copy must be stored back
-                            // into the dictionary. _dataAssetsDict keeps its own earlier copies,
-                            // which still have the old path.
+                            // into the dictionary. _dataAssetsDict holds its own copies, so those
+                            // are updated too.
                             _assetsDict[key] = asset;
+                            if (_dataAssetsDict != null && _dataAssetsDict.ContainsKey(key))
+                                _dataAssetsDict[key] = asset;
                         }
                     }
                 }
