@@ -20,9 +20,10 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Utils.STAC
             string baseUrl, bool isMapAssets, string cacheFolderName)
         {
             // Keys are matched case-insensitively, so "Links" and "links" both resolve.
-            var itemCollectionObj = new Dictionary<string, object>(PortalUtils.ToJSONObject(json), StringComparer.OrdinalIgnoreCase);
-            if (itemCollectionObj == null) 
+            var jsonObj = PortalUtils.ToJSONObject(json);
+            if (jsonObj == null) 
                 return;
+            var itemCollectionObj = new Dictionary<string, object>(jsonObj, StringComparer.OrdinalIgnoreCase);
 
             // Parse links
             this.Links = new List<STACLink>();
