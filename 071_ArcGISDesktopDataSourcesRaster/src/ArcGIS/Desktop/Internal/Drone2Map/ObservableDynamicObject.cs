@@ -231,7 +231,7 @@ namespace ArcGIS.Desktop.Internal.Drone2Map
             // Each key is first nulled and an all-properties notification ("") is raised, so
             // bindings see empty values before the keys disappear. A second notification follows
             // once the new contents are loaded. Validation and type conversion are bypassed here.
-            foreach (var key in this._dictionary.Keys)
+            foreach (var key in this._dictionary.Keys.ToList())
             {
                 this._dictionary[key] = null;
             }
