@@ -65,11 +65,12 @@ namespace ArcGIS.Desktop.Drone2Map.BatchProject.Jobs.Dnd {
         /// </para>
         private void AssociatedObject_MouseLeave(object sender, MouseEventArgs e) {
 
-            // The checks are run before the pressed state is examined, and this early return skips
-            // the reset below, so isMouseDown can stay true after leaving an entry that is running
-            // or alone in the scheduler.
+            // The checks are run before the pressed state is examined, and this early return clears
+            // isMouseDown itself, so leaving an entry that is running or alone in the scheduler
+            // still needs a fresh press before a later drag.
             if (!this.DnDOperationAllowed()) {
                 e.Handled = true;
+                isMouseDown = false;
                 return;
             }
 
