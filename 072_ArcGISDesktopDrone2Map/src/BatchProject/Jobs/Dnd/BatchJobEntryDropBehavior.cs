@@ -163,9 +163,10 @@ namespace ArcGIS.Desktop.Drone2Map.BatchProject.Jobs.Dnd {
         /// </remarks>
         private void AssociatedObject_DragOver(object sender, DragEventArgs e) {
 
-            // On this early return Effects is not changed, so the cursor shows whatever effect WPF
-            // set by default rather than being explicitly blocked.
+            // On this early return Effects is set to None, so the cursor shows the drop as
+            // blocked.
             if (!this.DnDOperationAllowed()) {
+                e.Effects = DragDropEffects.None;
                 e.Handled = true;
                 return;
             }
