@@ -23,16 +23,20 @@ internal abstract class LoggingAndGpSupport : DroneBatchProject, ILoggingProject
 
     public async Task<GeoprocessingResponse> ExecuteGPToolAsync(GPToolInfo toolInfo, CancellationToken? token = null)
     {
+        CancellationTokenRegistration registration = default;
         if (token.HasValue)
         {
             // If the token is already cancelled, Register runs the callback at once, before the
             // tool starts.
-            token.Value.Register(() => _loggingAndGpCore.TryCancelGpExecution());
+            registration = token.Value.Register(() => _loggingAndGpCore.TryCancelGpExecution());
         }
 
-        var response = await _loggingAndGpCore.ExecuteGPToolAsync(this, toolInfo);
+        using (registration)
+        {
+            var response = await _loggingAndGpCore.ExecuteGPToolAsync(this, toolInfo);
 
-        return new GeoprocessingResponse(response);
+            return new GeoprocessingResponse(response);
+        }
     }
 
     public async Task<bool> ExecuteGPToolsAsync(IEnumerable<GPToolInfo> toolsList,
