@@ -256,7 +256,7 @@ namespace ArcGIS.Desktop.Drone2Map.Camera
 
         #region Properties
 
-        public int CameraCount => _userCameraDB.Count;
+        public int CameraCount => _userCameraDB?.Count ?? 0;
 
         public UserCameraDatabaseEntry GetCameraEntryByAlias(string alias)
         {
@@ -376,7 +376,7 @@ namespace ArcGIS.Desktop.Drone2Map.Camera
                 // Null or empty aliases are rejected up front, before any lookup.
                 if (string.IsNullOrEmpty(alias)) { return false; }
 
-                UserCameraDatabaseEntry entry = FindCameraByAlias(alias);
+                UserCameraDatabaseEntry entry = GetCameraEntryByAlias(alias);
 
                 if (entry == null) { return false; }
 
