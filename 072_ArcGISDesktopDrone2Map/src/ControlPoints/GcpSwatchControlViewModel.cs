@@ -127,16 +127,17 @@ namespace ArcGIS.Desktop.Drone2Map.ControlPoints
 
       if (DialogManager.ShowMessageBox(Strings.RemoveControlPhotoFromProjectQuestion, Strings.RemovePhotoFromControl, System.Windows.MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
       {
-        // Removal, save and sync run in order; an exception from any step is swallowed, so later
-        // steps are skipped and the user is not told.
+        // Removal, save and sync run in order; an exception from any step skips the later steps
+        // and is shown to the user.
         try
         {
           _controlPoint.RemoveImageSwatch(_currentControlSwatch);
           _project.SaveGroundControl();
           Drone2MapModule.Instance.WorkspaceEngineInterface.ControlPointService.TrySyncControlSwatch();
         }
-        catch
+        catch (Exception ex)
         {
+          DialogManager.ShowMessageBox(ex.Message, Strings.RemovePhotoFromControl, System.Windows.MessageBoxButton.OK, MessageBoxImage.Error);
         }
       }
       return Task.CompletedTask;
@@ -242,12 +243,8 @@ namespace ArcGIS.Desktop.Drone2Map.ControlPoints
 
         try
         {
-          // Only lowers the flag when the file is missing; once false it stays false until
-          // IsShowGcpSwatch is set directly.
-          if (_isShowGcpSwatch)
-          {
-            IsShowGcpSwatch = File.Exists(value);
-          }
+          // The flag follows whether the swatch file exists.
+          IsShowGcpSwatch = File.Exists(value);
         }
         catch
         {
