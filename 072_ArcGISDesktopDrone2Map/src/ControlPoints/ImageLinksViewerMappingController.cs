@@ -113,8 +113,8 @@ namespace ArcGIS.Desktop.Drone2Map.ControlPoints
                 LogError(e, "GetImageLinkEstimatePointSymbolCloneAsync", "ImageLinksViewerMappingController");
             }
             // If both the build and the fallback throw, the field keeps its earlier value; on a
-            // first call that is null and Clone will throw.
-            return _imageLinkEstimatePointSymbol.Clone();
+            // first call that is null and null is returned.
+            return _imageLinkEstimatePointSymbol?.Clone();
         }
 
         internal async Task<CIMPointSymbol> GetImageLinkPointSymbolCloneAsync()
@@ -134,7 +134,7 @@ namespace ArcGIS.Desktop.Drone2Map.ControlPoints
                 LogError(e, "GetImageLinkPointSymbolCloneAsync", "ImageLinksViewerMappingController");
             }
 
-            return _imageLinkPointSymbol.Clone();
+            return _imageLinkPointSymbol?.Clone();
         }
 
         internal CIMPointSymbol GetCircleOutlineMarker()
