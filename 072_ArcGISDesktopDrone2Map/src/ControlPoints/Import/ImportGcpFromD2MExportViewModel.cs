@@ -182,7 +182,7 @@ namespace ArcGIS.Desktop.Drone2Map.ControlPoints.Import
             // item.
             MatchedImages.IsNotificationSuspended = true;
             MatchedImages.Clear();
-            if (_controlIdsToImagesLookup != null && _controlIdsToImagesLookup.TryGetValue(_selectedGroundControlPoint.Id, out List<ProjectImageInfo> images))
+            if (_controlIdsToImagesLookup != null && _selectedGroundControlPoint?.Id != null && _controlIdsToImagesLookup.TryGetValue(_selectedGroundControlPoint.Id, out List<ProjectImageInfo> images))
             {
                 MatchedImages.AddRange(images);
             }
@@ -213,7 +213,7 @@ namespace ArcGIS.Desktop.Drone2Map.ControlPoints.Import
             // Returns 0 whenever nothing was added: no parsed import, or points rejected below.
             if (_currentImport?.ImportedData != null)
             {
-                var gcps = _currentImport.ImportedData.GroundControlPoints.Points.Cast<GroundControlPoint>().ToList();
+                var gcps = _currentImport.ImportedData.GroundControlPoints.Points.OfType<GroundControlPoint>().ToList();
                 var project = Drone2MapModule.Instance.D2MService.CurrentD2MProject;
                 // The first point's spatial reference is used for the buffer, so all points are
                 // expected to share it.
@@ -347,8 +347,8 @@ namespace ArcGIS.Desktop.Drone2Map.ControlPoints.Import
 
         internal bool ValidateD2MControlExport(string inFile)
         {
-            // The extension comparison is case-sensitive, so only a lowercase ".zip" passes.
-            if (!File.Exists(inFile) || Path.GetExtension(inFile) != ".zip")
+            // The extension comparison ignores case, so ".zip" passes in any casing.
+            if (!File.Exists(inFile) || !string.Equals(Path.GetExtension(inFile), ".zip", StringComparison.OrdinalIgnoreCase))
             {
                 UIUtils.ShowMessageBox(Messages.InvalidD2MExportFile, Strings.ImportFailed, MessageBoxButton.OK,
                     MessageBoxImage.Error);
