@@ -72,11 +72,16 @@ namespace ArcGIS.Desktop.Drone2Map.ControlPoints.Import
       if (importedGcps == null) return;
 
       // The busy flag disables the attachments checkbox through CanUseFeatureAttachmants while the
-      // download runs. If the service call throws, the flag is never reset and the checkbox stays
-      // disabled.
+      // download runs. The flag is reset even when the service call throws.
       IsBusyDownloadingAttachments = true;
-      await ControlPointFromGdbService.Instance.ImportAttachmentsIntoGcpsAsync(swatchFolder, GetGdbConnectionAndParseInfo(), importedGcps);
-      IsBusyDownloadingAttachments = false;
+      try
+      {
+        await ControlPointFromGdbService.Instance.ImportAttachmentsIntoGcpsAsync(swatchFolder, GetGdbConnectionAndParseInfo(), importedGcps);
+      }
+      finally
+      {
+        IsBusyDownloadingAttachments = false;
+      }
     }
 
     public virtual async Task<IList<ImportedGroundControlPoint>> GetGcpsAsync()
@@ -465,14 +470,14 @@ namespace ArcGIS.Desktop.Drone2Map.ControlPoints.Import
         }
 
         //Z
-        if (UseFeatureGeometry && UseFeatureZ && _selectedFeatureClassInfo.FeatureGeometryHasZ && _selectedFeatureClassInfo.SampleRecord.FeatureGeometryPoint.HasZ)
+        if (UseFeatureGeometry && UseFeatureZ && _selectedFeatureClassInfo.FeatureGeometryHasZ && _selectedFeatureClassInfo.SampleRecord.FeatureGeometryPoint?.HasZ == true)
         {
           if (_selectedFeatureClassInfo.SampleRecord.FeatureGeometryPoint != null && _selectedFeatureClassInfo.SampleRecord.FeatureGeometryPoint.HasZ)
             rec.Elevation = _selectedFeatureClassInfo.SampleRecord.FeatureGeometryPoint.Z;
         }
 
         //Elevation
-        if (!UseFeatureGeometry || !UseFeatureZ || !_selectedFeatureClassInfo.FeatureGeometryHasZ || !_selectedFeatureClassInfo.SampleRecord.FeatureGeometryPoint.HasZ)
+        if (!UseFeatureGeometry || !UseFeatureZ || !_selectedFeatureClassInfo.FeatureGeometryHasZ || _selectedFeatureClassInfo.SampleRecord.FeatureGeometryPoint?.HasZ != true)
         {
           if (!string.IsNullOrWhiteSpace(SelectedElevationField?.Name))
           {
