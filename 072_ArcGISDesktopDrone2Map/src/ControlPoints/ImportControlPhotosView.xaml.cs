@@ -150,10 +150,8 @@ namespace ArcGIS.Desktop.Drone2Map.ControlPoints
             {
                 browseDialog.InitialLocation = _lastGcpSwatchesFolder;
             }
-
-            // This runs after the last-folder check, so the project home folder wins whenever a
-            // project is open.
-            if (ArcGIS.Desktop.Core.Project.Current is { } && !string.IsNullOrWhiteSpace(ArcGIS.Desktop.Core.Project.Current.HomeFolderPath))
+            // The project home folder is used only when no remembered last folder is available.
+            else if (ArcGIS.Desktop.Core.Project.Current is { } && !string.IsNullOrWhiteSpace(ArcGIS.Desktop.Core.Project.Current.HomeFolderPath))
             {
                 browseDialog.InitialLocation = ArcGIS.Desktop.Core.Project.Current.HomeFolderPath;
             }
