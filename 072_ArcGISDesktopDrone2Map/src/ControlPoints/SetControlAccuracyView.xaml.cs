@@ -121,6 +121,8 @@ namespace ArcGIS.Desktop.Drone2Map.ControlPoints
             if (this._project is { } && this._points?.Any() == true && _zAccuracy.HasValue && _zAccuracy.HasValue)
             {
                 var alteredPoints = new List<SpatialControlPoint>();
+                var originalValues = _points.Select(p => (Point: p, XY: p.XYAccuracy, Z: p.ZAccuracy)).ToList();
+                bool saveFailed = false;
                 foreach (var pt in _points)
                 {
                     // Points whose values already match are skipped, so only changed points are
@@ -173,8 +175,18 @@ namespace ArcGIS.Desktop.Drone2Map.ControlPoints
                         {
                             Logging.Drone2MapLogger.Error(e, "SetControlAccuracyViewModel",
                                 nameof(HandleSetControlAccuracyAsync));
+                            saveFailed = true;
                         }
                     });
+                    if (saveFailed)
+                    {
+                        foreach (var original in originalValues)
+                        {
+                            original.Point.XYAccuracy = original.XY;
+                            original.Point.ZAccuracy = original.Z;
+                        }
+                        DialogResult = false;
+                    }
                 }
             }
             // The dialog closes whether or not anything was changed or saved.
