@@ -624,8 +624,8 @@ namespace ArcGIS.Desktop.Drone2Map
         var portal = ArcGISPortalManager.Current.GetActivePortal();
         if (portal != null)
         {
-          RegistryKey key = Registry.CurrentUser.CreateSubKey(PortalRegistryManager._SignIn_SettingsRegPath);
-          key?.SetValue(@"HomeServerURIFile", portal.PortalUri.ToString());
+          using (RegistryKey key = Registry.CurrentUser.CreateSubKey(PortalRegistryManager._SignIn_SettingsRegPath))
+            key?.SetValue(@"HomeServerURIFile", portal.PortalUri.ToString());
         }
       });
     }
