@@ -132,7 +132,7 @@ namespace ArcGIS.Desktop.Drone2Map.Elevation
                 IList<ElevationProfile> allProfiles = await GetElevationProfilesAsync(msdp);
                 string profileNameLookup = string.Empty;
                 Layer etlayer = await msdp.GetElevationProfileMapLayerAsync();
-                if (layer.URI == etlayer.URI)
+                if (etlayer != null && layer.URI == etlayer.URI)
                 {
                     FeatureLayer featLayer = layer as FeatureLayer;
                     if (featLayer == null)
