@@ -52,9 +52,8 @@ namespace ArcGIS.Desktop.Drone2Map.ImageAltitude.Model
           var prjImgs = await this.GetSelectedImagesAsync();
 
           // Only the first selected image's RelativeAltitude decides whether every image uses
-          // relative metadata heights. prjImgs[0] throws on an empty selection, and the outer
-          // catch only logs it, so the completion callback is never invoked.
-          var adjustment = await GetAdjustedAltitudes(source, prjImgs, msdp.SourceImageSpatialReference, (UseMetadata && FlightAltitudeInMeters == null && prjImgs[0].RelativeAltitude != null), token);
+          // relative metadata heights. An empty selection counts as having no relative heights.
+          var adjustment = await GetAdjustedAltitudes(source, prjImgs, msdp.SourceImageSpatialReference, (UseMetadata && FlightAltitudeInMeters == null && prjImgs.FirstOrDefault()?.RelativeAltitude != null), token);
 
           // Update the project images with the new altitudes
           if (adjustment != null)
@@ -177,9 +176,10 @@ namespace ArcGIS.Desktop.Drone2Map.ImageAltitude.Model
             else
             {
               Drone2MapLogger.Error("Error adjusting image altitudes. Image Center and Flight Line ProjectOutputs are null", "AdjustImageAltitudesViewModel", "AdjustAsync");
-              // When neither output exists, the callback is invoked twice, first with this failure
-              // response and then with the raw adjustment. adjustment may be null at this point.
+              // When neither output exists, the callback is invoked once, with this failure
+              // response. adjustment may be null at this point.
               AdjustmentCompletedCallback?.Invoke(new AdjustImageAltitudeResponse(null, adjustment.AdjustedImages, false));
+              return;
             }
           }
           // This runs even after cancellation, and adjustment may be null here.
@@ -188,6 +188,7 @@ namespace ArcGIS.Desktop.Drone2Map.ImageAltitude.Model
         catch (Exception ex)
         {
           Drone2MapLogger.Error(ex, "AdjustImageAltitudesViewModel", "AdjustAsync");
+          AdjustmentCompletedCallback?.Invoke(new AdjustImageAltitudeResponse(null, null, false));
         }
       }
     }
@@ -371,15 +372,15 @@ namespace ArcGIS.Desktop.Drone2Map.ImageAltitude.Model
 
     private async Task<IReadOnlyList<long>> GetSelectedObjectIDsAsync()
     {
-      // The first 2D map is taken, so currentMap.IsScene is always false and the image-centers map
-      // layer is always used. If no 2D map exists, currentMap is null and the next check throws.
-      var currentMap = Drone2MapModule.MappingInternal.Maps.FirstOrDefault(m => m.IsScene == false);
+      // The first 2D map is taken, or the first scene when no 2D map exists. If no map exists at
+      // all, currentMap is null and the image-centers map layer is used.
+      var currentMap = Drone2MapModule.MappingInternal.Maps.FirstOrDefault(m => m.IsScene == false) ?? Drone2MapModule.MappingInternal.Maps.FirstOrDefault();
 
       var currentProject = Drone2MapModule.Instance.D2MService.CurrentD2MProject;
       if (currentProject is MapSupportDroneProject msdp)
       {
         Layer? imageCentFtLayer = null;
-        if (currentMap.IsScene == false)
+        if (currentMap == null || currentMap.IsScene == false)
         {
           imageCentFtLayer = await msdp.GetImageCentersMapLayerAsync();
         }
@@ -444,13 +445,16 @@ namespace ArcGIS.Desktop.Drone2Map.ImageAltitude.Model
                   if (CancellationToken.IsCancellationRequested)
                     break;
 
-                  // The "File" field links an image-center row to its project image by path.
-                  var imagePath = rowCursor.Current["File"] as string;
+                  using (var row = rowCursor.Current)
+                  {
+                    // The "File" field links an image-center row to its project image by path.
+                    var imagePath = row["File"] as string;
 
-                  // If no project image matches, null is added to the list. The per-image loops
-                  // then dereference it.
-                  var prjImg = msdp.ProjectImages.FirstOrDefault(i => i.Path.Equals(imagePath, StringComparison.InvariantCultureIgnoreCase));
-                  prjImages.Add(prjImg);
+                    // If no project image matches, the row is skipped.
+                    var prjImg = msdp.ProjectImages.FirstOrDefault(i => i.Path.Equals(imagePath, StringComparison.InvariantCultureIgnoreCase));
+                    if (prjImg != null)
+                      prjImages.Add(prjImg);
+                  }
                 }
               }
             }
