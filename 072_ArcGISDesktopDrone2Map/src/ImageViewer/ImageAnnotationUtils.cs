@@ -170,15 +170,15 @@ namespace ArcGIS.Desktop.Drone2Map.ImageViewer
           }
           catch (Exception exc)
           {
-            Drone2MapLogger.Error(string.Format("Could not read the annotations file " + annotationFile, exc), "", "", ApplicationLoggerType.Main);
+            Drone2MapLogger.Error(string.Format("Could not read the annotations file {0}: {1}", annotationFile, exc), "", "", ApplicationLoggerType.Main);
             
             try
             {
+              fs.Dispose();
               File.Delete(annotationFile);
+              Drone2MapLogger.Info($"There could be an older version of the annotations. The annotation file associated with this image has been deleted.", "", "", ApplicationLoggerType.Main);
             }
             catch { }
-            
-            Drone2MapLogger.Info($"There could be an older version of the annotations. The annotation file associated with this image has been deleted.", "", "", ApplicationLoggerType.Main);
           }
         }
       }
@@ -272,8 +272,10 @@ namespace ArcGIS.Desktop.Drone2Map.ImageViewer
               using (MemoryStream outStream = new MemoryStream())
               {
                 encoder.Save(outStream);
-                System.Drawing.Image exportImage = new Bitmap(outStream);
-                exportImage.Save(outputPath, codecInfo, eps);
+                using (System.Drawing.Image exportImage = new Bitmap(outStream))
+                {
+                  exportImage.Save(outputPath, codecInfo, eps);
+                }
               }
             }
             else
