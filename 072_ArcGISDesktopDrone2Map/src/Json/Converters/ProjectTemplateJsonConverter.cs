@@ -74,13 +74,13 @@ namespace ArcGIS.Desktop.Drone2Map.Json.Converters
                 var json = item.ToJson();
                 try
                 {
-                    // A failed write is logged and swallowed. The writer may be left without a
-                    // value for this property.
+                    // A failed write is logged and rethrown so the save does not continue.
                     writer.WriteValue(json);
                 }
                 catch(Exception ex)
                 {
                     Drone2MapLogger.Error(ex, nameof(SpatialReferenceJsonConverter), nameof(WriteJson));
+                    throw;
                 }
 
             }
