@@ -182,20 +182,27 @@ namespace ArcGIS.Desktop.Drone2Map.Mensuration
                             using var rowCursor = featureClass.Search();
                             while (rowCursor.MoveNext())
                             {
-                                if (rowCursor.Current is Feature feature)
+                                using Row row = rowCursor.Current;
+                                try
                                 {
-                                    // measurementType must hold an int. A different stored type,
-                                    // or a failing ConstructFeature, throws into the catch below,
-                                    // which ends the scan; rows read before that are still
-                                    // returned.
-                                    int type = (int)feature["measurementType"];
-                                    // AllFeatures bypasses the type filter.
-                                    if (measurementType == MeasurementTypeEnum.AllFeatures || type == (int)measurementType)
+                                    if (row is Feature feature)
                                     {
-                                        T v = new T();
-                                        v.ConstructFeature(feature);
-                                        results.Add(v);
+                                        // measurementType must hold an int. A different stored type,
+                                        // or a failing ConstructFeature, throws into the catch below,
+                                        // which logs and skips that row; the scan continues.
+                                        int type = (int)feature["measurementType"];
+                                        // AllFeatures bypasses the type filter.
+                                        if (measurementType == MeasurementTypeEnum.AllFeatures || type == (int)measurementType)
+                                        {
+                                            T v = new T();
+                                            v.ConstructFeature(feature);
+                                            results.Add(v);
+                                        }
                                     }
+                                }
+                                catch (Exception ex)
+                                {
+                                    Drone2MapLogger.Error(ex, nameof(ReadMensurationFeaturesAsync), "MensurationUtils", ApplicationLoggerType.Main);
                                 }
                             }
                         }
