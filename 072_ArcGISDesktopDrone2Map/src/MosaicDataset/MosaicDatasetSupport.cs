@@ -127,7 +127,8 @@ namespace ArcGIS.Desktop.Drone2Map.MosaicDataset
             }
             catch(Exception ex)
             {
-                System.Diagnostics.Debugger.Break();
+                if (System.Diagnostics.Debugger.IsAttached)
+                    System.Diagnostics.Debugger.Break();
                 Drone2MapLogger.Error(ex.Message, nameof(MosaicDatasetSupport), nameof(UpdateOrthorectificationParameters));
             }
         }
@@ -272,8 +273,8 @@ namespace ArcGIS.Desktop.Drone2Map.MosaicDataset
 
             Drone2MapLogger.Debug("Adding Rasters to mosaic dataset...", nameof(MosaicDatasetSupport), nameof(AddRastersInternalAsync));
             // Sets the raster registry value MosaicDataset.Synchronize.ParallelThreshold to 1
-            // before the tool runs. The matching user key is deleted only after a successful run.
-            // On cancellation or failure the method returns first, so the value stays in place.
+            // before the tool runs. The matching user key is deleted after the run, whether it
+            // succeeds, fails or is cancelled.
             DataSourcesRasterModule.SaveToRasterRegistry("MosaicDataset.Synchronize.ParallelThreshold", 1);
 
             // A cancelled run reports failure without starting the tool. It is logged as an error
@@ -286,6 +287,7 @@ namespace ArcGIS.Desktop.Drone2Map.MosaicDataset
             if (!success)
             {
                 Drone2MapLogger.Error("Error adding Rasters to mosaic dataset", nameof(MosaicDatasetSupport), nameof(AddRastersInternalAsync));
+                D2MRegistryUtils.DeleteUserKey("SOFTWARE\\ESRI\\Drone2Map\\Raster\\MosaicDataset.Synchronize.ParallelThreshold");
                 return false;
             }
 
