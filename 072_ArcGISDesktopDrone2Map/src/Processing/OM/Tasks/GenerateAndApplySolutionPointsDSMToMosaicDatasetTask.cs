@@ -137,11 +137,11 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks
         }
         // The 1 passed here is handed to the cell-size helper together with the DSM product type.
         double? newCellSize = OMTaskUtils.Instance.GetProcessingGsdForProjectOutput(project, ProjectProductTypeEnum.OrthorectificationDsm, 1d);
-        // A missing cell size is recorded as an error but execution continues, and
-        // GetValueOrDefault then passes 0 to the tool.
+        // A missing cell size is recorded as an error and the task returns before running the tool.
         if (!newCellSize.HasValue)
         {
           response.AddError(ArcGIS.Desktop.Drone2Map.Properties.OMProcessingTasks.CouldNotEstimateCellSize);
+          return response;
         }
 
         // The trailing "#" leaves the last tool parameter at its default.
@@ -173,19 +173,20 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks
                 && File.Exists(demOutput.OutputPath) && !string.IsNullOrWhiteSpace(mdOutput.OutputPath))
               {
 
-                // A failure while applying is logged but not added to the response, so the task
-                // still reports success and the DSM output.
+                // A failure while applying is logged and added to the response as an error; the
+                // DSM output is still returned.
                 try
                 {
                   //we know none of these is null b/c we just checked
                   await Drone2MapProcessingService.Instance.ApplyDSMToMosaicDatasetAsync(project, mdOutput, demOutput);
+                  // Records the surface source only when applying succeeded.
+                  mdOutput.AddProperty("BlockAdjustSource", "Solution Point Table");
                 }
                 catch (Exception e2)
                 {
                   Drone2MapLogger.Error(e2, nameof(GenerateAndApplySolutionPointsDSMToMosaicDatasetTask), nameof(ExecuteAsync), ServiceContracts.ApplicationLoggerType.Main);
+                  response.AddError(ArcGIS.Desktop.Drone2Map.Properties.OMProcessingTasks.ThereWasAnErrorGeneratingTheDEM);
                 }
-                // Records the surface source even when applying threw.
-                mdOutput.AddProperty("BlockAdjustSource", "Solution Point Table");
               }
 
               response.AddOutput(demOutput);
