@@ -77,15 +77,13 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks
                 return false;
             }
 
-            // Counts matching outputs, not distinct types. Two outputs of one type can make up for
-            // a missing type, and with a duplicated required type the count can fall short even
-            // when every type is present.
-            canRun = project.ProjectOutputs.Count(x => RequiredTypesForRunning.Contains(x.Type)) == RequiredTypesForRunning.Count;
+            // Requires at least one output in the project for every required type.
+            canRun = RequiredTypesForRunning.All(t => project.ProjectOutputs.Any(x => x.Type == t));
 
             if (!canRun)
             {
                 // Lists the missing types only for the debug log; the result still comes from the
-                // count above.
+                // check above.
                 var missingProducts = new List<ProjectProductTypeEnum>();
                 foreach (var require in RequiredTypesForRunning)
                 {
