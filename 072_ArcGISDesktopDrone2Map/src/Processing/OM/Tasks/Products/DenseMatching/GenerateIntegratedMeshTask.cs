@@ -261,6 +261,7 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks.Products.DenseMatching
                                 catch (Exception ex)
                                 {
                                     Drone2MapLogger.Error(ex, nameof(GenerateIntegratedMeshTask), nameof(ExecuteAsync));
+                                    response.AddError(OMProcessingTasks.AnErrorOccurredGeneratingThe3dMesh);
                                 }
                             }
                             else
