@@ -67,7 +67,7 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks
             await base.OnTaskRunSuccessfully(project, parm, response, token);
 
             // clean property so CF processing continues to run after the first pass
-            project.ProjectOutputs.FirstOrDefault(x => x.Type == ProjectProductTypeEnum.CorrectionFeature)?.RemoveProperty("RequiresSync");
+            project.ProjectOutputs.FirstOrDefault(x => x.Type == (project.IsCorrectionFeature2D ? ProjectProductTypeEnum.CorrectionFeature : ProjectProductTypeEnum.MultipatchCorrectionFeature))?.RemoveProperty("RequiresSync");
 
             (project as IDroneProject).Save();
         }
@@ -90,13 +90,14 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks
             }
             try
             {
-                // Errors here are logged and swallowed, so the task can still report success while
-                // SURE keeps its previous correction settings.
+                // Errors here are logged and passed on to the caller, since SURE keeps its previous
+                // correction settings.
                 ArcGIS.Desktop.Drone2Map.Services.Drone2MapProcessingService.Instance.ApplySURECorrectionFeatures(omdp, correctionFeatureShpFolder);
             }
             catch (Exception e)
             {
                 Drone2MapLogger.Error(e, nameof(SynchronizeCorrectionFeatureTask), nameof(SetCorrectionFeatureShapefileAsync), ApplicationLoggerType.Main);
+                throw;
             }
             return Task.CompletedTask;
         }
@@ -210,7 +211,15 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks
             else 
             {
                 // Sets CF information in SURE .init file
-                await SetCorrectionFeatureShapefileAsync(project, correctionFeaturesFolder);
+                try
+                {
+                    await SetCorrectionFeatureShapefileAsync(project, correctionFeaturesFolder);
+                }
+                catch (Exception)
+                {
+                    response.AddError(Strings.AnUnknownErrorOccurred);
+                    return response;
+                }
             }
 
             // Reported even after an error above, since the SURE settings may have been changed or
