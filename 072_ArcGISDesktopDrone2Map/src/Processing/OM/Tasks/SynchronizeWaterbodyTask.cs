@@ -174,7 +174,7 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks
             {
                 Drone2MapProcessingService.Instance.ClearSUREWaterbody(project);
                 response.SetChangesMade(true);
-                // This path returns before ClearTempFiles, so temp files are kept here.
+                Drone2MapModule.Instance.ClearTempFiles();
                 return response;
             }
 
