@@ -576,9 +576,9 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
 
                 var symbol = classBreak.Symbol.Symbol.GetColor();
                 var rgb = ColorFactory.Instance.ConvertToRGB(symbol);
-                // The CIM colour is converted to RGB first so its alpha and channels can be cast
-                // to the 0–255 ints that System.Drawing expects.
-                var color = System.Drawing.Color.FromArgb((int) rgb.Alpha, (int) rgb.R, (int) rgb.G, (int) rgb.B);
+                // The CIM colour is converted to RGB first so its channels can be cast, and its
+                // 0–100 alpha scaled, to the 0–255 ints that System.Drawing expects.
+                var color = System.Drawing.Color.FromArgb((int) Math.Round(rgb.Alpha * 255 / 100), (int) rgb.R, (int) rgb.G, (int) rgb.B);
 
                 colors.Add(color);
                 groupNumber++;
