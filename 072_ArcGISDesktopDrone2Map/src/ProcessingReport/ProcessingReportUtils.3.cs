@@ -54,7 +54,8 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
                 using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
                 {
                     graphics.Clear(System.Drawing.Color.White);
-                    var font = new System.Drawing.Font(new System.Drawing.FontFamily("Arial"), 16, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
+                    var fontFamily = new System.Drawing.FontFamily("Arial");
+                    var font = new System.Drawing.Font(fontFamily, 16, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
                     var brush = new System.Drawing.SolidBrush(System.Drawing.Color.Black);
 
                     // The loop is 1-based so box i is drawn at x = boxSize * i, leaving column 0
@@ -63,7 +64,10 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
                     for (int i = 1; i <= numBoxes; i++)
                     {
                         var rect = new System.Drawing.Rectangle(boxSize * i, 0, boxSize, boxSize);
-                        graphics.FillRectangle(new System.Drawing.SolidBrush(colors[i - 1]), rect);
+                        using (var boxBrush = new System.Drawing.SolidBrush(colors[i - 1]))
+                        {
+                            graphics.FillRectangle(boxBrush, rect);
+                        }
                         var posX = (boxSize * i);
                         var posY = boxSize;
                         var format = new System.Drawing.StringFormat();
@@ -74,12 +78,15 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
                         // width of the vertical text. A label wider than the box gives a negative
                         // offset and shifts left.
                         posX += (boxSize - (int)measuredString.Width) / 2;
-                        // The string is drawn without the vertical format, so only the measurement
-                        // uses DirectionVertical.
-                        graphics.DrawString(values[i - 1], font, brush, new System.Drawing.PointF(posX, posY));
+                        // The string is drawn with the same DirectionVertical format used for the
+                        // measurement.
+                        graphics.DrawString(values[i - 1], font, brush, new System.Drawing.PointF(posX, posY), format);
+                        format.Dispose();
 
                     }
                     brush.Dispose();
+                    font.Dispose();
+                    fontFamily.Dispose();
                 }
                 using (var byteStream = new System.IO.MemoryStream())
                 {
