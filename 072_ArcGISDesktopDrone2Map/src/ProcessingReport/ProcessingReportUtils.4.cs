@@ -56,7 +56,7 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
 
                 // Both the solution points table and the tie point table must exist before
                 // differences can be read. Without them the sums stay zero and the result is 0 for
-                // each axis, or NaN when count is also 0.
+                // each axis.
                 if (!string.IsNullOrEmpty(tiePointTable?.OutputPath) &&
                     !string.IsNullOrEmpty(solutionPointsTable?.OutputPath))
                 {
@@ -78,8 +78,12 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
 
                 // The divisor counts only points of this control type that have image links, while
                 // the sums cover every diff of the matching type, so the two sets can differ. With
-                // no such points count is 0, and the double division gives NaN (or 0/0) rather
-                // than throwing.
+                // no such points count is 0, and the result is (0, 0, 0).
+                if (count == 0)
+                {
+                    return (0, 0, 0);
+                }
+
                 return (Math.Sqrt(xx / count), Math.Sqrt(yy / count), Math.Sqrt(zz / count));
             }
             catch (Exception e)
