@@ -93,10 +93,10 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
                 IProjectOutput solutionTableDS = project.ProjectOutputs.FirstOrDefault(x => x.Type == ProjectProductTypeEnum.SolutionTable);
                 IProjectOutput solutionPointsTableDS = project.ProjectOutputs.FirstOrDefault(x => x.Type == ProjectProductTypeEnum.SolutionPointTable);
                 IProjectOutput tiepointsTableDS = project.ProjectOutputs.FirstOrDefault(x => x.Type == ProjectProductTypeEnum.TiepointTable);
-                // The tiepoint table is not checked here, although its OutputPath is read below
-                // for ControlPointsTablePath. This check returns early only when the mosaic
-                // dataset, solution table or solution point table is missing.
-                if (omDS == null || solutionTableDS == null || solutionPointsTableDS == null)
+                // The tiepoint table is checked here as well, because its OutputPath is read below
+                // for ControlPointsTablePath. This check returns early when the mosaic
+                // dataset, solution table, solution point table or tiepoint table is missing.
+                if (omDS == null || solutionTableDS == null || solutionPointsTableDS == null || tiepointsTableDS == null)
                 {
                     loggedProject.Log(OMProcessingTasks.CannotGenerateQualityReportMissingRequiredInputs, ProjectWorkflowCategory.Product, ProjectLogLevel.Basic, MessageType.Error);
                     return (string.Empty, progress);
@@ -132,6 +132,7 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
                     Drone2MapLogger.Error(ex, nameof(ProcessingReportUtils), nameof(GenerateReportContentsAsync));
 
                     Drone2MapLogger.Error("Error building report contents", nameof(ProcessingReportUtils), nameof(GenerateReportContentsAsync));
+                    return (string.Empty, progress);
                 }
 
                 Drone2MapLogger.Debug($"Processing Report: Generated Content: {sw.Elapsed}");
