@@ -66,7 +66,7 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
                     {
                         // Removes the make from the model so the make is not shown twice. For make
                         // "DJI" and model "DJI FC6310", the model becomes " FC6310".
-                        cameraModel = project.CameraParameters[i].CameraModel.Contains(project.CameraParameters[i].CameraMake) ? project.CameraParameters[i].CameraModel.Replace(project.CameraParameters[i].CameraMake, "") : project.CameraParameters[i].CameraModel;
+                        cameraModel = !string.IsNullOrEmpty(project.CameraParameters[i].CameraMake) && project.CameraParameters[i].CameraModel.Contains(project.CameraParameters[i].CameraMake) ? project.CameraParameters[i].CameraModel.Replace(project.CameraParameters[i].CameraMake, "") : project.CameraParameters[i].CameraModel;
                     }
                     // If no optimized entry matches this camera ID, optiParams is the default. The
                     // next line can then throw and send this row to the catch.
@@ -120,7 +120,8 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
                 {
                     // This pauses only when a debugger is attached. Otherwise execution goes on to
                     // the logging.
-                    System.Diagnostics.Debugger.Break();
+                    if (System.Diagnostics.Debugger.IsAttached)
+                        System.Diagnostics.Debugger.Break();
                     Drone2MapLogger.Error(ex, nameof(ReportContents), nameof(InitializeCameraCalibrationInfo), ServiceContracts.ApplicationLoggerType.Main);
                     Drone2MapLogger.Error("Error building report contents", nameof(ReportContents), nameof(InitializeCameraCalibrationInfo), ServiceContracts.ApplicationLoggerType.Main);
                 }
