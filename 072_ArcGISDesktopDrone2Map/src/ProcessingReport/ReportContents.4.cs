@@ -28,7 +28,7 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
         {
             // Defaults are set before the try so that if any step throws, the report still shows a
             // consistent state: an empty closer-look list, hidden, with these icons.
-            CloserLookInfo.CloserLooks = "";
+            CloserLookInfo.CloserLooks = new List<(string link, string imgSrc)>();
             CloserLookInfo.ShowCloserLooks = false;
             CloserLookInfo.ReprojectionErrorImg = ProcessingReportUtils.GenericCheckMarkGreenImage;
             CloserLookInfo.ReprojectionErrorDesc = ""; // no help for reproj if all goes well
@@ -189,7 +189,8 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
             {
                 // Stops only when a debugger is attached; otherwise execution goes on to the
                 // logging and the report keeps its default closer-look state.
-                Debugger.Break();
+                if (Debugger.IsAttached)
+                    Debugger.Break();
                 Drone2MapLogger.Error(ex, nameof(ReportContents), nameof(InitializeCloserLookInfo));
                 Drone2MapLogger.Error("Error building report contents", nameof(ReportContents), nameof(InitializeCloserLookInfo));
             }
