@@ -17,7 +17,7 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
 		{
 			SystemInformation.CPU = "";
 			SystemInformation.RAM = "";
-			SystemInformation.GPU = new string[0];
+			SystemInformation.GPU = "";
 			SystemInformation.OperatingSystem = "";
 			SystemInformation.D2MVersion = "";
 			SystemInformation.ShowGPU = false;
@@ -52,7 +52,8 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
 			}
 			catch (Exception ex)
 			{
-				Debugger.Break();
+				if (Debugger.IsAttached)
+					Debugger.Break();
 				Drone2MapLogger.Error(ex, nameof(ReportContents), nameof(InitializeSystemInfo), ServiceContracts.ApplicationLoggerType.Main);
 				Drone2MapLogger.Error("Error building report contents", nameof(ReportContents), nameof(InitializeSystemInfo), ServiceContracts.ApplicationLoggerType.Main);
 			}
