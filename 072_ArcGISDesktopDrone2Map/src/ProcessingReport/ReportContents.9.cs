@@ -79,7 +79,8 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
             {
                 // This pauses only when a debugger is attached. Otherwise the catch block just
                 // logs.
-                Debugger.Break();
+                if (Debugger.IsAttached)
+                    Debugger.Break();
                 Drone2MapLogger.Error(ex, "ReportContents", nameof(InitializeProductSettings3D), ApplicationLoggerType.Main);
                 Drone2MapLogger.Error("Error building report contents", "ReportContents", nameof(InitializeProductSettings3D), ApplicationLoggerType.Main);
             }
