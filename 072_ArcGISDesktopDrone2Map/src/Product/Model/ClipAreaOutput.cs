@@ -59,7 +59,10 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Model
             // The path must be set before the copy because the copy writes to this same target.
             this.OutputPath = Path.Combine(droneProject.ProjectDataGdbPath, OutputName);
             
-            await CopySourceOutputFileAsync(droneProject, OutputPath);
+            if (!await CopySourceOutputFileAsync(droneProject, OutputPath))
+            {
+                return false;
+            }
 
             // A new GUID is stored on every copy, so each copied clip area gets a distinct clip_id
             // even when the geometry is the same.
