@@ -178,12 +178,16 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Model
             // First check to see if there is a clip area and do the contour off of that
             IProjectOutput clipAreaOutput = project.ProjectOutputs.FirstOrDefault(x => x.Type == ProjectProductTypeEnum.ClipArea);
             // The positional order must match the 3d.Contour parameters: input surface, output,
-            // interval, base, then z factor. A z factor given with no base would take the base's
-            // position.
+            // interval, base, then z factor. A z factor given with no base gets an empty base
+            // (the tool's default) so it keeps its own position.
             var inputElements = new List<object> { SourceProductPath, outputFile, contourInterval };
             if (contourBase != null)
             {
                 inputElements.Add(contourBase.GetValueOrDefault());
+            }
+            else if (contourZFactor != null)
+            {
+                inputElements.Add(string.Empty);
             }
             if (contourZFactor != null)
             {
