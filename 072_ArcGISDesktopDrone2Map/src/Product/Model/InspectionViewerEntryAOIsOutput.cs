@@ -53,9 +53,8 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Model
             inspectionLabelClass = layer.LabelClasses?.FirstOrDefault(x => x.WhereClause == inspectionWhereClause);
             measurementLabelClass = layer.LabelClasses?.FirstOrDefault(x => x.WhereClause == measurementWhereClause);
 
-            // A class with the right where clause but a different name is kept here, yet the
-            // removal loop below deletes it because it only keeps the two names. The next call
-            // then adds it again under the expected name.
+            // A class with the right where clause but a different name is kept here, and the
+            // removal loop below keeps it under its own name.
             if (inspectionLabelClass == null || measurementLabelClass == null)
             {
                 if (inspectionLabelClass == null)
@@ -94,8 +93,9 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Model
             // Remove all the other label classes
             foreach (var lc in layer.LabelClasses.ToList())
             {
-                // Only these two names survive, whatever where clauses the other classes have.
-                if (lc.Name != InspectionViewerResources.Inspection && lc.Name != InspectionViewerResources.AreaMeasurement)
+                // Only these two names and the two classes found above survive.
+                if (lc.Name != InspectionViewerResources.Inspection && lc.Name != InspectionViewerResources.AreaMeasurement
+                    && lc.Name != inspectionLabelClass?.Name && lc.Name != measurementLabelClass?.Name)
                 {
                     layer.RemoveLabelClass(lc.Name);
                 }
