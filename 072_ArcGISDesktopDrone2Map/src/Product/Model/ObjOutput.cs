@@ -40,6 +40,10 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Model
                 File.Move(OutputPath, source);
                 if (this.StreamObjWithReplacement(source, OutputPath))
                     File.Delete(source);
+                else if (File.Exists(OutputPath)) {
+                    File.Delete(OutputPath);
+                    File.Move(source, OutputPath);
+                }
                 else
                     File.Move(source, OutputPath);               
             }
@@ -65,6 +69,8 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Model
                             WriteTheRest(sr, sw);
                         }
                     }
+                    else
+                        return false;
                 }
                 return true;
             }
