@@ -41,9 +41,8 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Model
         var orthoTiles = project.ProjectOutputs.FirstOrDefault(x => x.Type == Type);
         if (orthoTiles is IDerivedOutputCreator dc && !ReferenceEquals(orthoTiles, this))
         {
-          // This delegated call omits save, so it uses the default of true whatever the caller
-          // passed.
-          return await dc.CreateDerivedOutputAsync(project, derivedType);
+          // This delegated call passes along the caller's save choice.
+          return await dc.CreateDerivedOutputAsync(project, derivedType, save);
         }
 
         IProjectOutput output = null;
