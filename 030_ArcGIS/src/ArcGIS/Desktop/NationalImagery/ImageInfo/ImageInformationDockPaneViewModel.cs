@@ -550,6 +550,10 @@ namespace ArcGIS.Desktop.NationalImagery.ImageInfo
             // stays in ImageInformation after this call.
             _rasterGeoreferencingDisplayInfos = new List<GeoreferencingDisplayInfo>(); // Must instantiate new variable (not just clear) to work with UI slider position
 
+            if (subRaster.GeometricInfo == null)
+            {
+                subRaster.GeometricInfo = new List<GeometricTransform>();
+            }
             if (subRaster.GeometricInfo == null || subRaster.GeometricInfo.Count == 0)
             {
                 // Add empty placeholder to display future column headers
@@ -589,7 +593,7 @@ namespace ArcGIS.Desktop.NationalImagery.ImageInfo
                             geometricInfo.SensorProperties.TryGetValue(fieldName, out rawFieldValue);
                         }
 
-                        var value = rawFieldValue.ToString();
+                        var value = rawFieldValue?.ToString() ?? "";
 
                         // A bounding region object such as
                         // {"xmin":0,"ymin":0,"xmax":100,"ymax":50} is shown as "[ 0, 0 ] - [ 100,
@@ -621,7 +625,7 @@ namespace ArcGIS.Desktop.NationalImagery.ImageInfo
                 georeferencingInfo.LocationProperties = new ReadOnlyCollection<dynamic>(georeferencingInfo.SensorDetailProperties);
 
                 // Set sensor model
-                georeferencingInfo.SensorModel = geometricInfo.SensorProperties != null && geometricInfo.SensorProperties.ContainsKey("sensor_model") ? geometricInfo.SensorProperties["sensor_model"].ToString() : ImageInformationResources.NoSensorModelTerm;
+                georeferencingInfo.SensorModel = geometricInfo.SensorProperties != null && geometricInfo.SensorProperties.ContainsKey("sensor_model") ? geometricInfo.SensorProperties["sensor_model"]?.ToString() ?? ImageInformationResources.NoSensorModelTerm : ImageInformationResources.NoSensorModelTerm;
 
                 _rasterGeoreferencingDisplayInfos.Add(georeferencingInfo);
             }
@@ -636,7 +640,7 @@ namespace ArcGIS.Desktop.NationalImagery.ImageInfo
                 foreach (KeyValuePair<string, dynamic> entry in subRaster.GeometricFunctionArguments)
                 {
                     var fieldName = entry.Key;
-                    var fieldValue = entry.Value.ToString();
+                    var fieldValue = entry.Value?.ToString();
 
                     // The "-9999" sentinel is shown as "Undefined".
                     if (fieldValue == "-9999")
@@ -700,6 +704,7 @@ namespace ArcGIS.Desktop.NationalImagery.ImageInfo
                 return;
             }
 
+            NationalImageryModule.MappingInternal.ActiveMapView.PropertyChanged -= OnPropertyChanged;
             NationalImageryModule.MappingInternal.ActiveMapView.PropertyChanged += OnPropertyChanged;
 
             var mapView = MapView.Active;
@@ -871,7 +876,7 @@ namespace ArcGIS.Desktop.NationalImagery.ImageInfo
 
                 // Populate subrasters
                 SubRasterNames = new ObservableCollection<string>();
-                foreach (SubRaster subRaster in imageInformation.SubRasters)
+                foreach (SubRaster subRaster in imageInformation.SubRasters ?? Enumerable.Empty<SubRaster>())
                 {
                     var subRasterName = subRaster.Name;
                     SubRasterNames.Add(subRasterName);
@@ -930,13 +935,9 @@ namespace ArcGIS.Desktop.NationalImagery.ImageInfo
 
                 // Populate spectral band values
                 var spectralBandValues = new ObservableCollection<SpectralBandValue>();
-                // A layer without band metadata returns here. This skips the colorizer and leaves
-                // DataSourceIsLoaded false.
-                if (SpectralBands == null)
-                {
-                    return;
-                }
-                foreach (var band in SpectralBands.Bands)
+                // A layer without band metadata gets an empty band value list, and the colorizer
+                // is still read.
+                foreach (var band in SpectralBands?.Bands ?? Enumerable.Empty<SpectralBand>())
                 {
                     var spectralBandValue = new SpectralBandValue() { BandName = band.BandName, MinimumWavelength = band.MinimumWavelength, MaximumWavelength = band.MaximumWavelength, Value = null };
                     spectralBandValues.Add(spectralBandValue);
@@ -1233,6 +1234,11 @@ namespace ArcGIS.Desktop.NationalImagery.ImageInfo
 
             _imageSupportDataViewModel?.Uninitialize();
 
+            if (NationalImageryModule.MappingInternal.ActiveMapView != null)
+            {
+                NationalImageryModule.MappingInternal.ActiveMapView.PropertyChanged -= OnPropertyChanged;
+            }
+
             // The filter handler is detached so the view no longer calls back into this pane.
             if (_locationInformationView != null)
             {
@@ -1259,13 +1265,15 @@ namespace ArcGIS.Desktop.NationalImagery.ImageInfo
                 await RefreshAsync();
                 // The handler is attached only after the refresh completes. Selection changes
                 // during that first refresh are therefore not handled.
-                NationalImageryModule.MappingInternal.ActiveTOC.SelectedLayers.CollectionChanged += SelectedLayersChanged;
+                if (NationalImageryModule.MappingInternal.ActiveTOC?.SelectedLayers != null)
+                    NationalImageryModule.MappingInternal.ActiveTOC.SelectedLayers.CollectionChanged += SelectedLayersChanged;
             }
             else
             {
                 // Hiding the pane drops any locked point and returns to live tracking.
                 await EnableLiveMode();
-                NationalImageryModule.MappingInternal.ActiveTOC.SelectedLayers.CollectionChanged -= SelectedLayersChanged;
+                if (NationalImageryModule.MappingInternal.ActiveTOC?.SelectedLayers != null)
+                    NationalImageryModule.MappingInternal.ActiveTOC.SelectedLayers.CollectionChanged -= SelectedLayersChanged;
             }
         }
 

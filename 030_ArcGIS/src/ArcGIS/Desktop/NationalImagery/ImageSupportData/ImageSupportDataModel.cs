@@ -109,11 +109,12 @@ namespace ArcGIS.Desktop.NationalImagery.ImageSupportData
                     return;
                 }
 
-                XmlReader stylesheet = XmlReader.Create(pathToXslt);
-
-                // The resolver is passed so the stylesheet can resolve includes and document()
-                // paths relative to its own file.
-                xslt.Load(stylesheet, xsltSettings, xmlUrlResolver);
+                using (XmlReader stylesheet = XmlReader.Create(pathToXslt))
+                {
+                    // The resolver is passed so the stylesheet can resolve includes and document()
+                    // paths relative to its own file.
+                    xslt.Load(stylesheet, xsltSettings, xmlUrlResolver);
+                }
             }
             catch (Exception ex)
             {
@@ -176,12 +177,12 @@ namespace ArcGIS.Desktop.NationalImagery.ImageSupportData
 
                 // The digit check does not prove a real date; for example 20231399000000 passes
                 // the regex but fails here on month 13 and returns null.
-                if (DateTime.TryParseExact(dateValue, format, null, DateTimeStyles.None, out DateTime result))
+                if (DateTime.TryParseExact(dateValue, format, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime result))
                 {
                     var displayFormat = "yyyy-MM-ddTHH:mm:ssZ";
                     // The parsed value has no kind and is not converted, so the Z suffix is
                     // written literally, e.g. 20240102030405 becomes 2024-01-02T03:04:05Z.
-                    return result.ToString(displayFormat);
+                    return result.ToString(displayFormat, CultureInfo.InvariantCulture);
                 }
             }
 

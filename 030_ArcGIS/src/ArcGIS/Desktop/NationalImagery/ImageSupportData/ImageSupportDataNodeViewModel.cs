@@ -329,7 +329,16 @@ namespace ArcGIS.Desktop.NationalImagery.ImageSupportData
                     path = "/" + path;
                 }
                 // Fetch the data from the server
-                string data = await NationalImageryModule.GetImageSupportDataNodeDetails(path, _dataConnectionXml);
+                string data;
+                try
+                {
+                    data = await NationalImageryModule.GetImageSupportDataNodeDetails(path, _dataConnectionXml);
+                }
+                catch (Exception)
+                {
+                    DetailsStatusMessage = LocalResources.ImageSupportDataResources.LoadIsdNodeDetailsErrorMessage;
+                    return;
+                }
                 // Base64 is decided from this node's field type, not from the returned data.
                 bool isBase64Encoded = FieldType == "base64";
                 // Display the text in a dialog
