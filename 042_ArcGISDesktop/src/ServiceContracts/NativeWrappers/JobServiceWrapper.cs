@@ -130,22 +130,22 @@ namespace ServiceContracts.NativeWrappers
         /// The returned strings come from what the native call returns for the given jobs. The
         /// progressor is cancelable, the true argument.
         /// </summary>
-        public Task<string[]> CloseJobs(string[] jobIDs)
+        public async Task<string[]> CloseJobs(string[] jobIDs)
         {
             using (var progressSource = new ProgressorSource(ArcGIS.Desktop.Internal.Workflow.Properties.Resources.CloseJobs, true))
             {
-                return QueuedTask.Run(() =>
+                return await QueuedTask.Run(() =>
                 {
                     return WrapperHelpers.ToStrings(nativeJobService.CloseJobs(WrapperHelpers.ToInt(jobIDs)));
                 }, progressSource.Progressor, TaskCreationOptions.None);
             }
         }
 
-        public Task<string[]> ReopenJobs(string[] jobIDs)
+        public async Task<string[]> ReopenJobs(string[] jobIDs)
         {
             using (var progressSource = new ProgressorSource(ArcGIS.Desktop.Internal.Workflow.Properties.Resources.ReopenClosedJobs, true))
             {
-                return QueuedTask.Run(() =>
+                return await QueuedTask.Run(() =>
                 {
                     return WrapperHelpers.ToStrings(nativeJobService.ReopenJobs(WrapperHelpers.ToInt(jobIDs)));
                 }, progressSource.Progressor, TaskCreationOptions.None);
@@ -194,12 +194,12 @@ namespace ServiceContracts.NativeWrappers
         /// Creates one or more jobs from the locations of interest on the given map. With merge
         /// set, the locations are combined, so the number of jobs returned depends on that flag.
         /// </summary>
-        public Task<string[]> CreateJobsWithLOI(string jobTypeID, int projectID, int mapID, bool merge,
+        public async Task<string[]> CreateJobsWithLOI(string jobTypeID, int projectID, int mapID, bool merge,
             double bufferDistance, esriUnits bufferUnits)
         {
             using (ProgressorSource progressSource = new ProgressorSource(ArcGIS.Desktop.Internal.Workflow.Properties.Resources.CreatingJob, false))
             {
-                return QueuedTask.Run(() =>
+                return await QueuedTask.Run(() =>
                 {
                     try
                     {
