@@ -47,6 +47,10 @@ namespace AlteZo
                 this.updateConsumerPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(AnnotationUpdateConsumer_C_s)));
                 Marshal.StructureToPtr(this.update_consume, this.updateConsumerPtr, false);
             }
+            else
+            {
+                Marshal.StructureToPtr(this.update_consume, this.updateConsumerPtr, true);
+            }
             MediaAnnotations_setUpdateConsumer(this.cannotations, this.updateConsumerPtr);
         }
 
@@ -54,7 +58,10 @@ namespace AlteZo
         {
             if (this.updateConsumerPtr != IntPtr.Zero)
             {
+                Marshal.Release(this.update_consume.opaque);
                 Marshal.DestroyStructure(this.updateConsumerPtr, typeof(AnnotationUpdateConsumer_C_s));
+                Marshal.FreeHGlobal(this.updateConsumerPtr);
+                this.updateConsumerPtr = IntPtr.Zero;
             }
         }
 
