@@ -271,7 +271,11 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
               centerGPS.TryGetMemberValue<double>("alt", out double alt);
               // Indexing "name" and "acq" directly throws KeyNotFoundException if an entry lacks
               // them.
-              file.WriteLine($"{centerGPS["name"]},{lat.ToString(CultureInfo.InvariantCulture)},{lon.ToString(CultureInfo.InvariantCulture)},{alt.ToString(CultureInfo.InvariantCulture)},{centerGPS["acq"]},,,");
+              // A name holding a comma, quote or line break is quoted as a CSV field.
+              var imageName = centerGPS["name"]?.ToString() ?? string.Empty;
+              if (imageName.IndexOfAny(new[] { ',', '"', '\r', '\n' }) >= 0)
+                imageName = "\"" + imageName.Replace("\"", "\"\"") + "\"";
+              file.WriteLine($"{imageName},{lat.ToString(CultureInfo.InvariantCulture)},{lon.ToString(CultureInfo.InvariantCulture)},{alt.ToString(CultureInfo.InvariantCulture)},{centerGPS["acq"]},,,");
             }
           }
         }

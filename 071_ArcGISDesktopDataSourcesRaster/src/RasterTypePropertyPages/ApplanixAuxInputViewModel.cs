@@ -61,6 +61,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterTypePropertyPages
             object imageFolder = rasterTypeProperties.GetValue("ImageFolder");
             if (imageFolder != null && imageFolder is string)
                 InputImageFolder = imageFolder as string;
+            IsModified = false;
 
             // The browse command is created only after properties load, so the binding has no
             // command if initialization returns early.
@@ -102,8 +103,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterTypePropertyPages
             set
             {
                 SetProperty(ref _inputImageFolder, value, () => InputImageFolder);
-                // Any assignment marks the page modified, even when the value is unchanged,
-                // including the load done during initialization.
+                // Any assignment marks the page modified, even when the value is unchanged;
+                // InitializeAsync clears it after its load.
                 IsModified = true;
             }
         }

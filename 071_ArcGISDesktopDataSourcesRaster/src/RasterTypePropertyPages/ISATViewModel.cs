@@ -77,6 +77,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterTypePropertyPages
             var photoFileObject = rasterTypeProperties.GetValue("PhotoFile");
             if (photoFileObject != null && photoFileObject is string)
                 PhotoFile = photoFileObject as string;
+            IsModified = false;
 
 		    // The commands exist only after the stored paths are loaded; the bound command
 		    // properties return null until then.

@@ -59,14 +59,14 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterTypePropertyPages
             val = rasterTypeProperties.GetValue("MaskMaxValue");
             if (val != null)
                 MaskMaxValue = (int)val;
+            IsModified = false;
         }
 
         protected override Task CommitAsync()
         {
             if (!IsModified || RasterTypePropertiesManager == null)
                 return Task.FromResult(0);
-            // Failures while writing are only traced, so the page still completes and the caller
-            // gets no error.
+            // Failures while writing are traced and shown to the user.
             try
             {
                 INativePropertySet rasterTypeProperties = RasterTypePropertiesManager.GetRasterTypeProperties();
@@ -82,6 +82,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterTypePropertyPages
             {
                 Trace.WriteLine("LandsatSRViewModel::Commit Failed");
                 Trace.WriteLine(e.Message);
+                ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(e.Message);
             }
 
             return Task.FromResult(0);
@@ -100,8 +101,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterTypePropertyPages
         public int MaskMinValue
         {
             get { return _maskMinValue; }
-            // IsModified is set on every assignment, including those made while loading in
-            // InitializeAsync.
+            // IsModified is set on every assignment; InitializeAsync clears it after loading.
             set
             {
                 SetProperty(ref _maskMinValue, value, () => MaskMinValue);

@@ -35,6 +35,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterTypePropertyPages
       {
         CameraFile = val as string;
       }
+      IsModified = false;
 
       // Created after the settings load, so the browse command is null until initialization
       // finishes.
@@ -68,8 +69,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterTypePropertyPages
       set
       {
         SetProperty(ref _cameraFile, value, () => CameraFile);
-        // Set on every assignment, including the load in InitializeAsync, so a loaded value also
-        // counts as modified.
+        // Set on every assignment; InitializeAsync clears it after the load.
         IsModified = true;
       }
     }

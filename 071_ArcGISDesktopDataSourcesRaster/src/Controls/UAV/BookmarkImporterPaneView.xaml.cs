@@ -14,7 +14,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Controls.UAV
 	{
 		/// <summary>
 		/// Without a header row, gives Omega, Phi and Kappa default columns 4, 5 and 6, each capped
-		/// at splitLength.
+		/// at the last column index.
 		/// </summary>
 		private void UpdateIOFieldIndicesNoHeaders(int splitLength)
 		{
@@ -22,16 +22,16 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Controls.UAV
 			// A negative FieldIndex marks an unassigned mapping, so user-set indices are kept, and
 			// a missing mapping is skipped.
 			if (omegaField != null && omegaField.FieldIndex < 0)
-				omegaField.FieldIndex = Math.Min(4, splitLength);
+				omegaField.FieldIndex = Math.Min(4, splitLength - 1);
 
 			dynamic phiField = GetItemFromCollection(OrientationParameters.FieldMappings, "Phi");
 			if (phiField != null && phiField.FieldIndex < 0)
-				phiField.FieldIndex = Math.Min(5, splitLength);
+				phiField.FieldIndex = Math.Min(5, splitLength - 1);
 
 			dynamic kappaField = GetItemFromCollection(OrientationParameters.FieldMappings, "Kappa");
-			// With splitLength 5, Omega gets 4 while Phi and Kappa both get 5.
+			// With splitLength 5, Omega, Phi and Kappa all get 4.
 			if (kappaField != null && kappaField.FieldIndex < 0)
-				kappaField.FieldIndex = Math.Min(6, splitLength);
+				kappaField.FieldIndex = Math.Min(6, splitLength - 1);
 		}
 	}
 }

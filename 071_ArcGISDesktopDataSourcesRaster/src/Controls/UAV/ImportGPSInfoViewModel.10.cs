@@ -29,32 +29,32 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Controls.UAV
             if (imageIDMap != null && imageIDMap.FieldIndex < 0)
             {
                 // The defaults follow the order ID, latitude, longitude, altitude, each capped at
-                // splitLength.
-                imageIDMap.FieldIndex = Math.Min(0, splitLength);
+                // the last column index.
+                imageIDMap.FieldIndex = Math.Min(0, splitLength - 1);
             }
 
             // Update latitude field
             var latMap = GetItemFromCollection(OrientationParameters.FieldMappings, "Lat");
             if (latMap != null && latMap.FieldIndex < 0)
             {
-                // With splitLength 0, every default here becomes 0 and all four mappings point at
-                // the same index.
-                latMap.FieldIndex = Math.Min(1, splitLength);
+                // With splitLength 0, every default here becomes -1 and all four mappings stay
+                // unassigned.
+                latMap.FieldIndex = Math.Min(1, splitLength - 1);
             }
 
             // Update longitude field
             var lonMap = GetItemFromCollection(OrientationParameters.FieldMappings, "Lon");
             if (lonMap != null && lonMap.FieldIndex < 0)
             {
-                lonMap.FieldIndex = Math.Min(2, splitLength);
+                lonMap.FieldIndex = Math.Min(2, splitLength - 1);
             }
 
             // Update altitude field
             var altMap = GetItemFromCollection(OrientationParameters.FieldMappings, "Alt");
             if (altMap != null && altMap.FieldIndex < 0)
             {
-                // With splitLength 2, longitude and altitude both get 2, not 2 and 3.
-                altMap.FieldIndex = Math.Min(3, splitLength);
+                // With splitLength 2, latitude, longitude and altitude all get 1.
+                altMap.FieldIndex = Math.Min(3, splitLength - 1);
             }
         }
     }

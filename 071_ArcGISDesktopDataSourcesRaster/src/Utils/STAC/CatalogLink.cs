@@ -94,13 +94,13 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Utils.STAC
                 }
 
                 var response = await STACRequestHelper.Instance.GetRequestAsync(Link);
-                // On a failed request ID and Icon stay unset, so the row keeps its empty name and
-                // shows no icon.
-                if (response.Item1.Success)
+                // On a failed request, or a reply that is not a JSON object, ID and Icon stay unset,
+                // so the row keeps its empty name and shows no icon.
+                if (response.Item1.Success && response.Item2.ToJSONObject() is IDictionary<string, object> json)
                 {
                     // Keys are compared ignoring case, so "ID" or "Id" in the response also match
                     // "id".
-                    var itemObj = new Dictionary<string, object>(response.Item2.ToJSONObject(), StringComparer.OrdinalIgnoreCase);
+                    var itemObj = new Dictionary<string, object>(json, StringComparer.OrdinalIgnoreCase);
                     itemObj.TryGetValueAsString("id", out string id);
                     ID = id;
 

@@ -43,8 +43,10 @@ namespace ArcGIS.Desktop.DataSourcesRaster.PulsarISD.SensorModel.CSM.ViewModels
 		internal static readonly string NITF20_IS_FIELD_IID = "IID";
 
 		internal static readonly string NITF20_LS_FIELD_LID = "LID";
+		internal static readonly string NITF20_LS_FIELD_LSCLAS = "LSCLAS";
 
 		internal static readonly string NITF20_SS_FIELD_SID = "SID";
+		internal static readonly string NITF20_SS_FIELD_SSCLAS = "SSCLAS";
 
 		internal static readonly string NITF21_DES_FIELD_DESID = "DESID";
 		internal static readonly string NITF21_DES_FIELD_DECLAS = "DECLAS";
@@ -54,6 +56,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.PulsarISD.SensorModel.CSM.ViewModels
 		/// separate if either changes.
 		/// </summary>
 		internal static readonly string NITF21_GS_FIELD_SID = "SID";
+		internal static readonly string NITF21_GS_FIELD_SSCLAS = "SSCLAS";
 
 		internal static readonly string NITF21_IS_FIELD_IID1 = "IID1";
 		internal static readonly string NITF21_IS_FIELD_RECLAS = "RECLAS";
