@@ -116,7 +116,8 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
                 // Debugger.Break stops only when a debugger is attached. The errors are logged,
                 // and the exception is not rethrown, so callers cannot tell a partial ProjectInfo
                 // from a complete one.
-                Debugger.Break();
+                if (Debugger.IsAttached)
+                    Debugger.Break();
                 Drone2MapLogger.Error(ex, "ReportContents", nameof(InitializeProjectInfoAsync), ServiceContracts.ApplicationLoggerType.Main);                
                 Drone2MapLogger.Error("Error building report contents", "ReportContents", nameof(InitializeProjectInfoAsync), ServiceContracts.ApplicationLoggerType.Main);
             }
@@ -178,7 +179,8 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
             }
             catch (Exception ex)
             {
-                Debugger.Break();
+                if (Debugger.IsAttached)
+                    Debugger.Break();
                 Drone2MapLogger.Error(ex, "ReportContents", nameof(ToJson), ServiceContracts.ApplicationLoggerType.Main);
             }
 

@@ -34,7 +34,8 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport {
             catch (Exception ex) {
                 // Debugger.Break only has an effect with a debugger attached; otherwise the error
                 // is just logged.
-                Debugger.Break();
+                if (Debugger.IsAttached)
+                    Debugger.Break();
                 Drone2MapLogger.Error(ex, "ReportContents", "InitializeDensificationInfo");
                 Drone2MapLogger.Error("Error building report contents", "ReportContents", "InitializeDensificationInfo");
             }

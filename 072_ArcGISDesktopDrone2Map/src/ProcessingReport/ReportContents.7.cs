@@ -70,7 +70,8 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
             catch (Exception ex)
             {
                 // Pauses only when a debugger is attached; the errors below are logged either way.
-                Debugger.Break();
+                if (Debugger.IsAttached)
+                    Debugger.Break();
                 Drone2MapLogger.Error(ex, "ReportContents", "InitializeCoordinateSystemInfoAsync");
                 Drone2MapLogger.Error("Error building report contents", "ReportContents", "InitializeCoordinateSystemInfoAsync");
             }

@@ -53,7 +53,8 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
             catch (Exception ex)
             {
                 // Pauses only when a debugger is attached.
-                System.Diagnostics.Debugger.Break();
+                if (System.Diagnostics.Debugger.IsAttached)
+                    System.Diagnostics.Debugger.Break();
                 Drone2MapLogger.Error(ex, "ReportContents", "InitializeProductSettings2D", ApplicationLoggerType.Main);
                 Drone2MapLogger.Error("Error building report contents", "ReportContents",  "InitializeProductSettings2D", ApplicationLoggerType.Main);
             }

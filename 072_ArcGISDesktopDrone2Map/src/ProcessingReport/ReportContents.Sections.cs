@@ -52,7 +52,8 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
             }
             catch (Exception ex)
             {
-                System.Diagnostics.Debugger.Break();
+                if (System.Diagnostics.Debugger.IsAttached)
+                    System.Diagnostics.Debugger.Break();
                 Drone2MapLogger.Error(ex, nameof(ReportContents), nameof(InitializeSummaryInfoAsync), ServiceContracts.ApplicationLoggerType.Main);
                 Drone2MapLogger.Error("Error building report contents", nameof(ReportContents), nameof(InitializeSummaryInfoAsync), ServiceContracts.ApplicationLoggerType.Main);
             }
@@ -100,7 +101,8 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
             }
             catch (Exception ex)
             {
-                System.Diagnostics.Debugger.Break();
+                if (System.Diagnostics.Debugger.IsAttached)
+                    System.Diagnostics.Debugger.Break();
                 Drone2MapLogger.Error(ex, nameof(ReportContents), nameof(InitializeAdjustImagesInfoAsync), ServiceContracts.ApplicationLoggerType.Main);
                 Drone2MapLogger.Error("Error building report contents", nameof(ReportContents), nameof(InitializeAdjustImagesInfoAsync), ServiceContracts.ApplicationLoggerType.Main);
             }
@@ -136,7 +138,8 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
             }
             catch (Exception ex)
             {
-                System.Diagnostics.Debugger.Break();
+                if (System.Diagnostics.Debugger.IsAttached)
+                    System.Diagnostics.Debugger.Break();
                 Drone2MapLogger.Error(ex, nameof(ReportContents), nameof(InitializeImagePositioningDeviations), ServiceContracts.ApplicationLoggerType.Main);
                 Drone2MapLogger.Error("Error building report contents", nameof(ReportContents), nameof(InitializeImagePositioningDeviations), ServiceContracts.ApplicationLoggerType.Main);
             }
@@ -167,7 +170,8 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
             }
             catch (Exception ex)
             {
-                System.Diagnostics.Debugger.Break();
+                if (System.Diagnostics.Debugger.IsAttached)
+                    System.Diagnostics.Debugger.Break();
                 Drone2MapLogger.Error(ex, nameof(ReportContents), nameof(InitializeExteriorPositionStandardDev), ServiceContracts.ApplicationLoggerType.Main);
                 Drone2MapLogger.Error("Error building report contents", nameof(ReportContents), nameof(InitializeExteriorPositionStandardDev), ServiceContracts.ApplicationLoggerType.Main);
             }
@@ -223,7 +227,8 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
             }
             catch (Exception ex)
             {
-                System.Diagnostics.Debugger.Break();
+                if (System.Diagnostics.Debugger.IsAttached)
+                    System.Diagnostics.Debugger.Break();
                 Drone2MapLogger.Error(ex, nameof(ReportContents), caller, ServiceContracts.ApplicationLoggerType.Main);
                 Drone2MapLogger.Error("Error building report contents", nameof(ReportContents), caller, ServiceContracts.ApplicationLoggerType.Main);
             }

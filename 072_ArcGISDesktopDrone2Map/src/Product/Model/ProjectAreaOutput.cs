@@ -36,7 +36,10 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Model
       // earlier value.
       OutputPath = Path.Combine(droneProject.ProjectDataGdbPath, OutputName);
 
-      await CopySourceOutputFileAsync(droneProject, OutputPath);
+      if (!await CopySourceOutputFileAsync(droneProject, OutputPath))
+      {
+        return false;
+      }
 
       // Each copy stamps a new GUID, so copying again changes the area's id.
       AddProperty(ProjectAreaId, Guid.NewGuid().ToString());

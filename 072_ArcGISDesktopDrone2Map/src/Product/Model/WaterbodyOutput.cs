@@ -30,8 +30,7 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Model
             if (droneProject == null)
                 return false;
             OutputPath = Path.Combine(droneProject.ProjectDataGdbPath, OutputName);
-            await CopySourceOutputFileAsync(droneProject, OutputPath);
-            return true;
+            return await CopySourceOutputFileAsync(droneProject, OutputPath);
         }
 
         public override string EntityName => DatasetUtils.Instance.SanitizeProjectGDBFeatureClassName(OutputProjectGdbNames.Waterbody);

@@ -110,7 +110,7 @@ namespace ArcGIS.Desktop.Drone2Map.Product.OM
                 // to that instance, so derived outputs hang off the registered one.
                 if (asset is IDerivedOutputCreator derivedOutputCreator && !ReferenceEquals(asset, this))
                 {
-                    return await derivedOutputCreator.CreateDerivedOutputAsync(project, derivedType, true);
+                    return await derivedOutputCreator.CreateDerivedOutputAsync(project, derivedType, save);
                 }
 
                 IProjectOutput derivedOutput = null;

@@ -92,17 +92,16 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks
           {
             //we know none of these is null b/c we just checked
             await Drone2MapProcessingService.Instance.ApplyDSMToMosaicDatasetAsync(project, mdOutput, dsmOutput);
+            // Set only when applying succeeded.
+            mdOutput.AddProperty("BlockAdjustSource", "DenseDSM");
           }
           catch (Exception e2)
           {
-            // Unlike the generating tasks, an apply failure is reported in the response as well as
-            // logged.
+            // An apply failure is reported in the response as well as logged.
             res.AddError(e2.Message);
             Drone2MapLogger.Error(e2, nameof(GenerateAndApplySolutionPointsToMosaicDatasetTask), nameof(ExecuteAsync), ServiceContracts.ApplicationLoggerType.Main);
           }
         }
-        // Set even when applying threw.
-        mdOutput.AddProperty("BlockAdjustSource", "DenseDSM");
       }
 
       project.SaveProjectFile();

@@ -113,8 +113,7 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks
       // same path.
       await DSMToMosaicDatasetSupport.RemoveExistingBlockAdjustmentDSMAsync(project);
       
-      // The base result is returned unchanged; the steps below add nothing to it, even when
-      // applying fails.
+      // The base result is returned; the steps below add an error to it when applying fails.
       OMProcessingTaskResponse res = await base.ExecuteAsync(procParams, project, processorState, processingId, token);
 
       // Takes the first orthorectification DSM in the project, which is tagged as coming from the
@@ -127,18 +126,19 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks
                 && System.IO.File.Exists(dsmOutput.OutputPath) && !string.IsNullOrWhiteSpace(mdOutput.OutputPath))
       {
         {
-          // Failures are only logged, so the task result does not show them.
+          // Failures are logged and reported in the task result.
           try
           {
             await Drone2MapProcessingService.Instance.ApplyDSMToMosaicDatasetAsync(project, mdOutput, dsmOutput);
+            // Records the surface source only when applying succeeded.
+            mdOutput.AddProperty("BlockAdjustSource", "SparsePointCloud");
           }
           catch (Exception e2)
           {
+            res.AddError(e2.Message);
             Drone2MapLogger.Error(e2, nameof(GenerateAndApplySolutionPointsToMosaicDatasetTask), nameof(ExecuteAsync), ServiceContracts.ApplicationLoggerType.Main);
           }
         }
-        // Records the surface source even when applying threw.
-        mdOutput.AddProperty("BlockAdjustSource", "SparsePointCloud");
       }
       // Saved on every run, whether or not the surface was applied.
       project.SaveProjectFile();

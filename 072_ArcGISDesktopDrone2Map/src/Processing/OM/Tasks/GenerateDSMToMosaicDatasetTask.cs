@@ -152,11 +152,13 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks
                     return response;
                 }
 
-                // A missing GSD records an error but does not stop the task, so the tool still
-                // runs with a cell size of 0 from GetValueOrDefault.
+                // A missing GSD records an error and the task returns before running the tool.
                 var gsd = OMTaskUtils.Instance.GetProcessingGsdForProjectOutput(project, ProjectProductTypeEnum.OrthorectificationDsm);
                 if (!gsd.HasValue)
+                {
                     response.AddError(Properties.OMProcessingTasks.CouldNotEstimateCellSize);
+                    return response;
+                }
 
                 // The argument order must match the InterpolateFromPointCloud tool signature:
                 // input points, output raster, cell size, interpolation method, smoothing method,
@@ -200,19 +202,19 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks
                                 && System.IO.File.Exists(demOutput.OutputPath)
                                 && !string.IsNullOrWhiteSpace(mdOutput.OutputPath))
                             {
-                                // A failure while applying the DSM is only logged; the DSM output
-                                // is still returned and the source property is still set.
+                                // A failure while applying the DSM is logged and added to the
+                                // response as an error; the DSM output is still returned.
                                 try
                                 {
                                     await Drone2MapProcessingService.Instance.ApplyDSMToMosaicDatasetAsync(project, mdOutput, demOutput);
+                                    // The property is set only when applying succeeded.
+                                    mdOutput.AddProperty("BlockAdjustSource", "Solution Point Table");
                                 }
                                 catch (Exception ex)
                                 {
                                     Logging.Drone2MapLogger.Error(ex, nameof(GenerateAndApplyRapidDSMToMosaicDatasetTask), nameof(ExecuteAsync));
+                                    response.AddError(Properties.OMProcessingTasks.ThereWasAnErrorGeneratingTheDEM);
                                 }
-                                // The property is set even when applying failed, so it shows which
-                                // source the adjustment was meant to use, not that it succeeded.
-                                mdOutput.AddProperty("BlockAdjustSource", "Solution Point Table");
                             }
                             response.AddOutput(demOutput);
                         }
@@ -350,7 +352,7 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks
             // adds a fresh BlockAdjustDsm output rather than keeping the old one.
             await DSMToMosaicDatasetSupport.RemoveExistingBlockAdjustmentDSMAsync(project);
 
-            // The base result is returned unchanged; the apply step below never adds errors to it.
+            // The base result is returned; the apply step below adds an error to it when applying fails.
             var res = await base.ExecuteAsync(project, procParams, processingId, token);
 
             // get the res output
@@ -368,17 +370,17 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks
                 System.IO.File.Exists(dsmOutput.OutputPath) && 
                 !string.IsNullOrWhiteSpace(mdOutput.OutputPath))
             {
-                // Apply failures are only logged, so the task result is still whatever the base
-                // interpolation returned.
+                // Apply failures are logged and added to the task result as an error.
                 try
                 {
                     await Drone2MapProcessingService.Instance.ApplyDSMToMosaicDatasetAsync(project, mdOutput, dsmOutput);
+                    mdOutput.AddProperty("BlockAdjustSource", "SparsePointCloud");
                 }
                 catch (Exception ex)
                 {
                     Logging.Drone2MapLogger.Error(ex, nameof(GenerateAndApplyDSMToMosaicDatasetTask), nameof(ExecuteAsync));
+                    res.AddError(ex.Message);
                 }
-                mdOutput.AddProperty("BlockAdjustSource", "SparsePointCloud");
             }
 
             // Saved here because the base task may have added outputs and properties were changed
