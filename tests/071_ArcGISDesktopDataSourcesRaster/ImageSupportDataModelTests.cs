@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using ArcGIS.Desktop.DataSourcesRaster.ImageSupportData;
 using Xunit;
@@ -19,6 +20,30 @@ namespace Tests.DataSourcesRaster
       var noStylesheet = new ImageSupportDataModel("<isd><tre name=\"RPC00B\"/></isd>");
       Assert.False(noStylesheet.SuccessfullyLoaded);
       Assert.False(string.IsNullOrEmpty(noStylesheet.ErrorMessage));
+    }
+
+    // Support data in any script keeps its text; only characters that XML does not allow go.
+    [Fact]
+    public void CleaningKeepsTextOfEveryScriptAndDropsOnlyInvalidCharacters()
+    {
+      Assert.Equal("<n>Αθήνα Москва 東京 \U0001F600</n>", XmlUtilities.CleanInvalidXmlChars("<n>Αθήνα Москва 東京 \U0001F600</n>"));
+      Assert.Equal("<n>ab</n>", XmlUtilities.CleanInvalidXmlChars("<n>a\u0001\uFFFE\uD800b</n>"));
+    }
+
+    // A support data date reads in the same ISO form whatever the user's culture.
+    [Fact]
+    public void DatesAreFormattedTheSameUnderEveryCulture()
+    {
+      var culture = CultureInfo.CurrentCulture;
+      try
+      {
+        CultureInfo.CurrentCulture = new CultureInfo("fi-FI");
+        Assert.Equal("2023-01-15T09:30:00Z", ImageSupportDataModel.FormatDate("20230115093000"));
+      }
+      finally
+      {
+        CultureInfo.CurrentCulture = culture;
+      }
     }
   }
 }

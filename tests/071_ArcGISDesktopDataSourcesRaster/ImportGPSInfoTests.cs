@@ -75,5 +75,23 @@ namespace Tests.DataSourcesRaster
       Assert.Equal(34.5, (double)p.Lat);
       Assert.True(vm.IsValid);
     }
+
+    // Without a header row and with fewer columns than the accuracy defaults ask for, the accuracy
+    // values take the last columns the file has, never one past its end.
+    [Fact]
+    public void GpsFileWithoutHeadersKeepsTheAccuracyColumnsInTheFile()
+    {
+      var file = GpsFile("IMG_01.JPG,34.5,-117.25,1200,0,0,0,0.5,0.6");
+      var ps = GpsParameters(file, false, ",", false);
+      ps.SetValue("LoadStdInfo", true);
+      foreach (var index in new[] { "StdXIndex", "StdYIndex", "StdZIndex", "StdOmegaIndex", "StdPhiIndex", "StdKappaIndex" })
+        ps.Add(index, -1);
+      var vm = new ImportGPSInfoViewModel(ps, esriOrientationMode.ImportGPS);
+      vm.Initialize();
+
+      dynamic p = vm.OrientationParameters;
+      Assert.Equal(new object[] { 7, 8, 8, 8, 8, 8 },
+        new object[] { p.StdXIndex, p.StdYIndex, p.StdZIndex, p.StdOmegaIndex, p.StdPhiIndex, p.StdKappaIndex });
+    }
   }
 }

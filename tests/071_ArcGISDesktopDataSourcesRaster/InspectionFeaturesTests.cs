@@ -36,5 +36,14 @@ namespace Tests.DataSourcesRaster
       Assert.Same(InspectionSchemaUtil.FieldTypeInteger, value.FieldType);
       Assert.Equal(5, Assert.IsType<int>(value.Value));
     }
+
+    // Job: a stored whole number past the int range, such as a big id, reads back unchanged.
+    [Fact]
+    public void StoredWholeNumbersPastTheIntRangeReadBackUnchanged()
+    {
+      var value = JsonConvert.DeserializeObject<InspectionFeatureAttibuteValue>("{\"n\":\"id\",\"v\":5000000000}");
+
+      Assert.Equal(5000000000L, Assert.IsType<long>(value.Value));
+    }
   }
 }

@@ -57,5 +57,35 @@ namespace Tests.DataSourcesRaster
       Assert.Equal(16, ((int[])props.Items["ReturnValues"]).Length);
       Assert.True(manager.PropertiesModified);
     }
+
+    private class TableSheetPage : TableViewModel
+    {
+      public void Open(RasterTypePropertiesManager manager)
+      {
+        typeof(Page).GetProperty(nameof(Data)).SetValue(this, new object[] { manager });
+        InitializeAsync().Wait();
+      }
+
+      public void Commit() => CommitAsync().Wait();
+    }
+
+    // Job: the table raster type's page shows the stored fields; OK without an edit leaves the
+    // raster type as it was, with nothing to save.
+    [Fact]
+    public void TheTablePageShowsTheStoredFieldsAndOkWithoutAnEditChangesNothing()
+    {
+      var props = new PropertySet();
+      props.SetValue("TableRasterSourceField", "Path");
+      props.SetValue("TableNameField", "Title");
+      var manager = new RasterTypePropertiesManager("Table", props, "");
+      var page = new TableSheetPage();
+      page.Open(manager);
+      Assert.Equal("Path", page.ActiveRasterSourceFieldName);
+      Assert.Equal("Title", page.ActiveNameFieldName);
+
+      page.Commit();
+      Assert.False(manager.PropertiesModified);
+      Assert.Equal(2, props.Count());
+    }
   }
 }

@@ -1,10 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.DataSourcesRaster;
 using ArcGIS.Desktop.DataSourcesRaster.OrthoMapping;
+using ArcGIS.Desktop.DataSourcesRaster.RemoteTask;
+using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.DataSourcesRaster.Utils.Logging;
 using Xunit;
 
@@ -21,6 +25,32 @@ namespace Tests.DataSourcesRaster
       public void UpdateProgress(double progressVal) { }
       public void UpdateStatus(bool isRunning) { }
       public void SetFileLogger(IFileLoggerSync fileLogger) => FileLogger = fileLogger;
+    }
+
+    private sealed class Result : IGPResult
+    {
+      public bool IsCanceled { get; init; }
+      public IReadOnlyList<string> Values => Array.Empty<string>();
+      public IReadOnlyList<string> ValueTypes => Array.Empty<string>();
+      public int ErrorCode => 0;
+      public bool IsFailed => false;
+      public IEnumerable<IGPMessage> Messages => Array.Empty<IGPMessage>();
+      public bool HasWarnings => false;
+      public IEnumerable<IGPMessage> ErrorMessages => Array.Empty<IGPMessage>();
+      public IEnumerable<Tuple<string, string, string, bool>> Parameters => Array.Empty<Tuple<string, string, string, bool>>();
+      public IEnumerable<Tuple<string, string, string>> Environments => Array.Empty<Tuple<string, string, string>>();
+      public string ReturnValue => "";
+    }
+
+    private sealed class PortalTask : IRemoteTaskProxy
+    {
+      public Func<IGPResult> Run;
+      public string JobID => "j1";
+      public string TaskName => "GenerateRaster";
+      public string ProcessingPortalURL => "";
+      public esriRemoteTaskType TaskType => default;
+      public Task<IGPResult> ExecuteAsync(RemoteTaskExecuteEventHandler callback, CancellationToken cancelToken, GPExecuteToolFlags flags,
+        string prevTaskJobID = "", bool queryProgress = false) => Task.Run(Run);
     }
 
     // A session's messages go to its log window and to its log file; the window is linked to the
@@ -102,6 +132,22 @@ namespace Tests.DataSourcesRaster
       release.SetResult(true);
       Assert.True(await first);
       Assert.True(await synchronizer.ExecuteAsync("b", secondHandler, () => Task.FromResult(true)));
+    }
+
+    // A step that comes back canceled (canceled from outside the handler) ends the run as canceled,
+    // and a step that throws ends it as failed with the error's message, not as still running.
+    [Fact]
+    public async Task RunOfACanceledOrThrowingStepEndsWithThatStatus()
+    {
+      var handler = new GPToolExecuteHandler("a", null, null);
+      handler.AssignTools(new[] { new GPToolInfo("Generate", new PortalTask { Run = () => new Result { IsCanceled = true } }) }, GPExecuteToolFlags.None, null, null);
+      await handler.ExecuteToolAsync();
+      Assert.Equal(esriHistoryItemStatus.esriHistoryItemStatusCancel, handler.Status);
+
+      handler.AssignTools(new[] { new GPToolInfo("Generate", new PortalTask { Run = () => throw new InvalidOperationException("portal gone") }) }, GPExecuteToolFlags.None, null, null);
+      Assert.Null(await handler.ExecuteToolAsync());
+      Assert.Equal(esriHistoryItemStatus.esriHistoryItemStatusError, handler.Status);
+      Assert.Equal("portal gone", handler.StatusMessage);
     }
   }
 }

@@ -8,12 +8,13 @@ namespace Tests.DataSourcesRaster
 {
   public class RFxHistoryTests
   {
-    // A remote raster analysis job still running on the active portal is polled for its status
-    // and shows progress; once it has finished it is no longer polled.
+    // A remote raster analysis job not yet finished on the active portal is polled for its status
+    // and shows progress; once it has finished it is no longer polled. (The job here is pending:
+    // an executing one marks the project dirty through RFxHistoryManager, which needs WPF.)
     [Fact]
     public void ARunningRemoteJobOfTheActivePortalIsPolled()
     {
-      var running = new RFxHistoryItem(null, new Job(esriHistoryItemStatus.Executing));
+      var running = new RFxHistoryItem(null, new Job(esriHistoryItemStatus.Pending));
       var finished = new RFxHistoryItem(null, new Job(esriHistoryItemStatus.Succeeded));
 
       Assert.True(running.ShowProgress);

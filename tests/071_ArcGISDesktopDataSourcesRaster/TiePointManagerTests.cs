@@ -39,5 +39,25 @@ namespace Tests.DataSourcesRaster
       Assert.Equal(esriGCPProperty.Type, (esriGCPProperty)args[1]);
       Assert.Equal(4, (int)args[2]);
     }
+
+    // Toggling the same tie point twice makes it a tie point again: the second toggle starts from the
+    // type the first one set, and the flag follows the type.
+    [Fact]
+    public async Task ToggleTypeTwiceMakesItATiePointAgain()
+    {
+      var session = DispatchProxy.Create<IBlockGeoreferencingSupport, Session>();
+      var manager = new TiePointManagerViewModel(session);
+      var point = new ImageTiePointInfo(pointID: 7, imageID: 3, oid: 42, type: 1);
+      manager.SelectedTiePoint = point;
+      Assert.False(point.IsMTP);
+
+      await manager.OnToggleTypeAsync();
+      await manager.OnToggleTypeAsync();
+
+      Assert.Equal(1, point.Type);
+      Assert.Equal("TP", point.TypeStr);
+      Assert.False(point.IsMTP);
+      Assert.Equal(1, (int)((Session)(object)session).UpdateArgs[2]);
+    }
   }
 }

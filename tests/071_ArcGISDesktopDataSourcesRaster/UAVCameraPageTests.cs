@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using ArcGIS.Desktop.DataSourcesRaster.Controls.UAV;
+using ArcGIS.Desktop.DataSourcesRaster.RasterTypePropertyPages;
+using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.DataSourcesRaster.Utils;
 using ArcGIS.Desktop.Internal.DesktopService;
 using Xunit;
@@ -47,6 +49,29 @@ namespace Tests.DataSourcesRaster
       Assert.Equal("B", camera.GetValue("Make"));
       Assert.False(camera.ContainsKey("CameraFilePath"));
       Assert.Equal("/cams.csv", (string)vm.CameraParameters.CameraFilePath);
+    }
+
+    private class CameraSheetPage : UAVUASCameraViewModel
+    {
+      public void Open(RasterTypePropertiesManager manager)
+      {
+        typeof(Page).GetProperty(nameof(Data)).SetValue(this, new object[] { manager });
+        InitializeAsync().Wait();
+      }
+
+      public void Close() => Uninitialize();
+    }
+
+    // The camera page of a raster type that has no properties shows no camera; the sheet closes
+    // its pages when it closes, and this one closes too.
+    [Fact]
+    public void ACameraPageWithoutPropertiesCloses()
+    {
+      var page = new CameraSheetPage();
+      page.Open(new RasterTypePropertiesManager("UAV/UAS", null, ""));
+      Assert.Null(page.EditCameraInfoVM);
+
+      page.Close();
     }
   }
 }
