@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using ArcGIS.Desktop.Drone2Map.ProcessingReport;
 using Xunit;
 
@@ -34,6 +35,20 @@ namespace Tests.Drone2Map
             Assert.Equal((2 * 10 + 3 * 30) / 40.0, ReportContents.GetAverageObservations(report), 10);
 
             Assert.Equal(0.0, ReportContents.GetAverageObservations(new ReportContentsJSON { nFolds = new List<ReportContentsJSON.FoldCount> { new() { Fold = 9 } } }));
+        }
+
+        // A project with no linked check points has no check point residuals to average: the report
+        // gets zero on each axis, not NaN.
+        [Fact]
+        public void ResidualsOfAControlTypeWithNoLinkedPointsAreZero()
+        {
+            var project = new ArcGIS.Desktop.Drone2Map.Project.OM.OMDroneProject() { Name = "r" };
+            var method = typeof(ProcessingReportUtils).GetMethod("GetControlPointResiduals", BindingFlags.Instance | BindingFlags.NonPublic);
+
+            var residuals = ((double, double, double))method.Invoke(ProcessingReportUtils.Instance,
+                new object[] { project, ArcGIS.Desktop.Drone2Map.ControlPoints.Model.ControlType.CheckPoint });
+
+            Assert.Equal((0.0, 0.0, 0.0), residuals);
         }
     }
 }

@@ -252,6 +252,23 @@ namespace Tests.Drone2Map
             Assert.Equal(inPlace, dsm.OutputPath);
         }
 
+        // An OBJ mesh gets its material library line rewritten after the copy; an empty OBJ file
+        // has nothing to rewrite and stays in the project as it was copied.
+        [Fact]
+        public async Task EmptyObjMeshStaysInTheProjectAfterItsCopy()
+        {
+            var project = await NewProjectAsync(_folder, "Site O");
+            var source = Path.Combine(_folder, "engine", "mesh.obj");
+            Directory.CreateDirectory(Path.GetDirectoryName(source));
+            File.WriteAllText(source, "");
+            var obj = Drone2MapModule.Instance.WorkspaceEngineInterface.CreateOutput(ProjectProductTypeEnum.ObjMesh);
+            obj.SourceProductPath = source;
+
+            Assert.True(await obj.CopyToAsync(project, CreateProjectOutputFlags.Overwrite));
+            Assert.True(File.Exists(obj.OutputPath));
+            Assert.False(File.Exists(obj.OutputPath + ".tmp"));
+        }
+
         // A spectral index layer that the indices gallery records is made in place: its path is
         // the index layer's URI and it keeps the product it was computed from; its clipped
         // counterpart is the clipped index layer of its kind.

@@ -33,6 +33,26 @@ namespace Tests.Drone2Map
             Assert.True(vm.HasMultipleImageSwatches);
         }
 
+        // A swatch control just made shows a photo of the point whose file is there.
+        [Fact]
+        public void NewSwatchControlShowsAPhotoThatExists()
+        {
+            var photo = System.IO.Path.GetTempFileName();
+            try
+            {
+                var gcp = new GroundControlPoint { ImageSwatches = new List<string> { photo } };
+                var vm = new GcpSwatchControlViewModel(null);
+
+                vm.SetControlSwatch(gcp, photo);
+
+                Assert.True(vm.IsShowGcpSwatch);
+            }
+            finally
+            {
+                System.IO.File.Delete(photo);
+            }
+        }
+
         // The pop-out window makes its swatch view model from the point and photo it was given, and
         // hands a later photo on to it.
         [Fact]
