@@ -137,7 +137,7 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Model
         // no token.
         if (cancelToken?.IsCancellationRequested ?? false)
           return false;
-        // When no temp raster was produced, this still returns true without copying anything.
+        // When no temp raster was produced, this returns false without copying anything.
         if (File.Exists(tempAFR))
         {
           string @tempTiffDir = Path.Combine(tempDir, @"tiff");
@@ -168,17 +168,17 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Model
               GeoprocessingUtils.Instance.SetRasterProperties(outShadedReliefTiff, @"", null, pset);
             }
 
-            await base.CopySourceOutputFileAsync(project, outputFile);
+            return await base.CopySourceOutputFileAsync(project, outputFile);
           }
           else
           {  
-            // A failed CopyRaster is logged and still returns true.
+            // A failed CopyRaster is logged and returns false.
             lgp.Log($@"There was an error generating shaded relief from dem {SourceProductPath}", ProjectWorkflowCategory.Product,
               Logging.ProjectLogLevel.Basic, Logging.MessageType.Error);
           }
         }
 
-        return true;
+        return false;
       }
       catch (Exception e)
       {
