@@ -121,7 +121,7 @@ namespace ArcGIS.Desktop.Drone2Map.Product.OM
         //Check if we need to defer to the dem
         var impliedDemOutput = project.ProjectOutputs.FirstOrDefault(x => x.Type == Type);
         if (impliedDemOutput is IDerivedOutputCreator deferredCreator && !ReferenceEquals(impliedDemOutput, this))
-          return await deferredCreator.CreateDerivedOutputAsync(project, derivedType);
+          return await deferredCreator.CreateDerivedOutputAsync(project, derivedType, save);
 
         IProjectOutput output = null;
         // Only the contours type is produced; any other requested type leaves output null and the
