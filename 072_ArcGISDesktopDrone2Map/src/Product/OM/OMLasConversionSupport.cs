@@ -69,7 +69,7 @@ namespace ArcGIS.Desktop.Drone2Map.Product.OM
                     return string.Empty;
 
                 //if no laz files then just copy the las files
-                if (files.FirstOrDefault(x => x.EndsWith(".laz")) == null)
+                if (files.FirstOrDefault(x => x.EndsWith(".laz", StringComparison.OrdinalIgnoreCase)) == null)
                 {
                     // Uncompressed input is copied as is into the temp directory, where the
                     // dataset is then built.
@@ -81,7 +81,8 @@ namespace ArcGIS.Desktop.Drone2Map.Product.OM
                 else 
                 {
                     //starting point is LAZ (our output format if 3DL is selected), we expand (decompress) that data based on LAZ/LAS CRS
-                    await ConvertLazToLas(geoprocessingProject, sourceFolder, tempDir);
+                    if (!await ConvertLazToLas(geoprocessingProject, sourceFolder, tempDir))
+                        return string.Empty;
                 }
                 // The dataset takes the output file's name but is built in the temp directory,
                 // which is what gets returned, not the destination folder.
