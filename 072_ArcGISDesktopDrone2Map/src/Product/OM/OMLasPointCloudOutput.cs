@@ -71,7 +71,7 @@ namespace ArcGIS.Desktop.Drone2Map.Product.OM
                 foreach (var file in Directory.GetFiles(source))
                 {
                     var srcFile = FileUtils.Instance.NormalizePath(file);
-                    if (Path.GetExtension(srcFile) == Constants.EXTENSION_LASD)
+                    if (Constants.EXTENSION_LASD.Equals(Path.GetExtension(srcFile), StringComparison.InvariantCultureIgnoreCase))
                     {
                         // Copying onto itself is skipped when the source already sits at the
                         // output path; OutputPath is still set either way.
