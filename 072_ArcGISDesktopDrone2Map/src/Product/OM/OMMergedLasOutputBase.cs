@@ -80,6 +80,7 @@ namespace ArcGIS.Desktop.Drone2Map.Product.OM
                         if (await gpProject.ExecuteGPToolsAsync(infos, GPExecuteToolFlags.GPThread))
                         {
                             string baseFilename = Path.GetFileNameWithoutExtension(outputFile);
+                            bool renamed = true;
                             foreach(var file in Directory.GetFiles(Path.GetDirectoryName(outputFile)))
                             {
                                 string folder = Path.GetDirectoryName(file);
@@ -89,7 +90,7 @@ namespace ArcGIS.Desktop.Drone2Map.Product.OM
                                     string newPath = Path.Combine(folder, baseFilename);
                                     newPath = Path.ChangeExtension(newPath, ext);
                                     // File.Move throws if the target name already exists. The
-                                    // empty catch then skips that file and leaves it unrenamed.
+                                    // catch then logs it, leaves that file unrenamed and fails the run.
                                     File.Move(file, newPath);
                                     // The .las file becomes the product path and every other
                                     // extension is kept as an auxiliary file; files renamed later
@@ -104,12 +105,15 @@ namespace ArcGIS.Desktop.Drone2Map.Product.OM
                                     }
 
                                 }
-                                catch { }
+                                catch (Exception me)
+                                {
+                                    Drone2MapLogger.Error(me, nameof(OMMergedLasOutput), nameof(CopySourceOutputFileAsync));
+                                    renamed = false;
+                                }
                             }
 
-                            // Success only means the tool ran; the loop's errors are swallowed and
-                            // don't change the result.
-                            success = true;
+                            // Success means the tool ran and every file was renamed.
+                            success = renamed;
                         }
                         else if (File.Exists(tempFile.Path) && !File.Exists(outputFile))
                         {
