@@ -38,9 +38,9 @@ namespace ArcGIS.Desktop.Drone2Map.Product.OM
                         // the output location is not copied onto itself.
                         if (normalized != outputFile)
                             System.IO.File.Copy(normalized, outputFile);
-                        // OutputPath is set to the converted file's path, not to outputFile, so
-                        // success is judged by that file existing.
-                        OutputPath = normalized;
+                        // OutputPath is set to outputFile, so success is judged by the file in
+                        // the output location existing.
+                        OutputPath = outputFile;
                     }
                     else
                     {
