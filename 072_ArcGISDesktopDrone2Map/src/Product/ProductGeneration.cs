@@ -118,7 +118,14 @@ namespace ArcGIS.Desktop.Drone2Map.Product
                 // returned.
                 if (project is IGeoprocessingProject gp_proj)
                 {
-                    success = await gp_proj.ExecuteGPToolsAsync(gpToolResults, GPExecuteToolFlags.RefreshProjectItems);
+                    try
+                    {
+                        success = await gp_proj.ExecuteGPToolsAsync(gpToolResults, GPExecuteToolFlags.RefreshProjectItems);
+                    }
+                    finally
+                    {
+                        Drone2MapModule.Instance.D2MService.IsGeneratingProduct = false;
+                    }
                 }
 
                 Drone2MapModule.Instance.D2MService.IsGeneratingProduct = false;
