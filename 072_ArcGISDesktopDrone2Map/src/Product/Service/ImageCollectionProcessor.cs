@@ -416,12 +416,14 @@ internal class ImageCollectionProcessor
                 ProjectWorkflowCategory.Product, ProjectLogLevel.Basic, MessageType.Info);
 
             // Geoprocessing parameters are positional, and the dataset path always comes first.
-            // Optional values are appended only when set.
+            // Optional values are appended only when set; "#" holds an unset overlap's position.
             List<object> parmList = new(new object[] { mdOutput.OutputPath });
             if (parms != null)
             {
                 if (parms.MaximumAreaOverlap.HasValue)
                     parmList.Add(parms.MaximumAreaOverlap!.Value);
+                else if (parms.MaximumAreaLossAllowed.HasValue)
+                    parmList.Add("#");
 
                 if (parms.MaximumAreaLossAllowed.HasValue)
                     parmList.Add(parms.MaximumAreaLossAllowed!.Value);
