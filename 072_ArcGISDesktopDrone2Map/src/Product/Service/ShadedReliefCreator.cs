@@ -86,8 +86,9 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Service
 				return;
 			}
 
-			_createShadedReliefCancellationTokenSource = new CancellationTokenSource();
+			var cancellationTokenSource = _createShadedReliefCancellationTokenSource = new CancellationTokenSource();
 			var success = false;
+			var addedShadedReliefType = false;
 
 			try
 			{
@@ -98,6 +99,7 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Service
 				if (!wasShadedReliefEnabledInProject)
 				{
 					project.AddEnabledOutputProductType(shadedReliefOutput.AsInfo(), false);
+					addedShadedReliefType = true;
 				}
 
 				// Cancel may already have cleared the source, so the null-conditional reads as not
@@ -126,11 +128,6 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Service
 					}
 				}
 
-				// An exception skips this removal, so a failed run can leave the type enabled.
-				if (!wasShadedReliefEnabledInProject)
-				{
-					project.RemoveEnabledOutputProductType(shadedReliefOutput.Type);
-				}
 			}
 			catch (Exception ex)
 			{
@@ -138,7 +135,22 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Service
 			}
 			finally
 			{
-				_createShadedReliefCancellationTokenSource = null;
+				if (_createShadedReliefCancellationTokenSource == cancellationTokenSource)
+				{
+					_createShadedReliefCancellationTokenSource = null;
+				}
+				// The type is removed here so a failed or cancelled run also leaves it as it was.
+				if (addedShadedReliefType)
+				{
+					try
+					{
+						project.RemoveEnabledOutputProductType(shadedReliefOutput.Type);
+					}
+					catch (Exception ex)
+					{
+						Drone2MapLogger.Error(ex, nameof(ShadedReliefCreator), nameof(CreateShadedReliefAsync), ServiceContracts.ApplicationLoggerType.Main);
+					}
+				}
 			}
 
 			// Outcome messages and the project save run after the finally block, so a thrown
