@@ -168,7 +168,8 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Service
 			}
 		   
 			TilePackageCreationResponse res = null;
-			_createTilePackageCancellationTokenSource = new CancellationTokenSource();
+			var cancellationTokenSource = new CancellationTokenSource();
+			_createTilePackageCancellationTokenSource = cancellationTokenSource;
 			if (parms != null)
 			{
 				try
@@ -186,7 +187,10 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Service
 				}
 				finally
 				{
-					_createTilePackageCancellationTokenSource = null;
+					if (_createTilePackageCancellationTokenSource == cancellationTokenSource)
+					{
+						_createTilePackageCancellationTokenSource = null;
+					}
 				}
 			}
 
