@@ -28,7 +28,8 @@ namespace ArcGIS.Desktop.Drone2Map.Project
         /// semaphore is released, so they can overlap with another add. Failures inside the
         /// critical section are logged, not rethrown. After such a failure the method still runs
         /// post-processing and returns success. Only cancellation, a skipped type, unmet
-        /// dependencies or a failed copy give a false response.
+        /// dependencies, a failed or throwing copy, or a failure after the critical section give
+        /// a false response.
         /// </summary>
         private async Task<AddOutputResponse> AddOutputAsync(IProjectOutput output,
             CancellationToken token,
@@ -84,7 +85,7 @@ namespace ArcGIS.Desktop.Drone2Map.Project
                     {
                         foreach (var removalType in exclusiveOutput.DisallowOtherTypes)
                         {
-                            var existingOutput = _projectOutputs.FirstOrDefault(x => x.Type == removalType);
+                            foreach (var existingOutput in _projectOutputs.Where(x => x.Type == removalType).ToList())
                             if (existingOutput != null)
                             {
                                 Drone2MapLogger.Debug($"{output.Type} is an exclusive output and cannot exist with" +
@@ -164,6 +165,7 @@ namespace ArcGIS.Desktop.Drone2Map.Project
                     {
                         Drone2MapLogger.Error($"Could not add output to project {Name} type {output.Type}");
                         Drone2MapLogger.Error(ex);
+                        return new AddOutputResponse(false);
                     }
                 }
                 catch (TaskCanceledException)
@@ -268,6 +270,7 @@ namespace ArcGIS.Desktop.Drone2Map.Project
             catch (Exception ex)
             {
                 Drone2MapLogger.Error(ex);
+                return new AddOutputResponse(false);
             }
 
             // The added event is published on every path that reaches here, including after a
@@ -442,7 +445,7 @@ namespace ArcGIS.Desktop.Drone2Map.Project
         /// <summary>
         /// The work runs on the queued worker thread that the internal method requires. The dialog
         /// cannot be cancelled and is hidden only after the work completes. If the work throws,
-        /// Hide is skipped.
+        /// Hide still runs.
         /// </summary>
         public async Task<bool> SetProjectCoordinateSystemAsync(SpatialReference sr = null, bool showLoadingDialog = true)
         {
@@ -453,11 +456,17 @@ namespace ArcGIS.Desktop.Drone2Map.Project
                 progressDialog = new ProgressDialog(Properties.Messages.UpdatingProjectCoordinateSystem);
                 progressDialog.Show();
             }
-            await QueuedTask.Run(async () =>
+            try
             {
-                res = await SetProjectCoordinateSystemAsyncInternal(sr);
-            });
-            progressDialog?.Hide();
+                await QueuedTask.Run(async () =>
+                {
+                    res = await SetProjectCoordinateSystemAsyncInternal(sr);
+                });
+            }
+            finally
+            {
+                progressDialog?.Hide();
+            }
             return res;
         }
 
@@ -473,10 +482,9 @@ namespace ArcGIS.Desktop.Drone2Map.Project
             if (sr == null || hasSpatialControlPoint)
                 return false;
             bool srChanged = false;
-            // This is computed before the project reference is replaced. Control points are
-            // reprojected only if they already differed from the old project reference. If they
-            // matched the old one, they keep it after the project moves to the new reference.
-            bool cpSrDifferentThanProject = !SpatialReference.AreEqual(ControlPointCollection.SpatialReference, ProjectSpatialReference, false, false);
+            // This is computed against the new reference. Control points are reprojected
+            // whenever they differ from the reference the project ends up with.
+            bool cpSrDifferentThanProject = !SpatialReference.AreEqual(ControlPointCollection.SpatialReference, sr, false, false);
             if (ProjectSpatialReference == null)
             {
                 ProjectSpatialReference = sr;
