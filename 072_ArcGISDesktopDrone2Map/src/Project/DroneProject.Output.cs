@@ -119,13 +119,13 @@ namespace ArcGIS.Desktop.Drone2Map.Project
 
                 var opSettings = Newtonsoft.Json.JsonConvert.SerializeObject(settings, Formatting.Indented, WorkspaceInterface.DefaultJsonSerializerSettings);
 
-                // Any serialization or write failure is swallowed, and the previous file stays as
-                // it was.
+                // Any serialization or write failure is passed on to the caller, so the setting is
+                // not reported as saved.
                 File.WriteAllText(OutputSettingsFilePath, opSettings);
             }
             catch
             {
-
+                throw;
             }
         }
 
