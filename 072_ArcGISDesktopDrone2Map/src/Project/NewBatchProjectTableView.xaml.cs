@@ -96,12 +96,13 @@ public partial class NewBatchProjectTableView : UserControl
   private void BatchProjectGrid_Drop(object sender, DragEventArgs e)
   {
     if (e == null) return;
-    // While images are loading the drop is marked as refused, but it still falls through to
-    // HandleDrop below.
+    // While images are loading the drop is marked as refused and HandleDrop is not called.
     if (DataContext is NewProjectViewModel vm && vm.IsLoadingImages)
     {
+      vm.ProjectIsBeingDragged = false;
       e.Effects = DragDropEffects.None;
       e.Handled = true;
+      return;
     }
     Drone2MapModule.NonAwaitCall(() => this.HandleDrop(sender, e));
   }
