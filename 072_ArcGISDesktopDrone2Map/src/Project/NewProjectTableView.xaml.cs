@@ -100,11 +100,13 @@ namespace ArcGIS.Desktop.Drone2Map.Project
     private void ImageDataGrid_Drop(object sender, DragEventArgs e)
     {
       if (e == null) return;
-      // While images are loading the drop is marked as refused, but HandleDrop still runs.
+      // While images are loading the drop is marked as refused and no images are added.
       if (DataContext is NewProjectViewModel vm && vm.IsLoadingImages)
       {
+        vm.ImagesAreBeingDragged = false;
         e.Effects = DragDropEffects.None;
         e.Handled = true;
+        return;
       }
       HandleDrop(sender, e);
     }
