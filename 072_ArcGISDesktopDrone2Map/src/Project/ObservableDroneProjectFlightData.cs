@@ -182,7 +182,6 @@ namespace ArcGIS.Desktop.Drone2Map.Project
                 if (imagesAdded.Any())
                 {
                     OnImagesAdded(imagesAdded);
-                    OnCollectionChanged();
                     return true;
                 }
             }
@@ -217,7 +216,6 @@ namespace ArcGIS.Desktop.Drone2Map.Project
                 if (!BlockEvents)
                 {
                     OnImagesAdded(new List<ProjectImageInfo>(1) { img });
-                    OnCollectionChanged();
                 }
                 return true;
             }
@@ -270,7 +268,6 @@ namespace ArcGIS.Desktop.Drone2Map.Project
                     if (!BlockEvents)
                     {
                         OnImagesRemoved(new List<ProjectImageInfo>(1) { existingImage });
-                        OnCollectionChanged();
                     }
                 }
 
@@ -314,7 +311,6 @@ namespace ArcGIS.Desktop.Drone2Map.Project
                 if (imagesRemoved.Any())
                 {
                     OnImagesRemoved(imagesRemoved);
-                    OnCollectionChanged();
                     return true;
                 }
             }
