@@ -170,8 +170,7 @@ namespace ArcGIS.Desktop.Drone2Map.Project.Options.Base
             new Tuple<bool, ProjectProductTypeEnum>(products3DParameters.CreateMeshOutputFBX, ProjectProductTypeEnum.FbxMesh),
             new Tuple<bool, ProjectProductTypeEnum>(products3DParameters.CreateMeshOutputOBJ, ProjectProductTypeEnum.ObjMesh),
             new Tuple<bool, ProjectProductTypeEnum>(products3DParameters.CreateMeshOutputPDF3D, ProjectProductTypeEnum.Pdf3D),
-            new Tuple<bool, ProjectProductTypeEnum>(products3DParameters.CreatePointCloudOutputSLPK, ProjectProductTypeEnum.SlpkPointCloud),
-            new Tuple<bool, ProjectProductTypeEnum>(((OMProducts3DParameters)products3DParameters).CreateMeshOutputOSGB, ProjectProductTypeEnum.Osgb3D)
+            new Tuple<bool, ProjectProductTypeEnum>(products3DParameters.CreatePointCloudOutputSLPK, ProjectProductTypeEnum.SlpkPointCloud)
           });
 
           // These extra types are checked only for the OM parameter subtype. For the base 3D
