@@ -22,6 +22,7 @@ namespace ArcGIS.Desktop.Drone2Map.Project.Options.Base {
         private int _selectedOptionsIndex = 0;
         private string _title;
         private bool _isApplying;
+        private bool _applyFailed;
         private ProjectOptionsProductsViewModel _productOptions;
         private ProjectOptionsProcessingViewModel _processingOptions;
 
@@ -134,6 +135,7 @@ namespace ArcGIS.Desktop.Drone2Map.Project.Options.Base {
         private void ClearListeners() {
             D2MProcessingFinishedEvent.Unsubscribe(HandleProcessingFinished);
             SaveCommand?.Disconnect();
+            ApplyCommand?.Disconnect();
             CancelCommand?.Disconnect();
             ExportTemplateCommand?.Disconnect();
             if (_batchProjectRemovedSubscriptionToken != null) {
@@ -230,6 +232,7 @@ namespace ArcGIS.Desktop.Drone2Map.Project.Options.Base {
         }
 
         private async Task ApplyAsyncInternal() {
+            _applyFailed = false;
             bool hasProcessingOptionsChange = false;
             bool hasProductionOptionsChange = false;
             if (_processingOptions != null) {
@@ -259,6 +262,8 @@ namespace ArcGIS.Desktop.Drone2Map.Project.Options.Base {
                     }
                 }catch(Exception ex) {
                     Drone2MapLogger.Error(ex, "ProjectOptionsViewModelBase", "ApplyAsyncInternal", ServiceContracts.ApplicationLoggerType.Main);
+                    _applyFailed = true;
+                    UIUtils.ShowMessageBox(ex.Message, Strings.Failed, MessageBoxButton.OK, MessageBoxImage.Error);
                 }
                 finally {
                     // Clearing the flag in finally keeps the commands from staying disabled
@@ -269,6 +274,8 @@ namespace ArcGIS.Desktop.Drone2Map.Project.Options.Base {
                 // The commands are re-queried only after the flag is cleared, so they pick up the
                 // re-enabled state.
                 UpdateButtonExecutionState();
+                if (_applyFailed)
+                    return;
                 //let the product settings viewmodel do any stitching needed
                 ProjectProcessingOptionsChangedEvent.Publish(this._project);
             }
@@ -279,8 +286,10 @@ namespace ArcGIS.Desktop.Drone2Map.Project.Options.Base {
             if (!ok)
                 return;
             await ApplyAsyncInternal();
-            // The dialog closes after the apply finishes, whether the apply succeeded or its error
-            // was logged.
+            // The dialog closes after the apply finishes, unless the apply failed and its error
+            // was shown.
+            if (_applyFailed)
+                return;
             CloseAction?.Invoke();
         }
         
