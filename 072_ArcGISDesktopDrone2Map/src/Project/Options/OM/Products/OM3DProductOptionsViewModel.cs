@@ -229,7 +229,8 @@ namespace ArcGIS.Desktop.Drone2Map.Project.Options.OM.Products
             parameters.CreateMesh3DOBJ = output.FirstOrDefault(x => x.Type == ProjectProductTypeEnum.OBJMesh3D) != null;
             parameters.CreateMesh3DOSGB = output.FirstOrDefault(x => x.Type == ProjectProductTypeEnum.OSGBMesh3D) != null;
 
-            parameters.CreateMeshOutputOSGB = output.FirstOrDefault(x => x.Type == ProjectProductTypeEnum.Osgb) != null;
+            parameters.CreateMeshOutputOSGB = output.FirstOrDefault(x => x.Type == ProjectProductTypeEnum.Osgb3D) != null;
+            parameters.CreateMeshOutputPDF3D = output.FirstOrDefault(x => x.Type == ProjectProductTypeEnum.Pdf3D) != null;
 
             // Mesh settings are read only when dense point cloud parameters exist; otherwise
             // EnhanceMesh and ThreeDTilesOverimpose keep their defaults.
