@@ -40,24 +40,23 @@ namespace ArcGIS.Desktop.Drone2Map.Project
             get
             {
                 // The default is the first template of the first config; with no configs or
-                // templates this throws NullReferenceException.
-                return Configs.FirstOrDefault().Templates.FirstOrDefault().ProjectTemplate;
+                // templates this returns the enum's default value.
+                return Configs.FirstOrDefault()?.Templates.FirstOrDefault()?.ProjectTemplate ?? default(Drone2MapTemplateEnum);
             }
         }
 
         /// <summary>
-        /// The null check covers only Configs itself; an empty list still throws when ConfigName is
-        /// read.
+        /// Returns null when Configs is null or empty.
         /// </summary>
-        public string ConfigName => Configs?.FirstOrDefault().ConfigName;
+        public string ConfigName => Configs?.FirstOrDefault()?.ConfigName;
 
-        public string SensorName => Configs?.FirstOrDefault().SensorName;
+        public string SensorName => Configs?.FirstOrDefault()?.SensorName;
 
         public SensorTypeEnum GetSensorType(Drone2MapTemplateEnum template)
         {
-            // Only the first config is searched, so a template held by a later config falls back
-            // to Generic here even though HasTemplate reports it.
-            var pTemplate = Configs.FirstOrDefault().Templates.FirstOrDefault(y => y.ProjectTemplate == template);
+            // Every config is searched in order, matching HasTemplate; a missing template falls
+            // back to Generic.
+            var pTemplate = Configs.SelectMany(x => x.Templates).FirstOrDefault(y => y.ProjectTemplate == template);
             if (pTemplate != null)
                 return pTemplate.SensorType;
             return SensorTypeEnum.Generic;
@@ -65,9 +64,9 @@ namespace ArcGIS.Desktop.Drone2Map.Project
 
         public RigProjectTemplate GetTemplate(Drone2MapTemplateEnum template)
         {
-            // Like GetSensorType, this looks only in the first config and returns null when the
+            // Like GetSensorType, this looks in every config and returns null when the
             // template is not there.
-            return Configs.FirstOrDefault().Templates.FirstOrDefault(y => y.ProjectTemplate == template);
+            return Configs.SelectMany(x => x.Templates).FirstOrDefault(y => y.ProjectTemplate == template);
         }
 
         /// <summary>
@@ -99,11 +98,9 @@ namespace ArcGIS.Desktop.Drone2Map.Project
         public RigCamera Clone()
         {
             var rigCam = new RigCamera();
+            rigCam.CameraIdentifier = CameraIdentifier;
             foreach (var cfg in Configs)
             {
-                // The identifier is set inside the loop, so a camera with no configs clones with a
-                // null CameraIdentifier.
-                rigCam.CameraIdentifier = CameraIdentifier;
                 // AddConfig is used so clones keep the merge-by-name rule.
                 rigCam.AddConfig(cfg.Clone());
             }
