@@ -100,8 +100,8 @@ namespace ArcGIS.Desktop.Drone2Map.Project
 
         public RigProjectTemplate Clone()
         {
-            // Clone dereferences FileFilter, OrthoConfig and DEMConfig, so it throws if any of
-            // them is null.
+            // Clone dereferences FileFilter, so it throws if that is null; a null OrthoConfig or
+            // DEMConfig is kept as null.
             return new RigProjectTemplate
             {
                 ProjectTemplate = ProjectTemplate,
@@ -111,8 +111,8 @@ namespace ArcGIS.Desktop.Drone2Map.Project
                 SupportsCalibration = SupportsCalibration,
                 AllowDense = AllowDense,
                 Allow3D = Allow3D,
-                OrthoConfig = OrthoConfig.Clone(),
-                DEMConfig = DEMConfig.Clone()
+                OrthoConfig = OrthoConfig?.Clone(),
+                DEMConfig = DEMConfig?.Clone()
             };
 
         }
@@ -180,9 +180,8 @@ namespace ArcGIS.Desktop.Drone2Map.Project
                     // entries that do not parse are skipped, so Wavelengths can be shorter than
                     // BandNames.
                     var temp = w.Split('-');
-                    // A piece with no '-' throws on temp[1]; the catch then makes the whole ortho
-                    // config null.
-                    if(double.TryParse(temp[0], out double val1) && double.TryParse(temp[1], out double val2))
+                    // A piece with no '-' is skipped like any other entry that does not parse.
+                    if(temp.Length >= 2 && double.TryParse(temp[0], out double val1) && double.TryParse(temp[1], out double val2))
                     {
                         wavelengths.Add(new Tuple<double, double>(val1, val2));
                     }
