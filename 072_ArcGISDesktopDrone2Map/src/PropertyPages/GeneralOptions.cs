@@ -198,13 +198,13 @@ namespace ArcGIS.Desktop.Drone2Map.PropertyPages
                 {
                     var basemapSetting = JsonConvert.DeserializeObject<BasemapSetting>(Properties.Settings.Default.DefaultBasemap);
                     // A setting that fails to parse leaves the mode at its field default,
-                    // OrgDefault; only a blank setting selects WorldImagery.
+                    // OrgDefault, the same mode a blank setting selects.
                     this.DefaultBasemapMode = basemapSetting.Mode;
                 }
                 catch { }
             }
             else
-                this.DefaultBasemapMode = DefaultBasemapMode.WorldImagery;
+                this.DefaultBasemapMode = DefaultBasemapMode.OrgDefault;
 
             //load custom elevation source
             if (!string.IsNullOrWhiteSpace(Properties.Settings.Default.CustomElevationSource))
