@@ -142,6 +142,8 @@ namespace ArcGIS.Desktop.Drone2Map.PropertyPages
 			ChooseCustomTemplateCommand?.Disconnect();
 			ClearSourceImageryFolderCommand?.Disconnect();
 			ClearImageSRCommand?.Disconnect();
+			ClearProjectSRCommand?.Disconnect();
+			ClearCustomTemplateCommand?.Disconnect();
 			ChooseSpatialReferenceCommand?.Disconnect();
 			ClearListeners();
 			base.Uninitialize();
