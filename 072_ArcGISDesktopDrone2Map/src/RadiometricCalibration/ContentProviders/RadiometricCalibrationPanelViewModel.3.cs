@@ -69,7 +69,17 @@ namespace ArcGIS.Desktop.Drone2Map.RadiometricCalibration.ContentProviders
 
                 // Call onOK callback
                 if (_onOKHandler != null && IsPanelImageLoaded)
-                    Task.Run(() => _onOKHandler?.Invoke(Settings.AreaUnderPanel.Value));
+                    Task.Run(() =>
+                    {
+                        try
+                        {
+                            _onOKHandler?.Invoke(Settings.AreaUnderPanel.Value);
+                        }
+                        catch (Exception ex)
+                        {
+                            Drone2MapLogger.Error(ex, nameof(RadiometricCalibrationPanelViewModel), nameof(OnOKAsync));
+                        }
+                    });
             }
             catch (Exception e)
             {
