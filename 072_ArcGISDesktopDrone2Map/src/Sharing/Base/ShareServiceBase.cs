@@ -325,7 +325,7 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.Base
 
         /// <summary>
         /// Polls a server job URL until it reaches a terminal state. Returns null when the portal
-        /// or URL is missing, on cancellation, or after maxTries polls that each got a reply.
+        /// or URL is missing, on cancellation, or after maxTries polls.
         /// </summary>
         protected async Task<SubmitJobStatus> WaitForJobCompletion(ArcGISPortal portal,
             string jobUrl, CancellationToken token, int maxTries = 5000, string waitMessage = "")
@@ -358,8 +358,8 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.Base
                     {
                         return status;
                     }
-                    // Only successful polls are counted, so repeated exceptions keep the loop
-                    // going until it is cancelled.
+                    // Polls that throw are counted in the catch block, so repeated exceptions
+                    // also end the loop after maxTries.
                     tries++;
 
                     if (!string.IsNullOrWhiteSpace(waitMessage))
@@ -370,6 +370,7 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.Base
                 catch (Exception ex)
                 {
                     Drone2MapLogger.Error(ex);
+                    tries++;
                 }
 
                 // Thread.Sleep blocks the current thread between polls and does not watch the
@@ -746,7 +747,7 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.Base
         /// <param name="client"></param>
         /// <param name="token">cancellation token</param>
         /// <returns></returns>
-        protected Task<AddItemResponse> CreateItemFromFilePathAsync(
+        protected async Task<AddItemResponse> CreateItemFromFilePathAsync(
             string filePath,
             IShareItemParameters parameters,
             CancellationToken token,
@@ -757,7 +758,7 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.Base
             // contents.
             if (parameters == null)
             {
-                return Task.FromResult(new AddItemResponse());
+                return new AddItemResponse();
             }
 
             DroneProjectMessagingEvent.Info(
@@ -793,10 +794,9 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.Base
                     };
 
                     var uploaderStatusHandler = new UploaderStatusHandler(filePath);
-                    // The upload task is returned without being awaited, so exceptions raised
-                    // during the upload are not caught here, and the finally block resets progress
-                    // before the upload finishes.
-                    return ServerRequestIO.Instance.AddPortalItemAsync(portal, itemDetails, token, uploaderStatusHandler);
+                    // The upload is awaited, so exceptions raised during the upload are caught
+                    // here, and the finally block resets progress after the upload finishes.
+                    return await ServerRequestIO.Instance.AddPortalItemAsync(portal, itemDetails, token, uploaderStatusHandler);
                 }
             }
             catch (Exception e)
@@ -810,7 +810,7 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.Base
                 DroneProcessingProgressChangedEvent.Publish(0);
             }
 
-            return Task.FromResult(new AddItemResponse());
+            return new AddItemResponse();
         }
 
 
