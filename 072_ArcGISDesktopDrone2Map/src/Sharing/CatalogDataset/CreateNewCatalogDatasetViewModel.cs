@@ -116,7 +116,10 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset
             await ValidateCatalogNameAsync();
 
             if (IsCancelled)
+            {
                 CloseAction?.Invoke();
+                return;
+            }
 
             if (!CatalogNameValid)
             {
@@ -173,6 +176,16 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset
                 if (IsCancelled)
                 {
                     Drone2MapModule.Instance.D2MService.Drone2MapNativeService.DeleteFeatureClass(GDBPath, CatalogName);
+
+                    if (this.CloseAction != null)
+                    {
+                        this.CloseAction();
+                    }
+                    else
+                    {
+                        DialogManager.FindParentingWindow(this)?.Close();
+                    }
+                    return;
                 }
 
                 IsCompletedSuccessfully = true;
