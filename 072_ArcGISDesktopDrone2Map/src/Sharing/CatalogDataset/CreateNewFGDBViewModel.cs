@@ -238,6 +238,7 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset
         {
             OkCommand?.Disconnect();
             CancelCommand?.Disconnect();
+            BrowseToFolderCommand?.Disconnect();
         }
     }
 }
