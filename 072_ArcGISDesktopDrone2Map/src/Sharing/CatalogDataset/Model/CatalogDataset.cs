@@ -267,21 +267,21 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Model
                 {
                     metadataXml.Save(stringWriter);
 
-                    // The cached string is updated before the item is saved, so readers see the
-                    // new value right away even if the save then fails.
-                    MetadataStr = stringWriter.ToString();
+                    // The cached string is updated only after the item is saved, so it keeps
+                    // matching the stored metadata if the save fails.
                     await QueuedTask.Run(() =>
                     {
                         Metadata.SetXml(stringWriter.ToString());
                     });
+                    MetadataStr = stringWriter.ToString();
                 }
             }
             catch (Exception ex)
             {
                 Drone2MapLogger.Error(ex, this, nameof(SetMetadataAsync));
+                return false;
             }
-            // Returns true even when an exception was caught and logged; false comes only from the
-            // guards above.
+            // Returns false from the guards above or when an exception was caught and logged.
             return true;
         }
 
@@ -313,7 +313,7 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Model
                 {
                     metadataXml.Save(stringWriter);
 
-                    // Here the item is saved first and the cache is updated after, the reverse of
+                    // Here the item is saved first and the cache is updated after, as in
                     // SetMetadataAsync.
                     await QueuedTask.Run(() =>
                     {
@@ -325,6 +325,7 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Model
             catch (Exception ex)
             {
                 Drone2MapLogger.Error(ex, this, nameof(ClearMetadataAsync));
+                return false;
             }
             // Also true when the element was not there to remove.
             return true;
