@@ -31,7 +31,7 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Model
             get
             {
                 if (!_itemDate.HasValue)
-                    Drone2MapModule.NonAwaitCall(SetDateAsync);
+                    Task.Run(() => SetDateAsync()).GetAwaiter().GetResult();
                 return _itemDate.Value;
             }
         }
@@ -52,17 +52,17 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Model
         public override async Task<string> GetExtentAsync()
         {
             List<Geometry> exts = new List<Geometry>();
-            try
+            foreach (var output in Outputs)
             {
-                foreach (var output in Outputs)
+                try
                 {
                     var ext = await DatasetUtils.Instance.GetFeatureClassExtentAsync(output.OutputPath);
                     if (ext != null) exts.Add(ext);
                 }
-            }
-            catch (Exception ex)
-            {
-                Drone2MapLogger.Error(ex, this);
+                catch (Exception ex)
+                {
+                    Drone2MapLogger.Error(ex, this);
+                }
             }
             if (exts.Count > 0)
             {
