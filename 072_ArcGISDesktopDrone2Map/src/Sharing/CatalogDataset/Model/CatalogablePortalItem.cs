@@ -439,12 +439,12 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Model
         {
             get
             {
-                // The older path format nests the output under the current project's name, e.g.
+                // The older path format nests the output under this item's project name, e.g.
                 // "Site1" joined with "Products\ortho.tif" gives "Site1\Products\ortho.tif".
                 if (CatalogDatasetService.Instance.UseUpdatedCatalogPathFormat(_project))
                     return _project.GetOutputProductRelativePath(Output);
                 else
-                    return System.IO.Path.Combine(Drone2MapModule.Instance.D2MService.CurrentD2MProject?.Name,
+                    return System.IO.Path.Combine(_project.Name,
                                                                _project.GetOutputProductRelativePath(Output));
             }
         }
@@ -485,7 +485,7 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Model
             {
                 // Convert between enums 
                 // first convert to a string
-                if (Enum.TryParse(_defaultOutput.Type.ToString(), out D2MOutputItemType itemType))
+                if (Enum.TryParse(_defaultOutput?.Type.ToString(), out D2MOutputItemType itemType))
                 {
                     return itemType;
                 }
