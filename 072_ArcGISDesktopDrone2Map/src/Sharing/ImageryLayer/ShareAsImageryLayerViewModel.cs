@@ -239,6 +239,6 @@ internal class ShareAsImageryLayerViewModel : SharingTiledRasterDockViewBase
     /// </summary>
     protected override Task<IShareItem> CreateShareItemFromOutputAsync(IDroneProject project, IProjectOutput output)
     {
-            return output is null ? null : Task.FromResult<IShareItem>(new ImageryLayerShareItem(output));
+            return output is null ? Task.FromResult<IShareItem>(null) : Task.FromResult<IShareItem>(new ImageryLayerShareItem(output));
     }
 }
