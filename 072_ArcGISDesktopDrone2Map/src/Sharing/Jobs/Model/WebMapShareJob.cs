@@ -53,7 +53,7 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.Jobs.Model
             }
             // Switches the label back from the per-child progress text to the job's own label.
             Label = ShareItemParameters?.Label ?? string.Empty;
-            // After cancellation the map is not published and the job keeps its Cancelled status.
+            // After cancellation the map is not published and the job ends with Cancelled status.
             if (!token.IsCancellationRequested)
             {
                 if (ShareItemParameters is WebMapShareItemParameters shareParameters)
@@ -88,6 +88,12 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.Jobs.Model
                     res.Message = Properties.Sharing.AnUnknownSharingErrorOccurred;
                     JobStatus = JobState.Failed;
                 }
+            }
+            else
+            {
+                res.IsError = true;
+                res.Message = Properties.Sharing.SharingCancelled;
+                JobStatus = JobState.Cancelled;
             }
             return res;
         }
