@@ -54,7 +54,7 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.Jobs.Model
             }
             // Switches the label back from the per-child progress text to the job's own label.
             Label = ShareItemParameters?.Label ?? string.Empty;
-            // After cancellation the scene is not published and the job keeps its Cancelled
+            // After cancellation the scene is not published and the job ends with Cancelled
             // status.
             if (!token.IsCancellationRequested)
             {
@@ -90,6 +90,12 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.Jobs.Model
                     res.Message = Properties.Sharing.AnUnknownSharingErrorOccurred;
                     JobStatus = JobState.Failed;
                 }
+            }
+            else
+            {
+                res.IsError = true;
+                res.Message = Properties.Sharing.SharingCancelled;
+                JobStatus = JobState.Cancelled;
             }
             return res;
         }
