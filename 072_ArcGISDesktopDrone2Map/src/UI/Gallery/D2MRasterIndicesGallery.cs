@@ -199,7 +199,10 @@ namespace ArcGIS.Desktop.Drone2Map.UI.Gallery
                     // progress message is shown while it runs.
                     await QueuedTask.Run(async () => { await base.ComputeRasterIndexAsync(selItem, layer, fxArgs, fxURI, indexID); }, prog.Progressor);
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    Drone2MapLogger.Error(ex, nameof(D2MRasterIndicesGallery), nameof(ComputeRasterIndexAsync));
+                }
             }
         }
 
