@@ -100,8 +100,8 @@ namespace ArcGIS.Desktop.Drone2Map.Util
                 Drone2MapLogger.Error(ex, nameof(EXIFUtils), nameof(GetStringTagValueAs));
             }
 
-            // Parse failures and exceptions both end here with default(T), not defaultValue.
-            return default(T);
+            // Parse failures and exceptions both end here with defaultValue.
+            return defaultValue;
         }
 
         /// <summary>
