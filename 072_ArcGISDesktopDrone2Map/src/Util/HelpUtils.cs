@@ -68,8 +68,8 @@ namespace ArcGIS.Desktop.Drone2Map.Util
         }
 
         /// <summary>
-        /// Returns true when no admin setting exists, otherwise the lock state, so the answer
-        /// tracks IsLocked rather than its inverse.
+        /// Returns true when no admin setting exists, otherwise the inverse of the lock state, so
+        /// locked settings are reported disabled.
         /// </summary>
         internal static bool GetAreHelpSettingsEnabled()
         {
@@ -80,7 +80,7 @@ namespace ArcGIS.Desktop.Drone2Map.Util
                 return true;
 
             // the admin settings are available so return whether they require us to defer
-            return localSetting.IsLocked;
+            return !localSetting.IsLocked;
         }
 
         private static bool? GetRegistryUseLocalHelp()
