@@ -21,7 +21,7 @@ namespace ArcGIS.Desktop.Drone2Map.Util
 
     public void ChangeLocale(string path, CultureInfo culture)
     {
-      // Any exception is swallowed, so callers get no signal that the rewrite failed.
+      // Any exception is passed on to the caller, so a failed rewrite is reported.
       try
       {
         // A token is rewritten only if it parses under the current culture and contains its
@@ -64,11 +64,10 @@ namespace ArcGIS.Desktop.Drone2Map.Util
           }
           // Runs after the writer is disposed, so the temp file is complete before it replaces the
           // original.
-          if (File.Exists(path)) File.Delete(path);
-          if (File.Exists(tempFile.Path)) File.Move(tempFile.Path, path);
+          if (File.Exists(tempFile.Path)) File.Copy(tempFile.Path, path, true);
         }
       }
-      catch { }
+      catch { throw; }
     }
   }
 }
