@@ -217,11 +217,10 @@ namespace com.esri.filegdb
 					stringBuilder.append(",esriShapeIsCompressed");
 				}
 				stringBuilder.append(" - " + this.getType());
-				// substring(1) removes the first character, which is the first digit of the basic
-				// type number, not a separator. With 0x80000009 the builder holds
-				// "9,esriShapeHasZs - shapePointZ" and the result is ",esriShapeHasZs -
-				// shapePointZ [80000009]"; a two-digit type such as 13 keeps only "3".
-				return stringBuilder.substring(1) + " [" + java.lang.Integer.toHexString(this.type) + ']';
+				// The whole builder text is kept. With 0x80000009 the builder holds
+				// "9,esriShapeHasZs - shapePointZ" and the result is "9,esriShapeHasZs -
+				// shapePointZ [80000009]".
+				return stringBuilder.toString() + " [" + java.lang.Integer.toHexString(this.type) + ']';
 			}
 		}
 		[Modifiers(Modifiers.Final | Modifiers.Super | Modifiers.Enum), InnerClass(null, Modifiers.Public | Modifiers.Static | Modifiers.Final | Modifiers.Enum), Signature("Ljava/lang/Enum<Lcom/esri/filegdb/IShapeBuffer$ShapeTypeE;>;"), Serializable]
