@@ -45,10 +45,16 @@ namespace com.esri.filegdb
 				RandomAccessFile f = new RandomAccessFile(file, "r");
 				// The whole file is read into memory; lengths beyond int range are truncated by
 				// the cast.
-				byte[] buffer = new byte[(int)f.length()];
-				f.readFully(buffer);
-				f.close();
-				return buffer;
+				try
+				{
+					byte[] buffer = new byte[(int)f.length()];
+					f.readFully(buffer);
+					return buffer;
+				}
+				finally
+				{
+					f.close();
+				}
 			}
 			catch (System.Exception e)
 			{
