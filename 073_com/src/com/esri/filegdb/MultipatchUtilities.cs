@@ -224,7 +224,7 @@ namespace com.esri.filegdb
 								// the editor's. toMultipatch negates it again when writing.
 								curTCoords[i] = (float)-curTCoords[i];
 							}
-							int[] indices = ArrayUtilities.countUp(curTCoords.Length / 2);
+							int[] indices = (int[])createCountsAndIndices(curType.ordinal(), curNumVertices).right;
 
 						int offset = 0;
 						for (int i = 0; i < aCounts.Length; i++)
