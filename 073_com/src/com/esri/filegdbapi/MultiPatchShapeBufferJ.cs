@@ -1222,6 +1222,7 @@ namespace com.esri.filegdbapi
 					bb.limit(bb.position() + this.size);
 					this.texBuff = MultiPatchShapeBufferJ.allocateDirect(this.size);
 					this.texBuff.put(bb);
+					this.texBuff.flip();
 					bool flag2 = (int)this.bpp == 4;
 					if (flag2)
 					{
@@ -1308,7 +1309,7 @@ namespace com.esri.filegdbapi
 				{
 				case 1:
 				case 9:
-					stringBuilder.append('(').append((int)((sbyte)this.red)).append(',').append((int)((sbyte)this.green)).append(',').append((int)((sbyte)this.blue)).append(')');
+					stringBuilder.append('(').append((int)((sbyte)this.red) & 255).append(',').append((int)((sbyte)this.green) & 255).append(',').append((int)((sbyte)this.blue) & 255).append(')');
 					break;
 				case 2:
 					stringBuilder.append('(').append(this.width).append('x').append(this.height).append('x').append((int)((sbyte)this.bpp)).append(',').append(global::com.esri.filegdb.IMultiPatchShapeBuffer.TexCompStyle.values()[this.tcType]).append(')');
