@@ -53,8 +53,8 @@ namespace com.esri.mesh
 		/// </summary>
 		internal BoundingBox(java.util.Collection points)
 		{
-			min = new Vector(System.Double.PositiveInfinity, System.Double.PositiveInfinity);
-			max = new Vector(System.Double.NegativeInfinity, System.Double.NegativeInfinity);
+			min = new Vector(System.Double.PositiveInfinity, System.Double.PositiveInfinity, System.Double.PositiveInfinity);
+			max = new Vector(System.Double.NegativeInfinity, System.Double.NegativeInfinity, System.Double.NegativeInfinity);
 			for (java.util.Iterator i = points.iterator(); i.hasNext(); )
 			{
 				Vector p = (Vector) i.next();
