@@ -289,19 +289,19 @@ namespace com.esri.mesh{
 				array5[1] = MeshUtilities.convert(shape, est, "front", array4[1]);
 				return array5;
 			}
-			// Only one side holds faces; its name here is the reverse of the two-piece case.
+			// Only one side holds faces; its name here matches the two-piece case.
 			if (array4[0].numberOfFaces() > 0 && array4[1].numberOfFaces() == 0)
 			{
 				return new com.procedural.ceshape.ToolShape[]
 				{
-					MeshUtilities.convert(shape, est, "front", array4[0])
+					MeshUtilities.convert(shape, est, "back", array4[0])
 				};
 			}
 			if (array4[0].numberOfFaces() == 0 && array4[1].numberOfFaces() > 0)
 			{
 				return new com.procedural.ceshape.ToolShape[]
 				{
-					MeshUtilities.convert(shape, est, "back", array4[1])
+					MeshUtilities.convert(shape, est, "front", array4[1])
 				};
 			}
 			return new com.procedural.ceshape.ToolShape[0];
