@@ -122,8 +122,9 @@ namespace com.esri.mesh{
 		})]
 		internal void flipNormal()
 		{
-			// Only the normal is negated; distance is left unchanged.
+			// The normal and distance are both negated, so the plane keeps its position.
 			n.mult(-1.0);
+			distance = -distance;
 			setAxes();
 		}
 
