@@ -703,7 +703,8 @@ namespace com.esri.prt.clients.ce
 		{
 			// Maps each face to the material whose start face it has reached. With start faces [0,
 			// 3] and 5 faces, the extended list is [0, 3, MaxValue], so faces 0-2 map to 0 and
-			// faces 3-4 map to 1. The index advances at most one material per face.
+			// faces 3-4 map to 1. The index advances past every material that starts at or before
+			// the face, so empty runs (equal start faces) are skipped.
 			int[] result = new int[getFaceCount()];
 			int[] startFaces = Arrays.copyOf(texturesStartFaces, texturesStartFaces.Length + 1);
 			// This sentinel keeps the last material in effect for all remaining faces.
@@ -711,7 +712,7 @@ namespace com.esri.prt.clients.ce
 			int material = 1;
 			for (int i = 0; i < result.Length; i++)
 			{
-				if (i >= startFaces[material])
+				while (i >= startFaces[material])
 				{
 					material = java.lang.Math.min(startFaces.Length, material + 1);
 				}
@@ -730,7 +731,7 @@ namespace com.esri.prt.clients.ce
 		{
 			// Called for its side effect of filling mpMaterials from textures.
 			getMultipatchMaterials();
-			for (int i = 0; i < mpMaterials.Length; i++)
+			for (int i = 0; mpMaterials != null && i < mpMaterials.Length; i++)
 			{
 				if (mpMaterials[i].getId() == mm.getId())
 				{
@@ -741,6 +742,12 @@ namespace com.esri.prt.clients.ce
 			{
 				// textures and mpMaterials grow together so their positions stay parallel. The new
 				// texture entry is the material id as text.
+				if (mpMaterials == null)
+				{
+					textures = new string[1] { Long.toString(mm.getId()) };
+					mpMaterials = new MultipatchMaterial[1] { mm };
+					return 0;
+				}
 				textures = (string[])ArrayUtilities.append(textures, Long.toString(mm.getId()));
 				mpMaterials = (MultipatchMaterial[])ArrayUtilities.append(mpMaterials, mm);
 				return mpMaterials.Length - 1;
