@@ -161,14 +161,13 @@ namespace com.esri.sketch.tools
 		
 		private void  undoStates()
 		{
-			if (this.deleteOffsetFaceOp != null)
-			{
-				this.deleteOffsetFaceOp.undo();
-				return;
-			}
 			if (this.replaceGeometryOp != null && !this.replaceGeometryOp.isEmpty())
 			{
 				this.est.undo(this.replaceGeometryOp);
+			}
+			if (this.deleteOffsetFaceOp != null)
+			{
+				this.deleteOffsetFaceOp.undo();
 			}
 		}
 		
@@ -198,7 +197,7 @@ namespace com.esri.sketch.tools
 			}
 			// The highlighted outline is drawn only for a positive distance; zero or negative
 			// offsets produce no outline.
-			if (dist > 0.0)
+			if (dist > 0.0 && meshWrapper != null)
 			{
 				Vector3Df[] points = this.getPoints(meshWrapper);
 				if (points.Length >= 3)
