@@ -216,12 +216,12 @@ namespace com.esri.sketch.ui3d
 			Vector3Df vector3Df = origin.add(dir.mul(num2));
 			float num3 = vector3Df.distance(start);
 			// The ray hits only when its closest pass is inside the radius. The result drops by
-			// sin(acos(d/r)), at most 1 when the ray passes through the centre.
+			// r * sin(acos(d/r)), at most r when the ray passes through the centre.
 			if (num3 < num)
 			{
 				double num4 = System.Math.Acos((float)(num3 / num));
 				float num5 = (float)System.Math.Sin(num4);
-				return num2 - num5;
+				return num2 - num * num5;
 			}
 			return 3.40282347E+38f;
 		}
