@@ -97,11 +97,11 @@ namespace com.esri.tool
 
 				if (java.lang.String.instancehelper_equals(AS_START_RULE, name))
 				{
-					startRuleName = java.lang.Object.instancehelper_toString(value);
+					startRuleName = (value == null) ? null : java.lang.Object.instancehelper_toString(value);
 				}
 				else if (java.lang.String.instancehelper_equals(AS_RPK_URL, name))
 				{
-					rpkUrl = java.lang.Object.instancehelper_toString(value);
+					rpkUrl = (value == null) ? null : java.lang.Object.instancehelper_toString(value);
 				}
 				else if (java.lang.String.instancehelper_equals(AS_GENERATOR, name))
 				{
@@ -196,7 +196,7 @@ namespace com.esri.tool
 			inp++;
 			if (inp < java.lang.String.instancehelper_length(this.@in))
 			{
-				while (global::java.lang.Character.isWhitespace(java.lang.String.instancehelper_charAt(this.@in, inp)))
+				while (inp < java.lang.String.instancehelper_length(this.@in) && global::java.lang.Character.isWhitespace(java.lang.String.instancehelper_charAt(this.@in, inp)))
 				{
 					inp++;
 				}
