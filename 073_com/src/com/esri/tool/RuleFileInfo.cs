@@ -346,7 +346,7 @@ namespace com.esri.tool {
                    return this;
                }
                foreach (ImportNode node in children) {
-                   if (node.an[0].Equals(path[idx])) {
+                   if (node.an[0].Equals(string.Join(".", path, 0, idx + 1))) {
                        return node.findNode(path, idx + 1);
                    }
                }
