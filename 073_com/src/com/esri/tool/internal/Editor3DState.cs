@@ -840,9 +840,9 @@ gridBasis = org.renleza.math.BasisUtilities.createBasis(x.normalize(), y.normali
 		/// </summary>
 		public virtual void getGridBasis(org.renleza.math.Vector3Df x, org.renleza.math.Vector3Df y, org.renleza.math.Vector3Df z)
 		{
-			x.set((float) (gridBasis.m00*gridBasisLength.c[0]), (float) (gridBasis.m10*gridBasisLength.c[1]), (float) (gridBasis.m20*gridBasisLength.c[2]));
-			y.set((float) (gridBasis.m01*gridBasisLength.c[0]), (float) (gridBasis.m11*gridBasisLength.c[1]), (float) (gridBasis.m21*gridBasisLength.c[2]));
-			z.set((float) (gridBasis.m02*gridBasisLength.c[0]), (float) (gridBasis.m12*gridBasisLength.c[1]), (float) (gridBasis.m22*gridBasisLength.c[2]));
+			x.set((float) (gridBasis.m00*gridBasisLength.c[0]), (float) (gridBasis.m10*gridBasisLength.c[0]), (float) (gridBasis.m20*gridBasisLength.c[0]));
+			y.set((float) (gridBasis.m01*gridBasisLength.c[1]), (float) (gridBasis.m11*gridBasisLength.c[1]), (float) (gridBasis.m21*gridBasisLength.c[1]));
+			z.set((float) (gridBasis.m02*gridBasisLength.c[2]), (float) (gridBasis.m12*gridBasisLength.c[2]), (float) (gridBasis.m22*gridBasisLength.c[2]));
 		}
 
 		public virtual void getGridBasisNormalized(org.renleza.math.Vector3Df x, org.renleza.math.Vector3Df y, org.renleza.math.Vector3Df z)
@@ -860,7 +860,7 @@ gridBasis = org.renleza.math.BasisUtilities.createBasis(x.normalize(), y.normali
 		public virtual void setModelSelection(global::java.util.Collection pickedObjects, org.renleza.ui.hid.ITargetTool.SelectionMode mode)
 		{
 			global::java.util.Set oldSelection = getSelection();
-			object leadSelection = !oldSelection.isEmpty() ? oldSelection.iterator().next() : oldSelection;
+			object leadSelection = !oldSelection.isEmpty() ? oldSelection.iterator().next() : null;
 			org.renleza.collections.IdentityHashSet newSelection = new org.renleza.collections.IdentityHashSet();
 			if ((object) mode == (object) org.renleza.ui.hid.ITargetTool.SelectionMode.REPLACE) {
 				// A single pick becomes the lead. In a multi-pick the old lead survives only if it
@@ -2559,6 +2559,7 @@ gridBasis = org.renleza.math.BasisUtilities.createBasis(x.normalize(), y.normali
 		/// </summary>
 		public virtual float[] convexify(float[] vertices2D)
 		{
+			com.procedural.cemodel.IShape inputShape = null;
 			try
 			{
 				int nPoints = vertices2D.Length/2;
@@ -2568,7 +2569,7 @@ gridBasis = org.renleza.math.BasisUtilities.createBasis(x.normalize(), y.normali
 					vertices[i*3 + 0] = vertices2D[i*2 + 0];
 					vertices[i*3 + 2] = vertices2D[i*2 + 1];
 				}
-				com.procedural.cemodel.IShape inputShape = newShape("Convexify", vertices);
+				inputShape = newShape("Convexify", vertices);
 				com.esri.prt.clients.ce.MeshWrapper mw = new com.esri.prt.clients.ce.MeshWrapper((org.renleza.lib3d2.buffers.IC3DGeometryContainer) inputShape);
 				com.esri.tool.@internal.PRTJob job = new com.esri.tool.@internal.PRTJob(cetb, mw, getEditorRPKURL(), "Convexify");
 				com.esri.tool.PRTResult[] results = PRTGenerator.runPRT(job);
@@ -2587,6 +2588,13 @@ gridBasis = org.renleza.math.BasisUtilities.createBasis(x.normalize(), y.normali
 			}
 			catch (global::System.Exception)
 			{
+			}
+			finally
+			{
+				if (inputShape is com.procedural.ceshape.ToolShape) {
+					ts.destroy(((com.procedural.ceshape.ToolShape) inputShape).getNativeHandle());
+					((com.procedural.ceshape.ToolShape) inputShape).dispose();
+				}
 			}
 			return vertices2D;
 		}
