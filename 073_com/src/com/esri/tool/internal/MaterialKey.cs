@@ -135,9 +135,9 @@ namespace com.esri.tool.@internal
 			{
 				global::com.esri.tool.MultipatchMaterial material = global::com.esri.tool.MultipatchMaterial.getMaterial(currentMaterial);
 				byte[] texture = (material != null) ? ((material.getPRTParams() != null) ? material.getXColorMapAndAlpha() : (global::com.esri.filegdb.MultipatchUtilities.hasColorMap(material) ? material.getColorMapAndAlpha() : null)) : null;
-				// Size estimate for the blob: a 4-byte count after MPMX, an 8-byte tag and count
+				// Size estimate for the blob: an 8-byte MPMX tag and count, an 8-byte tag and count
 				// per section, 20 bytes of texture header, and 12 bytes for RGBA.
-				int size = 4;
+				int size = 8;
 				size += 8 + prtParams.Length;
 				if (rpk != null)
 				{
