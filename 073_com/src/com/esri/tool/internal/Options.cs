@@ -98,7 +98,7 @@ namespace com.esri.tool.@internal
 		[IAtts.LineNumberTable(40)]
 		public virtual bool isAlternative2()
 		{
-			return (modifiers & 1) != 0;
+			return (modifiers & 2) != 0;
 		}
 
 		[IAtts.LineNumberTable(49)]
