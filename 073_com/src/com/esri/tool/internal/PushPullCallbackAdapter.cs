@@ -369,7 +369,7 @@ namespace com.esri.tool.@internal
 
 		public com.esri.prt.clients.ce.MeshWrapper removeFacesZero(com.esri.prt.clients.ce.MeshWrapper mesh, float tol, int[] removedFaces)
 		{
-			return est.removeEdgesZero(mesh, (float)tol, removedFaces);
+			return est.removeFacesZero(mesh, (float)tol, removedFaces);
 		}
 
 		public com.esri.prt.clients.ce.MeshWrapper removeEdgesZero(com.esri.prt.clients.ce.MeshWrapper mesh, float tol, int[] removedFaces)
