@@ -923,7 +923,7 @@ namespace com.esri.tool.@internal
 					debugAdded = true;
 					for (int i = 0; i < iq.Length; ++i)
 					{
-						est.add(iq[i], i <= 3 ? est.RENDER_LINE : est.VIEWPORT_LINE);
+						est.add(iq[i], i <= 3 ? est.VIEWPORT_LINE : est.RENDER_LINE);
 					}
 				}
 			}
@@ -934,7 +934,7 @@ namespace com.esri.tool.@internal
 					debugAdded = false;
 					for (int i = 0; i < iq.Length; ++i)
 					{
-						est.remove(iq[i], i <= 3 ? est.RENDER_LINE : est.VIEWPORT_LINE);
+						est.remove(iq[i], i <= 3 ? est.VIEWPORT_LINE : est.RENDER_LINE);
 					}
 				}
 			}
@@ -963,7 +963,7 @@ namespace com.esri.tool.@internal
 				{
 					if (debugAdded)
 					{
-						est.remove(iq[i], i <= 3 ? est.RENDER_LINE : est.VIEWPORT_LINE);
+						est.remove(iq[i], i <= 3 ? est.VIEWPORT_LINE : est.RENDER_LINE);
 					}
 					est.dispose(iq[i], false);
 				}
