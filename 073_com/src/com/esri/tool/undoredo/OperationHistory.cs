@@ -82,7 +82,7 @@ namespace com.esri.tool.undoredo {
 				ts.log(2, java.lang.String.instancehelper_getBytes(Prefix() + "UNDO " + java.lang.Object.instancehelper_getClass(op).getName()));
 				// Pulls the mark down to the new top so a later reset or merge never reaches below
 				// the undone step.
-				setMark(top);
+				if (markIndex > top) setMark(top);
 				java.util.Iterator it = listeners.iterator();
 				while (it.hasNext()) {
 					IOperationHistoryListener ohl = (IOperationHistoryListener) it.next();
