@@ -213,6 +213,7 @@ namespace com.procedural.ceshape
 					&& !mergedFaces.values().contains(face0) && !mergedFaces.values().contains(face1))
 				{
 					deletedFaces.set(face1.getIndex());
+					mergedFaces.put(face0, face1);
 					IntList faceIndices = new IntList();
 					IntList faceTexIndices = new IntList();
 					int edgeCount = face1.getEdgeCount();
@@ -392,7 +393,7 @@ namespace com.procedural.ceshape
 				}
 				for (int k = 0; k < newMat2Face.Length; k++)
 				{
-					if (newMat2Face[k] > face)
+					if (mat2Face[k] > face)
 					{
 						newMat2Face[k]--;
 					}
