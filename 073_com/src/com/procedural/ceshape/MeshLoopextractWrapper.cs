@@ -458,7 +458,7 @@ namespace com.procedural.ceshape
 				{
 					if (faceFilter == null || !faceFilter.contains(nfi))
 					{
-						if (hhOld != null && hhOld.isInner(nfi))
+						if (hhOld != null && hhOld.isInner(nfi) && ((IntList) newFacesOfCurrentFace.get(nfi)).size() > 0)
 						{
 							// An inner face is expected to map to a single new face; its first new
 							// index is used.
