@@ -722,7 +722,7 @@ namespace com.procedural.ceshape
 								continue;
 							}
 							List facePositions2 = IC3DGeometryContainerUtils.getFacePositions(num58, shape);
-							Vector3Df normal7 = GeometryUtilities.calculateNormal(facePositions);
+							Vector3Df normal7 = GeometryUtilities.calculateNormal(facePositions2);
 							Planef planef6 = new Planef(normal7, (Vector3Df)facePositions2.get(0));
 							// A coplanar face at the snap vertex that lies inside a moved face
 							// becomes its hole.
