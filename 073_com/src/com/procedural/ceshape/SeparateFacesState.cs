@@ -142,7 +142,8 @@ namespace com.procedural.ceshape
 					        int holeFaceIndex=holes.@get(j);
 					        C3DBufferGeometry.Face holeFace=shape.getFace(holes.@get(j));
 					        holeFace.copyVertices(positionStream, vertexOffset*3);
-					        holeFace.copyTexcoords(texcoordStream, vertexOffset*2);
+					        if(texcoordStream!=null)
+						        holeFace.copyTexcoords(texcoordStream, vertexOffset*2);
 					        vertexOffset+=holeFace.getVertexCount();
 					        // In the new shape the outer face is always face 0 and hole j becomes
 					        // face j+1. The filled flag carries over from the original hole.
