@@ -134,6 +134,9 @@ namespace com.procedural.ceshape {
                 }
             }
             if (newShapes.size() > 1) {
+                if (edges.size() == 0) {
+                    objectsToAddSplitedshape.add((IShape) newShapes.get(1));
+                }
                 if (edges.size() > 0){
                     C3DBufferGeometry.Edge edge = (C3DBufferGeometry.Edge)edges.get(0);
                     List verticesToInsert = intermediatePoints;
