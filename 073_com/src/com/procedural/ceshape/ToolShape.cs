@@ -463,10 +463,10 @@ namespace com.procedural.ceshape
 				int num = 1;
 				for (int i = 0; i < array.Length; i++)
 				{
-					if (i >= array2[num])
+					while (i >= array2[num])
 					{
-						// Advances at most one run per face, so empty runs (equal start indices)
-						// are not skipped in one step.
+						// Advances past every run that starts at or before this face, so empty
+						// runs (equal start indices) are skipped.
 						num = Math.Min(array2.Length, num + 1);
 					}
 					array[i] = num - 1;
