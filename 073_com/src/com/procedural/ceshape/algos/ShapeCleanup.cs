@@ -216,9 +216,9 @@ namespace com.procedural.ceshape.algos
                     break;
                 }
                 faceMappingOut = ArrayUtilities.insert(faceMappingOut, -1, idxFace + 1);
-                // Every original face from idxFace on is shifted up by one, which includes idxFace
-                // itself even though the new face is inserted after it.
-                for (int k = idxFace; k < faceMappingIn.Length; ++k)
+                // Every original face after idxFace is shifted up by one, since the new face is
+                // inserted after it.
+                for (int k = idxFace + 1; k < faceMappingIn.Length; ++k)
                 {
                     if (faceMappingIn[k] != -1)
                     {
