@@ -121,10 +121,21 @@ namespace  com.procedural.ceshape
 				referenceTexIndices = shape.getIndices()[1];
 			}
 			
-			// Sorting puts edges in ascending index order so the running skew is valid, but
-			// faceIndexList and reverse are not sorted with it, so their entries stay matched by
-			// position only when callers pass edges already in ascending order.
-			edgeIndexList.sort();
+			// Sorting puts edges in ascending index order so the running skew is valid;
+			// faceIndexList and reverse are reordered with it so their entries stay matched.
+			int[] order = sortedOrder(edgeIndexList);
+			IntList sortedEdges = new IntList();
+			IntList sortedFaces = new IntList();
+			java.util.List sortedReverse = new java.util.ArrayList();
+			for (int oi = 0; oi < order.Length; ++oi)
+			{
+				sortedEdges.add(edgeIndexList.get(order[oi]));
+				sortedFaces.add(faceIndexList.get(order[oi]));
+				sortedReverse.add(reverse.get(order[oi]));
+			}
+			edgeIndexList = sortedEdges;
+			faceIndexList = sortedFaces;
+			reverse = sortedReverse;
 			
 			bool fill = texVertices != null && referenceTexIndices != null;
 			float[] extraVertices = null;
@@ -273,6 +284,20 @@ namespace  com.procedural.ceshape
 			}
 			
 			return vertices.Length - 3;
+		}
+		
+		private static int[] sortedOrder(IntList keys)
+		{
+			int[] order = new int[keys.size()];
+			for (int a = 0; a < order.Length; ++a) order[a] = a;
+			for (int a = 1; a < order.Length; ++a)
+			{
+				int o = order[a];
+				int b = a - 1;
+				for (; b >= 0 && keys.get(order[b]) > keys.get(o); --b) order[b + 1] = order[b];
+				order[b + 1] = o;
+			}
+			return order;
 		}
 		
 		public virtual void  setMerge(bool merge)
