@@ -128,7 +128,7 @@ namespace com.procedural.ceshape.mouse
 			// In absolute mode the segment count is compared with nothing, because the loop takes
 			// the first value in range regardless. An angleValueDeg of zero makes the division
 			// throw.
-			var nSegments = abs != 0?(360 / angleValueDeg):circle.getNumSegments();
+			var nSegments = abs != 0?(360 / angleValueDeg):(circle != null ? circle.getNumSegments() : System.Math.Max(3, (int) (System.Math.Floor(360.0 / currentCircleResolution))));
 			
 			var maxAngleDeg = 360.0f;
 			// A relative change that moves outside 5..120 never enters the loop, so the resolution
