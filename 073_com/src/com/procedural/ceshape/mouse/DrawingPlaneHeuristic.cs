@@ -447,7 +447,7 @@ namespace com.procedural.ceshape.mouse
 				Vector3Df terrainCursor = this.calcTerrainCursorFromRendercoords(snappedPosition);
 				// A snap point within half a unit of the terrain under it counts as lying on the
 				// terrain, so drawing follows the terrain instead of a plane through the snap.
-				if (terrainCursor.distance(snappedPosition) < 0.5f)
+				if (terrainCursor != null && terrainCursor.distance(snappedPosition) < 0.5f)
 				{
 					this.taldaFenTerrain = true;
 					return false;
@@ -750,7 +750,7 @@ namespace com.procedural.ceshape.mouse
 					candidates.add(((Vector3Df)candidates.get(0)).cross(right, null).normalize());
 					// In this branch the zero vector stays in the list. Its score of 0 never beats
 					// the others.
-					candidates.add(((Vector3Df)candidates.get(0)).cross((Vector3Df)candidates.get(1), null).normalize());
+					candidates.add(((Vector3Df)candidates.get(0)).cross((Vector3Df)candidates.get(2), null).normalize());
 				}
 				preferred = (Vector3Df)candidates.get(0);
 			}
