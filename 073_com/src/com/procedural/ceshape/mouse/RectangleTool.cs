@@ -152,7 +152,12 @@ namespace com.procedural.ceshape.mouse {
                 // set so finish() accepts it.
                 if (this.clickNumber == 0) {
                     this.extrudeTool.setHandleEnabled(false);
+                    ++this.clickNumber;
                     this.start(options, 0, 0, true);
+                    this.quad = this.est.createQuad(java.util.EnumSet.of(
+                                                        Style.COL_SELECTION,
+                                                        Style.SOLID,
+                                                        Style.ALPHA40));
                     this.setRectangle(8.0f, 8.0f, true);
                     this.est.add(this.quad, this.est.RENDER_LINE);
                     this.moved = true;
