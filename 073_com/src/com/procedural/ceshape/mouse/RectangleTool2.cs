@@ -93,7 +93,7 @@ namespace com.procedural.ceshape.mouse
                 // A typed coordinate has no snap results, so stale ones must not reach
                 // drawingPlane or placeLastPoint.
                 snapResults[idCurrentPoint] = null;
-                updateLinesAndQuadObjects();
+                updateLinesAndQuad(options);
                 extrudeTool.setHandleEnabled(false);
                 placeNextPoint(options);
                 moved = true;
