@@ -205,6 +205,7 @@ namespace com.procedural.ceshape.mouse
             if (this.extrudeTool.isHandleSelected())
             {
                 ((MultiHandleTool)this.extrudeTool).execute(options, relative, angle, args);
+                return true;
             }
             bool positionChanged = false;
             this.setLengthConstraint(Float.NaN, options);
@@ -1957,7 +1958,7 @@ namespace com.procedural.ceshape.mouse
             ArrayList innerPoints = new ArrayList();
             // The loop stops at size-2. The first point already exists, and the last segment is
             // the closing one that ClosePolygon adds itself.
-            for (int i = 1; i < size - 2; i++)
+            for (int i = 1; i < size - 1; i++)
             {
                 innerPoints.add(this.polylineToAdd.get(i));
             }
