@@ -581,7 +581,7 @@ namespace com.procedural.ceshape.mouse
 			{
 				// A cancelled timer does nothing; cancel only sets a flag, because the sleeping
 				// thread cannot be stopped.
-				if (!this.canceled && (!this.tool.hasStarted() || !this.tool.isHandleSelected()))
+				if (!this.canceled && !this.tool.hasStarted() && this.tool.isHandleSelected())
 				{
 					ShapeExtrudeTool.handleEnabled = false;
 					ShapeExtrudeTool.preventEnabledChanges = true;
