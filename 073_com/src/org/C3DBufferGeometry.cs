@@ -141,9 +141,9 @@ namespace buffers
                         vAttr0[3 * vertex1Index + 2] - vAttr0[3 * vertex0Index + 2]);
                     dir.normalize();
                     // For an edge shared by more than one face, the direction is flipped whenever
-                    // any component is negative. This makes the basis the same no matter which
-                    // face's winding produced the edge.
-                    if (C3DBufferGeometry.findFacesFromEdge(owner, this).size() > 1 && (dir.x() < 0f || dir.y() < 0f || dir.z() < 0f))
+                    // its first non-zero component is negative. This makes the basis the same no
+                    // matter which face's winding produced the edge.
+                    if (C3DBufferGeometry.findFacesFromEdge(owner, this).size() > 1 && (dir.x() < 0f || (dir.x() == 0f && (dir.y() < 0f || (dir.y() == 0f && dir.z() < 0f)))))
                     {
                         dir.scale(-1f);
                     }
@@ -285,15 +285,16 @@ namespace buffers
             [MethodImpl(MethodImplOptions.NoInlining)]
             override public C3DBoundingBox getBoundingBox()
             {
-                // The bounding box cache belongs to the owning geometry, not to this edge.
-                // Whichever component fills it first decides its contents until updateVertices
-                // clears it.
+                // The bounding box cache belongs to the owning geometry, not to this edge. When it
+                // is null, a new box holding only this edge's points is returned without storing
+                // it in the owner.
                 if (owner.bb == null)
                 {
                     float[] vAttr0 = owner.container.getVertexAttr()[0];
-                    owner.bb = new C3DBoundingBox();
-                    owner.bb.add(vAttr0[(3 * vertex0Index)], vAttr0[(3 * vertex0Index) + 1], vAttr0[(3 * vertex0Index) + 2]);
-                    owner.bb.add(vAttr0[(3 * vertex1Index)], vAttr0[(3 * vertex1Index) + 1], vAttr0[(3 * vertex1Index) + 2]);
+                    C3DBoundingBox edgeBox = new C3DBoundingBox();
+                    edgeBox.add(vAttr0[(3 * vertex0Index)], vAttr0[(3 * vertex0Index) + 1], vAttr0[(3 * vertex0Index) + 2]);
+                    edgeBox.add(vAttr0[(3 * vertex1Index)], vAttr0[(3 * vertex1Index) + 1], vAttr0[(3 * vertex1Index) + 2]);
+                    return edgeBox;
                 }
                 return owner.bb;
             }
@@ -1044,12 +1045,14 @@ namespace buffers
                     float[] vAttr0 = owner.container.getVertexAttr()[0];
                     int[] indices = owner.container.getIndices()[0];
                     int[] faces = owner.container.getFaces()[0];
-                    owner.bb = new C3DBoundingBox();
+                    // Only this face's corners, not stored in the owner's shared box.
+                    C3DBoundingBox faceBox = new C3DBoundingBox();
                     for (int i = 0; i < faces[faceIndex]; i++)
                     {
                         int idx = 3 * indices[edgeIndex + i];
-                        owner.bb.add(vAttr0[idx], vAttr0[idx + 1], vAttr0[idx + 2]);
+                        faceBox.add(vAttr0[idx], vAttr0[idx + 1], vAttr0[idx + 2]);
                     }
+                    return faceBox;
                 }
                 return owner.bb;
             }
