@@ -398,11 +398,11 @@ namespace math {
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		internal static global::org.renleza.math.IntersectionUtilities.SegmentSphereResult segmentSphere3D(global::org.renleza.math.Vector3Df s1p0, global::org.renleza.math.Vector3Df s1p1, global::org.renleza.math.Vector3Df sphereCenter, global::System.Single radius)
 		{
-			// The segment is parametrised from its midpoint with a unit direction, t in [-len/2,
-			// len/2]. The quadratic is then t² + 2bt + c = 0.
+			// The segment is parametrised from its midpoint with a unit direction, t in [-len,
+			// len], where len is half the segment length. The quadratic is then t² + 2bt + c = 0.
 			global::org.renleza.math.Vector3Df midP = s1p0.add(s1p1).mul(0.5f);
 			global::org.renleza.math.Vector3Df dir = s1p1.sub(s1p0).normalize();
-			global::System.Single len = s1p1.distance(s1p0);
+			global::System.Single len = ((global::System.Single)(s1p1.distance(s1p0) * 0.5f));
 			global::org.renleza.math.IntersectionUtilities.SegmentSphereResult result = new global::org.renleza.math.IntersectionUtilities.SegmentSphereResult();
 			global::org.renleza.math.Vector3Df dif = midP.sub(sphereCenter);
 			global::System.Single c = ((global::System.Single)(((global::System.Single)(dif.dot(dif) - ((global::System.Single)((global::System.Single)(radius) * (global::System.Single)(radius)))))));
@@ -414,9 +414,7 @@ namespace math {
 				result.type = global::org.renleza.math.IntersectionUtilities.SegmentSphereResult.Type.NOT_INTERSECTING;
 				return result;
 			}
-			// ys and ye have the sign of the quadratic's value at the segment ends, up to a factor
-			// of 4. For example, len = 2 gives ends at t = ±1, and 4(1 ∓ 2b + c) = len² + 4c ∓
-			// 4b*len. Since the code uses len² + c, this scaling is only exact for some lengths.
+			// ys and ye are the quadratic's values at the segment ends, t = -len and t = len.
 			global::System.Single root_c_L2Sq = ((global::System.Single)((global::System.Single)(len * len) + c));
 			global::System.Single product_b_L = ((global::System.Single)((global::System.Single)(2 * b) * len));
 			global::System.Single ys = ((global::System.Single)(root_c_L2Sq - product_b_L));
@@ -598,9 +596,8 @@ namespace math {
 					if (result.type != global::org.renleza.math.IntersectionUtilities.SegmentSegment3DResult.Type.COLINEAR)
 					{
 						result.type = global::org.renleza.math.IntersectionUtilities.SegmentSegment3DResult.Type.T_JUNCTION;
-						// The vertex is chosen with the tighter EPS6 at the 0 end. So sc = 0.0005
-						// counts as a junction above but sets no tJunctionVec here.
-						if (sc <= global::org.renleza.math.IntersectionUtilities.EPS6 && isInfiniteNegi == 0)
+						// The vertex is chosen with the same tolerances as the count above.
+						if (sc <= global::org.renleza.math.IntersectionUtilities.EPS3 && isInfiniteNegi == 0)
 						{
 							result.tJunctionVec = s1p0;
 						}
@@ -608,7 +605,7 @@ namespace math {
 						{
 							result.tJunctionVec = s1p1;
 						}
-						else if (tc <= global::org.renleza.math.IntersectionUtilities.EPS6 && isInfiniteNegi == 0)
+						else if (tc <= global::org.renleza.math.IntersectionUtilities.EPS3 && isInfiniteNegi == 0)
 						{
 							result.tJunctionVec = s2p0;
 						}
