@@ -40,9 +40,9 @@ namespace org.renleza.collections
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool get(int i)
 		{
-			// The upper test lets i equal ku through; BitSet then answers false for that unused
+			// The upper test also rejects i equal to ku; BitSet would answer false for that unused
 			// slot instead of throwing.
-			if ((i > this.ku) || (i < 0))
+			if ((i >= this.ku) || (i < 0))
 			{
 				throw new global::java.util.NoSuchElementException(global::java.lang.Integer.toString(i));
 			}
