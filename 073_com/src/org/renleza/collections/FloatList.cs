@@ -86,9 +86,8 @@ namespace org.renleza.collections
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public float get(int i)
 		{
-			// As in BooleanList, i equal to ku passes and returns whatever stale value sits in the
-			// spare slot, or throws if the array is full.
-			if ((i > this.ku) || (i < 0))
+			// Only indices below ku are live; i equal to ku or beyond throws, as does a negative i.
+			if ((i >= this.ku) || (i < 0))
 			{
 				throw new global::java.util.NoSuchElementException(global::java.lang.Integer.toString(i));
 			}
