@@ -236,11 +236,11 @@ namespace org.renleza.graph.utilities
 		else
 		{
 			// The turn takes the edge just before the incoming one in angular order, wrapping
-			// around; with only the incoming edge and one other, a repeat of the incoming edge
+			// around; with only the incoming edge left, a repeat of the incoming edge
 			// means a dead end.
 			int edgeAIndex = e.indexOf(edgeA);
 			IGMEdge edgeB = (IGMEdge) e.get(MathUtilities.moduloSymmetric(edgeAIndex - 1, e.size()));
-			if (e.size() == 2 && edgeB == edgeA)
+			if (e.size() == 1 && edgeB == edgeA)
 			{
 				return null;
 			}
