@@ -53,7 +53,7 @@ namespace org.renleza.graph.utilities
 					Vector3Df p2 = positions.getPosition(n2);
 					if (p1.distance(p2) < tolerance)
 					{
-						nodesToDelete.put(n2, n1);
+						nodesToDelete.put(n2, nodesToDelete.containsKey(n1) ? nodesToDelete.get(n1) : n1);
 					}
 				}
 			}
@@ -138,6 +138,7 @@ namespace org.renleza.graph.utilities
 					else
 					{
 						intersection = GraphUtilities.lineIntersectionHeightInterpolation(p1, p2, p3, p4);
+						res = GraphUtilities.tmpRes;
 					}
 					if (intersection != null)
 					{
@@ -367,7 +368,7 @@ namespace org.renleza.graph.utilities
 				if (res.isBelowTreshhold())
 				{
 					Vector3Df theoreticalIntersection;
-					theoreticalIntersection = res.getMidPoint(GraphUtilities.tmpVec);
+					theoreticalIntersection = res.getMidPoint(null);
 					Vector3Df secondLineP;
 					secondLineP = new Vector3Df(l2pt1.c[0], 0.0f, l2pt1.c[2]);
 					Vector3Df secondLineP2;
@@ -489,9 +490,13 @@ namespace org.renleza.graph.utilities
 				{
 					result = -1;
 				}
-				else
+				else if (this.lineStartPosition.distance(this.intersectionPosition) > this.lineStartPosition.distance(o.intersectionPosition))
 				{
 					result = 1;
+				}
+				else
+				{
+					result = 0;
 				}
 				return result;
 			}
