@@ -552,7 +552,7 @@ namespace org.renleza.lib3d2
 			private void getAllNodes(int32 index, int32 level)
 			{
 				C3DObjectOctreeNode node = this.octree.getNode(index);
-				if (!node.isSubtreeEmpty())
+				if (!node.isNodeEmpty())
 				{
 					this.output.@set(index);
 				}
