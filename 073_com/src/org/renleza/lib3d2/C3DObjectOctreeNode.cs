@@ -49,9 +49,18 @@ namespace org.renleza.lib3d2
 			// e.g. 511 becomes 1023.
 			if (count >= objects.Length)
 			{
+				IC3DIntersectableObject[] old = objects;
 				idxMask <<= 1;
 				idxMask |= 1;
-				objects = (IC3DIntersectableObject[])Arrays.copyOf(objects, idxMask + 1);
+				objects = new IC3DIntersectableObject[idxMask + 1];
+				count = 0;
+				for (int k = 0; k < old.Length; k++)
+				{
+					if (old[k] != null)
+					{
+						add(old[k]);
+					}
+				}
 			}
 			// Probing starts at the identity hash, so an object already present is found and not
 			// added twice.
@@ -96,6 +105,13 @@ namespace org.renleza.lib3d2
 				}
 				objects[i] = (IC3DIntersectableObject)null;
 				count--;
+				for (int k = (i + 1) & idxMask; objects[k] != null; k = (k + 1) & idxMask)
+				{
+					IC3DIntersectableObject moved = objects[k];
+					objects[k] = (IC3DIntersectableObject)null;
+					count--;
+					add(moved);
+				}
 				if (count != 0)
 				{
 					break;
