@@ -225,7 +225,7 @@ namespace org.renleza.lib3d2
 				Vector3Df o2 = component.getRoot().getTransform().t().sub(component.getRoot().getTransform().getOrigin());
 				// Signed offset along the axis, reported as a distance; FREE reports 0.
 				float offlen = (object)axis != UI3DMoveAxis.FREE ? axis.direction.dot(o2) : 0.0f;
-				echo(est, component.getRoot().getTransform().t(), offlen * o2.length(), component.getRoot().getTransform(), IToolCallback.ToolState.DRAG);
+				echo(est, component.getRoot().getTransform().t(), offlen, component.getRoot().getTransform(), IToolCallback.ToolState.DRAG);
 			}
 
 			public override void end(int x, int y, IToolOptions options)
@@ -289,7 +289,13 @@ namespace org.renleza.lib3d2
 
 			public virtual void dispose()
 			{
-				// Only the visibility node is disposed here, passing true.
+				// The visibility node is disposed here, passing true; a detached render node is
+				// disposed on its own.
+				if (renderNode != 0 && !isVisible())
+				{
+					est.dispose(renderNode, true);
+				}
+				renderNode = 0;
 				est.dispose(visibilityNode, true);
 				visibilityNode = 0;
 			}
