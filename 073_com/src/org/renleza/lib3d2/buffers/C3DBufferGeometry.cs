@@ -1001,24 +1001,43 @@ namespace org.renleza.lib3d2.buffers
 		public bool isOutside(float[] mat)
 		{
 			float[][] corners = C3DBufferGeometry.trivertices;
-			Utilities3D.applyMatrix(mat, getBoundingBox().getMin(C3DBufferGeometry.tmp1).c, 0, corners[0]);
-			Utilities3D.applyMatrix(mat, getBoundingBox().getMax(C3DBufferGeometry.tmp2).c, 0, corners[1]);
-			for (int i = 0; i < 3; i++)
+			float[] min = getBoundingBox().getMin(C3DBufferGeometry.tmp1).c;
+			float[] max = getBoundingBox().getMax(C3DBufferGeometry.tmp2).c;
+			float[] corner = new float[3];
+			// All eight corners are transformed, so rotating matrices are handled too; corners[1]
+			// gathers the smallest and corners[2] the largest transformed value on each axis.
+			for (int k = 0; k < 8; k++)
 			{
-				// The box is reported outside only if it lies beyond +1 on every axis by its
-				// transformed minimum and below -1 on every axis by its transformed maximum. A box
-				// separated on just one axis is not rejected here. Only min and max are
-				// transformed, so this holds only for matrices that keep axis order.
-				if (corners[0][i] < 1f)
+				corner[0] = (k & 1) == 0 ? min[0] : max[0];
+				corner[1] = (k & 2) == 0 ? min[1] : max[1];
+				corner[2] = (k & 4) == 0 ? min[2] : max[2];
+				Utilities3D.applyMatrix(mat, corner, 0, corners[0]);
+				for (int i = 0; i < 3; i++)
 				{
-					return false;
-				}
-				if (corners[1][i] > -1f)
-				{
-					return false;
+					if (k == 0 || corners[0][i] < corners[1][i])
+					{
+						corners[1][i] = corners[0][i];
+					}
+					if (k == 0 || corners[0][i] > corners[2][i])
+					{
+						corners[2][i] = corners[0][i];
+					}
 				}
 			}
-			return true;
+			for (int i = 0; i < 3; i++)
+			{
+				// The box is reported outside if on any axis every transformed corner lies beyond
+				// +1 or every one lies below -1.
+				if (corners[1][i] > 1f)
+				{
+					return true;
+				}
+				if (corners[2][i] < -1f)
+				{
+					return true;
+				}
+			}
+			return false;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -1897,14 +1916,14 @@ namespace org.renleza.lib3d2.buffers
 			})]
 			public override C3DBoundingBox getBoundingBox()
 			{
-				// This fills the owner's shared bb with only this vertex's point whenever it is
-				// null. The result can then be returned by the geometry's getBoundingBox for the
-				// whole mesh until something clears it.
+				// When the owner's shared bb is null, this returns a new box holding only this
+				// vertex's point without storing it in the owner.
 				if (owner.bb == null)
 				{
 					float[] vertexAttr = owner.container.getVertexAttr()[0];
-					owner.bb = new C3DBoundingBox();
-					owner.bb.add(vertexAttr[3 * vertexIndex], vertexAttr[3 * vertexIndex + 1], vertexAttr[3 * vertexIndex + 2]);
+					C3DBoundingBox pointBox = new C3DBoundingBox();
+					pointBox.add(vertexAttr[3 * vertexIndex], vertexAttr[3 * vertexIndex + 1], vertexAttr[3 * vertexIndex + 2]);
+					return pointBox;
 				}
 				return owner.bb;
 			}
