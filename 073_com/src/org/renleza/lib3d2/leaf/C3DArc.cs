@@ -252,7 +252,7 @@ namespace org.renleza.lib3d2.leaf {
                     if (num4 >= num2) {
                         // Unused slots are padded with copies of a computed point, so the
                         // full-length buffer draws no stray vertices.
-                        float[] value = this.points[this.numSegs - 1].c;
+                        float[] value = this.points[num2 - 1].c;
                         int num5 = num2;
 
                         while (true) {
