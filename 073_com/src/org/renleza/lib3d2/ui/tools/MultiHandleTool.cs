@@ -172,8 +172,7 @@ namespace org.renleza.lib3d2.ui.tools
 
 		/// <summary>
 		/// Returns true when a handle ends up selected. When the pointer moves from one handle to
-		/// another, the old one is deselected, but the new one is only marked selected on the next
-		/// move.
+		/// another, the old one is deselected and the new one is marked selected.
 		/// </summary>
 		public override bool move(int cx, int cy, org.renleza.ui.hid.IToolOptions options)
 		{
@@ -197,6 +196,7 @@ namespace org.renleza.lib3d2.ui.tools
 					{
 						currentHandle.setSelected(false, options);
 						currentHandle = nearest;
+						currentHandle.setSelected(true, options);
 					}
 					else
 					{
