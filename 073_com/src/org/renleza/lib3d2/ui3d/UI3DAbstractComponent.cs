@@ -196,6 +196,12 @@ namespace org.renleza.lib3d2.ui3d
 		private void dispose(bool removeHandles)
 		{
 			var removeHandles2 = removeHandles;
+			if (this.uiRoot == null)
+			{
+				if (removeHandles2)
+					this.removeHandles();
+				return;
+			}
 			// Passing null makes the root refresh with no state.
 			this.uiRoot.refresh((MutableObjectsState)null);
 			if (removeHandles2)
