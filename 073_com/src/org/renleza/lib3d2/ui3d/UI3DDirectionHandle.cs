@@ -249,7 +249,16 @@ namespace org.renleza.lib3d2.ui3d
 
 		public virtual void dispose()
 		{
+			if (!enabled)
+			{
+				directionHandle = est.dispose(directionHandle, true);
+			}
+			if (!bidirectional)
+			{
+				diskHandle1 = est.dispose(diskHandle1, true);
+			}
 			enable = est.dispose(enable, true);
+			enabled = false;
 		}
 	}
 
