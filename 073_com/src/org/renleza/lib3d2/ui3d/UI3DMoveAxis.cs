@@ -18,7 +18,7 @@ namespace org.renleza.lib3d2.ui3d
 		public static readonly UI3DMoveAxis Y = new UI3DMoveAxis("Y", 1, Vector3Df.Y, Vector3Df.Y, Vector3Df.Z, IToolCallback.Style.COL_Y_AXIS, true, false, false);
 		public static readonly UI3DMoveAxis Z = new UI3DMoveAxis("Z", 2, Vector3Df.Z, Vector3Df.Z, Vector3Df._Y, IToolCallback.Style.COL_Z_AXIS, true, false, false);
 		public static readonly UI3DMoveAxis _X = new UI3DMoveAxis("_X", 3, Vector3Df._X, Vector3Df._X, Vector3Df.Y, IToolCallback.Style.COL_X_AXIS, true, false, false, 180);
-		public static readonly UI3DMoveAxis _Y = new UI3DMoveAxis("_Y", 4, Vector3Df._Y, Vector3Df._Y, Vector3Df.Z, IToolCallback.Style.COL_Y_AXIS, true, false, false);
+		public static readonly UI3DMoveAxis _Y = new UI3DMoveAxis("_Y", 4, Vector3Df._Y, Vector3Df._Y, Vector3Df._Z, IToolCallback.Style.COL_Y_AXIS, true, false, false);
 		public static readonly UI3DMoveAxis _Z = new UI3DMoveAxis("_Z", 5, Vector3Df._Z, Vector3Df._Z, Vector3Df.Y, IToolCallback.Style.COL_Z_AXIS, true, false, false);
 		/// <summary>
 		/// FREE has zero position but direction Y and planar set, so its fade is computed against
