@@ -153,6 +153,9 @@ namespace org.renleza.lib3d2.ui3d
 			bbLineY = est.createLine(EnumSet.of(RenderLine.COL_Y_AXIS));
 			bbLineZ = est.createLine(EnumSet.of(RenderLine.COL_Z_AXIS));
 			bbColor = est.createNode();
+			est.addChild(bbColor, bbLineX);
+			est.addChild(bbColor, bbLineY);
+			est.addChild(bbColor, bbLineZ);
 			est.add(render, est.RENDER);
 			est.add(viewport, est.VIEWPORT_LINE);
 		}
