@@ -561,7 +561,7 @@ public class Matrix4x4f : System.Object
 		return false;
 	}
 	/// <summary>
-	/// Mixes the raw bits of only columns 0 and 2. Matrices differing only in columns 1 or 3 hash
+	/// Mixes the bits of only columns 0 and 2, with -0 taken as 0. Matrices differing only in columns 1 or 3 hash
 	/// alike, which is still consistent with Equals. Overflow wraps silently in the default
 	/// unchecked context.
 	/// </summary>
@@ -569,14 +569,14 @@ public class Matrix4x4f : System.Object
 	public override int GetHashCode()
 	{
 		int hash = 1;
-		hash = 15 * hash + global::System.BitConverter.ToInt32(BitConverter.GetBytes(m00), 0);
-		hash = 15 * hash + global::System.BitConverter.ToInt32(BitConverter.GetBytes(m02), 0);
-		hash = 15 * hash + global::System.BitConverter.ToInt32(BitConverter.GetBytes(m10), 0);
-		hash = 15 * hash + global::System.BitConverter.ToInt32(BitConverter.GetBytes(m12), 0);
-		hash = 15 * hash + global::System.BitConverter.ToInt32(BitConverter.GetBytes(m20), 0);
-		hash = 15 * hash + global::System.BitConverter.ToInt32(BitConverter.GetBytes(m22), 0);
-		hash = 15 * hash + global::System.BitConverter.ToInt32(BitConverter.GetBytes(m30), 0);
-		hash = 15 * hash + global::System.BitConverter.ToInt32(BitConverter.GetBytes(m32), 0);
+		hash = 15 * hash + global::System.BitConverter.ToInt32(BitConverter.GetBytes(m00 == 0 ? 0f : m00), 0);
+		hash = 15 * hash + global::System.BitConverter.ToInt32(BitConverter.GetBytes(m02 == 0 ? 0f : m02), 0);
+		hash = 15 * hash + global::System.BitConverter.ToInt32(BitConverter.GetBytes(m10 == 0 ? 0f : m10), 0);
+		hash = 15 * hash + global::System.BitConverter.ToInt32(BitConverter.GetBytes(m12 == 0 ? 0f : m12), 0);
+		hash = 15 * hash + global::System.BitConverter.ToInt32(BitConverter.GetBytes(m20 == 0 ? 0f : m20), 0);
+		hash = 15 * hash + global::System.BitConverter.ToInt32(BitConverter.GetBytes(m22 == 0 ? 0f : m22), 0);
+		hash = 15 * hash + global::System.BitConverter.ToInt32(BitConverter.GetBytes(m30 == 0 ? 0f : m30), 0);
+		hash = 15 * hash + global::System.BitConverter.ToInt32(BitConverter.GetBytes(m32 == 0 ? 0f : m32), 0);
 		return hash;
 	}
 }
