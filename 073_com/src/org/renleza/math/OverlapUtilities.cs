@@ -640,15 +640,15 @@ namespace org.renleza.math
             }
             else
             {
-                // Collinear with a vertical or horizontal line: 1 when neither point falls inside
-                // the segment's range, else 0. Other collinear layouts keep 0.
+                // Collinear with a vertical or horizontal line: 1 when both points lie beyond the
+                // same end of the segment's range, else 0. Other collinear layouts keep 0.
                 if (num2 == 0f && num4 == 0f && num6 == 0f)
                 {
-                    num = ((!OverlapUtilities.isBetween(y0, y1, py0) && !OverlapUtilities.isBetween(y0, y1, py1)) ? 1f : 0f);
+                    num = ((!OverlapUtilities.isBetween(y0, y1, py0) && !OverlapUtilities.isBetween(y0, y1, py1) && !OverlapUtilities.isBetween(py0, py1, y0)) ? 1f : 0f);
                 }
                 else if (num3 == 0f && num5 == 0f && num7 == 0f)
                 {
-                    num = ((!OverlapUtilities.isBetween(x0, x1, px0) && !OverlapUtilities.isBetween(x0, x1, px1)) ? 1f : 0f);
+                    num = ((!OverlapUtilities.isBetween(x0, x1, px0) && !OverlapUtilities.isBetween(x0, x1, px1) && !OverlapUtilities.isBetween(px0, px1, x0)) ? 1f : 0f);
                 }
             }
             return num;
