@@ -104,14 +104,18 @@ namespace org.renleza.util
 		[global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 137, 130, 104, 104, 63, 13, 135 })]
 		public static string toString(string gOpen, string gSep, string gClose, object array, int flags, int offset, int length)
 		{
+			return arrayToString(gOpen, gSep, gClose, array, flags, offset, length, "", (global::java.util.Set)new org.renleza.collections.IdentityHashSet());
+		}
+
+		private static string arrayToString(string gOpen, string gSep, string gClose, object array, int flags, int offset, int length, string prefix, global::java.util.Set visited)
+		{
 			StringBuilder b = new StringBuilder(gOpen);
 			{
 				for (int i = 0; i < length; i++)
 				{
-					// Elements go through the public overload, so each element gets a new cycle
-					// set rather than sharing the caller's.
+					// Elements share the caller's cycle set.
 					b.append(i != 0 ? gSep : "").append(toString(gOpen, gSep, gClose, global::java.lang.reflect.Array.get(array, 
-						offset + i), flags));
+						offset + i), flags, prefix, visited));
 				}
 			}
 			return b.append(gClose).toString();
@@ -131,6 +135,8 @@ namespace org.renleza.util
 			{
 				return "<cycle>";
 			}
+			try
+			{
 			if (o is global::System.Exception e)
 				return toString(e, new StringBuilder()).toString();
 			// The referent is fetched once. A cleared reference prints "Ref:<null>".
@@ -140,7 +146,7 @@ namespace org.renleza.util
 				return (flags & org.renleza.util.TextUtilities.QUOTE_STRINGS) == 0 ? s : new StringBuilder().append("\"").append(o).append("\"").toString();
 			// Arrays are checked before Iterable and Map because arrays implement neither.
 			if (global::java.lang.Object.instancehelper_getClass(o).isArray())
-				return toString(gOpen, gSep, gClose, o, flags, 0, global::java.lang.reflect.Array.getLength(o));
+				return arrayToString(gOpen, gSep, gClose, o, flags, 0, global::java.lang.reflect.Array.getLength(o), prefix, visited);
 			if (o is global::java.lang.Iterable iterable)
 			{
 				StringBuilder b = new StringBuilder(gOpen);
@@ -174,6 +180,11 @@ namespace org.renleza.util
 					return !org.renleza.util.ClassUtilities.isIntegral(global::java.lang.Object.instancehelper_getClass(o)) ? global::java.lang.Double.toString(n.doubleValue()) : global::java.lang.Long.toString(n.longValue());
 			}
 			return global::java.lang.Object.instancehelper_toString(o);
+			}
+			finally
+			{
+				visited.remove(o);
+			}
 		}
 		
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -189,8 +200,8 @@ namespace org.renleza.util
 			else
 			{
 				string msg = global::java.lang.Object.instancehelper_getClass(t).getName();
-				// This keeps the text after the first '.' only; 46 is the character code of '.'.
-				msg = global::java.lang.String.instancehelper_substring(msg, global::java.lang.String.instancehelper_indexOf(msg, 46) + 1);
+				// This keeps the text after the last '.' only; 46 is the character code of '.'.
+				msg = global::java.lang.String.instancehelper_substring(msg, global::java.lang.String.instancehelper_lastIndexOf(msg, 46) + 1);
 				for (int i = 1; i < global::java.lang.String.instancehelper_length(msg); i++)
 				{
 					result.append(global::java.lang.String.instancehelper_charAt(msg, i - 1));
