@@ -54,12 +54,12 @@ System.IO.Path.Combine(AppContext.BaseDirectory, "Extensions\\Sharing\\ArcGIS.De
         private static Assembly? Default_Resolving(AssemblyLoadContext context, AssemblyName name)
         {
 
-            // The loader is looked up under runtimes\win-x64\native by its requested name as
-            // given, with no extension added.
+            // The loader is looked up under runtimes\win-x64\native by its requested name with
+            // the .dll extension added.
             if (name.Name.Contains("WebView2Loader"))
             {
                 // This part fixing a WebView2 issue when the runtime directory is different from program directory
-                return Assembly.LoadFile(System.IO.Path.Combine(AppContext.BaseDirectory, "runtimes\\win-x64\\native", name.Name));
+                return Assembly.LoadFile(System.IO.Path.Combine(AppContext.BaseDirectory, "runtimes\\win-x64\\native", name.Name + ".dll"));
             }
 
             // Any other unresolved assembly is looked for as <name>.dll directly in the install
