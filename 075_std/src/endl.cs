@@ -953,7 +953,7 @@ namespace AvDLL.Renderer
 
         private Color clearColor;
 
-        private bool frameUpdateInProgress;
+        private volatile bool frameUpdateInProgress;
 
         public SoftwareRenderer()
         {
@@ -989,10 +989,11 @@ namespace AvDLL.Renderer
 
         public virtual bool RenderFrame(Player player)
         {
-            // While an update is running, no further update is queued, so a slow UI thread drops
-            // frames instead of building a backlog.
+            // While an update is queued or running, no further update is queued, so a slow UI
+            // thread drops frames instead of building a backlog.
             if (!this.frameUpdateInProgress)
             {
+                this.frameUpdateInProgress = true;
                 object[] args = new object[1];
                 args[0] = player;
                 Application.Current.Dispatcher.BeginInvoke((Action<Player>) this.UpdateFrame, args);
