@@ -247,8 +247,9 @@ namespace OBVOZO.ElraVo
                 {
                     // A path ending in .sde is not a folder the log can sit next to, so the log
                     // goes to the temp folder; otherwise it goes to the parent of OutFolder, not
-                    // inside it. For example, C:\work\out puts the log in C:\work.
-                    var history_path = System.IO.Path.GetExtension(this.OutFolder).Equals(".sde", StringComparison.OrdinalIgnoreCase) == true ? System.IO.Path.GetTempPath() : System.IO.Path.GetDirectoryName(this.OutFolder);
+                    // inside it, or to OutFolder itself when it is a drive root. For example,
+                    // C:\work\out puts the log in C:\work.
+                    var history_path = System.IO.Path.GetExtension(this.OutFolder).Equals(".sde", StringComparison.OrdinalIgnoreCase) == true ? System.IO.Path.GetTempPath() : (System.IO.Path.GetDirectoryName(this.OutFolder) ?? this.OutFolder);
                     // One file per day, e.g. moj_check_20240115.log, so repeated runs on the same
                     // day add to the same file.
                     var log = System.IO.Path.Combine(history_path, "moj_check_" + DateTime.Now.ToString("yyyyMMdd") + ".log");
