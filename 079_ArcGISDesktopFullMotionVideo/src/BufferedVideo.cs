@@ -24,7 +24,7 @@ namespace ArcGIS.Desktop.FullMotionVideo
             try
             {
                 Uri bufferedVideo = loaded.GetBufferFileURI();
-                if (bufferedVideo != null && File.Exists(bufferedVideo.AbsolutePath))
+                if (bufferedVideo != null && File.Exists(bufferedVideo.LocalPath))
                 {
                     buffered = new BufferedVideo(loaded.StandaloneVideo)
                     {
@@ -66,7 +66,7 @@ namespace ArcGIS.Desktop.FullMotionVideo
 
             // The path is captured before base disposal, since SourceURI may no longer be usable
             // afterwards.
-            FileInfo file = new FileInfo(SourceURI.AbsolutePath);
+            FileInfo file = new FileInfo(SourceURI.LocalPath);
 
             base.Dispose(disposing);
 
