@@ -53,7 +53,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Controls
         "TickHeight", typeof(double), typeof(LabeledTickBar), new FrameworkPropertyMetadata(Double.NaN, FrameworkPropertyMetadataOptions.AffectsRender, OnTickSizeChanged));
 
       LabelHeightProperty = DependencyProperty.Register(
-       "LabelHeight", typeof(double), typeof(LabeledTickBar), new FrameworkPropertyMetadata(11d, FrameworkPropertyMetadataOptions.AffectsRender));
+       "LabelHeight", typeof(double), typeof(LabeledTickBar), new FrameworkPropertyMetadata(11d, FrameworkPropertyMetadataOptions.AffectsRender, OnLabelHeightChanged));
 
       LabelTypefaceProperty = DependencyProperty.Register(
        "LabelTypeface", typeof(Typeface), typeof(LabeledTickBar), new FrameworkPropertyMetadata(new Typeface("SegoeUI"), FrameworkPropertyMetadataOptions.AffectsRender));
@@ -115,8 +115,8 @@ namespace ArcGIS.Desktop.FullMotionVideo.Controls
     }
 
     /// <summary>
-    /// Nothing registers this as a change callback, so a LabelHeight change updates Height only
-    /// when tick height or label visibility changes next.
+    /// Registered as the LabelHeight change callback, so a LabelHeight change updates Height
+    /// straight away.
     /// </summary>
     private static void OnLabelHeightChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
@@ -167,12 +167,14 @@ namespace ArcGIS.Desktop.FullMotionVideo.Controls
     protected override void OnRender(DrawingContext dc)
     {
       // Explicit Ticks win; otherwise ticks step from Minimum rounded down to 0.001, e.g.
-      // increment 0.33339 steps by 0.333.
+      // increment 0.33339 steps by 0.333; an increment that rounds to zero is used unrounded.
       List<double> GetTicks(double increment)
       {
         if (Ticks?.Count() > 0) return Ticks.ToList();
         var ticks = new List<double>();
-        for (var tick = Minimum; tick <= Maximum; tick += Math.Floor(increment * 1000) / 1000)
+        var step = Math.Floor(increment * 1000) / 1000;
+        if (step == 0) step = increment;
+        for (var tick = Minimum; tick <= Maximum; tick += step)
           ticks.Add(tick);
         return ticks;
       }
