@@ -184,6 +184,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Controls
             _decreaseRB = EnforceInstance<RepeatButton>("PART_DecreaseRB");
             _increaseRB = EnforceInstance<RepeatButton>("PART_IncreaseRB");
             InitializeEvents();
+            CalculateRanges();
             CalculateSizes();
         }
 
