@@ -308,7 +308,8 @@ namespace ArcGIS.Desktop.FullMotionVideo.Dialogs
             {
                 // Adds a Recent entry only if none with this path exists yet, so repeated exports
                 // do not duplicate it.
-                if (_recentPresentations.FindIndex(p => p.Type == FMVToolResources.ExportToPowerPoint_TypeRecent && p.Path == SelectedPresentation.Path) == -1)
+                if (SelectedPresentation.Path != FMVToolResources.ExportToPowerPoint_NotSaved &&
+                    _recentPresentations.FindIndex(p => p.Type == FMVToolResources.ExportToPowerPoint_TypeRecent && p.Path == SelectedPresentation.Path) == -1)
                 {
                     _recentPresentations.Add(new PresentationInfo { Type = FMVToolResources.ExportToPowerPoint_TypeRecent, Name = SelectedPresentation.Name, Path = SelectedPresentation.Path });
                 }
