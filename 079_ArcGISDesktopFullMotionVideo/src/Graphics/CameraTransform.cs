@@ -145,10 +145,11 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
       var horizonMapPoint = new WKSPoint {X = _width / 2, Y = -_height};
       FullMotionVideoModule.Current.FMVService.FindHorizon(_id, ref horizonMapPoint, ref startVideoPoint);
 
-      // Only X and Y are replaced; framePoint[2] keeps whatever value the first transform wrote
-      // there before this second transform runs.
+      // X and Y are replaced and framePoint[2] is reset to 1, as for the first transform,
+      // before this second transform runs.
       framePoint[0] = horizonMapPoint.X;
       framePoint[1] = horizonMapPoint.Y;
+      framePoint[2] = 1;
       FullMotionVideoModule.Current.FMVService.Transform3D(_id, esriTransformDirection.esriTransformForward, ref framePoint);
       if (!double.IsNaN(framePoint[0]) && !double.IsNaN(framePoint[1]) && !double.IsNaN(framePoint[2]))
       {
