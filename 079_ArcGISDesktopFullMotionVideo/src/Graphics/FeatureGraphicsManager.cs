@@ -114,8 +114,8 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
 					{
 						// The bitmap wraps the locked back buffer without copying it. It must be
 						// drawn before Unlock runs in the finally block.
-						var bm = new Bitmap(writableBitmap.PixelWidth, writableBitmap.PixelHeight, writableBitmap.BackBufferStride, PixelFormat.Format32bppArgb, hBuffer);
-						gdiSurface.DrawImage(bm, new Rectangle(0, 0, bm.Width, bm.Height));
+						using (var bm = new Bitmap(writableBitmap.PixelWidth, writableBitmap.PixelHeight, writableBitmap.BackBufferStride, PixelFormat.Format32bppArgb, hBuffer))
+							gdiSurface.DrawImage(bm, new Rectangle(0, 0, bm.Width, bm.Height));
 					}
 				}
 				finally
