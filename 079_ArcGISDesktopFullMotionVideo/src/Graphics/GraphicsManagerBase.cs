@@ -56,7 +56,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
         // When the map's spatial reference has no vertical coordinate system, a copy with vertical
         // WKID 3855 is built so geometries sent to the map carry a vertical system. With no map,
         // WGS84 from the video is used.
-        var spatialReference = VideoPaneVM?.Video.AssociatedMap.SpatialReference;
+        var spatialReference = VideoPaneVM?.Video.AssociatedMap?.SpatialReference;
         if (spatialReference != null)
         {
           if (spatialReference.HasVcs)
@@ -177,6 +177,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
         // The event is reset before cancelling so the running update's finally block sees it
         // unsignalled, sets it, and releases the wait below instead of raising UpdateComplete.
         _updateCancelled.Reset();
+        if (_cts == null) _updateCancelled.Set();
         _cts?.Cancel();
         await BackgroundTask.Run(() => _updateCancelled.WaitOne(), BackgroundProgressor.None);
       }
@@ -412,6 +413,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
                                                                                                                  {
                                                                                                                    int countGraphics = 0;
                                                                                                                    IEnumerable<long> graphicIDs;
+                                                                                                                   var addedGraphics = new List<Graphic>();
                                                                                                                    using (var builder = new GeometryBagBuilder(MapSR))
                                                                                                                    {
                                                                                                                      var labels = new List<string>();
@@ -425,6 +427,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
                                                                                                                        // aligned with the geometries in the bag.
                                                                                                                        if (graphic.GetGeometry(builder))
                                                                                                                        {
+                                                                                                                         addedGraphics.Add(graphic);
                                                                                                                          gTypes.Add(graphic.GraphicType);
                                                                                                                          if (useColors) colors.Add(graphic.Color);
                                                                                                                          if (useLabels) labels.Add(graphic.Label);
@@ -450,10 +453,10 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
                                                                                                                      return false;
                                                                                                                    }
 
-                                                                                                                   // IDs are assigned to the input graphics in order.
-                                                                                                                   // If some graphics were skipped above, later
-                                                                                                                   // graphics receive shifted IDs.
-                                                                                                                   using (var enumG = graphics.GetEnumerator())
+                                                                                                                   // IDs are assigned in order to the graphics whose
+                                                                                                                   // geometry was added above; skipped graphics
+                                                                                                                   // receive no ID.
+                                                                                                                   using (IEnumerator<Graphic> enumG = addedGraphics.GetEnumerator())
                                                                                                                    using (var enumID = graphicIDs.GetEnumerator())
                                                                                                                    {
                                                                                                                      while (enumG.MoveNext() && enumID.MoveNext())
@@ -485,9 +488,9 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
     /// <param name="useLabels">Toggle whether or not to pass along the FMV graphics' label</param>
     protected Task UpdateGraphicsOnMapOverlay(IEnumerable<Graphic> graphics = null, bool useColors = false, bool useLabels = false) => QueuedWorker.Run(() =>
                                                                                                                        {
-                                                                                                                         // A null argument means all managed graphics. Every
-                                                                                                                         // graphic's ID, type and colour is sent, whether or
-                                                                                                                         // not its geometry was added to the bag.
+                                                                                                                         // A null argument means all managed graphics. A
+                                                                                                                         // graphic's ID, type and colour are sent only when
+                                                                                                                         // its geometry was added to the bag.
                                                                                                                          if (graphics == null) graphics = this.Graphics;
                                                                                                                          if (graphics == null || graphics.Count() == 0) return;
                                                                                                                          try
@@ -500,9 +503,9 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
                                                                                                                              var gTypes = new List<GraphicType>();
                                                                                                                              foreach (var graphic in graphics)
                                                                                                                              {
+                                                                                                                               if (!graphic.GetGeometry(builder)) continue;
                                                                                                                                graphicIDs.Add(graphic.GraphicID);
                                                                                                                                gTypes.Add(graphic.GraphicType);
-                                                                                                                               graphic.GetGeometry(builder);
                                                                                                                                if (useColors) colors.Add(graphic.Color);
                                                                                                                                if (useLabels) labels.Add(graphic.Label);
                                                                                                                              }
@@ -568,25 +571,20 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
                 var currentFields = graphic.Metadata.Select(m => m.EsriFieldName).ToList();
                 var currentValues = graphic.Metadata.Select(m => m.Value is byte[] ? MetadataAttribute.ConvertByteArray((byte[])m.Value) : m.Value).ToList();
                 #region "Field Count Defense"
-                // When a graphic's field list differs, the shorter side is padded with nulls so
-                // every row has the same width. For example, with 3 known fields and a graphic
-                // having 2, that graphic's values get 1 null added. With 2 known and a graphic
-                // having 4, every earlier row gets 2 nulls. The field names are then merged by
-                // union, which keeps the first order seen.
+                // When a graphic's field list differs, fields not seen before are appended, in the
+                // first order seen, and earlier rows get nulls for them. The graphic's values are
+                // then placed in the known field order, with nulls for fields it lacks, so every
+                // row has the same width and matches the field names.
                 if (!fieldNames.SequenceEqual(currentFields))
                 {
                   //In case the metadata across all graphics isn't symmetrical, then adjust the size of
                   //any lists if they need it.
-                  var fieldDifference = fieldNames.Count() - currentFields.Count();
-                  if (fieldDifference > 0)
-                  {
-                    currentValues.AddRange(new object[fieldDifference]);
-                  }
-                  else
-                  {
-                    featureMetadata.ForEach(mdList => mdList.AddRange(new string[Math.Abs(fieldDifference)]));
-                  }
-                  fieldNames = fieldNames.Union(currentFields).ToList();
+                  var newFields = currentFields.Except(fieldNames).ToList();
+                  featureMetadata.ForEach(mdList => mdList.AddRange(new object[newFields.Count]));
+                  fieldNames.AddRange(newFields);
+                  var valuesByField = currentValues;
+                  currentValues = fieldNames.Select(f => currentFields.IndexOf(f))
+                                            .Select(i => i >= 0 ? valuesByField[i] : null).ToList();
                 }
                 #endregion "Field Count Defense"
                 featureMetadata.Add(currentValues);
@@ -709,8 +707,8 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
           builder = new GeometryBagBuilder(WGS84);
           foreach (var graphic in graphics)
           {
+            if (!graphic.GetGeometry(builder, useVideoGeometry)) continue;
             gTypes.Add(graphic.GraphicType);
-            graphic.GetGeometry(builder, useVideoGeometry);
             if (useColors) colors.Add(graphic.Color);
             if (useLabels) labels.Add(graphic.Label);
           }
