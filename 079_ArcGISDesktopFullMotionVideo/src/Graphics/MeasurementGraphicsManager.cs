@@ -514,7 +514,10 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
 						// The Bitmap wraps the back buffer without copying it, so it must be drawn
 						// before Unlock.
 						image = new Bitmap(writeableBitmap.PixelWidth, writeableBitmap.PixelHeight, writeableBitmap.BackBufferStride, System.Drawing.Imaging.PixelFormat.Format32bppArgb, backBuffer);
-						gdiSurface.DrawImage(image, new System.Drawing.Rectangle(0, 0, image.Width, image.Height));
+						using (image)
+						{
+							gdiSurface.DrawImage(image, new System.Drawing.Rectangle(0, 0, image.Width, image.Height));
+						}
 					}
 					finally
 					{
@@ -739,7 +742,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
 				bool? isGeographic = MapSR?.IsGeographic;
 				if (isGeographic == true || isGeographic is null || MapSR?.Unit is not Unit unit)
 				{
-					SelectedLinearUnit = (IsMetricUnit(DisplayUnitEnvironment.GetEnvironment.DefaultMapAreaUnit.PECode) ? item : item2);
+					SelectedLinearUnit = (IsMetricUnit(DisplayUnitEnvironment.GetEnvironment.DefaultMapLinearUnit.PECode) ? item : item2);
 				}
 				else
 				{
@@ -753,9 +756,11 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
 			switch (MeasureType)
 			{
 			case MeasureType.Area:
+				_measuredLinearUnit = null;
 				MeasureUnits = new ObservableCollection<MeasureUnit>(AreaUnits.Select((AreaDisplayUnit au) => new MeasureUnit(au, au == SelectedAreaUnit)));
 				break;
 			case MeasureType.Distance:
+				_measuredLinearUnit = null;
 				MeasureUnits = new ObservableCollection<MeasureUnit>(LinearUnits.Select((LinearDisplayUnit lu) => new MeasureUnit(lu, lu == SelectedLinearUnit)));
 				break;
 			case MeasureType.Height:
