@@ -97,7 +97,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
             }
 
             // first, take all graphics and add them to the map overlay (single transaction)
-            return UpdateGraphicsOnMapOverlay(Graphics.ToList(), false, true);
+            return UpdateGraphicsOnMapOverlay(Graphics.ToList(), false, _useLabels);
         }
 
         protected override Task RemoveAsyncImpl()
