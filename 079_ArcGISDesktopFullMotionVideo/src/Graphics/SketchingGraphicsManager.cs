@@ -116,7 +116,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
           if (mapView != null)
             SketchGeometryType = EditingModuleInternal.GetSketchType(mapView);
         }
-        if (SketchGeometryType != null)
+        if (SketchGeometryType != null && Graphic != null)
           VideoPaneVM.Video.AssociatedMapView.OnSketchComplete(0, SketchGeometryType.Value, Graphic.GetGeometryXML(MapSR), null);
       });
       // With reset true the sketch is always cleared and a fresh empty graphic is added, ready for
@@ -151,6 +151,8 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
     {
       // The clicked map coordinate is added first, so a completing click also becomes part of the
       // sent geometry.
+      if (Graphic == null)
+        return;
       await BackgroundTask.Run(() => Graphic.UpdateMapGeometry(mapCoord));
       switch (LayerGeometryType)
       {
