@@ -78,9 +78,9 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
 					// so every list stays aligned.
 					if (pt.ConfidentLevel < FMVWorkspace.VMTIMinimumConfidence)
 						continue;
-					// A target that throws part-way leaves the per-target lists at different
-					// lengths; the Zip below stops at the shortest list, so later rows can pair
-					// values from different targets.
+					var count = pts.Count;
+					// A target that throws part-way has its entries removed again in the catch,
+					// so the per-target lists stay aligned for the Zip below.
 					try
 					{
 						pts.Add(pt.ID);
@@ -107,6 +107,9 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
 					}
 					catch
 					{
+						foreach (var list in new System.Collections.IList[] { pts, confs, locs, wkpts, bbs, colors, texts })
+							while (list.Count > count)
+								list.RemoveAt(list.Count - 1);
 					}
 				}
 				// When a camera transform exists, map locations are recomputed from the processed
@@ -135,7 +138,11 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
 						.Zip(colors, (cfbl, color) => (cfbl.pt, cfbl.conf, cfbl.text, cfbl.bb, cfbl.loc, color)))
 				{
 					if (CancellationTokenSource.IsCancellationRequested)
+					{
+						if (IsMapViewInitialized())
+							RemoveGraphicsFromMapOverlay(graphics);
 						return;
+					}
 					Graphics.Add(new Graphic(GraphicType.VMTI, loc, bb)
 					{
 						Label = text,
@@ -288,8 +295,8 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
 						VideoPaneVM.Video.CameraTransform.UpdateGraphicsOnVideoOverlay(ProjectID, MapID, VideoID, videoTransform, types.ToArray(), pGeometries, backbuffer, colorsXml, labels.ToArray(), true);
 					}
 
-					var img = new Bitmap(overlay.PixelWidth, overlay.PixelHeight, overlay.BackBufferStride, PixelFormat.Format32bppArgb, backbuffer);
-					gdiSurface.DrawImage(img, new Rectangle(0, 0, img.Width, img.Height));
+					using (var img = new Bitmap(overlay.PixelWidth, overlay.PixelHeight, overlay.BackBufferStride, PixelFormat.Format32bppArgb, backbuffer))
+						gdiSurface.DrawImage(img, new Rectangle(0, 0, img.Width, img.Height));
 				}
 
 				finally
