@@ -110,32 +110,38 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
 					// keeps every target.
 					if (cl >= FMVWorkspace.VMTIMinimumConfidence)
 					{
-						// The lists are filled one after another, so a throw part way through
-						// leaves them with different lengths; the Min count below guards indexing.
+						// Every value is computed before any list is filled, so a throw skips the
+						// target and keeps the lists aligned; the Min count below guards indexing.
 						try
 						{
+							// PixelToCoord uses the video width, so a zero width throws here and
+							// the target is skipped.
+							var centerPixel = PixelToCoord(t.CenterPixel);
+							var boxPixels = ComputePixelCoordsFromTargetPixelCoords(PixelToCoord(t.TopLeftPixel), PixelToCoord(t.BottomRightPixel));
+							// Per-target colors apply only when the override is off; otherwise
+							// every target uses GraphicColor.
+							var color = t.ObjectColor.HasValue && !FMVWorkspace.UseVMTIOverrideColor ? CIMColor.CreateRGBColor(t.ObjectColor.Value.R, t.ObjectColor.Value.G, t.ObjectColor.Value.B) : GraphicColor;
+							// The Coordinate label reads Location.Value, so a target without a
+							// location throws and is skipped by the catch.
+							string label;
+							if (FMVWorkspace.VMTILabel == FMVWorkspace.VMTILabelEnum.VMTIID) //VMTI ID
+								label = t.ID.ToString();
+							else if (FMVWorkspace.VMTILabel == FMVWorkspace.VMTILabelEnum.Confidence) //Confidence
+								label = t.ConfidentLevel.ToString();
+							else if (FMVWorkspace.VMTILabel == FMVWorkspace.VMTILabelEnum.Coordinate) //Coordinate
+								label = $"{t.Location.Value.Y},{t.Location.Value.X}";
+							else //None
+								label = string.Empty;
+
 							trackID.Add(t.ID);
 							trackConfidence.Add(cl);
 							// A missing location falls back to InvalidMC, which keeps centerCoords
 							// aligned with the other lists.
 							centerCoords.Add(t.Location ?? InvalidMC);
-							// PixelToCoord uses the video width, so a zero width throws here and
-							// the target is skipped.
-							centerPixels.Add(PixelToCoord(t.CenterPixel));
-							trackPixels.Add(ComputePixelCoordsFromTargetPixelCoords(PixelToCoord(t.TopLeftPixel), PixelToCoord(t.BottomRightPixel)));
-							// Per-target colors apply only when the override is off; otherwise
-							// every target uses GraphicColor.
-							trackColors.Add(t.ObjectColor.HasValue && !FMVWorkspace.UseVMTIOverrideColor ? CIMColor.CreateRGBColor(t.ObjectColor.Value.R, t.ObjectColor.Value.G, t.ObjectColor.Value.B) : GraphicColor);
-							// The Coordinate label reads Location.Value, so a target without a
-							// location throws and is skipped by the catch.
-							if (FMVWorkspace.VMTILabel == FMVWorkspace.VMTILabelEnum.VMTIID) //VMTI ID
-								trackLabel.Add(t.ID.ToString());
-							else if (FMVWorkspace.VMTILabel == FMVWorkspace.VMTILabelEnum.Confidence) //Confidence
-								trackLabel.Add(t.ConfidentLevel.ToString());
-							else if (FMVWorkspace.VMTILabel == FMVWorkspace.VMTILabelEnum.Coordinate) //Coordinate
-								trackLabel.Add($"{t.Location.Value.Y},{t.Location.Value.X}");
-							else //None
-								trackLabel.Add(string.Empty);
+							centerPixels.Add(centerPixel);
+							trackPixels.Add(boxPixels);
+							trackColors.Add(color);
+							trackLabel.Add(label);
 						}
 						catch { } //Ignore any tracks/targets that will cause an exception like a NAN centerPixel
 					}
@@ -161,15 +167,19 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
 
 				// Create graphics
 				var trackMetadataAttributes = VideoPaneVM.Video.MISBMetadata.MetadataAttributes.Values.OrderBy(md => md.LDSName);
-				// Counting uses the shortest list because a failed target can add to some lists
-				// and not others.
+				// Counting uses the shortest list as a guard, though a failed target adds to no
+				// list.
 				var count = new[] { trackID.Count, trackConfidence.Count, trackLabel.Count, trackPixels.Count, centerCoords.Count, trackColors.Count }.Min();
 				for (var i = 0; i < count; ++i)
 				{
-					// Cancelling here can leave Graphics partly rebuilt and oldGraphics still on
-					// the map.
+					// Cancelling here leaves Graphics partly rebuilt, so oldGraphics are taken off
+					// the map first.
 					if (CancellationTokenSource.IsCancellationRequested)
+					{
+						if (IsMapViewInitialized())
+							RemoveGraphicsFromMapOverlay(oldGraphics);
 						return;
+					}
 
 					Graphics.Add(new Graphic(GraphicType.VMTI, centerCoords[i], trackPixels[i])
 					{
