@@ -98,7 +98,8 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
     {
       // Metadata is sorted by LDS name, so the stored attributes keep a fixed order for each
       // marker.
-      Graphic graphic = await BackgroundTask.Run(() => new Graphic(GraphicType.Video, mapCoord) { Metadata = VideoPaneVM.Video.MISBMetadata.MetadataAttributes.Values.OrderBy(md => md.LDSName) });
+      var clickMetadata = VideoPaneVM.Video.MISBMetadata.MetadataAttributes.Values.ToList();
+      Graphic graphic = await BackgroundTask.Run(() => new Graphic(GraphicType.Video, mapCoord) { Metadata = clickMetadata.OrderBy(md => md.LDSName).ToList() });
       // With no map view yet the graphic is kept for the video only; with one, it is kept only if
       // the map overlay accepted it.
       if (!IsMapViewInitialized() || await AddGraphicToMapOverlay(graphic))
@@ -152,9 +153,11 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
 
         // The bitmap wraps the locked back buffer directly, so it is drawn before Unlock in the
         // finally block.
-        var bitmap = new System.Drawing.Bitmap(overlay.PixelWidth, overlay.PixelHeight, overlay.BackBufferStride,
-                  System.Drawing.Imaging.PixelFormat.Format32bppArgb, buffer);
-        gdiSurface.DrawImage(bitmap, new System.Drawing.Rectangle(0, 0, bitmap.Width, bitmap.Height));
+        using (var bitmap = new System.Drawing.Bitmap(overlay.PixelWidth, overlay.PixelHeight, overlay.BackBufferStride,
+                  System.Drawing.Imaging.PixelFormat.Format32bppArgb, buffer))
+        {
+          gdiSurface.DrawImage(bitmap, new System.Drawing.Rectangle(0, 0, bitmap.Width, bitmap.Height));
+        }
       }
       finally
       {
