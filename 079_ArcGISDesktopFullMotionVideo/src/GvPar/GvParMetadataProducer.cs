@@ -116,7 +116,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.GvPar
 
             catch (Exception)
             {
-
+                _metadata = new MetadataInfo();
             }
             finally
             {
