@@ -487,7 +487,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Klv
         {
           if (i.Tag == UID_TARGET_VCHIP_SERIES)
           {
-            xml = "</KlvVChipSeries>";
+            xml += "<KlvVChipSeries></KlvVChipSeries>";
           }
           else
           {
