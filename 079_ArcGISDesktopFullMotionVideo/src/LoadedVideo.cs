@@ -590,6 +590,7 @@ namespace ArcGIS.Desktop.FullMotionVideo
       }
 
       Rate = rate;
+      Player.Play();
       _vmtiRefreshTimer.Start(IsKLVParsingEnabled, false);
 
       OnPlaybackEvent(new Events.PlaybackEventArgs(rate));
