@@ -32,7 +32,7 @@ namespace ArcGIS.Desktop.FullMotionVideo
             VideoMetadataCollectionViewSource = new CollectionViewSource { Source = _videoMetadataCollection };
             // Lets the bound collection be changed from threads other than the UI thread. Metadata
             // events can arrive off the UI thread.
-            BindingOperations.EnableCollectionSynchronization(_videoMetadataCollection, _viewLock);
+            BindingOperations.EnableCollectionSynchronization(_videoMetadataCollection, _dataLock);
             // Follows the active video pane so the list tracks whichever video the user is working
             // with.
             ActiveVideoPaneChangedEvent.Subscribe(OnActiveVideoPaneChanged, false);
