@@ -761,10 +761,10 @@ namespace ArcGIS.Desktop.FullMotionVideo.PropertyPages.Options
             {
                 if (Selected is KeyValuePair<string, QLButtonDefinition> selected)
                 {
-                    // With a selection that is not in the list, IndexOf gives -1, and -1 is at
-                    // most Count-2 whenever Count is 1 or more. For example, with Count 3, index 1
-                    // enables Down and index 2 does not.
-                    return SelectedQLBs.IndexOf(selected) <= (SelectedQLBs.Count - 2);
+                    // A selection that is no longer in the list gives -1, which disables Down.
+                    // For example, with Count 3, index 1 enables Down and index 2 does not.
+                    int idx = SelectedQLBs.IndexOf(selected);
+                    return idx >= 0 && idx <= (SelectedQLBs.Count - 2);
                 }
 
                 return false;
@@ -969,9 +969,10 @@ namespace ArcGIS.Desktop.FullMotionVideo.PropertyPages.Options
                 SelectedQLBs.Remove(selected);
                 try
                 {
-                    // When the list is now empty, ElementAt throws and is swallowed, and Selected
-                    // keeps the removed pair.
-                    Selected = SelectedQLBs.ElementAt(Math.Max(startIndex - 1, 0));
+                    // When the list is now empty, the selection is cleared.
+                    Selected = SelectedQLBs.Count > 0
+                        ? SelectedQLBs.ElementAt(Math.Max(startIndex - 1, 0))
+                        : (KeyValuePair<string, QLButtonDefinition>?)null;
                 }
                 catch { }
 
@@ -1035,9 +1036,8 @@ namespace ArcGIS.Desktop.FullMotionVideo.PropertyPages.Options
             }
 
             int idx = SelectedQLBs.IndexOf(selected);
-            // A selection not in the list gives -1, which passes this test. Move(-1, 0) then
-            // throws.
-            if (idx < (SelectedQLBs.Count - 1))
+            // A selection at the last index, or one not in the list (-1), is not moved.
+            if (idx >= 0 && idx < (SelectedQLBs.Count - 1))
             {
                 SelectedQLBs.Move(idx, idx + 1);
                 _modified[Constants.Key_QLTConfiguration] = UpdateQLTConfiguration;
