@@ -189,7 +189,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Ribbon
 			public void OnKeyDown(char key, IntPtr lParam) { }
 
 			/// <summary>
-			/// async void handler, so exceptions are swallowed here to keep them off the UI thread.
+			/// async void handler, so exceptions are caught and traced here to keep them off the UI thread.
 			/// </summary>
 			public async void OnMouseDown(ViewerMouseButtonEventArgs e)
 			{
@@ -197,7 +197,10 @@ namespace ArcGIS.Desktop.FullMotionVideo.Ribbon
 				{
 					await CreateVideoGraphic();
 				}
-				catch (Exception) { }
+				catch (Exception ex)
+				{
+					System.Diagnostics.Trace.TraceError(ex.ToString());
+				}
 			}
 
 			#endregion IViewerFeedback Members
