@@ -36,7 +36,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Ribbon
       // Shows as checked only when the active pane is an initialized video pane.
       if (videlet != null && videlet.Initialized)
       {
-        IsChecked = true;
+        IsChecked = isActive;
       }
 
       return base.OnActivateAsync(isActive);
