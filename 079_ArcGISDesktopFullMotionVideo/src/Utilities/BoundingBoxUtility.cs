@@ -206,8 +206,8 @@ namespace ArcGIS.Desktop.FullMotionVideo.Utilities
         }
 
         /// <summary>
-        /// Returns Rect.Empty only in ChipFrame mode when the box has no area. Other modes return
-        /// the box even if it has zero size.
+        /// Returns Rect.Empty in ChipFrame mode when the box has no area, and in any mode when no
+        /// box was drawn. Other modes return the box even if it has zero size.
         /// </summary>
         internal Rect OnMouseButtonUp(MouseButtonEventArgs args)
         {
@@ -217,7 +217,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Utilities
 
                 // In ChipFrame mode a box needs both sides above 0. A plain click leaves Width and
                 // Height at -1 and returns Rect.Empty.
-                if (!IsChipFrameEnabled || (Width > 0 && Height > 0))
+                if (Width >= 0 && Height >= 0 && (!IsChipFrameEnabled || (Width > 0 && Height > 0)))
                 {
                     return new Rect(Left, Top, Width, Height);
                 }
