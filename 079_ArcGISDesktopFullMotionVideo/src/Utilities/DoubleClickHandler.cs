@@ -103,7 +103,10 @@ namespace ArcGIS.Desktop.FullMotionVideo.Utilities
 		{
 			// Claims the executing state before marshalling to the UI thread, so a late click is
 			// ignored meanwhile.
-			_count = 2;
+			if (Interlocked.CompareExchange(ref _count, 2, 1) != 1)
+			{
+				return;
+			}
 
 			await GeneralUtil.RunOnUIThread<Task>(() => Handle(_singleClick)).Unwrap();
 		}
