@@ -231,7 +231,10 @@ namespace ArcGIS.Desktop.FullMotionVideo.Utilities
                         await AddToMosaicDataset(new String[]{path }, FMVWorkspace.ImageryFormat, FMVWorkspace.DefaultExportedImageryMD);
                     }
                 }
-                catch (Exception) { }
+                catch (Exception e)
+                {
+                    e.NotifyOnException();
+                }
             }
         }
         /// <summary>
@@ -382,6 +385,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Utilities
             {
                 Export(visual, stream, ExportImageFormat_JPEG);
 
+                stream.Position = 0;
                 bitmap = new Bitmap(stream);
 
                 if (useBurnableGraphics)
@@ -411,7 +415,10 @@ namespace ArcGIS.Desktop.FullMotionVideo.Utilities
                                         // not a solid color. Alpha is dropped, so the arrow is
                                         // always opaque.
                                         var color = (vm.NorthArrowBrush as SolidColorBrush)?.Color ?? vm.VideoColor.ConvertCIMColorToMediaColor();
-                                        graphics.FillPath(new SolidBrush(System.Drawing.Color.FromArgb(color.R, color.G, color.B)), path);
+                                        using (SolidBrush brush = new SolidBrush(System.Drawing.Color.FromArgb(color.R, color.G, color.B)))
+                                        {
+                                            graphics.FillPath(brush, path);
+                                        }
                                     }
                                 }
                             }
