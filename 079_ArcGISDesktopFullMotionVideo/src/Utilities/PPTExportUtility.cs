@@ -143,20 +143,23 @@ namespace ArcGIS.Desktop.FullMotionVideo.Utilities
 				}
 
 				int width = (int)(DefaultSlideWidth * VideoPaneView.DpiRatio());
-				// Height is the width scaled by the placeholder's width/height ratio.
-				int height = (int)(DefaultSlideWidth * VideoPaneView.DpiRatio() * (image.Width / image.Height));
+				// Height is the width scaled by the placeholder's height/width ratio.
+				int height = (int)(DefaultSlideWidth * VideoPaneView.DpiRatio() * (image.Height / image.Width));
 
 				BitmapSource thumb = _video.AssociatedMapView.CaptureThumbnail(width, height);
 
 				if (thumb != null)
 				{
-					string path = Path.ChangeExtension(Path.GetTempFileName(), ExtensionJPEG);
+					string tempFile = Path.GetTempFileName();
+					string path = Path.ChangeExtension(tempFile, ExtensionJPEG);
 					using (FileStream stream = File.OpenWrite(path))
 					{
 						ImageExportUtility.Export(thumb, stream, 1);
 					}
 
 					ReplaceImage(path, image, slide);
+					File.Delete(path);
+					File.Delete(tempFile);
 				}
 			}
 			catch (Exception ex)
@@ -197,7 +200,8 @@ namespace ArcGIS.Desktop.FullMotionVideo.Utilities
 					image.Width = image.Height * actRatio;
 				}
 
-				string path = Path.ChangeExtension(Path.GetTempFileName(), ExtensionJPEG);
+				string tempFile = Path.GetTempFileName();
+				string path = Path.ChangeExtension(tempFile, ExtensionJPEG);
 				using (var stream = new MemoryStream())
 				using (var bitmap = await ImageExportUtility.GetDrawingBitmap(_video, stream, video, thermal, graphics))
 				{
@@ -205,6 +209,8 @@ namespace ArcGIS.Desktop.FullMotionVideo.Utilities
 				}
 
 				ReplaceImage(path, image, slide);
+				File.Delete(path);
+				File.Delete(tempFile);
 			}
 			catch (Exception ex)
 			{
@@ -413,12 +419,12 @@ namespace ArcGIS.Desktop.FullMotionVideo.Utilities
 							var shape = shapes.Current as Shape;
 							// Shape roles come from alternative text of the form "Key=Value".
 							var parts = shape.AlternativeText?.Split('=');
-							if (parts.Length > 0)
+							if (parts?.Length > 0)
 							{
 								metadata = parts[0];
 							}
 
-							if (parts.Length > 1)
+							if (parts?.Length > 1)
 							{
 								value = parts[1];
 							}
