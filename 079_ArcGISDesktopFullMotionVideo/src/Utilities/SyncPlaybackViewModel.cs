@@ -322,10 +322,10 @@ namespace ArcGIS.Desktop.FullMotionVideo.Utilities
                 try
                 {
                     if ((columnName == "MediaSyncTime") && !IsSyncTimeValid(SynchronizationBasis.Media))
-                        return FMVToolResources.SyncPlayback_Error_MediaTime;
+                        return MediaSyncTimeError;
 
                     if ((columnName == "MetadataSyncTime") && !IsSyncTimeValid(SynchronizationBasis.Metadata))
-                        return FMVToolResources.SyncPlayback_Error_MetadataTime;
+                        return MetadataSyncTimeError;
                 }
                 catch { }
 
