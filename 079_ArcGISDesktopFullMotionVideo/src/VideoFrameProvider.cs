@@ -11,6 +11,7 @@ namespace ArcGIS.Desktop.FullMotionVideo
     internal class VideoFrameProvider : IFrameProvider
     {
         protected LoadedVideo _video;
+        private EventHandler _frameReceivedHandler;
 
         public event EventHandler FrameUpdated;
 
@@ -21,17 +22,20 @@ namespace ArcGIS.Desktop.FullMotionVideo
                 _video = video;
                 // Any frame from the video is re-raised as FrameUpdated with this provider as
                 // sender and no event data.
-                _video.FrameReceived += (s, e) =>
+                var weakSelf = new WeakReference<VideoFrameProvider>(this);
+                _frameReceivedHandler = (s, e) =>
                 {
-                    FrameUpdated?.Invoke(this, null);
+                    if (weakSelf.TryGetTarget(out var self))
+                        self.FrameUpdated?.Invoke(self, null);
                 };
+                _video.FrameReceived += _frameReceivedHandler;
             }
         }
 
         ~VideoFrameProvider()
         {
             if (_video != null)
-                _video.FrameReceived -= FrameUpdated;
+                _video.FrameReceived -= _frameReceivedHandler;
         }
         FrameInfo IFrameProvider.FrameInfo => CreateFrameInfo();
         string IFrameProvider.FrameSourceUri => _video.SourceURI.AbsolutePath;
