@@ -344,8 +344,8 @@ namespace ArcGIS.Desktop.FullMotionVideo
 		}
 
 		/// <summary>
-		/// This replaces only the managed copy of the selected tracker and resets it to strongly
-		/// tracking with full confidence. The selection is cleared afterwards.
+		/// This replaces the selected tracker in the list and on the native side and resets it to
+		/// strongly tracking with full confidence. The selection is cleared afterwards.
 		/// </summary>
 		public void MoveSelectedTracker(Rect r)
 		{
@@ -369,6 +369,27 @@ namespace ArcGIS.Desktop.FullMotionVideo
 					if (i >= 0)
 					{
 						_trackers[i] = stracker;
+						try
+						{
+							var old = _selectedTracker.Value;
+							old.State = (int)VideoObjectTrackerStatus.Lost;
+							FullMotionVideoModule.Current.FMVService.VideoObjectTrackerRemovesTrackers(ref _trackerHandle, new TrackerData[1] { old });
+							var frame = _frameProvider.FrameInfo;
+							var frameData = new VideoObjectTrackerFrameData()
+							{
+								TrackingHandle = _trackerHandle.ObjectTrackerHandle,
+								EpochTime = frame.Epoch,
+								FrameBuffer = Marshal.UnsafeAddrOfPinnedArrayElement(frame.Data, 0),
+								FrameWidth = frame.Width,
+								FrameHeight = frame.Height,
+								FrameTime = frame.Time,
+								FrameNumber = frame.Number
+							};
+							FullMotionVideoModule.Current.FMVService.VideoObjectTrackerAddTrackers(ref frameData, Trackers.ToArray());
+						}
+						catch (COMException)
+						{
+						}
 					}
 
 					_selectedTracker = null;
@@ -462,7 +483,7 @@ namespace ArcGIS.Desktop.FullMotionVideo
 			var tvmti = new Klv0903VTarget();
 			// Pixel numbers are 1-based row-major indices. For a frame 640 wide, the point (10,2)
 			// gives 10 + 2*640 + 1 = 1291.
-			tvmti.TopLeftPixel = (ulong)t.TopX + (ulong)t.TopY * (ulong)(_trackerHandle.FrameWidth) + 1;
+			tvmti.TopLeftPixel = (ulong)Math.Max(0, t.TopX) + (ulong)Math.Max(0, t.TopY) * (ulong)(_trackerHandle.FrameWidth) + 1;
 			tvmti.BottomRightPixel = (ulong)(t.TopX + t.Width) + (ulong)(t.TopY + t.Height) * (ulong)(_trackerHandle.FrameWidth) + 1;
 			tvmti.CenterPixel = (ulong)(t.TopX + t.Width / 2) + (ulong)(t.TopY + t.Height / 2) * (ulong)(_trackerHandle.FrameWidth) + 1;
 			tvmti.ConfidentLevel = (ushort)t.ConfidenceLevel;
