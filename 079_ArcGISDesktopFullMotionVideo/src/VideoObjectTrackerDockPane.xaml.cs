@@ -225,8 +225,12 @@ namespace ArcGIS.Desktop.FullMotionVideo
 		{
 			// called from video player to notify targets changed
 			var tracker = sender as VideoObjectTracker;
+			// Read before taking _viewLock, so that lock is never held while waiting for the tracker's.
+			var source = tracker?.MediaSource;
 
-			if (tracker != null)
+			lock (_viewLock)
+			{
+			if (tracker != null || targets == null)
 			{
 
 				if (targets != null)
@@ -285,11 +289,12 @@ namespace ArcGIS.Desktop.FullMotionVideo
 								ID = targetIter.Current.Uid,
 								ConfidenceLevel = targetIter.Current.ConfidenceLevel,
 								Status = (VideoObjectTrackerStatus)targetIter.Current.State,
-								Source = tracker.MediaSource
+								Source = source
 							});
 						}
 					}
 				} // while
+			}
 			}
 		}
 
