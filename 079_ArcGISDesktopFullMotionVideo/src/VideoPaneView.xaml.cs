@@ -26,6 +26,7 @@ namespace ArcGIS.Desktop.FullMotionVideo
 
         private WindowStyle _normalStyle = WindowStyle.SingleBorderWindow;
         private ResizeMode _normalResizeMode = ResizeMode.CanResize;
+        private bool _normalTopmost = false;
 
         private static double _screenDpiRatio = 1.0;
 
@@ -199,13 +200,14 @@ namespace ArcGIS.Desktop.FullMotionVideo
                 {
                     if (screen.WorkingArea.Contains((int)screenCoords.X, (int)screenCoords.Y))
                     {
-                        // The normal bounds, style, state and resize mode are saved so
+                        // The normal bounds, style, state, resize mode and topmost flag are saved so
                         // SetNormalScreen can restore them.
                         _isMaximized = true;
                         _normalRect = new Rect(eventWindow.Left, eventWindow.Top, eventWindow.Width, eventWindow.Height);
                         _normalStyle = eventWindow.WindowStyle;
                         _normalState = eventWindow.WindowState;
                         _normalResizeMode = eventWindow.ResizeMode;
+                        _normalTopmost = eventWindow.Topmost;
 
                         // Screen bounds are device pixels; dividing by the DPI ratio converts them
                         // to WPF units, for example 2880 px at 1.5 gives 1920.
@@ -253,6 +255,7 @@ namespace ArcGIS.Desktop.FullMotionVideo
                     eventWindow.WindowState = pane._normalState;
                     eventWindow.WindowStyle = pane._normalStyle;
                     eventWindow.ResizeMode = pane._normalResizeMode;
+                    eventWindow.Topmost = pane._normalTopmost;
                 }
                 pane._isMaximized = false;
                 break;
