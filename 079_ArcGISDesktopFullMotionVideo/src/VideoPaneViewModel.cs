@@ -631,7 +631,7 @@ namespace ArcGIS.Desktop.FullMotionVideo
             if (IsRecordSegmentsEnabled && !isBuffering)
             {
                 IsRecordSegmentsEnabled = false;
-                await Video.DisableRecordVideoAsync();
+                await Video.DisableRecordSegmentsAsync();
             }
         }
 
@@ -757,11 +757,11 @@ namespace ArcGIS.Desktop.FullMotionVideo
                 if (Video.MISBMetadata.TryGetAttribute<double>(MetaDataUID.UID_PLATFORM_HEADING_ANGLE, out double platfromHeadingAngle) &&
                     Video.MISBMetadata.TryGetAttribute<double>(MetaDataUID.UID_PLATFORM_PITCH_ANGLE, out double platfromPitchAngle))
                 {
-                    // The arrow is rotated by the negated sum of platform heading and pitch. Both
+                    // The arrow is rotated by the negated platform heading. Both
                     // attributes must be present, otherwise null is returned. The group order is
                     // rotate, then scale, then translate, so rotation happens around the unit
                     // arrow's origin before it is sized and moved.
-                    RotateTransform rotTransform = new RotateTransform(-(platfromHeadingAngle + platfromPitchAngle));
+                    RotateTransform rotTransform = new RotateTransform(-platfromHeadingAngle);
                     ScaleTransform scaleTransform = new ScaleTransform(northArrowSize, northArrowSize);
                     TranslateTransform translateTransform = new TranslateTransform(northArrowSize, northArrowSize);
 
@@ -1420,6 +1420,9 @@ namespace ArcGIS.Desktop.FullMotionVideo
             MouseMoveCmd.Disconnect();
             MouseWheelCmd.Disconnect();
             MouseLeaveCmd.Disconnect();
+            MouseEnterCmd.Disconnect();
+            FinalizeMouseMoveCmd.Disconnect();
+            FinalizeMouseWheelCmd.Disconnect();
         }
 
         private bool SetMouseCursor(MouseEventArgs e)
