@@ -247,7 +247,10 @@ namespace ArcGIS.Desktop.FullMotionVideo.VideoSearch
                         break;
                 }
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                GeneralUtil.NotifyOnException(ex);
+            }
             finally
             {
                 // Always return to Idle, whether the search finished, was canceled or threw.
@@ -325,7 +328,8 @@ namespace ArcGIS.Desktop.FullMotionVideo.VideoSearch
                              if (IEFL != null)
                                  foreach (var FL in IEFL)
                                  {
-                                     using (var rc = FL.GetSelection().Search(null, true))
+                                     using (var sel = FL.GetSelection())
+                                     using (var rc = sel.Search(null, true))
                                          AddShapes(rc);
                                  }
                          }
@@ -487,7 +491,10 @@ namespace ArcGIS.Desktop.FullMotionVideo.VideoSearch
                     // The slice bounds are the result's begin and end in whole milliseconds.
                     PlayerOne.Slice(outputPath, Convert.ToInt64(begin.TotalMilliseconds), Convert.ToInt64(end.TotalMilliseconds), false);
                 }
-                catch (Exception) { }
+                catch (Exception ex)
+                {
+                    GeneralUtil.NotifyOnException(ex);
+                }
                 finally
                 {
                     // Release the player in every case, including load failure and exceptions.
