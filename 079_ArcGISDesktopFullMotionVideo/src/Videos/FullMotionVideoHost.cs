@@ -22,7 +22,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Videos
 {
 	/// <summary>
 	/// Keeps the video list in step with map events. Handlers are subscribed in the constructor,
-	/// and Dispose unsubscribes the active map view and map closed handlers.
+	/// and Dispose unsubscribes them.
 	/// </summary>
 	internal class FullMotionVideoHost : ViewModelBase, IDisposable
 		{
@@ -76,7 +76,6 @@ namespace ArcGIS.Desktop.FullMotionVideo.Videos
 			get => _videosViewModel;
 			set
 			{
-				_videosViewModel = value;
 				SetProperty(ref _videosViewModel, value, () => VideosViewModel);
 			}
 		}
@@ -105,11 +104,18 @@ namespace ArcGIS.Desktop.FullMotionVideo.Videos
 				CIMVideoDataConnection cimVideoDataConnection = cimDataConnection as CIMVideoDataConnection;
 
 				int standaloneVideoId = standaloneVideo.ID;
-				// The map view may be null when no map view is open at all.
-				var video = await _videosViewModel.AddVideo(cimVideoDataConnection.URI, standaloneVideoId, GetActiveMapView());
-				if (video != null)
+				try
 				{
-					 _videosViewModel.CreateVideoPaneViewModel(video);
+					// The map view may be null when no map view is open at all.
+					var video = await _videosViewModel.AddVideo(cimVideoDataConnection.URI, standaloneVideoId, GetActiveMapView());
+					if (video != null)
+					{
+						 _videosViewModel.CreateVideoPaneViewModel(video);
+					}
+				}
+				catch (Exception)
+				{
+					//Muxed Video
 				}
 			}
 		}
@@ -191,7 +197,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Videos
 			{
 				returnMapView = (FullMotionVideoModule.MappingInternal.GetMapViews(_lastMapView.Map)).FirstOrDefault();
 			}
-			else
+			if (returnMapView == null)
 			{
 				var lastSelectedMap = FullMotionVideoModule.MappingInternal.Maps.FirstOrDefault();
 				if (lastSelectedMap != null)
@@ -448,6 +454,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Videos
 			{
 				List<Video> videosToZoomTo = new List<Video>();
 				var mapViewInternal = FullMotionVideoModule.ActiveMapView;
+				if (mapViewInternal == null) return;
 				foreach (var standaloneVideo in FullMotionVideoModule.MappingInternal.ActiveTOC.SelectedStandaloneVideos.ToList())
 				{
 					// Videos are looked up by the active view's ViewerID, so videos opened in
@@ -475,6 +482,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Videos
 			{
 				List<Video> videosToZoomTo = new List<Video>();
 				var mapViewInternal = FullMotionVideoModule.ActiveMapView;
+				if (mapViewInternal == null) return;
 				foreach (var standaloneVideo in FullMotionVideoModule.MappingInternal.ActiveTOC.SelectedStandaloneVideos.ToList())
 				{
 					Video video = _videosViewModel.GetVideoFromStandaloneVideo(standaloneVideo, mapViewInternal.ViewerID);
@@ -508,6 +516,8 @@ namespace ArcGIS.Desktop.FullMotionVideo.Videos
 				// Unsubscribe for events
 				ActiveMapViewChangedEvent.Unsubscribe(OnActiveMapViewChanged);
 				MapClosedEvent.Unsubscribe(OnMapClosedEvent);
+				StandaloneVideosAddedEvent.Unsubscribe(OnStandaloneVideosAdded);
+				StandaloneVideosRemovedEvent.Unsubscribe(OnStandaloneVideosRemoved);
 
 				// Dispose the video view model
 				VideosViewModel.Dispose();
