@@ -25,6 +25,8 @@ namespace ArcGIS.Desktop.FullMotionVideo.Videos
     {
         private IFullMotionVideoService _nativeCodeService;
 
+        private readonly object _serviceLock = new object();
+
         private static int CurrentProjectID => FullMotionVideoModule.CurrentProjectID;
 
         private static int ActiveMapViewID => FullMotionVideoModule.ActiveMapViewID;
@@ -42,15 +44,18 @@ namespace ArcGIS.Desktop.FullMotionVideo.Videos
         /// </summary>
         private IFullMotionVideoService ConstructFullMotionVideoService()
         {
-            if (_nativeCodeService == null)
+            lock (_serviceLock)
             {
-                _nativeCodeService = ServiceManager.Find<IFullMotionVideoService>();
+                if (_nativeCodeService == null)
+                {
+                    _nativeCodeService = ServiceManager.Find<IFullMotionVideoService>();
 
-                if (_nativeCodeService is IDesktopServiceRegisterSync)
-                    ((IDesktopServiceRegisterSync) _nativeCodeService).Advise(this);
+                    if (_nativeCodeService is IDesktopServiceRegisterSync)
+                        ((IDesktopServiceRegisterSync) _nativeCodeService).Advise(this);
+                }
+
+                return _nativeCodeService;
             }
-
-            return _nativeCodeService;
         }
 
         /// <summary>
