@@ -54,6 +54,9 @@ namespace ArcGIS.Desktop.FullMotionVideo.Videos
       }
 
       this.MapViewInternal = mapViewInternal;
+      // The constructor only parses the Uri. InitializeAsync must finish before VideoController,
+      // VideoPanZoomUtility, VideoID or the colours hold values.
+      this.SourceUri = new Uri(uriString);
       // Without both a map and a spatial reference, MapInformation keeps the "map not found" text
       // and map renames are not followed.
       if((!(this.MapViewInternal.Map is null)) && !(this.MapViewInternal.SpatialReference is null))
@@ -64,9 +67,6 @@ namespace ArcGIS.Desktop.FullMotionVideo.Videos
       }
       
       _internalMapMemberID = internalMapMemberID;
-      // The constructor only parses the Uri. InitializeAsync must finish before VideoController,
-      // VideoPanZoomUtility, VideoID or the colours hold values.
-      this.SourceUri = new Uri(uriString);      
     }
 
     internal async Task InitializeAsync()
@@ -338,9 +338,9 @@ namespace ArcGIS.Desktop.FullMotionVideo.Videos
       {
         if (this._videoController.ElapsedTime.Days == 0)
         {
-          if (this._videoController.ElapsedTime.Hours == 0)
+          if (this._videoController.ElapsedTime.Hours == 0 && this._videoController.EndTime.Hours == 0)
           {
-            // The format is chosen by the elapsed time alone and applied to both elapsed and end
+            // The format is chosen by the elapsed and end times and applied to both elapsed and end
             // times.
             ElapsedTime = string.Copy($"{this._videoController.ElapsedTime.ToString(@"mm\:ss")}/{this._videoController.EndTime.ToString(@"mm\:ss")}");
           }
