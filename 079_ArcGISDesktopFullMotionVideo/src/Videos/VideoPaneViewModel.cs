@@ -279,8 +279,8 @@ namespace ArcGIS.Desktop.FullMotionVideo.Videos
 
         cimView.ViewProperties.Add("elapsedTime", _video.VideoController.ElapsedTime.TotalMilliseconds);
         cimView.ViewProperties.Add("primaryColor", _video.CIMColor.ToXml());
-        cimView.ViewProperties.Add("forwardTimeIncrement", _video.VideoController.StepForwardTimeIncrement.Seconds);
-        cimView.ViewProperties.Add("backwardTimeIncrement", _video.VideoController.StepBackwardTimeIncrement.Seconds);
+        cimView.ViewProperties.Add("forwardTimeIncrement", (int)_video.VideoController.StepForwardTimeIncrement.TotalSeconds);
+        cimView.ViewProperties.Add("backwardTimeIncrement", (int)_video.VideoController.StepBackwardTimeIncrement.TotalSeconds);
         cimView.ViewProperties.Add("playbackRate", _video.VideoController.Rate);
         cimView.ViewProperties.Add("keyframesOnly", _videoViewModel.KeyFramesOnlyEnabled);
         cimView.ViewProperties.Add("windowWidth", _video.VideoWindowWidth);
