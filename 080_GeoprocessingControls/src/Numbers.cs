@@ -105,9 +105,9 @@ namespace Geoprocessing.Controls
                 return true;
             var v1 = (v as IComparable<T>);
             T[] r = Range;
-            // The range is half-open: r[0] is accepted, r[1] is not. For a range of 0 and 10, 0
-            // through 9 pass and 10 fails.
-            if (v1.CompareTo(r[0]) >= 0 && v1.CompareTo(r[1]) < 0)
+            // The range is closed: r[0] and r[1] are both accepted. For a range of 0 and 10, 0
+            // through 10 pass.
+            if (v1.CompareTo(r[0]) >= 0 && v1.CompareTo(r[1]) <= 0)
                 return true;
             return false;
         }
