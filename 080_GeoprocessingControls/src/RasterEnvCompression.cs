@@ -107,7 +107,14 @@ namespace Geoprocessing.Controls
           if (!_compressionType.Equals(alt_pars[1]))
           {
             _compressionType = alt_pars[1];
+            _enableCompressionQuality = compressionTypesWithQuality.Contains(_compressionType);
+            _enableMaxError = _compressionType.Equals("LERC");
+            _enableQLevel = QLevelMap.TryGetValue(_compressionType, out _qLevelInfo);
+            notify(() => enableQLevel);
+            notify(() => QLevelName);
             notify(() => compressionType);
+            notify(() => enableCQ);
+            notify(() => enableMaxError);
           }
           if (enableCQ && _compressionQuality != Convert.ToInt32(alt_pars[2]))
           {
@@ -181,9 +188,12 @@ namespace Geoprocessing.Controls
         _enableCompressionQuality = compressionTypesWithQuality.Contains(_compressionType);
         _enableMaxError = _compressionType.Equals("LERC");
         _enableQLevel = QLevelMap.TryGetValue(_compressionType, out _qLevelInfo);
+        if (_enableQLevel) _qlevel = _qLevelInfo.Item2;
         notify(() => enableCQ);
         notify(() => enableMaxError);
         notify(() => enableQLevel);
+        notify(() => QLevelName);
+        notify(() => QLevel);
         setPars();
       }
     }
@@ -244,6 +254,6 @@ namespace Geoprocessing.Controls
     
     public bool enableQLevel { get { return _enableQLevel; } }
 
-    public string QLevelName { get { return (_qlevelName); } }
+    public string QLevelName { get { return (_enableQLevel ? _qLevelInfo.Item1 : _qlevelName); } }
   }
 }
