@@ -62,10 +62,10 @@ namespace Geoprocessing.Controls
     {
       base.setValueRaw(val);
       var pars = val.Split(' ');
-      // "NONE" clears the flag without notifying; the seven-part branch below does not run for it.
+      // "NONE" clears the flag without notifying; the six-part branch below does not run for it.
       if (pars.Length == 1 && pars[0].Equals("NONE")) _buildPyramidsFlag = false;
-      // Seven parts are required, so any other layout leaves the current settings untouched.
-      if (pars.Length == 7)
+      // Six parts are required, so any other layout leaves the current settings untouched.
+      if (pars.Length == 6)
       {
         if (pars[0].Equals("PYRAMIDS"))
         {
