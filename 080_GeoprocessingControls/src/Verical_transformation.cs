@@ -97,6 +97,7 @@ namespace Geoprocessing.Controls
                         }
                     }
                 }
+                key?.Dispose();
 
                 env.Title = Properties.Resources.gpVT_datasetBrowseTitle;
                 env.SelectedText = _value;
