@@ -95,6 +95,8 @@ namespace Geoprocessing.Controls
     {
       base.setValueRaw(val);
 
+      lock (_locks)
+      {
       _list.Clear();
       // list[] may be empty?!
       if (xml_list_helper.is_list_type(_valueXml.Element("choice")))
@@ -133,6 +135,7 @@ namespace Geoprocessing.Controls
         var w = new fieldItem(this);
         w.RowID = 0;
         _items.Add(w);
+      }
       }
     }
   }
