@@ -157,7 +157,7 @@ namespace Geoprocessing.Controls
         {
             base.setValueRaw(val);
             var split = ParseValue(val, ' ', '\'').ToArray();
-            var curname = split[0];
+            var curname = split.FirstOrDefault();
             var cur = Items.SingleOrDefault(it => it.Type == curname);
 
             _block = true;
