@@ -84,7 +84,7 @@ namespace Geoprocessing.Controls
             public string name { get { return _name; } set { SetProperty(ref _name, value, () => name); } }
 
                                         //必须的
-            public bool Required { get { return !_is_required.ValueT; } }
+            public bool Required { get { return _is_required.ValueT; } }
             private esriFieldType _type = esriFieldType.String;
             public string @alias { get { return _alias; } set { SetProperty(ref _alias, value, () => alias); } }
             private string _alias = string.Empty;
@@ -188,11 +188,11 @@ namespace Geoprocessing.Controls
             public override string ToString()
             {
                 // Writes the nine space-separated tokens in the order the string constructor reads
-                // them. The type is written by display name (index 1), so String is written as
-                // "Text", which _type2int maps back to String.
+                // them. The type is written by the first word of its display name (index 1), so
+                // String is written as "Text", which _type2int maps back to String.
                 return string.Format("{0} \"{1}\" {2} {3} {4} {5} {6} {7} {8}",
                     name, @alias.Replace("\"", "[double_quote]"), _is_editable.Value, _is_nullable.Value, _is_required.Value, _size.ValueT,
-                    _display_list[_type][1], _scale.ValueT, _precision.ValueT);
+                    _display_list[_type][1].Split(' ')[0], _scale.ValueT, _precision.ValueT);
             }
         }
 
@@ -416,9 +416,9 @@ namespace Geoprocessing.Controls
                         // A row whose last source was removed is marked new again.
                         isNew = _tables.Count == 0;
                         // notify_parent is only subscribed when source tables were known, in
-                        // setValueRaw or on add. A row without a handler throws
-                        // NullReferenceException here.
-                        notify_parent(this);
+                        // setValueRaw or on add. A row without a handler skips the
+                        // notification here.
+                        notify_parent?.Invoke(this);
                     }, () => IsOneTable || true);
                 }
             }
@@ -430,7 +430,7 @@ namespace Geoprocessing.Controls
             {
                 get
                 {
-                    return new RelayCommand(() => { IsEditing = true; NotifyPropertyChanged("IsEditing"); notify_parent(this); }, false);
+                    return new RelayCommand(() => { IsEditing = true; NotifyPropertyChanged("IsEditing"); notify_parent?.Invoke(this); }, false);
                 }
             }
             public void LostFocus()
@@ -495,7 +495,7 @@ namespace Geoprocessing.Controls
                                     })
                                 );
 
-                            _tables = _new;
+                            tables = _new;
                             NotifyPropertyChanged("tables");
                             isNew = false;
                             // Telling the parent lets row_Changed remove the same source fields
