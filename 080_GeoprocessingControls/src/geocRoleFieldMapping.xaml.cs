@@ -237,8 +237,8 @@ namespace Geoprocessing.Controls
             {
               role_type item = _items[i];
               // tablePaths is aligned with _items by position. It comes from domains in XML order
-              // and may be shorter than _items. Extra roles end the pass early.
-              if (i >= tablePaths.Count) return;
+              // and may be shorter than _items. Extra roles are skipped.
+              if (i >= tablePaths.Count) break;
               string tablePath = tablePaths[i];
 
               if (!string.IsNullOrEmpty(tablePath))
@@ -271,7 +271,7 @@ namespace Geoprocessing.Controls
             for (int i = 0; i < _items.Count; i++)
             {
               role_type item = _items[i];
-              if (i >= tablePaths.Count) return;
+              if (i >= tablePaths.Count) break;
               string tablePath = tablePaths[i];
               if (!string.IsNullOrEmpty(tablePath) && mappedTargetFieldsByPath.TryGetValue(tablePath, out var mappedTargetFields))
               {
@@ -591,8 +591,9 @@ namespace Geoprocessing.Controls
           {
             row.AutoMapped = true;
           }
-          // This is attached each time setValueRaw runs. Rows kept from an earlier call can
-          // therefore carry more than one handler.
+          // This is attached each time setValueRaw runs. Any handler from an earlier call is
+          // removed first, so each row carries only one.
+          row.PropertyChanged -= row_Changed;
           row.PropertyChanged += row_Changed;
         }
       }
