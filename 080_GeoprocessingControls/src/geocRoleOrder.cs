@@ -250,9 +250,9 @@ namespace Geoprocessing.Controls
                 else
                 {
                     XElement choice = valueXml?.Element("choice");
-                    string key = choice?.Element("var")?.Attribute("key").Value;
+                    string key = choice?.Element("var")?.Attribute("key")?.Value;
                     // In this branch the names come from the value element rather than from val.
-                    if (key.StartsWith("$MB="))
+                    if (key != null && key.StartsWith("$MB="))
                     {
                         XElement value = valueXml?.Element("value");
                         if (value != null)
@@ -297,6 +297,10 @@ namespace Geoprocessing.Controls
                 {
                     if (_roles[j].LocatorRoleItems.Count == 0)
                     {
+                        if (_roles[j] == SelectedRole)
+                        {
+                            SelectedRole = null;
+                        }
                         _roles.RemoveAt(j);
                     }
                 }
