@@ -161,7 +161,7 @@ namespace Geoprocessing.Controls
 		{
 			try
 			{
-				// Only keys and the first byte of the footer enter the hash; if hashing throws,
+				// Keys, values and the first byte of the footer enter the hash; if hashing throws,
 				// the joined pairs are used instead.
 				using (System.Security.Cryptography.SHA256 sha256 = System.Security.Cryptography.SHA256.Create())
 				{
@@ -171,6 +171,7 @@ namespace Geoprocessing.Controls
 						byte[] key_byte = System.Text.Encoding.UTF8.GetBytes(item.Key);
 						sha256.TransformBlock(key_byte, 0, key_byte.Length, key_byte, 0);
 						byte[] value_byte = System.Text.Encoding.UTF8.GetBytes(item.Value);
+						sha256.TransformBlock(value_byte, 0, value_byte.Length, value_byte, 0);
 					}
 					byte[] footer = System.Text.Encoding.ASCII.GetBytes("end");
 					sha256.TransformFinalBlock(footer, 0, 1);
