@@ -147,7 +147,7 @@ namespace Geoprocessing.Controls
 					{
 						// Assumes the nested choice entries are in the same order as the member
 						// types.
-						int index = _items.IndexOf(tc);
+						int index = _items.IndexOf(_itemControl);
 						XElement selectedXml = choiceXml.Elements("choice").ElementAt(index);
 						choiceXml.Remove();
 						__valueXml.Add(selectedXml);
