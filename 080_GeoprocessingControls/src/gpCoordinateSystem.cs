@@ -121,9 +121,9 @@ namespace Geoprocessing.Controls
                     if (!string.IsNullOrEmpty(preciseStr))
                     {
                         if (preciseStr == "true")
-                            origin += "IsHighPrecision";
+                            origin += ";IsHighPrecision";
                         else
-                            origin += "IsLowPrecision";
+                            origin += ";IsLowPrecision";
                     }
                     return origin;
                 }
@@ -232,7 +232,9 @@ namespace Geoprocessing.Controls
                         if (match.Groups["compound"].Success)
                         {
                             _name = match.Groups["compound"].Value;
-                            _name = _name + " / VCS:" + _name;
+                            var matchVert = regexVertical.Value.Match(val);
+                            if (matchVert.Groups["vert"].Success)
+                                _name = _name + " / VCS:" + matchVert.Groups["vert"].Value;
                         }
                         else if (match.Groups["base"].Success)
                         {
@@ -428,8 +430,8 @@ namespace Geoprocessing.Controls
 							get_layers_sr(SelectedLayer.URI).ContinueWith((ret) =>
 							{
 								// The layer text becomes both the displayed name and the value;
-								// null when the layer is missing or fails.
-								_name = ret.Result;
+								// empty when the layer is missing or fails.
+								_name = ret.Result ?? string.Empty;
 								notify(() => CoordinateSystemName);
 								Value = _name;
 							});
