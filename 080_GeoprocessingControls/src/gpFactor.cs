@@ -210,8 +210,8 @@ namespace Geoprocessing.Controls
                 set
                 {
                     // SetProperty reports whether the value changed. Setting an equal value
-                    // therefore clears the flag instead of leaving an earlier edit marked dirty.
-                    isDirty = base.SetProperty(ref _rankWeight, value);
+                    // leaves the flag as it was, so an earlier edit stays marked dirty.
+                    isDirty |= base.SetProperty(ref _rankWeight, value);
                 }
             }
 
