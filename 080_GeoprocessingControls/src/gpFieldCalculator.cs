@@ -227,9 +227,9 @@ namespace Geoprocessing.Controls
 					if (CodeBlock == null && dependency.Length > 2)
 					{
 						var tools = _host.GetDependency(this);
-						if (tools.Length > 3)
-							if (tools[3] is gpCodeBlockEdit)
-								CodeBlock = tools[3] as ValueControlBase;
+						if (tools.Length > 2)
+							if (tools[2] is gpCodeBlockEdit)
+								CodeBlock = tools[2] as ValueControlBase;
 						if (CodeBlock != null)
 						{
 							_textExpressionVM.UseCodeBlock = true;
@@ -314,6 +314,7 @@ namespace Geoprocessing.Controls
 
 			// Update TextExpressionViewModel
 			base.setValueRaw(val);
+			_updatedValue = val;
 			// Only Set if the value is different to prevent update call being issued for views updates.
 			if (_textExpressionVM.Expression.Replace("\r\n", "\n") != val)
 			{
@@ -403,6 +404,7 @@ namespace Geoprocessing.Controls
 		{
 			if (e.PropertyName == "Value")
 			{
+				_updatedCodeBlockValue = CodeBlock.Value;
 				// Update the view to the new codeblock if it doesn't match the view
 				if (_textExpressionVM.CodeBlock.Replace("\r\n", "\n") != CodeBlock.Value)
 				{
