@@ -181,7 +181,7 @@ namespace Geoprocessing.Controls
                 // Picking the custom entry itself changes nothing; the real value comes from the
                 // expression dialog.
                 if (value == Resources.saTF_CUSTOM) return;
-                var it = _list.SingleOrDefault((TextExpressionBuilder.TEFieldInfo it) => it.DisplayName == value);
+                var it = _list.FirstOrDefault((TextExpressionBuilder.TEFieldInfo it) => it.DisplayName == value);
 
                 // A known field is stored as its Arcade expression, not as its display name;
                 // unknown text is stored as typed.
@@ -217,12 +217,16 @@ namespace Geoprocessing.Controls
                     return;
                 }
 
-                _source = await FieldsSource.CreateAsync(dependency);
+                var source = await FieldsSource.CreateAsync(dependency);
+                if (!ReferenceEquals(_dependency, dependency)) return;
+                _source = source;
                 // When the source cannot be resolved, the previous field list stays in place while
                 // the command becomes disabled.
                 if (_source != null)
                 {
-                    _list = await (_source).GetFields();
+                    var fields = await (_source).GetFields();
+                    if (!ReferenceEquals(_dependency, dependency)) return;
+                    _list = fields;
                     notify(() => list);
                     notify(() => ValueX);
                 }
