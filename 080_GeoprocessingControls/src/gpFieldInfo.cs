@@ -156,15 +156,17 @@ namespace Geoprocessing.Controls
                     .Select((it) =>
                     {
                         var bits = new string[4] { string.Empty, string.Empty, string.Empty, string.Empty };
-                        // A quoted new name is assumed to hold exactly one space, so it spans the
-                        // second and third words, for example "A 'B C' VISIBLE NONE".
+                        // A quoted new name may hold any number of spaces, so it spans everything
+                        // between the quotes, for example "A 'B C' VISIBLE NONE".
                         if (it.Contains('\''))
                         {
-                            var parts = it.Split(' ');
-                            bits[0] = parts[0];
-                            bits[1] = string.Join(' ', parts, 1, 2).Trim('\'');
-                            bits[2] = parts[3];
-                            bits[3] = parts[4];
+                            int first = it.IndexOf('\'');
+                            int last = it.LastIndexOf('\'');
+                            var rest = it.Substring(last + 1).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                            bits[0] = it.Substring(0, first).Trim();
+                            bits[1] = it.Substring(first + 1, last - first - 1);
+                            bits[2] = rest[0];
+                            bits[3] = rest[1];
                         }
                         else
                         {
