@@ -1694,7 +1694,7 @@ namespace Geoprocessing.Controls
 
                                     };
                                     tables.Add(itm);
-                                    i.src.tables_count = tables.Count();
+                                    i.src.tables_count = tables.Where(j => (j.value == i.src.value || j.path == i.src.path)).Count();
 
                                 });
                                 merge_rule_old = merge.rule;
@@ -2212,8 +2212,8 @@ namespace Geoprocessing.Controls
                             fieldListItems =
                                 sourceTableSelectedItm.valCheck
                                 .Where(i => i.Value.type != esriFieldType.esriFieldTypeGeometry)
-                                .Select(i => new KeyValuePair<table_item, src_itemCheck>(new table_item() { field_name = i.Key, table_fields = sourceTableSelectedItm.fields, path = "", value = SourceTableSelectedItm.value }, i.Value)).ToList();
-                            var source_tables_selected = _tables.Where(it => it.value == sourceTableSelectedItm.value || it.path == SourceTableSelectedItm.path);
+                                .Select(i => new KeyValuePair<table_item, src_itemCheck>(new table_item() { field_name = i.Key, table_fields = sourceTableSelectedItm.fields, path = "", value = sourceTableSelectedItm.value }, i.Value)).ToList();
+                            var source_tables_selected = _tables.Where(it => it.value == sourceTableSelectedItm.value || it.path == sourceTableSelectedItm.path);
                             if (tables_lst != null) tables_lst.CollectionChanged -= Tables_lst_CollectionChanged;
                             tables_lst = new ObservableCollection<table_item>(source_tables_selected);
 
@@ -2262,8 +2262,8 @@ namespace Geoprocessing.Controls
                                 var res_start = itm.pos_start.Value;
                                 var res_end = itm.pos_end.Value;
                                 var tst = this.SourceTableSelectedItm.fields.Where(i => i.Key == itm.field_name).FirstOrDefault();
-                                // A known length sets the slice to the whole field, 0..length-1.
-                                if (tst.Value != null && tst.Value.length != "-1")
+                                // A text field with a known length sets the slice to the whole field, 0..length-1.
+                                if (tst.Value != null && tst.Value.IsStringType && tst.Value.length != "-1")
                                 {
                                     res_start = "0";
                                     res_end = ((int.Parse(tst.Value.length)) - 1).ToString();
