@@ -160,6 +160,7 @@ namespace Geoprocessing.Controls
             if (xml_list_helper.is_range_type(_valueXml.Element("domain")))
             {
                 var minmax = xml_list_helper.getRange<double>(_valueXml.Element("domain"));
+                IsSliderEnabled = true;
 
                 // The value's own domain may differ from the type's domain; range notifications
                 // fire only when a bound actually changes.
@@ -176,6 +177,8 @@ namespace Geoprocessing.Controls
                 IsSliderEnabled = false;
                 _rangeMin = double.MinValue;
                 _rangeMax = double.MaxValue;
+                notify(() => RangeMin);
+                notify(() => RangeMax);
             }
 
             // Arrow keys step doubles by 0.10 and integers by 1; reset on every value load because
@@ -210,7 +213,7 @@ namespace Geoprocessing.Controls
             {
                 // Precision is the decimal scale of the value, clamped to 1..2 places: 2.5 gives
                 // 1, 3.14159 gives 2, and 4.0 (scale 0 after conversion) gives 1.
-                int precision = countDecimals(Convert.ToDecimal(value));
+                int precision = Math.Abs(value) < (double)decimal.MaxValue ? countDecimals(Convert.ToDecimal(value)) : 0;
 
                 if (precision > 2)
                     precision = 2;
