@@ -65,10 +65,13 @@ namespace Geoprocessing.Controls
 
             // A single number sets both sizes, so "512" becomes 512 by 512; a non-numeric part
             // makes Convert.ToInt32 throw.
-            string[] values = val.Split(' ');
+            if (!String.IsNullOrWhiteSpace(val))
+            {
+                string[] values = val.Split(' ');
 
-            _cz[0] = Convert.ToInt32(values[0]);
-            _cz[1] = values.Count() == 2 ? Convert.ToInt32(values[1]) : _cz[0];
+                _cz[0] = Convert.ToInt32(values[0]);
+                _cz[1] = values.Count() == 2 ? Convert.ToInt32(values[1]) : _cz[0];
+            }
 
             notify(() => SizeCX);
             notify(() => SizeCY);
