@@ -49,7 +49,7 @@ namespace Geoprocessing.Controls
             // if schema already has met requirement for semantic slot, return it
             if (jsonSchema?.ContainsKey("pattern") == true)
                 return jsonSchema;
-            jsonSchema.Add("pattern", @"^-?\d+(\.\d+)?\s?[a-zA-z]+?$");
+            jsonSchema.Add("pattern", @"^-?\d+(\.\d+)?\s?[a-zA-Z]+?$");
             return jsonSchema;
         }
     }
