@@ -389,7 +389,9 @@ namespace com.esri.prt {
 				idx[idx.Length - 1] = Int32.MaxValue;
 				var j = 1;
 				for (var i = 0; i < result.Length; i++) {
-					if (i >= idx[j]) {
+					while (i >= idx[j]) {
+						// Advances past every material that starts at or before this face, so empty
+						// runs (equal start faces) are skipped.
 						j = Math.Min(idx.Length, j + 1);
 					}
 

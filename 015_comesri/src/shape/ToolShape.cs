@@ -538,8 +538,10 @@ namespace com.esri.shape
                     int nextM = 1;
                     for (int i = 0; i < r.Length; i++)
                     {
-                        if (i >= fms[nextM])
+                        while (i >= fms[nextM])
                         {
+                            // Advances past every material that starts at or before this face, so
+                            // empty runs (equal start indices) are skipped.
                             nextM = Math.Min(fms.Length, nextM + 1);
                         }
                         r[i] = nextM - 1;

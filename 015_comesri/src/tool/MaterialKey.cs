@@ -207,7 +207,7 @@ namespace com.esri.tool
 				{
 					MultipatchMaterial current = MultipatchMaterial.GetMaterial(currentMaterial);
 					byte[] cpx = current == null ? null : current.PRTParams != null ? current.XColorMapAndAlpha : MultipatchUtilities.HasColorMap(current) ? current.ColorMapAndAlpha : null;
-					int texCap = 4;
+					int texCap = 8;
 					texCap += 8 + prtParams.Length;
 					if (cpx != null)
 					{

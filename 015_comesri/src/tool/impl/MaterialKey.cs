@@ -244,8 +244,8 @@ internal sealed class MaterialKey
             // Carries over the texture of the material currently on the face so it is embedded
             // with the rule parameters.
             byte[]? tex = oldMPM == null ? null : oldMPM.PRTParams != null ? oldMPM.XColorMapAndAlpha : com.esri.filegdb.MultipatchUtilities.HasColorMap(oldMPM) ? oldMPM.ColorMapAndAlpha : null;
-            // encode... it is now <4><8:PRTp><prt params><8:RPKd><rpk rules><12:RGBA><20:Texture><texture data>
-            int guess = 4;
+            // encode... it is now <8:MPMX><8:PRTp><prt params><8:RPKd><rpk rules><12:RGBA><20:Texture><texture data>
+            int guess = 8;
             guess += 8 + prtParams.Length;
             if (rpk != null)
             {

@@ -280,7 +280,7 @@ namespace com.esri.tool.impl
                 for (int i = 0; i < m_debuglines.Length; i++)
                 {
                     if (debugAdded)
-                        est.Remove(m_debuglines[i], i > 3 ? est.VIEWPORT_LINE : est.RENDER_LINE);
+                        est.Remove(m_debuglines[i], i > 3 ? est.RENDER_LINE : est.VIEWPORT_LINE);
                     est.Dispose(m_debuglines[i], false);
                 }
                 debugAdded = false;
@@ -333,7 +333,7 @@ namespace com.esri.tool.impl
                     debugAdded = true;
                     for (int i = 0; i < m_debuglines.Length; i++)
                     {
-                        est.Add(m_debuglines[i], i > 3 ? est.VIEWPORT_LINE : est.RENDER_LINE);
+                        est.Add(m_debuglines[i], i > 3 ? est.RENDER_LINE : est.VIEWPORT_LINE);
                     }
                 }
 
@@ -345,7 +345,7 @@ namespace com.esri.tool.impl
                     debugAdded = false;
                     for (int i = 0; i < m_debuglines.Length; i++)
                     {
-                        est.Remove(m_debuglines[i], i > 3 ? est.VIEWPORT_LINE : est.RENDER_LINE);
+                        est.Remove(m_debuglines[i], i > 3 ? est.RENDER_LINE : est.VIEWPORT_LINE);
                     }
                 }
             }
