@@ -212,7 +212,8 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Model
 
             var toolList = new List<GPToolInfo>(1) { toolInputs };
 
-            // This flag must be cleared on every exit path; each return below resets it first.
+            // This flag must be cleared on every exit path; each return below resets it first,
+            // and so does a thrown tool run.
             Drone2MapModule.Instance.D2MService.IsGeneratingProduct = true;
 
             if (!(project is IGeoprocessingProject gpProject))
@@ -221,7 +222,16 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Model
                 return false;
             }
 
-            bool res = await gpProject.ExecuteGPToolsAsync(toolList);
+            bool res;
+            try
+            {
+                res = await gpProject.ExecuteGPToolsAsync(toolList);
+            }
+            catch
+            {
+                Drone2MapModule.Instance.D2MService.IsGeneratingProduct = false;
+                throw;
+            }
 
             if (contourExportSHP && res)
             {

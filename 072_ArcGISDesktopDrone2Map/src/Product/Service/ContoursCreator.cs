@@ -58,8 +58,9 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Service
             {
                 return;
             }
-            _createContoursCancellationTokenSource = new CancellationTokenSource();
+            var cancellationTokenSource = _createContoursCancellationTokenSource = new CancellationTokenSource();
             var success = false;
+            var addedContourType = false;
             try
             {
                 // Contours can be created even when the product type is not enabled. In that case
@@ -68,6 +69,7 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Service
                 if (!wasContourEnabledInProject)
                 {
                     project.AddEnabledOutputProductType(contoursOutput.AsInfo(), false);
+                    addedContourType = true;
                 }
                 // Any previous contour output is removed first, so the new one replaces it.
                 var existingOutput = project.ProjectOutputs.FirstOrDefault(x => x.Type == contoursOutput.Type);
@@ -89,10 +91,6 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Service
                 {
                     return (await project.AddOutputAsync(contoursOutput, true, false, false, true)).IsSuccess;
                 });
-                if (!wasContourEnabledInProject)
-                {
-                    project.RemoveEnabledOutputProductType(contoursOutput.Type, true);
-                }
             }
             catch (Exception ex)
             {
@@ -100,8 +98,25 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Service
             }
             finally
             {
-                // Always cleared, so a failed or thrown run does not block the next one.
-                _createContoursCancellationTokenSource = null;
+                // Always cleared, so a failed or thrown run does not block the next one; a newer
+                // run's source, started after a cancel, is left alone.
+                if (_createContoursCancellationTokenSource == cancellationTokenSource)
+                {
+                    _createContoursCancellationTokenSource = null;
+                }
+                // Removed here so a failed or cancelled run also leaves the enabled types as they
+                // were.
+                if (addedContourType)
+                {
+                    try
+                    {
+                        project.RemoveEnabledOutputProductType(contoursOutput.Type, true);
+                    }
+                    catch (Exception ex)
+                    {
+                        Drone2MapLogger.Error(ex, nameof(ContoursCreator), nameof(CreateContoursAsync), ServiceContracts.ApplicationLoggerType.Main);
+                    }
+                }
             }
             // The window closes whatever the outcome. The project is saved, and progress set to
             // 100, only on success.

@@ -59,9 +59,10 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Service
                 return;
             }
 
-            _mergeLasTilesCancellationTokenSource = new CancellationTokenSource();
-            var token = _mergeLasTilesCancellationTokenSource.Token;
+            var cancellationTokenSource = _mergeLasTilesCancellationTokenSource = new CancellationTokenSource();
+            var token = cancellationTokenSource.Token;
             var success = false;
+            ProjectProductTypeEnum? addedType = null;
             try
             {
                 var mergedOutput = Drone2MapModule.Instance.WorkspaceEngineInterface.CreateOutput(GetMergedLasType(mergedLasSource));
@@ -73,6 +74,7 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Service
                     if (!wasEnabled)
                     {
                         project.AddEnabledOutputProductType(mergedOutput.AsInfo(), false);
+                        addedType = mergedOutput.Type;
                     }
 
                     if (!token.IsCancellationRequested)
@@ -80,11 +82,6 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Service
                         project.Log(GeoprocessingLabels.MergingLasTiles, ProjectWorkflowCategory.Product, ProjectLogLevel.Basic, MessageType.Info);
                         DroneProcessingProgressChangedEvent.Publish(-1);
                         success = (await project.AddOutputAsync(mergedOutput)).IsSuccess && !token.IsCancellationRequested;
-                    }
-
-                    if (!wasEnabled)
-                    {
-                        project.RemoveEnabledOutputProductType(mergedOutput.Type);
                     }
                 }
             }
@@ -94,7 +91,22 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Service
             }
             finally
             {
-                _mergeLasTilesCancellationTokenSource = null;
+                if (_mergeLasTilesCancellationTokenSource == cancellationTokenSource)
+                {
+                    _mergeLasTilesCancellationTokenSource = null;
+                }
+                // Removed here so a failed run also leaves the enabled types as they were.
+                if (addedType.HasValue)
+                {
+                    try
+                    {
+                        project.RemoveEnabledOutputProductType(addedType.Value);
+                    }
+                    catch (Exception ex)
+                    {
+                        Drone2MapLogger.Error(ex, nameof(MergedLasCreator), nameof(MergeLasTilesAsync), ServiceContracts.ApplicationLoggerType.Main);
+                    }
+                }
             }
 
             if (success)

@@ -46,9 +46,10 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Service
                 return;
             }
 
-            _exportOrthomosaicCancellationTokenSource = new CancellationTokenSource();
-            var token = _exportOrthomosaicCancellationTokenSource.Token;
+            var cancellationTokenSource = _exportOrthomosaicCancellationTokenSource = new CancellationTokenSource();
+            var token = cancellationTokenSource.Token;
             var success = false;
+            var addedOrthomosaicType = false;
             try
             {
                 var orthomosaicOutput = Drone2MapModule.Instance.WorkspaceEngineInterface.CreateOutput(ProjectProductTypeEnum.Orthomosaic);
@@ -67,14 +68,10 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Service
                         if (!wasEnabled)
                         {
                             project.AddEnabledOutputProductType(orthomosaicOutput.AsInfo(), false);
+                            addedOrthomosaicType = true;
                         }
 
                         success = (await project.AddOutputAsync(orthomosaicOutput)).IsSuccess;
-
-                        if (!wasEnabled)
-                        {
-                            project.RemoveEnabledOutputProductType(orthomosaicOutput.Type);
-                        }
                     }
                 }
             }
@@ -84,7 +81,22 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Service
             }
             finally
             {
-                _exportOrthomosaicCancellationTokenSource = null;
+                if (_exportOrthomosaicCancellationTokenSource == cancellationTokenSource)
+                {
+                    _exportOrthomosaicCancellationTokenSource = null;
+                }
+                // Removed here so a failed run also leaves the enabled types as they were.
+                if (addedOrthomosaicType)
+                {
+                    try
+                    {
+                        project.RemoveEnabledOutputProductType(ProjectProductTypeEnum.Orthomosaic);
+                    }
+                    catch (Exception ex)
+                    {
+                        Drone2MapLogger.Error(ex, nameof(OrthomosaicCreator), nameof(ExportOrthomosaicAsync), ServiceContracts.ApplicationLoggerType.Main);
+                    }
+                }
             }
 
             if (success)
