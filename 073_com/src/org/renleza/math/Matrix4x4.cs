@@ -310,24 +310,24 @@ namespace org.renleza.math
 		public override int hashCode()
 		{
 			// Each element's bits are folded in row order with a multiplier of 31, starting from
-			// 1.
+			// 1; -0.0 is taken as 0.0, since equals counts them equal.
 			long bits = 1L;
-			bits = 31L * bits + (long) java.lang.Double.doubleToLongBits(m00);
-			bits = 31L * bits + (long) java.lang.Double.doubleToLongBits(m01);
-			bits = 31L * bits + (long) java.lang.Double.doubleToLongBits(m02);
-			bits = 31L * bits + (long) java.lang.Double.doubleToLongBits(m03);
-			bits = 31L * bits + (long) java.lang.Double.doubleToLongBits(m10);
-			bits = 31L * bits + (long) java.lang.Double.doubleToLongBits(m11);
-			bits = 31L * bits + (long) java.lang.Double.doubleToLongBits(m12);
-			bits = 31L * bits + (long) java.lang.Double.doubleToLongBits(m13);
-			bits = 31L * bits + (long) java.lang.Double.doubleToLongBits(m20);
-			bits = 31L * bits + (long) java.lang.Double.doubleToLongBits(m21);
-			bits = 31L * bits + (long) java.lang.Double.doubleToLongBits(m22);
-			bits = 31L * bits + (long) java.lang.Double.doubleToLongBits(m23);
-			bits = 31L * bits + (long) java.lang.Double.doubleToLongBits(m30);
-			bits = 31L * bits + (long) java.lang.Double.doubleToLongBits(m31);
-			bits = 31L * bits + (long) java.lang.Double.doubleToLongBits(m32);
-			bits = 31L * bits + (long) java.lang.Double.doubleToLongBits(m33);
+			bits = 31L * bits + (long) java.lang.Double.doubleToLongBits(m00 == 0.0 ? 0.0 : m00);
+			bits = 31L * bits + (long) java.lang.Double.doubleToLongBits(m01 == 0.0 ? 0.0 : m01);
+			bits = 31L * bits + (long) java.lang.Double.doubleToLongBits(m02 == 0.0 ? 0.0 : m02);
+			bits = 31L * bits + (long) java.lang.Double.doubleToLongBits(m03 == 0.0 ? 0.0 : m03);
+			bits = 31L * bits + (long) java.lang.Double.doubleToLongBits(m10 == 0.0 ? 0.0 : m10);
+			bits = 31L * bits + (long) java.lang.Double.doubleToLongBits(m11 == 0.0 ? 0.0 : m11);
+			bits = 31L * bits + (long) java.lang.Double.doubleToLongBits(m12 == 0.0 ? 0.0 : m12);
+			bits = 31L * bits + (long) java.lang.Double.doubleToLongBits(m13 == 0.0 ? 0.0 : m13);
+			bits = 31L * bits + (long) java.lang.Double.doubleToLongBits(m20 == 0.0 ? 0.0 : m20);
+			bits = 31L * bits + (long) java.lang.Double.doubleToLongBits(m21 == 0.0 ? 0.0 : m21);
+			bits = 31L * bits + (long) java.lang.Double.doubleToLongBits(m22 == 0.0 ? 0.0 : m22);
+			bits = 31L * bits + (long) java.lang.Double.doubleToLongBits(m23 == 0.0 ? 0.0 : m23);
+			bits = 31L * bits + (long) java.lang.Double.doubleToLongBits(m30 == 0.0 ? 0.0 : m30);
+			bits = 31L * bits + (long) java.lang.Double.doubleToLongBits(m31 == 0.0 ? 0.0 : m31);
+			bits = 31L * bits + (long) java.lang.Double.doubleToLongBits(m32 == 0.0 ? 0.0 : m32);
+			bits = 31L * bits + (long) java.lang.Double.doubleToLongBits(m33 == 0.0 ? 0.0 : m33);
 			// The high 32 bits are mixed into the low 32 bits before the value is cut to an int.
 			return (int)(bits ^ (long)((ulong) bits >> 32));
 		}

@@ -367,7 +367,13 @@ namespace org.renleza.math
 
 		public override int hashCode()
 		{
-			return global::java.util.Arrays.hashCode(this.c);
+			// As Arrays.hashCode, with -0 hashed as 0, since equals counts them equal.
+			int h = 1;
+			for (int i = 0; i < 3; i++)
+			{
+				h = 31 * h + global::java.lang.Float.floatToIntBits(this.c[i] == 0f ? 0f : this.c[i]);
+			}
+			return h;
 		}
 
 		public override string toString()

@@ -716,7 +716,9 @@ namespace org.renleza.lib3d2.buffers
 
 		/// <summary>
 		/// Makes every filled hole a face of its own: the hole keeps its place in the outer face and
-		/// a copy of it is appended as a separate face. Returns the appended faces, or null.
+		/// a copy of it is appended as a separate face. Returns, for each appended face, the face it
+		/// comes after (its index less one, as ShapeCleanup.updateFaceMappingAddedFaces reads it), or
+		/// null.
 		/// </summary>
 		public static IntList flattenHoleStructure(IC3DGeometryContainer c)
 		{
@@ -736,7 +738,7 @@ namespace org.renleza.lib3d2.buffers
 				helper.removeHole(outer, f);
 				helper.setHoleRelation(outer, f, false);
 				insertFace(getFaceIndices(f, c), holeTex, c.getFaces()[0].Length, c);
-				added.add(c.getFaces()[0].Length - 1);
+				added.add(c.getFaces()[0].Length - 2);
 			}
 			if (added.size() == 0) return null;
 			c.getFaces()[2] = helper.createArray();
