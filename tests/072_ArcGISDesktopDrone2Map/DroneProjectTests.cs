@@ -433,5 +433,41 @@ namespace Tests.Drone2Map
             Assert.True(await task.CanRunAsync(project, null));
             Assert.True(await task.MustRunAsync(project, null));
         }
+
+        // Adding one image to a project's flight data, or a batch of them, tells the listeners once.
+        [Fact]
+        public void FlightDataTellsItsListenersOnceForEachAddOrRemove()
+        {
+            var flightData = new ObservableDroneProjectFlightData();
+            var changes = 0;
+            flightData.ProjectImagesCollectionChanged += (s, e) => changes++;
+            var first = WriteDroneImage("DJI_0001.JPG", 47.55, -122.31, 120.0, new DateTime(2024, 5, 1, 10, 0, 1));
+            var second = WriteDroneImage("DJI_0002.JPG", 47.55, -122.31, 120.0, new DateTime(2024, 5, 1, 10, 0, 2));
+
+            Assert.True(flightData.AddImage(new OMDroneProjectImage { Path = first }));
+            Assert.Equal(1, changes);
+            Assert.True(flightData.AddImages(new[] { new OMDroneProjectImage { Path = second } }));
+            Assert.Equal(2, changes);
+            Assert.True(flightData.RemoveImages(new[] { first, second }));
+            Assert.Equal(3, changes);
+        }
+
+        // The 3D product options of a project that makes the OSGB and the 3D PDF mesh show both as on.
+        [Fact]
+        public void The3DProductOptionsShowTheOsgbAndPdf3DMeshesOfTheProjectAsOn()
+        {
+            var workspace = Drone2MapModule.Instance.WorkspaceEngineInterface;
+            var project = new OMDroneProject() { ProjectFolder = _folder, Name = "p", IsCreating = true };
+            var enabled = (List<OutputProductInfo>)typeof(DroneProject).GetProperty("_enabledOutputProductTypes", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(project);
+            enabled.Add(workspace.CreateOutput(ProjectProductTypeEnum.Osgb3D).AsInfo());
+            enabled.Add(workspace.CreateOutput(ProjectProductTypeEnum.Pdf3D).AsInfo());
+
+            var vm = new ArcGIS.Desktop.Drone2Map.Project.Options.OM.Products.OM3DProductOptionsViewModel(project);
+            vm.Initialize();
+
+            var parameters = (OMProducts3DParameters)vm.Parameters;
+            Assert.True(parameters.CreateMeshOutputOSGB);
+            Assert.True(parameters.CreateMeshOutputPDF3D);
+        }
     }
 }
