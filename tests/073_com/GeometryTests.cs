@@ -24,6 +24,15 @@ namespace Tests.Com
         }
 
         [Fact]
+        public void SegmentOutsideASphereDoesNotMeetIt()
+        {
+            // The segment runs from x = 1.2 to 3.2; its line meets the unit sphere at x = 1.
+            var result = IntersectionUtilities.segmentSphere3D(new Vector3Df(1.2f, 0f, 0f), new Vector3Df(3.2f, 0f, 0f), new Vector3Df(0f, 0f, 0f), 1f);
+            Assert.Same(IntersectionUtilities.SegmentSphereResult.Type.NOT_INTERSECTING, result.type);
+            Assert.Equal(0, result.intersecions.size());
+        }
+
+        [Fact]
         public void PlaneTransformationPutsThePlaneAtHeightZero()
         {
             var normal = new Vector3Df(0f, 0f, 1f);
