@@ -42,6 +42,24 @@ namespace Tests.FullMotionVideo
     }
 
     [Fact]
+    public void A_target_with_a_chip_series_still_writes_its_whole_XML()
+    {
+      byte[] target =
+      {
+        0x07,                                      // target id 7 (BER-OID)
+        0x01, 0x02, 0x01, 0x2C,                    // centre pixel 300
+        0x6A, 0x01, 0x00,                          // chip series (tag 106)
+      };
+      var pack = new System.Collections.Generic.List<byte> { 0x65, (byte)(target.Length + 1), (byte)target.Length };
+      pack.AddRange(target);
+
+      var vmti = Assert.IsType<Klv0903VMTIStruct>(Parse(pack.ToArray()).DecodedValue);
+
+      var xml = System.Xml.Linq.XElement.Parse(vmti.ToXml());
+      Assert.Equal("300", xml.Element("Klv0903VTargetSeries").Element("Klv0903VTarget").Element("TARGET_CENTER_PIXEL").Value);
+    }
+
+    [Fact]
     public void An_item_longer_than_the_pack_is_a_parsing_error()
     {
       Assert.Throws<KlvParsingException>(() => Parse(new byte[] { 0x03, 0x05, 0x45 }));
