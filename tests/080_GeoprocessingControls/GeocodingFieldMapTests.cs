@@ -28,6 +28,17 @@ namespace Tests.GeoprocessingControls
       public int[] GetFieldMapping(string refDataPath, string[] roleFields) => new[] { 1, -1, 5 };
     }
 
+    // An output field of the create locator tool, written to the value and read back, keeps its type, scale and
+    // precision.
+    [Fact]
+    public void OutputField_WrittenAndReadBack_KeepsItsDefinition()
+    {
+      var written = new geocCLFieldMap.field("Rank \"Rank\" true true false 0 Short 0 5").ToString();
+      var read = new geocCLFieldMap.field(written);
+      Assert.Equal("Short Integer", read.type_name);
+      Assert.Equal(written, read.ToString());
+    }
+
     // Each role field gets the table field at the mapper's index; no match, or an index past the table's fields,
     // gives -1 and no field.
     [Fact]

@@ -185,6 +185,31 @@ namespace Tests.GeoprocessingControls
       Assert.Equal(new[] { "1 2 5 4 GEOGCS[\"GCS_WGS_1984\"]" }, host.Updates);
     }
 
+    // A field info value as the control writes it, each new name between quotes, fills one row a field.
+    [Fact]
+    public void FieldInfo_ReadsQuotedNewNames()
+    {
+      var ctrl = (Geoprocessing.Controls.gpFieldInfo)ValueControlBase.createControl(Parameter("field_info", "GPFieldInfo"));
+      ctrl.setValueRaw("POP 'POP' VISIBLE NONE;AREA 'Land Area' HIDDEN RATIO");
+      Assert.Equal(new[] { "POP", "AREA" }, ctrl.Items.Select(it => it.FieldName));
+      Assert.Equal(new[] { "POP", "Land Area" }, ctrl.Items.Select(it => it.NewFieldName));
+      Assert.Equal(new[] { true, false }, ctrl.Items.Select(it => it.Visible));
+      Assert.Equal(new[] { false, true }, ctrl.Items.Select(it => it.UseRatioPolicy));
+    }
+
+    // A pyramids environment value of the six parts that the control writes fills its settings.
+    [Fact]
+    public void PyramidsEnvironment_ValueFillsTheSettings()
+    {
+      var ctrl = ValueControlBase.createControl(Parameter("pyramid", "GPSAGDBEnvPyramid"));
+      ctrl.setValueRaw("PYRAMIDS 3 BILINEAR JPEG 80 SKIP_FIRST");
+      Assert.Equal("3", Property(ctrl, "levels"));
+      Assert.Equal("BILINEAR", Property(ctrl, "resamplingMethod"));
+      Assert.Equal("JPEG", Property(ctrl, "compressionType"));
+      Assert.Equal(80, Property(ctrl, "compressionQuality"));
+      Assert.Equal(true, Property(ctrl, "skipFirst"));
+    }
+
     // A code block parameter gets the code block control: the value's escaped line breaks become lines, shown with
     // Windows line breaks and handed back with plain ones and tabs as spaces.
     [Fact]
