@@ -28,6 +28,7 @@ namespace Geoprocessing.Controls
 						listBox.SelectedItems.Remove(item);
 					else
 						listBox.SelectedItems.Add(item);
+					e.Handled = true;
 					return;
 				}
 				listBox.UnselectAll();
