@@ -921,8 +921,8 @@ namespace Geoprocessing.Controls
                         List<String> lstFD = null;
                         if (fieldType == "")
                             lstFD = new List<string>();
-                        else
-                            lstFD = field_domains[fieldType];
+                        else if (!field_domains.TryGetValue(fieldType, out lstFD))
+                            lstFD = new List<string>();
 
                         var fieldXMap = new na_property(ch2Node, _defaultMap);
                         try
@@ -992,7 +992,7 @@ namespace Geoprocessing.Controls
                     var result = (from q in this._rows_locations
                                   where q.na_property.prop_name == k
                                   select q);
-                    if (result == null)
+                    if (!result.Any())
                     {
                         var item = string.Format("{0} # #", k);
                         if (newValue.Length > 0)
