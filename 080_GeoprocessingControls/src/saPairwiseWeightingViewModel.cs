@@ -187,7 +187,7 @@ namespace Geoprocessing.Controls
             // so the pane re-initializes to its minimum of one blank row per parameter value.
             if (Enumerable.Count(names) == 1 && string.IsNullOrEmpty(names[0]) ||
                 Enumerable.Count(values) == 1 && string.IsNullOrEmpty(values[0]) ||
-                Enumerable.Count(selections) == 1 && string.IsNullOrEmpty(selections[0]))
+                selections != null && Enumerable.Count(selections) == 1 && string.IsNullOrEmpty(selections[0]))
             {
                 pwText = string.Empty;
             }
@@ -1171,9 +1171,9 @@ namespace Geoprocessing.Controls
             // Trim and TrimEnd drop the final "; ", so no empty entry is produced by Split. Each
             // entry is trimmed again below.
             string[] variables = pairwiseStrings[0].Replace("Variables", "").Trim().TrimEnd(';').Split(';');
-            // Incoming selections are used only when there is one per comparison, and they are
-            // consumed in order.
-            bool applySliderValuesIfAble = _selections != null && Enumerable.Count(_selections) == Enumerable.Count(variables);
+            // Incoming selections are used only when there is one per comparison and the init is
+            // not forced, and they are consumed in order.
+            bool applySliderValuesIfAble = !forceInit && _selections != null && Enumerable.Count(_selections) == Enumerable.Count(variables);
             foreach (string variableComparison in variables)
             {
                 // Each entry splits on single spaces into the left name, the right name and the
@@ -1187,8 +1187,8 @@ namespace Geoprocessing.Controls
                 // If we're brand new in this instance (ex .. working with a GP tool) we're going to need to look at the incoming params.
                 string sliderValue = "80";
                 // Once the collection exists, its slider positions win, and a pair it does not
-                // hold gets the midpoint "80".
-                if (_comparisonItems != null)
+                // hold gets the midpoint "80". A forced init derives them from the text instead.
+                if (_comparisonItems != null && !forceInit)
                 {
                     var item = _comparisonItems.FirstOrDefault(x => x.LeftVariable == leftC && x.RightVariable == rightC);
                     if (item != null)
@@ -1205,7 +1205,10 @@ namespace Geoprocessing.Controls
                     var numericalValue = Convert.ToDouble(pairwiseValue);
                     // IndexOf returns the first match, so a value above 1 maps to the left half.
                     // For example, 3 maps to position 60, never to 100.
-                    sliderValue = Convert.ToString(ComparisonValues.IndexOf(numericalValue));
+                    if (numericalValue < 1)
+                        sliderValue = Convert.ToString(SLIDER_MAX - 1 - ComparisonValues.IndexOf(Math.Round(1.0 / numericalValue, 1)));
+                    else
+                        sliderValue = Convert.ToString(ComparisonValues.IndexOf(numericalValue));
                 }
 
                 // Create the new item entry.
