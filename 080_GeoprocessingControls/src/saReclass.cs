@@ -75,9 +75,8 @@ namespace Geoprocessing.Controls
 
             // if deactivating then check that all edits commit to the Value
             if (bActive) return;
-            // Only row removal or reordering is committed when focus is lost; cell edits alone
-            // don't rebuild the Value here.
-            if (RowEdits)
+            // Row removal, reordering and cell edits are committed when focus is lost.
+            if (RowEdits || CellEdits)
             {
                 UpdateGP();
             }
@@ -91,7 +90,8 @@ namespace Geoprocessing.Controls
             // Flags are reset before Value is assigned so the rebuilt text reflects a clean state.
             InError = false;
             RowEdits = false;
-            Value = ItemsToValue();
+            var newValue = ItemsToValue();
+            if (!InError) Value = newValue;
         }
         public bool bNumericField
         {
@@ -377,7 +377,7 @@ namespace Geoprocessing.Controls
                 foreach (var rr in ValueItems)
                 {
                     // The numeric overload throws on a non-numeric value; the catch below then
-                    // turns the whole table into an empty string.
+                    // flags the error and keeps the current Value.
                     string str = nNumDigits >= 0 ? rr.ToString(nNumDigits) : rr.ToString();
                     if (!string.IsNullOrEmpty(str))
                     {
@@ -391,7 +391,8 @@ namespace Geoprocessing.Controls
             }
             catch
             {
-                return string.Empty;
+                InError = true;
+                return Value;
             }
         }
 
@@ -541,14 +542,24 @@ namespace Geoprocessing.Controls
             catch (OperationCanceledException)
             {
                 // vm is still null if the cancel came before it was created. Any temporary layer
-                // already made is not deleted on this path.
+                // already made is deleted.
                 vm?.Dispose();
+                if (class_layer_info.sLayerPath != null)
+                {
+                    await this._service.DeleteTempClassifiedRasterLayer(ArcGIS.Desktop.Core.Project.Current.GetID(),
+                        class_layer_info.sMapPath, class_layer_info.sLayerPath);
+                }
                 return;
             }
             catch (SpatialAnalystServiceException ex)
             {
                 ArcGIS.Desktop.Internal.Framework.DialogManager.ShowMessageBox(ex.Message, "", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
                 vm?.Dispose();
+                if (class_layer_info.sLayerPath != null)
+                {
+                    await this._service.DeleteTempClassifiedRasterLayer(ArcGIS.Desktop.Core.Project.Current.GetID(),
+                        class_layer_info.sMapPath, class_layer_info.sLayerPath);
+                }
                 return;
             }
 
