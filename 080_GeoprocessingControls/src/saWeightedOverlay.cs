@@ -348,6 +348,8 @@ namespace Geoprocessing.Controls
     {
       Utilities.RunOnUIThread(() =>
       {
+        _inputLayers.Clear();
+        _inputVariables.Clear();
         foreach (input_list_item ii in listOfInputs)
         {
           // A positive LayerID means a map layer. Variables and domain choices carry 0.
@@ -629,6 +631,9 @@ namespace Geoprocessing.Controls
       string outScale = ParseScale(newScale, "-", " ", "1");
       if (string.IsNullOrEmpty(outScale) || !IsValidScale(outScale))
         return;
+      // Each row's remaps and the shown remaps before the pass, put back if the pass fails.
+      var oldRemaps = _overlayItems.Select(it => (it, it.RemapList)).ToList();
+      var oldRemapItems = _remapItems;
       try
       {
         foreach (var overlay_row in _overlayItems)
@@ -670,8 +675,17 @@ namespace Geoprocessing.Controls
         SetEvalScaleToolTip(newScale);
         UpdateValues();
       }
-      catch
+      catch (Exception ex)
       {
+        // A failed pass leaves the table on the old scale: no row keeps a half-done transform.
+        foreach (var (overlay_row, remaps) in oldRemaps)
+          overlay_row.RemapList = remaps;
+        _remapItems = oldRemapItems;
+        notify(() => RemapItems);
+        UpdateScaleIndex(oldScale);
+        notify(() => OverlayItems);
+        DialogManager.ShowMessageBox(ex.Message, Resources.saWOV_ErrorTitle,
+          MessageBoxButton.OK, MessageBoxImage.Error);
       }
     }
 
@@ -681,7 +695,7 @@ namespace Geoprocessing.Controls
 
     public void ComputeSumOfInfluences()
     {
-      if (_overlayItems != null && _overlayItems.Count() > 0)
+      if (_overlayItems != null)
       {
         int sum = 0;
         foreach (var item in _overlayItems)
@@ -869,8 +883,9 @@ namespace Geoprocessing.Controls
           // Each saved remap entry is expected as "in out", with entries joined by ';', which
           // mirrors the format SaveToTable writes.
           string[] remaps = outRemaps[i].Split(';');
-          ObservableCollection<RemapRow> remRows = new ObservableCollection<RemapRow>();
-          for (int j = 0; j < remaps.Count(); j++)
+          // A row saved before a field was chosen has no remaps and is read back without a list.
+          ObservableCollection<RemapRow> remRows = string.IsNullOrEmpty(outRemaps[i]) ? null : new ObservableCollection<RemapRow>();
+          for (int j = 0; remRows != null && j < remaps.Count(); j++)
           {
             string[] vals = remaps[j].Split(' ');
             RemapRow rmrow = new RemapRow(vals[0], vals[1]);
@@ -1002,6 +1017,7 @@ namespace Geoprocessing.Controls
         ovrInflus.Add(ovrInflu);
         int cnt = 0;
         string remaps = string.Empty;
+        if (row.RemapList != null)
         foreach (var irow in row.RemapList)
         {
           if (cnt > 0)
@@ -1027,12 +1043,20 @@ namespace Geoprocessing.Controls
       pProperties.AddKeyValue(OverlayInflus, ovrInflus.ToArray());
       pProperties.AddKeyValue(OverlayRemaps, ovrRemaps.ToArray());
       pProperties.AddKeyValue(EvaluationScale, evalScale);
-      await QueuedTask.Run(() =>
+      try
       {
-        SaveToTableAsync(pProperties);
-        string parentFull = Path.GetDirectoryName(saveFile);
-        Project.Current.GetInternal().RefreshProjectItemsAsync(parentFull);
-      });
+        await SaveToTableAsync(pProperties);
+        await QueuedTask.Run(() =>
+        {
+          string parentFull = Path.GetDirectoryName(saveFile);
+          Project.Current.GetInternal().RefreshProjectItemsAsync(parentFull);
+        });
+      }
+      catch (Exception ex)
+      {
+        DialogManager.ShowMessageBox(ex.Message, Resources.saWOV_ErrorTitle,
+          MessageBoxButton.OK, MessageBoxImage.Error);
+      }
     }
 
     #endregion // overlayItems
@@ -1280,10 +1304,9 @@ namespace Geoprocessing.Controls
           if (nItems > 0)
           {
             OverlayRow[] orows = _overlayItems.Where(it => it.DisplayName == lyrName).ToArray();
-            // A duplicate TOC layer ends the whole drop, not just this item, and the sum and value
-            // are not refreshed.
+            // A duplicate TOC layer is skipped, and the remaining dropped items are still added.
             if (orows != null && orows.Count() > 0)
-              return;
+              continue;
           }
           var ret = await MappingInternal.QueryLayerDataConnectionAsync(Project.Current.GetID(), lyr1.URI);
           string vpath = await MappingInternal.QueryWorkspaceFromDataConnectionAsync(ret);
@@ -1483,7 +1506,7 @@ namespace Geoprocessing.Controls
           notify(() => OverlayItems);
         }
         _overlayIndex = olayIndex;
-        if (_overlayIndex < 0)
+        if (_overlayIndex < 0 || _overlayIndex >= _overlayItems.Count)
           _overlayIndex = 0;
         notify(() => OverlayIndex);
         SelectOverlayRow();
@@ -1865,7 +1888,7 @@ namespace Geoprocessing.Controls
         }
         catch (COMException)
         {
-          throw new Exception("Failed to get raster field type");
+          throw;
         }
       });
     }
@@ -1894,7 +1917,7 @@ namespace Geoprocessing.Controls
         }
         catch (COMException)
         {
-          throw new Exception("Failed to get unique values for specified field");
+          throw;
         }
       });
     }
@@ -1986,18 +2009,18 @@ namespace Geoprocessing.Controls
       {
         return Task.FromResult(false);
       }
-      QueuedTask.Run(() =>
+      return QueuedTask.Run(() =>
       {
         try
         {
           saService.SaveOverlayTableToFile(pProps);
+          return true;
         }
         catch (COMException)
         {
           throw new Exception("Failed to save overlay table to file");
         }
       });
-      return Task.FromResult(true);
     }
     #endregion // ControlServices
 
