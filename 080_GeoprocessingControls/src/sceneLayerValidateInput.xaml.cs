@@ -83,6 +83,8 @@ namespace Geoprocessing.Controls
       if (!ok.HasValue || !ok.Value)
         return;
 
+      SaveLocation(browser);
+
       if (IsOutput)
       {
         // In save mode the typed text is the whole result, and SelectedItems is not consulted.
