@@ -185,7 +185,7 @@ namespace Geoprocessing.Controls
             var val = Number<bool>.TryFromString(str);
             if (!val.HasValue)
                 throw new OverflowException();
-            return str;
+            return val.Value ? "true" : "false";
         }
 
         /// <summary>
