@@ -460,7 +460,10 @@ namespace Geoprocessing.Controls
         for (int j = i; j < HotSpotRows.Count; j++)
         {
           double near;
-          if (double.TryParse((string)typeof(HotSpotRow).GetProperty(ColumnsIds[j]).GetValue(this.HotSpotRows[i], null), out near))
+          string cell = (string)typeof(HotSpotRow).GetProperty(ColumnsIds[j]).GetValue(this.HotSpotRows[i], null);
+          string sep = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+          cell = cell?.Replace(",", sep).Replace(".", sep);
+          if (double.TryParse(cell, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.CurrentCulture, out near))
           {
             if (near > 0 && near <= 1)
             {
@@ -582,8 +585,9 @@ namespace Geoprocessing.Controls
           var sTbl = StandaloneTableFactory.Instance.CreateStandaloneTable(para, viewMap.Map);
         });
       }
-      catch
+      catch (Exception ex)
       {
+        ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message);
       }
     }
   } // class ssMatrixViewModel
