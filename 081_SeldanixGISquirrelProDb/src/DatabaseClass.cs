@@ -342,9 +342,9 @@ namespace Seldanix.GISquirrel.Pro.Db
                             path = Path.Combine(pluginPath, assemblyShortName + ".dll");
                             if (File.Exists(path))
                             {
-                                // The assembly is loaded by the name read from the file, so the
+                                // The assembly is loaded from the file path, so the
                                 // first folder that holds a matching .dll wins.
-                                return Assembly.Load(AssemblyName.GetAssemblyName(path));
+                                return Assembly.LoadFrom(path);
                             }
                         }
                     }
@@ -398,7 +398,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                 {
                     try
                     {
-                        WindowsIdentity identity = WindowsIdentity.GetCurrent();
+                        using WindowsIdentity identity = WindowsIdentity.GetCurrent();
                         if (_connectionFile.AuthenticationType == AuthenticationType.WindowsAuthentication || string.IsNullOrEmpty(_connectionFile.Username))
                         {
                             _fullUserName = identity.Name;
