@@ -614,7 +614,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                   EsriToDbFieldType(field.FieldType, field.Length)) && field.IsEditable)
             {
               dbParameters.AddParameter(paramName,
-                feature.GetOriginalValue(i), field.FieldType, field.Length,
+                feature[i], field.FieldType, field.Length,
                 string.Empty);
             }
           }
