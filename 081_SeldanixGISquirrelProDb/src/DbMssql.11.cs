@@ -380,7 +380,7 @@ public partial class DbMssql : DatabaseClass<SqlConnection, SqlConnectionStringB
                             // joiner. Removing the quote characters, joiners and empty pieces
                             // leaves the allowed literals. The result is a set, so duplicates
                             // collapse.
-                            var matches = Regex.Split(constraint.ToString()!.Trim(['(', ')', ' ']), $@"(' OR )*(\{QuotePrefix})*{geometryTypeColumnName}(\{QuoteSuffix})*='", RegexOptions.IgnoreCase).Except([QuotePrefix, QuoteSuffix, "' OR ", string.Empty]).ToArray();
+                            var matches = Regex.Split(constraint.ToString()!.Trim(['(', ')', ' ', '\'']), $@"(' OR )*(\{QuotePrefix})*{geometryTypeColumnName}(\{QuoteSuffix})*='", RegexOptions.IgnoreCase).Except([QuotePrefix, QuoteSuffix, "' OR ", string.Empty]).ToArray();
 
                             // The first allowed literal that the computed OGC name starts with is
                             // chosen. If none matches, the value becomes null and the insert
@@ -421,7 +421,7 @@ public partial class DbMssql : DatabaseClass<SqlConnection, SqlConnectionStringB
 
                             var param5 = new SqlParameter(ParameterName(_featureClassSpatialReferenceColumn), tableInfo.Srid);
 
-                            var param6 = new SqlParameter(ParameterName(geometryTypeColumnName), geomTypeValue);
+                            var param6 = new SqlParameter(ParameterName(geometryTypeColumnName), (object?)geomTypeValue ?? DBNull.Value);
 
                             // The insert reuses the count command. The key parameters added
                             // earlier stay in the collection and supply the key columns of the
@@ -473,7 +473,7 @@ public partial class DbMssql : DatabaseClass<SqlConnection, SqlConnectionStringB
 
                             var param4 = new SqlParameter(ParameterName(_featureClassSpatialReferenceColumn), tableInfo.Srid);
 
-                            var param5 = new SqlParameter(ParameterName(geometryTypeColumnName), geomTypeValue);
+                            var param5 = new SqlParameter(ParameterName(geometryTypeColumnName), (object?)geomTypeValue ?? DBNull.Value);
 
                             checkOgcExists.Parameters.AddRange([param3, param4, param5]);
 
