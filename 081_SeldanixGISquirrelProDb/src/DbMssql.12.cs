@@ -42,6 +42,8 @@ namespace Seldanix.GISquirrel.Pro.Db
             bool dispose = cmd == null;
             ConnectionState st = _dbConnection.State;
             bool blnResult = false;
+            bool altered = false;
+            SqlTransaction upgradeTransaction = null;
             if (dispose)
                 cmd = CreateCommand(out _, false);
             else
@@ -71,6 +73,10 @@ namespace Seldanix.GISquirrel.Pro.Db
 
                 string strQualifiedTableName = QualifyTableName(DomainsTableSchema, _domainsTableName, true);
                 cmd.Parameters.Clear();
+                // Without a caller transaction the upgrade runs in its own one, so a failed step
+                // leaves the table as it was and the next call tries again.
+                if (dispose && cmd.Transaction == null)
+                    cmd.Transaction = upgradeTransaction = _dbConnection.BeginTransaction();
                 // The column type is the first token of TextFieldType split by
                 // _textFieldTypeSplitRegex, given a fixed length of 128.
                 cmd.CommandText = $"ALTER TABLE {strQualifiedTableName} " +
@@ -78,6 +84,7 @@ namespace Seldanix.GISquirrel.Pro.Db
 
                 //Execute command.
                 cmd.ExecuteNonQuery();
+                altered = true;
                 //Update operation.
                 cmd.CommandText = $"UPDATE d " +
                                   $"SET d.{QuoteIdentifier(_lutSchemaColumn)} = m.{QuoteIdentifier(_featureClassDataSourceSchemaColumn)} " +
@@ -89,16 +96,28 @@ namespace Seldanix.GISquirrel.Pro.Db
                 // The trigger is rebuilt after the column exists because its body refers to the
                 // lutschema column.
                 CreateDomainsTableTrigger(cmd);
+                upgradeTransaction?.Commit();
 
                 blnResult = true;
             }
             catch
             {
-                if (!dispose)
+                if (upgradeTransaction != null)
+                {
+                    try
+                    {
+                        upgradeTransaction.Rollback();
+                    }
+                    catch
+                    {
+                    }
+                }
+                else if (!dispose || altered)
                     throw;
             }
             finally
             {
+                upgradeTransaction?.Dispose();
                 if (dispose)
                 {
                     cmd.Dispose();
@@ -370,8 +389,8 @@ namespace Seldanix.GISquirrel.Pro.Db
                         maxSortCode = (int)maxCmd.ExecuteScalar() + 1;
                     }
                 }
-                SqlParameter pCodedDomainValue = new SqlParameter(ParameterName(_codedDomainValueColumn), SqlDbType.VarChar);
-                SqlParameter pCodedDomainName = new SqlParameter(ParameterName(_codedDomainNameColumn), SqlDbType.VarChar);
+                SqlParameter pCodedDomainValue = new SqlParameter(ParameterName(_codedDomainValueColumn), SqlDbType.NVarChar);
+                SqlParameter pCodedDomainName = new SqlParameter(ParameterName(_codedDomainNameColumn), SqlDbType.NVarChar);
                 SqlParameter pCodedDomainSortOrder = new SqlParameter(ParameterName(_codedDomainSortOrderColumn), SqlDbType.Int);
 
                 // The WHERE clause skips a row whose code and name pair is already present, so
@@ -574,7 +593,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                 }
 
                 var items = (from dtr in domainsTable
-                             join c in columns on dtr.ColName.ToLower() equals c.ColumnName.ToLower()
+                             join c in columns on dtr.ColName.ToLowerInvariant() equals c.ColumnName.ToLowerInvariant()
                              let ft = c.DataType?.ClrTypeToEsriFieldType()
                              where ft != null
                              select new { dtr, name = c.ColumnName, fieldType = ft.Value }).ToList();
