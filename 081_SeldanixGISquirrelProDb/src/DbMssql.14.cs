@@ -264,7 +264,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                                              "SELECT cte.*, (SELECT TOP 1 {3}.STSrid FROM {0}.{4}) AS srid " +
                                              "FROM cte";
 
-                    SqlCommand indexCmd = CreateCommand(out bool _, false);
+                    using SqlCommand indexCmd = CreateCommand(out bool _, false);
                     indexCmd.Parameters.Add(sqlTc1);
                     indexCmd.Parameters.Add(sqlTc2);
 
@@ -519,8 +519,8 @@ namespace Seldanix.GISquirrel.Pro.Db
                 var sqlTc2 = new SqlParameter(ParameterName("entityName"), $"{UnquoteIdentifier(viewSchema)}.{UnquoteIdentifier(viewName)}");
                 using SqlCommand cmd = CreateCommand(out _, false,
                     sql:
-                    $"IF(((SELECT OBJECTPROPERTY(OBJECT_ID({sqlTc1.ParameterName}),'IsSchemaBound')) = 0) AND "+
-                    $"((SELECT COUNT(*) WHERE HAS_PERMS_BY_NAME({sqlTc1.ParameterName},'OBJECT','ALTER') = 1) = 1)) "+
+                    $"IF(((SELECT OBJECTPROPERTY(OBJECT_ID({sqlTc2.ParameterName}),'IsSchemaBound')) = 0) AND "+
+                    $"((SELECT COUNT(*) WHERE HAS_PERMS_BY_NAME({sqlTc2.ParameterName},'OBJECT','ALTER') = 1) = 1)) "+
                     $"EXEC sp_refreshview {sqlTc2.ParameterName}"
                     );
                 cmd.Parameters.Add(sqlTc1);
@@ -618,7 +618,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                                 views.Add(new GISquirrelTableInfo
                                 {
                                     DataSourceCatalog = reader.GetString(1),
-                                    DataSourceSchema = reader.GetString(2),
+                                    DataSourceSchema = reader.IsDBNull(2) ? null : reader.GetString(2),
                                     DataSource = reader.GetString(3)
                                 });
                             }
