@@ -157,9 +157,10 @@ namespace Seldanix.GISquirrel.Pro.Db
 				{
 					// When the index already covers the new features, comparing the old bounds
 					// with themselves means ExtentsChanged sees no growth.
+					var compareBbox = newFeaturesBbox;
 					if (GeometryEngine.Instance.Contains(oldBounds, newFeaturesBbox))
-						newFeaturesBbox = oldBounds;
-					if (ExtentsChanged(oldBounds, newFeaturesBbox, minChangeFraction))
+						compareBbox = oldBounds;
+					if (ExtentsChanged(oldBounds, compareBbox, minChangeFraction))
 						result.Add(new KeyValuePair<GISquirrelTableInfo, Envelope>(spatialTableInfo, oldBounds));
 				}
 			}
@@ -185,7 +186,7 @@ namespace Seldanix.GISquirrel.Pro.Db
 						// ciOrd is the target column position used for the bulk-copy mapping,
 						// fdOrd the source field position in the cursor row.
 						var inputFields = tableInfo.FieldInfo.Columns.Select((ci, ix) => new { ci, ix })
-							.Join(cursorFields, a => a.ci.ColumnName.ToLower(), fd => fd.Name.ToLower(), (a, fd) => new { a.ci, ciOrd = a.ix, fd, fdOrd = cursor.FindField(fd.Name) }).ToList();
+							.Join(cursorFields, a => a.ci.ColumnName.ToLowerInvariant(), fd => fd.Name.ToLowerInvariant(), (a, fd) => new { a.ci, ciOrd = a.ix, fd, fdOrd = cursor.FindField(fd.Name) }).ToList();
 						var geomField = cursorFields.FirstOrDefault(fd => fd.FieldType == FieldType.Geometry && string.Equals(fd.Name, shape_fld, StringComparison.OrdinalIgnoreCase));
 						var inGeomIx = tableInfo.FieldInfo.Columns.FindIndex(ci => string.Equals(ci.ColumnName, tableInfo.GeometryColumn, StringComparison.CurrentCultureIgnoreCase));
 						var inGeomInfo = inGeomIx > -1 ? tableInfo.FieldInfo.Columns[inGeomIx] : null;
