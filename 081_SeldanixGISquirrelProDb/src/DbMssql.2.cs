@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
@@ -25,8 +26,8 @@ namespace Seldanix.GISquirrel.Pro.Db
     /// <returns></returns>
     public override List<ColumnInfo> GetColumns(string schemaName, string tableName)
     {
-      // The list stays empty when there is no connection or the query fails, because the catch
-      // below swallows every exception.
+      // The list stays empty when there is no connection. If the query fails, the catch below
+      // rethrows the exception.
       var return_value = new List<ColumnInfo>();
 
       if (Connection is not null)
@@ -168,7 +169,7 @@ namespace Seldanix.GISquirrel.Pro.Db
             "INNER JOIN [INFORMATION_SCHEMA].[VIEW_COLUMN_USAGE] vcu " +
             "ON col.TABLE_CATALOG = vcu.[VIEW_CATALOG] AND col.[TABLE_SCHEMA] = vcu.[VIEW_SCHEMA] AND col.[TABLE_NAME] = vcu.[VIEW_NAME] AND col.[COLUMN_NAME] = vcu.[COLUMN_NAME] " +
             "LEFT JOIN cte_indexes " +
-            "ON col.[TABLE_SCHEMA] = cte_indexes.[TABLE_SCHEMA] AND col.[TABLE_NAME] = cte_indexes.[TABLE_NAME] AND col.[COLUMN_NAME] = col.[COLUMN_NAME] " +
+            "ON col.[TABLE_SCHEMA] = cte_indexes.[TABLE_SCHEMA] AND col.[TABLE_NAME] = cte_indexes.[TABLE_NAME] AND col.[COLUMN_NAME] = cte_indexes.[COLUMN_NAME] " +
             $"WHERE col.[TABLE_SCHEMA] = {paramSchemaName.ParameterName} AND col.[TABLE_NAME] = {paramTableName.ParameterName}) td_views " +
             "ON td_tables.[COLUMN_NAME] = td_views.[COLUMN_NAME] " +
             "ORDER BY [ORDINAL_POSITION]";
@@ -210,6 +211,7 @@ namespace Seldanix.GISquirrel.Pro.Db
         }
         catch (Exception)
         {
+          throw;
         }
         finally
         {
@@ -463,9 +465,9 @@ namespace Seldanix.GISquirrel.Pro.Db
                   valueString = $"'{Convert.ToString(field.GetDefaultValue())?.Replace("'", "''")}'";
                   break;
                 default:
-                  // Other types use ToString as is, so numbers follow the current culture's
-                  // formatting.
-                  valueString = field.GetDefaultValue().ToString();
+                  // Other types are formatted with the invariant culture, so numbers always use
+                  // a dot as the decimal separator.
+                  valueString = Convert.ToString(field.GetDefaultValue(), CultureInfo.InvariantCulture);
                   break;
               }
 
@@ -582,7 +584,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                 case "t":
                   // This matches clauses such as [Shape].STGeometryType() = 'POINT' or LIKE
                   // '%Polygon'. The captured name is trimmed of % before it is mapped.
-                  Regex r_gt = new("\\[*" + tableInfo.GeometryColumn + "\\]*\\.\\[*STGeometryType\\]*\\(\\)\\s*(like|=)\\s*'(?<gt>%*\\w+)'", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+                  Regex r_gt = new("\\[*" + Regex.Escape(tableInfo.GeometryColumn) + "\\]*\\.\\[*STGeometryType\\]*\\(\\)\\s*(like|=)\\s*'(?<gt>%*\\w+)'", RegexOptions.IgnoreCase | RegexOptions.Compiled);
                   m = r_gt.Match(reader.GetString(0));
                   if (m.Success)
                   {
@@ -595,7 +597,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                 case "z":
                   // This matches clauses such as Shape.STGeometryN(1).STPointN(1).Z IS NOT NULL.
                   // HasZ is set only when the "not" group matched.
-                  Regex r_z = new("\\[*" + tableInfo.GeometryColumn + "\\]*\\.\\[*STGeometryN\\]*\\(+\\d+\\)+\\.STPointN\\(+\\d+\\)+\\.Z\\s+(?<isnull>IS\\s+(?<not>\\s+)*NULL)", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+                  Regex r_z = new("\\[*" + Regex.Escape(tableInfo.GeometryColumn) + "\\]*\\.\\[*STGeometryN\\]*\\(+\\d+\\)+\\.\\[*STPointN\\]*\\(+\\d+\\)+\\.\\[*Z\\]*\\s+(?<isnull>IS\\s+(?<not>NOT\\s+)?NULL)", RegexOptions.IgnoreCase | RegexOptions.Compiled);
                   m = r_z.Match(reader.GetString(0));
                   if (m.Success)
                   {
@@ -606,7 +608,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                   }
                   break;
                 case "m":
-                  Regex r_m = new("\\[*" + tableInfo.GeometryColumn + "\\]*\\.\\[*STGeometryN\\]*\\(+\\d+\\)+\\.STPointN\\(+\\d+\\)+\\.M\\s+(?<isnull>IS\\s+(?<not>\\s+)*NULL)", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+                  Regex r_m = new("\\[*" + Regex.Escape(tableInfo.GeometryColumn) + "\\]*\\.\\[*STGeometryN\\]*\\(+\\d+\\)+\\.\\[*STPointN\\]*\\(+\\d+\\)+\\.\\[*M\\]*\\s+(?<isnull>IS\\s+(?<not>NOT\\s+)?NULL)", RegexOptions.IgnoreCase | RegexOptions.Compiled);
                   m = r_m.Match(reader.GetString(0));
                   if (m.Success)
                   {
@@ -618,7 +620,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                   break;
                 case "s":
                   // This matches clauses such as Shape.STSrid = (4326) and captures the digits.
-                  Regex r_srid = new("\\[*" + tableInfo.GeometryColumn + "\\]*\\.\\[*STSrid\\]*\\s*=\\s*\\(*(?<srid>\\d+)\\)*", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+                  Regex r_srid = new("\\[*" + Regex.Escape(tableInfo.GeometryColumn) + "\\]*\\.\\[*STSrid\\]*\\s*=\\s*\\(*(?<srid>\\d+)\\)*", RegexOptions.IgnoreCase | RegexOptions.Compiled);
                   m = r_srid.Match(reader.GetString(0));
                   if (m.Success)
                   {
