@@ -33,9 +33,8 @@ namespace Seldanix.GISquirrel.Pro.Db
                     using var getGeometryType = CreateCommand(out bool succeeded, false, sql);
                     if (string.IsNullOrEmpty(geometryColumn))
                     {
-                        // The return value is discarded here, so geometryColumn stays empty. The
-                        // typed query below is then skipped and the method returns false.
-                        GeometryColumn(getGeometryType);
+                        // The detected column name is kept so the typed query below can run.
+                        geometryColumn = GeometryColumn(getGeometryType);
                     }
                     else
                     {
@@ -561,13 +560,13 @@ namespace Seldanix.GISquirrel.Pro.Db
                     {
                         var pSequence = CreatePositionalParameter(SqlDbType.NVarChar, 1, "sequence", QualifyTableName(tableInfo.DataSourceSchema, tableInfo.DataSource));
                         var pColumnSeq = CreatePositionalParameter(SqlDbType.NVarChar, 4, "attname", tableInfo.IdColumn);
-                        // Counts non-identity columns with this name on the table. A zero count
-                        // makes the method compute MAX+1. That means the id column is an identity
-                        // column, or the table has no column with this name.
+                        // Counts non-identity columns with this name on the table. A non-zero count
+                        // makes the method compute MAX+1. That means the id column exists and is
+                        // not an identity column.
                         using var cmd = CreateCommand(out bool success, false, "SELECT COUNT(*) AS N FROM [sys].[objects] o JOIN [sys].[columns] c ON o.[object_id] = c.[object_id] WHERE c.[is_identity] <> 1 AND o.[object_id] = OBJECT_ID(" +
                             $"{pSequence.ParameterName}) AND c.[name] = {pColumnSeq.ParameterName}");
                         cmd.Parameters.AddRange(new SqlParameter[] { pSequence, pColumnSeq });
-                        if (Convert.ToInt32(await cmd.ExecuteScalarAsync()) == 0)
+                        if (Convert.ToInt32(await cmd.ExecuteScalarAsync()) != 0)
                         {
                             tbiCount = tableInfo;
                         }
@@ -575,11 +574,10 @@ namespace Seldanix.GISquirrel.Pro.Db
                     if (tbiCount != null)
                     {
                         var oSeq = QuoteIdentifier(tableInfo.IdColumn);
-                        using var cl = CreateCommand(out bool commandCreated, false, $"SELECT MAX({oSeq}) + 1 AS {oSeq} " +
-                            $"FROM {QualifyTableName(tableInfo.DataSourceSchema, tableInfo.DataSource)}");
-                        // An empty table makes MAX return NULL. Convert.ToInt64 then turns the
-                        // DBNull into an exception, and the catch block hides it, so the caller
-                        // gets a null id. For a table whose highest id is 41, the result is 42.
+                        using var cl = CreateCommand(out bool commandCreated, false, $"SELECT COALESCE(MAX({oSeq}), 0) + 1 AS {oSeq} " +
+                            $"FROM {QualifyTableName(tbiCount.DataSourceSchema, tbiCount.DataSource)}");
+                        // An empty table makes MAX return NULL, which is treated as 0 so the
+                        // first id is 1. For a table whose highest id is 41, the result is 42.
                         return Tuple.Create<long?, GISquirrelTableInfo>(Convert.ToInt64(await cl.ExecuteScalarAsync()), baseTableInfo);
                     }
                 }
