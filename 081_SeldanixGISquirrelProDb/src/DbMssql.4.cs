@@ -71,10 +71,10 @@ namespace Seldanix.GISquirrel.Pro.Db
                                 return SqlDbType.Float;
                         }
 
-                    // Single is sent as Money here, while EsriFieldTypeToNetType maps the same
-                    // field type to float.
+                    // Single is sent as Real, matching the float type that EsriFieldTypeToNetType
+                    // maps the same field type to.
                     case FieldType.Single:   // GIS Single: A single-precision (4-byte) floating-point number.
-                        return SqlDbType.Money;
+                        return SqlDbType.Real;
                     // Geometry is sent as a user-defined type, so callers must also pass a UDT
                     // type name to CreateParameter.
                     case FieldType.Geometry: // GIS Geometry: A geometry value. Only valid in the Geodatabase.
@@ -904,7 +904,8 @@ namespace Seldanix.GISquirrel.Pro.Db
                                     {
                                         // An empty envelope in the view's SRID seeds the union of
                                         // the underlying tables' index extents.
-                                        envelope ??= EnvelopeBuilderEx.CreateEnvelope(SpatialReferenceBuilder.CreateSpatialReference(tableInfo.Srid));
+                                        envelope ??= EnvelopeBuilderEx.CreateEnvelope(tableInfo.Srid > 0 ? SpatialReferenceBuilder.CreateSpatialReference(tableInfo.Srid) :
+                                            ArcGIS.Core.Internal.CIM.CIMGeomertyHelper.ToCoreSpatialReference(new ArcGIS.Core.Internal.CIM.UnknownCoordinateSystem()));
                                         EnvelopeFromSpatialIndexes(ref envelope, spatialTables, cmd);
                                     }
                                     else
