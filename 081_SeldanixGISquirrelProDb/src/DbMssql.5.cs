@@ -232,7 +232,9 @@ namespace Seldanix.GISquirrel.Pro.Db
                 try
                 {
                     OpenConnectionInternal();
-                    ArcGIS.Core.Geometry.Envelope oldBounds = EnvelopeBuilderEx.CreateEnvelope(SpatialReferenceBuilder.CreateSpatialReference(tableInfo.Srid));
+                    ArcGIS.Core.Geometry.Envelope oldBounds = EnvelopeBuilderEx.CreateEnvelope(tableInfo.Srid > 0 ?
+                        SpatialReferenceBuilder.CreateSpatialReference(tableInfo.Srid) :
+                        CIMGeomertyHelper.ToCoreSpatialReference(new ArcGIS.Core.Internal.CIM.UnknownCoordinateSystem()));
                     // This is the fraction passed to ExtentsChanged. Smaller changes in extent do
                     // not trigger a rebuild.
                     const float minChangeFraction = 0.15f;
@@ -288,7 +290,8 @@ namespace Seldanix.GISquirrel.Pro.Db
                                         List<KeyValuePair<GISquirrelTableInfo, ArcGIS.Core.Geometry.Envelope>> ret = [];
                                         foreach (GISquirrelTableInfo vTbl in viewSpatTables)
                                         {
-                                            oldBounds = EnvelopeBuilderEx.CreateEnvelope(SpatialReferenceBuilder.CreateSpatialReference(vTbl.Srid));
+                                            oldBounds = EnvelopeBuilderEx.CreateEnvelope(vTbl.Srid > 0 ? SpatialReferenceBuilder.CreateSpatialReference(vTbl.Srid) :
+                                                CIMGeomertyHelper.ToCoreSpatialReference(new ArcGIS.Core.Internal.CIM.UnknownCoordinateSystem()));
                                             ArcGIS.Core.Geometry.Envelope env = await GetBoundingBoxOfIndex(oldBounds, vTbl, cmd);
                                             if (env == null)
                                                 continue;
@@ -706,10 +709,10 @@ namespace Seldanix.GISquirrel.Pro.Db
                         tableName = QualifyTableName(tableInfo.DataSourceSchema, tableInfo.DataSource);
                         cmd.CommandText = "SELECT COUNT(*) AS N FROM " + tableName + " " + whereClause;
                         rows = Convert.ToInt32(await cmd.ExecuteScalarAsync());
-                        // The parameters are cleared before the feature parameters are added, so
-                        // pId is added again below, after them.
-                        cmd.Parameters.Clear();
                     }
+                    // The parameters are cleared before the feature parameters are added, so
+                    // pId is added again below, after them.
+                    cmd.Parameters.Clear();
 
                     if (rows == 0)
                     {
@@ -828,7 +831,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                         "CONVERT(nvarchar(4000),OBJECT_DEFINITION(c.[default_object_id])) AS [COLUMN_DEFAULT]," +
                         "c.[is_nullable] AS [IS_NULLABLE]," +
                         "ISNULL(TYPE_NAME(c.[system_type_id]), t.[name]) AS [DATA_TYPE]," +
-                        "CASE WHEN c.[system_type_id] IN (165,167,231) THEN COLUMNPROPERTY(c.[object_id],c.[name],'charmaxlen') ELSE NULL END AS [CHARACTER_MAXIMUM_LENGTH]," +
+                        "CASE WHEN c.[system_type_id] IN (165,167,173,175,231,239) THEN COLUMNPROPERTY(c.[object_id],c.[name],'charmaxlen') ELSE NULL END AS [CHARACTER_MAXIMUM_LENGTH]," +
                         "CONVERT(tinyint, CASE WHEN c.[system_type_id] IN (62,106,108) THEN c.[precision] END) AS [NUMERIC_PRECISION]," +
                         "CONVERT(int, CASE WHEN c.[system_type_id] IN (40,41,42,43,58,61) THEN NULL ELSE ODBCSCALE(c.[system_type_id],c.[scale]) END) AS [NUMERIC_SCALE]," +
                         "c.[is_identity] AS [IS_IDENTITY] " +
