@@ -200,7 +200,8 @@ namespace Seldanix.GISquirrel.Pro.Db {
 									"SELECT c.name AS column_name," +
 										"ISNULL(TYPE_NAME(c.[system_type_id]),t.[name]) AS data_type," +
 										"QUOTENAME(c.name) + ' ' + QUOTENAME(ISNULL(TYPE_NAME(c.system_type_id), t.name)) + " +
-										"CASE WHEN COLUMNPROPERTY(c.object_id, c.name, 'charmaxlen') > -1 THEN " +
+										"CASE WHEN c.max_length = -1 AND c.system_type_id IN (165, 167, 231) THEN '(max)' " +
+										"WHEN COLUMNPROPERTY(c.object_id, c.name, 'charmaxlen') > -1 THEN " +
 											"'(' + CAST(COLUMNPROPERTY(c.object_id, c.name, 'charmaxlen') AS nvarchar(5)) + ')' ELSE '' END + " +
 										"CASE WHEN c.system_type_id IN (106, 108) THEN " +
 											"'(' + CAST(c.precision AS nvarchar(3)) + ',' + CAST(c.scale AS nvarchar(5)) + ')' ELSE '' END + " +
@@ -346,6 +347,9 @@ namespace Seldanix.GISquirrel.Pro.Db {
 
 											// Copy data from temp table to destination table.
 											var numInserted = Convert.ToInt32(cmd.ExecuteNonQuery());
+											// Drop the temporary table.
+											cmd.CommandText = $"DROP TABLE {tempTable}";
+											cmd.ExecuteNonQuery();
 											// Spatial index optimizations.
 											if (numInserted > 0) {
 												await RebuildSpatialIndexAfterEditing(tableInfo, null);
@@ -387,8 +391,9 @@ namespace Seldanix.GISquirrel.Pro.Db {
 				// The semaphore serializes lock operations on the shared connection and is always
 				// released in finally.
 				_semaphore.Wait();
+				var previousConnectionState = ConnectionState.Open;
 				try {
-					_ = _dbConnection.State;
+					previousConnectionState = _dbConnection.State;
 
 					// Open the connection.
 					OpenConnectionInternal();
@@ -404,6 +409,12 @@ namespace Seldanix.GISquirrel.Pro.Db {
 				} catch (Exception) {
 					throw;
 				} finally {
+					// Only a connection opened here is closed again.
+					if (previousConnectionState == ConnectionState.Closed) {
+						try {
+							CloseConnection();
+						} catch { }
+					}
 					_semaphore.Release();
 				}
 			}
@@ -419,8 +430,9 @@ namespace Seldanix.GISquirrel.Pro.Db {
 				}
 
 				_semaphore.Wait();
+				var previousConnectionState = ConnectionState.Open;
 				try {
-					_ = _dbConnection.State;
+					previousConnectionState = _dbConnection.State;
 
 					// Open the connection.
 					OpenConnectionInternal();
@@ -437,6 +449,12 @@ namespace Seldanix.GISquirrel.Pro.Db {
 				} catch (Exception) {
 					throw;
 				} finally {
+					// Only a connection opened here is closed again.
+					if (previousConnectionState == ConnectionState.Closed) {
+						try {
+							CloseConnection();
+						} catch { }
+					}
 					_semaphore.Release();
 				}
 			}
@@ -449,8 +467,9 @@ namespace Seldanix.GISquirrel.Pro.Db {
 		public override void UnlockUsersFeatures(GISquirrelTableInfo tableInfo) {
 			if (tableInfo != null) {
 				_semaphore.Wait();
+				var previousConnectionState = ConnectionState.Open;
 				try {
-					_ = _dbConnection.State;
+					previousConnectionState = _dbConnection.State;
 
 					// Open the connection.
 					OpenConnectionInternal();
@@ -466,6 +485,12 @@ namespace Seldanix.GISquirrel.Pro.Db {
 				} catch (Exception) {
 					throw;
 				} finally {
+					// Only a connection opened here is closed again.
+					if (previousConnectionState == ConnectionState.Closed) {
+						try {
+							CloseConnection();
+						} catch { }
+					}
 					_semaphore.Release();
 				}
 			}
