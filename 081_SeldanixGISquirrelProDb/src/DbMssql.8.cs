@@ -106,7 +106,7 @@ namespace Seldanix.GISquirrel.Pro.Db
 							{
 								// Generate a new table name
 								tableName = GetUniqueTableName(lutSchema, tableName + "_1");
-								return Tuple.Create(false, lutName);
+								return Tuple.Create(false, tableName);
 							}
 						}
 					}
@@ -123,7 +123,7 @@ namespace Seldanix.GISquirrel.Pro.Db
 							while (reader.Read())
 							{
 								codedDomainPairInTable.Add(new KeyValuePair<string, string>(
-									reader.SafeGetString(_codedDomainValueColumn),
+									Convert.ToString(reader[_codedDomainValueColumn]),
 									reader.SafeGetString(_codedDomainNameColumn)));
 							}
 						}
@@ -137,7 +137,7 @@ namespace Seldanix.GISquirrel.Pro.Db
 					await QueuedTask.Run((Action)(() =>
 					{
 						var codedDomainPair = newCodedDomain.GetCodedValuePairs()
-								.Select(pair => new KeyValuePair<string, string>(pair.Key as string, pair.Value))
+								.Select(pair => new KeyValuePair<string, string>(Convert.ToString(pair.Key), pair.Value))
 								.ToList();
 
 						// any row of the smaller list without a match in the other list means the values differ
