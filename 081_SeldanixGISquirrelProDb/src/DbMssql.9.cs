@@ -351,20 +351,32 @@ namespace Seldanix.GISquirrel.Pro.Db
                             if (isAlterStmt)
                             {
                                 if (string.IsNullOrEmpty(viewName))
+                                {
+                                    if (newTransaction)
+                                        RollbackTransaction();
                                     return Properties.Resources.ErrorMessageNoViewName;
+                                }
                                 // ALTER requires the named view to exist. CREATE below refuses a
                                 // name already used by a view or a table.
                                 if (!ObjectExists(ObjectTypes.View, viewSchema, viewName!))
                                 {
+                                    if (newTransaction)
+                                        RollbackTransaction();
                                     return string.Format(Properties.Resources.ErrorMessageViewDoesNoExist, QualifyTableName(viewSchema, viewName!));
                                 }
                             }
                             else if (isCreateStmt)
                             {
                                 if (string.IsNullOrEmpty(viewName))
+                                {
+                                    if (newTransaction)
+                                        RollbackTransaction();
                                     return "No view name supplied.";
+                                }
                                 if (ObjectExists(ObjectTypes.Both, viewSchema, viewName!))
                                 {
+                                    if (newTransaction)
+                                        RollbackTransaction();
                                     return string.Format(Properties.Resources.ErrorMessageViewExists, QualifyTableName(viewSchema, viewName!));
                                 }
                             }
