@@ -128,6 +128,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                         {
                             try
                             {
+                                _dbConnection?.Dispose();
                                 _dbConnection = new SqlConnection(_connectionString);
                                 // The connection is opened only to read the default schema and
                                 // update the domains table, then closed again; callers reopen it
@@ -152,6 +153,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                             {
                                 // A failed open leaves Connection null instead of throwing, so
                                 // callers must check Connection before use.
+                                _dbConnection?.Dispose();
                                 _dbConnection = null;
                             }
                         }
@@ -255,7 +257,9 @@ namespace Seldanix.GISquirrel.Pro.Db
                     UpdateDomainsTableSchema(true, null);
                 }
                 catch (InvalidOperationException)
-                { }
+                {
+                    throw;
+                }
                 catch (DbException)
                 {
                     throw;
