@@ -60,7 +60,8 @@ public partial class DbMssql : DatabaseClass<SqlConnection, SqlConnectionStringB
                         if (rs.Read() && !rs.IsDBNull(0) && !rs.IsDBNull(1) && !rs.IsDBNull(2) && !rs.IsDBNull(3))
                         {
                             var eb = new EnvelopeBuilderEx(rs.GetDouble(0), rs.GetDouble(1), rs.GetDouble(2),
-                                rs.GetDouble(3), SpatialReferenceBuilder.CreateSpatialReference(tableInfo.Srid));
+                                rs.GetDouble(3), tableInfo.Srid > 0 ? SpatialReferenceBuilder.CreateSpatialReference(tableInfo.Srid) :
+                                    ArcGIS.Core.Internal.CIM.CIMGeomertyHelper.ToCoreSpatialReference(new ArcGIS.Core.Internal.CIM.UnknownCoordinateSystem()));
                             eb.HasZ = tableInfo.HasZ;
                             eb.HasM = tableInfo.HasM;
                             envelope = eb.ToGeometry();
@@ -196,7 +197,7 @@ public partial class DbMssql : DatabaseClass<SqlConnection, SqlConnectionStringB
 
                     // The transaction is committed only when CreateCommand started it; a
                     // transaction the caller already holds is left for the caller to finish.
-                    if (newTransaction) _dbTransaction.Commit();
+                    if (newTransaction) { _dbTransaction.Commit(); _dbTransaction = null; }
                     return true;
                 }
                 catch (Exception)
@@ -294,6 +295,7 @@ public partial class DbMssql : DatabaseClass<SqlConnection, SqlConnectionStringB
                         // InsertFeatureClass, is stored as is.
                         if (prmEditingGroup.Value is null) prmEditingGroup.Value = DBNull.Value;
                         var prmDataSourceSchema = new SqlParameter(ParameterName(_featureClassDataSourceSchemaColumn), tableInfo.DataSourceSchema);
+                        if (prmDataSourceSchema.Value is null) prmDataSourceSchema.Value = DBNull.Value;
                         var prmDataSource = new SqlParameter(ParameterName(_featureClassDataSourceColumn),
                             tableInfo.DataSource);
                         var prmDataSourceType = new SqlParameter(ParameterName(_featureClassDataSourceTypeColumn),
@@ -351,6 +353,12 @@ public partial class DbMssql : DatabaseClass<SqlConnection, SqlConnectionStringB
                         }
 
                         return true;
+                    }
+
+                    if (newTransaction && _dbTransaction is not null)
+                    {
+                        _dbTransaction.Rollback();
+                        _dbTransaction = null;
                     }
                 }
             }
@@ -464,6 +472,8 @@ public partial class DbMssql : DatabaseClass<SqlConnection, SqlConnectionStringB
                             _dbTransaction.Commit();
                             _dbTransaction = null;
                         }
+
+                        return true;
                     }
                 }
             }
@@ -524,7 +534,7 @@ public partial class DbMssql : DatabaseClass<SqlConnection, SqlConnectionStringB
             try
             {
                 OpenConnectionInternal();
-                SpatialReference spatRef = SpatialReferenceBuilder.CreateSpatialReference(tableInfo.Srid);
+                SpatialReference spatRef = tableInfo.Srid > 0 ? SpatialReferenceBuilder.CreateSpatialReference(tableInfo.Srid) : null;
                 bool hasM = false;
                 bool hasZ = false;
                 IReadOnlyList<Field> fields = null;
@@ -540,7 +550,7 @@ public partial class DbMssql : DatabaseClass<SqlConnection, SqlConnectionStringB
                     // bounds use the same coordinates as the stored geometry.
                     if (spatRef?.IsEqual(envelope.SpatialReference, false) == false)
                     {
-                        GeometryEngine.Instance.Project(envelope, spatRef);
+                        envelope = (Envelope)GeometryEngine.Instance.Project(envelope, spatRef);
                     }
 
                     hasM = fDef.HasM();
@@ -583,11 +593,11 @@ public partial class DbMssql : DatabaseClass<SqlConnection, SqlConnectionStringB
                     {
                         case GeometryType.Point:
                             constraintSuffix = string.Format("geotype_{0}] CHECK ({1}.STGeometryType()='Point'",
-                                tableInfo.GeometryColumn, QuoteIdentifier(tableInfo.GeometryColumn));
+                                UnquoteIdentifier(tableInfo.GeometryColumn), QuoteIdentifier(tableInfo.GeometryColumn));
                             break;
                         case GeometryType.Multipoint:
                             constraintSuffix = string.Format("geotype_{0}] CHECK ({1}.STGeometryType()='MultiPoint'",
-                                tableInfo.GeometryColumn, QuoteIdentifier(tableInfo.GeometryColumn));
+                                UnquoteIdentifier(tableInfo.GeometryColumn), QuoteIdentifier(tableInfo.GeometryColumn));
                             break;
                         // The LIKE patterns let both single and multi parts pass: '%LineString'
                         // matches LineString and MultiLineString, and '%Polygon' matches Polygon
@@ -596,13 +606,13 @@ public partial class DbMssql : DatabaseClass<SqlConnection, SqlConnectionStringB
                             constraintSuffix =
                                 string.Format(
                                     "geotype_{0}] CHECK ({1}.STGeometryType() LIKE '%LineString'",
-                                    tableInfo.GeometryColumn, QuoteIdentifier(tableInfo.GeometryColumn));
+                                    UnquoteIdentifier(tableInfo.GeometryColumn), QuoteIdentifier(tableInfo.GeometryColumn));
                             break;
                         case GeometryType.Polygon:
                             constraintSuffix =
                                 string.Format(
                                     "geotype_{0}] CHECK ({1}.STGeometryType() LIKE '%Polygon'",
-                                    tableInfo.GeometryColumn, QuoteIdentifier (tableInfo.GeometryColumn));
+                                    UnquoteIdentifier(tableInfo.GeometryColumn), QuoteIdentifier (tableInfo.GeometryColumn));
                             break;
                     }
 
@@ -625,7 +635,7 @@ public partial class DbMssql : DatabaseClass<SqlConnection, SqlConnectionStringB
                     // Z and M are present, not that every vertex has them. M is constrained only
                     // when the source has no M.
                     constraintSuffix = string.Format("dims_{0}] CHECK ({1}.STGeometryN(1).STPointN(1).Z IS {2}",
-                        tableInfo.GeometryColumn,
+                        UnquoteIdentifier(tableInfo.GeometryColumn),
                         QuoteIdentifier(tableInfo.GeometryColumn),
                         hasZ ? "NOT NULL" : "NULL");
                     if (!hasM)
