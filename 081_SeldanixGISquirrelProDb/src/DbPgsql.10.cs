@@ -118,9 +118,9 @@ namespace Seldanix.GISquirrel.Pro.Db
                     if (splitPolicy != null && mergePolicy != null && !string.IsNullOrEmpty(dataType) && (!newCodedDomain.SplitPolicy.Equals(splitPolicy) || !newCodedDomain.MergePolicy.Equals(mergePolicy) || !EsriToDbFieldType(newCodedDomain.GetFieldType()).ToLower().StartsWith(dataType)))
                     {
                         // When the lookup table's policies or field type differ, a unique name is
-                        // computed, but the returned tuple still carries the original lutName.
+                        // computed and returned in the tuple.
                         tableName = GetUniqueTableName(lutSchema, $"{tableName}_1");
-                        return Tuple.Create(false, lutName);
+                        return Tuple.Create(false, tableName);
                     }
                 }
 
@@ -139,7 +139,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                     {
                         while (reader.Read())
                         {
-                            lutRows.Add(new KeyValuePair<string, string>(reader.SafeGetString(_codedDomainValueColumn), reader.SafeGetString(_codedDomainNameColumn)));
+                            lutRows.Add(new KeyValuePair<string, string>(reader[_codedDomainValueColumn]?.ToString(), reader.SafeGetString(_codedDomainNameColumn)));
                         }
                     }
                 }
@@ -153,7 +153,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                 await QueuedTask.Run(() =>
                 {
                     // Code value pairs of the field domain as strings
-                    var domainValues = newCodedDomain.GetCodedValuePairs().Select(n => new KeyValuePair<string, string>(n.Key as string, n.Value)).ToList();
+                    var domainValues = newCodedDomain.GetCodedValuePairs().Select(n => new KeyValuePair<string, string>(n.Key?.ToString(), n.Value)).ToList();
 
                     // Compare the 2 sets of code value pairs
                     // If the field domain has more attributes(rows) than the lut, every pair of the lut must be present in the field domain
