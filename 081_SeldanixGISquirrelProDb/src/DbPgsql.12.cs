@@ -89,7 +89,7 @@ namespace Seldanix.GISquirrel.Pro.Db
 							"ctetsum AS (SELECT sum(CASE WHEN tdef ~* 'INSTEAD\\s+OF\\s+(.+)*(OR\\s+)*INSERT\\s' THEN 1 ELSE 0 END) AS ni,sum(CASE WHEN tdef ~* 'INSTEAD\\s+OF\\s+(.+)*(OR\\s+)*UPDATE\\s' THEN 1 ELSE 0 END) AS nu,sum(CASE WHEN tdef ~* 'INSTEAD\\s+OF\\s+(.+)*(OR\\s+)*DELETE\\s' THEN 1 ELSE 0 END) AS nd FROM ctet)," +
 							// ⬆️☝️ Sum "instead of" triggers by type of DML
 
-							"ctersum AS (SELECT SUM(CASE WHEN rdef ~* 'ON\\s+INSERT\\s+TO\\s+{2}\\s+(WHERE.+)*DO\\s+INSTEAD\\s*\\(*' THEN 1 ELSE 0 END) AS ni,sum(CASE WHEN rdef ~* 'ON\\s+UPDATE\\s+TO\\s+{2}\\s+(WHERE.+)*DO\\s+INSTEAD\\s*\\(*' THEN 1 ELSE 0 END) AS nu,sum(CASE WHEN rdef ~* 'ON\\s+DELETE\\s+TO\\s+{2}\\s+(WHERE.+)*DO\\s+INSTEAD\\s*\\(*' THEN 1 ELSE 0 END) AS nd FROM cter)," +
+							"ctersum AS (SELECT SUM(CASE WHEN rdef ~* 'ON\\s+INSERT\\s+TO\\s+\\S+\\s+(WHERE.+)*DO\\s+INSTEAD\\s*\\(*' THEN 1 ELSE 0 END) AS ni,sum(CASE WHEN rdef ~* 'ON\\s+UPDATE\\s+TO\\s+\\S+\\s+(WHERE.+)*DO\\s+INSTEAD\\s*\\(*' THEN 1 ELSE 0 END) AS nu,sum(CASE WHEN rdef ~* 'ON\\s+DELETE\\s+TO\\s+\\S+\\s+(WHERE.+)*DO\\s+INSTEAD\\s*\\(*' THEN 1 ELSE 0 END) AS nd FROM cter)," +
 							// ⬆️☝️ Sum "instead" rules by type of DML
 
 							"cte2 AS (SELECT CASE WHEN coalesce(ctetsum.ni, 0) + coalesce(ctersum.ni, 0) > 0 THEN 1 ELSE 0 END + CASE WHEN coalesce(ctetsum.nu, 0) + coalesce(ctersum.nu, 0) > 0 THEN 1 ELSE 0 END + CASE WHEN coalesce(ctetsum.nd, 0) + coalesce(ctersum.nd, 0) > 0 THEN 1 ELSE 0 END AS n FROM ctetsum,ctersum) " +
@@ -326,6 +326,9 @@ namespace Seldanix.GISquirrel.Pro.Db
 
 								var columns = GetColumns(null, tempViewName);
 
+								cmd.CommandText = $"DROP VIEW {tempViewName}";
+								cmd.ExecuteNonQuery();
+
 								// The verified view must expose an integer id column and a
 								// geometry column; if either is missing the check fails with an
 								// exception, which is reported as a message below.
@@ -340,9 +343,6 @@ namespace Seldanix.GISquirrel.Pro.Db
 								{
 									throw new Exception(Resources.ErrorViewNoGeometryColumn);
 								}
-
-								cmd.CommandText = $"DROP VIEW {tempViewName}";
-								cmd.ExecuteNonQuery();
 
 								if (commitTransaction)
 								{
