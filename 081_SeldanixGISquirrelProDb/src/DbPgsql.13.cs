@@ -231,10 +231,10 @@ namespace Seldanix.GISquirrel.Pro.Db
 							!string.IsNullOrEmpty(EsriToDbFieldType(f.FieldType, f.Length)) && 
 							f.IsEditable
 						) {
-							// GetOriginalValue returns the value as stored, not pending edits.
+							// The current value is bound, pending edits included, as for the shape.
 							// Geometry, OID, unmapped and read-only fields never get a parameter
 							// here.
-							dbParameters.AddParameter(quotedFieldName, feature.GetOriginalValue(i), f.FieldType, f.Length, string.Empty);
+							dbParameters.AddParameter(quotedFieldName, feature[i], f.FieldType, f.Length, string.Empty);
 						}
 					}
 
@@ -298,6 +298,16 @@ namespace Seldanix.GISquirrel.Pro.Db
 				} catch {
 					// Ignore any errors.
 					tableInfoList?.Clear();
+				} finally {
+					if (connState != ConnectionState.Open) {
+						if (Connection != null && (Connection.State & ConnectionState.Open) == ConnectionState.Open) {
+							try { 
+								Connection.Close(); 
+							} catch {
+								// Do nothing..we tried
+							}
+						}
+					}
 				}
 			}
 
