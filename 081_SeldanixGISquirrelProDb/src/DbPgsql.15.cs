@@ -53,6 +53,17 @@ namespace Seldanix.GISquirrel.Pro.Db
           }
         }
         catch { }
+        finally
+        {
+          if ((initialConnectionState & ConnectionState.Open) != ConnectionState.Open && cmd.Connection.State == ConnectionState.Open)
+          {
+            try
+            {
+              cmd.Connection.Close();
+            }
+            catch { }
+          }
+        }
       }
 
       return rtnValue;
@@ -82,8 +93,10 @@ namespace Seldanix.GISquirrel.Pro.Db
             // is examined next. One table can gain several columns, and adding the same column
             // name twice to its dictionary throws.
             if (!dr.IsDBNull(0) && (indexType = dr.GetInt32(0)) < 3) {
-              if (keyCols.ContainsKey(tableInfo)) 
-                keyCols[tableInfo].Add(dr["column_name"].ToString(), indexType);
+              if (keyCols.ContainsKey(tableInfo)) {
+                if (!keyCols[tableInfo].ContainsKey(dr["column_name"].ToString()))
+                  keyCols[tableInfo].Add(dr["column_name"].ToString(), indexType);
+              }
               else
                 keyCols.Add(tableInfo, new Dictionary<string, int>() { { dr["column_name"].ToString(), indexType } });
             }
@@ -93,7 +106,7 @@ namespace Seldanix.GISquirrel.Pro.Db
               // Each row whose column has no single-column primary or unique index adds a UNION
               // branch with the same query for that source table, so a view built on another view
               // is resolved one level deeper per pass. Each table is queued at most once per pass.
-              sb.AppendFormat(" UNION {0}", string.Format(tableInfoSql, tableInfo.DataSourceSchema.Replace("'", "''"), tableInfo.DataSource.Replace("'", "''")));
+              sb.AppendFormat(" UNION ({0})", string.Format(tableInfoSql, tableInfo.DataSourceSchema.Replace("'", "''"), tableInfo.DataSource.Replace("'", "''")));
             }
           }
 
@@ -141,7 +154,7 @@ namespace Seldanix.GISquirrel.Pro.Db
             else if (!usedSchemaTables.Contains(schemaTable))
             {
               usedSchemaTables.Add(schemaTable);
-              sb.AppendFormat(" UNION {0}", string.Format(tableInfoSql, schemaTable.Key.Replace("'", "''"), schemaTable.Value.Replace("'", "''")));
+              sb.AppendFormat(" UNION ({0})", string.Format(tableInfoSql, schemaTable.Key.Replace("'", "''"), schemaTable.Value.Replace("'", "''")));
             }
           }
 
@@ -374,14 +387,14 @@ namespace Seldanix.GISquirrel.Pro.Db
           cmd.Parameters.Add(pDomainLut);
 
           // This counts non-internal triggers on the domains table whose tgtype bits mark them as
-          // row-level, AFTER, and DELETE. When there are none, only the function is recreated and
-          // no trigger is added.
+          // row-level, AFTER, and DELETE. When there are none, the function and the trigger are
+          // recreated.
           cmd.CommandText = "SELECT count(*) AS N FROM pg_trigger t JOIN pg_proc p on t.tgfoid = p.oid " +
             "WHERE NOT tgisinternal AND (tgtype::int::bit(7) & b'0000001')::int != 0 AND (tgtype::int::bit(7) & b'0000010')::int = 0 AND (tgtype::int::bit(7) & b'0001000')::int != 0 " +
             $"AND t.tgrelid = {pDomainLut.ParameterName}::regclass";
 
           if (Convert.ToInt64(cmd.ExecuteScalar()) <= 0)
-            CreateDomainsTableTrigger(true, cmd);
+            CreateDomainsTableTrigger(false, cmd);
         }
         catch
         {
