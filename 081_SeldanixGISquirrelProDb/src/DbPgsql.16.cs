@@ -293,9 +293,8 @@ namespace Seldanix.GISquirrel.Pro.Db
             }
 
             /// <remarks>
-            /// Unquotes identifiers and if different to original, return the hash code
-            /// of that string instead. Then, convert to lower case itself and return
-            /// hash code of that.
+            /// Unquotes identifiers, converts them to lower case and returns the hash
+            /// code of that, so every pair that Equals matches hashes alike.
             /// </remarks>
             public override int GetHashCode(string obj)
             {
@@ -306,7 +305,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                 if (obj != x2)
                 {
                     // It was quoted
-                    return x2.GetHashCode();
+                    return x2.ToLower().GetHashCode();
                 }
 
                 // Unquoted names hash on their lower-case form so names differing only in case
@@ -677,7 +676,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                     var sb = new StringBuilder("CREATE OR REPLACE");
                     if (string.IsNullOrEmpty(qualifiedViewName))
                     {
-                        if (temporary)
+                        if (Temporary != null)
                         {
                             sb.Append(" TEMPORARY");
                         }
@@ -696,10 +695,10 @@ namespace Seldanix.GISquirrel.Pro.Db
                     }
                     else
                     {
-                        // With a new name, TEMPORARY follows the parsed statement and the
-                        // temporary argument is ignored; without a new name the argument decides
-                        // and the parsed TEMP or TEMPORARY token is ignored.
-                        if (Temporary != null)
+                        // With a new name, the temporary argument decides and the parsed TEMP or
+                        // TEMPORARY token is ignored; without a new name TEMPORARY follows the
+                        // parsed statement and the argument is ignored.
+                        if (temporary)
                         {
                             sb.Append(" TEMPORARY");
                         }
