@@ -62,6 +62,7 @@ public partial class DbPgsql : DatabaseClass<NpgsqlConnection, NpgsqlConnectionS
                 // list is used.
                 if (geometryColumnInfo is not null)
                 {
+                    pkNames.Clear();
                     pkNames.InsertRange(0,
                         primaryKeys.Select(ci => ci.ColumnName).Where(cn =>
                         !IdentifierComparer.Equals(cn, tableInfo.GeometryColumn)));
@@ -180,20 +181,20 @@ public partial class DbPgsql : DatabaseClass<NpgsqlConnection, NpgsqlConnectionS
                     ts => ts.Key, f => f.Value,
                     (ts, f) => new { AdFieldIdentifier = f.Key, DbColName = QuoteIdentifier(ts.Key), Type = targetSchema[ts.Key].ToString() }).Select(o =>
                     {
-                        if (string.Equals(tableInfo.IdColumn, o.DbColName, StringComparison.CurrentCulture)) return $"{QuoteBindingParam}.{o.Type}";
-                        return $"CAST({QuoteBindingParam}.{o.Type} as {o.Type})";
+                        if (string.Equals(tableInfo.IdColumn, o.DbColName, StringComparison.CurrentCulture)) return $"{QuoteBindingParam}.{o.DbColName}";
+                        return $"CAST({QuoteBindingParam}.{o.DbColName} as {o.Type})";
                     }
                     ))}" +
-                $" FROM unnest({string.Join(", ", targetSchema.Select(kvp => Enum.GetName(kvp.Value)))}) AS {QuoteBindingParam}({string.Join(", ", fields.Select(kvp => QuoteIdentifier(kvp.Value)))}) ";
+                $" FROM unnest({string.Join(", ", targetSchema.Select((kvp, i) => $"@p{i}"))}) AS {QuoteBindingParam}({string.Join(", ", targetSchema.Select(kvp => QuoteIdentifier(kvp.Key)))}) ";
 
         using (var cmd = Connection.CreateCommand())
         {
             cmd.CommandText = insertSql;
 
-            // There is one array parameter per distinct database type, named after the enum
-            // member. The unnest in insertSql refers to these names.
+            // There is one array parameter per column, named after the column's position. The
+            // unnest in insertSql refers to these names.
             var typeParams = targetSchema.Select(
-                kvp => new { Ordinal = cmd.Parameters.Count, Param = cmd.Parameters.Add(new NpgsqlParameter(Enum.GetName(kvp.Value), TypeMap[kvp.Value]) { NpgsqlValue = ArrayReflectionHelper.CreateArrayInstance(TypeMap[kvp.Value]) }) }).ToList();
+                (kvp, i) => new { Ordinal = cmd.Parameters.Count, Column = kvp.Key, Param = cmd.Parameters.Add(new NpgsqlParameter($"p{i}", TypeMap[kvp.Value]) { NpgsqlValue = ArrayReflectionHelper.CreateArrayInstance(TypeMap[kvp.Value]) }) }).ToList();
 
             foreach (var item in typeParams)
             {
@@ -224,7 +225,7 @@ public partial class DbPgsql : DatabaseClass<NpgsqlConnection, NpgsqlConnectionS
                         {
                             Destination = c,
                             ArrayInstance = x,
-                            DbTypeParamOrdinal = typeParams.Find(p => p.Param.ParameterName == Enum.GetName(c.ColumnType))!,
+                            DbTypeParamOrdinal = typeParams.Find(p => p.Column == c.ColumnName)!,
                             AdFieldOrdinal = cursor.FindField(fields[c.ColumnName]),
                             Set = x.GetType().GetMethod("Set")!,
                             DisposeInvoker = cursor.GetType().GetMethod(nameof(cursor.Dispose))!,
@@ -233,14 +234,14 @@ public partial class DbPgsql : DatabaseClass<NpgsqlConnection, NpgsqlConnectionS
                         };
                     }).ToList();
 
+                    int numAdded = 0;
+
                     while (cursor.MoveNext())
                     {
                         if (cps.IsCancellationRequested)
                         {
                             break;
                         }
-
-                        int numAdded = 0;
 
                         var row = cursor.Current;
 
@@ -261,15 +262,14 @@ public partial class DbPgsql : DatabaseClass<NpgsqlConnection, NpgsqlConnectionS
                                 Debug.WriteLine($"Unable to convert {rawValue?.GetType().FullName} to {typeArray.ElementType.FullName}.");
                             }
 
-                            // DBNull and any value already recorded as a null are not stored. Only
-                            // stored values advance numAdded.
+                            // DBNull and any value already recorded as a null are not stored. Each
+                            // row advances numAdded once.
                             if (!object.Equals(rawValue, DBNull.Value) && !typeArray.KnownNulls.Contains(rawValue))
                             {
-                                // Values are placed from the end of the array backwards. For
-                                // example, with numRows = 3 the first values go to index 3, then
-                                // 2, then 1.
-                                typeArray.Set.Invoke(typeArray.ArrayInstance, new object[] { numRows - numAdded, rawValue });
-                                numAdded++;
+                                // Values go to the row's position in the current batch. For
+                                // example, the first three rows of a batch go to index 0, 1
+                                // and 2.
+                                typeArray.Set.Invoke(typeArray.ArrayInstance, new object[] { numAdded, rawValue });
                             }
                             else
                             {
@@ -280,6 +280,8 @@ public partial class DbPgsql : DatabaseClass<NpgsqlConnection, NpgsqlConnectionS
                             }
 
                         }
+
+                        numAdded++;
 
                         // A batch is sent once numAdded reaches BATCH_SIZE or covers the rows that
                         // remain.
@@ -293,10 +295,10 @@ public partial class DbPgsql : DatabaseClass<NpgsqlConnection, NpgsqlConnectionS
                             numInserted += cmd.ExecuteNonQuery();
                             ReportProgress(cps, numInserted, EstimatedRecordCount);
                             // The remaining-row count shrinks by the number just sent, and the
-                            // cursor is rewound.
+                            // next batch starts at the front of the arrays.
                             numRows -= numAdded;
 
-                            cursor.Reset();
+                            numAdded = 0;
                         }
                     }
 
@@ -304,8 +306,7 @@ public partial class DbPgsql : DatabaseClass<NpgsqlConnection, NpgsqlConnectionS
             }
             finally
             {
-                // The progressor is disposed even when an insert throws.
-                cps.Dispose();
+                // The progressor belongs to the caller and stays in use for the upsert below.
             }
         }
 
@@ -316,7 +317,7 @@ public partial class DbPgsql : DatabaseClass<NpgsqlConnection, NpgsqlConnectionS
             $" ({string.Join(", ", adQuotedCollection)}) " +
             $"SELECT {string.Join(", ", adQuotedCollection.Select((c) => IdentifierComparer.Equals(c, tableInfo.IdColumn) ? $"coalesce({QuoteIdentifier(c)}, l.id_max + row_number() over()) AS {QuoteIdentifier(c)}" : QuoteIdentifier(c)))} " +
             $"FROM (SELECT coalesce(max({QuoteIdentifier(tableInfo.IdColumn)}), 0) AS id_max FROM {qualifiedSchemaQuote}) AS l, (SELECT * from {tempTable}) as t " +
-            $"{(isFeatClass ? " WHERE coalesce(st_area(geometrycollection(t.geom)), 0.1) > 0" : "")} " +
+            $"{(isFeatClass ? $" WHERE coalesce(st_area(geometrycollection(t.{QuoteIdentifier(tableInfo.GeometryColumn!)})), 0.1) > 0" : "")} " +
             $"ON CONFLICT DO {(tableInfo[nameof(tableInfo.PrimaryKey)] is string pk && !string.IsNullOrEmpty(pk) ? $@"UPDATE SET {string.Join(", ", adQuotedCollection.Where(c => !IdentifierComparer.Equals(c, tableInfo.IdColumn)).Select(c => $"{QuoteIdentifier(c)} = excluded.{QuoteIdentifier(c)}"))}" : "NOTHING")};";
 
         return await Task.Run(() =>
