@@ -245,8 +245,8 @@ namespace Seldanix.GISquirrel.Pro.Db
                 var sortIndex = 0;
                 foreach (var kv in codedDomain.GetCodedValuePairs())
                 {
-                    // A key that is not a string is written as null.
-                    pCodedDomainValue.Value = kv.Key as string;
+                    // The key is written in its string form.
+                    pCodedDomainValue.Value = kv.Key?.ToString();
                     pCodedDomainName.Value = kv.Value;
                     pCodedDomainSortOrder.Value = maxSortCode + sortIndex++;
                     cmd.ExecuteNonQuery();
