@@ -116,9 +116,9 @@ namespace Seldanix.GISquirrel.Pro.Db
 						NpgsqlParameter prSchemaName = CreateParameter("schemaName", NpgsqlDbType.Varchar, schemaName);
 						NpgsqlParameter prTableName = CreateParameter("tableName", NpgsqlDbType.Varchar, tableName);
 						NpgsqlParameter prGeomType = CreateParameter("geomType", NpgsqlDbType.Varchar, esriGeomType);
-						// Rule definitions are matched by regex against the unquoted table name,
-						// because pg_get_ruledef prints the name without the quoting that
-						// tableName may carry.
+						// Rule definitions are matched by regex against the unquoted table name.
+						// pg_get_ruledef prints the name schema-qualified ("TO public.v") and
+						// quoted where needed, so the pattern allows both.
 						NpgsqlParameter prRuleTableName = CreateParameter("ruleTableName", NpgsqlDbType.Varchar, UnquoteIdentifier(tableName));
 						// The schema parameter is added only when the SQL text refers to it. The
 						// query is built with the same IsNullOrEmpty test, so these two choices
@@ -139,9 +139,9 @@ namespace Seldanix.GISquirrel.Pro.Db
 							(string.IsNullOrEmpty(schemaName) ? "WHERE c.relname = " + prTableName.ParameterName : "WHERE nsp.nspname = " + prSchemaName.ParameterName + " AND c.relname = " + prTableName.ParameterName) + "),ctetsum AS " +
 							"(" +
 							"SELECT sum(CASE WHEN tdef ~* 'INSTEAD\\s+OF\\s+(.+)*(OR\\s+)*INSERT\\s' THEN 1 ELSE 0 END) AS ni,sum(CASE WHEN tdef ~* 'INSTEAD\\s+OF\\s+(.+)*(OR\\s+)*UPDATE\\s' THEN 1 ELSE 0 END) AS nu,sum(CASE WHEN tdef ~* 'INSTEAD\\s+OF\\s+(.+)*(OR\\s+)*DELETE\\s' THEN 1 ELSE 0 END) AS nd FROM ctet),ctersum " +
-							"AS (SELECT SUM(CASE WHEN rdef ~* ('ON\\s+INSERT\\s+TO\\s+' || " + prRuleTableName.ParameterName + " || '\\s+(WHERE.+)*DO\\s+INSTEAD\\s*\\(*') THEN 1 ELSE 0 END) AS ni" +
-							",sum(CASE WHEN rdef ~* ('ON\\s+UPDATE\\s+TO\\s+' || " + prRuleTableName.ParameterName + " || '\\s+(WHERE.+)*DO\\s+INSTEAD\\s*\\(*') THEN 1 ELSE 0 END) AS nu" +
-							",sum(CASE WHEN rdef ~* ('ON\\s+DELETE\\s+TO\\s+' || " + prRuleTableName.ParameterName + " || '\\s+(WHERE.+)*DO\\s+INSTEAD\\s*\\(*') THEN 1 ELSE 0 END) AS nd FROM cter),cte " +
+							"AS (SELECT SUM(CASE WHEN rdef ~* ('ON\\s+INSERT\\s+TO\\s+(\\S+\\.)?\"?' || " + prRuleTableName.ParameterName + " || '\"?\\s+(WHERE.+)*DO\\s+INSTEAD\\s*\\(*') THEN 1 ELSE 0 END) AS ni" +
+							",sum(CASE WHEN rdef ~* ('ON\\s+UPDATE\\s+TO\\s+(\\S+\\.)?\"?' || " + prRuleTableName.ParameterName + " || '\"?\\s+(WHERE.+)*DO\\s+INSTEAD\\s*\\(*') THEN 1 ELSE 0 END) AS nu" +
+							",sum(CASE WHEN rdef ~* ('ON\\s+DELETE\\s+TO\\s+(\\S+\\.)?\"?' || " + prRuleTableName.ParameterName + " || '\"?\\s+(WHERE.+)*DO\\s+INSTEAD\\s*\\(*') THEN 1 ELSE 0 END) AS nd FROM cter),cte " +
 							"AS (SELECT CASE WHEN coalesce(ctetsum.ni, 0) + coalesce(ctersum.ni, 0) > 0 THEN 1 ELSE 0 END + CASE WHEN coalesce(ctetsum.nu, 0) + coalesce(ctersum.nu, 0) > 0 THEN 1 ELSE 0 END + CASE WHEN coalesce(ctetsum.nd, 0) + coalesce(ctersum.nd, 0) > 0 THEN 1 ELSE 0 END AS n FROM ctetsum,ctersum) " +
 							"SELECT td1.attname AS column_name,td1.typname AS data_type,coalesce(td1.index_type,td2.index_type, 3) AS index_type,coalesce(td1.special_column,td2.special_column) AS special_column " +
 							",attnum AS ordinal_position " +
@@ -176,7 +176,7 @@ namespace Seldanix.GISquirrel.Pro.Db
 								"vcu AS (" +
 								"SELECT DISTINCT current_database()::information_schema.sql_identifier AS view_catalog,nv.nspname::information_schema.sql_identifier AS view_schema,v.relname::information_schema.sql_identifier AS view_name,current_database()::information_schema.sql_identifier AS table_catalog,nt.nspname::information_schema.sql_identifier AS table_schema,t.relname::information_schema.sql_identifier AS table_name,a.attname::information_schema.sql_identifier AS column_name " +
 								"FROM pg_namespace nv,pg_class v,pg_depend dv,pg_depend dt,pg_class t,pg_namespace nt,pg_attribute a WHERE nv.oid = v.relnamespace AND v.relkind IN('v'::\"char\",'m'::\"char\") AND v.oid = dv.refobjid AND dv.refclassid = 'pg_class'::regclass::oid AND dv.classid = 'pg_rewrite'::regclass::oid AND dv.deptype = 'i'::\"char\" AND dv.objid = dt.objid AND dv.refobjid <> dt.refobjid AND dt.classid = 'pg_rewrite'::regclass::oid AND dt.refclassid = 'pg_class'::regclass::oid AND dt.refobjid = t.oid AND t.relnamespace = nt.oid AND(t.relkind = ANY(ARRAY['r'::\"char\",'v'::\"char\",'m'::\"char\",'f'::\"char\"])) AND t.oid = a.attrelid AND dt.refobjsubid = a.attnum AND pg_has_role(t.relowner, 'USAGE'::text)) " +
-								"SELECT col.table_schema AS view_schema,col.table_name AS view_name,NULL AS table_schema,NULL AS table_name,col.column_name,col.data_type FROM col LEFT OUTER JOIN vcu ON col.table_catalog = vcu.view_catalog AND vcu.table_schema = vcu.view_schema AND col.table_name = vcu.view_name AND col.column_name = vcu.column_name " +
+								"SELECT col.table_schema AS view_schema,col.table_name AS view_name,NULL AS table_schema,NULL AS table_name,col.column_name,col.data_type FROM col LEFT OUTER JOIN vcu ON col.table_catalog = vcu.view_catalog AND col.table_schema = vcu.view_schema AND col.table_name = vcu.view_name AND col.column_name = vcu.column_name " +
 								$"{(string.IsNullOrEmpty(schemaName) ? "WHERE col.table_name = " + prTableName.ParameterName + " " : $"WHERE col.table_schema = {prSchemaName.ParameterName} AND col.table_name = {prTableName.ParameterName} ")}" +
 								"AND vcu.column_name IS NULL)"
 								: string.Empty
