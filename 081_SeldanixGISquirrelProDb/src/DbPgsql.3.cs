@@ -182,10 +182,10 @@ public partial class DbPgsql : DatabaseClass<NpgsqlConnection,
                         // identifiers, unless the setting to preserve case is on.
                         var fieldName = Properties.Settings.Default.PreserveIdentifierCase ? field.Name : field.Name.ToLower();
                         var defaultValueText = string.Empty;
-                        var sqlDefault = field.GetDefaultValue()?.ToString();
+                        var sqlDefault = Convert.ToString(field.GetDefaultValue(), System.Globalization.CultureInfo.InvariantCulture);
                         // When function defaults are being removed, values ending in "()" produce
-                        // no DDL; otherwise the raw text is used. A null default text gives a null
-                        // here.
+                        // no DDL; otherwise the raw text is used. Numbers are written with the
+                        // invariant culture, so the decimal separator is always a dot.
                         if (!_removeDefaultValueFunctions || !sqlDefault.EndsWith("()"))
                         {
                             switch (field.FieldType)
@@ -330,6 +330,7 @@ public partial class DbPgsql : DatabaseClass<NpgsqlConnection,
                                     return true;
                                 }
                             }
+                        }
                             // The scan takes the column name by ref, so a copy is passed to leave
                             // GeometryColumn untouched.
                             var geomCol = tableInfo.GeometryColumn;
@@ -346,7 +347,6 @@ public partial class DbPgsql : DatabaseClass<NpgsqlConnection,
                                 tableInfo.Srid = srid.Value;
                                 return true;
                             }
-                        }
                     } // Geometry column assigned
                 } // Command defined
             }
@@ -378,7 +378,7 @@ public partial class DbPgsql : DatabaseClass<NpgsqlConnection,
         {
             // Only more than two dimensions are checked for a Z, M or ZM suffix, and ZM is tested
             // before Z and M because "ZM" also ends with "M". With three or more dims and no
-            // suffix, GeometryType, HasZ and HasM keep their old values.
+            // suffix, Z is set, and M too when there are four dims.
             if (ndims > 2)
             {
                 if (geomType.EndsWith("ZM", StringComparison.OrdinalIgnoreCase))
@@ -401,6 +401,12 @@ public partial class DbPgsql : DatabaseClass<NpgsqlConnection,
                     tableInfo.HasM = true;
                     tableInfo.GeometryType = 
                         geomType.Substring(0, geomType.Length - 1).GeometryTypeStringToGeometryType();
+                }
+                else
+                {
+                    tableInfo.HasZ = true;
+                    tableInfo.HasM = ndims > 3;
+                    tableInfo.GeometryType = geomType.GeometryTypeStringToGeometryType();
                 }
             }
             else
