@@ -464,7 +464,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                             $"c.relkind = 'v' AS is_view " +
                             $"FROM information_schema.view_column_usage vcu " +
                             $"JOIN pg_namespace n ON vcu.table_schema = n.nspname " +
-                            $"JOIN pg_class c ON vcu.table_schema = n.nspname AND vcu.table_name = c.relname " +
+                            $"JOIN pg_class c ON c.relnamespace = n.oid AND vcu.table_name = c.relname " +
                             $"WHERE vcu.view_schema = {schema.ParameterName} " +
                             $"AND vcu.view_name = {relname.ParameterName} " +
                             $"AND vcu.column_name = {attname.ParameterName}";
@@ -569,9 +569,9 @@ namespace Seldanix.GISquirrel.Pro.Db
                     if (tbiCount != null)
                     {
                         // The next oid is the current maximum id plus one. For example, ids 1, 2
-                        // and 7 give 8. On an empty table MAX is NULL, and converting it fails
-                        // inside the try, so the method returns a null oid.
-                        using (NpgsqlCommand cmd = CreateCommand(out bool _, false, $"SELECT MAX({QuoteIdentifier(tbiCount.IdColumn)}) + 1 AS {QuoteIdentifier(tbiCount.IdColumn)} " +
+                        // and 7 give 8. On an empty table MAX is NULL, which is taken as 0, so
+                        // the first oid is 1.
+                        using (NpgsqlCommand cmd = CreateCommand(out bool _, false, $"SELECT COALESCE(MAX({QuoteIdentifier(tbiCount.IdColumn)}), 0) + 1 AS {QuoteIdentifier(tbiCount.IdColumn)} " +
                             $"FROM {QualifyTableName(tbiCount.DataSourceSchema, tbiCount.DataSource)}"))
                         {
                             return Tuple.Create<long?, GISquirrelTableInfo>(Convert.ToInt64(await cmd.ExecuteScalarAsync()), baseTableInfo);
