@@ -627,6 +627,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                         if (local)
                         {
                             _dbTransaction.Commit();
+                            _dbTransaction = null;
                         }
 
                         return true;
@@ -754,6 +755,12 @@ namespace Seldanix.GISquirrel.Pro.Db
 
                             return true;
                         }
+
+                        if (local && _dbTransaction != null)
+                        {
+                            _dbTransaction.Rollback();
+                            _dbTransaction = null;
+                        }
                     }
                 }
                 catch (Exception)
@@ -861,6 +868,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                                 _dbTransaction = null;
                             }
 
+                            return true;
                         }
                     }
                 }
