@@ -718,9 +718,8 @@ namespace Seldanix.GISquirrel.Pro.Db
                                             {
                                                 using (var feat = cursor.Current as Feature)
                                                 {
-                                                    // create the parameters on the first valid feature
+                                                    // create the parameters from each feature
 
-                                                    if (parameters == null)
                                                     {
                                                         cmd.Parameters.Clear();
                                                         parameters = new DbParametersPgsql(this, cmd, false, tableInfo, feat);
@@ -1162,6 +1161,12 @@ namespace Seldanix.GISquirrel.Pro.Db
                                 else
                                 {
                                     numAffected = 1;
+                                }
+
+                                if (commitTransaction)
+                                {
+                                    _dbTransaction.Commit();
+                                    _dbTransaction = null;
                                 }
                             }
                             else
