@@ -52,7 +52,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                         // NpgsqlDbType enum names so they can be looked up by name; other types
                         // pass through as typname and match only if the enum has a member of the
                         // same name.
-                        using (NpgsqlCommand cmd = CreateCommand(out commitTransaction, true, "SELECT a.attname AS column_name,CASE WHEN t.typname IN ('int8','bigint','bigserial') THEN 'Bigint' WHEN t.typname IN ('bool','yes_or_no') THEN 'Boolean' WHEN t.typname IN ('bytea','varbit') THEN 'Bytea' WHEN t.typname IN ('char') THEN 'Char' WHEN t.typname IN ('date') THEN 'Date' WHEN t.typname IN ('float8') THEN 'Double' WHEN t.typname IN ('int4','integer','serial') THEN 'Integer' WHEN t.typname IN ('float4') THEN 'Real' WHEN t.typname IN ('int2') THEN 'Smallint' ELSE t.typname END AS data_type " +
+                        using (NpgsqlCommand cmd = CreateCommand(out commitTransaction, true, "SELECT a.attname AS column_name,CASE WHEN t.typname IN ('int8','bigint','bigserial') THEN 'Bigint' WHEN t.typname IN ('bool','yes_or_no') THEN 'Boolean' WHEN t.typname IN ('bytea','varbit') THEN 'Bytea' WHEN t.typname IN ('char','bpchar') THEN 'Char' WHEN t.typname IN ('date') THEN 'Date' WHEN t.typname IN ('float8') THEN 'Double' WHEN t.typname IN ('int4','integer','serial') THEN 'Integer' WHEN t.typname IN ('float4') THEN 'Real' WHEN t.typname IN ('int2') THEN 'Smallint' ELSE t.typname END AS data_type " +
                                                                                       "FROM pg_attribute a " +
                                                                                             "JOIN pg_class c ON a.attrelid = c.oid " +
                                                                                             "JOIN pg_namespace n ON c.relnamespace = n.oid " +
@@ -118,7 +118,8 @@ namespace Seldanix.GISquirrel.Pro.Db
                                 fieldMap = (fieldMap == null) ? targetSchema.ToDictionary(ts => ts.Key, ts => ts.Key, IdentifierComparer) : fieldMap.Where(kv => !string.IsNullOrEmpty(kv.Value)).ToDictionary(kv => kv.Key, kv => kv.Value, IdentifierComparer);
 
                                 // If every mapping was dropped, the method falls through to return
-                                // -1, leaving the empty temporary table in the session.
+                                // -1, and the empty temporary table stays in the session unless its
+                                // transaction is rolled back.
                                 if (fieldMap.Count > 0)
                                 {
                                     // filter
@@ -406,7 +407,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                                     // them. Unmapped columns are taken from the staging table,
                                     // where they are NULL.
                                     string columnIdsCsv = string.Join(",", columnNames.Select(cn => QuoteIdentifier(cn)));
-                                    string columnIdsCsv2 = string.Join(",", columnNames.Select(cn => QuoteIdentifier(cn)));
+                                    string columnIdsCsv2 = string.Join(",", columnNames.Select(cn => IdentifierComparer.Equals(cn, tableInfo.IdColumn) ? $"coalesce({QuoteIdentifier(cn)}, greatest(l.id_max, max({QuoteIdentifier(cn)}) OVER ()) + row_number() OVER ())" : QuoteIdentifier(cn)));
 
                                     // ON CONFLICT needs PostgreSQL 9.5 or later. Older servers use
                                     // a separate UPDATE and then an INSERT of the ids not yet
@@ -415,36 +416,39 @@ namespace Seldanix.GISquirrel.Pro.Db
                                     {
                                         // Rows whose id already exists update only the mapped
                                         // columns. New ids are inserted. The LATERAL subquery
-                                        // computes the current maximum id but it is not part of
-                                        // the selected columns.
+                                        // computes the current maximum id; staged rows with no id
+                                        // are numbered past it and past the largest staged id.
                                         cmd.CommandText = $"INSERT INTO {QualifyTableName(tableInfo.DataSourceSchema, tableInfo.DataSource, true)} " +
                                                             $"({columnIdsCsv}) " +
                                                             $"SELECT {columnIdsCsv2} " +
                                                                 $"FROM {tempTable}, " +
                                                                     $"LATERAL(SELECT coalesce(MAX({QuoteIdentifier(tableInfo.IdColumn)}), 0) AS id_max FROM {QualifyTableName(tableInfo.DataSourceSchema, tableInfo.DataSource, true)}) l " +
-                                                            $"ON CONFLICT ({QuoteIdentifier(tableInfo.IdColumn)}) DO UPDATE SET " +
-                                                            $"({string.Join(",", updateColumns.Select(cn => QuoteIdentifier(cn)))}) = " +
-                                                            $"({string.Join(",", updateColumns.Select(cn => $"EXCLUDED.{QuoteIdentifier(cn)}"))})";
+                                                            $"ON CONFLICT ({QuoteIdentifier(tableInfo.IdColumn)}) " +
+                                                            (updateColumns.Any() ? $"DO UPDATE SET {string.Join(",", updateColumns.Select(cn => $"{QuoteIdentifier(cn)} = EXCLUDED.{QuoteIdentifier(cn)}"))}" : "DO NOTHING");
 
                                         cmd.ExecuteNonQuery();
                                     }
                                     else
                                     {
                                         cmd.CommandText = $"UPDATE {QualifyTableName(tableInfo.DataSourceSchema, tableInfo.DataSource, true)} " +
-                                                            $"SET {string.Join(",", updateColumns.Select(cn => $"{QuoteIdentifier(cn)} = {QualifyTableName(tableInfo.DataSourceSchema, tableInfo.DataSource, true)}.{QuoteIdentifier(cn)}"))} " +
+                                                            $"SET {string.Join(",", updateColumns.Select(cn => $"{QuoteIdentifier(cn)} = u.{QuoteIdentifier(cn)}"))} " +
                                                             $"FROM {tempTable} u " +
                                                             $"WHERE u.{QuoteIdentifier(tableInfo.IdColumn)} = {QualifyTableName(tableInfo.DataSourceSchema, tableInfo.DataSource, true)}.{QuoteIdentifier(tableInfo.IdColumn)}";
                                         cmd.ExecuteNonQuery();
 
                                         cmd.CommandText = $"INSERT INTO {QualifyTableName(tableInfo.DataSourceSchema, tableInfo.DataSource, true)} " +
                                                             $"({columnIdsCsv}) " +
-                                                            $"SELECT {columnIdsCsv2}, " +
+                                                            $"SELECT {columnIdsCsv2} " +
+                                                            $"FROM {tempTable} u, " +
                                                             $"(SELECT coalesce(MAX({QuoteIdentifier(tableInfo.IdColumn)}), 0) AS id_max FROM {QualifyTableName(tableInfo.DataSourceSchema, tableInfo.DataSource, true)}) l " +
-                                                            $"FROM {tempTable} u " +
-                                                            $"WHERE u.{QuoteIdentifier(tableInfo.IdColumn)} NOT IN " +
+                                                            $"WHERE u.{QuoteIdentifier(tableInfo.IdColumn)} IS NULL OR u.{QuoteIdentifier(tableInfo.IdColumn)} NOT IN " +
                                                                 $"(SELECT {QuoteIdentifier(tableInfo.IdColumn)} FROM {QualifyTableName(tableInfo.DataSourceSchema, tableInfo.DataSource)})";
                                         cmd.ExecuteNonQuery();
                                     }
+
+                                    // Drop the temporary table.
+                                    cmd.CommandText = $"DROP TABLE {tempTable}";
+                                    cmd.ExecuteNonQuery();
 
                                     // The vacuum only runs after a commit because VACUUM cannot
                                     // run inside a transaction block.
@@ -471,6 +475,11 @@ namespace Seldanix.GISquirrel.Pro.Db
 
                                     return numInserted;
                                 }
+                            }
+
+                            if (commitTransaction)
+                            {
+                                RollbackTransaction();
                             }
                         }
                     }
@@ -511,9 +520,11 @@ namespace Seldanix.GISquirrel.Pro.Db
                 // never overlap.
                 _semaphore.Wait();
 
+                ConnectionState previousConnectionState = ConnectionState.Open;
+
                 try
                 {
-                    ConnectionState previousConnectionState = Connection.State;
+                    previousConnectionState = Connection.State;
 
                     OpenConnectionInternal();
 
@@ -538,6 +549,15 @@ namespace Seldanix.GISquirrel.Pro.Db
                 }
                 finally
                 {
+                    if (previousConnectionState == ConnectionState.Closed)
+                    {
+                        try
+                        {
+                            CloseConnection();
+                        }
+                        catch { };
+                    }
+
                     _semaphore.Release();
                 }
             }
@@ -558,9 +578,11 @@ namespace Seldanix.GISquirrel.Pro.Db
 
                 _semaphore.Wait();
 
+                ConnectionState previousConnectionState = ConnectionState.Open;
+
                 try
                 {
-                    ConnectionState previousConnectionState = Connection.State;
+                    previousConnectionState = Connection.State;
 
                     OpenConnectionInternal();
 
@@ -587,6 +609,15 @@ namespace Seldanix.GISquirrel.Pro.Db
                 }
                 finally
                 {
+                    if (previousConnectionState == ConnectionState.Closed)
+                    {
+                        try
+                        {
+                            CloseConnection();
+                        }
+                        catch { };
+                    }
+
                     _semaphore.Release();
                 }
             }
@@ -600,9 +631,11 @@ namespace Seldanix.GISquirrel.Pro.Db
             {
                 _semaphore.Wait();
 
+                ConnectionState previousConnectionState = ConnectionState.Open;
+
                 try
                 {
-                    ConnectionState previousConnectionState = Connection.State;
+                    previousConnectionState = Connection.State;
 
                     OpenConnectionInternal();
 
@@ -624,6 +657,15 @@ namespace Seldanix.GISquirrel.Pro.Db
                 }
                 finally
                 {
+                    if (previousConnectionState == ConnectionState.Closed)
+                    {
+                        try
+                        {
+                            CloseConnection();
+                        }
+                        catch { };
+                    }
+
                     _semaphore.Release();
                 }
             }
@@ -808,7 +850,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                                 }
 
                                 // The primary key is set after filling, so duplicate ids throw
-                                // here and are handled by the outer catch.
+                                // here and are passed on by the outer catch.
                                 if (objectIdIndex > -1)
                                 {
                                     resultTable.PrimaryKey = new DataColumn[] { resultTable.Columns[objectIdIndex] };
@@ -837,14 +879,14 @@ namespace Seldanix.GISquirrel.Pro.Db
                 }
                 catch (Exception ex)
                 {
-                    // On any failure the caller gets empty results and an empty column list
-                    // instead of an exception.
+                    // On any failure the results and column list are emptied and the error is
+                    // rethrown, so callers can tell a failed query from one that matched nothing.
                     resultOids.Clear();
                     resultTable.Clear();
 
                     columns = new List<string>();
 
-                    return resultOids;
+                    throw;
                 }
                 finally
                 {
