@@ -46,7 +46,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                             // The catalog lookup matches unquoted names, so the parameters hold
                             // the identifiers with quotes removed; quoted names in pg_class and
                             // pg_attribute are stored without them.
-                            cmd.CommandText = "SELECT t.typname,a.attlen" +
+                            cmd.CommandText = "SELECT t.typname,information_schema._pg_char_max_length(a.atttypid, a.atttypmod)" +
                                 " FROM pg_attribute a" +
                                 " JOIN pg_class c ON a.attrelid = c.oid" +
                                 " JOIN pg_namespace n ON c.relnamespace = n.oid" +
@@ -76,7 +76,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                                     if (t.Rows.Count == 1)
                                     {
                                         DataRow row = t.Rows[0];
-                                        // A NULL attlen is taken as "no length", so the type is
+                                        // A NULL declared length is taken as "no length", so the type is
                                         // emitted bare; a non-null length, e.g. 64, yields
                                         // "typname"(64).
                                         int length = row[1].Equals(DBNull.Value) ? -1 : Convert.ToInt32(row[1]);
