@@ -364,8 +364,11 @@ namespace Seldanix.GISquirrel.Pro.Db
                             // coordinate sequence factory and precision model and carry XYZM
                             // ordinates, so Z and M values survive the round trip.
                             dataSourceBuilder.UseNetTopologySuite(_coordSeqFactory, _precisionModel, NetTopologySuite.Geometries.Ordinates.XYZM, false);
-                            var dataSource = dataSourceBuilder.Build();
-                            _dbConnection = dataSource.CreateConnection();
+                            _dbConnection?.Dispose();
+                            _dataSource?.Dispose();
+                            _dataSourceBuilder = dataSourceBuilder;
+                            _dataSource = dataSourceBuilder.Build();
+                            _dbConnection = _dataSource.CreateConnection();
 
                             // Open connection and check if PostGIS is installed
                             OpenConnectionInternal();
@@ -388,6 +391,13 @@ namespace Seldanix.GISquirrel.Pro.Db
                         catch (Exception)
                         {
                             // Silently fail as connection errors are handled where the driver is called and don't need to be handled here
+                            try
+                            {
+                                _dbConnection?.Close();
+                            }
+                            catch
+                            {
+                            }
                             _dbConnection = null;
                             _connectionString = null;
                         }
