@@ -33,9 +33,9 @@ namespace Seldanix.GISquirrel.Pro.Db
                 return -1;
             }
 
-            // Both names are lower-cased before hashing so that rows equal under the ignore-case
-            // comparison also hash alike; a null name is passed on as null.
-            return WinApi.ComputeHash(obj.FeatureClassName?.ToLower(), obj.ColName?.ToLower());
+            // Both names are upper-cased with the invariant culture before hashing so that rows equal
+            // under the ignore-case comparison also hash alike; a null name is passed on as null.
+            return WinApi.ComputeHash(obj.FeatureClassName?.ToUpperInvariant(), obj.ColName?.ToUpperInvariant());
         }
     }
 
