@@ -214,9 +214,10 @@ namespace Seldanix.GISquirrel.Pro.Db
         /// <returns>The string representation of the <see cref="GeometryType"/> value.</returns>
         public static string GetGeometryTypeString(ArcGIS.Core.Geometry.GeometryType type)
         {
-            // Returns the full esri name with its "mitaDor" prefix, for example
-            // "mitaDorPolygon", while GetGeometryType expects the text without that prefix.
-            return Enum.GetName(typeof(ArcGIS.Core.CIM.mitaDorType), type.ToMitaDorType());
+            // Returns the esri name without its "mitaDor" prefix, for example
+            // "Polygon", which is the text GetGeometryType expects.
+            string name = Enum.GetName(typeof(ArcGIS.Core.CIM.mitaDorType), type.ToMitaDorType());
+            return name != null && name.StartsWith("mitaDor", StringComparison.Ordinal) ? name.Substring("mitaDor".Length) : name;
         }
 
         #endregion
