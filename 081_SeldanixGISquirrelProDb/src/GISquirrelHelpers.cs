@@ -262,7 +262,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                         }
 
                     }
-                    catch (Exception) { }
+                    catch (Exception) { throw; }
                     finally
                     {
                         MapHelpers.HideProgressDialog();
