@@ -40,7 +40,7 @@ public static class GeodatabaseUtilityClass
 			{
 				if (!string.Equals(Path.GetExtension(fGdbName), ".gdb", StringComparison.InvariantCultureIgnoreCase))
 				{
-					Path.ChangeExtension(fGdbName, "gdb");
+					fGdbName = Path.ChangeExtension(fGdbName, "gdb");
 				}
 
 				var fileGdb = Path.Combine(fGdbPath, fGdbName).Replace('\\', '/');
@@ -123,7 +123,7 @@ public static class GeodatabaseUtilityClass
 				var eds = Project.Current.EditedDatastores;
 				// Saves only when exactly one datastore has edits and it is this workspace. Edits
 				// pending in other datastores are never saved as a side effect.
-				if (eds is not null && eds.Count == 1 && new FileInfo(eds[0].GetPath().AbsolutePath).FullName == Path.GetFullPath(workspacePath))
+				if (eds is not null && eds.Count == 1 && new FileInfo(eds[0].GetPath().LocalPath).FullName == Path.GetFullPath(workspacePath))
 				{
 					await Project.Current.SaveEditsAsync();
 				}
@@ -1549,7 +1549,7 @@ public static class GeodatabaseUtilityClass
 			FieldType.Single => "FLOAT",
 			FieldType.Double => "DOUBLE",
 			FieldType.String => "TEXT",
-			FieldType.Date => "DATE ",
+			FieldType.Date => "DATE",
 			FieldType.OID => string.Empty,
 			FieldType.Geometry => string.Empty,
 			FieldType.Blob => "BLOB",
@@ -1585,7 +1585,7 @@ public static class GeodatabaseUtilityClass
 				string.Join(";", (from f in fields
 				 select string.Format("{0} {1} {2} {3} {4} {5}",
 					f.Name, f.FieldType.ToGeoprocessingFieldType(),
-					string.IsNullOrEmpty(f.AliasName) ? _gpNull : f.AliasName,  // Field Alias
+					string.IsNullOrEmpty(f.AliasName) ? _gpNull : $"'{f.AliasName}'",  // Field Alias
 					f.Length <= 0 ? _gpNull : f.Length.ToString(),              // Field Length
 					f.DefaultValue ?? _gpNull,                                  // Field Default Value
 					string.IsNullOrEmpty(f.DomainName) ? _gpNull : f.DomainName // Domain Name
@@ -1605,7 +1605,7 @@ public static class GeodatabaseUtilityClass
 				string.Join(";", (from f in fields
 				 select string.Format("{0} {1} {2} {3} {4} {5}",
 					f.Name, f.FieldType.ToGeoprocessingFieldType(),
-					string.IsNullOrEmpty(f.AliasName) ? _gpNull : f.AliasName,  // Field Alias
+					string.IsNullOrEmpty(f.AliasName) ? _gpNull : $"'{f.AliasName}'",  // Field Alias
 					f.Length <= 0 ? _gpNull : f.Length.ToString(),              // Field Length
 					f.DefaultValue ?? _gpNull,                                  // Field Default Value
 					string.IsNullOrEmpty(f.DomainName) ? _gpNull : f.DomainName // Domain Name
@@ -1691,7 +1691,7 @@ public static class GeodatabaseUtilityClass
 						processStartInfo.UseShellExecute = false;
 						processStartInfo.CreateNoWindow = true;
 
-						var process = new Process
+						using var process = new Process
 						{
 							StartInfo = processStartInfo
 						};
