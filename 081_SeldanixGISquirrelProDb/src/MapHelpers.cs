@@ -470,8 +470,13 @@ namespace Seldanix.GISquirrel.Pro.Db
         {
             switch (Type.GetTypeCode(t))
             {
-                // Any type whose type code is Object maps to Blob.
+                // Any type whose type code is Object maps to Blob, except Guid.
                 case TypeCode.Object:
+                    if (t.Equals(typeof(System.Guid)))
+                    {
+                        return FieldType.GUID;
+                    }
+
                     return FieldType.Blob;
                 case TypeCode.DateTime:
                     return FieldType.Date;
@@ -598,7 +603,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                                 {
                                     // By default, we just assume the datatype of the database is DateOnly. If this is not the case, users need to change the default in the plugin configuration.
                                     returnValue = syntax.Format(dt, ArcGIS.Core.Data.SQLDateTimeType.DateOnly);
-                                });
+                                }).Wait();
                             }
                             else
                                 returnValue = dt.ToString(); // Observation: ArcGIS automatically sets GetFormatProvider() to CurrentCulture, when calling ToString()
@@ -669,13 +674,13 @@ namespace Seldanix.GISquirrel.Pro.Db
                     case FieldType.Double:
                         if (value is float || value is double)
                         {
-                            returnValue = value.ToString();
+                            returnValue = Convert.ToString(value, CultureInfo.InvariantCulture);
                         }
                         else
                         {
                             if (value != null && double.TryParse(value.ToString(), out double doubleV))
                             {
-                                returnValue = $"{doubleV}";
+                                returnValue = doubleV.ToString(CultureInfo.InvariantCulture);
                             }
                             else
                             {
@@ -683,7 +688,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                                 {
                                     double doubleValue = convertible.ToDouble(null);
 
-                                    returnValue = $"{doubleValue}";
+                                    returnValue = doubleValue.ToString(CultureInfo.InvariantCulture);
                                 }
                             }
                         }
@@ -742,6 +747,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                 case FieldType.Date:
                 case FieldType.String:
                 case FieldType.GUID:
+                case FieldType.GlobalID:
                 case FieldType.XML:
                     value = QuoteStringLiteral(value);
 
