@@ -45,7 +45,7 @@ namespace Seldanix.GISquirrel.Pro.Db
             return error;
         }
 
-        public HashSet<string>? this[string propertyName] => (HashSet<string>?)GetErrors(propertyName);
+        public HashSet<string>? this[string propertyName] => GetErrors(propertyName) is IEnumerable<string> errs ? errs as HashSet<string> ?? new HashSet<string>(errs) : null;
  
         protected void AddError(string error, [CallerMemberName] string? propertyName = null)
         {
@@ -80,7 +80,7 @@ namespace Seldanix.GISquirrel.Pro.Db
 
                     else
                     {
-                        if (errorsSet.Count == 1)
+                        if (errorsSet.Count == 1 && errorsSet.Contains(error))
                         {
                             _errors.TryRemove(propertyName, out errorsSet);
                         }
