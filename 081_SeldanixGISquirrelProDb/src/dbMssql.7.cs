@@ -276,7 +276,7 @@ namespace Seldanix.GISquirrel.Pro.Db
 
                                 // The primary key is set only after all rows are loaded; duplicate
                                 // object IDs in the data would make this assignment throw, which
-                                // the outer catch turns into an empty result.
+                                // the outer catch passes on to the caller after clearing the table.
                                 if (objectIdIndex > -1)
                                 {
                                     resultTable.PrimaryKey = new DataColumn[] { resultTable.Columns[objectIdIndex] };
@@ -314,13 +314,12 @@ namespace Seldanix.GISquirrel.Pro.Db
                 }
                 catch (Exception)
                 {
-                    // Any failure yields an empty table, empty ID list and empty column list
-                    // instead of an exception, so callers cannot tell a failed query from one that
-                    // matched nothing.
+                    // Any failure leaves an empty table and is rethrown, so callers can tell a
+                    // failed query from one that matched nothing.
                     objectIds.Clear();
                     resultTable.Clear();
                     columns = new();
-                    return objectIds;
+                    throw;
                 }
                 finally
                 {
