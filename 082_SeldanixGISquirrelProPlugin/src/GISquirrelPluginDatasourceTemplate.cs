@@ -148,15 +148,19 @@ namespace Seldanix.GISquirrel.Pro.Plugin
             // Opens the database only once per instance.
             if (_db == null && !string.IsNullOrEmpty(path))
             {
-                // Errors are swallowed. If the database was created but the listing failed,
-                // TableInfos retries the listing on next access.
+                // Errors are passed to the caller and leave the database unopened, so a later
+                // Open can try again.
                 try
                 {
                     _semaphore.Wait();
-                    _db = DbFactory.CreateDb(path);
+                    _db = DbFactory.CreateDb(new ConnectionFile(path, false));
                     _tableInfos = AsyncHelpers.RunSync(() => _db.GetFeatureClasses());
                 }
-                catch { }
+                catch
+                {
+                    _db = null;
+                    throw;
+                }
                 finally
                 {
                     _semaphore.Release();
