@@ -25,6 +25,7 @@ namespace JTXDesktopSteps
         {
             jobNotStarted,
             jobExecuting,
+            jobFinishing,
             jobCompletedExecution
         }
 
@@ -119,6 +120,7 @@ namespace JTXDesktopSteps
                 // Resetting the state makes any later end event a no-op, since the callbacks only
                 // act while jobExecuting.
                 jobState = JobExecutionState.jobNotStarted;
+                throw;
             }
 
             // Returning null leaves the step open; it is finished later through
@@ -143,6 +145,8 @@ namespace JTXDesktopSteps
                     // instead of finishing the step.
                     if (gpResult == null)
                         throw new ArgumentNullException("gpResult");
+                    if (gpResult.ErrorCode == 0)
+                        jobState = JobExecutionState.jobFinishing;
                     var mgr = WorkflowModule.GetManager<JobsManager>(WorkflowModule.Path);
                     var job = await mgr.GetJobAsync(jobID.ToString());
                     // AttachLog is async void and is not awaited, so the step can finish before
@@ -157,8 +161,8 @@ namespace JTXDesktopSteps
                         // Check return code here (looking for output parameter if specified or using IsCanceled)
                         string retCode = GetReturnCode(true, gpResult.Parameters).ToString();
                         await job.FinishSplitExecutionStepAsync(new[] { "/ReturnCode:" + retCode });
-                        // The state only changes after the step is finished in the workflow; if
-                        // that call throws, the state stays jobExecuting and another end event may
+                        // The state is only completed after the step is finished in the workflow; if
+                        // that call throws, the catch restores jobExecuting and another end event may
                         // retry.
                         jobState = JobExecutionState.jobCompletedExecution;
                         Logger.Log(() => ("Finished step execution"), LoggerBase.LogType.Debug);
@@ -167,6 +171,8 @@ namespace JTXDesktopSteps
             }
             catch (Exception ex)
             {
+                if (jobState == JobExecutionState.jobFinishing)
+                    jobState = JobExecutionState.jobExecuting;
                 Logger.Log(() => "Failed to finished step execution: " + ex.ToString(), LoggerBase.LogType.Debug);
                 DialogHelper.ShowDialog(JTXDesktopSteps.Properties.Resources.Error, ex.Message, MessageType.Ok);
             }
@@ -178,6 +184,7 @@ namespace JTXDesktopSteps
             {
                 if (jobState == JobExecutionState.jobExecuting)
                 {
+                    jobState = JobExecutionState.jobFinishing;
                     Logger.Log(() => string.Format("GP tool closed for job {0}", jobID), LoggerBase.LogType.Debug, GPToolOnClose);
                     var mgr = WorkflowModule.GetManager<JobsManager>(WorkflowModule.Path);
                     var job = await mgr.GetJobAsync(jobID.ToString());
@@ -192,6 +199,8 @@ namespace JTXDesktopSteps
             }
             catch (Exception ex)
             {
+                if (jobState == JobExecutionState.jobFinishing)
+                    jobState = JobExecutionState.jobExecuting;
                 Logger.Log(() => "Failed to finished step execution: " + ex.ToString(), LoggerBase.LogType.Debug, GPToolOnClose);
                 DialogHelper.ShowDialog(JTXDesktopSteps.Properties.Resources.Error, ex.Message, MessageType.Ok);
             }
