@@ -273,6 +273,7 @@ internal class OpenMap
         catch (Exception value)
         {
             Logger.Log(() => "Failed to load Open Map selection dialog: " + value, LogMessageType.ERROR_MSG);
+            throw;
         }
     }
 
@@ -361,7 +362,7 @@ internal class OpenMap
                 {
                     // The connection is removed from the project before its file is deleted. Each
                     // step logs its own failure, so one failure does not stop the others.
-                    ProjectOperationHelpers.RemoveProjectItemAsync("GDB", sdePath);
+                    ProjectOperationHelpers.RemoveProjectItemAsync("GDB", sdePath).Wait();
                 }
                 catch (Exception ex)
                 {
@@ -723,7 +724,8 @@ internal class OpenMap
                     {
                         var bookmarks = QueuedTask.Run(() => map.GetBookmarks()).Result;
                         bookmark = bookmarks.FirstOrDefault(b => b.Name == bookmarkName);
-                        mapViewInternal.ZoomToBookmark(bookmark, true).IgnoreExceptionsAsync(
+                        mapViewInternal ??= MapViewInternal.FromMapView(mapPane.MapView);
+                        mapViewInternal?.ZoomToBookmark(bookmark, true).IgnoreExceptionsAsync(
                             "Failed to zoom to LOI");
                     });
                 }
