@@ -116,8 +116,10 @@ namespace JTXDesktopSteps
 					{
 						// The extension is appended to a new temp file name. The download is saved
 						// to that longer path, and the empty file that GetTempFileName creates is
-						// left behind.
-						string itemPath = Path.GetTempFileName() + (portalItem.TypeID == PORTAL_MAPX ? ".mapx" : ".pagx");
+						// deleted.
+						string tempFile = Path.GetTempFileName();
+						File.Delete(tempFile);
+						string itemPath = tempFile + (portalItem.TypeID == PORTAL_MAPX ? ".mapx" : ".pagx");
 						return browseService.GetContentItemsData(portalItem.ID, string.Empty, itemPath);
 					}
 					else
