@@ -57,7 +57,7 @@ namespace JTXDesktopSteps
 			var taskContainer = GetTaskContainer();
 			if (taskContainer == null)
 			{
-				Logger.Log(() => string.Format("Unable to locate task project item: {0, no tasks in the project}", taskItem), 5, "OpenTask");
+				Logger.Log(() => string.Format("Unable to locate task project item: {0}, no tasks in the project", taskItem), 5, "OpenTask");
 				ShowNotification(string.Format(Resources.FailedToOpenTaskNoTaskProjectItems, taskItem));
 				return success;
 			}
