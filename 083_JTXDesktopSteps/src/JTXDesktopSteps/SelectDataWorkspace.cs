@@ -37,14 +37,23 @@ namespace JTXDesktopSteps
 				// CompleteExecutionAsync.
 				RunOnUIThread(async () =>
 				{
-					using (var model = new SelectDataWorkspaceDialogViewModel())
+					try
 					{
-						await model.InitializeAsync(WorkflowModule.Path, currentWorkspaceID);
-						DialogManager.ShowDialog(model, null, null);
-						// The selected ID is read even after a cancel. It is ignored then, because
-						// a cancel skips the workspace update.
-						cancelled = model.Response == SelectDataWorkspaceDialogViewModel.UserResponse.Cancel;
-						dataWorkspaceID = model.SelectedDataWorkspace.ID;
+						using (var model = new SelectDataWorkspaceDialogViewModel())
+						{
+							await model.InitializeAsync(WorkflowModule.Path, currentWorkspaceID);
+							DialogManager.ShowDialog(model, null, null);
+							// The selected ID is read even after a cancel. It is ignored then, because
+							// a cancel skips the workspace update.
+							cancelled = model.Response == SelectDataWorkspaceDialogViewModel.UserResponse.Cancel;
+							dataWorkspaceID = model.SelectedDataWorkspace.ID;
+						}
+					}
+					catch (Exception innerEx)
+					{
+						Logger.Log(() => string.Format("Failed to select data workspace (jobID = {0}) : {1}", result, innerEx.ToString()), 3, "Execute");
+						CompleteExecutionAsync(result, currentWorkspaceID, true);
+						return;
 					}
 
 					CompleteExecutionAsync(result, dataWorkspaceID, cancelled);
@@ -53,6 +62,7 @@ namespace JTXDesktopSteps
 			catch (Exception ex)
 			{
 				Logger.Log(() => string.Format("Failed to select data workspace (jobID = {0}) : {1}", result, ex.ToString()), 3, "Execute");
+				throw;
 			}
 
 			return null;
