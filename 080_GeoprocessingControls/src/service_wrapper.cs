@@ -44,6 +44,9 @@ namespace Geoprocessing.Controls
       {
         s.CreateTempClassifiedRasterLayer(projectId, mapUri, layerPath, catalogPath, fieldName, remap, envNames, envValues, highResolution,
           out string mapPath, out string classLayerPath);
+        // A cancel that comes while the layer is made throws in Call; the layer is removed first.
+        if (cbs?.CancellationTokenSource.IsCancellationRequested == true)
+          s.DeleteTempClassifiedRasterLayer(projectId, mapPath, classLayerPath);
         return new ClassifyLayerInfo { sMapPath = mapPath, sLayerPath = classLayerPath };
       }, cbs);
     }
