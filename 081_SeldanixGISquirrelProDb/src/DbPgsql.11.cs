@@ -131,7 +131,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                             // Columns whose CLR type has no Esri field type are dropped, and so
                             // are their domains.
                             foreach (var item in (from dtr in domainsTable
-                                    join c in columns on dtr.ColName.ToLower() equals c.ColumnName.ToLower()
+                                    join c in columns on dtr.ColName.ToLowerInvariant() equals c.ColumnName.ToLowerInvariant()
                                     select new { dtr, c }
                                     into a
                                     let ft = a.c.DataType?.ClrTypeToEsriFieldType()
