@@ -226,5 +226,27 @@ namespace Tests.GeoprocessingControls
       ctrl.GetType().GetProperty("Text").SetValue(ctrl, "def f(x):\r\n\treturn 2");
       Assert.Equal(new[] { "def f(x):\n    return 2" }, host.Updates);
     }
+
+    // A network analysis class field map whose domain lists no fields of its location fields' types still shows every
+    // location row (with no field to pick) and writes each into the value.
+    [Fact]
+    public void NAClassFieldMap_LocationFieldsWithoutFieldsOfTheirType_AreAllShown()
+    {
+      var ctrl = (Geoprocessing.Controls.naClassFieldMap)ValueControlBase.createControl(Parameter("field_mappings", "NAClassFieldMap", "NAClassFieldMap"));
+      XElement Field(string name, string type) => new XElement("field", new XAttribute("prop_name", name), new XAttribute("type", type),
+        new XAttribute("mapped_field", ""), new XAttribute("default_val", ""));
+      ctrl._valueXml = new XElement("param", new XElement("domain_root",
+        new XElement("location_fields", new XElement("location", new XAttribute("set_check", "1"), new XAttribute("show_window", "show"),
+          new XAttribute("enable_window", "true"))),
+        new XElement("field_domains", new XElement("date", new XElement("fieldName", "ArriveTime"))),
+        new XElement("fields",
+          new XElement("regular_fields", Field("TimeWindowStart", "Date")),
+          new XElement("location_fields", Field("SourceID", "Integer"), Field("PosAlong", "Double")))));
+      ctrl.setValueRaw("TimeWindowStart ArriveTime #");
+
+      Assert.Equal(new[] { "TimeWindowStart", "Network Location Fields:", "SourceID", "PosAlong" },
+        ctrl.RegularItems.Select(it => it.na_property.prop_name));
+      Assert.Equal("TimeWindowStart ArriveTime #;SourceID # #;PosAlong # #", ctrl.getValueRaw());
+    }
   }
 }
