@@ -21,10 +21,10 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
       _Model = model;
       Model = model;
       _SelectedValues = new ObservableCollection<string>();
-      // The handler is attached before LoadValues runs, so each loaded value is also passed to the
+      // The handler is attached after LoadValues runs, so loaded values are not passed back to the
       // model's AddValue.
-      _SelectedValues.CollectionChanged += OnSelectedValuesCollectionChanged;
       LoadValues();
+      _SelectedValues.CollectionChanged += OnSelectedValuesCollectionChanged;
     }
 
     public String Key
@@ -45,7 +45,14 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
     public ObservableCollection<string> SelectedValues
     {
       get { return _SelectedValues; }
-      set { SetProperty(ref _SelectedValues, value); }
+      set
+      {
+        if (_SelectedValues != null)
+          _SelectedValues.CollectionChanged -= OnSelectedValuesCollectionChanged;
+        SetProperty(ref _SelectedValues, value);
+        if (_SelectedValues != null)
+          _SelectedValues.CollectionChanged += OnSelectedValuesCollectionChanged;
+      }
     }
 
     private void OnSelectedValuesCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
