@@ -44,7 +44,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
     private string _selectedMapID = null;
     private string _selectedDBLocation = "";
     private string _selectedDB;
-    private Dictionary<string, adecontracts.MapAOIInfo> listmapAOIInfos;
+    private Dictionary<string, adecontracts.MapAOIInfo> listmapAOIInfos = new Dictionary<string, adecontracts.MapAOIInfo>();
     private ThreadSafeObservableCollection<AOITreeViewItemViewModel> _children;
     private CommonControls.ObservableDictionary<string, string> _AOIFeatureClassDictionary;
     private RelayCommand _searchCmd;
@@ -374,6 +374,8 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
 
     private async void LoadAOIInformation()
     {
+      string loadingDB = _selectedDB;
+      HasInvalidMapID = false;
       // The list is cleared first so entries from the previously selected database never remain.
       if (listmapAOIInfos == null)
         listmapAOIInfos = new Dictionary<string, adecontracts.MapAOIInfo>();
@@ -400,9 +402,16 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
 
         });
       }
-      catch (Exception)
+      catch (Exception ex)
       {
+        Trace.WriteLine("--- ManageAOIVM : LoadAOIInformation begin ---");
+        Trace.WriteLine(ex.Message);
+        Trace.WriteLine("--- ManageAOIVM : LoadAOIInformation end ---");
       }
+
+      // A newer selection started its own load while this one was waiting.
+      if (!string.Equals(loadingDB, _selectedDB))
+        return;
 
       if (propertySetOfAOIInfos != null)
       {
