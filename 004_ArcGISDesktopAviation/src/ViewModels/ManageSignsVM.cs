@@ -144,13 +144,14 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
                 if(blnFrontChanged || blnBackChanged)
                 {
                     //Update Preview
-                    UpdatePreview(blnFrontChanged, blnBackChanged);
+                    await UpdatePreview(blnFrontChanged, blnBackChanged);
                 }
 
             }
-            catch(Exception)
+            catch(Exception ex)
             {
-
+                System.Diagnostics.Debug.WriteLine(ex);
+                _oid = -1;
             }
             finally
             {
@@ -191,6 +192,19 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
         /// </summary>
         public async Task InitializeAsync()
         {
+            _oid = -1;
+
+            if (_signsFront != null)
+            {
+                _signsFront.PropertyChanged -= _signsFront_PropertyChanged;
+                _signsFront.Dispose();
+            }
+            if (_signsBack != null)
+            {
+                _signsBack.PropertyChanged -= _signsBack_PropertyChanged;
+                _signsBack.Dispose();
+            }
+
             _signsFront = new SignsViewModel("Front");
             _signsFront.PropertyChanged += _signsFront_PropertyChanged;
 
@@ -312,9 +326,9 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
                                         for (int nIndex = 0; nIndex < ipCodedValueSortedList.Count; nIndex++)
                                         {
                                             // The domain's names become the first argument and its
-                                            // codes, cast to string, the second; entries whose
+                                            // codes, converted to string, the second; entries whose
                                             // Code is negative are left out.
-                                            SignTypeCVDomain sc = new SignTypeCVDomain(ipCodedValueSortedList.Values[nIndex], (string)ipCodedValueSortedList.Keys[nIndex]);
+                                            SignTypeCVDomain sc = new SignTypeCVDomain(ipCodedValueSortedList.Values[nIndex], Convert.ToString(ipCodedValueSortedList.Keys[nIndex]));
                                             if (sc.Code >= 0)
                                             {
                                                 oCVCollection.Add(sc);
@@ -339,16 +353,15 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
                                 {
                                     _signsFront.SignPaneCodeList = oCVCollection;
                                 }
-                                // ToString is called on the raw field value here, unlike in
-                                // LoadFromFeaturesAsync, so a null message throws and is swallowed
-                                // by the outer catch.
-                                _signsFront.SignText = FrontVal.ToString();
+                                // As in LoadFromFeaturesAsync, a null message becomes an empty
+                                // string.
+                                _signsFront.SignText = FrontVal?.ToString() ?? "";
 
                                 if (_signsBack.SignPaneCodeList.Count == 0)
                                 {
                                     _signsBack.SignPaneCodeList = oCVCollection;
                                 }
-                                _signsBack.SignText = strVal.ToString();
+                                _signsBack.SignText = strVal?.ToString() ?? "";
 
                                 SignsGridDisplayed = true;
 
@@ -377,8 +390,11 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
                 SignsGridDisplayed = false;
                 SignPreviewDisplayed = false;
             }
-            catch(Exception)
+            catch(Exception ex)
             {
+                System.Diagnostics.Debug.WriteLine(ex);
+                SignsGridDisplayed = false;
+                SignPreviewDisplayed = false;
             }
         }
         /// <summary>
