@@ -170,6 +170,8 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
         SetProperty(ref _Deleted, value);
         // Deletion is mirrored into the model so its edit state and conflict checks see it.
         _model.Deleted = value;
+        NotifyPropertyChanged("Modified");
+        NotifyPropertyChanged("Complete");
       }
     }
     public bool Duplicate
