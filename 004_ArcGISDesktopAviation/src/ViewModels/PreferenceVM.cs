@@ -129,23 +129,22 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
     }
 
     /// <summary>
-    /// Builds a view model from a clipboard item without a model. Checking dirty state here calls
-    /// CheckIfDirty, which reads _preferenceModel, and that field is not set by this constructor.
+    /// Builds a view model from a clipboard item without a model. Dirty state is only checked when
+    /// _preferenceModel is set, and this constructor does not set it.
     /// </summary>
     public PreferenceVM(Preference clipBoard)
     {
       _objectID = clipBoard.ObjectID;
       _type = clipBoard.Type;
       _deleted = false;
-      _modified = IsDirty;
+      _modified = _preferenceModel != null && IsDirty;
     }
 
     internal bool IsDirty { get { return CheckIfDirty(); } }
     internal bool IsComplete { get { return CheckIfComplete(); } }
 
     /// <summary>
-    /// Modified follows the last tag checked in the loop, so with equal counts only the final tag's
-    /// presence in the model decides the result.
+    /// With equal counts, Modified is set when any tag is missing from the model.
     /// </summary>
     private void OnTagCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
     {
@@ -153,12 +152,11 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
       {
         if (TagCollection.Count() == _preferenceModel.TagsCollection.Count())
         {
+          Modified = false;
           foreach (var tag in TagCollection)
           {
             if (!_preferenceModel.TagsCollection.Contains(tag))
               Modified = true;
-            else
-              Modified = false;
           }
         }
         else
@@ -171,12 +169,11 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
       {
         if (TagCollection.Count() == _preferenceModel.TagsCollection.Count())
         {
+          Modified = false;
           foreach (var tag in TagCollection)
           {
             if (!_preferenceModel.TagsCollection.Contains(tag))
               Modified = true;
-            else
-              Modified = false;
           }
         }
         else
