@@ -42,7 +42,8 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.Preferences
         {
 
             this.PropertyChanged -= OnPropertyChanged;
-            _AbbreviationRules.CollectionChanged -= OnAbbrevRulesCollectionChanged;
+            if (_AbbreviationRules != null)
+                _AbbreviationRules.CollectionChanged -= OnAbbrevRulesCollectionChanged;
         }
         #endregion
 
@@ -155,12 +156,12 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.Preferences
 
             // Add all the abbreviation rules in the model to a list of key,value pairs we can display and edit in the UI.
             Dictionary<string, string> abbrevRules = _model.GetOriginalValue("AbbreviationRules") as Dictionary<string, string>;
-            // Existing rows are replaced only when the model has at least one original rule. With
-            // no rules, any rows already in the list stay.
+            // Existing rows are always removed, then refilled from the model's original rules if
+            // it has any.
+            _AbbreviationRules.Clear();
             if (abbrevRules != null
                 && abbrevRules.Count() > 0)
             {
-                _AbbreviationRules.Clear();
                 foreach (KeyValuePair<string, string> annoClassNameAndFieldName in abbrevRules)
                 {
                     string annoClassName = annoClassNameAndFieldName.Key;
