@@ -71,6 +71,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.Preferences
         {
             AnnoClassName = string.Empty;
             TargetAbbrevField = string.Empty;
+            Valid = isRuleValid();
         }
         /// <summary>
         /// Null and empty both count as unset, so the rule is valid only when both names hold text.
