@@ -191,6 +191,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.Preferences
             set
             {
                 SetProperty(ref _FlightLevelOverride, value, () => FlightLevelOverride);
+                NotifyPropertyChanged("TypeToolTip");
             }
         }
 
