@@ -156,6 +156,10 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.Preferences
                     // The field handler is attached before Tables.Add, which itself triggers
                     // PropagateTables, so later field edits on this table also reach the model.
                     ChangeReporterTableViewModel model = await ChangeReporterTableViewModel.CreateAsync(table, _Workspace);
+                    if (!SelectedTables.Contains(table) || Tables.Any(t => t.Name.Equals(table)))
+                    {
+                        continue;
+                    }
                     model.Fields.CollectionChanged += OnFieldsCollectionChanged;
                     Tables.Add(model);
                 }
