@@ -107,6 +107,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.Preferences
 
                     // The backing field is set directly to bypass the setter, which would switch
                     // off expression mode.
+                    IsExpression = true;
                     _Field = "[Expression]";
                     NotifyPropertyChanged("Field");
 
