@@ -42,8 +42,10 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.Preferences
 
     ~ChartLeadVM()
     {
-      this.FromField.PropertyChanged -= new System.ComponentModel.PropertyChangedEventHandler(this.OnFromFieldChanged);
-      this.ToField.PropertyChanged -= new System.ComponentModel.PropertyChangedEventHandler(this.OnToFieldChanged);
+      if (this.FromField != null)
+        this.FromField.PropertyChanged -= new System.ComponentModel.PropertyChangedEventHandler(this.OnFromFieldChanged);
+      if (this.ToField != null)
+        this.ToField.PropertyChanged -= new System.ComponentModel.PropertyChangedEventHandler(this.OnToFieldChanged);
     }
 
     private ChartLeadPreference _model
@@ -386,6 +388,23 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.Preferences
       // nothing. Explicit notifications make the bindings re-read them.
       this.NotifyPropertyChanged("FromField");
       this.NotifyPropertyChanged("ToField");
+      this.ReloadTextSymbol();
+    }
+
+    private async void ReloadTextSymbol()
+    {
+      if (string.IsNullOrWhiteSpace(this._model.Symbol))
+        this.TextSymbol = await QueuedTask.Run<CIMSymbolReference>((Func<CIMSymbolReference>) (() => new CIMSymbolReference()
+        {
+          Symbol = (CIMSymbol) SymbolFactory.Instance.ConstructTextSymbol(ColorFactory.Instance.BlackRGB, 10.0, "Tahoma", "Bold")
+        }));
+      else
+        this.TextSymbol = this._model.CIMSymbol;
+      this.SymbolColor = this._TextSymbol.Symbol.GetColor();
+      this.SymbolSize = this._TextSymbol.Symbol.GetSize();
+      System.Collections.Generic.List<CIMTextSymbol> symbols = new System.Collections.Generic.List<CIMTextSymbol>();
+      symbols.Add(this._TextSymbol.Symbol as CIMTextSymbol);
+      await this.FontVM.Initialize(symbols);
     }
 
     internal async void ShowExpressionBuilder(bool fromBuilder = true)
@@ -445,6 +464,8 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.Preferences
       (this._TextSymbol.Symbol as CIMTextSymbol).FontVariationSettings = fontVariation;
       System.Collections.Generic.List<CIMTextSymbol> obj = new System.Collections.Generic.List<CIMTextSymbol>();
       obj.Add(this._TextSymbol.Symbol as CIMTextSymbol);
+      this._model.Symbol = this._TextSymbol.ToXml();
+      this.Modified = this._model.IsEdited;
       this.Complete = this._model.IsComplete;
       await this.FontVM.Initialize(obj);
     }
