@@ -32,6 +32,9 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.Preferences
 
     private AviationWorkspace _workspace;
 
+    private int _routeFieldsLoad;
+    private int _cartoFieldsLoad;
+
     private ObservableCollection<string> _ATSRoute_Fields;
     private ObservableCollection<string> _ATSRoute_C_Fields;
     private bool _HideOverlaps;
@@ -264,22 +267,29 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.Preferences
 
     /// <summary>
     /// Loads the columns of the chosen route table and marks those already selected. This is async
-    /// void, so its exceptions are not returned to a caller, and two quick table changes can run
-    /// two loads that both add to the same option list.
+    /// void, so its exceptions are not returned to a caller; when loads overlap, only the latest
+    /// one fills the option list.
     /// </summary>
     private async void GetRouteTableFieldsAsync()
     {
+      int load = ++_routeFieldsLoad;
+
       Route_Field_Options ??= new ObservableCollection<SelectableItem>();
 
       Route_Field_Options.Clear();
 
-      // The chosen table is used only when Version is exactly 2; any other version reads ATSRoute.
-      List<string> fields = await _workspace.GetFieldsAsync(Version == 2 ? Route_Table : "ATSRoute");
+      // The chosen table is used from Version 2 on; older versions read ATSRoute.
+      List<string> fields = await _workspace.GetFieldsAsync(Version >= 2 ? Route_Table : "ATSRoute");
+
+      if (load != _routeFieldsLoad)
+      {
+        return;
+      }
 
       var checked_fields = new HashSet<string>();
 
       var missing_selected_fields = new HashSet<string>();
-      if (Version == 2)
+      if (Version >= 2)
       {
         var selected_fields = Route_Fields;
         if (selected_fields != null)
@@ -327,13 +337,20 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.Preferences
 
     private async void GetCartoTableFieldsAsync()
     {
+      int load = ++_cartoFieldsLoad;
+
       Carto_Field_Options ??= new ObservableCollection<SelectableItem>();
 
       Carto_Field_Options.Clear();
 
-      // As with routes, only Version 2 reads the chosen table, although the branch below handles
-      // every version from 2 up.
-      List<string> fields = await _workspace.GetFieldsAsync(Version == 2 ? Carto_Table : "ATSRoute_C");
+      // As with routes, every version from 2 up reads the chosen table.
+      List<string> fields = await _workspace.GetFieldsAsync(Version >= 2 ? Carto_Table : "ATSRoute_C");
+
+      // As with routes, only the latest of overlapping loads fills the option list.
+      if (load != _cartoFieldsLoad)
+      {
+        return;
+      }
 
       var checked_fields = new HashSet<string>();
       var missing_selected_fields = new HashSet<string>();
