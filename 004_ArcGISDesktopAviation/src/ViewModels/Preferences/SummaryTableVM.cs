@@ -53,8 +53,11 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.Preferences
         {
             this.PropertyChanged -= OnPropertyChanged;
 
-            _FieldMap.CollectionChanged -= OnFieldMapCollectionChanged;
-            _KeyFields.CollectionChanged -= KeyFields_CollectionChanged;
+            // The collections are created in InitializeAsync, so they are null if it never ran.
+            if (_FieldMap != null)
+                _FieldMap.CollectionChanged -= OnFieldMapCollectionChanged;
+            if (_KeyFields != null)
+                _KeyFields.CollectionChanged -= KeyFields_CollectionChanged;
         }
 
         public async Task InitializeAsync()
@@ -148,9 +151,10 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.Preferences
 
             var fieldMap = _model.GetOriginalValue("FieldMap") as Dictionary<string, object>;
 
+            _FieldMap.Clear();
+
             if (fieldMap != null)
             {
-                _FieldMap.Clear();
 
                 SummaryTableFieldMapping mapping = null;
 
@@ -231,13 +235,15 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.Preferences
         {
             // Duplicate table names collapse here, so each table appears once in the FROM clause.
             var uniqueTables = new HashSet<string>(Tables.ToList());
-            // The source table is always part of the FROM list, even when no related tables are
+            // A set source table is always part of the FROM list, even when no related tables are
             // chosen; the set drops it if it is already among them. With Tables = [A, B] and
             // SourceTable = A, FromClause is "A,B".
-            uniqueTables.Add(SourceTable);
+            if (SourceTable != null)
+            {
+                uniqueTables.Add(SourceTable);
+            }
 
-            // The set always holds at least the source table after the Add, so this branch is
-            // always taken.
+            // The set is empty only when no tables are chosen and no source table is set.
             if (uniqueTables.Count > 0)
             {
                 FromClause = string.Join(',', uniqueTables);
@@ -354,6 +360,16 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.Preferences
                 foreach (string table in e.OldItems)
                 {
                     if (TableFields.ContainsKey(table))
+                    {
+                        TableFields.Remove(table);
+                    }
+                }
+            }
+            else if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Reset)
+            {
+                foreach (string table in TableFields.Select(t => t.Key).ToList())
+                {
+                    if (!Tables.Contains(table))
                     {
                         TableFields.Remove(table);
                     }
@@ -653,11 +669,16 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.Preferences
         }
 
         /// <summary>
-        /// Requires a selected mapping; with none selected, SelectedFieldMapping is null and this
-        /// throws.
+        /// Removes the selected mapping; with none selected, SelectedFieldMapping is null and
+        /// nothing is removed.
         /// </summary>
         private void DeleteFieldMapping()
         {
+            if (SelectedFieldMapping == null)
+            {
+                return;
+            }
+
             SelectedFieldMapping.PropertyChanged -= OnMappingChanged;
             FieldMap.Remove(SelectedFieldMapping);
         }
@@ -670,10 +691,15 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.Preferences
         }
 
         /// <summary>
-        /// Requires a selected key field; with none selected this throws.
+        /// Removes the selected key field; with none selected nothing is removed.
         /// </summary>
         private void DeleteKeyField()
         {
+            if (SelectedKeyField == null)
+            {
+                return;
+            }
+
             SelectedKeyField.PropertyChanged -= OnKeyFieldChanged;
             KeyFields.Remove(SelectedKeyField);
         }
@@ -805,7 +831,17 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.Preferences
             {
                 if (_FieldMappingExpressionCommand == null)
                 {
-                    _FieldMappingExpressionCommand = new RelayCommand(() => OnFieldMappingExpression(), () => true);
+                    _FieldMappingExpressionCommand = new RelayCommand(async () =>
+                    {
+                        try
+                        {
+                            await OnFieldMappingExpression();
+                        }
+                        catch (Exception ex)
+                        {
+                            ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message);
+                        }
+                    }, () => true);
                 }
 
                 return _FieldMappingExpressionCommand;
