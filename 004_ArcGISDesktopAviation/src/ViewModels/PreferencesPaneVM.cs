@@ -129,15 +129,15 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
         /// </summary>
         private void SetupCommands()
         {
-            DeleteCommand = new RelayCommand(() => DeletePreference(), HasItemsToDelete);
-            UndoDeleteCommand = new RelayCommand(() => UndoDelete(), HasDeletes);
+            DeleteCommand = new RelayCommand(() => DeletePreference(), () => HasItemsToDelete, true);
+            UndoDeleteCommand = new RelayCommand(() => UndoDelete(), () => HasDeletes, true);
             _selectionChangedCmd = new RelayCommand(OnSelectionChanged, () => true);
         }
 
         protected override void OnClosing(CancelRoutedEventArgs e)
         {
-            // When there are no edits, base.OnClosing is never called. Both the No and the Yes
-            // answers fall through to it.
+            // When there are no edits, base.OnClosing is never called. The No answer falls
+            // through to it; the Yes answer closes the pane again once the save has finished.
             if (HasEdits)
             {
                 var result = MessageBox.Show(PreferencesPaneResource.SaveChanges ?? "", PreferencesPaneResource.Unsaved ?? "", MessageBoxButton.YesNo);
@@ -147,10 +147,30 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
                     return;
                 }
                 else if (result == MessageBoxResult.Yes)
-                    OnSave();
+                {
+                    e.Cancel = true;
+                    SaveThenClose();
+                    return;
+                }
 
                 base.OnClosing(e);
             }
+        }
+
+        private async void SaveThenClose()
+        {
+            try
+            {
+                await OnSave();
+            }
+            catch (Exception exc)
+            {
+                MessageBox.Show(exc.Message ?? "", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
+
+            if (!HasEdits)
+                Close();
         }
 
         private async void OnPanePropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -163,8 +183,8 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
         {
             if (SelectedPreference != null)
             {
-                // The busy state is cleared only on the full path. If details fail to load and the
-                // method returns early, IsBusy stays true.
+                // The busy state is cleared on every path, including the early return when details
+                // fail to load.
                 UpdateBusy(true);
 
                 SelectedPreferenceTags.Clear();
@@ -175,7 +195,10 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
                 SelectedDetails = SelectedPreference.DetailsViewModel;
 
                 if (SelectedDetails == null)
+                {
+                    UpdateBusy(false);
                     return;
+                }
 
                 foreach (var t in SelectedDetails.Tags)
                     SelectedPreferenceTags.Add(t);
@@ -196,18 +219,16 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
                 // the row is checked again against the whole collection.
                 case "Deleted":
                     preference.CheckForGlobalPreferenceConflicts(Preferences);
+                    UpdateDuplicates();
                     break;
                 case "Modified":
                     preference.CheckForGlobalPreferenceConflicts(Preferences);
                     break;
                 case "Name":
                     // Names are compared with case-sensitive ordinal equality and deleted rows are
-                    // included in the count. The count includes the row itself, so a value above 1
-                    // means another row has the same name. Only the renamed row is re-flagged; the
-                    // row it used to match keeps its old flag.
-                    var count = Preferences.Where(p => p.Name.Equals(preference.Name)).ToArray().Count();
-                    // A row with a null Name throws here.
-                    preference.Duplicate = count > 1 ? true : false;
+                    // not included in the count. Every row is re-flagged, so the row the renamed
+                    // row used to match is cleared as well.
+                    UpdateDuplicates();
                     break;
             }
 
@@ -462,7 +483,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
                 // The has-changes state is switched on only when there are edits and no duplicate
                 // names, no incomplete entries and no global conflicts. Any one of these switches
                 // it off, which disables the save that depends on it.
-                if (!Preferences.Any(p => p.Duplicate))
+                if (!Preferences.HasDuplicates)
                 {
                     if (!HasErrors)
                     {
@@ -476,6 +497,12 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
             }
 
             FrameworkApplication.State.Deactivate("esri_aviation_preferences_hasChangesState");
+        }
+
+        private void UpdateDuplicates()
+        {
+            foreach (var row in Preferences.ToList())
+                row.Duplicate = row.Name != null && Preferences.Count(p => !p.Deleted && row.Name.Equals(p.Name)) > 1;
         }
 
         private void NewPreference(PreferenceType type)
@@ -608,6 +635,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
 
                     var newPref = new PreferenceRowViewModel(copyPref);
                     Preferences.Add(newPref);
+                    UpdateDuplicates();
 
                     // Only types that allow conflict checks are compared against the global
                     // settings of the other rows.
