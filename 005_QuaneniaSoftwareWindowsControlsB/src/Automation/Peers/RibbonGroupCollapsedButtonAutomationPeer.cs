@@ -24,7 +24,7 @@ namespace QuaneniaSoftware.Windows.Controls.Bars.Automation.Peers {
 		/// <param name="visual">The visual.</param>
 		private static IEnumerable<AutomationPeer> FindAllPeers(DependencyObject visual) {
 			// The popup content is walked depth-first with an explicit stack. Children are pushed
-			// in index order, so the last child is popped and visited first.
+			// in reverse index order, so the first child is popped and visited first.
 			if (visual.IsVisual()) {
 				var stack = new Stack<DependencyObject>();
 				stack.Push(visual);
@@ -47,7 +47,7 @@ namespace QuaneniaSoftware.Windows.Controls.Bars.Automation.Peers {
 					// Iterate children
 					if (currentVisual.IsVisual()) {
 						var childCount = VisualTreeHelper.GetChildrenCount(currentVisual);
-						for (var index = 0; index < childCount; index++) {
+						for (var index = childCount - 1; index >= 0; index--) {
 							var child = VisualTreeHelper.GetChild(currentVisual, index);
 							if (child.IsVisual())
 								stack.Push(child);
