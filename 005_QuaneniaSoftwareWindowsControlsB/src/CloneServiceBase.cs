@@ -171,10 +171,10 @@ public abstract class CloneServiceBase : ICloneService {
 
 		// Use the Freezable interface if available
 		if (original is Freezable freezable) {
-			// With the defaults, a freezable that can freeze is returned as is and shared between
-			// original and clone.
+			// With the defaults, a freezable that can freeze is returned frozen; one that is
+			// already frozen is shared between original and clone.
 			if (freezable.CanFreeze && actualOptions.ReuseFreezables)
-				return freezable;
+				return freezable.GetAsFrozen();
 			else if (!actualOptions.IgnoreCloneableObjects)
 				return freezable.Clone();
 		}
