@@ -939,10 +939,12 @@ namespace QuaneniaSoftware.Windows.Controls.Bars {
 					new Rect(offScreenLocation, desiredSize),
 					70
 				);
-				// The window is moved only when EnsureBoundsOnScreen returned a different
-				// location.
+				// The window is moved to the bounded location when EnsureBoundsOnScreen returned a
+				// different location, and to the compensated location otherwise.
 				if (boundedLocation.Location != offScreenLocation)
 					NativeMethodsHelper.MoveWindowTo(floatingHostWindow, boundedLocation.Location);
+				else
+					NativeMethodsHelper.MoveWindowTo(floatingHostWindow, location);
 			}
 
 			// This is true only when a new floating window was created here. It is false when an
