@@ -641,7 +641,7 @@ namespace QuaneniaSoftware.Windows.Controls.Bars {
 					var child = this.Child;
 					// Only clicks in the tool bar area open this menu. Clicks inside the Child
 					// content are left to the content's own handling.
-					if ((child != null) && this.IsAncestorOf(element) && !child.IsAncestorOf(element))
+					if (this.IsAncestorOf(element) && ((child == null) || !child.IsAncestorOf(element)))
 							e.Handled = this.OpenContextMenuForElement(element);
 				}
 			}
