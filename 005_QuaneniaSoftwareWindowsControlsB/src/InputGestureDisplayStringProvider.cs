@@ -33,7 +33,7 @@ namespace QuaneniaSoftware.Windows.Controls.Bars {
 				RoutedCommand routedCommand => this.GetRoutedCommandDisplayString(routedCommand),
 				ButtonBase buttonBase => this.GetDisplayString(buttonBase.Command),
 				BarSplitButton barSplitButton => this.GetDisplayString(barSplitButton.Command),
-				MenuItem menuItem => menuItem.InputGestureText ?? this.GetDisplayString(menuItem.Command),
+				MenuItem menuItem => !string.IsNullOrEmpty(menuItem.InputGestureText) ? menuItem.InputGestureText : this.GetDisplayString(menuItem.Command),
 				_ => null,
 			};
 		}
