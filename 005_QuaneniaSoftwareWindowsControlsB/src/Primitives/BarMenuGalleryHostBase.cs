@@ -159,10 +159,19 @@ public abstract class BarMenuGalleryHostBase : BarGalleryBase
 		new FrameworkPropertyMetadata(false));
 
 	/// <summary>
-	/// Built once on first read and then reused, so later changes to DataContext, the template
-	/// selector, or which of the above and below lists are empty do not rebuild it.
+	/// Built on first read and reused until DataContext or the template selector changes.
 	/// </summary>
 	private System.Collections.IEnumerable? menuItemsSource;
+
+	/// <summary>
+	/// The item container template selector in effect when the cached source was built.
+	/// </summary>
+	private ItemContainerTemplateSelector? menuItemsSourceSelector;
+
+	/// <summary>
+	/// The DataContext in effect when the cached source was built.
+	/// </summary>
+	private object? menuItemsSourceDataContext;
 
 	/// <summary>
 	/// Initializes a new instance of the <see cref="BarMenuGalleryHostBase"/> class.
@@ -190,7 +199,10 @@ public abstract class BarMenuGalleryHostBase : BarGalleryBase
 		// the below items, in that order.
 		get
 		{
-			if (this.menuItemsSource == null)
+			var selector = BarControlService.GetItemContainerTemplateSelector(this);
+			if (this.menuItemsSource == null
+				|| !ReferenceEquals(selector, this.menuItemsSourceSelector)
+				|| !ReferenceEquals(this.DataContext, this.menuItemsSourceDataContext))
 			{
 				object? itemsControl = null;
 
@@ -360,18 +372,20 @@ public abstract class BarMenuGalleryHostBase : BarGalleryBase
 				
 				var compositeCollection = new System.Windows.Data.CompositeCollection();
 
-				// An above or below list is added only when it holds items at that moment, so
-				// items added to an empty list after the first read never appear.
-				if (this.AboveMenuItems?.OfType<object>().Any() == true)
+				// An above or below list is added whenever it exists, so items added to it later
+				// still appear.
+				if (this.AboveMenuItems != null)
 					compositeCollection.Add(new System.Windows.Data.CollectionContainer() { Collection = this.AboveMenuItems });
 
 				if (itemsControl != null)
 					compositeCollection.Add(itemsControl);
 
-				if (this.BelowMenuItems?.OfType<object>().Any() == true)
+				if (this.BelowMenuItems != null)
 					compositeCollection.Add(new System.Windows.Data.CollectionContainer() { Collection = this.BelowMenuItems });
 
 				this.menuItemsSource = compositeCollection;
+				this.menuItemsSourceSelector = selector;
+				this.menuItemsSourceDataContext = this.DataContext;
 			}
 
 			return this.menuItemsSource;
