@@ -169,8 +169,10 @@ namespace QuaneniaSoftware.Windows.Controls.Bars.Primitives {
         columnCount = Math.Min(columnCount, maxRunChildCount);
       }
 
-      if (!Double.IsPositiveInfinity(constraint.Width))
-        columnCount = Math.Min(columnCount, (int)((constraint.Width + innerItemSpacing) / (maxChildWidth + innerItemSpacing)));
+      if (!Double.IsPositiveInfinity(constraint.Width)) {
+        var outerItemSpacing = this.GetOuterItemSpacing(innerItemSpacing);
+        columnCount = Math.Min(columnCount, (int)((constraint.Width - outerItemSpacing.Left - outerItemSpacing.Right + innerItemSpacing) / (maxChildWidth + innerItemSpacing)));
+      }
 
       // Apply the minimum and maximum column count
       columnCount = Math.Max(this.MinColumnCount, Math.Min(columnCount, this.MaxColumnCount));
