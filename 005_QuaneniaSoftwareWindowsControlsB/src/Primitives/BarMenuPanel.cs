@@ -207,10 +207,11 @@ namespace QuaneniaSoftware.Windows.Controls.Bars.Primitives {
           galleryHeight += (SeparatorMargin * 2) + SeparatorHeight;
         isPreviousElementSeparatorAllowed = galleryAllowsSurroundingSeparators;
 
-        if (gallery is null) {
+        if (!ReferenceEquals(childElement, firstGallery)) {
           childElement.Measure(constraint);
 
-          desiredWidth = Math.Max(desiredWidth, childElement.DesiredSize.Width);
+          if (gallery is null)
+            desiredWidth = Math.Max(desiredWidth, childElement.DesiredSize.Width);
           galleryHeight += childElement.DesiredSize.Height;
         }
       }
