@@ -162,13 +162,14 @@ namespace QuaneniaSoftware.Windows.Controls.Bars.Primitives {
 			foreach (var toolBar in toolBars) {
 
 				// Calculate the offset
+				var leadingSpacing = (layoutOffset > 0 ? toolBarSpacing : 0);
 				var offset = Math.Max(
-					(layoutOffset > 0 ? toolBarSpacing : 0),
-					Math.Min(extentRemainder, toolBar.Offset - layoutOffset)
+					leadingSpacing,
+					Math.Min(extentRemainder + leadingSpacing, toolBar.Offset - layoutOffset)
 				);
 				// Free space taken by one bar's gap is gone for the bars after it, which keeps
 				// later bars inside the line.
-				extentRemainder = Math.Max(0, extentRemainder - offset);
+				extentRemainder = Math.Max(0, extentRemainder - (offset - leadingSpacing));
 				layoutOffset += offset;
 				
 				// Set main properties
