@@ -57,10 +57,10 @@ namespace QuaneniaSoftware.Windows.Controls.Bars.Primitives {
     /// Updates the visuals in response to an orientation change.
     /// </summary>
     private void UpdateForOrientationChange() {
-      // The rotation follows the owner's orientation, not this button's Orientation property, so a
-      // vertical toolbar turns the indicator -90 degrees even if Orientation stays Horizontal.
+      // The rotation follows this button's Orientation property, so a Vertical orientation turns
+      // the indicator -90 degrees.
       // Nothing happens until the template supplies the indicator area.
-      IndicatorArea?.LayoutTransform = new RotateTransform(Owner?.Orientation == Orientation.Vertical ? -90d : 0d);
+      IndicatorArea?.LayoutTransform = new RotateTransform(this.Orientation == Orientation.Vertical ? -90d : 0d);
     }
 
     /// <summary>
