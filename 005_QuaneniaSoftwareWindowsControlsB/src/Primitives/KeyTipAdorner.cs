@@ -24,6 +24,7 @@ internal class KeyTipAdorner : Adorner {
 			IsEnabled = adornedElement.IsEnabled,
 			Text = keyTipText
 		};
+		this.AddVisualChild(keyTip);
 
 		// This is required to respond to changes of the adorned element's IsEnabled state
 		adornedElement.IsEnabledChanged += this.OnAdornedElementIsEnabledChanged;
