@@ -282,19 +282,19 @@ namespace QuaneniaSoftware.Windows.Controls.Bars.Primitives {
 				return NoScrollPercent;
 			var scrollMax = Math.Abs(availableExtent - this.MinChildExtent);
 			// Example: a view of 300 and content of 500 give a scrollMax of 200, so an offset of
-			// 50 yields 0.25. The result is capped at 1.
-			return Math.Min(scrollMax, Math.Abs(this.ScrollOffset)) / scrollMax;
+			// 50 yields 25. The result is capped at 100.
+			return Math.Min(scrollMax, Math.Abs(this.ScrollOffset)) / scrollMax * 100;
 		}
 
 		private void SetScrollPercent(double value, bool animate) {
 			// The negated range test also rejects NaN.
-			if (!((0 <= value) && (value <= 1)))
+			if (!((0 <= value) && (value <= 100)))
 				throw new ArgumentOutOfRangeException("value");
 			var availableExtent = this.GetSizeExtent(this.RenderSize);
 			if (availableExtent >= this.MinChildExtent)
 				throw new InvalidOperationException();
-			// Example: value 0.5 with 200 of overflow gives an offset of 100.
-			var scrollOffset = Math.Abs(availableExtent - this.MinChildExtent) * value;
+			// Example: value 50 with 200 of overflow gives an offset of 100.
+			var scrollOffset = Math.Abs(availableExtent - this.MinChildExtent) * value / 100;
 			this.ScrollTo(scrollOffset, animate);
 		}
 
@@ -355,6 +355,7 @@ namespace QuaneniaSoftware.Windows.Controls.Bars.Primitives {
 				// Orientation chooses X or Y. Rebinding on each orientation change moves the
 				// translation to the new axis.
 				BindingOperations.SetBinding(this.scrollableChildDecorator.RenderTransform, this.GetOrientedValue(TranslateTransform.XProperty, TranslateTransform.YProperty), translate);
+				BindingOperations.ClearBinding(this.scrollableChildDecorator.RenderTransform, this.GetOrientedValue(TranslateTransform.YProperty, TranslateTransform.XProperty));
 			}
 			if (this.scrollBackwardButton != null) {
 				this.scrollBackwardButton.Command = this.GetOrientedValue(ScrollBar.LineLeftCommand, ScrollBar.LineUpCommand);
