@@ -16,13 +16,13 @@ namespace QuaneniaSoftware.Windows.Controls.Bars.Primitives {
 		/// Identifies the <see cref="ItemSpacing"/> dependency property.
 		/// </summary>
 		public static readonly DependencyProperty ItemSpacingProperty =
-			DependencyProperty.Register("ItemSpacing", typeof(double), typeof(OverflowingItemsControlInlinePanel), new FrameworkPropertyMetadata((double)0));
+			DependencyProperty.Register("ItemSpacing", typeof(double), typeof(OverflowingItemsControlInlinePanel), new FrameworkPropertyMetadata((double)0, FrameworkPropertyMetadataOptions.AffectsMeasure | FrameworkPropertyMetadataOptions.AffectsArrange));
 
 		/// <summary>
 		/// Identifies the <see cref="Orientation"/> dependency property.
 		/// </summary>
 		public static readonly DependencyProperty OrientationProperty =
-			DependencyProperty.Register("Orientation", typeof(Orientation), typeof(OverflowingItemsControlInlinePanel), new FrameworkPropertyMetadata(Orientation.Horizontal));
+			DependencyProperty.Register("Orientation", typeof(Orientation), typeof(OverflowingItemsControlInlinePanel), new FrameworkPropertyMetadata(Orientation.Horizontal, FrameworkPropertyMetadataOptions.AffectsMeasure | FrameworkPropertyMetadataOptions.AffectsArrange));
 
 		/// <summary>
 		/// Identifies the <see cref="OverflowVisibilityMode"/> dependency property.
@@ -46,10 +46,12 @@ namespace QuaneniaSoftware.Windows.Controls.Bars.Primitives {
 			int index = 0;
 			foreach (UIElement child in this.Children) {
 				if (child.Visibility != Visibility.Collapsed) {
-					// Spacing is added before every visible child except the first, even when that
-					// child's extent ends up as zero. With spacing 4 and three visible children,
+					// Spacing is added before every shown child except the first; children hidden by
+					// their overflow visibility mode get none. With spacing 4 and three visible children,
 					// the gaps add 8 in total.
-					double incrementalItemSpacing = (index++ > 0 ? this.ItemSpacing : 0);
+					OverflowVisibilityMode mode = GetOverflowVisibilityMode(child);
+					bool isHidden = (mode == OverflowVisibilityMode.NeverVisible) || (mode == OverflowVisibilityMode.VisibleWhenOverflowed && !isOverflowed) || (mode == OverflowVisibilityMode.CollapsedWhenOverflowed && isOverflowed);
+					double incrementalItemSpacing = (!isHidden && index++ > 0 ? this.ItemSpacing : 0);
 					var itemExtent = this.GetSizeExtent(child.DesiredSize);
 
 					// If the child has an overflow visibility mode specified, determine the extent to use during arrange
