@@ -179,9 +179,9 @@ namespace QuaneniaSoftware.Windows.Controls.Bars.Primitives {
 					if (!shouldMove) {
 						this.MoveChildToThisPanel(internalChildrenCount++, element);
 
-						// internalChildrenCount was already incremented, so this is always true.
-						// Spacing is therefore added for every inline item, including the first.
-						if (internalChildrenCount > 0)
+						// internalChildrenCount was already incremented, so this is true from the second item.
+						// Spacing is therefore added for every inline item except the first.
+						if (internalChildrenCount > 1)
 							extent += this.ItemSpacing;
 
 						extent += itemExtent;
