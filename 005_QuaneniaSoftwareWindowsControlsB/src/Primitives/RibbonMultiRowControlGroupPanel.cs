@@ -94,7 +94,7 @@ namespace QuaneniaSoftware.Windows.Controls.Bars.Primitives {
         Rect arrangeBounds;
 
         // Add a spacer if this is not the first child
-        if (childrenCount++ > 0) {
+        if ((child.DesiredSize.Width > 0) && (childrenCount++ > 0)) {
           // Check for no width before adding spacer
           if (child.DesiredSize.Width > 0) {
             // Calculate the spacer kind
@@ -125,8 +125,9 @@ namespace QuaneniaSoftware.Windows.Controls.Bars.Primitives {
         ArrangeChildWithAnimation(child, arrangeBounds);
         offset += child.DesiredSize.Width;
         // The trailing extent of this child competes with the next child's leading extent; the
-        // larger one wins.
-        prevSpacerExtent = childTrailingSpacerExtent;
+        // larger one wins. A zero-width child is skipped, as in measure.
+        if (child.DesiredSize.Width > 0)
+          prevSpacerExtent = childTrailingSpacerExtent;
       }
 
       // Round up the width so the GroupsPresenter will not clip the children
