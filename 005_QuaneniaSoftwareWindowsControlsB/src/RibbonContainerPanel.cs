@@ -151,6 +151,7 @@ namespace QuaneniaSoftware.Windows.Controls.Bars {
 			if (ribbonChildElement != null) {
 						ribbonChildElement.Measure(availableSize);
 						ribbonHeight = ribbonChildElement.DesiredSize.Height;
+						maxChildWidth = ribbonChildElement.DesiredSize.Width;
 			}
 
 			// Children are measured only against the height left after the ribbon, matching the
