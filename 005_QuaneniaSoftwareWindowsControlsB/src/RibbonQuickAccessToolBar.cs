@@ -19,9 +19,9 @@ namespace QuaneniaSoftware.Windows.Controls.Bars {
 	/// Represents a toolbar that appears above or below the Ribbon.
 	/// </summary>
 	[System.Windows.TemplatePart(Name = InlineCustomizeButtonPartName, Type = typeof(QuaneniaSoftware.Windows.Controls.Bars.Primitives.RibbonQuickAccessToolBarCustomizeButton))]
-	[System.Windows.TemplatePart(Name = InlineOverflowButtonPartName, Type = typeof(QuaneniaSoftware.Windows.Controls.Bars.Primitives.RibbonQuickAccessToolBarOverflowPanel))]
+	[System.Windows.TemplatePart(Name = InlineOverflowButtonPartName, Type = typeof(QuaneniaSoftware.Windows.Controls.Bars.Primitives.RibbonQuickAccessToolBarOverflowButton))]
 	[System.Windows.TemplatePart(Name = OverflowCustomizeButtonPartName, Type = typeof(QuaneniaSoftware.Windows.Controls.Bars.Primitives.RibbonQuickAccessToolBarCustomizeButton))]
-	[System.Windows.TemplatePart(Name = OverflowPanelPartName, Type = typeof(QuaneniaSoftware.Windows.Controls.Bars.Primitives.RibbonQuickAccessToolBarOverflowButton))]
+	[System.Windows.TemplatePart(Name = OverflowPanelPartName, Type = typeof(QuaneniaSoftware.Windows.Controls.Bars.Primitives.RibbonQuickAccessToolBarOverflowPanel))]
 	[System.ComponentModel.ToolboxItem(false)]
 	public class RibbonQuickAccessToolBar : ItemsControl, IOverflowingBarItemsControl, QuaneniaSoftware.Windows.Controls.Primitives.IOverflowingItemsControl, IOrientedElement {
 
