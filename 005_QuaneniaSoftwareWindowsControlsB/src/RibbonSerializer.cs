@@ -199,22 +199,15 @@ namespace QuaneniaSoftware.Windows.Controls.Bars {
 		}
 
 		/// <summary>
-		/// The items element is written only when the toolbar has at least one item.
+		/// The items element is written whenever the option is set, even when the toolbar has no items.
 		/// </summary>
 		private void WriteQuickAccessToolBarItemsNode(XmlWriter writer, Ribbon ribbon, RibbonSerializerOptions options) {
 			if (options.HasFlag(RibbonSerializerOptions.QuickAccessToolBarItems)) {
-				var hasWrittenElement = false;
-				foreach (var item in ribbon.QuickAccessToolBar.Items) {
-					if (!hasWrittenElement) {
-						writer.WriteStartElement(NodeNameQuickAccessToolBarItems);
-						hasWrittenElement = true;
-					}
-
+				writer.WriteStartElement(NodeNameQuickAccessToolBarItems);
+				foreach (var item in ribbon.QuickAccessToolBar.Items)
 					this.WriteQuickAccessToolBarItem(writer, ribbon, item, options);
-				}
 
-				if (hasWrittenElement)
-					writer.WriteEndElement();
+				writer.WriteEndElement();
 			}
 		}
 
