@@ -121,7 +121,7 @@ namespace ArcGIS.Desktop.Internal.Bathymetry
       {
         bool foundBIS = false;
 
-        foreach (MapMember mapmember in MapView.Active.Map.GetLayersAsFlattenedList())
+        foreach (MapMember mapmember in MapView.Active.Map.GetLayersAsFlattenedList().Cast<MapMember>().Concat(MapView.Active.Map.GetStandaloneTablesAsFlattenedList()))
         {
           // The cache is keyed by the layer's project URI and lives across map switches. An entry
           // is dropped only when a member's data connection changes, so a stale entry can
@@ -241,7 +241,7 @@ namespace ArcGIS.Desktop.Internal.Bathymetry
             foreach (var bisCatalogLayer in bisCatalogLayers)
             {
               // find this CML's BDI
-              var bdiRaster = BathymetryUtilities.GetBisBDI(bisCatalogLayer);
+              using var bdiRaster = BathymetryUtilities.GetBisBDI(bisCatalogLayer);
               if (bdiRaster == null)
                 continue;
 
@@ -259,15 +259,15 @@ namespace ArcGIS.Desktop.Internal.Bathymetry
                 // raster. Geodatabases are compared by Handle.
                 var bisBDILayer = (from m in MapView.Active.Map.GetLayersAsFlattenedList().OfType<MosaicLayer>()
                                    where m.Parent == bisCatalogLayer.Parent
-                                   where (m.GetFootprintLayer()?.GetTable()?.GetDatastore() as Geodatabase)?.Handle == geodatabase.Handle
+                                   where IsFootprintInGeodatabase(m, geodatabase)
                                    select m)?.FirstOrDefault();
                 if (bisBDILayer == null)
                   continue;
 
-                var bisCatalog = bisCatalogLayer.GetCatalogDataset();
+                using var bisCatalog = bisCatalogLayer.GetCatalogDataset();
                 if (bisCatalog == null)
                   continue;
-                var definition = bisCatalog.GetDefinition();
+                using var definition = bisCatalog.GetDefinition();
                 if (definition == null)
                   continue;
                 // The GlobalID field is matched case-insensitively by upper-casing both sides.
@@ -277,10 +277,10 @@ namespace ArcGIS.Desktop.Internal.Bathymetry
                 if (catalogIDField == null)
                   continue;
 
-                var footprintClass = bisBDILayer.GetFootprintLayer()?.GetTable();
+                using var footprintClass = bisBDILayer.GetFootprintLayer()?.GetTable();
                 if (footprintClass == null)
                   continue;
-                var footprintDefinition = footprintClass.GetDefinition();
+                using var footprintDefinition = footprintClass.GetDefinition();
                 var bisDatasetIDField = footprintDefinition?.GetFields()
                                             ?.Where(f => f.Name.ToUpper().Equals("BisDatasetId".ToUpper()))
                                             ?.FirstOrDefault();
@@ -306,7 +306,7 @@ namespace ArcGIS.Desktop.Internal.Bathymetry
             foreach (var bisBDILayer in bisBDILayers)
             {
               // A null result means this BDI layer has no linked catalog, and it is skipped.
-              var bisCatalog = BathymetryUtilities.GetBisCatalog(bisBDILayer);
+              using var bisCatalog = BathymetryUtilities.GetBisCatalog(bisBDILayer);
               if (bisCatalog == null)
                 continue;
 
@@ -339,7 +339,7 @@ namespace ArcGIS.Desktop.Internal.Bathymetry
                     if (footprintClass == null)
                       continue;
 
-                    var footprintDefinition = footprintClass.GetDefinition();
+                    using var footprintDefinition = footprintClass.GetDefinition();
                     var bisDatasetIDField = footprintDefinition?.GetFields()
                                             ?.Where(f => f.Name.ToUpper().Equals("BisDatasetId".ToUpper()))
                                             ?.FirstOrDefault();
@@ -366,6 +366,15 @@ namespace ArcGIS.Desktop.Internal.Bathymetry
       }
     }
     
+    private static bool IsFootprintInGeodatabase(MosaicLayer layer, Geodatabase geodatabase)
+    {
+      using (var footprintTable = layer.GetFootprintLayer()?.GetTable())
+      using (var datastore = footprintTable?.GetDatastore())
+      {
+        return (datastore as Geodatabase)?.Handle == geodatabase.Handle;
+      }
+    }
+
     /// <summary>
     /// The method forces the "cd_draworder" sort field on each new BIS catalog layer's feature
     /// sublayer to ascending.
@@ -492,6 +501,11 @@ namespace ArcGIS.Desktop.Internal.Bathymetry
         }
         catch
         {
+        }
+        finally
+        {
+          table?.Dispose();
+          catalogDataset?.Dispose();
         }
       }
 
