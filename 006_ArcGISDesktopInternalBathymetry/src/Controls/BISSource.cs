@@ -54,7 +54,7 @@ namespace ArcGIS.Desktop.Internal.Bathymetry.Controls
                 {
                     _ = MessageBox.Show(ex.Message, "Error", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
                 }
-            }, TaskCreationOptions.None);
+            }, TaskCreationOptions.None).Wait();
             return tbl;
         }
 
@@ -79,7 +79,7 @@ namespace ArcGIS.Desktop.Internal.Bathymetry.Controls
                 {
                     _ = MessageBox.Show(ex.Message, "Error", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
                 }
-            }, TaskCreationOptions.None);
+            }, TaskCreationOptions.None).Wait();
             return cd;
         }
 
@@ -101,7 +101,7 @@ namespace ArcGIS.Desktop.Internal.Bathymetry.Controls
                 {
                     _ = MessageBox.Show(ex.Message, "Error", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
                 }
-            }, TaskCreationOptions.None);
+            }, TaskCreationOptions.None).Wait();
             return md;
         }
 
