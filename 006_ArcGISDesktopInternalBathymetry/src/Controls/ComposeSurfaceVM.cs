@@ -333,6 +333,8 @@ namespace ArcGIS.Desktop.Internal.Bathymetry.Controls
 					return;
 
 				BISSource saveBISSource = pane?.m_activeBISSource;
+				if (m_activeBISSource != null)
+					m_mapBISSourceToRuleCollection[m_activeBISSource] = RuleCollection;
 				// The lookup uses the incoming source, before m_activeBISSource is replaced below.
 				if (saveBISSource != null && m_mapBISSourceToRuleCollection.ContainsKey(saveBISSource))
 				{
@@ -342,6 +344,12 @@ namespace ArcGIS.Desktop.Internal.Bathymetry.Controls
 						ClearEnabled = (RuleCollection.Count > 0);
 						UpdateSaveRulesEnabled();
 					}
+				}
+				else
+				{
+					RuleCollection = new ObservableCollection<RuleVM>();
+					ClearEnabled = false;
+					UpdateSaveRulesEnabled();
 				}
 
 				m_activeBISSource = pane?.m_activeBISSource;
@@ -660,8 +668,8 @@ namespace ArcGIS.Desktop.Internal.Bathymetry.Controls
 				}
 			}
 
-			// MapView.Active is dereferenced with no null check here, unlike the lookups above.
-			MapView.Active.Redraw(false);
+			// MapView.Active may be null here, as in the lookups above.
+			MapView.Active?.Redraw(false);
 			UnsavedVisibility = System.Windows.Visibility.Visible;
 		}
 
@@ -758,7 +766,7 @@ namespace ArcGIS.Desktop.Internal.Bathymetry.Controls
 					var catalogDefinition = m_activeBISSource.GetBisCatalog()?.GetDefinition();
 					var bisCatalogFields = catalogDefinition?.GetFields()?.Where(f => validFieldTypes.Contains(f.FieldType));
 					// If the catalog or its definition is null, bisCatalogFields is null here.
-					foreach (var field in bisCatalogFields)
+					foreach (var field in bisCatalogFields ?? Enumerable.Empty<Field>())
 					{
 						if (field.Name.Equals("cd_draworder", StringComparison.OrdinalIgnoreCase) || field.Name.Equals("BIS_Dataset_Status", StringComparison.OrdinalIgnoreCase))
 							continue;
@@ -1302,7 +1310,7 @@ namespace ArcGIS.Desktop.Internal.Bathymetry.Controls
 		/// </summary>
 		internal void CheckForDuplicateRules()
 		{
-			if (!HasDefinedRules())
+			if (!HasDefinedRules() && NoDuplicateRules)
 				return;
 
 			HashSet<string> temp = new HashSet<string>();
@@ -1880,7 +1888,7 @@ namespace ArcGIS.Desktop.Internal.Bathymetry.Controls
 					EditOperation editOp = new EditOperation();
 					editOp.Callback(context =>
 					{
-						QueryFilter qf = new QueryFilter() { SubFields = "cd_draworder" };
+						QueryFilter qf = new QueryFilter() { SubFields = "GlobalID,cd_draworder" };
 						using (RowCursor rowCursor = bisCatalog.Search(qf, false))
 						{
 							while (rowCursor != null && rowCursor.MoveNext())
@@ -1904,7 +1912,7 @@ namespace ArcGIS.Desktop.Internal.Bathymetry.Controls
 									// GUIDs are collected in cursor order.
 									// UpdateSortedDatasetsCollection then uses that order as the
 									// default sequence.
-									if (SortedDatasets.Any(s => s.GUID.Equals(feature["GlobalID"])))
+									if (SortedDatasets.Any(s => s.GUID.Equals(Convert.ToString(feature["GlobalID"]))))
 										defaultOrderGUIDs.Add(Convert.ToString(feature["GlobalID"]));
 								}
 							}
