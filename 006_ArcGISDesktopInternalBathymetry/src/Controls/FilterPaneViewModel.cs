@@ -588,7 +588,7 @@ namespace ArcGIS.Desktop.Internal.Bathymetry.Controls
 
         public override string GetQueryClause()
         {
-            if (!SelectedItem.Equals(""))
+            if (!string.IsNullOrEmpty(SelectedItem))
             {
                 int i = _filterValueCollection.IndexOf(SelectedItem);
                 // A description that has no code at the same index adds no constraint rather than
