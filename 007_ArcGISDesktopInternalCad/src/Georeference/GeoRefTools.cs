@@ -399,9 +399,20 @@ namespace ArcGIS.Desktop.Internal.Cad.Georeference
             }
             else
             {
-                // Deactivation removes the graphics but leaves any event subscriptions in place;
-                // each handler unsubscribes itself after its first effective use.
+                // Deactivation removes the graphics; if no geometry edit has happened yet, the event
+                // subscriptions are dropped too, otherwise each handler unsubscribes itself after
+                // its first effective use.
                 CadModule.Current.GeoRefService.RemoveSketchGraphics(_view.ViewerID);
+                if (_sketchUpdatedToken != null)
+                {
+                    MapSketchUpdated.Unsubscribe(_sketchUpdatedToken);
+                    _sketchUpdatedToken = null;
+                    if (_sketchFinishedToken != null)
+                    {
+                        MapSketchComplete.Unsubscribe(_sketchFinishedToken);
+                        _sketchFinishedToken = null;
+                    }
+                }
             }
         }
 
