@@ -77,9 +77,10 @@ internal class PickGroundLevelButton : Button
 				return;
 			});
 		}
-		catch (Exception)
+		catch (Exception ex)
 		{
-			// ignore this error
+			// report the error to the user
+			ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message);
 		}
 
 
