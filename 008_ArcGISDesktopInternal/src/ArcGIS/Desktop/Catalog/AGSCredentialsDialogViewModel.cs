@@ -167,9 +167,8 @@ namespace ArcGIS.Desktop.Catalog
 			ProgressorSource progorssorSource = new ProgressorSource(ArcGIS.Desktop.Internal.Catalog.Properties.Resources.ConnectingProgressorTitle);
 			try
 			{
-				// DialogResult is set before the connection is filled in, so the dialog reports
-				// success even if a later step throws and only the message box shows the error.
-				DialogResult = true;
+				// DialogResult is set only after the connection is filled in, so the dialog stays
+				// open if a step throws and the message box shows the error.
 				var crednt = (CIMInternetServerConnectionBase)ServerConnection;
 				crednt.URL = this.Url;
 				crednt.User = this.UserName;
@@ -181,12 +180,13 @@ namespace ArcGIS.Desktop.Catalog
 				crednt.HideUserProperty = !this.SaveCredential; // flag is backward based on UI setting; we reverse it for serialization
 				// Result holds the serialized connection; it stays empty if anything above throws.
 				this._result = ArcGIS.Core.Internal.CIM.CartoXSerializer.SerializeObject(crednt);
+				DialogResult = true;
 			}
 			catch (Exception ex)
 			{
 				// Errors are shown to the user rather than rethrown, so the caller must check
 				// Result to see whether the connection was built.
-				DialogManager.ShowMessageBox(ex.Message, ArcGIS.Desktop.Internal.Catalog.Properties.Resources.ConnectingProgressorTitle, MessageBoxButton.OK, MessageBoxImage.Question);
+				DialogManager.ShowMessageBox(ex.Message, ArcGIS.Desktop.Internal.Catalog.Properties.Resources.ConnectingProgressorTitle, MessageBoxButton.OK, MessageBoxImage.Error);
 			}
 			finally
 			{
