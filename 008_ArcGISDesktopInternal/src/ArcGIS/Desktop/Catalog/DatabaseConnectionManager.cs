@@ -748,16 +748,22 @@ namespace ArcGIS.Desktop.Catalog
 
           userCredential = ToSecureString(ndcvm.UserName + "/" + SecureStringToString(ndcvm.UserPassword));
 
+          IntPtr userPW = IntPtr.Zero;
           try
           {
             // The new credentials are written back to the connection file. A failure is only
             // traced; the credentials are still returned to the service.
-            IntPtr userPW = Marshal.SecureStringToBSTR(ndcvm.UserPassword);
+            userPW = Marshal.SecureStringToBSTR(ndcvm.UserPassword);
             DatabaseConnectionService.UpdateDatabaseConnectionCredentials(connFilePath, ndcvm.UserName, userPW);
           }
           catch (Exception exc)
           {
             Trace.WriteLine("Failed to write the new user and password to the connection file: " + exc.Message);
+          }
+          finally
+          {
+            if (userPW != IntPtr.Zero)
+              Marshal.ZeroFreeBSTR(userPW);
           }
         }
         else
