@@ -644,6 +644,7 @@ namespace ArcGIS.Desktop.Catalog.Dialogs.PreplannedMapAreas
 					if (selectedItem == null || selectedItem.IsInvalid)
 					{
 						baseMapFilePath = string.Empty;
+						throw new Exception(String.Format(Resources.ViewOfflineMapAreasLocateBasemap_FileMismatch, SelectedItem.BaseMapFileName));
 					}
 
 					// The chosen file must have exactly the expected name, compared
