@@ -63,9 +63,9 @@ namespace ArcGIS.Desktop.Catalog.Models
 				item.InternalSetPath(previewInfo.catalogPath);
 				item.PhysicalPath = previewInfo.catalogPath;
 			}
-			catch (Exception ex)
+			catch (Exception)
 			{
-                throw ex;
+                throw;
 			}
 		}
 
