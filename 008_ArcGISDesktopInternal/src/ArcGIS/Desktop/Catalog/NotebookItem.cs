@@ -204,7 +204,7 @@ namespace ArcGIS.Desktop.Catalog
 				if (_doubleClickCmd == null)
 				{
 					IGeoprocessing2 gpmodule = FrameworkApplication.FindModule("esri_geoprocessing_module") as IGeoprocessing2;
-					_doubleClickCmd = new RelayCommand(() => { if (gpmodule != null) { gpmodule.OpenNotebook(""); } }, () => { return true; });
+					_doubleClickCmd = new RelayCommand(() => { if (gpmodule != null) { gpmodule.OpenNotebook(this.Path); } }, () => { return true; });
 				}
 				return _doubleClickCmd;
 			}
