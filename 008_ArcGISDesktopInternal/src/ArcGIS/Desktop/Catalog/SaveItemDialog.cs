@@ -118,11 +118,10 @@ namespace ArcGIS.Desktop.Catalog
 					string location = String.IsNullOrEmpty(selectedLocation?.Path) ? InitialLocation : selectedLocation.Path;
 					try
 					{
-						// If Combine throws, saveLocation stays empty, yet FilePath is set to it
-						// and true is still returned.
+						// If Combine throws, this reports failure and leaves FilePath as it was.
 						saveLocation = System.IO.Path.Combine(location, System.IO.Path.ChangeExtension(env.SelectedText, this.DefaultExt));
 					}
-					catch { }
+					catch { return false; }
 				}
 				FilePath = saveLocation;
 				return true;
