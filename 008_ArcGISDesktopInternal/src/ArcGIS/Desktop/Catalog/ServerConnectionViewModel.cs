@@ -232,7 +232,7 @@ namespace ArcGIS.Desktop.Catalog
 				{
 					// On failure the message is shown and DialogResult is left unchanged, so the
 					// dialog stays open.
-					DialogManager.ShowMessageBox(ex.Message, Properties.Resources.ConnectingProgressorTitle, MessageBoxButton.OK, MessageBoxImage.Question);
+					DialogManager.ShowMessageBox(ex.Message, Properties.Resources.ConnectingProgressorTitle, MessageBoxButton.OK, MessageBoxImage.Error);
 				}
 				progDlg.Hide();
 			}
