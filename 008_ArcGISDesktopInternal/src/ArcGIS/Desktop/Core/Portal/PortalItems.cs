@@ -332,9 +332,9 @@ namespace ArcGIS.Desktop.Core.Portal
 
 			// Featured groups of the portal.
 			var featuredGroups = info["featuredGroups"] as JArray;
-			// If featuredGroups is not a JArray, the "as" cast yields null and that null is passed
-			// on.
-			FeaturedGroupsInternal = PortalFeaturedGroupInfo.Init(featuredGroups);
+			// If featuredGroups is not a JArray, the "as" cast yields null and the list is left
+			// empty.
+			FeaturedGroupsInternal = featuredGroups != null ? PortalFeaturedGroupInfo.Init(featuredGroups) : new List<PortalFeaturedGroupInfo>();
 
 			//Maximum time in minutes that a token can be valid on this portal for long-expiration tokens.
 			MaxTokenExpirationMinutes = int.Parse(SafeToString(info, "maxTokenExpirationMinutes", "-1"));
