@@ -317,7 +317,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.APIConnections
                     if(projectionFile.Count > 0)
                     {
                         // add corresponding prj file
-                        if(supportFiles.FirstOrDefault(x => { return x.fileName.EndsWith(".prj"); }) == null)
+                        if(supportFiles.FirstOrDefault(x => { return x.fileName.EndsWith(".prj", StringComparison.OrdinalIgnoreCase); }) == null)
                         {
                             var match = projectionFile.Find(x => { return x.fileName.EndsWith(".prj"); });
                             if (match != null)
@@ -336,14 +336,14 @@ namespace ArcGIS.Desktop.Internal.Catalog.APIConnections
                         }
 
                         bool add_uwld = false;
-                        if(supportFiles.FirstOrDefault(x => { return x.fileName.EndsWith(".wld3"); }) == null)
+                        if(supportFiles.FirstOrDefault(x => { return x.fileName.EndsWith(".wld3", StringComparison.OrdinalIgnoreCase); }) == null)
                         {
                             add_uwld = true;
                         }
                         bool add_wld = false;
                         if(add_uwld)
                         {
-                            add_wld = supportFiles.FirstOrDefault(x => { return x.fileName.EndsWith(".wld"); }) == null;
+                            add_wld = supportFiles.FirstOrDefault(x => { return x.fileName.EndsWith(".wld", StringComparison.OrdinalIgnoreCase); }) == null;
                         }
 
                         if(add_uwld && add_wld)
