@@ -25,7 +25,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.APIConnections
                 Name = this.Name,
                 Path = this.Path
             };
-            info.Type = info.Type;
+            info.Type = this.ContainerType;
             info.Data = string.Empty;
 
             return info;
