@@ -44,8 +44,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.APIConnections
 			IRequest request, bool userGesture, bool isRedirect)
 		{
 			var url = request.Url;
-			// Everything from the first "code=" to the end of the URL is taken, so later query
-			// parameters stay in the code; for "cb?code=ab&s=1" the code becomes "ab&s=1".
+			// The text from the first "code=" up to the next '&' is taken, so later query
+			// parameters are dropped; for "cb?code=ab&s=1" the code becomes "ab".
 			if (url.Contains("code="))
 			{
 				var index = url.IndexOf("code=");
@@ -56,6 +56,9 @@ namespace ArcGIS.Desktop.Internal.Catalog.APIConnections
 					if (!string.IsNullOrWhiteSpace(temp))
 					{
 						var code = temp.Replace("code=", string.Empty);
+						var ampIndex = code.IndexOf('&');
+						if (ampIndex >= 0)
+							code = code.Substring(0, ampIndex);
 						AuthCodeReceived?.Invoke(this, new ReceivedAuthCodeEventArgs { Code = code });
 					}
 				}
@@ -84,7 +87,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.APIConnections
 		protected override bool OnQuotaRequest(IWebBrowser chromiumWebBrowser, IBrowser browser,
 			string originUrl, long newSize, IRequestCallback callback)
 		{
-			// True means the quota request is handled here by this handler.
+			// True means the quota request is handled here by this handler, which denies it.
+			callback.Continue(false);
 			return true;
 		}
 
