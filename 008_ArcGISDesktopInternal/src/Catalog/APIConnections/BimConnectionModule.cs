@@ -97,7 +97,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.APIConnections
     {
       // Only .rvt workspaces that are not already being upgraded qualify; the EndsWith test is
       // case-sensitive.
-      return item.TypeID == "bimfile_workspace" && !_bimFileUpgradeInProgress.Contains(item.ItemInfoValue) && item.ItemInfoValue.catalogPath.EndsWith(".rvt");
+      lock (_bimFileUpgradeInProgress)
+        return item.TypeID == "bimfile_workspace" && !_bimFileUpgradeInProgress.Contains(item.ItemInfoValue) && item.ItemInfoValue.catalogPath.EndsWith(".rvt");
     }
 
     internal void UpgradeFile()
@@ -146,7 +147,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.APIConnections
           // The item joins the in-progress set before the service call and leaves it in finally,
           // so CanUpgradeFileIternal hides the upgrade command for it even when the upgrade
           // throws.
-          _bimFileUpgradeInProgress.Add(item.ItemInfoValue);
+          lock (_bimFileUpgradeInProgress)
+            _bimFileUpgradeInProgress.Add(item.ItemInfoValue);
           var itemInfoValue = item.ItemInfoValue;
           DataSourcesFileService.UpgradeFile(ref itemInfoValue);
           NotifyItemUpgradeSucceeded(item.Name, string.Format(Properties.Resources.BimFileUpgradeSuceeded, item.Name));
@@ -170,7 +172,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.APIConnections
         }
         finally
         {
-          _bimFileUpgradeInProgress.Remove(item.ItemInfoValue);
+          lock (_bimFileUpgradeInProgress)
+            _bimFileUpgradeInProgress.Remove(item.ItemInfoValue);
           BimFileUpgradedEvent.Publish(new BimFileUpgradedEventArgs(item, false));
         }
       }, BackgroundProgressor.None, TaskContinuationOptions.None);
@@ -498,13 +501,40 @@ namespace ArcGIS.Desktop.Internal.Catalog.APIConnections
         if (downloadItem == null)
           return false;
 
-        // The old file is deleted before the copy; if the copy then fails the project file is gone
-        // and false is returned with no rollback.
+        // An existing old file is copied to a temporary backup and deleted before the copy; if
+        // the copy then fails the backup is put back and false is returned.
+        var backupPath = File.Exists(item.Path) ? Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + Path.GetExtension(item.Path)) : null;
+        try
+        {
+          if (backupPath != null)
+            File.Copy(item.Path, backupPath, true);
+        }
+        catch
+        {
+          return false;
+        }
         var copyWork = await ProjectOperationHelpers.DeleteFile(item.Path);
         if (copyWork)
           copyWork = await ProjectOperationHelpers.CopyFile(downloadItem.GetValueOrDefault(), item.ItemInfoValue);
         if (!copyWork)
+        {
+          try
+          {
+            if (backupPath != null)
+            {
+              File.Copy(backupPath, item.Path, true);
+              File.Delete(backupPath);
+            }
+          }
+          catch { }
           return false;
+        }
+        try
+        {
+          if (backupPath != null)
+            File.Delete(backupPath);
+        }
+        catch { }
 
         // Stamps the manifest with the cloud version only after the main file was replaced, so a
         // failed download leaves the old version recorded.
@@ -634,6 +664,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.APIConnections
             else
               continue;
           }
+          else
+            continue;
         }
         using (var progressorSource = new CancelableProgressorSource(Properties.Resources.UploadingMessage, String.Empty, false))
         {
@@ -652,6 +684,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.APIConnections
                 // The new version is one above the cloud version, e.g. cloud "3" gives "4"; a
                 // first upload with cloudVersion 0 gives "1".
                 var uploadSuppFile = new Bim360AuxFile() { fileNameRoot = uploadSuppFileName, fileName = uploadSuppFileName + ext, projectId = itemManifest.projectId, itemId = itemId, StorageUrl = storageUrl, version = (cloudVersion + 1).ToString("D1") };
+                if (itemManifest.supportFiles is null)
+                  itemManifest.supportFiles = new List<Bim360AuxFile>();
                 if (!(suppFile is null))
                   itemManifest.supportFiles.Remove(suppFile);
                 itemManifest.supportFiles.Add(uploadSuppFile);
