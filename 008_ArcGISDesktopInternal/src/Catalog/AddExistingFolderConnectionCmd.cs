@@ -19,12 +19,11 @@ namespace ArcGIS.Desktop.Internal.Catalog
             if ((itemBaseVm != null) && (itemBaseVm.GraphItem != null))
             {
                 ItemBaseVM parentItemBaseVm = itemBaseVm.Parent as ItemBaseVM;
-                // A null parent leaves the command disabled; the parent's GraphItem is not checked
-                // for null before use.
-                if ((parentItemBaseVm != null) && !(parentItemBaseVm.GraphItem.CacheItem is ArcGIS.Desktop.Internal.Core.IProjectItemContainer))
+                // A null parent or a parent without a GraphItem leaves the command disabled.
+                if ((parentItemBaseVm != null) && (parentItemBaseVm.GraphItem != null) && !(parentItemBaseVm.GraphItem.CacheItem is ArcGIS.Desktop.Internal.Core.IProjectItemContainer))
                 {
                     ArcGIS.Desktop.Core.Item item = itemBaseVm.GraphItem.CacheItem;
-                    if ((item.IsInvalid) || (item.TypeID != "folder_general"))
+                    if ((item == null) || (item.IsInvalid) || (item.TypeID != "folder_general"))
                     {
                         bEnabled = false;
                     }
