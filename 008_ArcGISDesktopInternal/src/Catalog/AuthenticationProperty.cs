@@ -621,6 +621,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
     {
       DBMSUsername = string.Empty;
       DBMSPassword = new SecureString();
+      SaveCredentials = true;
       RefreshToken = new SecureString();
       KeyFileContents = new SecureString();
       ServiceAuthErrorMessage = string.Empty;
