@@ -15,7 +15,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.BimCloudConnections
 
 			// A proxy is active when the default proxy maps the test URL to a different address; a
 			// bypassed URL comes back unchanged.
-			return proxy.GetProxy(new Uri(TEST_URL))?.AbsoluteUri != TEST_URL;
+			return (proxy.GetProxy(new Uri(TEST_URL))?.AbsoluteUri ?? TEST_URL) != TEST_URL;
 		}
 	}
 }
