@@ -99,6 +99,20 @@ namespace ArcGIS.Desktop.Internal.Catalog
                 // use below.
                 wss.Dispose();
                 isDefaultShellObject = false;
+                List<IShellObject> oldWatched;
+                lock (_shellItems)
+                {
+                    oldWatched = _shellItems.Keys.Where(k => k.SpecialFolderKind == SpecialFolderKind.NetworkFolder).ToList();
+                    _shellItems.Clear();
+                }
+                Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    foreach (var old in oldWatched)
+                    {
+                        old.Changed -= ShellItem_Changed;
+                        old.StopWatching();
+                    }
+                }));
             }
             List<IShellObject> computerItems = new List<IShellObject>(parentShellObject.Children);
             bool optInOneDrive = Settings.Default.OptInOneDrive;
@@ -203,7 +217,8 @@ namespace ArcGIS.Desktop.Internal.Catalog
                     }
                     // Add throws on a duplicate key, so a shell object already in the map ends the
                     // scan. Fetch swallows that exception.
-                    _shellItems.Add(child, item);
+                    lock (_shellItems)
+                        _shellItems.Add(child, item);
                     if (child.SpecialFolderKind == SpecialFolderKind.NetworkFolder)
                     {
                         _networkItem = item;
@@ -231,8 +246,14 @@ namespace ArcGIS.Desktop.Internal.Catalog
                         // IsFetching is set around the nested scan so the Desktop item is marked
                         // busy while its children are added.
                         item.IsFetching = true;
-                        GetShellItems(item, cd.GetShellObject());
-                        item.IsFetching = false;
+                        try
+                        {
+                            GetShellItems(item, cd.GetShellObject());
+                        }
+                        finally
+                        {
+                            item.IsFetching = false;
+                        }
                     }
                 }
             }
@@ -282,7 +303,10 @@ namespace ArcGIS.Desktop.Internal.Catalog
                     Item parent = null;
                     if (!(sender is IShellObject parentShellObject))
                         return;
-                    if (_shellItems.TryGetValue(parentShellObject, out parent))
+                    bool found;
+                    lock (_shellItems)
+                        found = _shellItems.TryGetValue(parentShellObject, out parent);
+                    if (found)
                     {
                         parent.Name = parentShellObject.Name;
                         parent.InternalSetPath(parentShellObject.FileSystemPath);
@@ -332,7 +356,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
         }
         /// <summary>
         /// Runs off the UI thread. Only added objects under a mapped parent are handled. The new
-        /// item is always added to the parent. Under the libraries folder it is also mapped and
+        /// item, when one is created, is added to the parent. Under the libraries folder it is also mapped and
         /// added to this node's own children.
         /// </summary>
         private void ShellItem_Changed(object? sender, ShellObjectChangedEventArgs e)
@@ -344,12 +368,17 @@ namespace ArcGIS.Desktop.Internal.Catalog
                     Item parent = null;
                     if (!(sender is IShellObject parentShellObject))
                         return;
-                    if (_shellItems.TryGetValue(parentShellObject, out parent))
+                    bool found;
+                    lock (_shellItems)
+                        found = _shellItems.TryGetValue(parentShellObject, out parent);
+                    if (found)
                     {
                         IShellObject child = e.ChildShellObject;
 
                         // this creates a catalog item, which will create a matching DesktopItem
                         var item = CreateItem(child);
+                        if (item == null)
+                            return;
                         var list = new List<Item>
                         {
                             item
@@ -359,7 +388,8 @@ namespace ArcGIS.Desktop.Internal.Catalog
 
                         if (parentShellObject.SpecialFolderKind == SpecialFolderKind.UserLibraries)
                         {
-                            _shellItems.Add(child, item);
+                            lock (_shellItems)
+                                _shellItems.Add(child, item);
                             AddRangeToChildren(list);
                         }
                     }
