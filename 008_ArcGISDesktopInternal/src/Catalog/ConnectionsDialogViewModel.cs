@@ -67,10 +67,14 @@ namespace ArcGIS.Desktop.Internal.Catalog
                 // being disabled, the handler is detached and IsInitialized is reset so that the
                 // versions are reloaded the next time the tab is enabled. The reset is skipped
                 // while either child is still initializing.
-                if (SetProperty(ref _isGeodatabaseTabEnabled, value, () => IsGeodatabaseTabEnabled) && !value && _geodatabaseConnectionViewModel != null)
+                if (SetProperty(ref _isGeodatabaseTabEnabled, value, () => IsGeodatabaseTabEnabled) && _geodatabaseConnectionViewModel != null)
                 {
                     _geodatabaseConnectionViewModel.PropertyChanged -= GeoDatabaseConnectionDialogViewModel_PropertyChanged;
-                    if (!_geodatabaseConnectionViewModel.IsInitializing && !_newDatabaseConnectionDialogViewModel.IsInitializing)
+                    if (value)
+                    {
+                        _geodatabaseConnectionViewModel.PropertyChanged += GeoDatabaseConnectionDialogViewModel_PropertyChanged;
+                    }
+                    else if (!_geodatabaseConnectionViewModel.IsInitializing && !_newDatabaseConnectionDialogViewModel.IsInitializing)
                     {
                         _geodatabaseConnectionViewModel.IsInitialized = false;
                     }
@@ -321,6 +325,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
                                                             _databaseConnectionUtil, _serverConnectionService, _databaseConnectionService, connFilePath,
                                                             NewDatabaseConnectionDialogViewModel_ConnPropChanged);
             _tabCollection.Add(_newDatabaseConnectionDialogViewModel);
+            _newDatabaseConnectionDialogViewModel.PropertyChanged += this.NewDatabaseConnectionDialogViewModel_PropertyChanged;
             SelectedTab = ConnectionsTabsEnum.ConnectionPropertiesTab;
             // The update constructor hides the geodatabase tab and the Validate button. With
             // Validate hidden, the geodatabase property callback enables OK directly.
