@@ -156,7 +156,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
 					//str is of the form NAME=VALUE
 					int index = str.IndexOf('=');
 					//also if string is of form NAME= , avoid it
-					if (index != str.Length - 1)
+					if (index != -1 && index != str.Length - 1)
 					{
 						string key = str.Substring(0, index);
 						string val = str[(index + 1)..];
@@ -377,13 +377,13 @@ namespace ArcGIS.Desktop.Internal.Catalog
 						if (dbItem is GDBProjectItem)
 						{
 							string previousName = Path.GetFileNameWithoutExtension(actualConnFileName);
-							string newSdeConnFileName = actualConnFileName.Replace(previousName, connFileName);
+							string newSdeConnFileName = Path.Combine(Path.GetDirectoryName(actualConnFileName) ?? string.Empty, connFileName + Path.GetExtension(actualConnFileName));
 							int i = 1;
 							//If file with same name exists, append a count at the end
 							while (File.Exists(newSdeConnFileName))
 							{
 								string fileName = Path.GetFileNameWithoutExtension(newSdeConnFileName);
-								newSdeConnFileName = newSdeConnFileName.Replace(fileName, $"{connFileName}({i})");
+								newSdeConnFileName = Path.Combine(Path.GetDirectoryName(actualConnFileName) ?? string.Empty, $"{connFileName}({i})" + Path.GetExtension(actualConnFileName));
 								i++;
 							}
 							//renames the item in the project and the file
@@ -562,13 +562,13 @@ namespace ArcGIS.Desktop.Internal.Catalog
 						if (dbItem is GDBProjectItem)
 						{
 							string previousName = Path.GetFileNameWithoutExtension(actualConnFileName);
-							string newSdeConnFileName = actualConnFileName.Replace(previousName, connFileName);
+							string newSdeConnFileName = Path.Combine(Path.GetDirectoryName(actualConnFileName) ?? string.Empty, connFileName + Path.GetExtension(actualConnFileName));
 							int i = 1;
 							//If file with same name exists, append a count at the end
 							while (File.Exists(newSdeConnFileName))
 							{
 								string fileName = Path.GetFileNameWithoutExtension(newSdeConnFileName);
-								newSdeConnFileName = newSdeConnFileName.Replace(fileName, $"{connFileName}({i})");
+								newSdeConnFileName = Path.Combine(Path.GetDirectoryName(actualConnFileName) ?? string.Empty, $"{connFileName}({i})" + Path.GetExtension(actualConnFileName));
 								i++;
 							}
 							//renames the item in the project and the file
