@@ -129,10 +129,11 @@ namespace ArcGIS.Desktop.Internal.Catalog
         {
         }
 
-        // itemVM is taken from the selection and can be null, which would throw here.
+        // itemVM is taken from the selection and can be null.
         if (updateChildren)
         {
-          itemVM.IsBusy = true;
+          if (itemVM != null)
+            itemVM.IsBusy = true;
 
           projectItem.IsInvalid = false;
           // A connection with no children yet gets its search index rebuilt before refreshing.
@@ -155,7 +156,8 @@ namespace ArcGIS.Desktop.Internal.Catalog
               }
               finally
               {
-                itemVM.IsBusy = false;
+                if (itemVM != null)
+                  itemVM.IsBusy = false;
               }
             });
         }
@@ -525,9 +527,8 @@ namespace ArcGIS.Desktop.Internal.Catalog
 
     private async Task<bool> GDBPasteSpecialLocal(List<IIS.ItemInfoValue> iivs, Item destination, bool showDialog)
     {
-      // With nothing of the project-item format on the clipboard, the passed items are pasted
-      // directly. Otherwise the clipboard data takes priority over iivs.
-      if (!System.Windows.Clipboard.ContainsData("CLIPBOARD_DATA_FORMAT_PROJECT_ITEM") && iivs!= null)
+      // Passed items are pasted directly. Only when none are passed is the clipboard data used.
+      if (iivs!= null)
       {
         List<ClipboardItem> pItems = new List<ClipboardItem>();
         foreach (IIS.ItemInfoValue iiv in iivs)
@@ -2128,7 +2129,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
       {
         type = ".geodatabase";
       }
-      else if (typeID == "database_nosql")
+      else if (typeID == "database_nosql" || typeID == "database_dbconn")
       {
         type = ".dbconn";
       }
@@ -2502,7 +2503,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
         }
         catch (Exception ex)
         {
-          DialogManager.ShowMessageBox(ex.Message, Catalog.Properties.Resources.CopyFailed, MessageBoxButton.OK, MessageBoxImage.Question);
+          DialogManager.ShowMessageBox(ex.Message, Catalog.Properties.Resources.CopyFailed, MessageBoxButton.OK, MessageBoxImage.Error);
           return false;
         }
         return true;
@@ -3315,7 +3316,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
       foreach (var paths in pathsByTypes.Values)
       {
         // The type of the group's first item is sent for the whole group.
-        var args = Geoprocessing.MakeValueArray(paths, paths.FirstOrDefault().ItemInfoValue.typeID);
+        var args = Geoprocessing.MakeValueArray(paths, GetDatatypeFromTypeID(paths.FirstOrDefault().ItemInfoValue.typeID));
 
         await Geoprocessing.ExecuteToolAsync(
           gdbTask.GPTool,
@@ -3396,6 +3397,9 @@ namespace ArcGIS.Desktop.Internal.Catalog
       FrameworkApplication.State.Deactivate("esri_project_featureDatasetSelected");
       FrameworkApplication.State.Deactivate("esri_project_locatorSelected");
       FrameworkApplication.State.Deactivate("esri_project_videoFileSelected");
+      FrameworkApplication.State.Deactivate("esri_project_cadFileSelected");
+      FrameworkApplication.State.Deactivate("esri_project_bimFileWorkspaceSelected");
+      FrameworkApplication.State.Deactivate("esri_project_bimFileDatasetSelected");
 
       GDBItem gdbItem = item as GDBItem;
       if (gdbItem != null)
@@ -3802,7 +3806,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
         var dotPos = txt.LastIndexOf('.');
         // Extensions are stripped so the tool receives a bare name; dotPos > 1 keeps names whose
         // only dot is at index 0 or 1. Example: "My.gdb" becomes "My", then "My.gdb" is rebuilt.
-        if (dotPos > 1)
+        if (dotPos > 1 && dotPos > txt.LastIndexOfAny(new[] { System.IO.Path.DirectorySeparatorChar, System.IO.Path.AltDirectorySeparatorChar }))
           txt = txt.Substring(0, dotPos);
 
         if (!System.IO.Path.IsPathRooted(txt))
@@ -4203,13 +4207,12 @@ namespace ArcGIS.Desktop.Internal.Catalog
 
       IntPtr hParent = DatabaseModule.GetForegroundWindow();
 
-      await QueuedTask.Run(() =>
+      await QueuedTask.Run(async () =>
       {
         try
         {
-          // The returned task is not awaited, so errors raised after it starts never reach this
-          // catch.
-          DatabaseConnectionManager.EditOLEDBConnectionPropertiesAsync(0, projectItem.Path, hParent);
+          // The returned task is awaited, so its errors reach this catch.
+          await DatabaseConnectionManager.EditOLEDBConnectionPropertiesAsync(0, projectItem.Path, hParent);
         }
         catch (Exception e)
         {
