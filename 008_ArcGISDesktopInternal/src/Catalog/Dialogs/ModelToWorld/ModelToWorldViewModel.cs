@@ -387,8 +387,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.Dialogs.ModelToWorld
 
 		public Task Commit()
 		{
-			// Only scale, rotation and translation count as edits. Local and grid coordinates
-			// alone, with identity RST, write no world file.
+			// Scale, rotation, translation and a local point that differs from its grid point
+			// count as edits. With none of these, no world file is written.
 			if (!IsDirty())
 				return Task.CompletedTask;
 
@@ -426,11 +426,14 @@ namespace ArcGIS.Desktop.Internal.Catalog.Dialogs.ModelToWorld
 		}
 
 		/// <summary>
-		/// True when any RST value differs from identity: scale 1, rotation 0, no translation.
+		/// True when any RST value differs from identity: scale 1, rotation 0, no translation,
+		/// or when the local point differs from the grid point.
 		/// </summary>
 		private bool IsDirty()
 		{
-			return XScale != 1
+			return _localEasting != _gridEasting
+					|| _localNorthing != _gridNorthing
+					|| XScale != 1
 					|| YScale != 1
 					|| ZScale != 1
 					|| Rotation != 0
@@ -444,14 +447,15 @@ namespace ArcGIS.Desktop.Internal.Catalog.Dialogs.ModelToWorld
 			var vectorB = new Vector3D(ToPoint2.Point.X - ToPoint1.Point.X, ToPoint2.Point.Y - ToPoint1.Point.Y, 0);
 			var vectorA = new Vector3D(FromPoint2.Point.X - FromPoint1.Point.X, FromPoint2.Point.Y - FromPoint1.Point.Y, 0);
 
-			// NaN marks a degenerate target pair whose two points coincide.
-			YScale = XScale = ZScale = vectorB.Length != 0 ? vectorB.Length / vectorA.Length : Double.NaN;
+			// NaN marks a degenerate source pair whose two points coincide.
+			YScale = XScale = ZScale = vectorA.Length != 0 ? vectorB.Length / vectorA.Length : Double.NaN;
 			// The angle between the two point pairs, in degrees.
 			Rotation = 180 / Math.PI * (Math.Atan2(vectorB.Y, vectorB.X) - Math.Atan2(vectorA.Y, vectorA.X));
+			var angle = Rotation * Math.PI / 180;
 			var translatedPoint = new Point3D()
 			{
-				X = FromPoint1.X * Math.Cos(Rotation) * XScale,
-				Y = FromPoint1.Y * Math.Sin(Rotation) * YScale,
+				X = (FromPoint1.X * Math.Cos(angle) - FromPoint1.Y * Math.Sin(angle)) * XScale,
+				Y = (FromPoint1.X * Math.Sin(angle) + FromPoint1.Y * Math.Cos(angle)) * YScale,
 				Z = FromPoint1.Z * ZScale
 			};
 
@@ -519,16 +523,17 @@ namespace ArcGIS.Desktop.Internal.Catalog.Dialogs.ModelToWorld
 
 			try
 			{
-				var fileStream = new StreamWriter(wldfile);
+				using (var fileStream = new StreamWriter(wldfile))
+				{
+					var line1 = pLocalX + "," + pLocalY + ",0 " + pGridX + "," + pGridY + ",0"; // lcl, grd
+					fileStream.WriteLine(line1);
 
-				var line1 = pLocalX + "," + pLocalY + ",0 " + pGridX + "," + pGridY + ",0"; // lcl, grd
-				fileStream.WriteLine(line1);
-
-				var line2 = pLocalDiagonalX + "," + pLocalDiagonalY + ",0 " + pLocalTranslatedX + "," + pLocalTranslatedY + ",0"; // lcl, grd
-				fileStream.WriteLine(line2);
+					var line2 = pLocalDiagonalX + "," + pLocalDiagonalY + ",0 " + pLocalTranslatedX + "," + pLocalTranslatedY + ",0"; // lcl, grd
+					fileStream.WriteLine(line2);
 
 
-				fileStream.Close();
+					fileStream.Close();
+				}
 
 				// Reloading through a freshly created path item makes the data source pick up the
 				// new .wld3 file.
@@ -538,7 +543,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.Dialogs.ModelToWorld
 			}
 			catch (Exception)
 			{
-				//ignore
+				throw;
 			}
 		}
 	}
