@@ -603,7 +603,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.DistributedGeodatabase.ManageReplicas
     {
       var gpWrapper = new GeoprocessingWrapper();
       // These tools get the workspace path as their only prefilled parameter.
-      string[] parameters = { _projectItemWorkspace.Path };
+      string[] parameters = _projectItemWorkspace == null ? null : new string[] { _projectItemWorkspace.Path };
       gpWrapper.OpenToolDialog("ExportDataChangeMessage_management", parameters);
     }
 
@@ -618,7 +618,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.DistributedGeodatabase.ManageReplicas
     private void OpenGPExportAcknowledgmentMessageTool()
     {
       var gpWrapper = new GeoprocessingWrapper();
-      string[] parameters = { _projectItemWorkspace.Path };
+      string[] parameters = _projectItemWorkspace == null ? null : new string[] { _projectItemWorkspace.Path };
       gpWrapper.OpenToolDialog("ExportAcknowledgementMessage_management", parameters);
     }
 
@@ -633,7 +633,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.DistributedGeodatabase.ManageReplicas
     private void OpenGPImportMessageTool()
     {
       var gpWrapper = new GeoprocessingWrapper();
-      string[] parameters = { _projectItemWorkspace.Path };
+      string[] parameters = _projectItemWorkspace == null ? null : new string[] { _projectItemWorkspace.Path };
       gpWrapper.OpenToolDialog("ImportMessage_management", parameters);
     }
 
@@ -648,7 +648,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.DistributedGeodatabase.ManageReplicas
     private void OpenGPReExportUnacknowledgedMessagesTool()
     {
       var gpWrapper = new GeoprocessingWrapper();
-      string[] parameters = { _projectItemWorkspace.Path };
+      string[] parameters = _projectItemWorkspace == null ? null : new string[] { _projectItemWorkspace.Path };
       gpWrapper.OpenToolDialog("ReExportUnacknowledgedMessages_management", parameters);
     }
 
@@ -668,13 +668,13 @@ namespace ArcGIS.Desktop.Internal.Catalog.DistributedGeodatabase.ManageReplicas
       var gpWrapper = new GeoprocessingWrapper();
       // Items that are GDBItem use PhysicalPath. Other items, such as SDE and mobile geodatabases,
       // use Path. The same rule applies to export and compare schema.
-      string path = _projectItemWorkspace.Path; // SDE and MobielGDB items
+      string path = _projectItemWorkspace?.Path; // SDE and MobielGDB items
       if (_projectItemWorkspace is GDBItem) // GDB items
       {
         path = _projectItemWorkspace.PhysicalPath;
       }
 
-      string[] parameters = { path };
+      string[] parameters = _projectItemWorkspace == null ? null : new string[] { path };
       gpWrapper.OpenToolDialog("ImportReplicaSchema_management", parameters);
     }
 
@@ -689,13 +689,13 @@ namespace ArcGIS.Desktop.Internal.Catalog.DistributedGeodatabase.ManageReplicas
     private void OpenGPExportReplicaSchemaTool()
     {
       var gpWrapper = new GeoprocessingWrapper();
-      string path = _projectItemWorkspace.Path; // SDE and MobielGDB items
+      string path = _projectItemWorkspace?.Path; // SDE and MobielGDB items
       if (_projectItemWorkspace is GDBItem) // GDB items
       {
         path = _projectItemWorkspace.PhysicalPath;
       }
 
-      string[] parameters = { path };
+      string[] parameters = _projectItemWorkspace == null ? null : new string[] { path };
       gpWrapper.OpenToolDialog("ExportReplicaSchema_management", parameters);
     }
 
@@ -710,13 +710,13 @@ namespace ArcGIS.Desktop.Internal.Catalog.DistributedGeodatabase.ManageReplicas
     private void OpenGPCompareReplicaSchemaTool()
     {
       var gpWrapper = new GeoprocessingWrapper();
-      var path = _projectItemWorkspace.Path; // SDE and MobielGDB items
+      var path = _projectItemWorkspace?.Path; // SDE and MobielGDB items
       if (_projectItemWorkspace is GDBItem) // GDB items
       {
         path = _projectItemWorkspace.PhysicalPath;
       }
 
-      string[] parameters = { path };
+      string[] parameters = _projectItemWorkspace == null ? null : new string[] { path };
       gpWrapper.OpenToolDialog("CompareReplicaSchema_management", parameters);
     }
 
