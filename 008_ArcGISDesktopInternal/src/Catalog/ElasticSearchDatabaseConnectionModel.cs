@@ -155,7 +155,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
                     if (!string.IsNullOrEmpty(prop))
                     {
                         int equalsIndex = prop.IndexOf('=');
-                        if (equalsIndex != prop.Length - 1)
+                        if (equalsIndex != prop.Length - 1 && equalsIndex > 0)
                         {
                             string key = prop.Substring(0, equalsIndex);
                             string val = prop.Substring(equalsIndex + 1, prop.Length - (equalsIndex + 1));
