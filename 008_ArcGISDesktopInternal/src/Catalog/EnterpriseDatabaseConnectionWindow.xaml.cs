@@ -85,12 +85,11 @@ namespace ArcGIS.Desktop.Internal.Catalog
 
       bool? oldValue = (bool?)e.OldValue;
       bool? newValue = e.NewValue as bool?;
-      // Fills the box from UpdatePassword, the same source as the password behaviour, not from
-      // UpdateRefreshTokenPassword.
+      // Fills the box from UpdateRefreshTokenPassword.
       if (newValue.HasValue && newValue.Value)
       {
         // Force update
-        element.Password = GetUpdatePassword(d as UIElement);
+        element.Password = GetUpdateRefreshTokenPassword(d as UIElement);
         return;
       }
     }
