@@ -852,7 +852,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
       }
       // For the Azure modes the instance string is cut at ";SDEAZUREAD" so only the server part is
       // shown; a match at position 0 is left as is.
-      if (AuthenticationType.Equals(DatabaseConnectionViewRes.AzureActiveDirectoryMFAAuthentication) || AuthenticationType.Equals(DatabaseConnectionViewRes.AzureActiveDirectoryPasswordAuthentication) || AuthenticationType.Equals(DatabaseConnectionViewRes.AzureActiveDirectoryIntegratedAuthentication))
+      if (AuthenticationType == 3 || AuthenticationType == 6 || AuthenticationType == 7)
       {
         if (!string.IsNullOrWhiteSpace(_dbmsInstance))
         {
@@ -1321,7 +1321,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
             if (IsOracleSchemaInstance)
             {
               if (!InitialVersionName.Equals(SelectedVersion.Name) || !InitialVersionOwner.Equals(SelectedVersion.Owner) ||
-                !SchemaName.Equals(InitialSchemaName))
+                !SchemaName.Equals(InitialSchemaName) || _initialVersionType != _selectedVersionType)
               {
                 VersionName = SelectedVersion.Name;
                 VersionOwner = SelectedVersion.Owner;
@@ -1420,15 +1420,16 @@ namespace ArcGIS.Desktop.Internal.Catalog
     {
       // OK stays disabled while the properties load so a half-loaded state cannot be saved.
       OKEnabled = false;
-      // Load errors are swallowed here; GetGeoDatabaseConnectionProperties already shows its own
-      // message box.
+      // Load errors that escape are reported here; GetGeoDatabaseConnectionProperties already shows
+      // its own message box.
       try
       {
         await GetDatabaseConnectionProperties(connectionPath);
         await GetGeoDatabaseConnectionProperties(connectionPath, versionType);
       }
-      catch
+      catch (Exception ex)
       {
+        DialogManager.ShowMessageBox(DatabaseConnectionViewRes.GeoDatabaseConnectionMsg + "\n\n" + ex.Message, DatabaseConnectionViewRes.ConnectionError, MessageBoxButton.OK, MessageBoxImage.Error);
       }
 
       UpdateOkEnabled();
