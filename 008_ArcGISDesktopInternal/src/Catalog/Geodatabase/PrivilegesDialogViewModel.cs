@@ -138,6 +138,14 @@ namespace ArcGIS.Desktop.Internal.Catalog.Geodatabase
 
         private void PrivilegesOnCollectionChanged(object sender, NotifyCollectionChangedEventArgs notifyCollectionChangedEventArgs)
         {
+                if (notifyCollectionChangedEventArgs.NewItems != null)
+                {
+                    foreach (PrivilegeViewModel item in notifyCollectionChangedEventArgs.NewItems)
+                    {
+                        item.PropertyChanged += PrivilegeOnPropertyChanged;
+                    }
+                }
+
                 Edited = true;
         }
 
