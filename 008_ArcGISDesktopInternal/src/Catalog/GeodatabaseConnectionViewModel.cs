@@ -922,9 +922,9 @@ namespace ArcGIS.Desktop.Internal.Catalog
 				UserPassword.Clear();
 				UserPassword = DatabaseConnectionManager.ToSecureString(value);
 			}
-			if (AuthenticationType.Equals(DatabaseConnectionViewRes.AzureActiveDirectoryMFAAuthentication)
-				|| AuthenticationType.Equals(DatabaseConnectionViewRes.AzureActiveDirectoryPasswordAuthentication)
-				|| AuthenticationType.Equals(DatabaseConnectionViewRes.AzureActiveDirectoryIntegratedAuthentication))
+			if (AuthenticationType == 3
+				|| AuthenticationType == 6
+				|| AuthenticationType == 7)
 			{
 				if (!string.IsNullOrWhiteSpace(_dbmsInstance))
 				{
@@ -1281,6 +1281,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
 					}
 					else
 					{
+						versionToSelect = this._versionCollection[index_match];
 						this._versionCollection.RemoveAt(index_match);
 						this._versionCollection.Insert(0, versionToSelect);
 					}
