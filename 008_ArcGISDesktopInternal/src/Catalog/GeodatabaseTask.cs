@@ -64,6 +64,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
 
 			if (gpProgress == null)
 			{
+				this.ToolExecuteEventHandler = new GPToolExecuteEventHandler(GDB_GPFunctionCallback);
 				CancelableProgressorSource cps = new CancelableProgressorSource(new ProgressDialog(progressCaption, Properties.Resources.CancelingMessage, false));
 
 				ProgressorSource = cps;
@@ -400,7 +401,10 @@ namespace ArcGIS.Desktop.Internal.Catalog
 							//If the error messages are fatal, mark as failure. This indicates an oftentimes differeng
 							// mechanism of error reporting vs. the tools that mark things fatal.
 							if (result.Messages.Any(it => it.Type == GPMessageType.Error))
+							{
 								success = false;
+								this.operationFailed = true;
+							}
 							// A failed result with a single non-fatal error still counts as
 							// success; two or more errors always mark the run as failed, whatever
 							// their type.
