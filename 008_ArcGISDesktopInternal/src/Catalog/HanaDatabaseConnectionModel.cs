@@ -189,9 +189,9 @@ namespace ArcGIS.Desktop.Internal.Catalog
           continue;
         int tempIndex = curParameter.IndexOf('=');
 
-        // Skips entries that end in '='. An entry with no '=' gives an IndexOf result of -1, so it
-        // does not meet this test.
-        if (tempIndex == curParameter.Length - 1)
+        // Skips entries that end in '='. An entry with no '=' gives an IndexOf result of -1, and is
+        // skipped as well.
+        if (tempIndex == -1 || tempIndex == curParameter.Length - 1)
           continue;
 
         var param = curParameter.Substring(0, tempIndex);
@@ -216,7 +216,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
           continue;
         int tempIndex = curParameter.IndexOf('=');
 
-        if (tempIndex == curParameter.Length - 1)
+        if (tempIndex == -1 || tempIndex == curParameter.Length - 1)
           continue;
 
         var param = curParameter.Substring(0, tempIndex);
@@ -245,7 +245,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
           continue;
         int tempIndex = curParameter.IndexOf('=');
 
-        if (tempIndex == curParameter.Length - 1)
+        if (tempIndex == -1 || tempIndex == curParameter.Length - 1)
           continue;
 
         var param = curParameter.Substring(0, tempIndex);
@@ -286,6 +286,8 @@ namespace ArcGIS.Desktop.Internal.Catalog
         if (string.IsNullOrEmpty(curParameter))
           continue;
         int tempIndex = curParameter.IndexOf('=');
+        if (tempIndex == -1)
+          continue;
         // The name is cut before the empty-value test, because an empty value still decides the
         // mode here.
         var param = curParameter.Substring(0, tempIndex);
