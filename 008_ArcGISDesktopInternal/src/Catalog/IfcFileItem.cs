@@ -59,9 +59,8 @@ namespace ArcGIS.Desktop.Internal.Catalog
             // use the GP tool to rename
             List<string> parameters = new List<string>();
             parameters.Add(catPath.catalogPath);
-            // The tool gets newName as typed, while Name gets the forced extension, so the two can
-            // differ.
-            parameters.Add(newName);
+            // The tool gets the name with the forced extension, the same name that Name receives.
+            parameters.Add(catPath.name);
             var gpResultAsync = Geoprocessing.ExecuteToolAsync("management.Rename", parameters.ToArray(),
                 flags: GPExecuteToolFlags.AddOutputsToMap | GPExecuteToolFlags.AddToHistory);
             // Blocks until the tool finishes, so Name and Path change only after success.
