@@ -12,12 +12,12 @@ namespace ArcGIS.Desktop.Internal.Catalog
         {
             try
             {
-                // Any exception from opening the wizard is swallowed, so a failed launch leaves no
-                // message or log.
+                // Any exception from opening the wizard is caught and written to the trace log.
                 ArcGIS.Desktop.Core.CoreModule.Current.MappingItemInfo.CreateSceneLayerWizard();
             }
-            catch
+            catch (System.Exception ex)
             {
+                System.Diagnostics.Trace.TraceError("Failed to open the scene layer wizard: " + ex);
             }
   }
 }
