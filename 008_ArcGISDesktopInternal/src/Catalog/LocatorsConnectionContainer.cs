@@ -154,9 +154,9 @@ namespace ArcGIS.Desktop.Internal.Catalog
 
       iiv.name = findProvider.DisplayName;
       iiv.title = findProvider.DisplayName;
-      // Local locators are always indexed as "locator_general", even when a detail type was found
-      // above.
-      iiv.typeID = findProvider.ProviderType == MapFindProviderType.LocalLocator ? "locator_general" : findProvider.ProviderTypeString;
+      // Local locators are indexed with the detail type found above, or as "locator_general" when
+      // no type is known.
+      iiv.typeID = findProvider.ProviderType == MapFindProviderType.LocalLocator && string.IsNullOrEmpty(findProvider.ProviderTypeString) ? "locator_general" : findProvider.ProviderTypeString;
       LocatorUtil.LogMsg(1, "CreateItemPrototype", LocatorUtil.ToParams(
         "iiv.accessConstraints", iiv.accessConstraints, "iiv.browseDialogOnly", iiv.browseDialogOnly,
         "iiv.catalogPath", iiv.catalogPath, "iiv.credits", iiv.credits, "iiv.culture", iiv.culture,
