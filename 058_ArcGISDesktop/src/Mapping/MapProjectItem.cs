@@ -96,7 +96,7 @@ namespace ArcGIS.Desktop.Mapping
                 var project = Project.Current;
                 (project as Project).GetInternal().RefreshProjectItemsAsync(project.HomeFolderPath);
             }
-            catch (System.Exception) { }
+            catch (System.Exception) { throw; }
 
             return projectItems;
         }
