@@ -121,7 +121,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
                     // entry is used to find it.
                     if (connPlatform == String.Empty)
                     {
-                        DatabasePlatform = DatabaseConnectionUtil.GetDatabaseProvider(connectionProperties);
+                        DatabasePlatform = connPlatform = DatabaseConnectionUtil.GetDatabaseProvider(connectionProperties);
                     }
                     else
                     {
@@ -130,10 +130,10 @@ namespace ArcGIS.Desktop.Internal.Catalog
                     // Properties that come from an existing connection count as already validated.
                     // This runs after DatabasePlatform is set, because that setter always resets
                     // IsValidated to false.
-                    IsValidated = true;
-                    // The model is null when the platform was not in DatabasePlatforms, because
-                    // the setter then ignores the value.
-                    if (_databaseConnectionModel != null)
+                    IsValidated = DatabasePlatforms.Contains(connPlatform);
+                    // The model is null or belongs to another platform when the platform was not
+                    // in DatabasePlatforms, because the setter then ignores the value.
+                    if (_databaseConnectionModel != null && DatabasePlatforms.Contains(connPlatform))
                     {
                         if (DatabasePlatform == "Elasticsearch" || DatabasePlatform == "OpenSearch")
                         {
@@ -550,6 +550,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
             // Duplicate keys in connProps make Add throw an ArgumentException, and that aborts the
             // DatabasePlatform setter into its catch block.
             var connectionPropertyDictionary = new Dictionary<string, ConnectionPropertyBase>();
+            _connectionFileName = null;
             foreach (var connectionPropertyInfoBase in connProps)
             {
                 switch (connectionPropertyInfoBase)
@@ -638,10 +639,10 @@ namespace ArcGIS.Desktop.Internal.Catalog
         private void ConnFileNamePropertyGenerateHintText_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             #region Body
-            if (string.IsNullOrEmpty(_connectionFileName.ConnFileNameVal))
+            if (_connectionFileName != null && string.IsNullOrEmpty(_connectionFileName.ConnFileNameVal))
             {
-                // This throws if the platform has no connection file name property, because
-                // _connectionFileName is then null.
+                // No hint is generated if the platform has no connection file name property,
+                // because _connectionFileName is then null.
                 _connectionFileName.ConnFileHint = _databaseConnectionModel.GetConnectionFileNameHint(_connectionPropertyDictionary);
             }
             #endregion
