@@ -238,6 +238,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
 					}
 					catch
 					{
+						// GDBPaste shows its own message before it throws "paste failed".
 					}
 				}
 				else
@@ -252,8 +253,9 @@ namespace ArcGIS.Desktop.Internal.Catalog
 					{
 						await DatabaseModule.Current.PasteMultiple(values, parentItem, false, false);
 					}
-					catch
+					catch (Exception ex)
 					{
+						MessageBox.Show(ex.Message);
 					}
 				}
 			}
