@@ -155,7 +155,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
                 {
                     // Only fetch _pagingCount items at a time
                     //
-                    bool bIsLastPage = _fetchHelper.TotalCount - _fetchHelper.NextStart < _fetchHelper.PagingCount;
+                    bool bIsLastPage = _fetchHelper.TotalCount - _fetchHelper.NextStart <= _fetchHelper.PagingCount;
                     int limitCount = bIsLastPage ? _fetchHelper.TotalCount - _fetchHelper.NextStart : _fetchHelper.PagingCount;
                     string oids = string.Empty;
                     int itemCount = 0;
