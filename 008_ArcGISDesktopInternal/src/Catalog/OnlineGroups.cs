@@ -93,19 +93,20 @@ namespace ArcGIS.Desktop.Internal.Catalog
 					items.Add(model);
 				}
 
-				IsStale = false;
-				NextStart = -1;
-
-				// A cancel after conversion adds nothing and keeps IsStale false, so the node
-				// stays empty until a refresh.
+				// A cancel after conversion adds nothing and leaves IsStale true, so the next
+				// fetch reloads.
 				if (cp != null)
 					if (cp.CancellationToken.IsCancellationRequested)
 						return;
 
+				IsStale = false;
+				NextStart = -1;
+
 				AddRangeToChildren(items, false);
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				System.Diagnostics.Trace.TraceError(ex.ToString());
 			}
 			finally
 			{
