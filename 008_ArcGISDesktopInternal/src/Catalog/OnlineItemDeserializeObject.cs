@@ -221,7 +221,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
 			if (this.IsOpenData)
 				onlineItem.Badges |= Badges.OpenData;
 			if (this.ContentStatus == @"org_authoritative")
-				onlineItem.Badges = Badges.Certified;
+				onlineItem.Badges |= Badges.Certified;
 			if (this.ContentStatus == @"public_authoritative")
 				onlineItem.Badges |= Badges.Official;
 			if (this.ContentStatus == @"deprecated")
