@@ -118,6 +118,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
         }
 
         var getUserAccess = GeoDatabaseModule.AGOBrowseService.GetUserAccess(currentCategory, sortby, sortAlpha, true, this.PagingStart, this.PagingCount);
+        _response = null;
         if (getUserAccess != null)
         {
           _response = JsonConvert.DeserializeObject<OnlineResponse>(getUserAccess);
@@ -162,7 +163,6 @@ namespace ArcGIS.Desktop.Internal.Catalog
           retModels.Add(tmp);
         }
 
-        this.IsStale = false;
         if (results.Count == 0)
           NextStart = -1;
         else if (!isGroup)
@@ -188,6 +188,8 @@ namespace ArcGIS.Desktop.Internal.Catalog
             return;
         }
 
+        // Marked fresh only past the cancellation checks, so a cancel leaves it stale.
+        this.IsStale = false;
         AddRangeToChildren(retModels, false);
         return;
         }
@@ -229,6 +231,13 @@ namespace ArcGIS.Desktop.Internal.Catalog
             groups = " group:(" + oiDeserObject.ID;
           else
             groups = groups + " OR " + oiDeserObject.ID;
+        }
+        if (string.IsNullOrEmpty(groups))
+        {
+          this.IsStale = false;
+          TotalCount = 0;
+          NextStart = -1;
+          return;
         }
         groups += ")";
 
@@ -275,7 +284,6 @@ namespace ArcGIS.Desktop.Internal.Catalog
         {
           response.Validate();
 
-          this.IsStale = false;
           TotalCount = response.Total;
           NextStart = response.NextStart;
 
@@ -317,8 +325,12 @@ namespace ArcGIS.Desktop.Internal.Catalog
             if (progressor.CancellationToken.IsCancellationRequested)
             {
               this.ClearChildren();
+              return;
             }
           }
+
+          // Marked fresh only when the page was not cancelled, so a cancel leaves it stale.
+          this.IsStale = false;
         }
 
         return;
@@ -352,7 +364,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
           searchHelper = GeoDatabaseModule.Current.CurrentOnlineSearchHelper;
 
         // The search context follows the helper mode. It falls back to the module's current helper
-        // when this item has none.
+        // when this item has none. In group mode Starred searches the user's own groups.
         if (searchHelper != null && searchHelper.UseGroups)
           onSearch = new OnlineSearch(OnlineSearchContext.Starred, keyword);
         else
