@@ -244,7 +244,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
 						{
 							// Project file types are imported through their own cached item, which
 							// passes the caller's import parameters on when it supports them.
-							Item item2 = ItemCacheFactory.Current.CreateCachedProjectItem(item.Value, false);
+							Item item2 = ItemCacheFactory.Current.CreateCachedProjectItem(iiv, false);
 
 							IProjectMultiItem multiItem = item2 as IProjectMultiItem;
 							IProjectMultiItemEx item3 = item2 as IProjectMultiItemEx;
