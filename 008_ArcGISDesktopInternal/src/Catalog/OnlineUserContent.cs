@@ -100,7 +100,10 @@ namespace ArcGIS.Desktop.Internal.Catalog
                 // Folders load only on a fresh load, never on an append, so they are not
                 // duplicated across pages.
                 if (!isAppend && useFolders)
+                {
                     InternalFetchFolders(concerns);
+                    IsStale = true;
+                }
 
                 // Tag aggregation is requested only for uncategorized searches. Category searches
                 // use a separate endpoint with no tag flag.
@@ -127,7 +130,6 @@ namespace ArcGIS.Desktop.Internal.Catalog
                         ProcessTags(response.Aggregations);
                         onlineHelper?.UpdateTags(this);
                     }
-                    IsStale = false;
                     List<Item> list = new List<Item>();
 
                     var cancelableProgressor = Progressor.Current as CancelableProgressor;
@@ -161,10 +163,12 @@ namespace ArcGIS.Desktop.Internal.Catalog
                             return;
                     }
                     base.AddRangeToChildren(list, false);
+                    IsStale = false;
                 }
             }
             catch (Exception)
             {
+                throw;
             }
             finally
             {
