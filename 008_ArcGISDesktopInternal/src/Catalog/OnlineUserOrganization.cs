@@ -208,10 +208,6 @@ namespace ArcGIS.Desktop.Internal.Catalog
 							onlineHelper.UpdateTags(this);
 					}
 
-					// Marked fresh before the items are added, so a cancel below still leaves the
-					// container counted as loaded.
-					IsStale = false;
-
 					// An empty org id gives "myContent", otherwise "groups"; this value goes into
 					// every created model.
 					string onlineQueryType2 = string.IsNullOrEmpty(orgID) ? "myContent" : "groups";
@@ -236,9 +232,9 @@ namespace ArcGIS.Desktop.Internal.Catalog
 							Item model = null;
 							try
 							{
-								// Reads onlineHelper directly; when it is null this throws inside
-								// the per-item try and every result is skipped.
-								if (onlineHelper.UseGroups)
+								// Uses the groups flag read above, which is false when there is
+								// no search helper.
+								if (useGroups)
 									model = oido.CreateModel(OnlineItemType.Group, source, string.Empty, onlineQueryType2);
 								else
 								{
@@ -268,6 +264,10 @@ namespace ArcGIS.Desktop.Internal.Catalog
 
 					// Now we have all the results... al at once so it will paint.
 					AddRangeToChildren(solidItems, false);
+
+					// Marked fresh only after the items are added, so a cancel above leaves the
+					// container stale and it reloads on the next fetch.
+					IsStale = false;
 				}
 			}
 			catch (Exception)
