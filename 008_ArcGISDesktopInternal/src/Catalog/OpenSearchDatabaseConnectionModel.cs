@@ -144,6 +144,9 @@ namespace ArcGIS.Desktop.Internal.Catalog
         if (tempIndex == curParameter.Length - 1)
           continue;
 
+        if (tempIndex <= 0)
+          continue;
+
         var param = curParameter.Substring(0, tempIndex);
         var val = curParameter.Substring(tempIndex + 1, curParameter.Length - (tempIndex + 1));
 
