@@ -210,13 +210,14 @@ namespace ArcGIS.Desktop.Internal.Catalog
             // method returns.
             if (!FrameworkApplication.TestMode)
             {
+                Record recordToDelete = SelectedRecord;
                 Application.Current.Dispatcher.BeginInvoke(new System.Action(() =>
                 {
-                    Records.Remove(SelectedRecord);
-                }));
-                //Trigger callback to update ui after Delete, so required icon state is displayed accordingly
+                    Records.Remove(recordToDelete);
+                    //Trigger callback to update ui after Delete, so required icon state is displayed accordingly
 
-                _dataGridViewCallback(null);
+                    _dataGridViewCallback(null);
+                }));
             }
             else
             {
