@@ -175,8 +175,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.DataSourcesFile
 
                 INativePropertySet displayProperties;
 
-                // A failure here is only traced. The thumbnail and support files set above stay,
-                // ShowView is not set, and nothing reaches the error manager.
+                // A failure here is traced and passed on to the outer catch, which hides the view
+                // and reports the error.
                 try
                 {
                     displayProperties = await ItemInfoHelper.GetDisplayPropertiesFromBIMCloudItemAsync(projectID, itemID);
@@ -184,7 +184,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.DataSourcesFile
                 catch (Exception ex)
                 {
                     Trace.WriteLine("--------> " + this.GetType().Name + " : Initialize failed, exception while retrieving external reference properties: \n" + ex);
-                    return;
+                    throw;
                 }
 
                 if (displayProperties != null)
