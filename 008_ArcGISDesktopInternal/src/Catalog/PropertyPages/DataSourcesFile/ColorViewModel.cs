@@ -131,13 +131,14 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.DataSourcesFile
 
                 CadColor[] cadColors;
 
-                // A failure here is only traced. ShowView and IsEnabled are left unset.
+                // A failure here is pushed to the user and traced. ShowView and IsEnabled are left unset.
                 try
                 {
                     cadColors = await ItemInfoHelper.GetCadColorsFromItemInfoAsync(_projectItem.ItemInfoValue);
                 }
                 catch (Exception ex)
                 {
+                    PushErrorMessage(Resources.Exception_RetrievingProperties, true);
                     Trace.WriteLine("--------> " + this.GetType().Name + " : Initialize failed, exception while retrieving cad layers properties: \n" + ex.ToString());
                     return;
                 }
