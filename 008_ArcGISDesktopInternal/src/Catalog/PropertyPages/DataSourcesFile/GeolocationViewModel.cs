@@ -151,8 +151,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.DataSourcesFile
 
         INativePropertySet datasourcesFileProperties;
 
-        // A failure here is only traced and the view stays hidden, unlike a failure in the
-        // sections below, which also pushes an error message.
+        // A failure here is pushed to the user and traced; the view stays hidden.
         try
         {
             datasourcesFileProperties = await ItemInfoHelper.GetDataSourcesGeolocationPropertiesFromItemInfoAsync(_projectItem.ItemInfoValue);
@@ -160,6 +159,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.DataSourcesFile
         catch (Exception ex)
         {
           Trace.WriteLine("--------> GeolocationViewModel : Initialize failed, exception while retrieving datasources file properties: \n" + ex);
+          PushErrorMessage(Properties.Resources.Exception_RetrievingProperties, true, false);
           return;
         }
 
@@ -324,16 +324,20 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.DataSourcesFile
         try
         {
             // Uses the current horizontal and vertical WKT; SpatialReferenceViewModel is set only
-            // when the item reported spatial reference properties.
-            var modelToWorldViewModel = new Dialogs.ModelToWorld.ModelToWorldViewModel(_projectItem, SpatialReferenceViewModel.Wkt, SpatialReferenceViewModel.VerticalWkt);
+            // when the item reported spatial reference properties, else both WKT are empty.
+            var modelToWorldViewModel = new Dialogs.ModelToWorld.ModelToWorldViewModel(_projectItem, SpatialReferenceViewModel?.Wkt ?? string.Empty, SpatialReferenceViewModel?.VerticalWkt ?? string.Empty);
             DialogManager.ShowDialog(modelToWorldViewModel);
             if (modelToWorldViewModel.DialogResult.GetValueOrDefault())
             {
                 // The commit finishes off the UI thread, so the page reload is sent back to the
-                // dispatcher. The continuation runs even if the commit faulted.
-                modelToWorldViewModel.Commit().ContinueWith(_ =>
-                    Application.Current.Dispatcher.Invoke(ReloadSheetAsync)
-                );
+                // dispatcher. A faulted commit is reported instead of reloading.
+                modelToWorldViewModel.Commit().ContinueWith(t =>
+                {
+                    if (t.IsFaulted)
+                        Application.Current.Dispatcher.Invoke(() => DialogManager.ShowMessageBox(t.Exception.GetBaseException().Message, PropertyPagesRes.ModifyModelToWorldFailed, MessageBoxButton.OK, MessageBoxImage.Warning));
+                    else
+                        Application.Current.Dispatcher.Invoke(ReloadSheetAsync);
+                });
             }
         }
         catch (Exception ex)
@@ -351,8 +355,11 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.DataSourcesFile
             {
                 ShowVcs = true,
             };
-            var spatialReference = SpatialReferenceBuilder.CreateSpatialReference(SpatialReferenceViewModel.Wkt, SpatialReferenceViewModel.VerticalWkt);
-            coordinateSystem.SetSpatialReference(spatialReference);
+            if (SpatialReferenceViewModel != null)
+            {
+                var spatialReference = SpatialReferenceBuilder.CreateSpatialReference(SpatialReferenceViewModel.Wkt, SpatialReferenceViewModel.VerticalWkt);
+                coordinateSystem.SetSpatialReference(spatialReference);
+            }
 
             var cdviewmodel = new CustomContentDialogViewModel(PropertyPagesRes.CoordinateSystem, new CoordinateSystemPicker(){ Properties = coordinateSystem }, 510, 310);
 
@@ -363,10 +370,12 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.DataSourcesFile
             if (cdviewmodel.DialogResult == false)
                 return;
 
-            // Runs on the queued worker thread. Exceptions inside it are not caught by the
-            // surrounding try, which only covers building and showing the dialog.
+            // Runs on the queued worker thread. Exceptions inside it are caught and reported by
+            // its own try, since the surrounding try only covers building and showing the dialog.
             QueuedTask.Run(async () =>
             {
+              try
+              {
                 var sr = await coordinateSystem.GetSpatialReference();
 
                 // A bimfile workspace is redefined through its Architectural\ExteriorShell
@@ -398,6 +407,11 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.DataSourcesFile
 
                     DialogManager.ShowMessageBox(error.ToString(), string.Empty, MessageBoxButton.OK, MessageBoxImage.Warning);
                 }
+              }
+              catch (Exception ex)
+              {
+                DialogManager.ShowMessageBox(ex.Message, PropertyPagesRes.ModifyModelToWorldFailed, MessageBoxButton.OK, MessageBoxImage.Warning);
+              }
             });
         }
         catch (Exception ex)
