@@ -155,6 +155,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.DataSourcesFile
         catch (Exception ex)
         {
           Trace.WriteLine(@"--------> " + GetType().Name + @" : Initialize failed, exception while retrieving cad layers properties: " + '\n' + ex);
+          PushErrorMessage(Properties.Resources.Exception_RetrievingProperties, true, false);
           return;
         }
 
