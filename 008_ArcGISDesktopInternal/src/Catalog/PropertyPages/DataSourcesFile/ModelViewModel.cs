@@ -191,8 +191,10 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.DataSourcesFile
             ShowTransformProperties = false;
             CadModels.Clear();
             ShowModels = false;
+            HasErrors = false;
 
             await InitializeAsync();
+            NotifyPropertyChanged(() => FirstExpanderHeader);
         }
 
         /// <summary>
@@ -252,7 +254,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.DataSourcesFile
                 INativePropertySet nativePropertySet;
                 CadModel[] cadModels;
                 // Yields the top-level property set and the CAD model array together. A failure
-                // here is only traced and returns, with no error message pushed.
+                // here is traced and pushed as an error message, then returns.
                 try
                 {
                     (nativePropertySet, cadModels) = await ItemInfoHelper.GetDataSourcesModelPropertiesFromItemInfoAsync(ProjectItem.ItemInfoValue);
@@ -260,6 +262,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.DataSourcesFile
                 catch (Exception e)
                 {
                     Trace.WriteLine(String.Concat("--------> ", GetType().Name, " : Initialize failed, exception while retrieving datasources file properties: \n", e));
+                    PushErrorMessage(Resources.Exception_RetrievingProperties, true);
                     return;
                 }
                 // A missing model section sets HasErrors but does not stop the geolocation,
