@@ -258,7 +258,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.DataSourcesFile
         catch (Exception ex)
         {
           Trace.WriteLine($"--------> {GetType().Name} : Initialize failed, exception while retrieving external layer properties: \n{ex}");
-          return;
+          throw;
         }
 
         NotifyPropertyChanged(nameof(HasWebLayers));
