@@ -389,15 +389,15 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.DatabaseVisualReview
 				if (enumerator.Current is DatabaseItemViewModel vm)
 				{
 					// A checked item without rules is created and an unchecked item with rules is
-					// deleted. Any item that had rules is also updated once a description has
-					// changed since load.
+					// deleted. Any item that had rules and stays checked is also updated once a
+					// description has changed since load.
 					if (!vm.HasVRRules && vm.IsChecked)
 						newVRRulesColl.Add((vm.IIV, vm.Name, vrDescriptions, vm.CimConnection));
 
 					if (vm.HasVRRules && !vm.IsChecked)
 						deleteVRRulesColl.Add((vm.IIV, vm.Name, vm.CimConnection));
 					
-					if (vm.HasVRRules && _selectedDescriptionsChanged)
+					if (vm.HasVRRules && vm.IsChecked && _selectedDescriptionsChanged)
 						updateVRRulesColl.Add((vm.IIV, vm.Name, vrDescriptions, vm.CimConnection));
 				}
 			}
