@@ -214,7 +214,10 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.FeatureClass
         protected override async Task<bool> CommitAsync()
         {
             if (!IsModified)
+            {
                 await base.CommitAsync();
+                return true;
+            }
 
             var module = FrameworkApplication.FindModule("esri_mapping") as IDesignViewItem;
             // Without the mapping module, rules can be neither created nor deleted, and the commit
