@@ -182,6 +182,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.FeatureDataset
             if (!IsModified)
             {
                 await base.CommitAsync();
+                return true;
             }
             var createVRRules = new List<Tuple<string, ItemInfoValue, CIMDataConnection, string>>();
             var deleteVRRulesColl = new List<Tuple<string, ItemInfoValue, CIMDataConnection>>();
@@ -321,14 +322,15 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.FeatureDataset
                 {
                     if (projectItem != null && ArcGIS.Desktop.Core.ItemFactory.Instance.CanGetDataset(projectItem))
                     {
-                        ArcGIS.Core.Data.Dataset dataset = ArcGIS.Desktop.Core.ItemFactory.Instance.GetDataset(projectItem);
+                        using ArcGIS.Core.Data.Dataset dataset = ArcGIS.Desktop.Core.ItemFactory.Instance.GetDataset(projectItem);
                         if (dataset is ArcGIS.Core.Data.FeatureDataset featDs)
                         {
                             foreach (string featureclassName in featureClassList)
                             {
                                 try
                                 {
-                                    if (featDs.OpenDataset<ArcGIS.Core.Data.FeatureClass>(featureclassName) is ArcGIS.Core.Data.FeatureClass fC && fC != null)
+                                    using ArcGIS.Core.Data.FeatureClass fC = featDs.OpenDataset<ArcGIS.Core.Data.FeatureClass>(featureclassName);
+                                    if (fC != null)
                                     {
                                         ItemInfoValue iiv = new ItemInfoValue();
                                         var itemInfoSvc = ServiceManager.Find<Desktop.Internal.DesktopService.IItemInfoService>();
