@@ -331,9 +331,9 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.LASDataset
 
                 InitConstraintsFilters();
 
-                await CalculateProperties();
-
                 ShowView = true;
+
+                await CalculateProperties();
             }
             catch (Exception ex)
             {
@@ -587,7 +587,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.LASDataset
                 }
 
                 INativePropertySet properties = await Analyst3DDatasetHelper.AddSurfaceConstraintToLasDatasetAsync(ProjectItem.ItemInfoValue, constraintItem.ItemInfoValue,
-                                                                                                                    HeightSourceFilter, surfaceType, tokenSource.Progressor);
+                                                                                                                    (HeightSourceFilter == LASPropertyPagesRes.None) ? "None" : HeightSourceFilter, surfaceType, tokenSource.Progressor);
                 if (properties != null)
                 {
                     // Same rule as for removal: no DATASET_DIRTY entry means no reload and no
