@@ -63,7 +63,8 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.PropertyPages
           case LasFileStatsIndex.FileIndex:
               {
                   long val = -1;                  
-                  long.TryParse(value, out val);
+                  if (!long.TryParse(value, out val))
+                      val = -1;
                   FileIndex = val;
               }
               break;
@@ -100,14 +101,16 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.PropertyPages
           case LasFileStatsIndex.ZMin:
               {
                   double val = Double.MinValue;                  
-                  double.TryParse(value, out val);
+                  if (!double.TryParse(value, out val))
+                      val = Double.MinValue;
                   ZMin = val;
               }
               break;
           case LasFileStatsIndex.ZMax:
               {
                   double val = Double.MaxValue;                  
-                  double.TryParse(value, out val);
+                  if (!double.TryParse(value, out val))
+                      val = Double.MaxValue;
                   ZMax = val;
               }
               break;
