@@ -50,10 +50,11 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 
 		public AssignActiveVerticalConnectivityPolicyViewModel() : base()
 		{
+			GC.SuppressFinalize(this);
 		}
 
 		/// <summary>
-		/// Detaches the per-source handlers if the owner never called Uninitialize.
+		/// Finalization is suppressed in the constructor; the owner detaches the per-source handlers by calling Uninitialize.
 		/// </summary>
 		~AssignActiveVerticalConnectivityPolicyViewModel()
 		{
@@ -214,7 +215,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 							{
 								// Switching policy discards any per-source edits made under the
 								// previous policy.
-								source.ResetIsActiveEdit(value.EnumValue);
+								source.ResetIsActiveEdit(value?.EnumValue ?? VerticalConnectivityPolicy.None);
 							}
 						}
 						UpdateStatus();
@@ -364,7 +365,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 
 			bool needsVCS = false;
 			// A null HasVerticalCoordinateSystem means unknown, and no error is raised for it.
-			if (this.HasVerticalCoordinateSystem.HasValue && (this.ActiveVerticalConnectivityPolicyItem.EnumValue == VerticalConnectivityPolicy.ZCoordinates))
+			if (this.HasVerticalCoordinateSystem.HasValue && ((this.ActiveVerticalConnectivityPolicyItem?.EnumValue ?? VerticalConnectivityPolicy.None) == VerticalConnectivityPolicy.ZCoordinates))
 			{
 				needsVCS = !this.HasVerticalCoordinateSystem.Value;
 			}
