@@ -250,7 +250,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 					var normalizedValue = Math.Max(arrayCopy[n], minValueForCurrentLevel + 1);
 					// Enough room is left above each level for the levels after it. With 3 levels,
 					// index 0 is capped at int.MaxValue - 2 and index 1 at int.MaxValue - 1.
-					normalizedValue = Math.Min(normalizedValue, int.MaxValue - (arrayLength - (n + 1)));
+					normalizedValue = Math.Min(normalizedValue, int.MaxValue - (Math.Max(arrayLength, MinHierarchyMaxValuesCount) - (n + 1)));
 
 					// The clamped value, not the raw one, becomes the floor for the next level.
 					// For example, [5, 3, 10] becomes [5, 6, 10] here.
@@ -320,7 +320,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 			var res = new HashSet<string>();
 
 			// Treats null and empty values as not present.
-			foreach (var (_, attributeMappingValueData) in AttributeMapping)
+			foreach (var (_, attributeMappingValueData) in AttributeMapping ?? new Dictionary<string, string>())
 			{
 				if (!string.IsNullOrEmpty(attributeMappingValueData))
 				{
