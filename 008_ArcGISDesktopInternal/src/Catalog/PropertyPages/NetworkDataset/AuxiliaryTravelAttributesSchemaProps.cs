@@ -135,9 +135,9 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 			this.TimeZoneAttributeName = tzAttributeName;
 			this.TimeZoneTableName = tzTableName;
 			// Each table's array is cloned, so replacing items in the caller's arrays does not
-			// affect this instance. The items themselves stay shared. A null tzTablesData makes
-			// ToDictionary throw.
-			this.TimeZoneTablesData = tzTablesData.ToDictionary(kvp => kvp.Key, kvp => kvp.Value.Clone() as TimeZoneTableData[]);
+			// affect this instance. The items themselves stay shared. A null tzTablesData is
+			// copied as null, and a null array stays null.
+			this.TimeZoneTablesData = tzTablesData?.ToDictionary(kvp => kvp.Key, kvp => kvp.Value?.Clone() as TimeZoneTableData[]);
 			this.TimeZoneLocalWindowsId = tzDataLocalWindowsId;
 		}
 
@@ -266,7 +266,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 					int correctedValue = Math.Max(normalized[i], prvMax + 1);
 					// The cap reserves room for the remaining items to keep increasing. With 3
 					// items, item 0 is capped at int.MaxValue - 2.
-					correctedValue = Math.Min(correctedValue, int.MaxValue - (item_count - (i + 1)));
+					correctedValue = Math.Min(correctedValue, int.MaxValue - (Math.Max(item_count, MinHierarchyMaxValuesCount) - (i + 1)));
 					// The corrected value becomes the lower bound for the next item. For example,
 					// {5, 3, 5} becomes {5, 6, 7}.
 					prvMax = normalized[i] = correctedValue;
