@@ -225,7 +225,11 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 		public bool IsBusy
 		{
 			get { return _isBusy; }
-			set { SetProperty(ref _isBusy, value, () => IsBusy); }
+			set
+			{
+				if (SetProperty(ref _isBusy, value, () => IsBusy))
+					NotifyPropertyChanged("IsOKButtonEnabled");
+			}
 		}
 
 		public bool IsNeedCreateNewProxyItem
