@@ -84,8 +84,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
                 if (stringValue == null)
                     changed = false;
                 else
-                    changed = psp.Value is string currentValue
-                        && !String.Equals(stringValue, currentValue, StringComparison.InvariantCulture);
+                    changed = !(psp.Value is string currentValue
+                        && String.Equals(stringValue, currentValue, StringComparison.InvariantCulture));
 
                 // The value is written even when it is null or unchanged.
                 psp.Value = stringValue;
