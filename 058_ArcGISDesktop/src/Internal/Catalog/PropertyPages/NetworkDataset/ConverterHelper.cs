@@ -217,11 +217,9 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 					// Boolean special case: number to Boolean.
 					try
 					{
-						// The number goes through short before the zero test. So 0.4 rounds to 0
-						// and gives false, while 0.6 gives true. A value such as 70000 overflows
-						// short and is reported as NotConvertible, even though it is non-zero.
-						convertedValue = Convert.ChangeType(inputValue, typeof(short), cultureInfo);
-						convertedValue = (short)convertedValue != 0;
+						// The number goes through double before the zero test, so any non-zero
+						// value, fractional or large, gives true.
+						convertedValue = Convert.ToDouble(inputValue, cultureInfo) != 0;
 					}
 					catch
 					{
@@ -419,9 +417,9 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 		{
 			{ @"&lt;", "<" },
 			{ @"&gt;", ">" },
-			{ @"&amp;", "&" },
 			{ @"&quot;", "\"" },
-			{ @"&apos;", "'" }
+			{ @"&apos;", "'" },
+			{ @"&amp;", "&" }
 		};
 
 		/// <summary>
@@ -445,8 +443,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 		public static string? EncodeXmlValue(string? input) => SearchAndReplace(input?.Replace("&", "&amp;"), GetCharacterToBasicXMLEntityReferenceDictionary().Where(pair => pair.Key != "&").ToDictionary(pair => pair.Key, pair => pair.Value));
 
 		/// <summary>
-		/// Replacements run in map order, so "&amp;amp;" is decoded after "&amp;lt;" and
-		/// "&amp;gt;". Example: "&amp;amp;lt;" decodes to "&amp;lt;", not to "&lt;".
+		/// Replacements run in map order, so "&amp;amp;" is decoded last, after the other
+		/// entities. Example: "&amp;amp;lt;" decodes to "&amp;lt;", not to "&lt;".
 		/// </summary>
 		public static string? DecodeXmlValue(string? input) => SearchAndReplace(input, GetBasicXMLEntityReferenceToCharacterDictionary());
 
