@@ -320,7 +320,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 					// The width of a FormattedText instance is only the width of the longest line in the item.
 					itemWidth = new FormattedText(item, culture, screenTip.FlowDirection, typeFace, screenTip.FontSize, Brushes.Black, VisualTreeHelper.GetDpi(screenTip).PixelsPerDip).Width;
 					// Items that cannot be measured are skipped, so they never set the width.
-					if (Double.IsNaN(itemWidth) || (greatestWidth <= 0.0))
+					if (Double.IsNaN(itemWidth) || (itemWidth <= 0.0))
 						continue;
 					greatestWidth = Double.IsNaN(greatestWidth) ? itemWidth : Math.Max(greatestWidth, itemWidth);					
 				}
