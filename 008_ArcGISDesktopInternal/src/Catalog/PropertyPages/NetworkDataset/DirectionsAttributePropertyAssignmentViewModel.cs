@@ -73,8 +73,11 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
             // A fresh view is built on each call, so the filter sees the current
             // PropertyDefinition.
             NetworkAttributeItemsView = new CollectionViewSource { Source = directionsNetworkAttributes }.View;
-            ItemsViewShapingUtility.InitializeSortGroupDescriptions(NetworkAttributeItemsView, orderedGroupAndSortPropertyNames: null, orderedGroupSortCaseSensitive: true);
-            NetworkAttributeItemsView.Filter = NetworkAttributeItem_Filter;
+            if (NetworkAttributeItemsView != null)
+            {
+                ItemsViewShapingUtility.InitializeSortGroupDescriptions(NetworkAttributeItemsView, orderedGroupAndSortPropertyNames: null, orderedGroupSortCaseSensitive: true);
+                NetworkAttributeItemsView.Filter = NetworkAttributeItem_Filter;
+            }
 
             // If the prior assigned directions network attribute view model is not present in the collection we provide for user choice, then clear the assigned item.
             if ((assignedDirectionsNetworkAttributeViewModel != null) && !NetworkAttributeItemsView.Contains(assignedDirectionsNetworkAttributeViewModel))
