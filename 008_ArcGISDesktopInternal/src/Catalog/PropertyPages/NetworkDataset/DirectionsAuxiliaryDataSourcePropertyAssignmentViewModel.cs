@@ -59,7 +59,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
                 ? directionsAuxiliaryDataSources?.FirstOrDefault(auxds => !auxds.IsActualDataSource)
                 : directionsAuxiliaryDataSources?.FirstOrDefault(auxds => string.Equals(auxds.Name, assignedDirectionsAuxiliaryDataSourceName, StringComparison.OrdinalIgnoreCase));
 
-            DirectionsAuxiliaryDataSourceItemsView = new CollectionViewSource { Source = directionsAuxiliaryDataSources }.View;
+            DirectionsAuxiliaryDataSourceItemsView = new CollectionViewSource { Source = directionsAuxiliaryDataSources ?? Array.Empty<AuxiliaryDataSourceViewModel>() }.View;
             ItemsViewShapingUtility.InitializeSortGroupDescriptions(DirectionsAuxiliaryDataSourceItemsView, orderedGroupAndSortPropertyNames: null, orderedGroupSortCaseSensitive: true);
             DirectionsAuxiliaryDataSourceItemsView.Filter = DirectionsAuxiliaryDataSourceItem_Filter;
 
