@@ -321,9 +321,13 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
       {
         int priority = dfmns.Priority;
 
-        // Priority p is written to slot p - 1. This relies on the array above having one entry per
-        // street-name set, in order, starting at priority 1.
-        nameClassFields.PropertyArray[priority - 1].Value = dfmns.FieldName;
+        // Priority p is written to the entry whose key ends in p - 1. A priority with no
+        // street-name set has no entry and is skipped.
+        PropertySetProperty slot = nameClassFields.PropertyArray.FirstOrDefault(
+            prop => prop.Key == $"{DirectionsNamePartType.NameClass}{priority - 1}");
+
+        if (slot != null)
+          slot.Value = dfmns.FieldName;
       }
 
       // True only when at least one name-class field is mapped for this source. Slots left without
