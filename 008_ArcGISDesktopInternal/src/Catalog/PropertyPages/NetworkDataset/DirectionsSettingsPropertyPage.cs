@@ -1183,8 +1183,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
                     }
                 }
 
-                // When no package produces a group, the existing counters and pairs are left as
-                // they are instead of being cleared.
+                // When no package produces a group, the existing counters and pairs are cleared
+                // without being replaced.
                 if (groupedFieldMappingPairs.Any())
                 {
                     // In case the order in the collection ruins the the sort order, apply the sort one more time.
@@ -1212,6 +1212,18 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
                     {
                         _groupedDirectionsFieldMappingNetworkSources.Clear();
                         _groupedDirectionsFieldMappingNetworkSources.AddRange(groupedFieldMappingPairs);
+                    }
+                }
+                else
+                {
+                    lock (_directionsFieldMappingNetworkSourceGroupCountersLock)
+                    {
+                        _directionsFieldMappingNetworkSourceGroupCounters.Clear();
+                    }
+
+                    lock (_directionsFieldMappingNetworkSourcesLock)
+                    {
+                        _groupedDirectionsFieldMappingNetworkSources.Clear();
                     }
                 }
             }
