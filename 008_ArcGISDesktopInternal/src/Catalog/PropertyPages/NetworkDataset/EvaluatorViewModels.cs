@@ -49,13 +49,13 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset {
 		{
 			// Group 1 captures the opening quote, either an apostrophe or a double quote (\x22),
 			// and the backreference \1 requires the same quote to close it. Group 2 is the name
-			// between them, matched lazily. The ".*" alternative matches unquoted arguments but
-			// leaves group 2 empty, so callers only ever see quoted names. Because ".*" is greedy,
-			// an unquoted match can run on to the last ")" on the line.
-			static_RegExAttributeValueByNameUsage = new Regex(@"\.AttributeValueByName\(\s*(?:([\'\x22])(.+?)\1|.*)\s*\)");
+			// between them, matched lazily. The ".*?" alternative matches unquoted arguments but
+			// leaves group 2 empty, so callers only ever see quoted names. Because ".*?" is lazy,
+			// an unquoted match stops at the first ")" that closes it.
+			static_RegExAttributeValueByNameUsage = new Regex(@"\.AttributeValueByName\(\s*(?:([\'\x22])(.+?)\1|.*?)\s*\)");
 			// Same shape as the attribute pattern but without the leading dot, so any identifier
 			// ending in "ParameterValueByName(" also matches. Group 2 holds the quoted name.
-			static_RegExParameterValueByNameUsage = new Regex(@"ParameterValueByName\(\s*(?:([\'\x22])(.+?)\1|.*)\s*\)");
+			static_RegExParameterValueByNameUsage = new Regex(@"ParameterValueByName\(\s*(?:([\'\x22])(.+?)\1|.*?)\s*\)");
 		}
 
 		#endregion Constructors
@@ -770,8 +770,12 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset {
 					TurnCategoryPenaltyNetworkEvaluator.CreateTurnDelayCategoryObjects(
 						this.TurnCategoryPenaltyEvaluatorModel.NetworkGlobalTurnDelayCategories);
 
-				// Clear raises Reset with no OldItems, so the removed items keep their
-				// PropertyChanged handler. AddRange hooks the new items.
+				// Clear raises Reset with no OldItems, so the removed items are unhooked
+				// here first. AddRange hooks the new items.
+				foreach (NetworkGlobalTurnDelayCategory oldCategory in _turnDelayCategories)
+				{
+					oldCategory.PropertyChanged -= this.TurnDelayCategory_PropertyChanged;
+				}
 				_turnDelayCategories.Clear();
 				_turnDelayCategories.AddRange(viewModelCategories);
 				this.SetModified();
