@@ -630,10 +630,10 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
       var rootSetGps = new HashSet<int>(ViewModelOfBoolValue.ViewModelsToPosArray(rootForSubtypes.GroupPosFlags.ToArray()));
 
       var useSubtypes = subtypeMembersOfSource.Any();
-      var count = subtypeMembersOfSource.Length;
+      var count = Math.Max(subtypeMembersOfSource.Length, info.SubtypeCodes?.Length ?? 0);
 
-      short[] subtypesConnPolicy = new short[count];                                  // each element must correspond to a subtype - each array element relevant from its index into the schema subtype blocks array.
-      HashSet<int>[] subtypesSetGps = new HashSet<int>[count];                        // fill in as many elements where subtypes are still valid, the value is the group position set according to the indexed subtype element's viewmodel
+      short[] subtypesConnPolicy = Enumerable.Repeat(rootConnPolicyEnumValue, count).ToArray();   // each element must correspond to a subtype - each array element relevant from its index into the schema subtype blocks array.
+      HashSet<int>[] subtypesSetGps = ArrayUtility.CreateInitializedArray<HashSet<int>>(count);  // fill in as many elements where subtypes are still valid, the value is the group position set according to the indexed subtype element's viewmodel
 
       // collect up the model info from subtype elements and prepare for persisting into the Source's Model
       if (useSubtypes)
