@@ -561,12 +561,11 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 
             var usesSubtypes = subtypesGroupConnectivitySources.Any();
 
-            var subtypeCount = subtypesGroupConnectivitySources.Length;
-            // The arrays are sized by the active count but indexed by SubtypeIndex, so each active
-            // SubtypeIndex must lie in 0..count-1. A slot with no view model keeps policy 0 and a
-            // null set.
-            var p_arrayOfPolicyEnumValueBySubtypeIndex = new short[subtypeCount];
-            var p_arrayOfGroupPosSetBySubtypeIndex = new HashSet<int>[subtypeCount];
+            var subtypeCount = Math.Max(subtypesGroupConnectivitySources.Length, p_ndsCatalogedSourceSchemaItemStruct.SubtypeCodes?.Length ?? 0);
+            // The arrays are sized by the full subtype count and indexed by SubtypeIndex. A slot
+            // with no active view model keeps the class policy and an empty set.
+            var p_arrayOfPolicyEnumValueBySubtypeIndex = Enumerable.Repeat((short)p_policyDefault, subtypeCount).ToArray();
+            var p_arrayOfGroupPosSetBySubtypeIndex = ArrayUtility.CreateInitializedArray<HashSet<int>>(subtypeCount);
             if (usesSubtypes)
             {
                 foreach (var subtypesGroupConnectivitySource in subtypesGroupConnectivitySources)
