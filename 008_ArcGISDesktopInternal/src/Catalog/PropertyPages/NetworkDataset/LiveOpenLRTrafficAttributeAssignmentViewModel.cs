@@ -54,7 +54,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
         {
           // update attribute mapping
           var oplr = NetworkDatasetSchemaPropertiesUpdateManager.NetworkDatasetSchemaProps?.OpenLRTraffic;
-          if (oplr is null) return;
+          if (oplr is null || value is null) return;
           var attrName = string.Empty;
           if (!ReferenceEquals(value, TrafficSettingsLiveOpenLRViewModel.UnmappedAttributeVM))
             attrName = value.Name;
