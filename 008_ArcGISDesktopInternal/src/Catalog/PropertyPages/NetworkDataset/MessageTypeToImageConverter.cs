@@ -40,7 +40,9 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
                     Enum.IsDefined(typeof(MessageType), parameter))
                 {
                     useMaxCondition = true;
-                    maxConditionMessageType = (MessageType)parameter;
+                    maxConditionMessageType = (parameter is string)
+                        ? (MessageType)Enum.Parse(typeof(MessageType), (string)parameter)
+                        : (MessageType)parameter;
                 }
             }
 
