@@ -16,7 +16,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
     public class NameUniquifier: NameValidator
     {
         public NameUniquifier(bool supportInternalSpaces)
-            : base(supportsInternalWhiteSpace: true)
+            : base(supportsInternalWhiteSpace: supportInternalSpaces)
         {
             SupportInternalSpaces = supportInternalSpaces;
 
@@ -31,7 +31,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
             // "Walk12" splits into "Walk" and 12.
             string indexedBaseNamePattern = supportInternalSpaces ?
                 $@"^(?<{WordsMatchGroupName}>\w+(\s\w+)*)\s(?<{EndIntegerMatchGroupName}>\d+)$" :
-                $@"^(?<{WordsMatchGroupName}>\w+)(?<{EndIntegerMatchGroupName}>\d+)$";
+                $@"^(?<{WordsMatchGroupName}>\w+?)(?<{EndIntegerMatchGroupName}>\d+)$";
             IndexedBaseNamePattern = indexedBaseNamePattern;
         }
 
