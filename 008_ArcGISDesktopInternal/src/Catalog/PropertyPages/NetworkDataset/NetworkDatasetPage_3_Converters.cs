@@ -590,7 +590,9 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 
 			// The fourth value must be a string array or null. Null is treated as having no extra
 			// messages.
-			var messagesArray = (string[])(values[3]);
+			var messagesArray = values[3] as string[];
+			if (messagesArray == null && values[3] != null)
+				return string.Empty;
 
 			if (mtEnum == MessageType.None)
 			{
@@ -882,7 +884,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 	/// Convert an evaluator assignment view model instance into a string that can be
 	/// used as the table header.
 	/// </summary>
-	[ValueConversion(typeof(EvaluatorViewModelBase), typeof(EvaluatorAssignmentViewModel), typeof(string))]
+	[ValueConversion(typeof(object), typeof(string))]
 	public sealed class EvaluatorAssignmentToLocalizedHeaderConverter : IValueConverter
 	{
 		public EvaluatorAssignmentToLocalizedHeaderConverter()
