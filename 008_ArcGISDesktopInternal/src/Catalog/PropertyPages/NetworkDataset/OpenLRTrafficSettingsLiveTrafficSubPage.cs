@@ -554,7 +554,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
             if (isOpenLREnabled)
             {
                 // OpenLR attribute mappings
-                foreach (var savedAttributeMapping in savedConfig?.AttributeMapping)
+                foreach (var savedAttributeMapping in savedConfig.AttributeMapping ?? new Dictionary<string, string>())
                 {
                     var mapping = _attributeMappingsView.FirstOrDefault(mapping => string.Equals(mapping.PropertyName, savedAttributeMapping.Key, StringComparison.OrdinalIgnoreCase));
                     if (mapping != null)
