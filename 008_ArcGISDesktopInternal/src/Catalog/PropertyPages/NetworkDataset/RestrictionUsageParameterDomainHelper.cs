@@ -171,7 +171,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 			// non standard value - need to adorn with a level & orientation that is closest to the desired value
 			orientation = RestrictionUsageParameterDomainOrientation.Prohibited;
 			// Classification is by comparison with 1.0. Below 0 is Prohibited, above 1 is Avoid,
-			// below 1 is Prefer, exactly 1 is Neutral.
+			// between 0 and 1 is Prefer, exactly 1 is Neutral, exactly 0 is Invalid.
 			if (value < 0)
 			{
 				orientation = RestrictionUsageParameterDomainOrientation.Prohibited;
@@ -180,7 +180,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 			{
 				orientation = RestrictionUsageParameterDomainOrientation.Avoid;
 			}
-			else if (value < 1.0)
+			else if (value > 0.0 && value < 1.0)
 			{
 				orientation = RestrictionUsageParameterDomainOrientation.Prefer;
 			}
