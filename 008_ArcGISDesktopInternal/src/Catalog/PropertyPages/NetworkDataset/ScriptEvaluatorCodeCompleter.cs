@@ -46,10 +46,10 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
         public string OverrideAutoCompletePostText { get; }
 
         /// <summary>
-        /// True for every CommonImageKind whose name starts with "Method", so MethodNative2, used
-        /// for non-function members, counts as a function here as well.
+        /// True for every CommonImageKind whose name starts with "Method", except MethodNative2,
+        /// which is used for non-function members.
         /// </summary>
-        public bool IsFn => ImageKind.ToString().StartsWith("Method");
+        public bool IsFn => ImageKind.ToString().StartsWith("Method") && ImageKind != CommonImageKind.MethodNative2;
 
         internal CompletionItem CompletionItemFactory()
         {
@@ -77,9 +77,9 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 
             var hasElementObjectCtxt = globalElementObjectNames.Length > 0;
 
-            // Has an entry for every element type, so the indexer below cannot throw for a known
-            // enum value.
-            var elementTypeToGlobalElementObjectNamesMap = System.Enum.GetValues<esriNetworkElementType>().ToDictionary(et => et, et => new System.Collections.Generic.List<string>());
+            // Has one entry for every element type value (alias names share it), so the indexer
+            // below cannot throw for a known enum value.
+            var elementTypeToGlobalElementObjectNamesMap = System.Enum.GetValues<esriNetworkElementType>().Distinct().ToDictionary(et => et, et => new System.Collections.Generic.List<string>());
 
             foreach (string objectName in globalElementObjectNames)
             {
