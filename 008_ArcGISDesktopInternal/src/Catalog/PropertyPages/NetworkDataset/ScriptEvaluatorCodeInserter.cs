@@ -354,13 +354,13 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 				result1.Add(new ScriptEvaluatorCodeInserter(catFilter, displayName, displayName, null, null, insertText, ScriptingLanguageType.Python, ScriptUpdateAction.InsertAtPosIntoCodeBlock));
 
 			// Built-in names get an empty module name and operators a null one. QueryQualifiedName
-			// decides how each is shown. Only built-ins and operators are turned into entries
-			// here.
+			// decides how each is shown. Built-ins, math members and operators are all turned
+			// into entries here.
 			var allFns = pyBuiltinFnNames.Select(n => new PyMemberInfo(string.Empty, n, true)).ToList();
 			var allMathFns = pyMathModFnNames.Select(n => new PyMemberInfo("math", n, true)).ToList();
 			var allConsts = pyMathModConstNames.Select(n => new PyMemberInfo("math", n, false)).ToList();
 			var allOperators = pyOperatorNames.Select(n => new PyMemberInfo(null, n, false)).ToList();
-			List<PyMemberInfo> result2 = [.. allFns, .. allOperators];
+			List<PyMemberInfo> result2 = [.. allFns, .. allMathFns, .. allConsts, .. allOperators];
 
 			foreach (var inserterInfo in result2)
 			{
