@@ -183,7 +183,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 
     private void GroupConnectivitySources_ItemsView_CurrentChanged(object sender, EventArgs eargs)
     {
-      this.NavigateInitialize();
+      this.NavigateItemRefresh();
     }
 
     #endregion
