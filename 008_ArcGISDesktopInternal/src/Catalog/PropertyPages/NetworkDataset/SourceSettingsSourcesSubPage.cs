@@ -29,9 +29,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
           parentPage.ShowAddRemoveNetworkSourcesDialog();
         }, () =>
         {
-          // Adding or removing sources is offered only when the collection may change and the view
-          // has at least one item.
-          return CanChangeItemsCollection && HasAnyItems;
+          // Adding or removing sources is offered only when the collection may change.
+          return CanChangeItemsCollection;
         });
       }
       NavigateItemRefresh();
@@ -112,7 +111,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 
     private void NetworkSources_ItemsView_CurrentChanged(object sender, EventArgs eargs)
     {
-      this.NavigateInitialize();
+      this.NavigateItemRefresh();
     }
     #endregion
 
