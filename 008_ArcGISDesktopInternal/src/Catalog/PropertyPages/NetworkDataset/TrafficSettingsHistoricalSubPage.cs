@@ -892,8 +892,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 			}
 
 			// We are valid if there are NO fields with Error Messages
-			IsValid = MessageType != MessageType.Error &&
-				(ParentPage.MissingFlags & TrafficSchemaTypeEnumFlag.HistoricalCategory) == 0;
+			IsValid = MessageType != MessageType.Error;
 		}
 
 		#endregion
