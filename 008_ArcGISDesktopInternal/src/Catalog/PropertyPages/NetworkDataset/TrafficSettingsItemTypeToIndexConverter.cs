@@ -28,9 +28,9 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
             {
                 try
                 {
-                    // The parse result is ignored; on failure typedValue is the default member,
-                    // which the IsDefined check below still accepts.
-                    Enum.TryParse<TrafficSettingsItemType>((null != value) ? value.ToString() : null, out typedValue);
+                    // A value that does not parse as a kind name or number gives UnsetValue.
+                    if (!Enum.TryParse<TrafficSettingsItemType>((null != value) ? value.ToString() : null, out typedValue))
+                        return DependencyProperty.UnsetValue;
                 }
                 catch
                 {
