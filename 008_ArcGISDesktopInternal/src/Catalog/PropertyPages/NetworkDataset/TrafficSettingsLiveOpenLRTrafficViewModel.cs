@@ -540,7 +540,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
         ?.AuthorizationPortalArray?.FirstOrDefault(p => p.IsActive)
         .PortalUrl;
 
-      var portalUri = new Uri(httpsPortalUrl);
+      if (!Uri.TryCreate(httpsPortalUrl, UriKind.Absolute, out var portalUri))
+        return;
       var paneHasBeenSavedAndClosed = await ShowConfigureTrafficDataServiceDialog(portalUri);
 
       // The result is a nullable bool, so both false and null (dialog dismissed) return without
