@@ -330,7 +330,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 				IsInitialized = true;
 
 				// In case something was setting up the default selection, make sure that something makes sense
-				if (AssignedTrafficService.Category == LiveOpenLRTrafficFeedCategory.DefaultService)
+				if (AssignedTrafficService?.Category == LiveOpenLRTrafficFeedCategory.DefaultService)
 				{
 					ActivePortalSelected();
 				}
@@ -497,7 +497,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 				this.NotifyPropertyChanged(nameof(IsFeedContainerServiceSelected));
 			}
 			// If the active portal is set to default then try to make sure it also supports valid traffic
-			if (AssignedTrafficService.Category == LiveOpenLRTrafficFeedCategory.DefaultService)
+			if (AssignedTrafficService?.Category == LiveOpenLRTrafficFeedCategory.DefaultService)
 			{
 				await ActivePortalSelected();
 			}
@@ -591,7 +591,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 				ShowSetupTrafficDataServiceHyperlinks = false;
 				// The setup hyperlinks appear only for the default service while a setup message
 				// is still pending. They are hidden again on every other status update.
-				if (AssignedTrafficService.Category == LiveOpenLRTrafficFeedCategory.DefaultService && !string.IsNullOrWhiteSpace(NeedSetupTrafficDataServiceMessage))
+				if (AssignedTrafficService?.Category == LiveOpenLRTrafficFeedCategory.DefaultService && !string.IsNullOrWhiteSpace(NeedSetupTrafficDataServiceMessage))
 				{
 					pendingOperationMessage = NeedSetupTrafficDataServiceMessage;
 					ShowSetupTrafficDataServiceHyperlinks = true;
@@ -613,8 +613,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 			#endregion Error messages and warnings
 
 			#region Message Label
-			// Priority is pending operation, then warning, then error. MessageLabel is left
-			// unchanged when all three are empty, so ShowMessageLabel reflects the previous text.
+			// Priority is pending operation, then warning, then error. When all three are empty,
+			// MessageLabel stays as the base reset cleared it, so ShowMessageLabel hides the label.
 			if (!string.IsNullOrWhiteSpace(pendingOperationMessage))
 			{
 				MessageLabel = pendingOperationMessage;
@@ -704,9 +704,14 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 		}
 		internal async void ShowConfigureTrafficDataServiceDialogOpenLR()
 		{
-			// The Uri constructor throws when no active portal supplies a URL, because the default
-			// struct carries no PortalUrl.
-			var portalUri = new Uri((NetworkDatasetSchemaProps.TMCLiveTrafficFeedManager?.AuthorizationPortalArray?.FirstOrDefault(p => p.IsActive)).GetValueOrDefault().PortalUrl);
+			// When no active portal supplies a URL, the default struct carries no PortalUrl and
+			// there is nothing to configure.
+			var portalUrl = (NetworkDatasetSchemaProps.TMCLiveTrafficFeedManager?.AuthorizationPortalArray?.FirstOrDefault(p => p.IsActive)).GetValueOrDefault().PortalUrl;
+			if (string.IsNullOrWhiteSpace(portalUrl))
+			{
+				return;
+			}
+			var portalUri = new Uri(portalUrl);
 			var isSetup = await ShowConfigureTrafficDataServiceDialog(portalUri);
 			if (isSetup.GetValueOrDefault(false))
 			{
