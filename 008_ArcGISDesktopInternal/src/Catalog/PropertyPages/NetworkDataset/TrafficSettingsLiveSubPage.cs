@@ -44,8 +44,9 @@ internal sealed class TrafficSettingsLiveSubPage(TrafficSettingsPropertyPage par
             MessageLabel = ex.ToString();
 			ShowMessageLabel = true;
 			MessageType = MessageType.Error;
+			return;
         }
-		// Runs after the catch so an initialization error message is hidden again and recomputed
+		// Runs only after a successful initialization, so the message is hidden and recomputed
 		// by UpdateStatus.
 		ResetSubPageSchemaEditStatus();
     }
