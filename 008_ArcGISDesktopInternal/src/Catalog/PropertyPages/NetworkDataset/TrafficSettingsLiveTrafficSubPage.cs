@@ -47,6 +47,7 @@ internal sealed class TrafficSettingsLiveTrafficSubPage : TrafficSettingsSubPage
             MessageLabel = exception.ToString();
             ShowMessageLabel = true;
             MessageType = MessageType.Error;
+            return;
         }
 
         ShowMessageLabel = false;
