@@ -149,6 +149,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
         }
         catch (Exception e)
         {
+          ExceptionLogger.Log(e);
         }
       }
 
@@ -364,7 +365,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 
     private void TravelModes_ItemsView_CurrentChanged(object sender, EventArgs eargs)
     {
-      NavigateInitialize();
+      NavigateItemRefresh();
     }
 
     private void TravelMode_PropertyChanged(object sender, PropertyChangedEventArgs eargs)
