@@ -645,7 +645,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 
       // This check uses only the hierarchy flag. PrepareDialogData later also requires two
       // hierarchy maximum values before setting the same property.
-      SupportsRoadClassification = networkDatasetSchemaProps.AuxiliaryUsageTypesFlag.HasFlag(AuxiliaryUsageTypesFlag.Hierarchy);
+      SupportsRoadClassification = (networkDatasetSchemaProps?.AuxiliaryUsageTypesFlag ?? AuxiliaryUsageTypesFlag.None).HasFlag(AuxiliaryUsageTypesFlag.Hierarchy);
       // Custom ranges are forced off when the network has no hierarchy. Because this goes through
       // the setter, the model value is changed as well.
       UseCustomRoadClassRanges = SupportsRoadClassification && evaluatorModel.UseCustomRoadCategoryRanges;
@@ -681,9 +681,12 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
     {
       lock (_turnCategoryItemsLock)
       {
+        // Clear raises Reset with no OldItems, so the removed items are unhooked here first.
+        foreach (var oldItem in _turnCategoryItems)
+          oldItem.PropertyChanged -= TurnCategoryItem_PropertyChanged;
         _turnCategoryItems.Clear();
         // Both passes run on the same input. The first pass keeps every valid, non-overlapping
-        // item, and the second narrows that result to the Any, None and Local subset.
+        // item, and the second narrows the same input to the Any, None and Local subset.
         _turnCategoryItems.AddRange(newTurnCategoryItems);
 
         var candidateSubsetCategories =
@@ -691,7 +694,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
         ValidateTurnCategoryArray(candidateSubsetCategories, true,
           out TurnCategoryItemViewModel[] validTurnCategories);
 
-        ValidateTurnCategoryArray(validTurnCategories, false,
+        ValidateTurnCategoryArray(candidateSubsetCategories, false,
           out TurnCategoryItemViewModel[] nonRoadClassValidTurnCategories);
 
         TurnCategoriesByRoadClass = validTurnCategories;
