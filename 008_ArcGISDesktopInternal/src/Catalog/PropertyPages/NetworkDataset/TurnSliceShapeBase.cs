@@ -201,9 +201,9 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
             {
                 return null;
             }
-            // Atan2(dx, -dy) measures the angle clockwise from screen-up, because screen Y grows
-            // downward.
-            var natAzimuth = (int)Math.Round(Math.Atan2(hintLocation.X - centerPoint.X, centerPoint.Y - hintLocation.Y) / DegreesToRadiansFactor);
+            // Atan2(|dx|, -dy) measures the angle from screen-up toward either side, because screen Y
+            // grows downward and mirrored slices lie at negative X.
+            var natAzimuth = (int)Math.Round(Math.Atan2(Math.Abs(hintLocation.X - centerPoint.X), centerPoint.Y - hintLocation.Y) / DegreesToRadiansFactor);
             QueryAllowedRange(isMin, out var minAllowedValue, out var maxAllowedValue);
             var azimuth = CoerceAzimuth(natAzimuth, minAllowedValue, maxAllowedValue);
             var threshold = (natAzimuth != azimuth);
