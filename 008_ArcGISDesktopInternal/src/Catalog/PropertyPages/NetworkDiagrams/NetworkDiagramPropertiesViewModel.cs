@@ -171,7 +171,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDiagrams
         catch (Exception ex)
         {
           Trace.WriteLine("--------> NetworkDiagramPropertiesViewModel : Initialize failed, exception while retrieving diagram properties: \n" + ex);
-          return;
+          throw;
         }
 
         // A missing property set shows the unavailable message instead of empty lists.
