@@ -258,14 +258,19 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.OrientedImageryDataset
 
                 try
                 {
-                    // A failed read is only traced. No status is changed, so every group keeps its
-                    // loading message.
+                    // A failed read is traced, and every group shows the error message in place
+                    // of its loading message.
                     _datasetProperties = await ItemInfoHelper.GetOrientedImageryPropertiesFromItemInfoAsync(ProjectItem.ItemInfoValue);
                 }
  
                 catch (Exception ex)
                 {
                     Trace.WriteLine($"--------> OrientedImageryViewModel : Initialize failed, exception while retrieving oriented imagery properties: \n{ex}");
+                    PrimaryPropStatus = Resources.Error_DataSourceInfoNotAvailable;
+                    OrientationPropStatus = Resources.Error_DataSourceInfoNotAvailable;
+                    AffixPropStatus = Resources.Error_DataSourceInfoNotAvailable;
+                    OverlaysPropStatus = Resources.Error_DataSourceInfoNotAvailable;
+                    NavigationPropStatus = Resources.Error_DataSourceInfoNotAvailable;
                     return;
                 }
 
@@ -353,8 +358,10 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.OrientedImageryDataset
 					return;
 				// The tool runs with no cancellation token, so a commit cannot be cancelled once
 				// it starts.
-				await Geoprocessing.ExecuteToolAsync("UpdateOrientedImageryDatasetProperties_oi", arguments.ToArray(), null,
+				var result = await Geoprocessing.ExecuteToolAsync("UpdateOrientedImageryDatasetProperties_oi", arguments.ToArray(), null,
 					CancellationToken.None);
+				if (result.IsFailed || result.ErrorCode > 0)
+					Geoprocessing.ShowMessageBox(result.ErrorMessages, Resources.Error, GPMessageBoxStyle.Error, Resources.Error);
 
 			}
 		}
@@ -465,7 +472,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.OrientedImageryDataset
                     timeIntervalUnit = p.PropertyValue.ToString();
             }
 
-            foreach (var p in OrientationProperties)
+            foreach (var p in OrientationProperties ?? new ObservableCollection<NameValuePairCustom>())
 			{
 				if (p.HasInputError) return null;
 
@@ -507,7 +514,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.OrientedImageryDataset
                 }
             }
 
-			foreach (var p in AffixProperties)
+			foreach (var p in AffixProperties ?? new ObservableCollection<NameValuePairCustom>())
 			{
 				if (p.HasInputError) return null;
 
@@ -562,7 +569,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.OrientedImageryDataset
                 continue;
 			}
 
-			foreach (var p in OverlaysProperties)
+			foreach (var p in OverlaysProperties ?? new ObservableCollection<NameValuePairCustom>())
 			{
 				if (p.HasInputError) return null;
 
@@ -595,7 +602,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.OrientedImageryDataset
                 continue;
 			}
 
-			foreach (var p in NavigationProperties)
+			foreach (var p in NavigationProperties ?? new ObservableCollection<NameValuePairCustom>())
 			{
 				if (p.HasInputError) return null;
 
