@@ -71,13 +71,14 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.ParcelDataset
 				bool result = false;
 				try
 				{
-					// An exception here is traced only, with no user message, unlike a false
+					// An exception here is traced and reported to the user, like a false
 					// result.
 					result = await ParcelDatasetModel.Instance.InitializeRulesAsync(ProjectItem.ItemInfoValue);
 				}
 				catch (Exception ex1)
 				{
 					Trace.WriteLine("--------> RulesViewModel : Initialize failed, exception while retrieving parcel fabric rule properties: \n" + ex1);
+					PushErrorMessage(Resources.Exception_RetrievingProperties, true, false);
 					return;
 				}
 				//end retrieving parcel rules properties
