@@ -311,6 +311,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages
         // Not awaited, so the manager's own initialization may still be running while the type
         // checks below execute.
         this.ProjectItemManager.InitializeAsync();
+        if (!this.IsSingleProjectItem)
+          return;
         // Flags are set by prefix or suffix matching; several can be true at once, and all stay
         // false for a null or empty type ID.
         string typeID = this.ProjectItem.ItemInfoValue.typeID;
