@@ -229,9 +229,9 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.RelationshipClass
         }
         catch (Exception ex)
         {
-          // This path returns without pushing an error message and without changing ShowView.
+          // This path rethrows so the outer handler hides the view and pushes an error message.
           Trace.WriteLine("--------> GeneralViewModel : Initialize failed, exception while retrieving relationship properties: \n" + ex);
-          return;
+          throw;
         }
 
         if (nvpSet == null)
