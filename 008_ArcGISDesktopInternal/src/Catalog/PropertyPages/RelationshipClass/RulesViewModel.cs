@@ -430,6 +430,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.RelationshipClass {
                     // Errors are shown, but the returned XML is still parsed so per-rule results
                     // are recorded.
                     if (toolResult.IsFailed || toolResult.ErrorCode > 0) {
+                        HasError = true;
                         Geoprocessing.ShowMessageBox(toolResult.ErrorMessages, ArcGIS.Desktop.Internal.Catalog.Properties.Resources.Error, GPMessageBoxStyle.Error, ArcGIS.Desktop.Internal.Catalog.Properties.Resources.Error);
                     }
 
