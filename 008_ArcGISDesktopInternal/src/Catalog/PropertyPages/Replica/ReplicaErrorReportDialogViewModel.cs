@@ -217,7 +217,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.Replica
         public async Task<INativePropertySet> GetReplicaLogErrorReportAsync(Item projectItem, string replicaGuid, long logId)
         {
             // Returns null when the project item does not implement IItemInternal or is null.
-            IItemInternal parentItem = projectItem;
+            IItemInternal parentItem = projectItem as IItemInternal;
             if (parentItem == null)
                 return null;
 
@@ -227,7 +227,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.Replica
             }
             catch
             {
-                return null;
+                throw;
             }
         }
     }
