@@ -32,7 +32,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.Replica
             }
             catch
             {
-                return null;
+                throw;
             }
         }
     }
