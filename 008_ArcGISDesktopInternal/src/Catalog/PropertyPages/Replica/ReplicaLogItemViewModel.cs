@@ -67,8 +67,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.Replica
         /// </summary>
         private async Task ViewErrorReport()
         {
-            // If an error is thrown, the catch is empty and IsBusy stays true, which keeps
-            // CanViewErrorReport false for this row.
+            // If an error is thrown, IsBusy is cleared and the dialog view model is dropped so
+            // the report can be requested again.
             try
             {
                 IsBusy = true;
@@ -94,6 +94,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.Replica
             }
             catch
             {
+                _replicaErrorReportDialogViewModel = null;
+                IsBusy = false;
             }
         }
 
@@ -131,9 +133,9 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.Replica
             // set whether there was an error code assigned for the log item
             if (logItemPropertySet.ContainsKey(ERROR_CODE_KEY))
             {
-                // The code is read with Convert.ToInt32, so a stored value outside the Int32 range
-                // throws here.
-                _errorCode = Convert.ToInt32((logItemPropertySet.GetValue(ERROR_CODE_KEY)));
+                // The code is read with Convert.ToInt64, so stored values outside the Int32 range
+                // are kept.
+                _errorCode = Convert.ToInt64((logItemPropertySet.GetValue(ERROR_CODE_KEY)));
                 // Only rows with a nonzero code get a report, which includes code 1 even though it
                 // is shown as Success.
                 if (_errorCode !=0)
