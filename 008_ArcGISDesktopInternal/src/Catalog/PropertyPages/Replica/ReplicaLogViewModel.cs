@@ -70,7 +70,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.Replica
                 if (_replicaVM == null)
                     return;
 
-                Name = _replicaVM.Name;
+                SetProperty(ref _name, _replicaVM.Name, () => Name);
 
                 // create the list of replica log items to show in the UI
 
