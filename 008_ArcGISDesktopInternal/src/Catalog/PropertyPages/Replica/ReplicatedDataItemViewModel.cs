@@ -294,8 +294,9 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.Replica
 				// from an earlier showing stay.
 				if (_replicaDatasetsFilterDialogViewModel == null)
 				{
-					_replicaDatasetsFilterDialogViewModel = new ReplicaDatasetsFilterDialogViewModel(_parentReplicaViewModel, this);
-					await _replicaDatasetsFilterDialogViewModel.InitializeAsync();
+					var dialogViewModel = new ReplicaDatasetsFilterDialogViewModel(_parentReplicaViewModel, this);
+					await dialogViewModel.InitializeAsync();
+					_replicaDatasetsFilterDialogViewModel = dialogViewModel;
 				}
 				else
 					_replicaDatasetsFilterDialogViewModel.DialogResult = false;
@@ -309,6 +310,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.Replica
 			catch
 			{
 				//any exceptions, we simply swallow;
+				IsBusy = false;
 			}
 		}
 
