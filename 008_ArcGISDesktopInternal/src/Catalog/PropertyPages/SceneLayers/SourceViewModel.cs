@@ -134,6 +134,9 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.SceneLayers
         catch (Exception ex)
         {
           Trace.WriteLine("--------> SourceViewModel : Initialize failed, exception while retrieving source properties: \n" + ex);
+          SourceStatus = Properties.Resources.Error_DataSourceInfoNotAvailable;
+          this.SourceIsLoaded = false;
+          IsEnabled = true;
           return;
         }
 
