@@ -48,14 +48,14 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.Table
         private bool _canDropGlobalIDIndex;
         private bool _isOthersViewing;
         private bool _isVersioned;
-        private bool _isDataOwned;
+        private bool _isDataOwned = true;
         private int _selectedIndex;
         private int _archiveComboBoxIndex;
         private bool _showArchiveComboBox;
-        private static ObservableCollection<string> _archivedItemList;
-        private static ObservableCollection<NameValuePairViewModel> _attributeIndexProperties;
-        private static ObservableCollection<AttributeIndexHelper> _attributeIndexes;
-        private static ObservableCollection<AttributeIndexHelper> _deletedAttributeIndexes;
+        private ObservableCollection<string> _archivedItemList;
+        private ObservableCollection<NameValuePairViewModel> _attributeIndexProperties;
+        private ObservableCollection<AttributeIndexHelper> _attributeIndexes;
+        private ObservableCollection<AttributeIndexHelper> _deletedAttributeIndexes;
         private string _isUnique;
         private string _isAscending;
         private bool _enableDeleteAttributeIndexButton;
@@ -585,9 +585,9 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.Table
                 DisplayTable(_baseTable);
                 // Keeps the combo in step with the table actually shown.
                 ArchiveComboBoxIndex = 0;
-                // Adding is allowed only on the base table, when no one else holds a schema lock
-                // and the source is not OLEDB.
-                EnableAddAttributeIndexButton = (!_isOthersViewing && !IsOLEDB);
+                // Adding is allowed only on the base table, when no one else holds a schema lock,
+                // the source is not OLEDB or a service, and the data is not known to be non-owned.
+                EnableAddAttributeIndexButton = (!_isOthersViewing && !IsOLEDB && !IsService && _isDataOwned);
             }
             else
             {
@@ -653,6 +653,10 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.Table
             for (var i = 0; i < ipAttributeIndexesPropertySet.Count(); i++)
             {
                 ipAttributeIndexesPropertySet.GetKeyValue(i, out var key, out var value);
+                if (_currentlyDisplayedTableType == eTableType.BaseTable && IsDeletionStaged(key))
+                {
+                    continue;
+                }
                 AddAttributeIndex(key, (INativePropertySet)value);
             }
             NotifyPropertyChanged(() => AttributeIndexes);
@@ -660,6 +664,21 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.Table
             // rebuild the property list an extra time. The first index is selected.
             _selectedIndex = 0;
             UpdateAttributeIndexProperties();
+        }
+
+        private bool IsDeletionStaged(string indexName)
+        {
+            lock (_deletedAttributeIndexesLock)
+            {
+                foreach (var deleted in _deletedAttributeIndexes)
+                {
+                    if (deleted.IndexName == indexName)
+                    {
+                        return true;
+                    }
+                }
+            }
+            return false;
         }
 
         private void UpdateAttributeIndexProperties()
@@ -709,7 +728,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.Table
         // The FID index can never be dropped
         // If the geodatabase is versioned we can't drop GLOBAL_ID indices
         // In the Archive view we can never drop an Index
-        // If others are viewing the data, or the data is OLEDB, we can't drop an Index
+        // If others are viewing the data, the data is OLEDB or a service, or the user does not own it, we can't drop an Index
         private bool CanDeleteAttributeIndex()
         {
             // Callers must have checked that SelectedIndex is in range, because the indexer throws
@@ -724,7 +743,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.Table
                 return false;
             }
 
-            if (_isOthersViewing || _currentlyDisplayedTableType == eTableType.ArchiveTable || IsOLEDB)
+            if (_isOthersViewing || _currentlyDisplayedTableType == eTableType.ArchiveTable || IsOLEDB || IsService || !_isDataOwned)
             {
                 return false;
             }
