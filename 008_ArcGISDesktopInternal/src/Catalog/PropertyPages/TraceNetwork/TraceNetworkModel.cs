@@ -305,12 +305,12 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.TraceNetwork
         var vTuple = await UtilityNetworkHelper.GetIndexUpdateInfoAsync(iiv, IndexUpdateInfo.esriIUICreateIndexTime);
         // A time or duration of zero or less means there is nothing to report, so that row is left
         // out. The same rule applies to each timing below.
-        if(vTuple.Item1 > 0)
+        if(vTuple != null && vTuple.Item1 > 0)
         {
           var initialEnableTopologyTime = DoubleToDateTimeString(vTuple.Item1);
           _networkTopologyProperties.Add(new NameValuePairViewModel(BaseNetworkPropertiesViewRes.InitialEnableTopologyTime, initialEnableTopologyTime, true));
         }
-        if(vTuple.Item2 > 0)
+        if(vTuple != null && vTuple.Item2 > 0)
         {
           // The duration is shown with two decimals, e.g. 12345 becomes "12.35 seconds".
           var initialEnableTopologyTookTime = $"{RoundingOff(vTuple.Item2):0.00}" + " seconds";
@@ -335,12 +335,12 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.TraceNetwork
 
         //Full validate topology/upgrade time
         var vTuple1 = await UtilityNetworkHelper.GetIndexUpdateInfoAsync(iiv, IndexUpdateInfo.esriIUIFullIndexUpdateTime);
-        if(vTuple1.Item1 > 0)
+        if(vTuple1 != null && vTuple1.Item1 > 0)
         {
           var fullValidateTopologyTime = DoubleToDateTimeString(vTuple1.Item1);
           _networkTopologyProperties.Add(new NameValuePairViewModel(BaseNetworkPropertiesViewRes.FullValidateTopologyTime, fullValidateTopologyTime, true));
         }
-        if(vTuple1.Item2 > 0)
+        if(vTuple1 != null && vTuple1.Item2 > 0)
         {
           var fullValidateTopologyTookTime = string.Format("{0:0.00}", RoundingOff(vTuple1.Item2)) + " seconds";
           _networkTopologyProperties.Add(new NameValuePairViewModel(BaseNetworkPropertiesViewRes.FullValidateTopologyDuration, fullValidateTopologyTookTime, true));
@@ -348,36 +348,36 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.TraceNetwork
         
         //Partial validate topology/upgrade time
         var vTuple2 = await UtilityNetworkHelper.GetIndexUpdateInfoAsync(iiv, IndexUpdateInfo.esriIUIPartialIndexUpdateTime);
-        if(vTuple2.Item1 > 0)
+        if(vTuple2 != null && vTuple2.Item1 > 0)
         {
           var partialValidateTopologyTime = DoubleToDateTimeString(vTuple2.Item1);
           _networkTopologyProperties.Add(new NameValuePairViewModel(BaseNetworkPropertiesViewRes.PartialValidateTopologyTime, partialValidateTopologyTime, true));
         }
-        if(vTuple2.Item2 > 0)
+        if(vTuple2 != null && vTuple2.Item2 > 0)
         {
           var partialValidateTopologyTookTime = string.Format("{0:0.00}", RoundingOff(vTuple2.Item2)) + " seconds";
           _networkTopologyProperties.Add(new NameValuePairViewModel(BaseNetworkPropertiesViewRes.PartialValidateTopologyDuration, partialValidateTopologyTookTime, true));
         }
         //Enable network topology time 
         var vTuple3 = await UtilityNetworkHelper.GetIndexUpdateInfoAsync(iiv, IndexUpdateInfo.esriIUIRecreateIndexTime);
-        if(vTuple3.Item1 > 0)
+        if(vTuple3 != null && vTuple3.Item1 > 0)
         {
           var enableTopologyTime = DoubleToDateTimeString(vTuple3.Item1);
           _networkTopologyProperties.Add(new NameValuePairViewModel(BaseNetworkPropertiesViewRes.EnableTopologyTime, enableTopologyTime, true));
         }
-        if(vTuple3.Item2 > 0)
+        if(vTuple3 != null && vTuple3.Item2 > 0)
         {
           var enableTopologyTookTime = string.Format("{0:0.00}", RoundingOff(vTuple3.Item2)) + " seconds";
           _networkTopologyProperties.Add(new NameValuePairViewModel(BaseNetworkPropertiesViewRes.EnableTopologyDuration, enableTopologyTookTime, true));
         }
         //Disable network topology time
         var vTuple4 = await UtilityNetworkHelper.GetIndexUpdateInfoAsync(iiv, IndexUpdateInfo.esriIUIDropIndexTime);
-        if(vTuple4.Item1 > 0)
+        if(vTuple4 != null && vTuple4.Item1 > 0)
         {
           var disableTopologyTime = DoubleToDateTimeString(vTuple4.Item1);
           _networkTopologyProperties.Add(new NameValuePairViewModel(BaseNetworkPropertiesViewRes.DisableTopologyTime, disableTopologyTime, true));
         }
-        if(vTuple4.Item2 > 0)
+        if(vTuple4 != null && vTuple4.Item2 > 0)
         {
           var disableTopologyTookTime = string.Format("{0:0.00}", RoundingOff(vTuple4.Item2)) + " seconds";
           _networkTopologyProperties.Add(new NameValuePairViewModel(BaseNetworkPropertiesViewRes.DisableTopologyDuration, disableTopologyTookTime, true));
@@ -402,6 +402,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.TraceNetwork
         System.Diagnostics.Trace.WriteLine("--- TraceNetworkModel.InitializeNetworkTopologyPropertiesAsync : begin ---");
         System.Diagnostics.Trace.WriteLine(ex.Message);
         System.Diagnostics.Trace.WriteLine("--- TraceNetworkModel.InitializeNetworkTopologyPropertiesAsync : end ---");
+        return false;
       }
 
       return true;
@@ -551,6 +552,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.TraceNetwork
         System.Diagnostics.Trace.WriteLine("--- TraceNetworkModel.InitializeNetworkAttributePropertiesAsync : begin ---");
         System.Diagnostics.Trace.WriteLine(ex.Message);
         System.Diagnostics.Trace.WriteLine("--- TraceNetworkModel.InitializeNetworkAttributePropertiesAsync : end ---");
+        return false;
       }
 
       return true;
