@@ -123,9 +123,9 @@ namespace ArcGIS.Desktop.Internal.Catalog
         {
             var projectItem = GeoDatabaseModule.InternalCoreModule.GetContextMenuProjectItem();
             var itemVM = GetSelectedItem();
-            // The busy flag is set before the project item is checked. If that item is null, no
-            // continuation runs to clear it.
-            if (itemVM != null)
+            // The busy flag is set only when a project item exists, so the continuation below
+            // always clears it.
+            if (itemVM != null && projectItem != null)
                 itemVM.IsBusy = true;
 
             if (projectItem != null)
