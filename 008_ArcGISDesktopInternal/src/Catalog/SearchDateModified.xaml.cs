@@ -112,7 +112,9 @@ namespace ArcGIS.Desktop.Internal.Catalog
 
                 case SearchDate.Range:
                     day = DateTime.Now.AddMonths(-1);
-                    // Throws if either picker has no value.
+                    // Without both picker values no range clause is built.
+                    if (DateBox1.Value == null || DateBox2.Value == null)
+                        return string.Empty;
                     d1 = (DateTime)DateBox1.Value;
                     d2 = (DateTime)DateBox2.Value;
                     break;
