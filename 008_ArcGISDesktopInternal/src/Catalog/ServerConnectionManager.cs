@@ -66,12 +66,14 @@ namespace ArcGIS.Desktop.Internal.Catalog
 			  get
 			  {
 					if (_serverConnectionService == null)
+					{
 						_serverConnectionService = ServiceManager.Find<IServerConnectionService>();
-					// This advises the manager to the service on every read of the property, not
-					// only when the service is first found.
-					var serviceRegister = _serverConnectionService as IDesktopServiceRegisterSync;
-					if (serviceRegister != null)
-						serviceRegister.Advise(this);
+						// This advises the manager to the service only when the service is first
+						// found, and not once the manager is disposed.
+						var serviceRegister = _serverConnectionService as IDesktopServiceRegisterSync;
+						if (serviceRegister != null && !_disposed)
+							serviceRegister.Advise(this);
+					}
 					return _serverConnectionService;
 			  }
 			}
