@@ -35,6 +35,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
             // shell and no search index refresh is made.
             if (string.IsNullOrEmpty(Path) || UseShell)
             {
+                ClearChildren();
                 GetShellItems();
                 return;
             }
