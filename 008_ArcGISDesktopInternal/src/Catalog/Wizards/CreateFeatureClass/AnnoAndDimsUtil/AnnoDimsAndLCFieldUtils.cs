@@ -70,10 +70,11 @@ namespace ArcGIS.Desktop.Internal.Catalog.Wizards.CreateFeatureClass.AnnoAndDims
             }
 
             // One link field is also checked, and which one depends on how annotation links to
-            // features.
+            // features. A GlobalID link also needs a field of GlobalID type.
             if (isAnnotationLinkedWithGlobalID)
             {
-                if (!fields.Any(x => AreFieldsEqual(_annoFeatureGlobalIDField, x) && x.DataType == ArcGIS.Core.CIM.esriFieldType.esriFieldTypeGlobalID))
+                if (!fields.Any(x => AreFieldsEqual(_annoFeatureGlobalIDField, x)) ||
+                    !fields.Any(x => x.DataType == ArcGIS.Core.CIM.esriFieldType.esriFieldTypeGlobalID))
                 {
                     return false;
                 }
