@@ -210,7 +210,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.Wizards.CreateFeatureClass
                 if (_dataType != value)
                 {
                     _dataType = value;
-                    if (IsValid)
+                    if (IsNameValid)
                     {
                         ValidateFieldProperties();
                     }
@@ -594,8 +594,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.Wizards.CreateFeatureClass
                     datatype == fieldPropertyDataType.esriFieldTypeDouble ||
                     datatype == fieldPropertyDataType.esriFieldTypeDate)
                 {
-                    // Numeric and date defaults are held as a long.
-                    long defaultValue = Convert.ToInt64(fieldInfo.GetValue("DEFAULT_VALUE"));
+                    // Numeric and date defaults keep the stored value as it is.
+                    object defaultValue = fieldInfo.GetValue("DEFAULT_VALUE");
                     defaultField = new FieldProperty(LocalResources.CreateFeatureClassWizardRes.Default, defaultValue, 0, fieldPropertyType.fpDefault);
                 }
             }
