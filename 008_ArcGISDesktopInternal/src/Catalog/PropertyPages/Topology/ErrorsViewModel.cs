@@ -210,9 +210,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.Topology
             DesktopService.INativePropertySet errPropertySet;
             try
             {
-                // The grid stays hidden while loading. If retrieval throws, the method returns
-                // with the view still hidden and CanGenerateSummary still true, so the summary can
-                // be requested again.
+                // The grid stays hidden while loading. If retrieval throws, an error message is
+                // pushed and CanGenerateSummary stays true.
                 ShowView = false;
                 errPropertySet = await ArcGIS.Desktop.Internal.Core.ItemInfoHelper.GetTopologyErrorsPropertiesFromItemInfoAsync(ProjectItem.ItemInfoValue);
             }
@@ -220,6 +219,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.Topology
             {
 
                 Trace.WriteLine("--------> ErrorsViewModel : Initialize failed, exception while retrieving topology errors properties: \n" + exc);
+                this.PushErrorMessage(ArcGIS.Desktop.Internal.Catalog.Properties.Resources.Exception_RetrievingProperties, true, false);
                 return;
             }
             // A null result is reported as an unsupported data type.
@@ -242,7 +242,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.Topology
             this.NotifyPropertyChanged(() => CanExportToFile);
         }
 
-        private string ErrorsToCSV()
+        internal string ErrorsToCSV()
         {
             var csvString = new StringBuilder();
 
@@ -253,12 +253,20 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.Topology
             foreach (var error in Errors)
             {
                 // Null property values become empty fields, and the totals row is written as the
-                // last line.
-                var newLine = string.Join(",", properties.Select(p => p.GetValue(error, null)));
+                // last line. Fields holding a comma, quote or line break are quoted.
+                var newLine = string.Join(",", properties.Select(p => ToCsvField(p.GetValue(error, null))));
                 csvString.AppendLine(newLine);
             }
 
             return csvString.ToString();
+        }
+
+        private static string ToCsvField(object value)
+        {
+            var text = Convert.ToString(value) ?? string.Empty;
+            if (text.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0)
+                return text;
+            return "\"" + text.Replace("\"", "\"\"") + "\"";
         }
 
         protected override async Task InitializeAsync()
