@@ -301,11 +301,13 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.PropertyPages
                 // initialization.
                 InitConstraintsFilters();
                 #endregion
+                // Shown before the load, so a load that hides the view and reports an error keeps
+                // it hidden.
+                ShowView = true;
                 #region Calculate Properties
                 // wait and do not return to the caller until new Task is complete
                 await CalculateProperties();
                 #endregion
-                ShowView = true;
             }
             catch (Exception ex)
             {
@@ -516,12 +518,12 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.PropertyPages
                 {
                     throw new Exception("unable to create progress dialog");
                 }
-                // The height source is passed exactly as it appears in the list, including the
-                // localized None entry substituted in BrowseConstraint.
+                // The height source is passed as it appears in the list, except that the
+                // localized None entry substituted in BrowseConstraint goes back to "None".
                 INativePropertySet? resultSet =
                     await Analyst3DDatasetHelper.AddSurfaceConstraintToLasDatasetAsync(DatasetInterop,
                         ((IItemInternal)item).ItemInfoValue,
-                        this.HeightSourceFilter,
+                        (this.HeightSourceFilter == LASPropertyPagesRes.None) ? "None" : this.HeightSourceFilter,
                         (Analyst3DDataset.esriTinSurfaceType)surfaceType,
                         cps.Progressor);
                 if (null != resultSet)

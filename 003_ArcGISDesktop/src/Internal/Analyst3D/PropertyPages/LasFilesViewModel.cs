@@ -618,10 +618,12 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.PropertyPages
         this.EnableAddFileFolders = FrameworkApplication.State.Contains("esri_project_lasDatasetSelected");
         this.EnablePrevNextButtons = FrameworkApplication.State.Contains("esri_project_lasDatasetSelected");
 
+        // Shown before the load, so a load that hides the view and reports an error keeps it
+        // hidden.
+        ShowView = true;
+
         // calculate all properties
         await CalculateProperties();
-
-        ShowView = true;
       }
       catch (System.Exception e)
       {

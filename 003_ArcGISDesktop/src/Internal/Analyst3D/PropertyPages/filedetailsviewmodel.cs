@@ -212,14 +212,14 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.PropertyPages
         }
 
         /// <summary>
-        /// The view stays hidden until the first load finishes. CalculateProperties may set
-        /// ShowView back to false on failure, but this method then sets it to true regardless.
+        /// The view is shown before the first load. CalculateProperties sets ShowView back to
+        /// false on failure, and it then stays hidden.
         /// </summary>
         internal async Task InitializeAsync()
         {
-            await CalculateProperties();
-
             ShowView = true;
+
+            await CalculateProperties();
     }
 
     /// <summary>
