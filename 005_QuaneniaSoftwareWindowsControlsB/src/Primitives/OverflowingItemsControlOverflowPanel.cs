@@ -17,7 +17,7 @@ namespace QuaneniaSoftware.Windows.Controls.Bars.Primitives {
 		/// Identifies the <see cref="ItemSpacing"/> dependency property.
 		/// </summary>
 		public static readonly DependencyProperty ItemSpacingProperty =
-			DependencyProperty.Register("ItemSpacing", typeof(double), typeof(OverflowingItemsControlOverflowPanel), new FrameworkPropertyMetadata((double)0));
+			DependencyProperty.Register("ItemSpacing", typeof(double), typeof(OverflowingItemsControlOverflowPanel), new FrameworkPropertyMetadata((double)0, FrameworkPropertyMetadataOptions.AffectsMeasure | FrameworkPropertyMetadataOptions.AffectsArrange));
 
 		/// <summary>
 		/// Gets the orientation of this panel, which is always horizontal.
