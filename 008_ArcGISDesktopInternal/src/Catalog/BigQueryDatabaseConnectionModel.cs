@@ -409,9 +409,8 @@ namespace ArcGIS.Desktop.Internal.Catalog
         if (!string.IsNullOrEmpty(connectionProperty))
         {
           int index = connectionProperty.IndexOf('=');
-          // A property ending in '=' has no value and is skipped. A property with no '=' makes
-          // IndexOf return -1, and Substring(0, -1) then throws.
-          if (index != connectionProperty.Length - 1)
+          // A property ending in '=' has no value and is skipped, and so is a property with no '='.
+          if (index != -1 && index != connectionProperty.Length - 1)
           {
             string key = connectionProperty.Substring(0, index);
             string val = connectionProperty.Substring(index + 1, connectionProperty.Length - (index + 1));
@@ -496,7 +495,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
         if (!string.IsNullOrEmpty(connectionProperty))
         {
           int index = connectionProperty.IndexOf('=');
-          if (index != connectionProperty.Length - 1)
+          if (index != -1 && index != connectionProperty.Length - 1)
           {
             string key = connectionProperty.Substring(0, index);
             string val = connectionProperty.Substring(index + 1, connectionProperty.Length - (index + 1));
@@ -526,7 +525,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
         if (!string.IsNullOrEmpty(connectionProperty))
         {
           int index = connectionProperty.IndexOf('=');
-          if (index != connectionProperty.Length - 1)
+          if (index != -1 && index != connectionProperty.Length - 1)
           {
             string key = connectionProperty.Substring(0, index);
             string val = connectionProperty.Substring(index + 1, connectionProperty.Length - (index + 1));
@@ -566,7 +565,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
         if (!string.IsNullOrEmpty(connectionProperty))
         {
           int index = connectionProperty.IndexOf('=');
-          if (index != connectionProperty.Length - 1)
+          if (index != -1 && index != connectionProperty.Length - 1)
           {
             string key = connectionProperty.Substring(0, index);
             string val = connectionProperty.Substring(index + 1, connectionProperty.Length - (index + 1));

@@ -192,7 +192,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
                     if (!string.IsNullOrEmpty(prop))
                     {
                         int equalsIndex = prop.IndexOf('=');
-                        if (equalsIndex != prop.Length - 1)
+                        if (equalsIndex != -1 && equalsIndex != prop.Length - 1)
                         {
                             string key = prop.Substring(0, equalsIndex);
                             string val = prop.Substring(equalsIndex + 1, prop.Length - (equalsIndex + 1));
@@ -210,7 +210,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
                     if (!string.IsNullOrEmpty(prop))
                     {
                         int equalsIndex = prop.IndexOf('=');
-                        if (equalsIndex != prop.Length - 1)
+                        if (equalsIndex != -1 && equalsIndex != prop.Length - 1)
                         {
                             string key = prop.Substring(0, equalsIndex);
                             string val = prop.Substring(equalsIndex + 1, prop.Length - (equalsIndex + 1));
@@ -227,7 +227,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
                     if (!string.IsNullOrEmpty(prop))
                     {
                         int equalsIndex = prop.IndexOf('=');
-                        if (equalsIndex != prop.Length - 1)
+                        if (equalsIndex != -1 && equalsIndex != prop.Length - 1)
                         {
                             string key = prop.Substring(0, equalsIndex);
                             string val = prop.Substring(equalsIndex + 1, prop.Length - (equalsIndex + 1));
@@ -266,6 +266,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
                     if (!string.IsNullOrEmpty(prop))
                     {
                         int equalsIndex = prop.IndexOf('=');
+                        if (equalsIndex == -1) continue;
                         string key = prop.Substring(0, equalsIndex);
                         if (equalsIndex == (prop.Length - 1))
                         {

@@ -236,7 +236,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
                     var index = p.IndexOf('=');
                     // Entries whose text ends at '=' carry an empty value and are skipped. The
                     // search keeps going instead of returning an empty server name.
-                    if (index != p.Length - 1)
+                    if (index != -1 && index != p.Length - 1)
                     {
                         var key = p.Substring(0, index);
                         var value = p.Substring(index + 1, p.Length - index - 1);
@@ -264,7 +264,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
                 if (!string.IsNullOrEmpty(p))
                 {
                     var index = p.IndexOf('=');
-                    if (index != p.Length - 1)
+                    if (index != -1 && index != p.Length - 1)
                     {
                         var key = p.Substring(0, index);
                         var value = p.Substring(index + 1, p.Length - index - 1);
@@ -291,7 +291,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
                 if (!string.IsNullOrEmpty(p))
                 {
                     var index = p.IndexOf('=');
-                    if (index != p.Length - 1)
+                    if (index != -1 && index != p.Length - 1)
                     {
                         var key = p.Substring(0, index);
                         var value = p.Substring(index + 1, p.Length - index - 1);
@@ -342,6 +342,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
                 if (!string.IsNullOrEmpty(p))
                 {
                     var index = p.IndexOf('=');
+                    if (index == -1) continue;
                     var key = p.Substring(0, index);
                     // The key is taken before the value is checked. A line that ends right after
                     // '=' has no value to read, so only the authentication-mode key is handled in

@@ -173,8 +173,9 @@ namespace ArcGIS.Desktop.Internal.Catalog
                     if (_shellObject.SpecialFolderKind == SpecialFolderKind.NetworkFolder)
                         return;
                 }
-                // Non-refresh fetches re-add shell children each time without clearing existing
-                // ones.
+                // The shell children replace the existing ones, so a repeated fetch adds no
+                // duplicates.
+                ClearChildren();
                 GetShellItems();
                 return;
             }

@@ -259,7 +259,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
 				// two strings must stay identical.
 				if (ex.Message == "RenameAsync ERROR; ")
 				{
-					throw ex;
+					throw;
 				}
 			}
     }

@@ -205,15 +205,15 @@ namespace ArcGIS.Desktop.Internal.Catalog
             groups.Add(model);
           }
 
-          // Marked current before the cancellation check, so a cancelled fetch still counts as
-          // fresh and is not refetched by a normal Fetch.
-          _fetchHelper.IsStale = false;
-
           if (progressor != null)
           {
             if (progressor.CancellationToken.IsCancellationRequested)
               return;
           }
+
+          // Marked current only after the cancellation check, so a cancelled fetch stays stale
+          // and is refetched by a normal Fetch.
+          _fetchHelper.IsStale = false;
 
           AddRangeToChildren(groups, false);
         }

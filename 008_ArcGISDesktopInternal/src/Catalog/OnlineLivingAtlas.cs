@@ -175,14 +175,12 @@ namespace ArcGIS.Desktop.Internal.Catalog
           }
           resultItems.Add(olItem);
         }
-        // Set before the final cancellation check, so a cancel here still counts the folder as
-        // loaded though no items were added.
-        IsStale = false;
-
         if (mycp != null && mycp.CancellationToken.IsCancellationRequested)
         {
           return;
         }
+        // Set after the final cancellation check, so a cancel leaves the folder stale.
+        IsStale = false;
 
         // Add all the items to the children list, we're done!
         AddRangeToChildren(resultItems, false);

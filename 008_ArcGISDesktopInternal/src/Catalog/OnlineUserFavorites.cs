@@ -183,10 +183,6 @@ namespace ArcGIS.Desktop.Internal.Catalog
 							onlineHelper.UpdateTags(this);
 					}
 
-					// Marked fresh before items are added, so a cancel below still counts as
-					// loaded.
-					IsStale = false;
-
 					//Solid Items with type in typeKeywords
 					List<ArcGIS.Desktop.Core.Item> solidItems = new List<ArcGIS.Desktop.Core.Item>();
 
@@ -227,6 +223,10 @@ namespace ArcGIS.Desktop.Internal.Catalog
 					}
 					// Now we have all the results... al at once so it will paint.
 					AddRangeToChildren(solidItems, false);
+
+					// Marked fresh only after the items are added, so a cancel above leaves the
+					// container stale.
+					IsStale = false;
 				}
 			}
 			catch (Exception)

@@ -322,7 +322,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
 					int equalsIdx = property.IndexOf('=');
 					// Entries are "key=value". An entry ending in '=' has an empty value and is
 					// skipped, so lookup continues with later entries.
-					if (equalsIdx != (property.Length - 1)) // A property should only be the blank string if the value was stripped out for security reasons.
+					if (equalsIdx != -1 && equalsIdx != (property.Length - 1)) // A property should only be the blank string if the value was stripped out for security reasons.
 					{
 						string key = property.Substring(0, equalsIdx);
 						string value = property.Substring(equalsIdx + 1, property.Length - (equalsIdx + 1));
@@ -395,7 +395,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
 				if (!string.IsNullOrEmpty(property))
 				{
 					int equalsIdx = property.IndexOf('=');
-					if (equalsIdx != (property.Length - 1)) // A property should only be the blank string if the value was stripped out for security reasons.
+					if (equalsIdx != -1 && equalsIdx != (property.Length - 1)) // A property should only be the blank string if the value was stripped out for security reasons.
 					{
 						string key = property.Substring(0, equalsIdx);
 						string value = property.Substring(equalsIdx + 1, property.Length - (equalsIdx + 1));
@@ -421,7 +421,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
 				if (!string.IsNullOrEmpty(property))
 				{
 					int equalsIdx = property.IndexOf('=');
-					if (equalsIdx != (property.Length - 1)) // A property should only be the blank string if the value was stripped out for security reasons.
+					if (equalsIdx != -1 && equalsIdx != (property.Length - 1)) // A property should only be the blank string if the value was stripped out for security reasons.
 					{
 						string key = property.Substring(0, equalsIdx);
 						string value = property.Substring(equalsIdx + 1, property.Length - (equalsIdx + 1));
@@ -447,7 +447,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
 				if (!string.IsNullOrEmpty(property))
 				{
 					int equalsIdx = property.IndexOf('=');
-					if (equalsIdx != (property.Length - 1)) // A property should only be the blank string if the value was stripped out for security reasons.
+					if (equalsIdx != -1 && equalsIdx != (property.Length - 1)) // A property should only be the blank string if the value was stripped out for security reasons.
 					{
 						string key = property.Substring(0, equalsIdx);
 						string value = property.Substring(equalsIdx + 1, property.Length - (equalsIdx + 1));
@@ -493,6 +493,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
 				if (!string.IsNullOrEmpty(property))
 				{
 					int equalsIdx = property.IndexOf('=');
+					if (equalsIdx == -1) continue;
 					// Unlike the other readers, entries with an empty value are examined here,
 					// because an empty authentication mode counts as OS authentication.
 					string key = property.Substring(0, equalsIdx);

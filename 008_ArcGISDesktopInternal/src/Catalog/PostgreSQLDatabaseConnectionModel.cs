@@ -322,7 +322,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
         int idx = param.IndexOf('=');
         // Entries whose value is empty after '=' are skipped, so an empty value can never be
         // returned for the key.
-        if (idx == param.Length - 1)
+        if (idx == -1 || idx == param.Length - 1)
           continue;
         string key = param.Substring(0, idx);
         string value = param.Substring(idx + 1, param.Length - (idx + 1));
@@ -388,7 +388,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
         if (string.IsNullOrEmpty(param))
           continue;
         int idx = param.IndexOf('=');
-        if (idx == param.Length - 1)
+        if (idx == -1 || idx == param.Length - 1)
           continue;
         string key = param.Substring(0, idx);
         string value = param.Substring(idx + 1, param.Length - (idx + 1));
@@ -410,7 +410,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
         if (string.IsNullOrEmpty(param))
           continue;
         int idx = param.IndexOf('=');
-        if (idx == param.Length - 1)
+        if (idx == -1 || idx == param.Length - 1)
           continue;
         string key = param.Substring(0, idx);
         string value = param.Substring(idx + 1, param.Length - (idx + 1));
@@ -430,7 +430,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
         if (string.IsNullOrEmpty(param))
           continue;
         int idx = param.IndexOf('=');
-        if (idx == param.Length - 1)
+        if (idx == -1 || idx == param.Length - 1)
           continue;
         string key = param.Substring(0, idx);
         string value = param.Substring(idx + 1, param.Length - (idx + 1));
@@ -469,6 +469,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
           continue;
 
         int idx = param.IndexOf('=');
+        if (idx == -1) continue;
 
         string key = param.Substring(0, idx);
         // An auth-mode key with nothing after '=' means operating-system authentication. Any other

@@ -248,7 +248,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
         var equalPos = keyVal.IndexOf('=');
         // Entries whose value is empty are skipped. Null or empty entries are already filtered
         // above.
-        if (equalPos == keyVal.Length - 1)
+        if (equalPos == -1 || equalPos == keyVal.Length - 1)
           continue;
         var key = keyVal.Substring(0, equalPos);
         var value = keyVal.Substring(equalPos + 1, keyVal.Length - (equalPos + 1));
@@ -338,7 +338,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
         if (string.IsNullOrEmpty(keyVal))
           continue;
         var equalPos = keyVal.IndexOf('=');
-        if (equalPos == keyVal.Length - 1)
+        if (equalPos == -1 || equalPos == keyVal.Length - 1)
           continue;
         var key = keyVal.Substring(0, equalPos);
         var value = keyVal.Substring(equalPos + 1, keyVal.Length - (equalPos + 1));
@@ -361,7 +361,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
         if (string.IsNullOrEmpty(keyVal))
           continue;
         var equalPos = keyVal.IndexOf('=');
-        if (equalPos == keyVal.Length - 1)
+        if (equalPos == -1 || equalPos == keyVal.Length - 1)
           continue;
         var key = keyVal.Substring(0, equalPos);
         var value = keyVal.Substring(equalPos + 1, keyVal.Length - (equalPos + 1));
@@ -382,7 +382,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
         if (string.IsNullOrEmpty(keyVal))
           continue;
         var equalPos = keyVal.IndexOf('=');
-        if (equalPos == keyVal.Length - 1)
+        if (equalPos == -1 || equalPos == keyVal.Length - 1)
           continue;
         var key = keyVal.Substring(0, equalPos);
         var value = keyVal.Substring(equalPos + 1, keyVal.Length - (equalPos + 1));
@@ -421,7 +421,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
         if (string.IsNullOrEmpty(keyVal))
           continue;
         var equalPos = keyVal.IndexOf('=');
-        if (equalPos == keyVal.Length - 1)
+        if (equalPos == -1 || equalPos == keyVal.Length - 1)
           continue;
         var key = keyVal.Substring(0, equalPos);
         var value = keyVal.Substring(equalPos + 1, keyVal.Length - (equalPos + 1));

@@ -221,12 +221,12 @@ namespace ArcGIS.Desktop.Internal.Catalog
 		{
 			if (connectionProperties == null) return string.Empty;
 			// Each entry is expected to look like "key=value". Entries with an empty value are
-			// skipped. An entry with no '=' gives an index of -1, which makes Substring throw.
+			// skipped, and so is an entry with no '='.
 			foreach (string connProperty in connectionProperties)
 			{
 				if (string.IsNullOrEmpty(connProperty)) continue;
 				int index = connProperty.IndexOf('=');
-				if (index == connProperty.Length - 1) continue;
+				if (index == -1 || index == connProperty.Length - 1) continue;
 				string key = connProperty.Substring(0, index);
 				string val = connProperty.Substring(index + 1, connProperty.Length - index - 1);
 				if (string.Equals(key, _databaseString, System.StringComparison.OrdinalIgnoreCase))
@@ -285,7 +285,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
 			{
 				if (string.IsNullOrEmpty(connProperty)) continue;
 				int index = connProperty.IndexOf('=');
-				if (index == connProperty.Length - 1) continue;
+				if (index == -1 || index == connProperty.Length - 1) continue;
 				string key = connProperty.Substring(0, index);
 				string val = connProperty.Substring(index + 1, connProperty.Length - index - 1);
 				if (string.Equals(key, _databaseConnectionPropertiesString, System.StringComparison.OrdinalIgnoreCase))
@@ -300,7 +300,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
 			{
 				if (string.IsNullOrEmpty(connProperty)) continue;
 				int index = connProperty.IndexOf('=');
-				if (index == connProperty.Length - 1) continue;
+				if (index == -1 || index == connProperty.Length - 1) continue;
 				string key = connProperty.Substring(0, index);
 				string val = connProperty.Substring(index + 1, connProperty.Length - index - 1);
 				if (string.Equals(key, _userString, System.StringComparison.OrdinalIgnoreCase))
@@ -316,7 +316,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
 			{
 				if (string.IsNullOrEmpty(connProperty)) continue;
 				int index = connProperty.IndexOf('=');
-				if (index == connProperty.Length - 1) continue;
+				if (index == -1 || index == connProperty.Length - 1) continue;
 				string key = connProperty.Substring(0, index);
 				string val = connProperty.Substring(index + 1, connProperty.Length - index - 1);
 				if (string.Equals(key, _passwordString, System.StringComparison.OrdinalIgnoreCase))
@@ -345,6 +345,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
 			{
 				if (string.IsNullOrEmpty(connProperty)) continue;
 				int index = connProperty.IndexOf('=');
+				if (index == -1) continue;
 				// Unlike the other lookups, the key is computed before the empty-value check. This
 				// is because an authentication-mode key with an empty value is read as
 				// operating-system sign-in.

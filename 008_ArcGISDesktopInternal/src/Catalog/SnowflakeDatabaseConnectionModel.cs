@@ -554,9 +554,8 @@ namespace ArcGIS.Desktop.Internal.Catalog
                 if (!string.IsNullOrEmpty(cp))
                 {
                     index = cp.IndexOf('=');
-                    // This guard does not reject entries that lack '='. With IndexOf returning -1,
-                    // Substring(0, -1) throws. An entry with nothing after '=' is skipped.
-                    if (index != cp.Length - 1) // Not at the end of the string.
+                    // Entries that lack '=' or have nothing after '=' are skipped.
+                    if (index != -1 && index != cp.Length - 1) // Not at the end of the string.
                     {
                         string param = cp.Substring(0, index);
                         string cp_rest = cp.Substring(index + 1, cp.Length - (index + 1));
@@ -698,7 +697,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
                 if (!string.IsNullOrEmpty(cp))
                 {
                     index = cp.IndexOf('=');
-                    if (index != cp.Length - 1) // Not at the end of the string.
+                    if (index != -1 && index != cp.Length - 1) // Not at the end of the string.
                     {
                         string param = cp.Substring(0, index);
                         string val = cp.Substring(index + 1, cp.Length - (index + 1));
@@ -731,7 +730,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
                 if (!string.IsNullOrEmpty(cp))
                 {
                     index = cp.IndexOf('=');
-                    if (index != cp.Length - 1) // Not at the end of the string.
+                    if (index != -1 && index != cp.Length - 1) // Not at the end of the string.
                     {
                         string param = cp.Substring(0, index);
                         string val = cp.Substring(index + 1, cp.Length - (index + 1));
@@ -761,7 +760,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
                 if (!string.IsNullOrEmpty(cp))
                 {
                     index = cp.IndexOf('=');
-                    if (index != cp.Length - 1) // Not at the end of the string.
+                    if (index != -1 && index != cp.Length - 1) // Not at the end of the string.
                     {
                         string param = cp.Substring(0, index);
                         string val = cp.Substring(index + 1, cp.Length - (index + 1));
@@ -815,7 +814,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
                 if (!string.IsNullOrEmpty(cp))
                 {
                     index = cp.IndexOf('=');
-                    if (index != cp.Length - 1) // Not at the end of the string.
+                    if (index != -1 && index != cp.Length - 1) // Not at the end of the string.
                     {
                         string param = cp.Substring(0, index);
                         string val = cp.Substring(index + 1, cp.Length - (index + 1));

@@ -435,8 +435,8 @@ namespace ArcGIS.Desktop.Internal.Catalog
 		#region For saved connections
 
     /// <summary>
-    /// Saved connections are "name=value" strings. An entry with no '=' gives IndexOf -1, and
-    /// Substring(0, -1) throws. An entry ending in '=' is skipped.
+    /// Saved connections are "name=value" strings. An entry with no '=' or ending in '=' is
+    /// skipped.
     /// </summary>
     protected override string GetServerName(string[] connectionProperties)
     {
@@ -448,7 +448,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
         if (!String.IsNullOrEmpty(connectionProperty))
         {
           int pos = connectionProperty.IndexOf('=');
-          if (pos != connectionProperty.Length - 1)
+          if (pos != -1 && pos != connectionProperty.Length - 1)
           {
             string propName = connectionProperty.Substring(0, pos);
             string value = connectionProperty.Substring(pos + 1, connectionProperty.Length - (pos + 1));
@@ -471,7 +471,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
         if (!String.IsNullOrEmpty(connectionProperty))
         {
           int pos = connectionProperty.IndexOf('=');
-          if (pos != connectionProperty.Length - 1)
+          if (pos != -1 && pos != connectionProperty.Length - 1)
           {
             string propName = connectionProperty.Substring(0, pos);
             string value = connectionProperty.Substring(pos + 1, connectionProperty.Length - (pos + 1));
@@ -494,7 +494,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
         if (!String.IsNullOrEmpty(connectionProperty))
         {
           int pos = connectionProperty.IndexOf('=');
-          if (pos != connectionProperty.Length - 1)
+          if (pos != -1 && pos != connectionProperty.Length - 1)
           {
             string propName = connectionProperty.Substring(0, pos);
             string value = connectionProperty.Substring(pos + 1, connectionProperty.Length - (pos + 1));
@@ -528,8 +528,8 @@ namespace ArcGIS.Desktop.Internal.Catalog
 
     /// <summary>
     /// An empty value after the auth mode key, as in "AUTHMODE=", is read as operating system
-    /// sign-in. Here the name is taken before the trailing '=' check, so an entry with no '='
-    /// throws.
+    /// sign-in. Here the name is taken before the trailing '=' check; an entry with no '=' is
+    /// skipped.
     /// </summary>
     protected override string GetAuthenticationType(string[] connectionProperties)
     {
@@ -541,6 +541,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
         if (!String.IsNullOrEmpty(connectionProperty))
         {
           int pos = connectionProperty.IndexOf('=');
+          if (pos == -1) continue;
           string propName = connectionProperty.Substring(0, pos);
           if (pos == connectionProperty.Length - 1)
           {

@@ -436,7 +436,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
           // An entry ending in '=' has no value and is skipped, so an empty setting never wins
           // over a later non-empty one.
           int index = prop.IndexOf('=');
-          if (index == prop.Length - 1)
+          if (index == -1 || index == prop.Length - 1)
             continue;
           string key = prop.Substring(0, index);
           string value = prop.Substring(index + 1, prop.Length - (index + 1));
@@ -463,7 +463,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
         if (!string.IsNullOrEmpty(prop))
         {
           int index = prop.IndexOf('=');
-          if (index == prop.Length - 1)
+          if (index == -1 || index == prop.Length - 1)
             continue;
           string key = prop.Substring(0, index);
           string value = prop.Substring(index + 1, prop.Length - (index + 1));
@@ -490,7 +490,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
         if (!string.IsNullOrEmpty(prop))
         {
           int index = prop.IndexOf('=');
-          if (index == prop.Length - 1)
+          if (index == -1 || index == prop.Length - 1)
             continue;
           string key = prop.Substring(0, index);
           string value = prop.Substring(index + 1, prop.Length - (index + 1));
@@ -550,6 +550,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
           // Here an entry ending in '=' is not skipped. An empty authentication mode value is read
           // as operating system authentication.
           int index = prop.IndexOf('=');
+          if (index == -1) continue;
           string key = prop.Substring(0, index);
           if (index == prop.Length - 1)
           {

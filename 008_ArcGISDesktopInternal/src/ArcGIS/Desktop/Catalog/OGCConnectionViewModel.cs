@@ -119,7 +119,7 @@ namespace ArcGIS.Desktop.Catalog
 				}
 				catch (Exception ex)
 				{
-					DialogManager.ShowMessageBox(ex.Message, Properties.Resources.ConnectingProgressorTitle, MessageBoxButton.OK, MessageBoxImage.Question);
+					DialogManager.ShowMessageBox(ex.Message, Properties.Resources.ConnectingProgressorTitle, MessageBoxButton.OK, MessageBoxImage.Error);
 				}
 				progDlg.Hide();
 			}

@@ -138,14 +138,15 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.DataSourcesFile
 
                 BuildingDesignOption[] designOptions;
 
-                // A failure here is only traced. IsInitialized stays false, and ShowView and
-                // IsEnabled are not set.
+                // A failure here is pushed to the user and traced. IsInitialized stays false, and
+                // ShowView and IsEnabled are not set.
                 try
                 {
                     designOptions = await ItemInfoHelper.GetBuildingDesignOptionsFromItemInfoAsync(_projectItem.ItemInfoValue);
                 }
                 catch (Exception ex)
                 {
+                    PushErrorMessage(Resources.Exception_RetrievingProperties, true);
                     Trace.WriteLine("--------> " + this.GetType().Name + " : Initialize failed, exception while retrieving building design option properties: \n" + ex.ToString());
                     return;
                 }

@@ -178,8 +178,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.DataSourcesFile
                 NotifyPropertyChanged("LevelPropertiesHeader");
 
                 BuildingLevel[] levels;
-                // A failure while fetching the levels is only traced and returns, without pushing
-                // the error message the outer catch shows.
+                // A failure while fetching the levels is traced and pushes the same error message
+                // the outer catch shows, then returns.
                 try
                 {
                     levels = await ItemInfoHelper.GetBuildingLevelsFromItemInfoAsync(_projectItem.ItemInfoValue);
@@ -187,6 +187,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.DataSourcesFile
                 catch (Exception e)
                 {
                     Trace.WriteLine(String.Concat("--------> ", GetType().Name, " : Initialize failed, exception while retrieving cad layers properties: \n", e));
+                    PushErrorMessage(Resources.Exception_RetrievingProperties, true);
                     return;
                 }
 

@@ -142,8 +142,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.DataSourcesFile
                 }
 
                 BuildingPhase[] phases;
-                // A failure while fetching phases is only traced and returns, without pushing the
-                // error message the outer catch shows.
+                // A failure while fetching phases is traced and pushes the same error message the
+                // outer catch shows, then returns.
                 try
                 {
                     phases = await ItemInfoHelper.GetBuildingPhasesFromItemInfoAsync(_projectItem.ItemInfoValue);
@@ -151,6 +151,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.DataSourcesFile
                 catch (Exception e)
                 {
                     Trace.WriteLine(String.Concat("--------> ", GetType().Name, " : Initialize failed, exception while retrieving building phase properties: \n", e));
+                    PushErrorMessage(Resources.Exception_RetrievingProperties, true);
                     return;
                 }
 

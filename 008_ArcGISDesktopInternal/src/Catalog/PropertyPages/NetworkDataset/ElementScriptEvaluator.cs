@@ -17,14 +17,15 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
     {
         /// <summary>
         /// Group 1 is the quote character and group 2 the quoted name. A call without a quoted
-        /// literal matches the ".*" branch and leaves group 2 empty.
+        /// literal matches the lazy ".*?" branch, which stops at the first ")", and leaves group 2
+        /// empty.
         /// </summary>
-        static Regex static_RegExAttributeValueByNameUsage = new Regex(@"\.AttributeValueByName\(\s*(?:(['""])(.+?)\1|.*)\s*\)");
+        static Regex static_RegExAttributeValueByNameUsage = new Regex(@"\.AttributeValueByName\(\s*(?:(['""])(.+?)\1|.*?)\s*\)");
         /// <summary>
         /// Has no leading dot, unlike the attribute pattern, so both "x.ParameterValueByName(...)"
         /// and a bare call match.
         /// </summary>
-        static Regex static_RegExParameterValueByNameUsage = new Regex(@"ParameterValueByName\(\s*(?:(['""])(.+?)\1|.*)\s*\)");
+        static Regex static_RegExParameterValueByNameUsage = new Regex(@"ParameterValueByName\(\s*(?:(['""])(.+?)\1|.*?)\s*\)");
 
         internal ElementScriptEvaluatorViewModel(ElementScriptEvaluator evaluatorModel, EvaluatorAssignmentViewModel parent) : base(evaluatorModel, parent)
         {

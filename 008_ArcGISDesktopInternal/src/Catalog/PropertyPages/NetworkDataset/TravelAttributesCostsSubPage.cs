@@ -88,7 +88,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 
 		private void CostAttributes_ItemsView_CurrentChanged(object sender, EventArgs eargs)
 		{
-			NavigateInitialize();
+			NavigateItemRefresh();
 		}
 
 		internal override void NavigateItemRefresh()

@@ -97,7 +97,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 
 		private void DescriptorAttributes_ItemsView_CurrentChanged(object sender, EventArgs eargs)
 		{
-			NavigateInitialize();
+			NavigateItemRefresh();
 		}
 
 		internal override void NavigateItemRefresh()

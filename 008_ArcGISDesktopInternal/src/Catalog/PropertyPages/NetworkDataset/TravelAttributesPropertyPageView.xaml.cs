@@ -662,10 +662,9 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 			{
 				try
 				{
-					// Enum.TryParse leaves result at default(TravelAttributesSubPageType) when
-					// parsing fails, not at TravelModes, so an unparsable string reaches the
-					// IsDefined check as the zero value.
-					Enum.TryParse<TravelAttributesSubPageType>(value?.ToString(), out result);
+					// A value that does not parse as a sub-page name or number gives UnsetValue.
+					if (!Enum.TryParse<TravelAttributesSubPageType>(value?.ToString(), out result))
+						return DependencyProperty.UnsetValue;
 				}
 				catch
 				{

@@ -82,7 +82,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 
 		private void RestrictionAttributes_ItemsView_CurrentChanged(object sender, EventArgs eargs)
 		{
-			NavigateInitialize();
+			NavigateItemRefresh();
 		}
 
 		public override void DeleteCurrentItem()

@@ -105,10 +105,10 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.ParcelDataset
                 }
                 catch (Exception ex)
                 {
-                    // An exception from the load is traced and ends initialization here. No
-                    // message is pushed and SourceIsLoaded is left unchanged.
+                    // An exception from the load is traced and rethrown, so the outer handler
+                    // hides the view and pushes an error message.
                     Trace.WriteLine($"--------> {GetType().Name} : Initialize failed, exception while retrieving parcel fabric feature class properties: \n" + ex);
-                    return;
+                    throw;
                 }
 
                 if (!success)

@@ -175,7 +175,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.ParcelDataset
                 catch (Exception ex)
                 {
                     Trace.WriteLine($"--------> {GetType().Name} : Initialize failed, exception while retrieving parcel fabric properties: \n" + ex);
-                    return;
+                    throw;
                 }
 
                 if (!success)

@@ -158,7 +158,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.Table
         catch (Exception ex)
         {
           Trace.WriteLine("--------> SourceViewModel : Initialize failed, exception while retrieving source properties: \n" + ex);
-          return;
+          throw;
         }
 
        
