@@ -252,13 +252,13 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.Layer
 
         Tuple<double, long> indexInfo = await MappingModule.GetIndexUpdateInfoAsync(layer.ProjectID, layer.Map.URI, layer.URI, IndexUpdateInfo.esriIUICreateIndexTime);
 
-        if (indexInfo.Item1 > 0.0)
+        if (indexInfo != null && indexInfo.Item1 > 0.0)
         {
           // Time of enable topology
           string time = DoubleToDateTimeString(indexInfo.Item1);
           _networkTopologyProperties.Add(new NameValuePairViewModel(LocalResources.NetworkPropertiesViewRes.InitialEnableTopologyTime, time, true));
         }
-        if (indexInfo.Item2 > 0)
+        if (indexInfo != null && indexInfo.Item2 > 0)
         {
           // Duration of enable topology
           string duration = $"{RoundingOff(indexInfo.Item2):0.00}" + " seconds";  // (0.00)
@@ -290,13 +290,13 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.Layer
         // esriIUIFullIndexUpdateTime
         Tuple<double, long> fullValidationInfo = await MappingModule.GetIndexUpdateInfoAsync(layer.ProjectID, layer.Map.URI, layer.URI, IndexUpdateInfo.esriIUIFullIndexUpdateTime);
 
-        if (fullValidationInfo.Item1 > 0.0)
+        if (fullValidationInfo != null && fullValidationInfo.Item1 > 0.0)
         {
           // Time of full validate topology     
           string time = DoubleToDateTimeString(fullValidationInfo.Item1);
           _networkTopologyProperties.Add(new NameValuePairViewModel(LocalResources.NetworkPropertiesViewRes.FullValidateTopologyTime, time, true));
         }
-        if (fullValidationInfo.Item2 > 0)
+        if (fullValidationInfo != null && fullValidationInfo.Item2 > 0)
         {
           // Duration of full validate topology  
           string duration = string.Format("{0:0.00}", RoundingOff(fullValidationInfo.Item2)) + " seconds";
@@ -305,13 +305,13 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.Layer
 
         Tuple<double, long> partialValidationInfo = await MappingModule.GetIndexUpdateInfoAsync(layer.ProjectID, layer.Map.URI, layer.URI, IndexUpdateInfo.esriIUIPartialIndexUpdateTime);
 
-        if (partialValidationInfo.Item1 > 0.0)
+        if (partialValidationInfo != null && partialValidationInfo.Item1 > 0.0)
         {
           // Time of partial validate topology 
           string time = DoubleToDateTimeString(partialValidationInfo.Item1);
           _networkTopologyProperties.Add(new NameValuePairViewModel(LocalResources.NetworkPropertiesViewRes.PartialValidateTopologyTime, time, true));
         }
-        if (partialValidationInfo.Item2 > 0)
+        if (partialValidationInfo != null && partialValidationInfo.Item2 > 0)
         {
           // Duration of partial validate topology     
           string duration = string.Format("{0:0.00}", RoundingOff(partialValidationInfo.Item2)) + " seconds";
@@ -321,14 +321,14 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.Layer
         // Enable Topology
         Tuple<double, long> reCreateInfo = await MappingModule.GetIndexUpdateInfoAsync(layer.ProjectID, layer.Map.URI, layer.URI, IndexUpdateInfo.esriIUIRecreateIndexTime);
 
-        if (reCreateInfo.Item1 > 0.0)
+        if (reCreateInfo != null && reCreateInfo.Item1 > 0.0)
         {
           // Time of (re-)Enable Topology
           string time = DoubleToDateTimeString(reCreateInfo.Item1);
           _networkTopologyProperties.Add(new NameValuePairViewModel(LocalResources.NetworkPropertiesViewRes.EnableTopologyTime, time, true));
         }
 
-        if (reCreateInfo.Item2 > 0)
+        if (reCreateInfo != null && reCreateInfo.Item2 > 0)
         {
           // Duration of (re-)Enable Topology 
           string duration = string.Format("{0:0.00}", RoundingOff(reCreateInfo.Item2)) + " seconds";
@@ -338,14 +338,14 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.Layer
         // Disable Topology
         Tuple<double, long> dropInfo = await MappingModule.GetIndexUpdateInfoAsync(layer.ProjectID, layer.Map.URI, layer.URI, IndexUpdateInfo.esriIUIDropIndexTime);
 
-        if (dropInfo.Item1 > 0.0)
+        if (dropInfo != null && dropInfo.Item1 > 0.0)
         {
           // Time of Disable Topology
           string time = DoubleToDateTimeString(dropInfo.Item1);
           _networkTopologyProperties.Add(new NameValuePairViewModel(LocalResources.NetworkPropertiesViewRes.DisableTopologyTime, time, true));
         }
 
-        if (dropInfo.Item2 > 0)
+        if (dropInfo != null && dropInfo.Item2 > 0)
         {
           // Duration of Disable Topology 
           string duration = string.Format("{0:0.00}", RoundingOff(dropInfo.Item2)) + " seconds";
@@ -354,7 +354,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.Layer
 
         // Last time of "Update Is Connected"
         Tuple<double, long> lastModifiedTime = await MappingModule.GetIndexUpdateInfoAsync(layer.ProjectID, layer.Map.URI, layer.URI, IndexUpdateInfo.esriIUIUpdateIsConnectedTime);
-        // Unlike the other index queries above, this result is checked for null. A zero time is
+        // Like the other index queries above, this result is checked for null. A zero time is
         // skipped.
         if (lastModifiedTime != null && lastModifiedTime.Item1 != 0)
         {
