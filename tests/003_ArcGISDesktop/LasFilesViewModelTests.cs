@@ -23,5 +23,21 @@ namespace Tests.Analyst3D
       Assert.Equal(1234567, row.PointCount);
       Assert.Equal(1.4f, row.Version);
     }
+
+    // A file index or elevation the engine leaves blank keeps its "unknown" value, so the row
+    // opens no other file's details and shows no false elevation.
+    [Fact]
+    public void ABlankFileIndexOrElevationStaysUnknown()
+    {
+      var row = new StatsFileItem(null);
+
+      row.SetPropsFromIndex((int)LasFileStatsIndex.FileIndex, "");
+      row.SetPropsFromIndex((int)LasFileStatsIndex.ZMin, "");
+      row.SetPropsFromIndex((int)LasFileStatsIndex.ZMax, "");
+
+      Assert.Equal(-1, row.FileIndex);
+      Assert.Equal(double.MinValue, row.ZMin);
+      Assert.Equal(double.MaxValue, row.ZMax);
+    }
   }
 }
