@@ -25,5 +25,24 @@ namespace Tests.ArcGISDesktopAviation
       added.AnnoClassName = "Taxiway";
       Assert.Equal(2, model.AbbreviationRules.Count);
     }
+
+    // Job: undoing all changes of a preference that had no rules removes the rules added since, in the model and
+    // in the grid.
+    [Fact]
+    public void UndoRemovesRulesAddedToAPreferenceWithoutRules()
+    {
+      var model = new AbbreviateAnnotationPreference(null) { Tags = new() };
+      var vm = new AbbreviateAnnotationVM(model, null);
+      vm.AbbreviationRules = new ObservableCollection<AbbreviateRulePair>();
+      vm.AddNewRuleCommand.Execute(null);
+      vm.AbbreviationRules[0].TargetAbbrevField = "ABBR";
+      vm.AbbreviationRules[0].AnnoClassName = "Runway";
+      Assert.Single(model.AbbreviationRules);
+
+      vm.UndoChanges();
+
+      Assert.Empty(model.AbbreviationRules);
+      Assert.Empty(vm.AbbreviationRules);
+    }
   }
 }
