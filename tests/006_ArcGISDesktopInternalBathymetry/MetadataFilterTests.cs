@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Internal.Bathymetry.Controls;
 using Xunit;
 
@@ -23,6 +26,15 @@ namespace Tests.Bathymetry
       Assert.Equal("", filter.GetQueryClause());
       filter.MinValue = 10;
       Assert.Equal("(DEPTH >= 10 AND DEPTH <= 100)", filter.GetQueryClause());
+    }
+
+    // A pick list built with no entries has nothing selected and adds no constraint.
+    [Fact]
+    public void AnEmptyPickListGivesNoClause()
+    {
+      var filter = new ComboboxMetadataFilterVM(null, "STATUS", "Status", new List<string>(),
+        new ObservableCollection<string>(), null, FieldType.String);
+      Assert.Equal("", filter.GetQueryClause());
     }
   }
 }
