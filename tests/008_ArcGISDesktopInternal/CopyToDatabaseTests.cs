@@ -23,5 +23,15 @@ namespace Tests.Catalog
       Assert.Equal("Roads_ND_Junctions", junctions.TargetName);
       Assert.Equal("Parcels", other.TargetName);
     }
+
+    // A feature class pasted from under a .dbconn connection keeps the connection file as its
+    // source path.
+    [Fact]
+    public void SourceUnderADbconnConnectionEndsAtTheConnectionFile()
+    {
+      var module = new ArcGIS.Desktop.Internal.Catalog.DatabaseModule();
+
+      Assert.Equal(@"C:\data\cloud.dbconn", module.GetDataSourcePath(@"C:\data\cloud.dbconn\sales.public.roads", "database_dbconn"));
+    }
   }
 }

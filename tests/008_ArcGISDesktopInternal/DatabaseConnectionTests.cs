@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Catalog;
+using ArcGIS.Desktop.Internal.Catalog.DatabaseConnections;
 using Xunit;
 
 namespace Tests.Catalog
@@ -62,6 +63,26 @@ namespace Tests.Catalog
       Assert.Equal("server not found", database.DerivedErrorMessage);
       Assert.False(database.IsLoading);
       Assert.Empty(database.DerivedValues);
+    }
+
+    [Fact]
+    public void SavedHanaConnectionWithAnEntryLackingEqualsStillFillsTheDataSource()
+    {
+      var dataSource = new TextBoxProperty(new TextBoxPropertyInfo(DatabaseConnectionViewRes.DataSourceLabel, string.Empty, true));
+      var properties = new Dictionary<string, ConnectionPropertyBase> { [DatabaseConnectionViewRes.DataSourceLabel] = dataSource };
+
+      new HanaDatabaseConnectionModel().PopulateConnectionProperties(
+        new[] { "IS_GEODATABASE", "DB_CONNECTION_PROPERTIES=hana1:30015", "USER=gis" }, properties);
+
+      Assert.Equal("hana1:30015", dataSource.TextBoxVal);
+    }
+
+    [Fact]
+    public void ElasticsearchSavedCredentialsSkipAnEntryLackingEquals()
+    {
+      var model = new ElasticSearchDatabaseConnectionModel();
+
+      Assert.True(model.GetSaveCredentials(new[] { "IS_GEODATABASE", "USER=elastic" }));
     }
   }
 }

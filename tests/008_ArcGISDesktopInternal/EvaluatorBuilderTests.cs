@@ -73,5 +73,30 @@ namespace Tests.Catalog
       Assert.Equal(RelativeTurnType.SideTurnInOppositeDirectionOfDriveSideOfRoad, rightFromAny.CreateRelativeTurnCategory(false).RelativeTurnType);
       Assert.Equal(5, rightFromAny.CreateRelativeTurnCategory(true).DelaySeconds);
     }
+
+    [Fact]
+    public void ThePythonNumericInsertersOfferTheMathFunctionsAndConstants()
+    {
+      var ctxt = new EvaluatorAssignmentContextInfo(EvaluatorType.FieldScript, "Minutes", esriNetworkAttributeDataType.esriNADTDouble,
+        true, null, esriNetworkElementType.esriNETEdge, esriNetworkEdgeDirection.esriNEDNone);
+      var numeric = ScriptEvaluatorCodeInserter.QueryCoreCodeInserters(ScriptingLanguageType.Python, ctxt)
+        .Where(i => i.InserterCategory == CodeInserterCategory.Numeric).Select(i => i.Key).ToArray();
+
+      Assert.Contains("math.sqrt", numeric);
+      Assert.Contains("math.pi", numeric);
+    }
+
+    [Fact]
+    public void AnElementScriptCompletesAPropertyWithoutCallParentheses()
+    {
+      var ctxt = new EvaluatorAssignmentContextInfo(EvaluatorType.ElementScript, "Minutes", esriNetworkAttributeDataType.esriNADTDouble,
+        true, null, esriNetworkElementType.esriNETEdge, esriNetworkEdgeDirection.esriNEDNone);
+      var property = ScriptEvaluatorCodeUpdaterUtility.QueryScriptableCommonElementObjectMemberInfos().First(m => !m.isFn).memberName;
+
+      var completer = ScriptEvaluatorCodeCompleter.QueryCoreCodeCompleters(ScriptingLanguageType.Python, ctxt).First(c => c.Text == property);
+
+      Assert.False(completer.IsFn);
+      Assert.Null(completer.OverrideAutoCompletePostText);
+    }
   }
 }

@@ -59,5 +59,19 @@ namespace Tests.Catalog
       viewModel.SubstituteDependsOnAttributeName("Minutes", "TravelTime");
       Assert.Equal("e.AttributeValueByName('TravelTime') + e.AttributeValueByName(\"Miles\")", model.Expression);
     }
+
+    [Fact]
+    public void AnUnquotedAttributeCallDoesNotHideAQuotedOneLaterOnTheLine()
+    {
+      var model = Assert.IsType<ElementScriptEvaluator>(EvaluatorBase.Factory(GuidOf(EvaluatorType.ElementScript),
+        ScriptEvaluatorBase.CreateDefaultData(esriNetworkAttributeDataType.esriNADTDouble)));
+      var viewModel = new ElementScriptEvaluatorViewModel(model, null);
+
+      viewModel.Expression = "e.AttributeValueByName(name) + e.AttributeValueByName('Miles')";
+      Assert.Equal(new[] { "Miles" }, viewModel.DependsOnAttributeNames.ToArray());
+
+      viewModel.SubstituteDependsOnAttributeName("Miles", "Kilometers");
+      Assert.Equal("e.AttributeValueByName(name) + e.AttributeValueByName('Kilometers')", model.Expression);
+    }
   }
 }

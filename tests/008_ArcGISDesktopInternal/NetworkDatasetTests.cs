@@ -58,5 +58,24 @@ namespace Tests.Catalog
       Assert.Equal("b", connection.GetStringPropValue("Server"));
       Assert.Equal(1, connection.GetLength());
     }
+
+    [Fact]
+    public void SettingAStringOverAKeyWithNoStringValueReportsTheChange()
+    {
+      var connection = PropertySetExtensions.QueryDefault();
+      connection.PropertyArray = new[] { new PropertySetProperty { Key = "SERVER", Value = null } };
+
+      Assert.True(connection.SetStringPropValue("server", "a", false));
+      Assert.Equal("a", connection.GetStringPropValue("SERVER"));
+      Assert.False(connection.SetStringPropValue("server", "a", false));
+    }
+
+    [Fact]
+    public void HierarchyLimitsEndingAtTheIntMaximumStayIncreasingWhenPadded()
+    {
+      var props = new AuxiliaryNetworkAttributesSchemaProps { HierarchyMaxValues = new[] { int.MaxValue } };
+
+      Assert.Equal(new[] { int.MaxValue - 2, int.MaxValue - 1, int.MaxValue }, props.HierarchyMaxValues);
+    }
   }
 }

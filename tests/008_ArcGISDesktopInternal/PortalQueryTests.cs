@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using ArcGIS.Desktop.Core.Portal;
+using Newtonsoft.Json;
 using Xunit;
 
 namespace Tests.Catalog
@@ -18,6 +19,19 @@ namespace Tests.Catalog
 
       Assert.Equal("type:(+\"Web Map\" -\"Web Mapping Application\") AND owner:\"u1\" AND (roads)", sent["q"]);
       Assert.Equal("25", sent["num"]);
+    }
+
+    // A portal whose settings give no featured groups is read with an empty list of them.
+    [Fact]
+    public void PortalWithoutFeaturedGroupsIsReadWithNone()
+    {
+      string json = "{\"portalName\":\"Org\",\"portalHostname\":\"www.example.org\",\"portalMode\":\"multitenant\",\"isPortal\":false,\"portalThumbnail\":null,\"featuredGroups\":null}";
+      var info = JsonConvert.DeserializeObject<Dictionary<string, object>>(json);
+
+      var portalInfo = new PortalInfo().Init(null, info, json);
+
+      Assert.Equal("Org", portalInfo.PortalName);
+      Assert.Empty(portalInfo.FeaturedGroupsInternal);
     }
   }
 }

@@ -43,6 +43,20 @@ namespace Tests.Catalog
       Assert.Equal(("8", "1"), (rows[2].Errors, rows[2].Exceptions));
       Assert.Null(new ErrorsViewModel().GetErrors(null));
     }
+
+    // Job: the errors summary exported as CSV keeps one field per column when a class or rule name holds a comma.
+    [Fact]
+    public void ErrorsCsvQuotesFieldsWithCommas()
+    {
+      var page = new ErrorsViewModel();
+      page.LoadErrors(new PropertySet()
+        .Add("r1", new PropertySet().Add("ORIGIN_CLASS_NAME", "Roads, Main").Add("RULE", "Must Not Overlap").Add("NUMBER_OF_ERRORS", 2)));
+
+      var firstLine = page.ErrorsToCSV().Split(System.Environment.NewLine)[0];
+
+      Assert.Contains("\"Roads, Main\"", firstLine);
+      Assert.Equal(7, firstLine.Replace("\"Roads, Main\"", "x").Split(',').Length);
+    }
   
     // Job: the relationship class's rules page reads the stored rules; a negative bound shows empty and marks the
     // rule as one to remove, and a change the user makes after the load marks the rule for the update tool.

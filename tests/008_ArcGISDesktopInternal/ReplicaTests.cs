@@ -3,6 +3,7 @@ using System.Linq;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Internal.Catalog.DistributedGeodatabase.ManageReplicas.FeatureService;
 using ArcGIS.Desktop.Internal.Catalog.DistributedGeodatabase.ManageReplicas.Geodatabase;
+using ArcGIS.Desktop.Internal.Catalog.PropertyPages.Replica;
 using ArcGIS.Desktop.Internal.DesktopService;
 using Xunit;
 
@@ -61,6 +62,18 @@ namespace Tests.Catalog
       Assert.Equal("https://services.example/FeatureServer", replica.ServiceUrl);
       Assert.Equal(("Inspections_1", "{AB}"), (replica.ReplicaName, replica.ReplicaId));
       Assert.True(replica.IsCardExpanded);
+    }
+
+    // Job: the replica log page shows a row per log entry; a stored error code past the Int32 range, such as
+    // the handled 2147500037, reads as a failed synchronization with a report to view.
+    [Fact]
+    public void ReplicaLogRowReadsErrorCodePastInt32()
+    {
+      var row = new ReplicaLogItemViewModel(null, 7, new PropertySet().Add("SYNC_OPERATION", 2).Add("ERROR_CODE", 2147500037L));
+
+      Assert.Equal(2147500037L, row.ErrorCode);
+      Assert.Equal(ArcGIS.Desktop.Internal.Catalog.LocalResources.DistributedGeodatabase.SynchronizeFailed, row.ErrorCodeDisplay);
+      Assert.True(row.CanViewErrorReport);
     }
   }
 }
