@@ -79,7 +79,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.Wizards.CreateTopology
             await wizardData.InitializeAsync();
 
             // A null or false result means the user cancelled. Commit runs only on true, and
-            // Uninitialize runs only on false, so a null result resets nothing.
+            // Uninitialize runs on null or false, so any cancel resets the wizard data.
             var finished = FrameworkApplication.ShowWizard("esri_catalog_createTopologyWizard", wizardData);
 
             //commit the wizard here
@@ -88,7 +88,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.Wizards.CreateTopology
                 await wizardData.CommitAsyncInternal();
 
             //uninitialize
-            if(!finished ?? false)
+            if(!(finished ?? false))
                 wizardData.Uninitialize();
 
             return finished ?? false;
