@@ -184,10 +184,14 @@ namespace ArcGIS.Desktop.Internal.Catalog.Wizards.CreateTopology.WizardPages
 
 			var res = BrowseDialog.ShowDialog(be);
 			if (res != true)
+			{
+				be.Uninitialize();
 				return;
+			}
 
 			var rulesPath = string.Empty;
 			var name = be.CurrentRootPath + @"\" + be.SelectedText;
+			be.Uninitialize();
 			if (Util.IsValidName(name, false))
 			{
 				rulesPath = name;
@@ -220,8 +224,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.Wizards.CreateTopology.WizardPages
 					// foundNonMatchingRule, so it never triggers the non-matching message.
 					try
 					{
-						originType = (ShapeType)rule.GetValue("ORIGIN_CLASS_TYPE");
-						destinationType = (ShapeType)rule.GetValue("DESTINATION_CLASS_TYPE");
+						originType = (ShapeType)(rule.GetValue("ORIGIN_CLASS_TYPE") ?? rule.GetValue("ORIGIN_CLASS_SHAPETYPE"));
+						destinationType = (ShapeType)(rule.GetValue("DESTINATION_CLASS_TYPE") ?? rule.GetValue("DESTINATION_CLASS_SHAPETYPE"));
 					}
 					catch (InvalidCastException)
 					{
