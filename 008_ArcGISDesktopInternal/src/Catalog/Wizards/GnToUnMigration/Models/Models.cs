@@ -55,7 +55,13 @@ namespace ArcGIS.Desktop.Internal.Catalog.Wizards.GnToUnMigration.Models
     public string ValidationError
     {
       get { return _validationError; }
-      set { SetProperty(ref _validationError, value, () => ValidationError); }
+      set
+      {
+        if (SetProperty(ref _validationError, value, () => ValidationError))
+        {
+          NotifyPropertyChanged(() => HasValidationError);
+        }
+      }
     }
 
     public bool IsController
