@@ -36,6 +36,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.Wizards.ImportXMLWorkspaceDocument
 		/// </summary>
 		private static readonly string _generalConfigurationKeywordType = "1";
 		private bool _loadingNameMappings;
+		private int _nameMappingsLoadVersion;
 		private ObservableCollection<NameMapping> _nameMappings;
 		private string _errorMessage = string.Empty;
 
@@ -148,6 +149,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.Wizards.ImportXMLWorkspaceDocument
 				return;
 			
 			// clear and reset all name mappings
+			var loadVersion = ++_nameMappingsLoadVersion;
 			NameMappings.Clear();
 			// Invoked without a null check, so the wizard must set this callback before any load
 			// starts.
@@ -157,6 +159,9 @@ namespace ArcGIS.Desktop.Internal.Catalog.Wizards.ImportXMLWorkspaceDocument
 			try
 			{
 				(var newNames, var existingNames) = await ItemInfoHelper.GetNameMappingsAsync(ProjectItem.ItemInfoValue, xmlFile);
+				// A newer load has started meanwhile, so these results are outdated.
+				if (loadVersion != _nameMappingsLoadVersion)
+					return;
 				// A null list of new names means the document could not be read, so it is flagged
 				// as an error and no mappings are built.
 				if (newNames == null)
@@ -252,7 +257,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.Wizards.ImportXMLWorkspaceDocument
 			{
 				// Always clears the loading state, even after an error or early return, so the
 				// wizard's Next button is not left disabled.
-				UpdateLoadingNameMappings(false);
+				if (loadVersion == _nameMappingsLoadVersion)
+					UpdateLoadingNameMappings(false);
 			}
 		}
 
