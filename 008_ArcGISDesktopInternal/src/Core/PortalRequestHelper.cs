@@ -73,9 +73,8 @@ namespace ArcGIS.Desktop.Internal.Core
 
       if (response?.error != null)
       {
-        // When details is null, string.Join throws ArgumentNullException and not the formatted
-        // message.
-        string details = string.Join(",", response.error.details);
+        // When details is null, an empty details string is used in the formatted message.
+        string details = string.Join(",", response.error.details ?? Array.Empty<string>());
         string extraDetails = string.Format(TrafficSettingsPropertyPageViewRes.Message_And_Extra_Details_Format2Arg, response.error.message, details);
         throw new Exception(string.Format(TrafficSettingsPropertyPageViewRes.Message_And_Extra_Details_Parethensis_Format2Arg, exceptionMessage, extraDetails));
       }
