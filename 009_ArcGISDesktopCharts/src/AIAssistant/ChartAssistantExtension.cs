@@ -57,6 +57,8 @@ namespace ArcGIS.Desktop.Charts.AIAssistant
                 // queued work never reaches the catch block here.
                 _ = Application.Current.Dispatcher.BeginInvoke(new Action(async () =>
                 {
+                    try
+                    {
                     // The name is made unique among the layer's existing charts so that a new
                     // chart never takes the name of an existing one.
                     string newChartName = await ChartUtils.CreateUniqueChartName(mapMember, SeriesType.enumSeriesType_Histogram);
@@ -76,6 +78,10 @@ namespace ArcGIS.Desktop.Charts.AIAssistant
                     await newChart.updateCIMChart(newChartCIM);
                     await newChart.CommitAsync();
                     await newChart.openChartPane();
+                    }
+                    catch (Exception)
+                    {
+                    }
                 }));
                 // The message names the layer URI and only the x field. Split, size and tooltip
                 // fields are left out of it.
@@ -120,6 +126,8 @@ namespace ArcGIS.Desktop.Charts.AIAssistant
 
                 _ = Application.Current.Dispatcher.BeginInvoke(new Action(async () =>
                 {
+                    try
+                    {
                     string newChartName = await ChartUtils.CreateUniqueChartName(mapMember, SeriesType.enumSeriesType_Scatter);
                     Chart newChart = new Chart(mapMember.URI, newChartName);
                     _ = await newChart.createChart(SeriesType.enumSeriesType_Scatter);
@@ -138,6 +146,10 @@ namespace ArcGIS.Desktop.Charts.AIAssistant
                     await newChart.updateCIMChart(newChartCIM);
                     await newChart.CommitAsync();
                     await newChart.openChartPane();
+                    }
+                    catch (Exception)
+                    {
+                    }
                 }));
                 return new AIFunctionResult("Create the scatter plot for '" + mapMember.URI + "' using the field " + x);
             }
@@ -172,12 +184,14 @@ namespace ArcGIS.Desktop.Charts.AIAssistant
 
                 _ = Application.Current.Dispatcher.BeginInvoke(new Action(async () =>
                 {
+                    try
+                    {
                     string newChartName = await ChartUtils.CreateUniqueChartName(mapMember, SeriesType.enumSeriesType_Bar);
                     Chart newChart = new Chart(mapMember.URI, newChartName);
                     _ = await newChart.createChart(SeriesType.enumSeriesType_Bar);
                     // Each y field becomes its own series that shares the x field. If the array is
-                    // empty the chart has no series, and if y is null the queued work throws on
-                    // the UI thread.
+                    // empty the chart has no series, and if y is null the queued work throws and
+                    // no chart is created.
                     Chart.Series[] series = new Chart.Series[y.Length];
                     for (int index = 0; index < y.Length; index++)
                     {
@@ -194,6 +208,10 @@ namespace ArcGIS.Desktop.Charts.AIAssistant
                     await newChart.updateCIMChart(newChartCIM);
                     await newChart.CommitAsync();
                     await newChart.openChartPane();
+                    }
+                    catch (Exception)
+                    {
+                    }
                 }));
                 return new AIFunctionResult("Create the bar chart for '" + mapMember.URI + "' using the field " + x);
             }
@@ -228,6 +246,8 @@ namespace ArcGIS.Desktop.Charts.AIAssistant
 
                 _ = Application.Current.Dispatcher.BeginInvoke(new Action(async () =>
                 {
+                    try
+                    {
                     string newChartName = await ChartUtils.CreateUniqueChartName(mapMember, SeriesType.enumSeriesType_Line);
                     Chart newChart = new Chart(mapMember.URI, newChartName);
                     _ = await newChart.createChart(SeriesType.enumSeriesType_Line);
@@ -246,6 +266,10 @@ namespace ArcGIS.Desktop.Charts.AIAssistant
                     await newChart.updateCIMChart(newChartCIM);
                     await newChart.CommitAsync();
                     await newChart.openChartPane();
+                    }
+                    catch (Exception)
+                    {
+                    }
                 }));
                 return new AIFunctionResult("Create the line chart for '" + mapMember.URI + "' using the field " + x);
             }
@@ -287,6 +311,8 @@ namespace ArcGIS.Desktop.Charts.AIAssistant
 
                 _ = Application.Current.Dispatcher.BeginInvoke(new Action(async () =>
                 {
+                    try
+                    {
                     string newChartName = await ChartUtils.CreateUniqueChartName(mapMember, SeriesType.enumSeriesType_BoxPlot);
                     Chart newChart = new Chart(mapMember.URI, newChartName);
                     _ = await newChart.createChart(SeriesType.enumSeriesType_BoxPlot);
@@ -317,6 +343,10 @@ namespace ArcGIS.Desktop.Charts.AIAssistant
                     await newChart.updateCIMChart(newChartCIM);
                     await newChart.CommitAsync();
                     await newChart.openChartPane();
+                    }
+                    catch (Exception)
+                    {
+                    }
                 }));
                 return new AIFunctionResult("Create the box plot for '" + mapMember.URI + "' using the field " + x);
             }
@@ -353,6 +383,8 @@ namespace ArcGIS.Desktop.Charts.AIAssistant
 
                 _ = Application.Current.Dispatcher.BeginInvoke(new Action(async () =>
                 {
+                    try
+                    {
                     string newChartName = await ChartUtils.CreateUniqueChartName(mapMember, SeriesType.enumSeriesType_DataClock);
                     Chart newChart = new Chart(mapMember.URI, newChartName);
                     _ = await newChart.createChart(SeriesType.enumSeriesType_DataClock);
@@ -400,6 +432,10 @@ namespace ArcGIS.Desktop.Charts.AIAssistant
                     await newChart.updateCIMChart(newChartCIM);
                     await newChart.CommitAsync();
                     await newChart.openChartPane();
+                    }
+                    catch (Exception)
+                    {
+                    }
                 }));
                 return new AIFunctionResult("Create the data clock for '" + mapMember.URI + "' using the field " + dateField);
             }
@@ -564,7 +600,7 @@ namespace ArcGIS.Desktop.Charts.AIAssistant
                     UpdateCimChartWithJObject(JObject.Parse(res), cimChart);
                     var comp = DetailedCompare(expChart, cimChart); // # Step3: Get the changed properties by comparing the objects.
 
-                    await Application.Current.Dispatcher.BeginInvoke(new Action(async () =>
+                    await await Application.Current.Dispatcher.InvokeAsync(async () =>
                     {
                         for (int i = 0; i < comp.Count; i++)
                         {
@@ -641,7 +677,7 @@ namespace ArcGIS.Desktop.Charts.AIAssistant
                             }
                             await cachedChart.InitializeAsync();
                         }
-                    }));
+                    });
                     return new AIFunctionResult("The chart in the name of '" + chartName + "' is updated with the request.");
                 }
                 else
@@ -724,7 +760,7 @@ namespace ArcGIS.Desktop.Charts.AIAssistant
                             NewValue = valueB
                         });
                     }
-                    else if (TypeSupportsValueEqualityOperator(((Array)valueA).GetType().GetElementType()))
+                    else if (((Array)valueA).GetType().GetElementType().IsEnum || TypeSupportsValueEqualityOperator(((Array)valueA).GetType().GetElementType()))
                     {
                         if (!((Array)valueA).Cast<object>().SequenceEqual(((Array)valueB).Cast<object>()))
                         {
@@ -800,7 +836,10 @@ namespace ArcGIS.Desktop.Charts.AIAssistant
 
                     if (property.Value.Type == JTokenType.Object)
                     {
-                        UpdateCimChartWithJObject((JObject)property.Value, cimSubObj);
+                        if (cimSubObj == null && propInfo.CanWrite && !propInfo.PropertyType.IsAbstract && propInfo.PropertyType.GetConstructor(Type.EmptyTypes) != null)
+                            propInfo.SetValue(curCIMObject, cimSubObj = Activator.CreateInstance(propInfo.PropertyType));
+                        if (cimSubObj != null)
+                            UpdateCimChartWithJObject((JObject)property.Value, cimSubObj);
                     }
                     else if (property.Value.Type == JTokenType.Array)
                     {
