@@ -45,10 +45,11 @@ internal partial class BarChartDataViewModel : ChartViewModelBase {
             });
         }
 
-        if (_paletteColors != null) {
+        if (_paletteColors != null && _paletteColors.Count > 0) {
             // Clearing this flag makes the drag, move and sort handlers return early while the
             // colours are written into the chart.
             _canUpdateChart = false;
+            try {
             _paletteColors.ForEach(c => {
                 // Every palette colour gets the same alpha before it is assigned, so all series
                 // share one transparency.
@@ -72,7 +73,9 @@ internal partial class BarChartDataViewModel : ChartViewModelBase {
                 await SelectedChart.setDataChanged(false);
             await SelectedChart.updateCIMChart(CurrentCIMChart, false);
             await SelectedChart.CommitAsync(saveAs: false);
-            _canUpdateChart = true;
+            } finally {
+                _canUpdateChart = true;
+            }
         }
     }
 
@@ -473,7 +476,7 @@ internal partial class BarChartDataViewModel : ChartViewModelBase {
             DialogManager.ShowDialog(popupVm);
 
             // if ok apply
-            if (!popupVm.DialogResult.HasValue)
+            if (popupVm.DialogResult != true)
                 return;
 
             // Each apply makes a new unique name, but entries are matched by Title, so saving
@@ -485,7 +488,7 @@ internal partial class BarChartDataViewModel : ChartViewModelBase {
             };
 
             // look for expression already in Category list
-            FieldInfo matchedInfo = CategoryList.FirstOrDefault<FieldInfo>(e => e.Expression?.Title == updatedExpressionInfo.Title);
+            FieldInfo matchedInfo = CategoryList.FirstOrDefault<FieldInfo>(e => e.Expression != null && e.Expression.Title == updatedExpressionInfo.Title);
 
             if (matchedInfo == null) {
                 CategoryList.Add(new FieldInfo(updatedExpressionInfo.Name, "<" + updatedExpressionInfo.Title + ">", 
@@ -597,7 +600,7 @@ internal partial class BarChartDataViewModel : ChartViewModelBase {
             DialogManager.ShowDialog(popupVm);
 
             // if ok apply
-            if (!popupVm.DialogResult.HasValue)
+            if (popupVm.DialogResult != true)
                 return;
 
             CIMExpressionInfo updatedExpressionInfo = new CIMExpressionInfo() {
@@ -614,7 +617,7 @@ internal partial class BarChartDataViewModel : ChartViewModelBase {
                         field.PropertyChanged -= OnFieldPropertyChanged;
                 }
 
-            FieldInfoWithCheck valueInfo = YAxisList.FirstOrDefault<FieldInfoWithCheck>(e => e.Expression?.Title == updatedExpressionInfo.Title);
+            FieldInfoWithCheck valueInfo = YAxisList.FirstOrDefault<FieldInfoWithCheck>(e => e.Expression != null && e.Expression.Title == updatedExpressionInfo.Title);
             if (valueInfo == null) {
                 // A newly defined value expression is added already checked, so it appears in the
                 // chart straight away.
