@@ -71,11 +71,12 @@ namespace ArcGIS.Desktop.Charts
         }
 
         /// <summary>
-        /// The helper stays subscribed to the model's PropertyChanged after this runs; only the two
-        /// commands are disconnected.
+        /// Unsubscribes from the model's PropertyChanged and disconnects the two commands.
         /// </summary>
         public void Dispose()
         {
+            if (_mainModel is INotifyPropertyChanged model)
+                model.PropertyChanged -= MainModel_PropertyChanged;
             (OnApplyButtonCmd as RelayCommand).Disconnect();
             (OnCancelButtonCmd as RelayCommand).Disconnect();
         }
@@ -208,9 +209,10 @@ namespace ArcGIS.Desktop.Charts
                     // Reads back the XML written by XmlUtil.SerializeObject, using the declared
                     // property type as the target type.
                     var serializer = new System.Xml.Serialization.XmlSerializer(propertyInfo.PropertyType);
-                    object result;
+                    object result = null;
 
-                    // A null cached value throws here at ToString.
+                    // A null cached value is restored as null.
+                    if (kvp.Value != null)
                     using (System.IO.TextReader reader = new System.IO.StringReader(kvp.Value.ToString()))
                     {
                         result = serializer.Deserialize(reader);
