@@ -241,6 +241,7 @@ namespace ArcGIS.Desktop.Charts
         System.Diagnostics.Trace.WriteLine("--- Chart Properties Doc pane : begin ---");
         System.Diagnostics.Trace.WriteLine(ex.Message);
         System.Diagnostics.Trace.WriteLine("--- Chart Properties Doc pane : end ---");
+        DisplayErrorMessage(true);
       }
       finally
       {
@@ -308,6 +309,8 @@ namespace ArcGIS.Desktop.Charts
         {
           var t = ChartBaseViewModel.GetType();
           this.ChartBaseViewModel = Activator.CreateInstance(t, this.ActiveLayer, this.ActiveChart) as ChartViewModelBase;
+          if (chartVM is DimensionalProfileViewModel oldDpVM && this.ChartBaseViewModel is DimensionalProfileViewModel newDpVM)
+            newDpVM.SeriesType = oldDpVM.SeriesType;
           module.CacheChartVM(this.ActiveChart.LayerURI, this.ActiveChart.ChartName, this.ChartBaseViewModel);
         }
 
