@@ -145,9 +145,9 @@ namespace ArcGIS.Desktop.Charts
 			var tooltip = LocalResources.Local.ChartNamePrefix + " : " + cimChart.Name;
 			tooltip = tooltip + "\n" + ChartPaneRes.ChartTitleLabel + " : " + cimChart.GeneralProperties.Title;
 
-			// Only the first series decides the format. A null series list yields null and falls
+			// Only the first series decides the format. A null or empty series list yields null and falls
 			// through to the axes branch.
-			var cimSeries = cimChart.Series?[0];
+			var cimSeries = cimChart.Series?.FirstOrDefault();
 			if (cimSeries is CIMChartScatterPlotMatrixSeries scatPlotCimSeries)
 			{
 				tooltip = tooltip + "\n" + LocalResources.Local.Variables + " : ";
