@@ -84,7 +84,7 @@ namespace ArcGIS.Desktop.Charts
                 // with the same content as the old one does not count as a palette change. When no
                 // palette is set in the theme, both sides are the same object and the result is
                 // false.
-                paletteChanged = JsonSerializer.Serialize(tempColorRamp) != JsonSerializer.Serialize(cimChart.GeneralProperties.PaletteColorRamp);
+                paletteChanged = JsonSerializer.Serialize<object>(tempColorRamp) != JsonSerializer.Serialize<object>(cimChart.GeneralProperties.PaletteColorRamp);
                 cimChart.Legend.LegendText = themeStyle.LegendText;
                 cimChart.Legend.LegendTitle = themeStyle.LegendTitle;
                 cimChart.GeneralProperties.FooterText = themeStyle.DescriptionText;
@@ -256,11 +256,11 @@ namespace ArcGIS.Desktop.Charts
                         break;
                     case FormatStyleType.enumStyleType_FontStyle:
                         string tempStr = (i < formatStringList.Length ? formatStringList[i] : formatStringList[0]);
-                        // Italic is set from the substring alone. Weight checks "Regular", then
-                        // "Bold", and anything else becomes Light. For example, "Bold Italic"
-                        // gives bold italic, but "Italic" alone gives light italic.
+                        // Italic is set from the substring alone. Weight checks "Regular" or
+                        // "Italic" alone, then "Bold", and anything else becomes Light. For
+                        // example, "Bold Italic" gives bold italic and "Italic" regular italic.
                         chartTextPropertiesList[i].FontItalic = tempStr.Contains("Italic");
-                        if (tempStr.Contains("Regular"))
+                        if (tempStr.Contains("Regular") || tempStr.Trim() == "Italic")
                         {
                             chartTextPropertiesList[i].FontWeight = ChartFontWeight.Normal;
                         }
@@ -280,10 +280,9 @@ namespace ArcGIS.Desktop.Charts
                         await QueuedTask.Run(() => chartTextPropertiesList[i].FontFillColor = XmlUtil.DeserializeXMLEx<CIMColor>(formatStyleString));
                         break;
                     case FormatStyleType.enumStyleType_TextSize:
-                        // Past the end of the list, the whole string is parsed. A single value
-                        // such as "12" therefore reaches every target, because entry 0 and the
-                        // fallback read the same text. double.Parse uses the current culture.
-                        chartTextPropertiesList[i].FontSize = (i < formatStringList.Length ? double.Parse(formatStringList[i]) : double.Parse(formatStyleString));
+                        // Past the end of the list, entry 0 is parsed. A single value such as
+                        // "12" therefore reaches every target. double.Parse uses the current culture.
+                        chartTextPropertiesList[i].FontSize = (i < formatStringList.Length ? double.Parse(formatStringList[i]) : double.Parse(formatStringList[0]));
                         break;
                     case FormatStyleType.enumStyleType_Visibility:
                         // bool.Parse accepts only "true" or "false", case-insensitive, and throws
@@ -321,7 +320,7 @@ namespace ArcGIS.Desktop.Charts
                             await QueuedTask.Run(() => chartLineSymbolPropertiesList[i].Color = XmlUtil.DeserializeXMLEx<CIMColor>(formatStyleString));
                             break;
                         case FormatStyleType.enumStyleType_Width:
-                            chartLineSymbolPropertiesList[i].Width = (i < formatStringList.Length ? double.Parse(formatStringList[i]) : double.Parse(formatStyleString));
+                            chartLineSymbolPropertiesList[i].Width = (i < formatStringList.Length ? double.Parse(formatStringList[i]) : double.Parse(formatStringList[0]));
                             break;
                         case FormatStyleType.enumStyleType_LineStyle:
                             // The dash style is read from XML on the queued task thread and is the
@@ -329,9 +328,9 @@ namespace ArcGIS.Desktop.Charts
                             await QueuedTask.Run(() => chartLineSymbolPropertiesList[i].Style = XmlUtil.DeserializeXML<ChartLineDashStyle>(formatStyleString));
                             break;
                         case FormatStyleType.enumStyleType_Visibility:
-                            // Past the end of the list, the whole string is parsed, so a single
+                            // Past the end of the list, entry 0 is parsed, so a single
                             // "true" or "false" reaches every line.
-                            chartLineSymbolPropertiesList[i].Visible = (i < formatStringList.Length ? bool.Parse(formatStringList[i]) : bool.Parse(formatStyleString));
+                            chartLineSymbolPropertiesList[i].Visible = (i < formatStringList.Length ? bool.Parse(formatStringList[i]) : bool.Parse(formatStringList[0]));
                             break;
 
                     }
