@@ -48,8 +48,8 @@ namespace ArcGIS.Desktop.Charts
             string fontStyle = i < formatStringList.Length ? formatStringList[i] : formatStringList[0];
             // Italic is read independently of weight, so "Bold Italic" sets both italic and Bold.
             textPropertiesList[i].FontItalic = fontStyle.Contains("Italic");
-            // Regular is tested before Bold, and a style matching neither becomes Light.
-            if (fontStyle.Contains("Regular"))
+            // Regular, or Italic alone, is tested before Bold, and a style matching none becomes Light.
+            if (fontStyle.Contains("Regular") || fontStyle.Trim() == "Italic")
               textPropertiesList[i].FontWeight = ChartFontWeight.Regular;
             else if (fontStyle.Contains("Bold"))
               textPropertiesList[i].FontWeight = ChartFontWeight.Bold;
@@ -67,7 +67,7 @@ namespace ArcGIS.Desktop.Charts
             // queried.
             textPropertiesList[i].FontSize = i < formatStringList.Length ?
               double.Parse(formatStringList[i], CultureInfo.CurrentCulture) :
-              double.Parse(formatStyleString, CultureInfo.CurrentCulture);
+              double.Parse(formatStringList[0], CultureInfo.CurrentCulture);
             break;
           case FormatStyleType.enumStyleType_Visibility:
             textPropertiesList[i].Visible = i < formatStringList.Length ? bool.Parse(formatStringList[i]) : bool.Parse(formatStringList[0]);
@@ -428,7 +428,6 @@ namespace ArcGIS.Desktop.Charts
           }
         }
 
-        if (!bExists)
         {
           _themeItemCollection.Clear();
 
