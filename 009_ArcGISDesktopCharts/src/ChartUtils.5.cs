@@ -472,6 +472,9 @@ namespace ArcGIS.Desktop.Charts
 
                         for (int i = end + 1; i < originalItems.Count(); i++)
                             cimProperties[i + cimOffset] = tempArray[i + cimOffset];
+
+                        for (int i = 0; i < cimProperties.Length; i++)
+                            tempArray[i] = cimProperties[i];
                     }
                 }
                 itemCollection.Move(index, newIndex);
