@@ -70,7 +70,7 @@ namespace ArcGIS.Desktop.Charts
       }
       catch (Exception e)
       {
-        return null;
+        return Task.FromException<BitmapSource>(e);
       }
     }
 
@@ -151,7 +151,7 @@ namespace ArcGIS.Desktop.Charts
       }
       catch (Exception e)
       {
-        return null;
+        return Task.FromException<BitmapSource>(e);
       }
     }
 
@@ -390,6 +390,7 @@ namespace ArcGIS.Desktop.Charts
         }
       }
       BitmapImage bitmap;
+      using (invertImg)
       using (MemoryStream ms = new MemoryStream())
       {
         // Save leaves the stream at its end, so the position is reset before decoding.
