@@ -51,6 +51,7 @@ namespace ArcGIS.Desktop.Charts
         _canUpdateChart = false;
         clickedSeriesInfo.IsSelected = true;
         int clickedSeriesIndex = SeriesInfoCollection.IndexOf(clickedSeriesInfo);
+        clickedSeriesIndex -= SeriesInfoCollection.Take(clickedSeriesIndex).Count(si => si.Value.Length == 0);
         CurrentColorButton = args[1] as UIElement;
         try
         {
@@ -121,7 +122,10 @@ namespace ArcGIS.Desktop.Charts
           NullCategorySwatchesHelper = args[0] as ColorSwatchesHelper;
 
           if (NullCategorySwatchesHelper == null)
+          {
+            _canUpdateChart = canUpdateChartPrev;
             return;
+          }
 
           SelectedColorNullCategory = NullCategorySwatchesHelper.ColorSwatchesSymbol.GetColor();
           SelectedLineSymbol = null;
@@ -223,7 +227,7 @@ namespace ArcGIS.Desktop.Charts
     }
 
     /// <summary>
-    /// Every series gets the same null-category fill colour, and the swatch is rebuilt from that
+    /// Every bar series gets the same null-category fill colour, and the swatch is rebuilt from that
     /// colour.
     /// </summary>
     private async void UpdateColorSwatchesNullCategory()
@@ -231,7 +235,10 @@ namespace ArcGIS.Desktop.Charts
       CIMChart CurrentCIMChart = await SelectedChart.getCIMChartAsync();
 
       foreach (CIMChartSeries chartSeries in CurrentCIMChart.Series)
-        ((chartSeries as CIMChartBarSeries).NullCategoryFillSymbolProperties).Color = SelectedColorNullCategory;
+      {
+        if (chartSeries is CIMChartBarSeries)
+          ((chartSeries as CIMChartBarSeries).NullCategoryFillSymbolProperties).Color = SelectedColorNullCategory;
+      }
 
       NullCategorySwatchesHelper.ColorSwatchesSymbol = SymbolUtil.DefaultPolygonSymbol(SelectedColorNullCategory);
 
@@ -493,19 +500,26 @@ namespace ArcGIS.Desktop.Charts
         _paletteColors= await QueuedTask.Run(() => { return ColorFactory.Instance.GenerateColorsFromColorRamp(_paletteColorRamp.ColorRamp, NumberOfPaletteClasses); });
       }
 
-      if (_paletteColors != null)
+      if (_paletteColors != null && _paletteColors.Count > 0)
       {
         // Chart writes from property setters stay off while the palette is applied and are turned
-        // back on only after the commit.
+        // back on once it ends.
         _canUpdateChart = false;
+        try
+        {
         // Every palette colour gets an alpha value of 70 before it is assigned.
         _paletteColors.ForEach((CIMColor c) => { c.SetAlphaValue(70.0); });
 
         CIMChart CurrentCIMChart = await SelectedChart.getCIMChartAsync();
         CurrentCIMChart.GeneralProperties.PaletteColorRamp = _paletteColorRamp.ColorRamp;
 
+        int iRow = -1;
         for (int n = 0; n < CurrentCIMChart.Series.Length; n++)
         {
+          // Rows with an empty Value have no CIM series, so they are skipped.
+          iRow++;
+          while (iRow < SeriesInfoCollection.Count && SeriesInfoCollection[iRow].Value.Length == 0)
+            iRow++;
           CurrentCIMChart.Series[n].ColorType = ChartColorType.Palette;
 
           var barSeries = CurrentCIMChart.Series[n] as CIMChartBarSeries;
@@ -514,7 +528,7 @@ namespace ArcGIS.Desktop.Charts
             // Colours cycle through the classes by series position. With 10 classes, series 12
             // takes colour 2.
             barSeries.FillSymbolProperties.Color = _paletteColors[n % _numberOfPaletteClasses];
-            SeriesInfoCollection[n].Symbol = SymbolUtil.DefaultPolygonSymbol(barSeries.FillSymbolProperties.Color);
+            SeriesInfoCollection[iRow].Symbol = SymbolUtil.DefaultPolygonSymbol(barSeries.FillSymbolProperties.Color);
           }
           else
           {
@@ -523,7 +537,7 @@ namespace ArcGIS.Desktop.Charts
             {
               lineSeries.LineSymbolProperties.Color = _paletteColors[n % _numberOfPaletteClasses];
               lineSeries.MarkerSymbolProperties.Color = _paletteColors[n % _numberOfPaletteClasses];
-              SeriesInfoCollection[n].Symbol = SymbolUtil.DefaultLineSymbol(lineSeries.LineSymbolProperties.Color);
+              SeriesInfoCollection[iRow].Symbol = SymbolUtil.DefaultLineSymbol(lineSeries.LineSymbolProperties.Color);
             }
           }
         }
@@ -533,7 +547,11 @@ namespace ArcGIS.Desktop.Charts
 
         await SelectedChart.updateCIMChart(CurrentCIMChart, false);
         await SelectedChart.CommitAsync(false);
-        _canUpdateChart = true;
+        }
+        finally
+        {
+          _canUpdateChart = true;
+        }
       }
     }
 
