@@ -16,6 +16,7 @@ namespace ArcGIS.Desktop.Charts
 {   //used for combo chart
     internal partial class ComboChartDataViewModel : ChartViewModelBase
     {
+        private int _updateFieldsRun;
         /// <summary>
         /// Rebuilds the data panel from the selected map member and its stored chart definition.
         /// Only a table-like member or a raster layer is handled; anything else returns before any
@@ -27,6 +28,7 @@ namespace ArcGIS.Desktop.Charts
             var rasterLayer = SelectedMapMember as BasicRasterLayer;
             var table = SelectedMapMember as IDisplayTable;
             if (table == null && rasterLayer == null) return;
+            int run = ++_updateFieldsRun;
             // Chart updates stay suppressed while the panel lists and selections are set, so the
             // assignments below do not write back into the chart. The flag is restored at the end
             // even when the try block throws, because the catch swallows the exception.
@@ -231,6 +233,7 @@ namespace ArcGIS.Desktop.Charts
                                 {
                                     axisField = new FieldInfo(fieldDesc.Name, fieldDesc.Alias, fieldDesc.Type, null);
                                     XAxisList.Add(axisField);
+                                    XAxisList = XAxisList.ToList();
                                 }
                             }
 
@@ -267,6 +270,7 @@ namespace ArcGIS.Desktop.Charts
                         }
 
                         //series row item
+                        if (run != _updateFieldsRun) return;
                         int k = 0;
                         // Rows are created only up to the shorter of the two lists, so a series
                         // without a value field gets no row.
