@@ -46,9 +46,9 @@ namespace ArcGIS.Desktop.Charts
 
             try
             {
+                _canUpdateChart = false;
                 CIMChart CurrentCIMChart = await SelectedChart.getCIMChartAsync();
 
-                _canUpdateChart = false;
                 // When neither axis has a real field, the left axis is seeded with a row count
                 // plus an empty slot, and the method returns without touching the CIM. The flag is
                 // restored first so later updates are not blocked.
@@ -133,8 +133,8 @@ namespace ArcGIS.Desktop.Charts
                 SortType previousSort = ChartUtils.GetSortTypeFromCIM(CurrentCIMChart, "");
 
                 // Rotation is taken from the first series only and later applied to every series.
-                CIMChartBarSeries firstBarSeries = CurrentCIMChart.Series?[0] as CIMChartBarSeries;
-                CIMChartLineSeries firstLineSeries = CurrentCIMChart.Series?[0] as CIMChartLineSeries;
+                CIMChartBarSeries firstBarSeries = CurrentCIMChart.Series?.FirstOrDefault() as CIMChartBarSeries;
+                CIMChartLineSeries firstLineSeries = CurrentCIMChart.Series?.FirstOrDefault() as CIMChartLineSeries;
                 bool previousRotated = false;
                 if (firstBarSeries != null)
                     previousRotated = (CurrentCIMChart.Series != null && CurrentCIMChart.Series.Length > 0) ? !firstBarSeries.VerticalOrientation : false;
@@ -142,26 +142,26 @@ namespace ArcGIS.Desktop.Charts
                     previousRotated = (CurrentCIMChart.Series != null && CurrentCIMChart.Series.Length > 0) ? !firstLineSeries.VerticalOrientation : false;
 
                 // The key is the series name plus its position among the series on the same
-                // vertical axis. For example, the second custom-coloured left series named "A"
-                // gets the key "A1".
+                // vertical axis. For example, a custom-coloured series named "A" that is the second
+                // left series gets the key "A1".
                 Dictionary<string, Tuple<object, object, ChartColorType>> previousColorCustomed = new Dictionary<string, Tuple<object, object, ChartColorType>>();
                 if (CurrentCIMChart.Series != null && CurrentCIMChart.Series.Length > 0)
                 {
                     int counterLeft = 0, counterRight = 0;
                     for (int i = 0; i < CurrentCIMChart.Series.Length; i++)
                     {
+                        int index = 0;
+                        // VerticalAxis 1 is the left axis; any other value counts as right.
+                        // This matches the 1/3 values assigned below.
+                        if (CurrentCIMChart.Series[i].VerticalAxis == 1)
+                            index = counterLeft++;
+                        else
+                            index = counterRight++;
 
                         if (CurrentCIMChart.Series[i].ColorType == ChartColorType.CustomedColor)
                         {
                             var myBarSeries = CurrentCIMChart.Series[i] as CIMChartBarSeries;
                             var myLineSeries = CurrentCIMChart.Series[i] as CIMChartLineSeries;
-                            int index = 0;
-                            // VerticalAxis 1 is the left axis; any other value counts as right.
-                            // This matches the 1/3 values assigned below.
-                            if (CurrentCIMChart.Series[i].VerticalAxis == 1)
-                                index = counterLeft++;
-                            else
-                                index = counterRight++;
 
                             if (myBarSeries != null)
                             {
@@ -345,11 +345,12 @@ namespace ArcGIS.Desktop.Charts
                     }
 
                     // To maintain customed color set previously by the user...
-                    if (previousColorCustomed.ContainsKey(curSeries.Name + i.ToString()))
+                    string colorKey = curSeries.Name + (isLeftAxis ? i : i - nSeriesLeft).ToString();
+                    if (previousColorCustomed.ContainsKey(colorKey))
                     {
-                        var v1 = previousColorCustomed[curSeries.Name + i.ToString()].Item1 as CIMChartFillSymbolProperties;
-                        var v2 = previousColorCustomed[curSeries.Name + i.ToString()].Item1 as CIMChartLineSymbolProperties;
-                        var v3 = previousColorCustomed[curSeries.Name + i.ToString()].Item2 as CIMChartMarkerSymbolProperties;
+                        var v1 = previousColorCustomed[colorKey].Item1 as CIMChartFillSymbolProperties;
+                        var v2 = previousColorCustomed[colorKey].Item1 as CIMChartLineSymbolProperties;
+                        var v3 = previousColorCustomed[colorKey].Item2 as CIMChartMarkerSymbolProperties;
                         if (barSeries != null)
                         {
                             // A bar series can take over a colour saved from a line series, and
