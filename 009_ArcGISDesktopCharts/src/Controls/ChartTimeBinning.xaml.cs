@@ -272,8 +272,9 @@ namespace ArcGIS.Desktop.Charts.Controls
                     _referenceTime = value;
                     // A fresh TimeInstant replaces any existing one rather than changing it in
                     // place.
-                    TimeBinning.ReferenceTime = new ArcGIS.Core.CIM.TimeInstant();
-                    TimeBinning.ReferenceTime.Time = (DateTime)value;
+                    TimeBinning.ReferenceTime = value.HasValue ? new ArcGIS.Core.CIM.TimeInstant() : null;
+                    if (value.HasValue)
+                        TimeBinning.ReferenceTime.Time = value.Value;
                     TimeBinning = ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXMLEx<ArcGIS.Core.CIM.CIMChartTimeBinningProperties>(ArcGIS.Core.Internal.CIM.XmlUtil.SerializeCartoXObject(TimeBinning), false);
                 }
             }
