@@ -42,6 +42,16 @@ namespace ArcGIS.Desktop.Charts.Controls
             // The command parameter is the grid row, a FieldInfoCombo, or null when a new
             // expression is being created.
             OnShowExpressionBuilderCmd = new RelayCommand(async (object fi) => await ShowExpressionBuilder(fi), () => CanShowExpressionBuilder, true, true);
+
+            Loaded += (s, e) =>
+            {
+                if (FieldSettingsVMImpl != null)
+                {
+                    ChartsModule.GetOptions().PropertyChanged -= OnChartsOptionsPropertyChanged;
+                    ChartsModule.GetOptions().PropertyChanged += OnChartsOptionsPropertyChanged;
+                }
+            };
+            Unloaded += (s, e) => ChartsModule.GetOptions().PropertyChanged -= OnChartsOptionsPropertyChanged;
         }
 
         #region Properties
@@ -240,9 +250,9 @@ namespace ArcGIS.Desktop.Charts.Controls
                 var kvm = new ExpressionBuilderPopupViewModel(bevm);
                 Internal.Framework.DialogManager.ShowDialog(kvm);
                 var ret = kvm.DialogResult;
-                // Only a null dialog result ends here. True and false both go on to store the
-                // expression.
-                if (!ret.HasValue)
+                // Only a true dialog result goes on to store the expression. Null and false both
+                // end here.
+                if (ret != true)
                     return;
 
                 var updatedExpressionInfo = new CIMExpressionInfo()
@@ -464,7 +474,7 @@ namespace ArcGIS.Desktop.Charts.Controls
 
         public static readonly DependencyProperty IsOptionalProperty = DependencyProperty.Register(
             "IsOptional", typeof(bool), typeof(ComboChartFieldList), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault,
-                OnIsAggregationVisibleChanged));
+                null));
 
         public bool IsOptional
         {
@@ -569,14 +579,17 @@ namespace ArcGIS.Desktop.Charts.Controls
 
             // When the alias or sorting option changes, both views are announced again so the
             // bindings fetch them anew through GetCollectionView.
-            ChartsModule.GetOptions().PropertyChanged += (s, a) =>
+            ChartsModule.GetOptions().PropertyChanged -= fieldListCtrl.OnChartsOptionsPropertyChanged;
+            ChartsModule.GetOptions().PropertyChanged += fieldListCtrl.OnChartsOptionsPropertyChanged;
+        }
+
+        private void OnChartsOptionsPropertyChanged(object s, PropertyChangedEventArgs a)
+        {
+            if (a.PropertyName == "FieldsShowAlias" || a.PropertyName == "FieldsSorting")
             {
-                if (a.PropertyName == "FieldsShowAlias" || a.PropertyName == "FieldsSorting")
-                {
-                    fieldListCtrl.OnNotifyPropertyChanged("PopupFieldsCollectionView");
-                    fieldListCtrl.OnNotifyPropertyChanged("SeriesFieldsCollectionView");
-                }
-            };
+                OnNotifyPropertyChanged("PopupFieldsCollectionView");
+                OnNotifyPropertyChanged("SeriesFieldsCollectionView");
+            }
         }
 
         public static readonly DependencyProperty SeriesInfoProperty = DependencyProperty.Register(
