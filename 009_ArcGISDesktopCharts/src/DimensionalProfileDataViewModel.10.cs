@@ -102,7 +102,7 @@ namespace ArcGIS.Desktop.Charts
 
         // The load-more entry is added only while rows remain. Selecting it is the cue to fetch
         // the next page.
-        if (_startIndex < _rowCount)
+        if (_startIndex <= _rowCount)
           _dimensions.Add(ChartPaneRes.DimensionalProfileLoadMore, ChartPaneRes.DimensionalProfileLoadMore);
 
         // Index 1 skips the placeholder at index 0. With only the placeholder present, the
@@ -568,7 +568,7 @@ namespace ArcGIS.Desktop.Charts
           if (collection.Count == 0)
           {
             GetDefaultVariable(out string varName, out string varDesc);
-            VariableSelectedIndex = Variables.IndexOf(_variables.FirstOrDefault(it => it.Name == varName && it.DisplayName == varDesc).DisplayName);
+            VariableSelectedIndex = Variables.IndexOf(_variables.FirstOrDefault(it => it.DisplayName == varName && it.Description == varDesc).DisplayName);
             if (PlotType == ChartDimensionalProfilePlotType.Elevation)
             {
               AddNewSeries(collection, varName, varDesc);
@@ -725,9 +725,9 @@ namespace ArcGIS.Desktop.Charts
 					PlotType == ChartDimensionalProfilePlotType.ElevationMinMax)
 			{
         GetDefaultVariable(out string varName, out string varDesc);
-        // This matches on Description, while the delete path matches on DisplayName.
+        // GetDefaultVariable gives the display name and description, so both are matched here.
         // FirstOrDefault returning null here would throw.
-        VariableSelectedIndex = Variables.IndexOf(_variables.FirstOrDefault(it => it.Name == varName && it.Description == varDesc).DisplayName);
+        VariableSelectedIndex = Variables.IndexOf(_variables.FirstOrDefault(it => it.DisplayName == varName && it.Description == varDesc).DisplayName);
 
         if (PlotType == ChartDimensionalProfilePlotType.Elevation)
 				{
