@@ -48,9 +48,9 @@ namespace ArcGIS.Desktop.Charts
             {
               int newIndex = tuple.Item2.Value;
               int num = observableCollection.IndexOf(series);
-              // A target at or past the end is clamped to Count - 2, so the item lands above the
-              // last row; with 5 rows, a drop at index 5 moves it to index 3.
-              if (newIndex >= observableCollection.Count)
+              // A target on the last row or past the end is clamped to Count - 2, so the item lands
+              // above the last row; with 5 rows, a drop at index 5 moves it to index 3.
+              if (newIndex >= observableCollection.Count - 1)
               {
                 newIndex = observableCollection.Count - 2;
               }
@@ -328,7 +328,7 @@ namespace ArcGIS.Desktop.Charts
             {
               DimensionSelectedIndex = Dimensions.IndexOf((from it in _dimensions
                                                            where it.Key == dimName && it.Value == dimDesc
-                                                           select it).FirstOrDefault().Value);
+                                                           select it).FirstOrDefault().Key);
             }
           }
 
@@ -344,7 +344,7 @@ namespace ArcGIS.Desktop.Charts
             foreach (Series s in SeriesCollection1)
             {
               s.ValueList = _dimensionValues;
-              if (series.ValueIndex < _dimensionValues.Count())
+              if (series.ValueIndex < _dimensionValues.Count() && !s.ValueList.Contains(Charts.LocalResources.ChartPaneRes.DimensionalProfileLoadMore))
               {
                 s.ValueList.Add(Charts.LocalResources.ChartPaneRes.DimensionalProfileLoadMore);
               }
@@ -362,8 +362,8 @@ namespace ArcGIS.Desktop.Charts
         if (series.Value == Charts.LocalResources.ChartPaneRes.DimensionalProfileLoadMore)
         {
           // The range is taken before ValueIndex advances. With ValueIndex 10 and _pageSize 10,
-          // the range is 0..19 (end exclusive) and ValueIndex becomes 20.
-          System.Range currentIndex = new System.Range(new System.Index(), new System.Index(series.ValueIndex + _pageSize - 1));
+          // the range is 10..20 (end exclusive) and ValueIndex becomes 20.
+          System.Range currentIndex = new System.Range(new System.Index(series.ValueIndex), new System.Index(series.ValueIndex + _pageSize));
           series.ValueIndex = series.ValueIndex + _pageSize;
 
           List<string> newValueList = series.ValueList.ToList();
@@ -480,7 +480,7 @@ namespace ArcGIS.Desktop.Charts
       {
         return;
       }
-      string text = variableInfo.DisplayName;
+      string text = variableInfo.Name;
       if (!string.IsNullOrEmpty(variableInfo.Description))
       {
         // Multidimensional info is keyed as "name;description" when a description exists,
@@ -500,7 +500,7 @@ namespace ArcGIS.Desktop.Charts
         nativePropertySet.GetKeyValue(i, out string key, out object _);
         // Each key is split at ';' into the dimension name and its description.
         string[] strArray = key.Split(';');
-        _dimensions.Add(strArray[0], (strArray[1] != null ? strArray[1] : string.Empty));
+        _dimensions.Add(strArray[0], (strArray.Length > 1 ? strArray[1] : string.Empty));
       }
       NotifyPropertyChanged(() => Dimensions);
       if ((Dimensions.Count > 1) && (DimensionSelectedIndex < 1))
@@ -541,7 +541,7 @@ namespace ArcGIS.Desktop.Charts
         {
           nativePropertySet.GetKeyValue(i, out string key, out object _);
           string[] strArray = key.Split(';');
-          dictionary.Add(strArray[0], strArray[1] != null ? strArray[1] : string.Empty);
+          dictionary.Add(strArray[0], strArray.Length > 1 ? strArray[1] : string.Empty);
         }
         return dictionary;
 
