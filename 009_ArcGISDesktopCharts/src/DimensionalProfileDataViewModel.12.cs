@@ -23,6 +23,7 @@ using System.Diagnostics;
 using System.Windows.Media;
 
 using System.Collections;
+using System.Globalization;
 using ArcGIS.Desktop.Internal.Core;
 using Range = System.Range;
 using ArcGIS.Desktop.DataSourcesRaster.Properties;
@@ -175,16 +176,16 @@ namespace ArcGIS.Desktop.Charts
                 }
                 if (series.Value == ChartPaneRes.DimensionalProfileLoadMore)
                 {
-                    Index startIndex = 0;
-                    // The range always starts at 0 and its end is exclusive. With _pageSize 10 and
-                    // ValueIndex 10 it is 0..19, so the first 19 entries of Variables are appended
-                    // to the list after the load-more entry is removed.
-                    Index endIndex = series.ValueIndex + _pageSize - 1;
+                    Index startIndex = series.ValueIndex;
+                    // The range starts where the previous page ended and its end is exclusive. With
+                    // _pageSize 10 and ValueIndex 10 it is 10..20, so the next entries of the
+                    // dimension values are appended to the list after the load-more entry is removed.
+                    Index endIndex = series.ValueIndex + _pageSize;
                     Range taken = new(startIndex, endIndex);
                     series.ValueIndex += _pageSize;
                     List<string> tList = series.ValueList.ToList();
                     tList.Remove(ChartPaneRes.DimensionalProfileLoadMore);
-                    tList.AddRange(Variables.Take(taken));
+                    tList.AddRange(_dimensionValues.Take(taken));
                     if (series.ValueIndex < _dimensionValues.Count())
                         tList.Add(ChartPaneRes.DimensionalProfileLoadMore);
                     series.ValueList = new ObservableCollection<string>(tList);
@@ -236,9 +237,9 @@ namespace ArcGIS.Desktop.Charts
             if (!string.IsNullOrEmpty(label))
                 series.Label = label;
 
-            // The end is exclusive, so the first page holds _pageSize - 1 values. With _pageSize
-            // 10 that is 9 values, plus the load-more marker when more values remain.
-            Range firstPage = new(0, _pageSize - 1);
+            // The end is exclusive, so the first page holds _pageSize values. With _pageSize
+            // 10 that is 10 values, plus the load-more marker when more values remain.
+            Range firstPage = new(0, _pageSize);
             series.ValueIndex += _pageSize;
             var pagedValues = new ObservableCollection<string>(_dimensionValues.ToList().Take(firstPage));
             if (series.ValueIndex < _dimensionValues.Count())
@@ -307,7 +308,7 @@ namespace ArcGIS.Desktop.Charts
                     // Clamping to Count - 2 keeps the last slot, the trailing blank row, at the
                     // end. A null target index or an item missing from the collection throws, and
                     // the catch below only traces the error.
-                    if (targetIndex >= SeriesCollection1.Count) targetIndex = SeriesCollection1.Count - 2;
+                    if (targetIndex >= SeriesCollection1.Count - 1) targetIndex = SeriesCollection1.Count - 2;
                     SeriesCollection1.Move(oldIndex, targetIndex);
                 }
                 NotifyPropertyChanged("SeriesCollection1");
@@ -482,7 +483,7 @@ namespace ArcGIS.Desktop.Charts
                             var MinObj = statistics.GetProperty("min").ToString();
                             if (!String.IsNullOrEmpty(MinObj) && MinObj != null)
                             {
-                                if (double.TryParse(MinObj, out val))
+                                if (double.TryParse(MinObj, NumberStyles.Float, CultureInfo.InvariantCulture, out val))
                                 {
                                     // Values are rounded to three decimals, so 12.34567 shows as
                                     // 12.346. A value that fails to parse is left out of the
@@ -497,7 +498,7 @@ namespace ArcGIS.Desktop.Charts
                             var MaxObj = statistics.GetProperty("max").ToString();
                             if (!String.IsNullOrEmpty(MaxObj) && MaxObj != null)
                             {
-                                if (double.TryParse(MaxObj, out val))
+                                if (double.TryParse(MaxObj, NumberStyles.Float, CultureInfo.InvariantCulture, out val))
                                 {
                                     statItems.Add(new StatItem(ChartPaneRes.StatMax, idObj.ToString(),
                                         metadata["label"].ToString() , Math.Round(val,3).ToString(), "", "", false, false, null, null));
@@ -509,7 +510,7 @@ namespace ArcGIS.Desktop.Charts
                             var MeanObj = statistics.GetProperty("mean").ToString();
                             if (!String.IsNullOrEmpty(MeanObj) && MeanObj != null)
                             {
-                                if (double.TryParse(MeanObj, out val))
+                                if (double.TryParse(MeanObj, NumberStyles.Float, CultureInfo.InvariantCulture, out val))
                                 {
                                     statItems.Add(new StatItem(ChartPaneRes.StatMean, idObj.ToString(),
                                         metadata["label"].ToString(), Math.Round(val, 3).ToString(), "", "", false, false, null, null));
@@ -521,7 +522,7 @@ namespace ArcGIS.Desktop.Charts
                             var MedianObj = statistics.GetProperty("median").ToString();
                             if (!String.IsNullOrEmpty(MedianObj) && MedianObj != null)
                             {
-                                if (double.TryParse(MedianObj, out val))
+                                if (double.TryParse(MedianObj, NumberStyles.Float, CultureInfo.InvariantCulture, out val))
                                 {
                                     statItems.Add(new StatItem(ChartPaneRes.StatMedian, idObj.ToString(),
                                         metadata["label"].ToString(), Math.Round(val, 3).ToString(), "", "", false, false, null, null));
@@ -532,7 +533,7 @@ namespace ArcGIS.Desktop.Charts
                             var SumObj = statistics.GetProperty("sum").ToString();
                             if (!String.IsNullOrEmpty(SumObj) && SumObj != null)
                             {
-                                if (double.TryParse(SumObj, out val))
+                                if (double.TryParse(SumObj, NumberStyles.Float, CultureInfo.InvariantCulture, out val))
                                 {
                                     statItems.Add(new StatItem(ChartPaneRes.StatSum, idObj.ToString(),
                                         metadata["label"].ToString(), Math.Round(val, 3).ToString(), "", "", false, false, null, null));
@@ -543,7 +544,7 @@ namespace ArcGIS.Desktop.Charts
                             var StdDevObj = statistics.GetProperty("stddev").ToString();
                             if (!String.IsNullOrEmpty(StdDevObj) && StdDevObj != null)
                             {
-                                if (double.TryParse(StdDevObj, out val))
+                                if (double.TryParse(StdDevObj, NumberStyles.Float, CultureInfo.InvariantCulture, out val))
                                 {
                                     statItems.Add(new StatItem(ChartPaneRes.StatStdDev, idObj.ToString(),
                                         metadata["label"].ToString(), Math.Round(val, 3).ToString(), "", "", false, false, null, null));
