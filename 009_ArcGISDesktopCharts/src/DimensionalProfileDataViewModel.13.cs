@@ -61,7 +61,7 @@ namespace ArcGIS.Desktop.Charts
 					if (string.IsNullOrEmpty(inVariable) ||
 					    !var.TryGetValue("name", out var varName) || varName.ToString() == inVariable ||
 					    // if there is a "description" key, compare with the supplied input variable
-					    !var.TryGetValue("description", out var varDesc) || varDesc.ToString() == inVariable )
+					    (var.TryGetValue("description", out var varDesc) && varDesc.ToString() == inVariable) )
 					{
 						// if there is a "dimensions" key
 						if (var.TryGetValue("dimensions", out var varContents))
