@@ -98,7 +98,7 @@ namespace ArcGIS.Desktop.Charts
                         // later point would have matched.
                         if (!dictionaryItem.TryGetValue("id", out var id))
                             return;
-                        var doc = System.Text.Json.JsonDocument.Parse(id.ToString());
+                        using var doc = System.Text.Json.JsonDocument.Parse(id.ToString());
                         var jsonElement = doc.RootElement;
                         if (!jsonElement.TryGetInt32(out int test))
                             return;
@@ -173,7 +173,7 @@ namespace ArcGIS.Desktop.Charts
                             {
                                 foreach (var value in vals)
                                 {
-                                    var doc1 = System.Text.Json.JsonDocument.Parse(value.ToString());
+                                    using var doc1 = System.Text.Json.JsonDocument.Parse(value.ToString());
                                     result1 = doc1.RootElement;
                                     result1 = result1.EnumerateArray().ElementAtOrDefault(0);
                                     string minimum = result1.ToString();
@@ -276,7 +276,7 @@ namespace ArcGIS.Desktop.Charts
                             {
                                 foreach (var value in vals)
                                 {
-                                    var doc1 = System.Text.Json.JsonDocument.Parse(value.ToString());
+                                    using var doc1 = System.Text.Json.JsonDocument.Parse(value.ToString());
                                     result1 = doc1.RootElement;
                                     result1 = result1.EnumerateArray().ElementAtOrDefault(0);
                                     string minimum = result1.ToString();
