@@ -445,9 +445,9 @@ namespace ArcGIS.Desktop.Charts
 						location.Symbol = cIMChartLocationDefinition.Symbol;
 						location.Label = cIMChartLocationDefinition.Label;
 						// Categorical rasters allow up to 20 locations, others up to 10, which
-						// matches LocationMaximum above. Unlike the check above, a sub-layer is
-						// not excluded here.
-						if (cIMRasterColorizer.GetType() == typeof(CIMRasterUniqueValueColorizer))
+						// matches LocationMaximum above. As in the check above, a sub-layer is
+						// excluded here.
+						if (cIMRasterColorizer.GetType() == typeof(CIMRasterUniqueValueColorizer) && !(this.SelectedMapMember is ImageMosaicSubLayer))
 						{
 							location.Maximum = 20;
 						}
@@ -653,9 +653,9 @@ namespace ArcGIS.Desktop.Charts
 				{
 					this.TrendLineSwatchesHelper.ColorSwatchesSymbol = this.GetTrendLineSymbol(null);
 				}
-				// The aggregation keyword is read only when more than one entry is saved. A
+				// The aggregation keyword is read when at least one entry is saved. A
 				// keyword that is not recognised gives index -1.
-				if (cIMChartDimensionalProfileSeries.FieldAggregation?.Length > 1)
+				if (cIMChartDimensionalProfileSeries.FieldAggregation?.Length > 0)
 				{
 					this.AggregationSelectedIndex = this._aggregationKeyWords.IndexOf(cIMChartDimensionalProfileSeries.FieldAggregation[0].ToUpper());
 				}
