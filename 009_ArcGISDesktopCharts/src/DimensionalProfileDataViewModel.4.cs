@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.Charts
     {
         /// <summary>
         /// Handles chart metadata notifications for this view model. Async void so the event source
-        /// does not wait; every exception is swallowed by the catch below, and the finally always
+        /// does not wait; every exception is traced by the catch below, and the finally always
         /// clears _bMetadataUpdating, including on the early returns.
         /// </summary>
         private async void OnChartMetaDataChanged(ChartMetaDataChangedEventArgs obj)
@@ -49,7 +49,7 @@ namespace ArcGIS.Desktop.Charts
                     if (IsDimensionProfile)
                     {
                         CalculateAutomaticSecondaryXMin = chart.Axes[2].CalculateAutomaticMinimum;
-                        CalculateAutomaticSecondaryXMin = chart.Axes[2].CalculateAutomaticMinimum;
+                        CalculateAutomaticSecondaryXMax = chart.Axes[2].CalculateAutomaticMaximum;
                     }
                     return;
                 }
@@ -101,7 +101,12 @@ namespace ArcGIS.Desktop.Charts
                 }
                 UpdateStatistics(obj.MetaData, null);
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Trace.WriteLine("--- Dimensional Profile Chart Properties Data OnChartMetaDataChanged : begin ---");
+                System.Diagnostics.Trace.WriteLine(ex.Message);
+                System.Diagnostics.Trace.WriteLine("--- Dimensional Profile Chart Properties Data OnChartMetaDataChanged : end ---");
+            }
             finally
             {
                 _bMetadataUpdating = false;
