@@ -18,6 +18,7 @@ namespace ArcGIS.Desktop.Charts
     /// </summary>
     internal async void UpdateChartProperties(bool dataChanged = true, bool refresh = true)
     {
+      var ownsUpdate = false;
       try
       {
         if (!_canUpdateChart || _bMetadataUpdating)
@@ -29,6 +30,7 @@ namespace ArcGIS.Desktop.Charts
         // Guards against re-entry: property changes raised while this runs return early above. The
         // finally block restores the flag on every exit path, including the early returns below.
         _canUpdateChart = false;
+        ownsUpdate = true;
 
         var currentCIMChart = await SelectedChart.getCIMChartAsync();
 
@@ -510,7 +512,8 @@ namespace ArcGIS.Desktop.Charts
       }
       finally
       {
-        _canUpdateChart = true;
+        if (ownsUpdate)
+          _canUpdateChart = true;
       }
     }
   }
