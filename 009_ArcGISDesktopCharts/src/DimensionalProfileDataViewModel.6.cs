@@ -73,11 +73,11 @@ namespace ArcGIS.Desktop.Charts
                 return null;
             }
             TimeExtent timeExtent = null;
-            // A TimeExtent is created when either bound array exists, but both MinimumValues[0]
+            // A TimeExtent is created only when both bound arrays exist, and both MinimumValues[0]
             // and MaximumValues[0] are read. Only the first element of each array is used, and it
             // is read as an OLE Automation date, where 0.0 is midnight 30 Dec 1899 and 1.5 is noon
             // on 31 Dec 1899.
-            if (dimDef.MinimumValues != null || dimDef.MaximumValues != null)
+            if (dimDef.MinimumValues != null && dimDef.MaximumValues != null)
             {
                 timeExtent = new TimeExtent();
             }
@@ -229,7 +229,7 @@ namespace ArcGIS.Desktop.Charts
                 return true;
             }
             // CIMChartDimensionalProfileGraphFields
-            if (XAxisList == null || XAxisList.Count == 0 || string.IsNullOrEmpty(XAxisList.ElementAtOrDefault(XAxisSelectedIndex).FieldName))
+            if (XAxisList == null || XAxisList.Count == 0 || string.IsNullOrEmpty(XAxisList.ElementAtOrDefault(XAxisSelectedIndex)?.FieldName))
             {
                 // The saved series fields are consulted only when the UI axis list has no usable
                 // field name.
@@ -348,7 +348,7 @@ namespace ArcGIS.Desktop.Charts
         private bool LandTrendrOptionsValid(CIMChartDimensionalProfileSeries series)
         {
             var landTrendrOptions = series.LandTrendrArguments;
-            if (landTrendrOptions == null) { return false; }
+            if (LandTrendrOptions == null) { return false; }
             // bestModelProportion
             if (!double.TryParse(LandTrendrOptions.BestModelProportion.ToString(), out double bestModelProportion))
             { //try with its saved value
@@ -392,7 +392,7 @@ namespace ArcGIS.Desktop.Charts
             }
 
             // snappingDate
-            if (string.IsNullOrEmpty(LandTrendrOptions.SnappingDate) && string.IsNullOrEmpty(landTrendrOptions.SnappingDate))
+            if (string.IsNullOrEmpty(LandTrendrOptions.SnappingDate) && string.IsNullOrEmpty(landTrendrOptions?.SnappingDate))
             {
                 return false;
             }
