@@ -162,7 +162,7 @@ namespace ArcGIS.Desktop.Charts
                                 metadataVC.Add("location_color_fill", locationColor);
                                 // In scatter plots each dimension value becomes its own entry,
                                 // sized by that value's symbol.
-                                metadataVC.Add("series_width", dimValSymbol.GetSymbolSize());
+                                metadataVC.Add("series_width", (dimValSymbol ?? var.Symbol.Symbol).GetSymbolSize());
                                 metadataVC.Add("series_color_fill", dimValColor);
                                 metadataVC.Add("label", location.Label + " - " + var.Label + " - " + var.DimensionValuesLabels[k]);
                                 metadataVC.Add("enabled", location.Enabled);
@@ -252,7 +252,7 @@ namespace ArcGIS.Desktop.Charts
 
                                 metadataVC.Add("location_size", location.Symbol.Symbol.GetSymbolSize());
                                 metadataVC.Add("location_color_fill", locationColor);
-                                metadataVC.Add("series_width", dimValSymbol.GetSymbolSize());
+                                metadataVC.Add("series_width", (dimValSymbol ?? band.Symbol.Symbol).GetSymbolSize());
                                 metadataVC.Add("series_color_fill", dimValColor);
                                 metadataVC.Add("label", location.Label + " - " + band.Label + " - " + band.DimensionValuesLabels[k]);
                                 metadataVC.Add("enabled", location.Enabled);
