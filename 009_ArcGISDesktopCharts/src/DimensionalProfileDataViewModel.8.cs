@@ -291,7 +291,7 @@ namespace ArcGIS.Desktop.Charts
             var button = parameters[1] as Button;
             if (button.Name == "MapSymbolButton")
             {
-                _symbolColor = SymbolUtil.GetColor(_symbolItem.Symbol.Symbol, false);
+                _symbolColor = SymbolUtil.GetColor(_symbolItem.MapSymbol?.Symbol ?? _symbolItem.Symbol.Symbol, false);
             }
             else
             {
@@ -338,7 +338,7 @@ namespace ArcGIS.Desktop.Charts
                 return cimSymbol as CIMSymbolReference;
             });
 
-            _symbolColorButton = values[1] as UIElement;
+            SymbolColorButton = values[1] as UIElement;
 
             ShowSymbolColorPickerPopup = false;
             ShowSymbolColorPickerPopup = true;
