@@ -43,7 +43,7 @@ namespace ArcGIS.Desktop.Charts
     {
         #region Location settings
         /// <summary>
-        /// An empty selection returns early, so IsSelected flags keep their previous values.
+        /// An empty selection clears the previous IsSelected flags.
         /// </summary>
         private void OnLocationSelectionChanged(object sender)
         {
@@ -51,7 +51,7 @@ namespace ArcGIS.Desktop.Charts
                 return;
 
             var locationList = sender as IList;
-            if (locationList == null || locationList.Count == 0)
+            if (locationList == null)
                 return;
             foreach (Location item in locationList)
             {
@@ -124,9 +124,9 @@ namespace ArcGIS.Desktop.Charts
             loc.Symbol = locationSymbol;
             loc.SizeEnabled = true;
 
-            // Unique value colorizers start locations at size 20 with maximum 20; others at size 1
-            // with maximum 10.
-            if ((await ChartUtils.GetColorizerAsync(SelectedMapMember as ArcGIS.Desktop.Mapping.Layer)).GetType() == typeof(CIMRasterUniqueValueColorizer))
+            // Unique value colorizers start locations at size 20 with maximum 20; others, and a
+            // mosaic sub-layer as for LocationMaximum, at size 1 with maximum 10.
+            if ((await ChartUtils.GetColorizerAsync(SelectedMapMember as ArcGIS.Desktop.Mapping.Layer)).GetType() == typeof(CIMRasterUniqueValueColorizer) && !(SelectedMapMember is ImageMosaicSubLayer))
             {
                 loc.Maximum = 20;
                 loc.Size = 20;
@@ -388,7 +388,7 @@ namespace ArcGIS.Desktop.Charts
                 if (SetProperty(ref _xAxisSelectedIndex, value, () => XAxisSelectedIndex))
                 {
                     // Time intervals are used only when the selected field is a Date field.
-                    UseTimeIntervals = (XAxisList.ElementAtOrDefault(value)).FieldType_ == ArcGIS.Core.Data.FieldType.Date;
+                    UseTimeIntervals = (XAxisList.ElementAtOrDefault(value))?.FieldType_ == ArcGIS.Core.Data.FieldType.Date;
                     // The chart update runs after the handler's task finishes, on the UI
                     // synchronization context. If OnTabPropertyChange is null, no chart update
                     // happens here.
@@ -459,7 +459,7 @@ namespace ArcGIS.Desktop.Charts
                     {
                         // The default variable is applied only in multidimensional mode and only
                         // when it has both a name and a description.
-                        VariableSelectedIndex = Variables.IndexOf(_variables.FirstOrDefault(it => it.Name == varName && it.Description == varDesc).DisplayName);
+                        VariableSelectedIndex = Variables.IndexOf(_variables.FirstOrDefault(it => it.DisplayName == varName && it.Description == varDesc).DisplayName);
                     }
 
                     if (PlotType == ChartDimensionalProfilePlotType.LineGraph)
@@ -740,10 +740,10 @@ namespace ArcGIS.Desktop.Charts
             if (!string.IsNullOrEmpty(label))
                 series.Label = label;
 
-            // The end index is exclusive, so Take(range) yields the first _pageSize - 1 values.
-            // With _pageSize 20, items 0 to 18 are listed (19 entries).
+            // The end index is exclusive, so Take(range) yields the first _pageSize values.
+            // With _pageSize 20, items 0 to 19 are listed (20 entries).
             Index start = new Index(0);
-            Index end = new Index(_pageSize - 1);
+            Index end = new Index(_pageSize);
             Range range = start..end;
 
             // ValueIndex moves forward by a whole page. The load-more entry is added below only
