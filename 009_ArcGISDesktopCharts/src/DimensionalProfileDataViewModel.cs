@@ -207,10 +207,10 @@ namespace ArcGIS.Desktop.Charts
         }
 
         /// <summary>
-        /// The finalizer calls Dispose(true). Dispose therefore has to be able to run on the
-        /// finalizer thread and more than once, since closing the pane also calls it.
+        /// The finalizer calls Dispose(false). The guard at the top of Dispose skips the managed
+        /// teardown on the finalizer thread.
         /// </summary>
-        ~DimensionalProfileDataViewModel() { this.Dispose(true); }
+        ~DimensionalProfileDataViewModel() { this.Dispose(false); }
         #endregion
 
         #region Initialization
@@ -289,7 +289,8 @@ namespace ArcGIS.Desktop.Charts
             // The panel disposes itself only when the closed pane shows the same chart, matched by
             // both chart name and layer URI. A chart with the same name on another layer does not
             // dispose it.
-            if (SelectedChart.ChartName == obj.CurrentChart.ChartName &&
+            if (SelectedChart != null &&
+                  SelectedChart.ChartName == obj.CurrentChart.ChartName &&
                   SelectedChart.LayerURI == obj.CurrentChart.LayerURI)
             {
                 this.Dispose(true);
@@ -378,11 +379,10 @@ namespace ArcGIS.Desktop.Charts
                 // The chart metadata is reset before anything is read from the chart, so the
                 // values loaded below start from that reset state.
                 await ChartUtils.ResetMetadata(this.SelectedChart);
-                if (_plotTypes != null)
+                if (_plotTypes == null)
                 {
-                    // Calls Initialize again, which subscribes the chart, pane and map member
-                    // events once more and replaces every RelayCommand. Because _plotTypes is
-                    // created with its field and never set to null here, this branch always runs.
+                    // Calls Initialize again only when _plotTypes is missing. The constructor has
+                    // already subscribed the chart, pane and map member events and set the commands.
                     Initialize(this.SelectedMapMember, this.SelectedChart);
                 }
 
@@ -470,13 +470,15 @@ namespace ArcGIS.Desktop.Charts
 
                 this.InitializeNumberFormat(cimChart);
 
-                // The CollectionChanged handlers are attached on every run that gets past the
-                // ViewModelInitialized guard. If an earlier run threw before setting that flag, a
-                // later run attaches them a second time and each change is then handled twice.
+                // The CollectionChanged handlers are detached before being attached, so a run
+                // after an earlier failed run still leaves each handler attached once.
+                LocationCollection.CollectionChanged -= OnLocationCollectionChanged;
                 LocationCollection.CollectionChanged += OnLocationCollectionChanged;
 
+                SeriesCollection.CollectionChanged -= OnSeriesCollectionChanged;
                 SeriesCollection.CollectionChanged += OnSeriesCollectionChanged;
 
+                SeriesCollection1.CollectionChanged -= OnSeriesCollectionChanged1;
                 SeriesCollection1.CollectionChanged += OnSeriesCollectionChanged1;
                 
                 await QueuedTask.Run(() =>
