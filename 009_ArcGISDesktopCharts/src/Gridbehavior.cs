@@ -261,10 +261,7 @@ namespace ArcGIS.Desktop.Charts
                 if (sv == null)
                     return;
 
-                if (sv.CanContentScroll)
-                {
-                    sv.ScrollToBottom();
-                }
+                sv.ScrollToBottom();
             }
         }
         public static bool GetAutoScroll(DependencyObject obj)
