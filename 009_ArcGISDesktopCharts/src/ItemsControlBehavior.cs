@@ -29,9 +29,12 @@ namespace ArcGIS.Desktop.Charts {
             if (c == null)
                 return;
 
-            // A null filter value stops here, so the previous filter predicate stays in place.
-            if (!(e.NewValue is string))
+            // A null filter value stops here and clears the previous filter predicate.
+            if (!(e.NewValue is string)) {
+                if (c.Items.CanFilter)
+                    c.Items.Filter = null;
                 return;
+            }
 
             // The property name is read once, when Filter changes, so FilterPropertyName must be
             // set before Filter for a new name to take effect.
@@ -60,6 +63,8 @@ namespace ArcGIS.Desktop.Charts {
                         // filter.
                         if (string.IsNullOrEmpty(itemValue))
                             return true;
+                        itemValue = new String(itemValue.Normalize(NormalizationForm.FormD)
+                            .Where(it => CharUnicodeInfo.GetUnicodeCategory(it) != UnicodeCategory.NonSpacingMark).ToArray()).Normalize(NormalizationForm.FormC);
 
                         // Single character filter - shows all items with a word that starts with the filter character
                         if (filterText.Length == 1) {
