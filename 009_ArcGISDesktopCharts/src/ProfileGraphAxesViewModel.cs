@@ -185,8 +185,8 @@ namespace ArcGIS.Desktop.Charts
         #region Dispose
         public override void Dispose(bool garbageCollector)
         {
-            // Nothing is released if initialization never completed.
-            if (Disposed || !ViewModelInitialized)
+            // Nothing is released twice.
+            if (Disposed)
                 return;
 
             // The orientation command is disconnected only on an explicit dispose, not when called
@@ -204,8 +204,8 @@ namespace ArcGIS.Desktop.Charts
         private async Task UpdateFields()
         {
             // Suppresses UpdateChartProperties while the unit lists are filled, so selecting the
-            // saved units during loading does not write the chart back. Because the catch below
-            // swallows exceptions, line 306 always restores the flag.
+            // saved units during loading does not write the chart back. The flag is restored after
+            // loading and in the catch below, which passes the exception on to InitializeAsync.
             _canUpdateChart = false;
             try
             {
@@ -342,6 +342,8 @@ namespace ArcGIS.Desktop.Charts
                 System.Diagnostics.Trace.WriteLine("--- ProfileGraph Properties Axes UpdateFields: begin ---");
                 System.Diagnostics.Trace.WriteLine(exc.Message);
                 System.Diagnostics.Trace.WriteLine("--- ProfileGraph Properties Axes UpdateFields : end ---");
+                _canUpdateChart = true;
+                throw;
             }
             _canUpdateChart = true;
         }
@@ -364,6 +366,9 @@ namespace ArcGIS.Desktop.Charts
         /// </summary>
         internal async void UpdateChartProperties()
         {
+            // A pending reset of all axes is taken by this call only.
+            bool resetAllAxes = _resetAllAxes;
+            _resetAllAxes = false;
             // Each guard makes this a no-op during loading, before initialization, or without a
             // chart. Property setters call it freely, including from the constructor.
             if (!_canUpdateChart)
@@ -387,6 +392,14 @@ namespace ArcGIS.Desktop.Charts
                 // exception is only traced and nothing is saved.
                 CurrentCIMChart.Axes[1].CalculateAutomaticMinimum = true;
                 CurrentCIMChart.Axes[1].CalculateAutomaticMaximum = true;
+                if (resetAllAxes)
+                {
+                    for (int i = 0; i < CurrentCIMChart.Axes.Length; i++)
+                    {
+                        CurrentCIMChart.Axes[i].CalculateAutomaticMinimum = true;
+                        CurrentCIMChart.Axes[i].CalculateAutomaticMaximum = true;
+                    }
+                }
 
                 // A null selection is written to the series as a null unit.
                 ArcGIS.Core.Geometry.Unit horzUnit = HorizontalUnitSelectedItem != null ? await QueuedTask.Run(() =>
@@ -515,21 +528,28 @@ namespace ArcGIS.Desktop.Charts
 
         #region Vertical Exaggeration Reset
         public ICommand OnResetVerticalExaggeration { get; private set; }
+        private bool _resetAllAxes;
         /// <summary>
-        /// Every axis goes back to an automatic range. CurrentCIMChart must already have been
-        /// loaded by UpdateFields.
+        /// Every axis goes back to an automatic range. Nothing happens until CurrentCIMChart has
+        /// been loaded by UpdateFields.
         /// </summary>
         private void ResetVerticalExaggeration()
         {
+            if (CurrentCIMChart == null)
+                return;
+
+            _resetAllAxes = true;
+            bool exaggerationChanged = VerticalExaggeration != null;
             VerticalExaggeration = null;
             for (int i = 0; i < CurrentCIMChart.Axes.Length; i++)
             {
                 CurrentCIMChart.Axes[i].CalculateAutomaticMinimum = true;
                 CurrentCIMChart.Axes[i].CalculateAutomaticMaximum = true;
             }
-            // The setter above saves only when the value actually changes. This call makes sure
-            // the reset axes are saved even when the exaggeration was already null.
-            UpdateChartProperties();
+            // The setter above saves only when the value actually changes, and that save resets
+            // the axes. Otherwise this call makes sure the reset axes are saved.
+            if (!exaggerationChanged)
+                UpdateChartProperties();
         }
         /// <summary>
         /// Starts at 0.0 but is set to null in the constructor, and to the stored value or null
