@@ -110,9 +110,11 @@ namespace ArcGIS.Desktop.Charts
                 }
 
                 var guideVM = ProfileGraphGuidesVM as ChartGenericGuidesViewModel;
+                guideVM.OnTabPropertyChange -= GuideViewModel_OnTabPropertyChangeAsync;
                 guideVM.OnTabPropertyChange += GuideViewModel_OnTabPropertyChangeAsync;
 
                 var dataVM = ProfileGraphDataVM as ProfileGraphDataViewModel;
+                dataVM.OnTabPropertyChange -= DataViewModel_OnTabPropertyChangeAsync;
                 dataVM.OnTabPropertyChange += DataViewModel_OnTabPropertyChangeAsync;
 
                 // Returning here leaves ViewModelInitialized false, so a later call retries. Tabs
@@ -146,9 +148,8 @@ namespace ArcGIS.Desktop.Charts
 
         public override void Dispose(bool garbageCollector)
         {
-            // Tabs are disposed only after a full initialization, so a panel whose layer never
-            // connected skips this.
-            if (Disposed || !ViewModelInitialized)
+            // Tabs that were created are disposed even if initialization never finished.
+            if (Disposed)
                 return;
 
             _profileGraphGeneralVM?.Dispose(garbageCollector);
