@@ -326,6 +326,7 @@ namespace ArcGIS.Desktop.Charts.Ribbon
         /// </summary>
         protected override void Fill()
         {
+            this.Clear();
             base.Add(new ArcGIS.Desktop.Framework.Contracts.ComboBoxItem("0"));
             base.Add(new ArcGIS.Desktop.Framework.Contracts.ComboBoxItem(".1"));
             base.Add(new ArcGIS.Desktop.Framework.Contracts.ComboBoxItem(".2"));
