@@ -41,9 +41,8 @@ namespace ArcGIS.Desktop.Charts.Ribbon
                 await RefreshAsync();
                 return;
             }
-            // Style changes are gated on the font name format style, while selection changes and
-            // enablement use the font style format style.
-            if (ChartUtils.IsFormatStyleEnabled(FormatStyleType.enumStyleType_FontName))
+            // Style changes, selection changes and enablement all use the font style format style.
+            if (ChartUtils.IsFormatStyleEnabled(FormatStyleType.enumStyleType_FontStyle))
             {
                 if (ChartUtils.GetActiveChart() != null)
                 {
