@@ -17,6 +17,7 @@ namespace ArcGIS.Desktop.Charts.Ribbon
 	internal abstract class ChartFormatGalleryViewModel<T, U> : Gallery, IGalleryDelegateViewModel<T, U> where T : ChartFormatGalleryItem<U>, new()
 	{
 		private bool _initialized;
+		private bool _initializing;
 		private bool _applying;
 		protected bool _isInLine;
 		protected bool _isNew;
@@ -112,8 +113,8 @@ namespace ArcGIS.Desktop.Charts.Ribbon
 				try
 				{
 					// Not awaited, so the try block only catches errors thrown before the first
-					// await. _initialized is set only after LoadItemsAsync finishes, so repeated
-					// updates may start loading more than once.
+					// await. _initialized is set only after LoadItemsAsync finishes; Initialize
+					// skips the load while one is already in progress.
 					Initialize();
 				}
 				catch (Exception ex)
@@ -132,11 +133,19 @@ namespace ArcGIS.Desktop.Charts.Ribbon
 		// Load up the dropdowns with values
 		protected virtual async Task Initialize()
 		{
-			if (_initialized)
+			if (_initialized || _initializing)
 				return;
 
-			await LoadItemsAsync();
-			_initialized = true;
+			_initializing = true;
+			try
+			{
+				await LoadItemsAsync();
+				_initialized = true;
+			}
+			finally
+			{
+				_initializing = false;
+			}
 		}
 
 		// This is a virtual function for now, but might be moved to the static list initalizer (see the OnInitialized
@@ -195,11 +204,13 @@ namespace ArcGIS.Desktop.Charts.Ribbon
 				return;
 			}
 
-			// item may be null when QueryAsync found no style, and item.FormatType is read without
-			// a check.
-			BitmapSource img = await GetImageFromTypeAsync(item.FormatType);
-			//  For inline galleries, update the galleries image
-			SmallImage = LargeImage = img;
+			// item may be null when QueryAsync found no style; the image is then left as it is.
+			if (item != null)
+			{
+				BitmapSource img = await GetImageFromTypeAsync(item.FormatType);
+				//  For inline galleries, update the galleries image
+				SmallImage = LargeImage = img;
+			}
 
 			_ignoreApply = false;
 		}
@@ -212,7 +223,9 @@ namespace ArcGIS.Desktop.Charts.Ribbon
 		public async Task ApplyAsync(T item)
 		{
 			// Ribbon galleries show the clicked item's image at once, before the chart has
-			// confirmed the change.
+			// confirmed the change. The previous image is restored if the change fails.
+			var oldLarge = LargeImage;
+			var oldSmall = SmallImage;
 			if (!_isInLine)
 				LargeImage = SmallImage = item.Image;
 
@@ -222,7 +235,18 @@ namespace ArcGIS.Desktop.Charts.Ribbon
 			// A disabled gallery still updates its image and selection but leaves the chart
 			// unchanged.
 			if (Enabled)
-				await _delegateVM.ApplyAsync(item);
+			{
+				try
+				{
+					await _delegateVM.ApplyAsync(item);
+				}
+				catch
+				{
+					LargeImage = oldLarge;
+					SmallImage = oldSmall;
+					throw;
+				}
+			}
 		}
 
 		/// <summary>
