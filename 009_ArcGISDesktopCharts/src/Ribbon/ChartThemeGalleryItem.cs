@@ -135,37 +135,59 @@ namespace ArcGIS.Desktop.Charts.Ribbon
           }
 
           string oldName = theme.ThemeName;
-          // The in-memory name is updated before the file is read. If a later step fails or
-          // returns early, the file keeps the old name while theme.ThemeName has the new one.
-          theme.ThemeName = themeItem.Name;
+          // The in-memory name is updated only after the file has been renamed, so a failed or
+          // early-returning step leaves theme.ThemeName matching the file.
           string xmlstring =  await QueuedTask.Run(() => 
           {
             return File.ReadAllText(themeItem.FilePath);
           });
-          string oldTag = "<ThemeName>" + oldName + "</ThemeName>";
-          string newTag = "<ThemeName>" + themeItem.Name + "</ThemeName>";
+          string oldTag = "<ThemeName>" + EscapeXmlText(oldName) + "</ThemeName>";
+          string newTag = "<ThemeName>" + EscapeXmlText(themeItem.Name) + "</ThemeName>";
           // The text is replaced in place rather than reserialized, so only the first exact
           // ThemeName tag changes and the rest of the file is left as it was. No replacement
           // happens if the tag is written differently.
           int idxStart = xmlstring.IndexOf(oldTag);
           if (idxStart < 0)
-            return;
-          xmlstring = xmlstring.Substring(0, idxStart) + newTag + xmlstring.Substring(idxStart + oldTag.Length);
-          await QueuedTask.Run(() =>
           {
-            File.WriteAllText(themeItem.FilePath, xmlstring);
-          });
-          // The contents are written before the move, so the file at newPath already holds the new
-          // name.
-          System.IO.File.Move(themeItem.FilePath, newPath);
+            themeItem.Name = theme.ThemeName;
+            return;
+          }
+          string oldXml = xmlstring;
+          xmlstring = xmlstring.Substring(0, idxStart) + newTag + xmlstring.Substring(idxStart + oldTag.Length);
+          try
+          {
+            await QueuedTask.Run(() =>
+            {
+              File.WriteAllText(themeItem.FilePath, xmlstring);
+            });
+            // The contents are written before the move, so the file at newPath already holds the new
+            // name.
+            System.IO.File.Move(themeItem.FilePath, newPath);
+          }
+          catch
+          {
+            await QueuedTask.Run(() =>
+            {
+              File.WriteAllText(themeItem.FilePath, oldXml);
+            });
+            throw;
+          }
           themeItem.FilePath = newPath;
+          theme.ThemeName = themeItem.Name;
         }
       }
       catch (Exception ex)
       {
         //  Log
         System.Diagnostics.Trace.WriteLine("Update theme name: " + ex.Message);
+        if (theme != null)
+          themeItem.Name = theme.ThemeName;
       }
+    }
+
+    private static string EscapeXmlText(string text)
+    {
+      return text.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;");
     }
 
     // Called when a property of the item changes.
