@@ -55,15 +55,16 @@ namespace ArcGIS.Desktop.Charts.Ribbon
 
       try
       {
-        // Filtering runs before the layer lookup. If the lookup throws, the new filter stays but
-        // _invalidLayer keeps its old value. Errors are only traced.
+        // Filtering runs before the layer lookup. If the lookup throws, the new filter stays and
+        // the layer is treated as invalid. Errors are only traced.
         await FilterThemes(obj.ActiveChart);
 
         var member = await ChartsModule.MappingInternal.GetMapMemberAsync(obj.ActiveChart.LayerURI);
-        _invalidLayer = !member.ConnectionStatus.Equals(ConnectionStatus.Connected);
+        _invalidLayer = (member == null) || !member.ConnectionStatus.Equals(ConnectionStatus.Connected);
       }
       catch (Exception ex)
       {
+        _invalidLayer = true;
         Trace.WriteLine("Filter ribbon themes: " + ex.Message);
       }
     }
