@@ -53,7 +53,7 @@ namespace ArcGIS.Desktop.Charts
               DialogManager.ShowDialog(popupViewModelCIM, null, null);
 
               // Update the popup editor control if the user clicked the OK button
-              if (popupViewModelCIM.DialogResult != null)
+              if (popupViewModelCIM.DialogResult == true)
               {
                  // Get the updated attributes for display in your Arcade popup editor control
                  var updatedExpressionInfo = new CIMExpressionInfo();
@@ -65,7 +65,7 @@ namespace ArcGIS.Desktop.Charts
 
                  // Expressions are matched by title, so rebuilding an expression with an existing
                  // title replaces that entry instead of adding a duplicate.
-                 var selected = ZFieldList.FirstOrDefault(e => e.Expression?.Title == updatedExpressionInfo.Title);
+                 var selected = ZFieldList.FirstOrDefault(e => e.Expression != null && e.Expression.Title == updatedExpressionInfo.Title);
                  if (selected == null)
                  {
                     ZFieldList.Add(new FieldInfo(updatedExpressionInfo.Name, @"<" + updatedExpressionInfo.Title + @">", FieldType.Double, updatedExpressionInfo));
@@ -130,7 +130,7 @@ namespace ArcGIS.Desktop.Charts
               var cim = await SelectedChart.getCIMChartAsync();
               // Series may be empty or not a scatter series; each step is null-conditional so the
               // fallback below applies.
-              color = (cim?.Series?[0] as CIMChartScatterSeries)?.MarkerSymbolProperties?.Color;
+              color = (cim?.Series?.FirstOrDefault() as CIMChartScatterSeries)?.MarkerSymbolProperties?.Color;
               color ??= ColorFactory.Instance.RedRGB;
            }
 
