@@ -22,6 +22,7 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Locate;
 using System.Runtime.ConstrainedExecution;
 using System.Diagnostics;
+using System.ComponentModel;
 
 namespace ArcGIS.Desktop.Charts
 {
@@ -60,7 +61,10 @@ namespace ArcGIS.Desktop.Charts
                 }
 
                 if (fields == null)
+                {
+                    _canUpdateChart = true;
                     return;
+                }
 
                 var CurrentCIMChart = await SelectedChart.getCIMChartAsync();
                 var series = CurrentCIMChart.Series;
@@ -221,9 +225,8 @@ namespace ArcGIS.Desktop.Charts
                         // for symbol categorical chart
                         try
                         {
-                            // Any failure while reading category values is swallowed here.
-                            // _seriesValuesList may then keep its earlier content, and the series
-                            // entries below are built from it.
+                            // Any failure while reading category values is swallowed here, and
+                            // the series names are then used as the values list.
                             _cvPairs = await ChartUtils.GetCVDPairsAsync(SelectedMapMember, _categorySelectedItem.FieldName);
                             _seriesValuesList = series.Select(se => {
                                 // Each series keeps its category value after the '=' in its where
@@ -231,13 +234,13 @@ namespace ArcGIS.Desktop.Charts
                                 // quotes are collapsed, so "NAME = 'O''Brien'" gives O'Brien. When
                                 // coded-value pairs exist, the raw code is replaced by its
                                 // description.
-                                string v = se.WhereClause.Split('=')[1].ToString().Trim(' ');
+                                string v = se.WhereClause.Split(new[] { '=' }, 2)[1].ToString().Trim(' ');
                                 if (v[0] == '\'' && v[v.Length - 1] == '\'') v = v.Substring(1, v.Length - 2);
                                 v = v.Replace("''", "'");
                                 return _cvPairs is null ? v : _cvPairs[v];
                             }).ToList();
                         }
-                        catch (Exception) { }
+                        catch (Exception) { _seriesValuesList = series.Select(se => se.Name).ToList(); }
                     }
                     else
                     {
@@ -399,17 +402,8 @@ namespace ArcGIS.Desktop.Charts
 
                 // Changing alias display or field sorting in the chart options refreshes every
                 // field list view.
-                ChartsModule.GetOptions().PropertyChanged += (s, e) => 
-                {
-                    if (e.PropertyName == "FieldsShowAlias" || e.PropertyName == "FieldsSorting")
-                    {
-                        NotifyPropertyChanged(() => XAxisFieldsCollectionView);
-                        NotifyPropertyChanged(() => YAxisFieldsCollectionView);
-                        NotifyPropertyChanged(() => ZFieldsCollectionView);
-                        NotifyPropertyChanged(() => TooltipCollectionView);
-                        NotifyPropertyChanged(() => CategoryCollectionView);
-                    }
-                };
+                ChartsModule.GetOptions().PropertyChanged -= OnChartOptionsPropertyChanged;
+                ChartsModule.GetOptions().PropertyChanged += OnChartOptionsPropertyChanged;
 
                 bool bDBMSEngineEnabled = await SelectedChart.getIsDBMSEngineEnabledAsync();
                 _bDBMSEngineEnabled = bDBMSEngineEnabled;
@@ -432,6 +426,18 @@ namespace ArcGIS.Desktop.Charts
             // This line is after the catch, so chart updates are switched back on even when
             // restoring the settings threw.
             _canUpdateChart = true;
+        }
+
+        private void OnChartOptionsPropertyChanged(object s, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == "FieldsShowAlias" || e.PropertyName == "FieldsSorting")
+            {
+                NotifyPropertyChanged(() => XAxisFieldsCollectionView);
+                NotifyPropertyChanged(() => YAxisFieldsCollectionView);
+                NotifyPropertyChanged(() => ZFieldsCollectionView);
+                NotifyPropertyChanged(() => TooltipCollectionView);
+                NotifyPropertyChanged(() => CategoryCollectionView);
+            }
         }
     }
 }
