@@ -38,7 +38,7 @@ namespace ArcGIS.Desktop.Charts
         {
             // Metadata events are raised for every chart. Only those for this page's layer and
             // chart are handled.
-            if (obj.LayerURI != SelectedMapMember.URI || obj.ChartName != SelectedChart.ChartName)
+            if (SelectedMapMember == null || SelectedChart == null || obj.LayerURI != SelectedMapMember.URI || obj.ChartName != SelectedChart.ChartName)
                 return;
             // This stays true while the metadata is applied. Every early return clears it, and the
             // catch below falls through to the final reset, so it cannot stay set.
@@ -49,9 +49,6 @@ namespace ArcGIS.Desktop.Charts
                 {
                     if (obj.Option == "SeriesSort")
                     {
-                        // Replacing the collection raises change notifications. _canUpdateChart is
-                        // held false while that happens and restored afterwards.
-                        _canUpdateChart = false;
                         // MetaData is a comma-separated list of series positions in their new
                         // order. For example, "2,0,1" moves the third series to the top. A
                         // non-integer or out-of-range entry throws, and the catch below swallows
@@ -65,6 +62,9 @@ namespace ArcGIS.Desktop.Charts
                             // replaced.
                             orderedInfoList.Add(_seriesInfoCollection[indexArr[index]]);
                         }
+                        // Replacing the collection raises change notifications. _canUpdateChart is
+                        // held false while that happens and restored afterwards.
+                        _canUpdateChart = false;
                         SeriesInfoCollection = new ObservableCollection<ValueInfoWithList>(orderedInfoList);
                         _canUpdateChart = true;
                         _bMetadataUpdating = false;
@@ -522,17 +522,17 @@ namespace ArcGIS.Desktop.Charts
         }
 
         /// <summary>
-        /// The finalizer goes through the same Dispose path, which returns at once if the model was
-        /// disposed or never initialized.
+        /// The finalizer goes through the same Dispose path, which returns at once on the finalizer
+        /// thread, so no managed teardown runs there.
         /// </summary>
         ~ScatterPlotDataViewModel()
         {
-            Dispose(true);
+            Dispose(false);
         }
 
         public override void Dispose(bool garbageCollector)
         {
-            if (Disposed || !ViewModelInitialized)
+            if (Disposed || !ViewModelInitialized || !garbageCollector)
                 return;
             ChartMetaDataChangedEvent.Unsubscribe(OnChartMetaDataChanged);
             ChartElementStyleChangedEvent.Unsubscribe(OnChartElementStyleChangedAsync);
