@@ -88,7 +88,7 @@ namespace ArcGIS.Desktop.Charts
         Dictionary<string, Tuple<object, ChartColorType>> previousColorCustomed = new Dictionary<string, Tuple<object, ChartColorType>>();
         if (CurrentCIMChart.Series != null && CurrentCIMChart.Series.Length > 0)
         {
-          for (int i = 0; i < siList.Count && i < CurrentCIMChart.Series.Length; i++)
+          for (int i = 0; i < CurrentCIMChart.Series.Length; i++)
             previousColorCustomed[CurrentCIMChart.Series[i].Name + "_" + CurrentCIMChart.Series[i].WhereClause] = new Tuple<object, ChartColorType>(CIMObject.Clone(((CIMChartSeries)(CurrentCIMChart.Series[i]) as CIMChartScatterSeries).MarkerSymbolProperties), CurrentCIMChart.Series[i].ColorType);
         }
 
@@ -276,6 +276,7 @@ namespace ArcGIS.Desktop.Charts
       }
       catch (Exception se)
       {
+        _canUpdateChart = true;
         Trace.WriteLine("--- Scatter Plot Properties Data UpdateChartProperties : begin ---");
         Trace.WriteLine(se.Message);
         Trace.WriteLine("--- Scatter Plot Properties Data UpdateChartProperties : end ---");
@@ -550,9 +551,9 @@ namespace ArcGIS.Desktop.Charts
 
     internal async Task SymbolImageClicked(object sender)
     {
+      bool canUpdateChartPrev = _canUpdateChart;
       try
       {
-        bool canUpdateChartPrev = _canUpdateChart;
         // Cleared so that seeding SelectedColor from the swatch does not write the colour straight
         // back to the chart.
         _canUpdateChart = false;
@@ -573,6 +574,10 @@ namespace ArcGIS.Desktop.Charts
         _canUpdateChart = canUpdateChartPrev;
       }
       catch (Exception) { }
+      finally
+      {
+        _canUpdateChart = canUpdateChartPrev;
+      }
     }
 
     internal async Task ShowColorPicker()
