@@ -259,7 +259,7 @@ namespace ArcGIS.Desktop.Charts
             }
             set
             {
-                if (SetProperty(ref _seriesDisplaySelectedIndex, value, () => SeriesDisplaySelectedIndex))
+                if (SetProperty(ref _seriesDisplaySelectedIndex, value, () => SeriesDisplaySelectedIndex) && value >= 0)
                 {
                     // Forwards the type of the chosen entry. The handler ignores it while the
                     // chart is not ready.
@@ -504,12 +504,12 @@ namespace ArcGIS.Desktop.Charts
                     _cvPairs = await ChartUtils.GetCVDPairsAsync(SelectedMapMember, _categorySelectedItem.FieldName);
                     // With coded-value pairs, each value is replaced by its description and null
                     // values are dropped. Without them, the raw values are used as they are. If
-                    // the lookup throws, the previous list is kept.
+                    // the lookup throws, the raw values are used as well.
                     _seriesValuesList = _cvPairs == null ? uniqueValues.ToList() : uniqueValues.Where(v => v != null).Select(v => _cvPairs[v]).ToList();
                 }
                 catch (Exception)
                 {
-
+                    _seriesValuesList = uniqueValues.ToList();
                 }
                 _bSeriesInfoListPopulated = true;
                 // Rows are built before the blank entry is inserted, so no row exists for it. Each
@@ -529,9 +529,9 @@ namespace ArcGIS.Desktop.Charts
             // update yet.
             if (uniqueValues != null)
             {
-                if (resetNavigation)
+                if (resetNavigation && OnTabPropertyChange != null)
                 {
-                    await OnTabPropertyChange?.Invoke("CategorySelectedIndex", _categorySelectedItem,
+                    await OnTabPropertyChange.Invoke("CategorySelectedIndex", _categorySelectedItem,
                         _canUpdateChart && !_bMetadataUpdating && ViewModelInitialized);
                 }
                 UpdateChartProperties(true);
@@ -606,6 +606,7 @@ namespace ArcGIS.Desktop.Charts
                         }
                         catch (Exception)
                         {
+                            _seriesValuesList = uniqueValues.ToList();
                         }
                         _seriesValuesList.Insert(0, "");
                     }
@@ -748,6 +749,7 @@ namespace ArcGIS.Desktop.Charts
                     }
                     catch (Exception)
                     {
+                        _seriesValuesList = uniqueValues?.ToList() ?? new List<string>();
                     }
                     _seriesValuesList.Insert(0, "");
                     _bSeriesInfoListPopulated = true;
