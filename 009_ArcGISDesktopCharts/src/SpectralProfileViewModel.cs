@@ -141,9 +141,9 @@ namespace ArcGIS.Desktop.Charts
                 if (!SetProperty(ref _selectedPageIndex, value, () => SelectedPageIndex))
                     return;
 
-                // An index past the last page is still stored, but ActivePage keeps its current
-                // page.
-                if (value >= _children.Count)
+                // An index past the last page, or -1 for no selection, is still stored, but
+                // ActivePage keeps its current page.
+                if (value < 0 || value >= _children.Count)
                     return;
 
                 ActivePage = _children.ElementAt(value);
