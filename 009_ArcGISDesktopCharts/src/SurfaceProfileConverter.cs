@@ -33,7 +33,9 @@ namespace ArcGIS.Desktop.Charts
         if (statsCollection == null)
           return string.Empty;
 
-        // First() throws on an empty collection, so the header needs at least one statistic item.
+        // First() throws on an empty collection, so an empty collection gives an empty header.
+        if (!statsCollection.Any())
+          return string.Empty;
         StatItem statItem = statsCollection.First();
         return statItem.ValueLabel;
       }
@@ -85,7 +87,9 @@ namespace ArcGIS.Desktop.Charts
         if (values.Count() != 3)
           return false;
         // The unboxing cast throws if the first value is not a boxed int, for example an unset
-        // binding value.
+        // binding value, so such a value is not enabled.
+        if (!(values.First() is int))
+          return false;
         int indexOfChartType = (int)values.First();
         if (indexOfChartType == -1)
           return false;
