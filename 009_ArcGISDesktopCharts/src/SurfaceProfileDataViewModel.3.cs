@@ -34,6 +34,7 @@ namespace ArcGIS.Desktop.Charts
   {
     internal async void UpdateChartProperties(bool dataChanged = true, bool refresh = true)
     {
+      bool closedGate = false;
       try
       {
         if (!_canUpdateChart || _bMetadataUpdating)
@@ -46,9 +47,10 @@ namespace ArcGIS.Desktop.Charts
           return;
 
         // Cleared so that re-entrant calls raised while this async method awaits return early at
-        // the check above; the finally block always turns it back on, including on the early
-        // returns.
+        // the check above; the finally block of the call that cleared it turns it back on,
+        // including on the early returns below.
         _canUpdateChart = false;
+        closedGate = true;
 
         CIMChart currentCIMChart = await SelectedChart.getCIMChartAsync();
 
@@ -222,7 +224,7 @@ namespace ArcGIS.Desktop.Charts
       }
       finally
       {
-        _canUpdateChart = true;
+        if (closedGate) _canUpdateChart = true;
       }
     }
 
@@ -318,6 +320,9 @@ namespace ArcGIS.Desktop.Charts
         bool timeSeriesValid = true;
         if (series.DimensionValues.Values.Any(it => it.Time == null))
           timeSeriesValid = false;
+
+        if (SampleDistance == 0)
+          return false;
 
         if (_stdDimensionValues.ContainsKey(SelectedMapMember.URI) && _stdTimeValues.ContainsKey(SelectedMapMember.URI))
           return dimensionValuesValid && timeSeriesValid;
