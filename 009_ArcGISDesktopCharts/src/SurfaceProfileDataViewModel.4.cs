@@ -64,7 +64,7 @@ namespace ArcGIS.Desktop.Charts
             CIMChartSurfaceProfileSeries surfaceProfileSeries = chart.Series[0] as CIMChartSurfaceProfileSeries;
             // Without locations, or without any of bands, dimension values or layers, there are no
             // series to describe, and the existing metadata is left untouched.
-            if (surfaceProfileSeries.Locations == null || (surfaceProfileSeries.Bands == null && surfaceProfileSeries.DimensionValues == null && surfaceProfileSeries.Layers == null))
+            if (surfaceProfileSeries == null || surfaceProfileSeries.Locations == null || (surfaceProfileSeries.Bands == null && surfaceProfileSeries.DimensionValues == null && surfaceProfileSeries.Layers == null))
                 return;
 
             List<Dictionary<string, object>> properties = new List<Dictionary<string, object>>();
@@ -325,12 +325,12 @@ namespace ArcGIS.Desktop.Charts
             // The increment is the mean of the X and Y mean cell sizes, expressed in fromUnit
             // before conversion. For example, cells of 10 and 30 give an increment of 20.
             var cellSize = await QueuedTask.Run(() => { return (raster.GetMeanCellSize().Item1 + raster.GetMeanCellSize().Item2) / 2.0; });
-            if (angularUnit != null)
+            if (angularUnit != null && hAngularUnit != null)
             {
                 SampleDistance = angularUnit.ConvertTo(SampleDistance, hAngularUnit);
                 SampleDistanceIncrement = angularUnit.ConvertTo(cellSize, hAngularUnit);
             }
-            else if (linearUnit != null)
+            else if (linearUnit != null && hLinearUnit != null)
             {
                 SampleDistance = linearUnit.ConvertTo(SampleDistance, hLinearUnit);
                 SampleDistanceIncrement = linearUnit.ConvertTo(cellSize, hLinearUnit);
