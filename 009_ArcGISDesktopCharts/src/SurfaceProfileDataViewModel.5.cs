@@ -151,7 +151,7 @@ namespace ArcGIS.Desktop.Charts
 					NotifyPropertyChanged("DimensionList");
 					NotifyPropertyChanged("IsDimensionVisible");
 					GetDefaultDimension(uri, out var dimName, out var dimDesc);
-					if (!string.IsNullOrEmpty(dimName))
+					if (!string.IsNullOrEmpty(dimName) && dimensions != null)
 					{
 						DimensionSelectedIndex = DimensionList.IndexOf(dimensions.Where(it => it.Key == dimName).FirstOrDefault().Key);
 					}
@@ -237,9 +237,9 @@ namespace ArcGIS.Desktop.Charts
 					new SketchToolInfo("selseg", SketchToolType.SelByRectangle),
 				}
 			);
-			// The prefix carries a timestamp to the second, which keeps tool IDs apart between
-			// toolsets. Each finished sketch goes to OnLocationSelected.
-			SketchToolset.Initialize("surfaceProfileTools_" + DateTime.Now.ToString("yyyyMMddHHmmss") + "_", SelectedMapMember?.Map?.URI, tools, sketchInfo =>
+			// The prefix carries a timestamp to the second and a unique GUID, which keeps tool IDs
+			// apart between toolsets. Each finished sketch goes to OnLocationSelected.
+			SketchToolset.Initialize("surfaceProfileTools_" + DateTime.Now.ToString("yyyyMMddHHmmss") + "_" + Guid.NewGuid().ToString("N") + "_", SelectedMapMember?.Map?.URI, tools, sketchInfo =>
 			{
 				return OnLocationSelected(sketchInfo);
 			});
@@ -644,7 +644,7 @@ namespace ArcGIS.Desktop.Charts
 
 			var locations = sender as System.Collections.IList;
 
-			if (locations == null || locations.Count == 0)
+			if (locations == null)
 			{
 				return;
 			}
