@@ -286,17 +286,17 @@ namespace ArcGIS.Desktop.Charts {
         _stdTimeValues.TryGetValue(SelectedMapMember.URI, out string[] stdTimeValues);
         _bands.TryGetValue(SelectedMapMember.URI, out string[] band);
         if (sliceDimValues != null || stdTimeValues != null) {
-          // Take with 0..(_pageSize - 1) yields _pageSize - 1 values, because Take on a Range
-          // excludes the end. For example, _pageSize 20 lists 19 slice values plus the leading
+          // Take with 0.._pageSize yields _pageSize values, because Take on a Range
+          // excludes the end. For example, _pageSize 20 lists 20 slice values plus the leading
           // empty entry.
-          var range = 0..(_pageSize - 1);
+          var range = 0.._pageSize;
           if (sliceDimValues != null) {
             var dim = new ObservableCollection<string>(sliceDimValues.Take(range));
             // The empty entry at index 0 lets the user leave this slice unset, so every real value
             // sits one position later than in the source array.
             dim.Insert(0, string.Empty);
             // ValueIndex1 counts how far the list has been paged. It is bumped by the full
-            // _pageSize even though one fewer value was listed, and the "load more" entry is added
+            // _pageSize, the number of values listed, and the "load more" entry is added
             // only while values remain beyond that count.
             series.ValueIndex1 += _pageSize;
             if (series.ValueIndex1 < sliceDimValues.Count())
@@ -328,7 +328,7 @@ namespace ArcGIS.Desktop.Charts {
           _stdTimeValues.TryGetValue(_layers[series.Value], out string[] stdTimeValues);
           _bands.TryGetValue(_layers[series.Value], out string[] band);
           if (sliceDimValues != null || stdTimeValues != null) {
-            var range = 0..(_pageSize - 1);
+            var range = 0.._pageSize;
             if (sliceDimValues != null) {
               var dim = new ObservableCollection<string>(sliceDimValues.Take(range));
               dim.Insert(0, string.Empty);
