@@ -466,9 +466,9 @@ namespace ArcGIS.Desktop.Charts
                     {
                         var originalIndex = SeriesCollection.IndexOf(si);
                         var index = tuple.Item2.Value;
-                        // A drop past the end lands before the trailing entry line. For example,
-                        // with 5 rows a target of 5 becomes 3.
-                        if (index >= SeriesCollection.Count)
+                        // A drop on the trailing entry line or past the end lands before it. For
+                        // example, with 5 rows a target of 4 or 5 becomes 3.
+                        if (index >= SeriesCollection.Count - 1)
                             index = (SeriesCollection.Count - 2);  // Always put it at the end but not the processing line
                         SeriesCollection.Move(originalIndex, index);
                     }
@@ -493,10 +493,10 @@ namespace ArcGIS.Desktop.Charts
             if (sender == null)
                 return;
 
-            // An empty or missing selection returns early, so the previous IsSelected flags stay
-            // as they are.
+            // A missing selection returns early, so the previous IsSelected flags stay as they
+            // are. An empty selection clears every flag.
             var selectedItems = (sender as System.Collections.IList);
-            if ((selectedItems == null) || (selectedItems.Count == 0))
+            if (selectedItems == null)
                 return;
 
             // Each series' IsSelected is set from the view's selection, and the toolbar reads
