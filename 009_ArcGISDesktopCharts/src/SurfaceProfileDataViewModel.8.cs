@@ -76,30 +76,30 @@ namespace ArcGIS.Desktop.Charts
 
                     if (dimValues != null || stdTimeVaues != null)
                     {
-                        // A System.Range end is exclusive, so this takes _pageSize - 1 values.
-                        // With _pageSize 50, that is indices 0 to 48.
-                        System.Range range = 0..(_pageSize - 1);
+                        // A System.Range end is exclusive, so this takes _pageSize values.
+                        // With _pageSize 50, that is indices 0 to 49.
+                        System.Range range = 0.._pageSize;
                         if (dimValues != null)
                         {
                             var result = new ObservableCollection<string>(dimValues.Take(range));
                             // The empty first entry lets the user clear the choice. Clearing
                             // leaves the row empty, and the check below then resets it.
                             result.Insert(0, string.Empty);
-                            if (series.ValueIndex1 < _stdDimensionValues.Count())
+                            // The paging position starts after this first page, so the next
+                            // load-more call reaches further into the values.
+                            series.ValueIndex1 = _pageSize;
+                            if (series.ValueIndex1 < dimValues.Count())
                                 result.Add(LocalResources.ChartPaneRes.DimensionalProfileLoadMore);
                             series.ValueList1 = result;
-                            // Advances the paging position so the next load-more call reaches
-                            // further into the values.
-                            series.ValueIndex1 += _pageSize;
                         }
                         if (stdTimeVaues != null)
                         {
                             var result2 = new ObservableCollection<string>(stdTimeVaues.Take(range));
                             result2.Insert(0, string.Empty);
-                            if (series.ValueIndex2 < _stdTimeValues.Count())
+                            series.ValueIndex2 = _pageSize;
+                            if (series.ValueIndex2 < stdTimeVaues.Count())
                                 result2.Add(LocalResources.ChartPaneRes.DimensionalProfileLoadMore);
                             series.ValueList2 = result2;
-                            series.ValueIndex2 += _pageSize;
                         }
                     }
                     else if (bandValues != null)
@@ -119,7 +119,7 @@ namespace ArcGIS.Desktop.Charts
                 // below the count it is compared with.
                 if (series.Value == LocalResources.ChartPaneRes.DimensionalProfileLoadMore)
                 {
-                    System.Range range = 0..(series.ValueIndex + _pageSize - 1);
+                    System.Range range = series.ValueIndex..(series.ValueIndex + _pageSize);
                     series.ValueIndex += _pageSize;
                     List<string> newList = series.ValueList.ToList();
                     newList.Remove(LocalResources.ChartPaneRes.DimensionalProfileLoadMore);
@@ -144,28 +144,28 @@ namespace ArcGIS.Desktop.Charts
                 }
                 else if (series.Value1 == LocalResources.ChartPaneRes.DimensionalProfileLoadMore)
                 {
-                    System.Range range = 0..(series.ValueIndex1 + _pageSize - 1);
+                    System.Range range = series.ValueIndex1..(series.ValueIndex1 + _pageSize);
                     List<string> newList = series.ValueList1.ToList();
                     newList.Remove(LocalResources.ChartPaneRes.DimensionalProfileLoadMore);
                     string[] stdTimeVaues = null;
                     if (SourceTypeSelectedIndex == 0)
                     {
-                        _stdTimeValues.TryGetValue(SelectedMapMember.URI, out stdTimeVaues);
+                        _stdDimensionValues.TryGetValue(SelectedMapMember.URI, out stdTimeVaues);
                     }
                     else if (SourceTypeSelectedIndex == 1)
                     {
-                        _stdTimeValues.TryGetValue(series.Value, out stdTimeVaues);
+                        _stdDimensionValues.TryGetValue(_layers[series.Value], out stdTimeVaues);
                     }
                     newList.AddRange(stdTimeVaues.Take(range));
                     series.ValueIndex1 += _pageSize;
-                    if (series.ValueIndex < _stdTimeValues.Count())
+                    if (series.ValueIndex1 < stdTimeVaues.Count())
                         newList.Add(LocalResources.ChartPaneRes.DimensionalProfileLoadMore);
                     series.ValueList1 = new ObservableCollection<string>(newList);
                     series.Value1 = series.ValueList1.ElementAtOrDefault(series.ValueList1.Count - 2);
                 }
                 else if (series.Value2 == LocalResources.ChartPaneRes.DimensionalProfileLoadMore)
                 {
-                    System.Range range = 0..(series.ValueIndex1 + _pageSize - 1);
+                    System.Range range = series.ValueIndex2..(series.ValueIndex2 + _pageSize);
                     List<string> newList = series.ValueList2.ToList();
                     newList.Remove(LocalResources.ChartPaneRes.DimensionalProfileLoadMore);
                     string[] stdTimeVaues = null;
@@ -175,21 +175,21 @@ namespace ArcGIS.Desktop.Charts
                     }
                     else if (SourceTypeSelectedIndex == 1)
                     {
-                        _stdTimeValues.TryGetValue(series.Value, out stdTimeVaues);
+                        _stdTimeValues.TryGetValue(_layers[series.Value], out stdTimeVaues);
                     }
                     newList.AddRange(stdTimeVaues.Take(range));
                     series.ValueIndex2 += _pageSize;
-                    if (series.ValueIndex < _stdTimeValues.Count())
+                    if (series.ValueIndex2 < stdTimeVaues.Count())
                         newList.Add(LocalResources.ChartPaneRes.DimensionalProfileLoadMore);
                     series.ValueList2 = new ObservableCollection<string>(newList);
                     series.Value2 = series.ValueList2.ElementAtOrDefault(series.ValueList2.Count - 2);
                 }
 
                 // A row with nothing selected is cleared, and so is a row whose Value equals a
-                // non-empty Value in SeriesCollection. All four fields are reset with the handler
+                // non-empty Value of another row in SeriesCollection. All four fields are reset with the handler
                 // detached, and nothing is redrawn.
                 if (string.IsNullOrEmpty(series.Value) && string.IsNullOrEmpty(series.Value1) && string.IsNullOrEmpty(series.Value2) ||
-                    SeriesCollection.Where(it => !string.IsNullOrEmpty(it.Value)).Any(it => it.Value == series.Value))
+                    SeriesCollection.Where(it => !string.IsNullOrEmpty(it.Value)).Any(it => it != series && it.Value == series.Value))
                 {
                     series.PropertyChanged -= OnSeriesItemChanged;
                     series.Value = string.Empty;
@@ -433,10 +433,13 @@ namespace ArcGIS.Desktop.Charts
                         NotifyPropertyChanged("IsDimensionVisible");
 
                         this.GetDefaultDimension(SelectedMapMember.URI, out var dimName, out var stdTime);
-                        // SetProperty only acts on a changed value, so choosing the same dimension
-                        // index again does not reload the dimension values.
+                        // SetProperty only acts on a changed value, so the stored index is reset
+                        // first to make the dimension values reload for the new variable.
                         if (!string.IsNullOrEmpty(dimName))
-                            DimensionSelectedIndex = DimensionList.IndexOf(result.Where(it => it.Key == dimName).FirstOrDefault().Key);
+                        {
+                            _dimensionSelectedIndex = int.MinValue;
+                            DimensionSelectedIndex = DimensionList.IndexOf(result?.Where(it => it.Key == dimName).FirstOrDefault().Key);
+                        }
                         else
                             MessageLabelText = string.Empty;
                         // The chart is redrawn only after initialization, so setting the index
