@@ -160,6 +160,9 @@ namespace ArcGIS.Desktop.Charts
 
         private CIMRasterMultidimensionalDisplayDefinition _mdDefinition;
 
+        // True while the events of Initialize are subscribed.
+        private bool _eventsSubscribed;
+
         #region Constructor
         public SurfaceProfileDataViewModel(MapMember activeLayer, Chart activeChart) : base(true)
         {
@@ -170,12 +173,12 @@ namespace ArcGIS.Desktop.Charts
 
         #region Destructor
         /// <summary>
-        /// The finalizer also calls Dispose(true), so the guard in Dispose is what keeps the
-        /// teardown from running twice.
+        /// The finalizer calls Dispose(false). The guard at the top of Dispose skips the managed
+        /// teardown on the finalizer thread.
         /// </summary>
         ~SurfaceProfileDataViewModel()
         {
-            Dispose(true);
+            Dispose(false);
         }
         #endregion
 
@@ -187,6 +190,7 @@ namespace ArcGIS.Desktop.Charts
             ChartMetaDataChangedEvent.Subscribe(OnChartMetaDataChanged);
             ChartPaneClosedEvent.Subscribe(OnPaneClosed);
             MapMemberPropertiesChangedEvent.Subscribe(OnMapMemberPropertiesChanged);
+            _eventsSubscribed = true;
 
             // The location commands are created with different flag values from the add, delete,
             // move and reset series commands and CopyTableCommand.
@@ -235,9 +239,10 @@ namespace ArcGIS.Desktop.Charts
 
         private void OnMapMemberPropertiesChanged(MapMemberPropertiesChangedEventArgs obj)
         {
-            // Only shape-change hints are handled here. The location graphics then follow the
+            // Shape-change and visibility-change hints are handled here. The location graphics then follow the
             // visibility of the selected layer.
-            if (obj.EventHints.Contains(MapMemberEventHint.ShapeChanged))
+            if (obj.EventHints.Contains(MapMemberEventHint.ShapeChanged) ||
+                obj.EventHints.Contains(MapMemberEventHint.Visibility))
             {
                 // The layer is matched by URI. If the selected layer is not among the changed
                 // members, nothing happens.
@@ -291,10 +296,10 @@ namespace ArcGIS.Desktop.Charts
                 await ChartUtils.ResetMetadata(SelectedChart);
 
                 //Reset if the initialization occurred in the constructor
-                if (_sourceTypes != null)
+                if (!_eventsSubscribed)
                 {
-                    // This subscribes to the events again and replaces every command. The check
-                    // tests the _sourceTypes field, which is set when the field is declared.
+                    // This subscribes to the events again and replaces every command, only when
+                    // a previous Dispose released them.
                     Initialize(SelectedMapMember, SelectedChart);
                 }
 
@@ -377,16 +382,16 @@ namespace ArcGIS.Desktop.Charts
 
         public override void Dispose(bool garbageCollector)
         {
-            // Does nothing if the view model is already disposed or if InitializeAsync never
-            // reached its end. In that second case the subscriptions and commands made in
-            // Initialize are left in place.
-            if (Disposed || !ViewModelInitialized)
+            // Does nothing if the view model is already disposed, if the subscriptions made in
+            // Initialize are not in place, or when called from the finalizer.
+            if (Disposed || !_eventsSubscribed || !garbageCollector)
                 return;
 
             //Unsubscribe the property change event.
             ChartMetaDataChangedEvent.Unsubscribe(OnChartMetaDataChanged);
             ChartPaneClosedEvent.Unsubscribe(OnPaneClosed);
             MapMemberPropertiesChangedEvent.Unsubscribe(OnMapMemberPropertiesChanged);
+            _eventsSubscribed = false;
 
             // Unsubscribe
             LocationCollection.CollectionChanged -= OnLocationCollectionChanged;
