@@ -122,7 +122,7 @@ namespace ArcGIS.Desktop.Charts
     {
       // Only the map that holds the selected member matters here. A close that is cancelled leaves
       // the tabs alive.
-      if (obj.MapView.MapURI != SelectedMapMember.Map.URI)
+      if (SelectedMapMember == null || obj.MapView.MapURI != SelectedMapMember.Map.URI)
         return;
 
       if (obj.Cancel)
@@ -192,6 +192,9 @@ namespace ArcGIS.Desktop.Charts
 
         #region subscriptions
 
+        (SurfaceProfileDataVM as SurfaceProfileDataViewModel).OnTabPropertyChange -= DataViewModel_OnTabPropertyChangeAsync;
+        (SurfaceProfileGuidesVM as ChartGenericGuidesViewModel).OnTabPropertyChange -= GuideViewModel_OnTabPropertyChangeAsync;
+        (SurfaceProfileGeneralVM as ChartGenericGeneralViewModel).OnQueryProperty -= GeneralViewModel_OnQueryProperty;
         (SurfaceProfileDataVM as SurfaceProfileDataViewModel).OnTabPropertyChange += DataViewModel_OnTabPropertyChangeAsync;
         (SurfaceProfileGuidesVM as ChartGenericGuidesViewModel).OnTabPropertyChange += GuideViewModel_OnTabPropertyChangeAsync;
         (SurfaceProfileGeneralVM as ChartGenericGeneralViewModel).OnQueryProperty += GeneralViewModel_OnQueryProperty;
@@ -222,9 +225,10 @@ namespace ArcGIS.Desktop.Charts
 
     public override void Dispose(bool garbageCollector)
     {
-      // Nothing is released until initialization has completed. The flag is cleared first, so
-      // later calls from the events or the finalizer return here.
-      if (Disposed || !ViewModelInitialized)
+      // Tabs created before an incomplete initialization are released as well. The base leaves
+      // Disposed unset once the flag below is cleared, so later calls from the events or the
+      // finalizer reach the tabs again, and each tab's own guard makes that a no-op.
+      if (Disposed)
         return;
 
       ViewModelInitialized = false;
