@@ -78,7 +78,7 @@ namespace ArcGIS.Desktop.Charts
 
                     // Read by string search rather than JSON parsing. The size must be followed by
                     // a comma, e.g. "\"interval_size\":3," gives 3. Any parse failure lands in the
-                    // empty catch and skips the remaining steps.
+                    // catch below, which traces it, and skips the remaining steps.
                     int pos = obj.MetaData.IndexOf("\"interval_size\":");
                     if (pos >= 0)
                     {
@@ -115,8 +115,9 @@ namespace ArcGIS.Desktop.Charts
                 }
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                System.Diagnostics.Trace.TraceError("Chart metadata could not be applied: {0}", ex);
             }
             finally
             {
