@@ -28,6 +28,7 @@ namespace ArcGIS.Desktop.Charts
     /// </summary>
     internal async void UpdateChartProperties(bool dataChanged = true, bool refresh = true)
     {
+      bool closedGate = false;
       try
       {
         // Skips work while another update has closed the gate or while metadata is being
@@ -47,7 +48,7 @@ namespace ArcGIS.Desktop.Charts
         if (!ParametersValid(temporalProfileSeries)) return;
 
         _canUpdateChart = false;
-        _canUpdateChart = true;
+        closedGate = true;
 
         //Set common properties for all plot types
         temporalProfileSeries.Variables = null;
@@ -489,6 +490,10 @@ namespace ArcGIS.Desktop.Charts
         Trace.WriteLine(ex.Message);
         Trace.WriteLine("--- Temporal Profile Chart Properties Data UpdateUpdateTemporalChartProperties : end ---");
       }
+      finally
+      {
+        if (closedGate) _canUpdateChart = true;
+      }
     }
 
     /// <summary>
@@ -513,8 +518,8 @@ namespace ArcGIS.Desktop.Charts
         if (this.PlotType == ChartTemporalProfilePlotType.Column)
         {
           // Variables, Bands or DimensionValues can be null when no series items qualified;
-          // iterating or reading them then throws.
-          foreach (CIMChartTemporalProfileVariable variable in temporalProfileSeries.Variables)
+          // such a definition is then not matched.
+          foreach (CIMChartTemporalProfileVariable variable in temporalProfileSeries.Variables ?? new CIMChartTemporalProfileVariable[0])
           {
             if (variable.Name == definition.VariableName)
             {
@@ -525,7 +530,7 @@ namespace ArcGIS.Desktop.Charts
         }
         else if (this.PlotType == ChartTemporalProfilePlotType.Line || IsChangeDetection)
         {
-          if (definition.VariableName == temporalProfileSeries.Bands.Variable)
+          if (temporalProfileSeries.Bands != null && definition.VariableName == temporalProfileSeries.Bands.Variable)
           {
             temporalProfileSeries.TimeExtent = QueryTimeExtent(definition);
             return;
@@ -533,7 +538,7 @@ namespace ArcGIS.Desktop.Charts
         }        
         else if (this.PlotType == ChartTemporalProfilePlotType.Symbol)
         {
-          if (definition.VariableName == temporalProfileSeries.DimensionValues.Variable)
+          if (temporalProfileSeries.DimensionValues != null && definition.VariableName == temporalProfileSeries.DimensionValues.Variable)
           {
             temporalProfileSeries.TimeExtent = QueryTimeExtent(definition);
             return;
