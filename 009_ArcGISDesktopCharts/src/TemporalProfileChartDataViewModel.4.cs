@@ -61,9 +61,9 @@ namespace ArcGIS.Desktop.Charts
 			get => _axisUnit;
 			set
 			{
-				// A value set from outside is applied only when it is larger than the current
-				// unit. View-model updates skip the check.
-				if (!_bSetByViewModel && _axisUnit >= value)
+				// A value set from outside is applied only when it is greater than zero.
+				// View-model updates skip the check.
+				if (!_bSetByViewModel && value <= 0)
 					return;
 
 				if (SetProperty(ref _axisUnit, value, () => AxisUnit))
