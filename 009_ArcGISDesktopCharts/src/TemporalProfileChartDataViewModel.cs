@@ -211,9 +211,8 @@ namespace ArcGIS.Desktop.Charts
 		/// </summary>
 		~TemporalProfileChartDataViewModel()
 		{
-			// The guard at the top of Dispose keeps this call from repeating a teardown that has
-			// already run.
-			Dispose(true);
+			// The guard at the top of Dispose skips the managed teardown on the finalizer thread.
+			Dispose(false);
 		}
 		public override async Task InitializeAsync()
 		{
@@ -388,8 +387,8 @@ namespace ArcGIS.Desktop.Charts
 		public override void Dispose(bool garbageCollector)
 		{
 			// This guard makes a second call, such as the finalizer after an explicit Dispose, do
-			// nothing, and skips teardown when setup never finished.
-			if (Disposed || !ViewModelInitialized)
+			// nothing, and skips teardown when setup never finished or when called from the finalizer.
+			if (Disposed || !ViewModelInitialized || !garbageCollector)
 				return;
 
 			// These unsubscribes match the three subscriptions made in Initialize.
