@@ -182,7 +182,7 @@ namespace ArcGIS.Desktop.Charts
         private void OnMapClosing(ArcGISMapClosingEventArgs obj)
         {
             // Only the closing of the map that holds the selected layer disposes this instance.
-            if (obj.MapView.MapURI != SelectedMapMember.Map.URI)
+            if (SelectedMapMember == null || obj.MapView.MapURI != SelectedMapMember.Map.URI)
                 return;
 
             // If the closing was already cancelled, the map stays open and this instance stays
@@ -251,7 +251,9 @@ namespace ArcGIS.Desktop.Charts
                     _children.Add(TemporalProfileChartGeneralVM);
                 }
 
+                (TemporalProfileChartDataVM as TemporalProfileChartDataViewModel).OnTabPropertyChange -= DataViewModel_OnTabPropertyChangeAsync;
                 (TemporalProfileChartDataVM as TemporalProfileChartDataViewModel).OnTabPropertyChange += DataViewModel_OnTabPropertyChangeAsync;
+                (TemporalProfileChartGeneralVM as ChartGenericGeneralViewModel).OnQueryProperty -= GeneralViewModel_OnQueryProperty;
                 (TemporalProfileChartGeneralVM as ChartGenericGeneralViewModel).OnQueryProperty += GeneralViewModel_OnQueryProperty;
 
                 // When the layer is not connected, the pages exist but are not initialized and the
