@@ -135,8 +135,8 @@ namespace ArcGIS.Desktop.Charts
                 }
                 // check for deletable series selection
                 var selectedSeries = (values[1] as ObservableCollection<Series>)
-                    .Where(si => si.IsSelected);
-                return selectedSeries.Count() > 0;
+                    ?.Where(si => si.IsSelected);
+                return selectedSeries != null && selectedSeries.Count() > 0;
             }
             else if (sParam.Equals("IsMoveUpSeriesEnabled"))
             {
@@ -144,6 +144,8 @@ namespace ArcGIS.Desktop.Charts
                     return false;
                 // check to see if the first selected item is the first in the collection
                 var series = (values[1] as ObservableCollection<Series>);
+                if (series == null)
+                    return false;
                 var selSeries = series.Where(si => si.IsSelected);
                 // Up is disabled only when the first selected item sits at index 0. With items 2
                 // and 4 selected, the first index is 2, so the button is on.
@@ -155,6 +157,8 @@ namespace ArcGIS.Desktop.Charts
                     return false;
                 // check to see if the last selected item is the last in the collection
                 var series = (values[1] as ObservableCollection<Series>);
+                if (series == null)
+                    return false;
                 var selSeries = series.Where(si => si.IsSelected);
                 // Down is disabled when the last selected item is already at the end. With five
                 // series and items 1 and 4 selected, index 4 equals Count - 1, so the button is
@@ -174,7 +178,7 @@ namespace ArcGIS.Desktop.Charts
                         return false; // read only box
                 }
                 // check to see that we have some series
-                return (values[1] as ObservableCollection<Series>).Count() > 0;
+                return (values[1] as ObservableCollection<Series>)?.Count() > 0;
             }
             else if (sParam.Equals("StatisticsTableHeader"))
             {
