@@ -139,7 +139,7 @@ namespace ArcGIS.Desktop.Charts {
                 }
 
                 // Aggregation
-                AggregationSelectedIndex = series.FieldAggregation?.Length > 1 ? _aggregationKeyWords.IndexOf(series.FieldAggregation[0].ToUpper()) : 0;
+                AggregationSelectedIndex = series.FieldAggregation?.Length > 0 ? _aggregationKeyWords.IndexOf(series.FieldAggregation[0].ToUpper()) : 0;
                 // Any time aggregation type other than EqualIntervalsFromEndTime maps to index 1.
                 TimeAggregationTypeSelectedIndex = series.TimeAggregationType != ChartTimeAggregationType.EqualIntervalsFromEndTime ? 1 : 0;
                 IntervalSize = (int)series.TimeIntervalSize;
@@ -248,7 +248,11 @@ namespace ArcGIS.Desktop.Charts {
 
                 }
                 UpdateStatistics(obj.MetaData);
-            } catch (Exception) { } finally {
+            } catch (Exception ex) {
+                Trace.WriteLine("--- Trajectory Profile Chart Properties Data OnChartMetaDataChanged: begin ---");
+                Trace.WriteLine(ex.Message);
+                Trace.WriteLine("--- Trajectory Profile Chart Properties Data OnChartMetaDataChanged : end ---");
+            } finally {
                 _bMetadataUpdating = false;
             }
         }
