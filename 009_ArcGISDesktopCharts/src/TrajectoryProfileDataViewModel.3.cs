@@ -24,6 +24,7 @@ namespace ArcGIS.Desktop.Charts
     /// </summary>
     internal async void UpdateChartProperties(bool dataChanged = true, bool refresh = true)
     {
+      bool closedGate = false;
       try
       {
         //Update the chart when needed.
@@ -36,6 +37,7 @@ namespace ArcGIS.Desktop.Charts
           return;
         //Bale out if we are already updating the series
         _canUpdateChart = false;
+        closedGate = true;
         CIMChart currentCIMChart = await SelectedChart.getCIMChartAsync();
         //We only have one  series on this chart that will represent the trajectory profile data
         CIMChartTrajectoryProfileSeries trajectoryProfileSeries = currentCIMChart.Series[0] as CIMChartTrajectoryProfileSeries;
@@ -184,12 +186,13 @@ namespace ArcGIS.Desktop.Charts
                 {
                   queryFilter.WhereClause = $"TrajectoryID IN ({String.Join(',', ids)})";
                 }
-                var rows = ((SelectedMapMember as TrajectoryLayer).GetPointLayer() as BasicFeatureLayer).Search(queryFilter);
+                using var rows = ((SelectedMapMember as TrajectoryLayer).GetPointLayer() as BasicFeatureLayer).Search(queryFilter);
                 while (rows.MoveNext())
                 {
+                  using var row = rows.Current;
                   foreach (var variable in variables)
                   {
-                    if (rows.Current[variable] != null)
+                    if (row[variable] != null)
                     {
                       return false;
                     }
@@ -223,12 +226,13 @@ namespace ArcGIS.Desktop.Charts
                   queryFilter.WhereClause = $"TrajectoryID = {layer.ID}";
                 }
                 // The map layer is matched by URI with the layer stored in the series.
-                var rows = ((mapLayers.FirstOrDefault(it => it.URI == layer.URI)) as TrajectoryLayer).GetPointLayer().Search(queryFilter);
+                using var rows = ((mapLayers.FirstOrDefault(it => it.URI == layer.URI)) as TrajectoryLayer).GetPointLayer().Search(queryFilter);
                 while (rows.MoveNext())
                 {
+                  using var row = rows.Current;
                   foreach (var variable in variables)
                   {
-                    if (rows.Current[variable] != null)
+                    if (row[variable] != null)
                     {
                       return false;
                     }
@@ -253,12 +257,13 @@ namespace ArcGIS.Desktop.Charts
                 QueryFilter queryFilter = new QueryFilter();
                 // Points are selected by object ID only. The area of interest is not applied here.
                 queryFilter.ObjectIDs = new List<long>(ids).AsReadOnly();
-                var rows = ((SelectedMapMember as TrajectoryLayer).GetPointLayer() as BasicFeatureLayer).Search(queryFilter);
+                using var rows = ((SelectedMapMember as TrajectoryLayer).GetPointLayer() as BasicFeatureLayer).Search(queryFilter);
                 while (rows.MoveNext())
                 {
+                  using var row = rows.Current;
                   foreach (var variable in variables)
                   {
-                    if (rows.Current[variable] != null)
+                    if (row[variable] != null)
                     {
                       return false;
                     }
@@ -343,9 +348,9 @@ namespace ArcGIS.Desktop.Charts
       }
       finally
       {
-        // The flag is reset even after an early return or an exception, so later updates can run
-        // again.
-        _canUpdateChart = true;
+        // The call that closed the flag reopens it, even after an early return or an exception,
+        // so later updates can run again. A call turned away at the flag leaves it closed.
+        if (closedGate) _canUpdateChart = true;
       }
     }
 
