@@ -177,6 +177,8 @@ namespace ArcGIS.Desktop.Charts
                 foreach (var v in series.Variables)
                 {
                     var f = series.Features.FirstOrDefault();
+                    if (f == null)
+                        break;
 
                     var record = new Dictionary<string, object>();
 
@@ -351,12 +353,18 @@ namespace ArcGIS.Desktop.Charts
 
                 _startTimeFieldIndex = cur.FindField("StartTime");
                 _endTimeFieldIndex = cur.FindField("EndTime");
+                cur.Dispose();
 
                 var pl = bl.GetPointLayer();
                 // A point-layer count of -1 is treated as unusable.
-                if (pl == null || pl.GetTable().GetCount() == -1)
+                if (pl == null)
                 {
                     return false;
+                }
+                using (var plTable = pl.GetTable())
+                {
+                    if (plTable.GetCount() == -1)
+                        return false;
                 }
 
                 cur = pl.Search(new QueryFilter());
@@ -401,6 +409,8 @@ namespace ArcGIS.Desktop.Charts
                         _variables.Add(field.Name);
                     }
                 }
+
+                cur.Dispose();
 
                 NotifyPropertyChanged("Variables");
 
