@@ -470,9 +470,8 @@ namespace ArcGIS.Desktop.Charts
 				return;
 			}
 			var items = sender as System.Collections.IList;
-			// An empty selection list returns early, leaving the previous IsSelected flags in
-			// place.
-			if (items == null || items.Count == 0)
+			// An empty selection list clears the previous IsSelected flags.
+			if (items == null)
 			{
 				return;
 			}
