@@ -63,10 +63,10 @@ namespace ArcGIS.Desktop.Charts {
                 ObjectIDs = new List<long> { feature.ID.Value }.AsReadOnly()
               };
 
-              // This return leaves the whole lambda, so features after one whose layer is not
-              // found stay selected on the map. The list is still pruned afterwards.
+              // An entry whose layer is not found is skipped, and the entries after it are still
+              // deselected on the map. The list is still pruned afterwards.
               if (!(GetLayers().FirstOrDefault(it => it.URI == _layers[feature.Layer]) is TrajectoryLayer layer))
-                return;
+                continue;
 
               layer.GetFootprintLayer().Select(query, SelectionCombinationMethod.Subtract);
             }
@@ -106,6 +106,12 @@ namespace ArcGIS.Desktop.Charts {
         UpdateChartProperties(FeatureCollection.Count == 0, true);
       }
       catch (Exception e) {
+        FeatureCollection.CollectionChanged -= OnFeatureCollectionChanged;
+        FeatureCollection.CollectionChanged += OnFeatureCollectionChanged;
+        foreach (TrajectoryFeature feature in FeatureCollection) {
+          feature.PropertyChanged -= OnFeatureItemChanged;
+          feature.PropertyChanged += OnFeatureItemChanged;
+        }
         Trace.WriteLine($"--- Trajectory Profile Chart Properties Data DeleteFeature : begin ---");
         Trace.WriteLine(e.Message);
         Trace.WriteLine($"--- Trajectory Profile Chart Properties Data DeleteFeature : end ---");
@@ -343,8 +349,8 @@ namespace ArcGIS.Desktop.Charts {
         return;
 
       IList selectedItems = sender as IList;
-      // An empty grid selection returns early, so the IsSelected flags keep their previous values.
-      if (selectedItems == null || selectedItems.Count == 0)
+      // An empty grid selection clears the previous IsSelected flags.
+      if (selectedItems == null)
         return;
 
       foreach (TrajectoryFeature feature in FeatureCollection) {
@@ -435,6 +441,8 @@ namespace ArcGIS.Desktop.Charts {
             foreach (TrajectoryFeature feature in featuresNotLayer) {
 
               TrajectoryLayer layer = mapLayers.FirstOrDefault(it => it.URI == _layers[feature.Layer]) as TrajectoryLayer;
+              if (layer == null)
+                continue;
 
               SelectionSet selectionset = ChartsModule.ActiveChartPaneVM.MapView.GetFeatures(geometry, true, false);
               if (selectionset.Contains(layer.GetFootprintLayer()))
@@ -456,7 +464,7 @@ namespace ArcGIS.Desktop.Charts {
             };
             // Unlike the other series, points come from a Within search against the sketch rather
             // than from map selection.
-            RowCursor selectionset = trajectoryLayer.GetPointLayer().Search(spatialQueryFilter);
+            using RowCursor selectionset = trajectoryLayer.GetPointLayer().Search(spatialQueryFilter);
             while (selectionset.MoveNext() == true) {
               await AddFeature(features, selectionset.Current.GetObjectID());
             }
@@ -502,6 +510,8 @@ namespace ArcGIS.Desktop.Charts {
           foreach (TrajectoryFeature feature in featuresNotLayer) {
 
             TrajectoryLayer layer = mapLayers.FirstOrDefault(it => it.URI == _layers[feature.Layer]) as TrajectoryLayer;
+            if (layer == null)
+              continue;
 
             SelectionSet selectionset = ChartsModule.ActiveChartPaneVM.MapView.Map.GetSelection();
             if (selectionset.Contains(layer.GetFootprintLayer()))
@@ -509,8 +519,11 @@ namespace ArcGIS.Desktop.Charts {
             else {
               // If nothing is selected in this layer, its first footprint row is used as the
               // default.
-              var footprintLayerRows = layer.GetFootprintLayer().Search();
-              footprintLayerRows.MoveNext();
+              using var footprintLayerRows = layer.GetFootprintLayer().Search();
+              if (!footprintLayerRows.MoveNext()) {
+                await AddLayer(layers, layer.URI);
+                continue;
+              }
               var oid = footprintLayerRows.Current.GetObjectID();
               await AddLayer(layers, layer.URI, oid);
             }
