@@ -304,6 +304,7 @@ namespace ArcGIS.Desktop.Charts
                         InitializeFeature(feature);
                         Utilities.RunOnUIThread(() => FeatureCollection.Add(feature));
                     }
+                    featureCursor.Dispose();
                     // The charted footprints are also selected on the map.
                     trajectoryLayer.GetFootprintLayer().Select(queryFilter);
                 });
@@ -319,6 +320,8 @@ namespace ArcGIS.Desktop.Charts
                     foreach (var layer in layers)
                     {
                         var trajectoryLayer = mapLayers.FirstOrDefault(it => it.URI == layer.URI) as TrajectoryLayer;
+                        if (trajectoryLayer == null)
+                            continue;
                         var footprintSubLayer = trajectoryLayer.GetFootprintLayer();
                         queryFilter = new QueryFilter();
                         queryFilter.ObjectIDs = new List<long>() { layer.ID }.AsReadOnly();
@@ -362,8 +365,9 @@ namespace ArcGIS.Desktop.Charts
                         InitializeFeature(feature);
                         // Inserting at the layer's index keeps the row order equal to the stored
                         // order, even though the adds are queued to the UI thread.
-                        Utilities.RunOnUIThread(() => FeatureCollection.Insert(layers.IndexOf(layer), feature));
+                        Utilities.RunOnUIThread(() => FeatureCollection.Insert(Math.Min(layers.IndexOf(layer), FeatureCollection.Count), feature));
                         footprintSubLayer.Select(queryFilter);
+                        featureCursor.Dispose();
                     }
                 });
             }
@@ -409,12 +413,14 @@ namespace ArcGIS.Desktop.Charts
                                         feature.Pass = passValue;
                                 }
                                 feature.Sensor = _sensorFieldIndex != -1 ? trajectory.GetOriginalValue(_sensorFieldIndex)?.ToString() : null;
+                                trajectoryFeatureCursor.Dispose();
                                 feature.TrajectoryID = trajectoryIDValue;
                             }
                         }
                         InitializeFeature(feature);
                         Utilities.RunOnUIThread(() => FeatureCollection.Add(feature));
                     }
+                    featureCursor.Dispose();
                     trajectoryLayer.GetPointLayer().Select(queryFilter);
                 });
             }
