@@ -293,9 +293,8 @@ namespace ArcGIS.Desktop.Charts
 
         ~TrajectoryProfileDataViewModel()
         {
-            // Goes through the same Dispose path, which returns at once unless initialization
-            // finished and no dispose has run yet.
-            Dispose(true);
+            // The guard at the top of Dispose skips the managed teardown on the finalizer thread.
+            Dispose(false);
         }
 
         private void Initialize(MapMember activeLayer, Chart activeChart)
@@ -475,7 +474,7 @@ namespace ArcGIS.Desktop.Charts
             // Both the chart name and the layer URI must match, because the same chart name can
             // exist on different layers. Only the pane showing this chart disposes this view
             // model.
-            if (SelectedChart.ChartName == obj.CurrentChart.ChartName && SelectedChart.LayerURI == obj.CurrentChart.LayerURI)
+            if (SelectedChart != null && SelectedChart.ChartName == obj.CurrentChart.ChartName && SelectedChart.LayerURI == obj.CurrentChart.LayerURI)
             {
                 Dispose(true);
             }
@@ -540,10 +539,9 @@ namespace ArcGIS.Desktop.Charts
                 // with default settings cause the meta data stays.
                 await ChartUtils.ResetMetadata(SelectedChart);
 
-                // _seriesTypes is created with the field, so this branch runs whenever it has not
-                // been set to null. Initialize then builds new command objects and subscribes the
-                // metadata and pane-closed handlers again.
-                if (_seriesTypes != null)
+                // This branch runs only after an earlier Dispose. Initialize then builds new command
+                // objects and subscribes the metadata and pane-closed handlers again.
+                if (Disposed)
                 {
                     // Reinitialize when we open a non-first chart of the same layer.
                     Initialize(SelectedMapMember, SelectedChart);
@@ -640,13 +638,16 @@ namespace ArcGIS.Desktop.Charts
         /// <param name="garbageCollector"></param>
         public override async void Dispose(bool garbageCollector)
         {
-            // Returns early when already disposed or never initialized. Repeat calls from the
-            // pane-closed event, the finalizer or the base class then do nothing, and so does a
-            // view model whose InitializeAsync threw before finishing.
-            if (Disposed || !ViewModelInitialized)
+            // Returns early when already disposed or never initialized, or when called from the
+            // finalizer. Repeat calls from the pane-closed event or the base class then do nothing,
+            // and so does a view model whose InitializeAsync threw before finishing.
+            if (Disposed || !ViewModelInitialized || !garbageCollector)
             {
                 return;
             }
+            // Marks the teardown, so a later InitializeAsync subscribes the events and builds the
+            // commands again.
+            Disposed = true;
 
             // Unhook events.
             ChartMetaDataChangedEvent.Unsubscribe(OnChartMetaDataChanged);
