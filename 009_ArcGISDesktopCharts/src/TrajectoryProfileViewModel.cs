@@ -55,7 +55,8 @@ namespace ArcGIS.Desktop.Charts
             ChartPaneClosedEvent.Unsubscribe(OnChartPaneClosed);
             ArcGISMapClosingEvents.Unsubscribe(OnMapClosing);
 
-            Dispose(true);
+            // The tabs are told they are being finalized, so they skip their managed teardown.
+            Dispose(false);
         }
         #endregion
 
@@ -70,7 +71,7 @@ namespace ArcGIS.Desktop.Charts
         {
             // Only a close of the map that owns the selected layer matters here. Closes of other
             // maps are ignored.
-            if (obj.MapView.MapURI != SelectedMapMember.Map.URI)
+            if (SelectedMapMember == null || obj.MapView.MapURI != SelectedMapMember.Map.URI)
                 return;
             // A close that another handler has cancelled keeps the map open, so the tabs stay
             // alive.
@@ -150,12 +151,15 @@ namespace ArcGIS.Desktop.Charts
 
                 //subscribe to events
                 TrajectoryProfileDataViewModel dataVM = TrajectoryProfileDataVM as TrajectoryProfileDataViewModel;
+                dataVM.OnTabPropertyChange -= DataViewModel_OnTabPropertyChangeAsync;
                 dataVM.OnTabPropertyChange += DataViewModel_OnTabPropertyChangeAsync;
 
                 ChartGenericGuidesViewModel guidesVM = TrajectoryProfileGuidesVM as ChartGenericGuidesViewModel;
+                guidesVM.OnTabPropertyChange -= GuideViewModel_OnTabPropertyChangeAsync;
                 guidesVM.OnTabPropertyChange += GuideViewModel_OnTabPropertyChangeAsync;
 
                 ChartGenericGeneralViewModel generalVM = TrajectoryProfileGeneralVM as ChartGenericGeneralViewModel;
+                generalVM.OnQueryProperty -= GeneralViewModel_OnQueryProperty;
                 generalVM.OnQueryProperty += GeneralViewModel_OnQueryProperty;
 
                 // With no connection, the child tabs exist and their handlers are wired, but
@@ -189,10 +193,10 @@ namespace ArcGIS.Desktop.Charts
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1063:ImplementIDisposableCorrectly")]
         public override void Dispose(bool garbageCollector)
         {
-            // Clearing ViewModelInitialized before the children are disposed makes later calls
-            // return at once. This covers a pane close followed by a map close, or by the
-            // finalizer.
-            if (Disposed || !ViewModelInitialized)
+            // Runs also when initialization did not finish, so tabs already made are released.
+            // A repeat call, such as a pane close followed by a map close, reaches only the tabs,
+            // whose own Dispose then does nothing.
+            if (Disposed)
                 return;
 
             ViewModelInitialized = false;
