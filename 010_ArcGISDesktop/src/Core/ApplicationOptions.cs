@@ -236,12 +236,12 @@ namespace ArcGIS.Desktop.Core
 				return false;
 
 			// NaN has to be checked on its own because every comparison with NaN is false, so the
-			// negative test below would let it through.
+			// non-positive test below would let it through.
 			if (double.IsNaN(lineOfSightOptions.LineWidth))
 				return false;
 
-			// Zero passes this test; only values below zero are rejected.
-			if (lineOfSightOptions.LineWidth < 0)
+			// The width must be positive; zero and values below zero are rejected.
+			if (lineOfSightOptions.LineWidth <= 0)
 				return false;
 
 			return true;
