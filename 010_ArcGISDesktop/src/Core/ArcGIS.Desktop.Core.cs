@@ -192,13 +192,18 @@ namespace ArcGIS.Desktop.Core
         public string GroupId { get; set; }
         public ProjectGroupUrlType GroupType { get; set; }
 
+        private bool _isFetching;
+
         /// <summary>
         /// Async void: the caller returns before the online items arrive, and _hasFetched becomes
-        /// true only after the awaits complete, so expanding again before that may start another
+        /// true only after the awaits complete; expanding again before that starts no second
         /// fetch.
         /// </summary>
         protected async override void Fetch()
         {
+            if (_isFetching)
+                return;
+            _isFetching = true;
             // SolutionTemplates groups add nothing here and so always end up with only the null
             // placeholder.
             _projectItems.Clear();
@@ -210,6 +215,7 @@ namespace ArcGIS.Desktop.Core
             if (_projectItems.Count < 1)
                 _projectItems.Add(null);
             _hasFetched = true;
+            _isFetching = false;
         }
     }
 
