@@ -129,7 +129,7 @@ namespace ArcGIS.Desktop.Core
 		/// <exception cref="PortalConnectionDoesNotExistsException">Thrown if the object is stale</exception>
 		internal void EnsureValidPortalObject()
 		{
-			// The dictionary is read here without taking the manager's lock.
+			// A snapshot of the dictionary, taken under the manager's lock, is read here.
 			var portalDici = ArcGISPortalManager.Current.GetOPortalObjectDictionary();
 			foreach (var key in portalDici.Keys)
 			{
@@ -382,7 +382,7 @@ namespace ArcGIS.Desktop.Core
 		}
 
 		/// <summary>
-		/// Guards changes to the dictionary; several reads in this class do not take it.
+		/// Guards the dictionary; every read and change in this class takes it.
 		/// </summary>
 		object _portalsLock = new object();
 		/// <summary>
@@ -419,9 +419,15 @@ namespace ArcGIS.Desktop.Core
 		}
 
 		/// <summary>
-		/// Returns the live dictionary rather than a copy; callers read it without the lock.
+		/// Returns a copy of the dictionary taken under the lock, so callers can read it without the lock.
 		/// </summary>
-		internal Dictionary<string, ArcGISPortal> GetOPortalObjectDictionary() => _portalObjDictionary;
+		internal Dictionary<string, ArcGISPortal> GetOPortalObjectDictionary()
+		{
+			lock (_portalsLock)
+			{
+				return new Dictionary<string, ArcGISPortal>(_portalObjDictionary, _portalObjDictionary.Comparer);
+			}
+		}
 
 		internal static void EnsureValidThread()
 		{
@@ -440,7 +446,13 @@ namespace ArcGIS.Desktop.Core
 			// Events for URLs not in the dictionary are dropped without a public event.
 			var args = eventArgs as ActivePortalChangeEventArgs;
 			//find correct portal object
-			if (_portalObjDictionary.TryGetValue(args.ActivePortalURL.ToString(), out ArcGISPortal foundPortalObj))
+			ArcGISPortal foundPortalObj;
+			bool found;
+			lock (_portalsLock)
+			{
+				found = _portalObjDictionary.TryGetValue(args.ActivePortalURL.ToString(), out foundPortalObj);
+			}
+			if (found)
 			{
 				ActivePortalChangedEvent.Publish(new ActivePortalChangedEventArgs(foundPortalObj));
 			}
@@ -491,7 +503,13 @@ namespace ArcGIS.Desktop.Core
 			var portalUrl = args.PortalURL;
 
 			// Sign-on changes for portals not in the dictionary are not forwarded.
-			if (_portalObjDictionary.TryGetValue(portalUrl, out ArcGISPortal foundPortalObj))
+			ArcGISPortal foundPortalObj;
+			bool found;
+			lock (_portalsLock)
+			{
+				found = _portalObjDictionary.TryGetValue(portalUrl, out foundPortalObj);
+			}
+			if (found)
 			{
 				bool isSignedOn = args.IsSignedOn;
 				PortalSignOnChangedEvent.Publish(new PortalSignOnChangedEventArgs(foundPortalObj, isSignedOn));
@@ -585,9 +603,12 @@ namespace ArcGIS.Desktop.Core
 		/// <returns></returns>
 		public IEnumerable<ArcGISPortal> GetPortals()
 		{
-			// Returns a snapshot copy, so later adds and removes do not change a list the caller
-			// is iterating.
-			return new List<ArcGISPortal>(_portalObjDictionary.Values);
+			// Returns a snapshot copy, taken under the lock, so later adds and removes do not change
+			// a list the caller is iterating.
+			lock (_portalsLock)
+			{
+				return new List<ArcGISPortal>(_portalObjDictionary.Values);
+			}
 		}
 		/// <summary>
 		/// Get the <see cref="ArcGISPortal"/> object associated with a given URI.
@@ -604,18 +625,18 @@ namespace ArcGIS.Desktop.Core
 			//Normalize to make sure equivalent versions of the URI identify the same portal
 			portalUri = NormalizeUri(portalUri);
 
-			// First checks the existing objects without the lock, using the same loose host, path
-			// and query match as EnsureValidPortalObject.
-			foreach (var foundPortalObjKeyVal in _portalObjDictionary)
-			{
-				if (System.Uri.Compare(portalUri, foundPortalObjKeyVal.Value.PortalUri,
-						UriComponents.Host | UriComponents.Path | UriComponents.Query, UriFormat.SafeUnescaped,
-						StringComparison.OrdinalIgnoreCase) == 0)
-					return foundPortalObjKeyVal.Value;
-			}
-
 			lock (_portalsLock)
 			{
+				// First checks the existing objects, using the same loose host, path
+				// and query match as EnsureValidPortalObject.
+				foreach (var foundPortalObjKeyVal in _portalObjDictionary)
+				{
+					if (System.Uri.Compare(portalUri, foundPortalObjKeyVal.Value.PortalUri,
+							UriComponents.Host | UriComponents.Path | UriComponents.Query, UriFormat.SafeUnescaped,
+							StringComparison.OrdinalIgnoreCase) == 0)
+						return foundPortalObjKeyVal.Value;
+				}
+
 				// Falls back to the engine's list so a portal added by sign-in but not yet seen
 				// through an event still gets an object.
 				foreach (var url in _portalManager.PortalManagerService.GetPortalList())
