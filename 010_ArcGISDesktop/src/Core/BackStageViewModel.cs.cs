@@ -95,18 +95,22 @@ namespace ArcGIS.Desktop.Core
 		}
 
 		/// <summary>
-		/// Each group refreshes before the list is cleared, and the fetched flag is reset so the
+		/// Each group refreshes before a fetched list is cleared, and the fetched flag is reset so the
 		/// next Load fetches again.
 		/// </summary>
 		public void Refresh()
 		{
+			bool wasFetched = _hasFetched;
 			_hasFetched = false;
 			foreach (var group in _projectGroups)
 			{
 				group.Refresh();
 			}
 
-			_projectGroups.Clear();
+			if (wasFetched)
+			{
+				_projectGroups.Clear();
+			}
 		}
 	}
 
