@@ -286,6 +286,7 @@ namespace ArcGIS.Desktop.Core
 					switch (text)
 					{
 						case "project_browse_place_project":
+						case "esri_browsePlaces_Favorites":
 						case "esri_browsePlaces_Online_UserContent":
 						case "Map":
 						case "GDB":
@@ -478,6 +479,7 @@ namespace ArcGIS.Desktop.Core
 						case "Map":
 						case "Layout":
 						case "Report":
+						case "Presentation":
 						case "Task":
 						case "Style":
 						case "database_fgdb":
