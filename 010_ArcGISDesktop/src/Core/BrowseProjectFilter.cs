@@ -159,10 +159,9 @@ namespace ArcGIS.Desktop.Core
       // The dictionary key is also stored as the class name.
       filterDef.className = typeId;
 
-      // Dictionary.Add throws on a duplicate id. The XML file is loaded first, so a DAML filter
-      // reusing an XML id throws from inside the static constructor, and the type then fails to
-      // initialize.
-      _filterDefDictionary.Add(typeId, filterDef);
+      // The XML file is loaded first, so a DAML filter reusing an XML id replaces the XML
+      // definition.
+      _filterDefDictionary[typeId] = filterDef;
     }
 
     private static void InitNamedFiltersFromDaml()
@@ -174,7 +173,8 @@ namespace ArcGIS.Desktop.Core
         {
           var typeid = componentElement.ID;
           var content = componentElement.GetContent();
-          AddFilterDefDictionaryEntry(typeid, content);
+          if (content != null)
+            AddFilterDefDictionaryEntry(typeid, content);
         }
       }
     }
@@ -954,9 +954,9 @@ namespace ArcGIS.Desktop.Core
         var flagList = new List<string>();
         foreach (FilterFlag flag in _canBeFilterFlagsSet)
         {
-          // Enum.GetName returns a name only for a single defined member. Combined values added
-          // through the Add*Flag methods have no name and cannot be written to DAML.
-          flagList.Add(Enum.GetName(typeof(FilterFlag), flag));
+          // Combined values added through the Add*Flag methods give a comma-separated list of
+          // member names, which Enum.Parse reads back.
+          flagList.Add(flag.ToString());
         }
         return flagList;
       }
@@ -972,7 +972,7 @@ namespace ArcGIS.Desktop.Core
         var flagList = new List<string>();
         foreach (FilterFlag flag in _mustBeFilterFlagsSet)
         {
-          flagList.Add(Enum.GetName(typeof(FilterFlag), flag));
+          flagList.Add(flag.ToString());
         }
         return flagList;
       }
@@ -988,7 +988,7 @@ namespace ArcGIS.Desktop.Core
         var flagList = new List<string>();
         foreach (FilterFlag flag in _mustNotBeFilterFlagsSet)
         {
-          flagList.Add(Enum.GetName(typeof(FilterFlag), flag));
+          flagList.Add(flag.ToString());
         }
         return flagList;
       }
@@ -1004,7 +1004,7 @@ namespace ArcGIS.Desktop.Core
         var flagList = new List<string>();
         foreach (FilterFlag flag in _dontBrowseIntoFlagsSet)
         {
-          flagList.Add(Enum.GetName(typeof(FilterFlag), flag));
+          flagList.Add(flag.ToString());
         }
         return flagList;
       }
