@@ -152,14 +152,16 @@ namespace ArcGIS.Desktop.Core {
             }
             // The first load builds the children from scratch. Later loads merge the file into the
             // existing children so that unchanged items keep their identity.
-            if (!ItemCacheFactory.Current.SystemFavoritesGraphItem.IsLoaded)
+            if (!ItemCacheFactory.Current.SystemFavoritesGraphItem.IsLoaded) {
                 InitialSystemFavoritesItems();
-            else
+                lock (_systemFavoritesLock)
+                    _loadingSystemFavorites = false;
+            }
+            else {
+                // The update is async void and returns at its first await, so it clears the busy
+                // flag itself when it finishes.
                 UpdateSystemFavoritesItems();
-            // The update methods are async void and return at their first await, so this flag can
-            // be cleared while a delayed retry in the update is still pending.
-            lock (_systemFavoritesLock)
-                _loadingSystemFavorites = false;
+            }
         }
         internal Item GetSystemFavoriteImpl(Item item) {
             if (item == null)
@@ -241,6 +243,8 @@ namespace ArcGIS.Desktop.Core {
                     }
                     return;
                 }
+                if (response != null && response.Items == null)
+                    response.Items = new List<SystemFavoriteItemDeserializeObject>();
                 UpdateSystemFavoritesHasItemStatus(response != null && response.Items.Count > 0);
                 if (response != null) {
                     Item systemFavoritesItem = ItemCacheFactory.Current.SystemFavoritesGraphItem.CacheItem;
@@ -321,10 +325,15 @@ namespace ArcGIS.Desktop.Core {
                     // kept as they are.
                     if (ex is FileNotFoundException) {
                         UpdateSystemFavoritesHasItemStatus(false);
+                        lock (_systemFavoritesLock)
+                            _loadingSystemFavorites = false;
                         return;
                     }
-                    if (readCount >= 5)
+                    if (readCount >= 5) {
+                        lock (_systemFavoritesLock)
+                            _loadingSystemFavorites = false;
                         return;
+                    }
                 }
             }
             UpdateSystemFavoritesHasItemStatus(response != null && response.Items != null && response.Items.Count > 0);
@@ -333,7 +342,7 @@ namespace ArcGIS.Desktop.Core {
             // The loop walks backwards, removing children whose path and type pair no longer
             // appears in the file, so removals do not shift the entries still to be visited.
             for (int i = previousItems.Count() - 1; i >= 0; --i) {
-                if (response != null && response.Items != null && response.Items.Find((Predicate<SystemFavoriteItemDeserializeObject>)(x => x.Path == previousItems[i].Path && x.TypeId == previousItems[i].TypeID)) == null) {
+                if (response != null && response.Items != null && response.Items.Find((Predicate<SystemFavoriteItemDeserializeObject>)(x => x.Path == previousItems[i].Path && MatchesType(previousItems[i], x))) == null) {
                     systemFavoritesItem.RemoveChild(previousItems[i]);
                     ItemCacheFactory.Current.RemoveItem(previousItems[i], false, false, true, false);
                 }
@@ -343,7 +352,7 @@ namespace ArcGIS.Desktop.Core {
                     // Children are re-read on every pass because the steps below insert, move and
                     // remove entries.
                     previousItems = systemFavoritesItem.GetChildren();
-                    Item checkItem = previousItems.FirstOrDefault((x => x.TypeID == response.Items[i].TypeId && x.Path == response.Items[i].Path));
+                    Item checkItem = previousItems.FirstOrDefault((x => MatchesType(x, response.Items[i]) && x.Path == response.Items[i].Path));
                     // A renamed entry is rebuilt rather than edited in place: the old cache item
                     // is removed and a new one is created with the new name.
                     if (checkItem == null || checkItem.Name != response.Items[i].name) {
@@ -366,7 +375,21 @@ namespace ArcGIS.Desktop.Core {
                         else {
                             ItemInfoValue iiv = nullable.Value;
                             iiv.name = response.Items[i].name;
+                            if (iiv.typeID == "folder_general") {
+                                string catalogPath = iiv.catalogPath;
+                                if (ArcGIS.Desktop.Core.IO.Folder.IsRootFolder(catalogPath)) {
+                                    iiv.typeID = "folder_wellknownchild";
+                                    iiv.guid = catalogPath;
+                                }
+                            }
+                            else if (iiv.typeID == "folder_wellknownchild")
+                                iiv.guid = iiv.catalogPath;
                             item = ItemCacheFactory.Current.CreateCachedProjectItem(iiv, false);
+                        }
+                        IDesktopItem2 desktopItemInternal = item as IDesktopItem2;
+                        if (desktopItemInternal != null) {
+                            desktopItemInternal.Init();
+                            item.IsInvalid = false;
                         }
                         item.FavoriteState = FavoriteStates.Simple_Favorite;
                         // The new item goes to index i so that the children follow the file's
@@ -380,7 +403,7 @@ namespace ArcGIS.Desktop.Core {
                     else {
                         // An unchanged item that is at the wrong position is taken out of the
                         // cache and put back at index i, so the order follows the file.
-                        if (previousItems.Count() <= i || previousItems[i].TypeID != response.Items[i].TypeId || previousItems[i].Path != response.Items[i].Path) {
+                        if (previousItems.Count() <= i || !MatchesType(previousItems[i], response.Items[i]) || previousItems[i].Path != response.Items[i].Path) {
                             systemFavoritesItem.RemoveChild(checkItem);
                             ItemCacheFactory.Current.RemoveItem(checkItem, false, false, true, false);
                             if (previousItems.Count() <= i)
@@ -401,6 +424,13 @@ namespace ArcGIS.Desktop.Core {
             // The node is marked loaded only after a successful read. Early returns above leave it
             // as it was.
             ItemCacheFactory.Current.SystemFavoritesGraphItem.IsLoaded = true;
+            lock (_systemFavoritesLock)
+                _loadingSystemFavorites = false;
+        }
+        private static bool MatchesType(Item item, SystemFavoriteItemDeserializeObject entry) {
+            if (item.TypeID == entry.TypeId)
+                return true;
+            return item.TypeID == "folder_wellknownchild" && entry.TypeId == "folder_general" && ArcGIS.Desktop.Core.IO.Folder.IsRootFolder(entry.Path);
         }
         private void SetSystemFavoritesPathAndWatcher() {
             string systemFavoritesFileLocation = ArcGIS.Desktop.Internal.Models.Utilities.Util.GetSystemFavoritesFileLocation();
@@ -414,9 +444,9 @@ namespace ArcGIS.Desktop.Core {
             _logFileWatcher = new FileSystemWatcher();
             _logFileWatcher.Path = Path.GetDirectoryName(_systemFavoritesPath);
             _logFileWatcher.Filter = Path.GetFileName(_systemFavoritesPath);
-            // Only LastWrite is watched, so the Created, Deleted and Renamed handlers may never be
-            // raised with this filter.
-            _logFileWatcher.NotifyFilter = NotifyFilters.LastWrite;
+            // LastWrite and FileName are watched, so the Created, Deleted and Renamed handlers are
+            // raised along with Changed.
+            _logFileWatcher.NotifyFilter = NotifyFilters.LastWrite | NotifyFilters.FileName;
             _logFileWatcher.Created += new FileSystemEventHandler(OnCreated);
             _logFileWatcher.Changed += new FileSystemEventHandler(OnChanged);
             _logFileWatcher.Deleted += new FileSystemEventHandler(OnDeleted);
