@@ -127,7 +127,7 @@ namespace ArcGIS.Desktop.Core
 		internal void OnViewCertificate()
 		{
 			// The certificate is built from the handle given to the constructor.
-			X509Certificate2 cert = new X509Certificate2(this.CertHwnd);
+			using X509Certificate2 cert = new X509Certificate2(this.CertHwnd);
 			if (cert == null)
 				return;
 			// Falls back to the application window as owner when the view has not supplied a
