@@ -79,12 +79,12 @@ namespace ArcGIS.Desktop.Core
 
         /// <summary>
         /// Releases images and references. The map is cleared under _mapLock and the place fields
-        /// under _vmLock, and the two locks are never held at the same time here. Cache callbacks
-        /// that arrive after this point can hit a null map in the handlers that call TryGetValue
-        /// without a null check.
+        /// under _vmLock, and the two locks are never held at the same time here. The root leaves
+        /// the cache's clients first, so later cache events no longer reach its handlers.
         /// </summary>
         public override void Dispose()
         {
+            ItemCacheFactory.Current.UnRegister(this);
             base.Dispose();
 
             ProjectImage.Dispose();
@@ -511,7 +511,7 @@ namespace ArcGIS.Desktop.Core
             ItemBaseVM itemVM = null;
             lock (_mapLock)
             {
-                _viewModelsMap.TryGetValue(parent, out itemVM);
+                _viewModelsMap?.TryGetValue(parent, out itemVM);
             }
 
             if (itemVM == null)
@@ -555,7 +555,7 @@ namespace ArcGIS.Desktop.Core
             {
                 itemVM.CreateChildrenVM(children, insertIndex);
             }
-            else if (HasDummyChild)
+            else if (itemVM.HasDummyChild)
             {
                 itemVM.ClearChildren();
             }
@@ -566,11 +566,11 @@ namespace ArcGIS.Desktop.Core
 
         /// <summary>
         /// Walks up from the current root until it reaches a project-item container, and reports
-        /// whether itemVM lies on that path. This requires _viewModel to be non-null.
+        /// whether itemVM lies on that path. A null _viewModel yields false.
         /// </summary>
         private bool IsAncestor(ItemBaseVM itemVM)
         {
-            ItemBaseVM vm = _viewModel.CurrentRoot;
+            ItemBaseVM vm = _viewModel?.CurrentRoot;
             while (vm != null && !(vm is IProjectItemContainer))
             {
                 if (vm == itemVM)
@@ -663,17 +663,17 @@ namespace ArcGIS.Desktop.Core
 
         /// <summary>
         /// Replaces a node's children with the refreshed set. Nodes that were never expanded are
-        /// skipped, because they will load fresh anyway. Dereferences _viewModel without a null
-        /// check.
+        /// skipped, because they will load fresh anyway. A null _viewModel is
+        /// tolerated.
         /// </summary>
         public void OnChildrenRefreshed(GraphItem parent, GraphItem[] children)
         {
             ItemBaseVM itemVM = null;
-            var myRoot = _viewModel.CurrentRoot;
+            var myRoot = _viewModel?.CurrentRoot;
 
             lock (_mapLock)
             {
-                _viewModelsMap.TryGetValue(parent, out itemVM);
+                _viewModelsMap?.TryGetValue(parent, out itemVM);
             }
 
             if (itemVM == null)
@@ -743,7 +743,7 @@ namespace ArcGIS.Desktop.Core
 
             itemVM.UpdateBreadCrumbItems();
 
-            _viewModel.OnItemsRefreshed();
+            _viewModel?.OnItemsRefreshed();
 
             // If the refreshed node was on the current-root path, the current root is selected
             // again so the pane's selection points at the rebuilt nodes.
@@ -925,7 +925,7 @@ namespace ArcGIS.Desktop.Core
 
         /// <summary>
         /// If itemVM is the current root, its parent is returned. If it is an ancestor of the
-        /// current root, itemVM itself is returned. Otherwise the result is null.
+        /// current root, its parent is returned as well. Otherwise the result is null.
         /// </summary>
         private ItemBaseVM GetParentItem(ProjectPaneVM paneVM, ItemBaseVM itemVM)
         {
@@ -935,7 +935,7 @@ namespace ArcGIS.Desktop.Core
             while (cp != null)
             {
                 if (cp == itemVM)
-                    return cp;
+                    return cp.Parent as ItemBaseVM;
                 cp = cp.Parent as ItemBaseVM;
             }
 
@@ -961,7 +961,7 @@ namespace ArcGIS.Desktop.Core
                 if (itemVM.ItemTypeID != BROWSER_ONLINE_MYCONTENT && itemVM.ItemTypeID != "portal_folder")
                     itemVM.SortChildren(itemVM.Children);
 
-                MainVM.OnItemsPartiallyLoaded();
+                MainVM?.OnItemsPartiallyLoaded();
             }
         }
 
@@ -990,7 +990,7 @@ namespace ArcGIS.Desktop.Core
                     itemVM.SortChildren(itemVM.Children);
 
                 if (!sortOnly)  // this was probably a reload, don't cache image when it's sort only, this can happen when you reload a project
-                    MainVM.OnItemsLoaded();
+                    MainVM?.OnItemsLoaded();
             }
         }
 
@@ -1121,7 +1121,8 @@ namespace ArcGIS.Desktop.Core
 
             if (itemVM == null) return;
 
-            itemVM.SortChildren(itemVM.Children);
+            if (itemVM.ItemTypeID != BROWSER_ONLINE_MYCONTENT && itemVM.ItemTypeID != "portal_folder")
+                itemVM.SortChildren(itemVM.Children);
 
             if (itemVM.IsPartiallyLoaded)
             {
@@ -1220,8 +1221,11 @@ namespace ArcGIS.Desktop.Core
                 {
                     List<GraphItem> gis = new List<GraphItem>() { item };
                     myTmpVM.CreateChildrenVM(gis);
-                    // This read is not taken under _mapLock, unlike the other reads of the map.
-                    _viewModelsMap.TryGetValue(item, out itemVM1);
+                    // This read is taken under _mapLock, like the other reads of the map.
+                    lock (_mapLock)
+                    {
+                        _viewModelsMap.TryGetValue(item, out itemVM1);
+                    }
                 }
             }
             
@@ -1406,7 +1410,7 @@ namespace ArcGIS.Desktop.Core
             if (refreshedGraphItem == null || MainVM is BrowseDialogVM)
                 return;
 
-            if (MainVM.CurrentRoot.GraphItem.CacheItem.Guid != refreshedGraphItem.CacheItem.Guid)  // online item
+            if (MainVM?.CurrentRoot?.GraphItem == null || MainVM.CurrentRoot.GraphItem.CacheItem.Guid != refreshedGraphItem.CacheItem.Guid)  // online item
                 return;
 
             ItemBaseVM refreshedOVM = FindOnlineItem(refreshedGraphItem.CacheItem.Guid);
@@ -1436,7 +1440,7 @@ namespace ArcGIS.Desktop.Core
                 return;
             }
 
-            if (MainVM.CurrentRoot == null || MainVM.CurrentRoot.GraphItem == null) return;
+            if (MainVM?.CurrentRoot == null || MainVM.CurrentRoot.GraphItem == null) return;
 
             ItemBaseVM refreshedItemVM = null;
 
@@ -1540,7 +1544,7 @@ namespace ArcGIS.Desktop.Core
             {
                 itemVM.Reset();
 
-                if (MainVM.CurrentRoot == itemVM)
+                if (MainVM?.CurrentRoot == itemVM)
                 {
                     MainVM.SetCurrentRootAsync(itemVM.Parent as ItemBaseVM, true);
                 }
