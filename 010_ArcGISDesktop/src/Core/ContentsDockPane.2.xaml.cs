@@ -517,7 +517,7 @@ namespace ArcGIS.Desktop.Core
             (!folderOnly && parentItem.CacheItem is FavoritesPlace))
             return true;
           if (recursive)
-            return IsWithinFolderConnection(parentItem, recursive);
+            return IsWithinFolderConnection(parentItem, recursive, folderOnly);
         }
       }
       return false;
@@ -589,7 +589,7 @@ namespace ArcGIS.Desktop.Core
     {
       if (selectedGraphItems.Count == 0)
       {
-        return null;
+        return Task.FromResult("");
       }
 
       ClearCutModeItem();
