@@ -240,7 +240,7 @@ namespace ArcGIS.Desktop.Core
 
         if (this.Contents.ContentsViewModel is ProjectPaneVM)
         {
-          (this.Contents.ContentsViewModel as ProjectPaneVM).CanCopyPathAsync();
+          return (this.Contents.ContentsViewModel as ProjectPaneVM).CanCopyPathAsync();
         }
 
         if (this.Contents.ContentsViewModel is IContentsPaneClipboardOps2 ops2)
@@ -268,7 +268,7 @@ namespace ArcGIS.Desktop.Core
 
           if (this.Contents.ContentsViewModel is ProjectPaneVM)
           {
-            (this.Contents.ContentsViewModel as ProjectPaneVM).CanCopyAsync();
+            return (this.Contents.ContentsViewModel as ProjectPaneVM).CanCopyAsync();
           }
         }
       }
@@ -290,7 +290,7 @@ namespace ArcGIS.Desktop.Core
             return ops.CanCutAsync();
           if (this.Contents.ContentsViewModel is ProjectPaneVM)
           {
-            (this.Contents.ContentsViewModel as ProjectPaneVM).CanCutAsync();
+            return (this.Contents.ContentsViewModel as ProjectPaneVM).CanCutAsync();
           }
         }
       }
@@ -311,7 +311,7 @@ namespace ArcGIS.Desktop.Core
             return ops.CanDeleteAsync();
           if (this.Contents.ContentsViewModel is ProjectPaneVM)
           {
-            (this.Contents.ContentsViewModel as ProjectPaneVM).CanDeleteAsync();
+            return (this.Contents.ContentsViewModel as ProjectPaneVM).CanDeleteAsync();
           }
         }
       }
@@ -377,7 +377,7 @@ namespace ArcGIS.Desktop.Core
             return ops.CanDuplicateAsync();
           if (this.Contents.ContentsViewModel is ProjectPaneVM)
           {
-            (this.Contents.ContentsViewModel as ProjectPaneVM).CanDuplicateAsync();
+            return (this.Contents.ContentsViewModel as ProjectPaneVM).CanDuplicateAsync();
           }
         }
       }
@@ -398,6 +398,11 @@ namespace ArcGIS.Desktop.Core
           var ops = this.Contents.ContentsViewModel as IContentsPaneClipboardOps2;
           if (ops != null)
             return ops.CopyPathAsync();
+
+          if (this.Contents.ContentsViewModel is ProjectPaneVM)
+          {
+            return ((Contents.ContentsViewModel as ProjectPaneVM).CopyPathAsync());
+          }
         }
       }
       return base.CopyPathAsync();
@@ -416,6 +421,11 @@ namespace ArcGIS.Desktop.Core
           var ops = this.Contents.ContentsViewModel as IContentsPaneClipboardOps;
           if (ops != null)
             return ops.CopyAsync();
+
+          if (this.Contents.ContentsViewModel is ProjectPaneVM)
+          {
+            return ((Contents.ContentsViewModel as ProjectPaneVM).CopyAsync());
+          }
         }
       }
       return base.CopyAsync();
@@ -434,6 +444,11 @@ namespace ArcGIS.Desktop.Core
           var ops = this.Contents.ContentsViewModel as IContentsPaneClipboardOps;
           if (ops != null)
             return ops.CutAsync();
+
+          if (this.Contents.ContentsViewModel is ProjectPaneVM)
+          {
+            return ((Contents.ContentsViewModel as ProjectPaneVM).CutAsync());
+          }
         }
       }
       return base.CutAsync();
@@ -451,6 +466,11 @@ namespace ArcGIS.Desktop.Core
           var ops = this.Contents.ContentsViewModel as IContentsPaneClipboardOps;
           if (ops != null)
             return ops.DeleteAsync();
+
+          if (this.Contents.ContentsViewModel is ProjectPaneVM)
+          {
+            return ((Contents.ContentsViewModel as ProjectPaneVM).DeleteAsync());
+          }
         }
       }
       return base.DeleteAsync();
@@ -496,6 +516,11 @@ namespace ArcGIS.Desktop.Core
           var ops = this.Contents.ContentsViewModel as IContentsPaneClipboardOps;
           if (ops != null)
             return ops.DuplicateAsync();
+
+          if (this.Contents.ContentsViewModel is ProjectPaneVM)
+          {
+            return ((Contents.ContentsViewModel as ProjectPaneVM).DuplicateAsync());
+          }
         }
       }
       return base.DuplicateAsync();
