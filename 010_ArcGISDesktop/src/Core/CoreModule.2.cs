@@ -552,11 +552,11 @@ namespace ArcGIS.Desktop.Core
 					{
 						//only ProjectTOC supports multi-select
 						ProjectPaneVM.ProjectTOCVM tocVM = projView.ViewModel;
-						// The TOC's own SelectedItems are returned without the type-T filter used
+						// The TOC's own SelectedItems are returned with the same type-T filter used
 						// by the other two branches.
 						if (tocVM.SelectedItems != null && tocVM.SelectedItems.Count() > 0)
 						{
-							return tocVM.SelectedItems;
+							return tocVM.SelectedItems.Where(b => b is T).Select(b => b as Item).ToList();
 						}
 					}
 				}
