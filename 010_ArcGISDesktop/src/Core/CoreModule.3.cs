@@ -352,6 +352,7 @@ public sealed partial class CoreModule : Module, IProjectServiceSync, IBackStage
 					if (openProjectResult.status == OpenProjectStatus.LockNotAcquired)
 					{
 						errorMessage = openProjectResult.errorMessage;
+						isReadOnly = true;
 					}
 				}
 				catch (COMException ex)
@@ -368,8 +369,8 @@ public sealed partial class CoreModule : Module, IProjectServiceSync, IBackStage
 						throw TranslateException(ex, false);
 					}
 				}
-				// isReadOnly is never set true in this delegate, so the read-only branch below
-				// does not run as written.
+				// isReadOnly is set true only when the project lock was not acquired, so the
+				// read-only branch below runs for that case.
 				return new { LocalCachePath = localCachePath, IsReadOnly = isReadOnly, ErrorMessage = errorMessage };
 			});
 			if (string.IsNullOrEmpty(openResult.LocalCachePath))
@@ -412,10 +413,11 @@ public sealed partial class CoreModule : Module, IProjectServiceSync, IBackStage
 						}
 						catch
 						{
-							// On a failed portal save-as, the app returns to an empty backstage
-							// state before the exception is rethrown. If no project is current,
-							// the failure is swallowed and the current project is returned.
-							if (Project.Current != null)
+							// On a failed portal save-as with no project current, the app returns
+							// to an empty backstage state before the exception is rethrown. If a
+							// project is still current, the failure is swallowed and the current
+							// project is returned.
+							if (Project.Current == null)
 							{
 								FrameworkApplication.Title = string.Empty;
 								FrameworkApplication.State.Deactivate("esri_mapping_openProjectState");
