@@ -118,7 +118,7 @@ namespace ArcGIS.Desktop.Core
 			if (isRepair)
 			{
 				if ((Properties.Settings.Default.RepairGeodatabasePreference == RepairDefaultItemPreferenceType.AutoRepair) ||
-					((Properties.Settings.Default.RepairToolboxPreference == RepairDefaultItemPreferenceType.Prompt) && originalGdbPath != defaultGDBPath))
+					((Properties.Settings.Default.RepairGeodatabasePreference == RepairDefaultItemPreferenceType.Prompt) && originalGdbPath != defaultGDBPath))
 				{
 					if (!Properties.Settings.Default.RepairDefaultItemHideDialog && !calledFromSDK && !FrameworkApplication.TestMode && !alwaysHideProjectDefaultItemRepairDialogs)
 					{
@@ -142,7 +142,7 @@ namespace ArcGIS.Desktop.Core
 								// value from before any repair. Otherwise it shows the path that
 								// was being replaced.
 								var dlg = new RepairDefaultViewModel(DefaultItemRepairType.Geodatabase, (originalGdbPath == defaultGDBPath) ? gdbPathSettingValue : originalGdbPath, defaultGDBPath);
-								if (Properties.Settings.Default.RepairToolboxPreference == RepairDefaultItemPreferenceType.Prompt)
+								if (Properties.Settings.Default.RepairGeodatabasePreference == RepairDefaultItemPreferenceType.Prompt)
 								{
 									dlg.RepairPreference = DefaultItemRepairPreference.Auto;
 									dlg.Initialize(false);
