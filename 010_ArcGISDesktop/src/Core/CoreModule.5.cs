@@ -122,9 +122,8 @@ namespace ArcGIS.Desktop.Core
       if (!_projectDict.TryGetValue(projectId, out project) || project == null)
         return;
 
-      // Marks the current project clean, not the looked-up one; these are the same only when the
-      // saved ID is current.
-      SetProjectCleanLater(_project);
+      // Marks the saved project clean, the one looked up by the saved ID.
+      SetProjectCleanLater(project);
 
       // After a save the file is written in the app's own format, so the version mismatch state
       // and stored doc version are reset.
@@ -784,7 +783,7 @@ namespace ArcGIS.Desktop.Core
 
             // Order matters: link info goes in before the forced save so it is written out, and
             // the source URI is put back after the save because the package holds none.
-            await QueuedTask.Run(() =>
+            return await QueuedTask.Run(() =>
             {
               try
               {
@@ -795,13 +794,14 @@ namespace ArcGIS.Desktop.Core
                 ProjectService.SaveProject(openedProject.ID, actualAprxPath, PortalProjectSyncType.Push, true);
                 // patch in the sourceURI as there won't be one in the aprx/ppkx.
                 ProjectService.PutSourceURI(openedProject.ID, sourceURI);
+                return true;
               }
               catch
               {
-                //Do nothing
+                //Report the update as not completed
+                return false;
               }
             });
-            return true;
           }
         }
         catch (Exception ex)
