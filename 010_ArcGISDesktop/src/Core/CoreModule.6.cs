@@ -261,12 +261,15 @@ namespace ArcGIS.Desktop.Core
                 {
                     if (isAdmin)
                     {
-                        DialogManager.ShowMessageBox(string.Format(Internal.Core.Properties.Resources.SavePortalProject_UpgradeProject_DialogText_1, 
+                        if (DialogManager.ShowMessageBox(string.Format(Internal.Core.Properties.Resources.SavePortalProject_UpgradeProject_DialogText_1, 
                             appVersionString,
                             PortalProjectActionsHelper.PortalProjectVersion),
                             title,
                             MessageBoxButton.OKCancel,
-                            MessageBoxImage.Warning);
+                            MessageBoxImage.Warning) != MessageBoxResult.OK)
+                        {
+                            action = VersionMisMatchOnSaveAction.CancelSave;
+                        }
                     }
                     else
                     {
@@ -405,11 +408,11 @@ namespace ArcGIS.Desktop.Core
                                     {
                                         if (Project.Current == null)
                                         {
-                                            var retainLocalCacheOpen = File.Exists(localCacheLocation);
                                             if (File.Exists(bakLocalCacheLocation))
                                             {
                                                 File.Move(bakLocalCacheLocation, localCacheLocation, true);
                                             }
+                                            var retainLocalCacheOpen = File.Exists(localCacheLocation);
                                             if (retainLocalCacheOpen)
                                             {
                                                 await OpenProjectAsync(localCacheLocation);
@@ -716,6 +719,7 @@ namespace ArcGIS.Desktop.Core
             }
             catch (COMException)
             {
+                throw new Exception("ProjectService::UpdateProjectItemPropertiesAsync Error");
             }
         }
 
