@@ -188,6 +188,7 @@ namespace ArcGIS.Desktop.Core
         if (!string.IsNullOrEmpty(settings.Name))
 						portalProjectName = settings.Name;
 			}
+      settings = settings ?? new CreatePortalProjectSettings();
 
       // The project is never shared to everyone; sharing is limited to the organization flag and
       // the listed groups.
