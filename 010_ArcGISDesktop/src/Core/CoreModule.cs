@@ -219,7 +219,7 @@ namespace ArcGIS.Desktop.Core
                 {
                     _useDragnet = true;
                     var enterPriseKey = @"Software\ESRI\" + ArcGIS.Desktop.Internal.Framework.FrameworkApplication.ProductID + @"\Settings";
-                    var key = Registry.CurrentUser.OpenSubKey(enterPriseKey);
+                    using var key = Registry.CurrentUser.OpenSubKey(enterPriseKey);
                     if (key != null)
                     {
                         var useDragnet = key.GetValue("UseDragnet");
@@ -596,10 +596,11 @@ namespace ArcGIS.Desktop.Core
 
             string projectName = defaults.DefaultProjectName;
             // A name that is empty or starts or ends with whitespace makes the method return null
-            // without creating anything. The progress dialog shown above is not hidden on this
+            // without creating anything. The progress dialog shown above is hidden first on this
             // path.
             if (projectName.Length < 1 || char.IsWhiteSpace(projectName[0]) || char.IsWhiteSpace(projectName[projectName.Length - 1]))
             {
+                progressDlg.Hide();
                 return newProject; // just return
             }
             // Sanitize project name and location name for the filesystem
@@ -612,10 +613,6 @@ namespace ArcGIS.Desktop.Core
                 Directory.CreateDirectory(locationPath);
                 created = true;
             }
-            // The file path is built from the sanitized location and name, with the extension
-            // taken from the running application. For example, location C:\Work, name Roads and
-            // extension ".aprx" give C:\Work\Roads.aprx.
-            var projectCreateLocation = Path.ChangeExtension(Path.Combine(locationPath, projectName), (System.Windows.Application.Current as ProBasedApp).ProjectFileExtension);
             try
             {
                 // If a template path is not set, use the default templates
@@ -701,7 +698,8 @@ namespace ArcGIS.Desktop.Core
             // These steps run only after the try block succeeds and the progress dialog has been
             // hidden.
             FrameworkApplication.CloseBackstage();
-            AddToJumpListRecentDocs(projectCreateLocation);
+            // The jump list gets the file the project was created in, subfolder and full name included.
+            AddToJumpListRecentDocs(newProject.PhysicalPath);
 
             //Activate the catalog pane or this Catalog will be empty until you activate other pane.
             FrameworkApplication.DockPaneManager.Find("esri_core_contentsDockPane").Activate();
@@ -768,19 +766,18 @@ namespace ArcGIS.Desktop.Core
                 return await Current.InternalOpenPitemxPortalProjectAsync(projectUri);
             }
 
-            if (projectUri.Contains(".pitemx"))
+            if (projectUri.Contains(".pitemx", StringComparison.OrdinalIgnoreCase))
             {
                 return await Current.OpenPitemxInUntitledModeAsync(projectUri);
             }
-            // The extension checks are case-sensitive, so an upper-case ".MAPX" falls through and
-            // is opened as a regular project.
-            if (projectUri.EndsWith(".lyrx") ||
-                projectUri.EndsWith(".lpkx") ||
-                projectUri.EndsWith(".mapx") ||
-                projectUri.EndsWith(".pagx") ||
-                projectUri.EndsWith(".rptx") ||
-                projectUri.EndsWith(".prsx") ||
-                projectUri.EndsWith(".mpkx"))
+            // The extension checks ignore case, so an upper-case ".MAPX" is opened as a file item.
+            if (projectUri.EndsWith(".lyrx", StringComparison.OrdinalIgnoreCase) ||
+                projectUri.EndsWith(".lpkx", StringComparison.OrdinalIgnoreCase) ||
+                projectUri.EndsWith(".mapx", StringComparison.OrdinalIgnoreCase) ||
+                projectUri.EndsWith(".pagx", StringComparison.OrdinalIgnoreCase) ||
+                projectUri.EndsWith(".rptx", StringComparison.OrdinalIgnoreCase) ||
+                projectUri.EndsWith(".prsx", StringComparison.OrdinalIgnoreCase) ||
+                projectUri.EndsWith(".mpkx", StringComparison.OrdinalIgnoreCase))
             {
                 return await Current.OpenFileItemInUntitledModeAsync(projectUri);
             }
