@@ -248,10 +248,11 @@ namespace ArcGIS.Desktop.Core.DeviceLocation
 		/// </summary>
 		internal Task AddLocationServiceListener(Internal.Core.DeviceLocation.IDeviceLocationServiceListener listener)
 		{
-			if (!_locationServiceListeners.Contains(listener))
+			if (_locationServiceListeners.Contains(listener))
 			{
-				_locationServiceListeners.Add(listener);
+				return Task.CompletedTask;
 			}
+			_locationServiceListeners.Add(listener);
 
 			//If this is not the first listener, subscription already exists
 			if (_locationServiceListeners.Count != 1)
@@ -540,8 +541,8 @@ namespace ArcGIS.Desktop.Core.DeviceLocation
 				return;
             }
 
-			// The try wraps the whole loop. An exception in one listener skips the listeners after
-			// it for this update.
+			// Each listener call has its own try, so an exception in one listener does not skip
+			// the listeners after it for this update.
 			try
 			{
 				_executingFieldChange = true;
@@ -549,7 +550,11 @@ namespace ArcGIS.Desktop.Core.DeviceLocation
                 //Copy to arry to avoid problems with changes to _locationServiceListeners while we are executing
                 foreach (Internal.Core.DeviceLocation.IDeviceLocationServiceListener listener in _locationServiceListeners.ToArray())
                 {
-                    listener.OnDeviceLocationFieldChange((NMEASnapshot)_snapshot);
+                    try
+                    {
+                        listener.OnDeviceLocationFieldChange((NMEASnapshot)_snapshot);
+                    }
+                    catch { }
                 }
             }
 			catch { }
@@ -566,7 +571,11 @@ namespace ArcGIS.Desktop.Core.DeviceLocation
 
 			foreach (var listener in _locationServiceListeners.ToArray())
             {
-				listener.OnDeviceLocationConnectionStateChange(state);
+				try
+				{
+					listener.OnDeviceLocationConnectionStateChange(state);
+				}
+				catch { }
             }
 		}
 
