@@ -127,9 +127,9 @@ namespace ArcGIS.Desktop.Core.DeviceLocation
             {
                 _averageSNR = dblVal;
             }
-            if (interop.TryGetAverageSNR(ref dblVal))
+            if (interop.TryGetGeoidSeparation(ref dblVal))
             {
-                _averageSNR = dblVal;
+                _geoidSeparation = dblVal;
             }
             bool val = false;
             if (interop.TryGetMeetsAccuracyThreshold(ref val))
