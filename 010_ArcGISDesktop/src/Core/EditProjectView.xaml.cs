@@ -107,7 +107,7 @@ namespace ArcGIS.Desktop.Core
         if (_vm.SignOnStatusViewModel.IsSignedIn)
         {
           TextBlock targetTextBlock = UIHelper.FindFirstChildInVisualTreeByName(sov, @"ActivePortalTextBlock") as TextBlock;
-          Hyperlink hyperlink = targetTextBlock.Inlines.FirstInline as Hyperlink;
+          Hyperlink hyperlink = targetTextBlock != null ? targetTextBlock.Inlines.FirstInline as Hyperlink : null;
           if (targetTextBlock != null 
               && hyperlink != null)
           {
