@@ -103,17 +103,23 @@ namespace ArcGIS.Desktop.Core
       }
       set
       {
-        // Each case sets only the one stored flag that matches the chosen mode. A value outside
+        // Each case sets the stored flag that matches the chosen mode and clears the other two. A value outside
         // the three named modes matches no case and changes nothing.
         switch (value)
         {
           case UncommitedEditMode.AlwaysPrompt:
             SettingsHelper.EditingSettings.WarnOnDiscardAttributePrompt = true;
+            SettingsHelper.EditingSettings.ApplyUncommittedAttributeEdits = false;
+            SettingsHelper.EditingSettings.DiscardUncommittedAttributeEdits = false;
             break;
           case UncommitedEditMode.Apply:
+            SettingsHelper.EditingSettings.WarnOnDiscardAttributePrompt = false;
             SettingsHelper.EditingSettings.ApplyUncommittedAttributeEdits = true;
+            SettingsHelper.EditingSettings.DiscardUncommittedAttributeEdits = false;
             break;
           case UncommitedEditMode.Discard:
+            SettingsHelper.EditingSettings.WarnOnDiscardAttributePrompt = false;
+            SettingsHelper.EditingSettings.ApplyUncommittedAttributeEdits = false;
             SettingsHelper.EditingSettings.DiscardUncommittedAttributeEdits = true;
             break;
         }
@@ -178,17 +184,23 @@ namespace ArcGIS.Desktop.Core
       }
       set
       {
-        // Only the flag for the requested mode is written, and an unrecognised mode leaves the
+        // The flag for the requested mode is set and the other two are cleared, and an unrecognised mode leaves the
         // stored settings unchanged.
         switch (value)
         {
           case UncommitedEditMode.AlwaysPrompt:
             SettingsHelper.EditingSettings.WarnOnDiscardGeometryPrompt = true;
+            SettingsHelper.EditingSettings.ApplyUncommittedGeometryEdits = false;
+            SettingsHelper.EditingSettings.DiscardUncommittedGeometryEdits = false;
             break;
           case UncommitedEditMode.Apply:
+            SettingsHelper.EditingSettings.WarnOnDiscardGeometryPrompt = false;
             SettingsHelper.EditingSettings.ApplyUncommittedGeometryEdits = true;
+            SettingsHelper.EditingSettings.DiscardUncommittedGeometryEdits = false;
             break;
           case UncommitedEditMode.Discard:
+            SettingsHelper.EditingSettings.WarnOnDiscardGeometryPrompt = false;
+            SettingsHelper.EditingSettings.ApplyUncommittedGeometryEdits = false;
             SettingsHelper.EditingSettings.DiscardUncommittedGeometryEdits = true;
             break;
         }
@@ -789,7 +801,7 @@ namespace ArcGIS.Desktop.Core
       return new SegmentSymbolOptions()
       {
         PrimaryColor = XmlUtil.DeserializeCIMObject(colorXml) as CIMColor,
-        HasSecondaryColor = true,
+        HasSecondaryColor = hasSecondaryColor,
         SecondaryColor = XmlUtil.DeserializeCIMObject(secondaryColorXml) as CIMColor,
         Width = width
       };
