@@ -486,7 +486,8 @@ namespace ArcGIS.Desktop.Core
 			}
 			catch
 			{
-				// On failure the list holds only the root entry and PortalFolders is not notified.
+				// On failure the list holds only the root entry; PortalFolders is still notified.
+				NotifyPropertyChanged(() => PortalFolders);
 				return;
 			}
 
