@@ -335,14 +335,15 @@ namespace ArcGIS.Desktop.Core
         {
           // An item that is already a favourite is not added again. Only its persist state is
           // brought in line with the argument, and the file is saved only if that state changed.
-          if (persist && item.FavoriteState != FavoriteStates.Persist_Favorite)
+          var favoriteItem = GetFavoriteImpl(item) ?? item;
+          if (persist && favoriteItem.FavoriteState != FavoriteStates.Persist_Favorite)
           {
-            item.FavoriteState = FavoriteStates.Persist_Favorite;
+            favoriteItem.FavoriteState = FavoriteStates.Persist_Favorite;
             SaveFavorites();
           }
-          else if (!persist && item.FavoriteState == FavoriteStates.Persist_Favorite)
+          else if (!persist && favoriteItem.FavoriteState == FavoriteStates.Persist_Favorite)
           {
-            item.FavoriteState = FavoriteStates.Simple_Favorite;
+            favoriteItem.FavoriteState = FavoriteStates.Simple_Favorite;
             SaveFavorites();
           }
         }
@@ -367,6 +368,8 @@ namespace ArcGIS.Desktop.Core
 
       if (item != null)
       {
+        // The stored favourite is removed, also when another instance of it (same path) is passed.
+        item = GetFavoriteImpl(item) ?? item;
         item.FavoriteState = FavoriteStates.None_Favorite;
 
         ItemCacheFactory.Current.FavoritesGraphItem.CacheItem.RemoveChild(item);
@@ -613,14 +616,20 @@ namespace ArcGIS.Desktop.Core
           // thread, and OnAddToProject is then called on the calling thread.
           if (item.FavoriteState == FavoriteStates.Persist_Favorite)
           {
-            var projectItem = item as IProjectItem;
-
-            await QueuedTask.Run(() =>
+            try
             {
-              project.AddItem(projectItem);
-            });
+              var projectItem = item as IProjectItem;
 
-            projectItem.OnAddToProject();
+              await QueuedTask.Run(() =>
+              {
+                project.AddItem(projectItem);
+              });
+
+              projectItem.OnAddToProject();
+            }
+            catch (Exception)
+            {
+            }
           }
         }
       }
@@ -980,7 +989,7 @@ namespace ArcGIS.Desktop.Core
     {
       var updatedFavPath = Util.GetFavoritesFileLocation();
       // The watcher is rebuilt only when the favourites path has changed, so repeated refreshes
-      // keep the same watcher. Only LastWrite changes to that single file raise events.
+      // keep the same watcher. Writes to that single file and its creation raise events.
       if (updatedFavPath != _favoritesPath)
       {
         // delete the existing link file directory watcher if there is one
@@ -990,7 +999,7 @@ namespace ArcGIS.Desktop.Core
         _logFileWatcher = new FileSystemWatcher();
         _logFileWatcher.Path = Path.GetDirectoryName(_favoritesPath);
         _logFileWatcher.Filter = Path.GetFileName(_favoritesPath);
-        _logFileWatcher.NotifyFilter = NotifyFilters.LastWrite;
+        _logFileWatcher.NotifyFilter = NotifyFilters.LastWrite | NotifyFilters.FileName;
         _logFileWatcher.Created += OnCreated;
         _logFileWatcher.Changed += OnChanged;
         _logFileWatcher.EnableRaisingEvents = true;
