@@ -752,7 +752,7 @@ namespace ArcGIS.Desktop.Core.Geoprocessing
 			pairs.Add("processingServerUser", processingServerUser);
 			pairs.Add("processingServerPassword", processingServerPassword);
 			// This key is passed to the engine exactly as written, including every character.
-			pairs.Add("matchMultidimensionalVariable ", matchMultidimensionalVariable);
+			pairs.Add("matchMultidimensionalVariable", matchMultidimensionalVariable);
 			pairs.Add("unionDimension", unionDimension);
 			pairs.Add("baDataSource", baDataSource);
 			pairs.Add("baNetworkSource", baNetworkSource);
