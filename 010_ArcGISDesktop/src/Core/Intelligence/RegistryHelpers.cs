@@ -29,24 +29,26 @@ namespace ArcGIS.Desktop.Core.Intelligence
 			try
 			{
 				// The key is opened read-only under the current user's hive.
-				RegistryKey versionKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(registryKey);
-				if (versionKey == null)
+				using (RegistryKey versionKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(registryKey))
 				{
-					// A missing key returns false regardless of defaultReturn.
-					return false;
-				}
+					if (versionKey == null)
+					{
+						// A missing key returns false regardless of defaultReturn.
+						return false;
+					}
 
-				// valueFound tells a missing value apart from one that is stored as an empty
-				// string.
-				string registryValue = RegistrySettings.ReadString(versionKey, registryValueName, out bool valueFound);
-				if (!valueFound)
-				{
-					return false;
-				}
+					// valueFound tells a missing value apart from one that is stored as an empty
+					// string.
+					string registryValue = RegistrySettings.ReadString(versionKey, registryValueName, out bool valueFound);
+					if (!valueFound)
+					{
+						return false;
+					}
 
-				if (string.Equals(registryValue, expectedValue))
-				{
-					return true;
+					if (string.Equals(registryValue, expectedValue))
+					{
+						return true;
+					}
 				}
 			}
 			catch (Exception)
