@@ -209,7 +209,7 @@ namespace ArcGIS.Desktop.Core {
 				    ItemTypeID == "cim_map_networkDiagram" ||
 				    ItemTypeID == "cim_map_linkChart")
 				{
-					base.ItemSelected();
+					base.ItemUnSelected();
 					return;
 				}
 			}
@@ -863,6 +863,9 @@ namespace ArcGIS.Desktop.Core {
 				}
 				if (insertIndex < 0) {
 					finalList.AddRange(bddedItems);
+				}
+				else {
+					foreach (var added in bddedItems) _children.Add(added);
 				}
 
 				if (needsReset) {
