@@ -852,6 +852,7 @@ namespace ArcGIS.Desktop.Core
 					registryKey.SetValue(LocationOptionsManager.Registry_UnpackingLocation, _unpackingLocation, RegistryValueKind.String);
 				}
 			}
+			registryKey?.Close();
 			// The field is assigned only after the setters and the registry step. Until then it
 			// keeps its previous value, which is false on first load.
 			_adminLockUnpackingLocation = adminLockUnpackingLocation;
@@ -882,6 +883,7 @@ namespace ArcGIS.Desktop.Core
 					registryKey.SetValue(LocationOptionsManager.Registry_UnpackingPPKXLocation, _unpackingPPKXLocation, RegistryValueKind.String);
 				}
 			}
+			registryKey?.Close();
 			_adminLockUnpackingPPKXLocation = adminLockUnpackingPPKXLocation;
 		}
 		private void InitOfflineMapLocation()
@@ -907,11 +909,12 @@ namespace ArcGIS.Desktop.Core
 				// expanded form.
 				if (!adminLockOfflineMapsLocation)
 					OfflineMapsLocation = objValue.ToString();
-				else if (adminLockOfflineMapsLocation && _unpackingLocation != objValue.ToString())
+				else if (adminLockOfflineMapsLocation && _offlineMapsLocation != objValue.ToString())
 				{
 					registryKey.SetValue(LocationOptionsManager.Registry_OfflineMapsLocation, _offlineMapsLocation, RegistryValueKind.String);
 				}
 			}
+			registryKey?.Close();
 			_adminLockOfflineMapsLocation = adminLockOfflineMapsLocation;
 		}
 		private void InitPresetsLocation()
