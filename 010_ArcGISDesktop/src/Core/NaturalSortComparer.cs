@@ -93,6 +93,8 @@ namespace ArcGIS.Desktop.Core
 			if (compare == 0) // same numbers
 			{
 				// sort zero prefixed items first
+				if (left.StartsWith("0") && right.StartsWith("0"))
+					return right.Length.CompareTo(left.Length);
 				if (left.StartsWith("0"))
 					return -1;
 				if (right.StartsWith("0"))
