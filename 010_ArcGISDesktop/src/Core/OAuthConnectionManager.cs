@@ -342,7 +342,12 @@ namespace ArcGIS.Desktop.Core
         internal async Task RefreshAllOAuthItems()
         {
             // get all oauth items to refresh tokens
-            foreach(var item in OAuthItems)
+            List<OAuthItemViewModel> itemsToRefresh;
+            lock(_oathItemsLock)
+            {
+                itemsToRefresh = OAuthItems.ToList();
+            }
+            foreach(var item in itemsToRefresh)
             {
                 // refresh individual tokens
                 await RefreshOAuthItem(item.ConnectionName);
@@ -530,7 +535,7 @@ namespace ArcGIS.Desktop.Core
 
                     var deserializedConnection = JsonConvert.DeserializeObject<OAuthConnectionItem>(conn.Value.ToString());
                     // Admin connection names that contain a backslash are skipped entirely.
-                    if (deserializedConnection != null && deserializedConnection.connectionName.Contains(@"\") == false)
+                    if (deserializedConnection != null && !String.IsNullOrEmpty(deserializedConnection.connectionName) && deserializedConnection.connectionName.Contains(@"\") == false)
                     {
                         // too long connection names may break the service due to RemoveRegistryKey Invalid key name error;
                         // truncate the connection name and append "..."
@@ -550,7 +555,12 @@ namespace ArcGIS.Desktop.Core
 
             // remove any previously created admin-defined OAuth connections that were removed
             // or, modified/deleted after the app began execution
-            foreach(var item in OAuthItems)
+            List<OAuthItemViewModel> currentItems;
+            lock(_oathItemsLock)
+            {
+                currentItems = OAuthItems.ToList();
+            }
+            foreach(var item in currentItems)
             {
                 // User-created connections are never removed here. Only items flagged FromAdmin
                 // that no longer match a current admin name are removed.
@@ -573,7 +583,11 @@ namespace ArcGIS.Desktop.Core
             foreach (var item in adminItems)
             {
                 // get any existing conn item in OAuthItems with same conn name or clientid
-                var existingItem = OAuthItems.FirstOrDefault(x => x.ConnectionName == item.connectionName || x.ClientID == item.clientid);
+                OAuthItemViewModel existingItem;
+                lock(_oathItemsLock)
+                {
+                    existingItem = OAuthItems.FirstOrDefault(x => x.ConnectionName == item.connectionName || x.ClientID == item.clientid);
+                }
                 if (existingItem == null)
                 {
                     // does't exist, add it
@@ -637,16 +651,16 @@ namespace ArcGIS.Desktop.Core
 
 
         /// <summary>
-        /// The single instance is created by this static initializer. The constructor also stores
-        /// itself in _this, so Current returns whichever instance was constructed last.
-        /// </summary>
-        private static OAuthConnectionManager _this = new OAuthConnectionManager();
-        
-        /// <summary>
         /// The channel is the type's GUID, so every running copy of the application uses the same
         /// channel.
         /// </summary>
         public static readonly Guid OAuthConnectionChannel = typeof(OAuthConnectionManager).GUID;
+
+        /// <summary>
+        /// The single instance is created by this static initializer. The constructor also stores
+        /// itself in _this, so Current returns whichever instance was constructed last.
+        /// </summary>
+        private static OAuthConnectionManager _this = new OAuthConnectionManager();
     }
 
     /// <summary>
