@@ -126,16 +126,15 @@ namespace ArcGIS.Desktop.Core
               // Whatever Name the organization properties deserialize to, including null, is what
               // gets cached and formatted into the tip.
               orgName = JsonConvert.DeserializeObject<CoreModule.OnlineOrganizationDeserializeObject>(result).Name;
+              OrgNames.Add(portalItem.OrgID, orgName);
             }
             catch (Exception)
             {
-              // A failed org lookup or parse abandons the rest of Init, so the authoritative badge
-              // and every later badge flag (deprecated, retired, open data and so on) stay false;
+              // A failed org lookup or parse keeps the Credits fallback name;
               // nothing is cached, so the next item from the same organization retries the
               // request.
-              return;
+              orgName = portalItem.Credits;
             }
-            OrgNames.Add(portalItem.OrgID, orgName);
           }
         }
         IsAuthorizedTip = string.Format(Properties.Resources.AuthoritativeRecommend, orgName);
