@@ -251,9 +251,13 @@ namespace ArcGIS.Desktop.Core
           results = item.Search(searchString, this.NextStart, isAppend, inOrganization: inOrganization, activeFilter: crootVM?.ActiveFilter);
         }, BackgroundProgressor.None);
 
-        // A failed search returns null, and the loading flags stay set.
+        // A failed search returns null, and the loading flags are cleared.
         if (results?.Results == null)
+        {
+          this.IsLoading = false;
+          newVM.IsLoading = false;
           return null;
+        }
 
         newVM.NextStart = results.NextStart;
         newVM.TotalCount = results.TotalCount;
