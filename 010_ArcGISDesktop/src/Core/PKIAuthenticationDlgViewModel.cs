@@ -63,6 +63,7 @@ namespace ArcGIS.Desktop.Core
         foreach (X509Certificate2 cert in preFilterCertColl)
         {
           PkiCertificateItem item = new PkiCertificateItem();
+          EnhancedKeyUsages = "";
           item.EntireX509Certificate = cert;
           item.IssuedToSimple = cert.GetNameInfo(X509NameType.SimpleName, false);
           item.IssuedToUPN = cert.GetNameInfo(X509NameType.UpnName, false);
@@ -143,11 +144,11 @@ namespace ArcGIS.Desktop.Core
           while (Enum.MoveNext())
           {
             var usage = Enum.Current;
-            // 1.3.6.1.5.5.7.3.2 is the standard client authentication purpose. The method returns
-            // at once when it is found, so no further extensions are inspected.
+            // 1.3.6.1.5.5.7.3.2 is the standard client authentication purpose. The search of the
+            // purposes stops when it is found; the remaining extensions are still inspected.
             foundServerProof = usage.Value.Equals("1.3.6.1.5.5.7.3.2");
             if (foundServerProof)
-              return true;
+              break;
           }
         }
 
