@@ -416,10 +416,10 @@ namespace ArcGIS.Desktop.Core
 		{
 			foreach (PortalProjectConflictItemViewModel ci in ConflictItems)
 				{
-					// Only conflicting rows set to Push are changed. Rows set to Ignore or to
+					// Only conflicting rows set to Push or Ignore are changed. Rows set to
 					// another direction keep their value, yet AllSelectedPull is still set to true
 					// below.
-					if (ci.HasConflict && ci.ConflictResolutionDirection == ConflictResolutionDirection.Push)
+					if (ci.HasConflict && (ci.ConflictResolutionDirection == ConflictResolutionDirection.Push || ci.ConflictResolutionDirection == ConflictResolutionDirection.Ignore))
 					{
 						ci.ConflictResolutionDirection = ConflictResolutionDirection.Pull;
 					// Refreshes the row's detail tab after its direction changes, so the two stay
@@ -446,8 +446,8 @@ namespace ArcGIS.Desktop.Core
 		{
 			foreach (PortalProjectConflictItemViewModel ci in ConflictItems)
 				{
-					// Same as the pull case: only conflicting rows set to Pull move to Push.
-					if (ci.HasConflict && ci.ConflictResolutionDirection == ConflictResolutionDirection.Pull)
+					// Same as the pull case: only conflicting rows set to Pull or Ignore move to Push.
+					if (ci.HasConflict && (ci.ConflictResolutionDirection == ConflictResolutionDirection.Pull || ci.ConflictResolutionDirection == ConflictResolutionDirection.Ignore))
 					{
 						ci.ConflictResolutionDirection = ConflictResolutionDirection.Push;
 					ci.SetDetailTabValues();
