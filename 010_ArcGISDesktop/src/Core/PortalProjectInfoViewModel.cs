@@ -879,7 +879,7 @@ namespace ArcGIS.Desktop.Core
                 {
                     // A folder picked in the browser may be missing from the cached list, for
                     // example one just created there, so the list is reloaded first.
-                    if (!PortalFolders.Any(f => f.DisplayName == prjItem.Title))
+                    if (PortalFolders == null || !PortalFolders.Any(f => f.DisplayName == prjItem.Title))
                     {
                         await GetPortalFolders();
                     }
