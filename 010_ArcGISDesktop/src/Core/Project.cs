@@ -315,8 +315,8 @@ namespace ArcGIS.Desktop.Core
           return false;
         }
 
-        // When the first check fails, the existence check is tried next. The method returns true
-        // unless something throws or the cache is in use, whatever the existence check returns.
+        // When the first check fails, the existence check is tried next. The method returns the
+        // outcome of these checks, and false when something throws or the cache is in use.
         if (!success)
         {
           try
@@ -328,7 +328,7 @@ namespace ArcGIS.Desktop.Core
             return false;
           }
         }
-        return true;
+        return success;
       }
       catch (Exception)
       {
@@ -2133,10 +2133,11 @@ namespace ArcGIS.Desktop.Core
       await this.PutProProjectUrlAsync("");
 
       // save to path
+      string oldUri = this.URI;
       retVal = await InternalSaveAsync(savePath, true, true, fromInternal, syncType);
       // When the target differs from the current URI, clients get a closing event followed by
       // opened events for the new path, so default items reconnect to the new location.
-      if (!savePath.Equals(this.URI, StringComparison.CurrentCultureIgnoreCase))
+      if (!savePath.Equals(oldUri, StringComparison.CurrentCultureIgnoreCase))
       {
         // need to close and reopen default project items from new local path
         await ProjectClosingEvent.PublishAsync(new ProjectClosingEventArgs(this));
@@ -2985,6 +2986,11 @@ namespace ArcGIS.Desktop.Core
           // modal prompt: message box warning user of newer or older version project
           if (!PromptUpgradeDowngradeWarnings())
           {
+            FireProjectCloseCanceledEvent();
+            if (_projectBackup != null)
+            {
+              _projectBackup.Resume();
+            }
             return new CloseProjectResultInfo(CloseProjectResult.Cancel);  // treat like a cancel, user doesn't want to save
           }
 
