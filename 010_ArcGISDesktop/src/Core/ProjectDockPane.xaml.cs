@@ -568,7 +568,7 @@ namespace ArcGIS.Desktop.Core
             return;
           }
         }
-        else if (!ProjectOperationRegistry.CanRename(itemVM.GraphItem.CacheItem))
+        else if (cacheItem != null && !ProjectOperationRegistry.CanRename(cacheItem))
         {
           return;
         }
@@ -670,7 +670,10 @@ namespace ArcGIS.Desktop.Core
         return;
 
       if (_mouseClickTimer != null)
+      {
         _mouseClickTimer.Stop();
+        _mouseClickTimer = null;
+      }
     }
 
     internal void ScrollToTop()
@@ -815,7 +818,7 @@ namespace ArcGIS.Desktop.Core
     {
       var dataObject = e.Data as DataObject;
       var clipboardItems = dataObject.GetData(typeof(List<ClipboardItem>)) as List<ClipboardItem>;
-      if (_paneVM.CanPasteFromDrag(clipboardItems, null))
+      if (!_paneVM.CanPasteFromDrag(clipboardItems, null))
       {
         e.Effects = DragDropEffects.None;
       }
