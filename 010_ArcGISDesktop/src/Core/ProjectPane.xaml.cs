@@ -342,15 +342,12 @@ namespace ArcGIS.Desktop.Core
 
         private void ToggleButton_16_Checked(object sender, RoutedEventArgs e)
         {
-            if (_paneVM.CatalogVM.IsDetailsOpen)
-                ToggleDetailsView(true);
-            else
-                ToggleDetailsView(false);
+            ToggleDetailsView(true);
         }
 
         private void ToggleButton_16_Unchecked(object sender, RoutedEventArgs e)
         {
-            ToggleDetailsView(true);
+            ToggleDetailsView(false);
         }
 
         private void GridSplitter_DragCompleted(object sender, System.Windows.Controls.Primitives.DragCompletedEventArgs e)
