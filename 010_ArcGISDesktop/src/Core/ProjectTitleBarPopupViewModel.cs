@@ -163,10 +163,11 @@ namespace ArcGIS.Desktop.Core
         LastModifiedDateTimeString = file.LastWriteTime.ToString("g");
       }
 
-      // These two getters compute from state that was just changed, so the bindings need explicit
+      // These getters compute from state that was just changed, so the bindings need explicit
       // notification.
       NotifyPropertyChanged("ProjectLocation");
       NotifyPropertyChanged("CurrentProjectName");
+      NotifyPropertyChanged("LastUpdatedLabel");
     }
 
     private bool PullUpdatesCommandCanExecute()
