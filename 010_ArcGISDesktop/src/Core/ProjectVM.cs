@@ -232,8 +232,10 @@ namespace ArcGIS.Desktop.Core
       {
         var graphItem = ItemCacheFactory.Current.CreateGraphItem(ii, null);
         var childVM = ProjectContainerVMHelper.CreateViewModel2(graphItem, this);
+        if (childVM == null)
+          continue;
 
-        var lck = _vmLock;
+        var lck = subProjectVM._vmLock;
         bool lockTaken = false;
         try
         {
@@ -270,7 +272,10 @@ namespace ArcGIS.Desktop.Core
       ss.Callback = delegate (SearchResult searchResults)
       {
         if (subProjectVM?._children != null)
-          subProjectVM._children.Clear();
+        {
+          lock (subProjectVM._vmLock)
+            subProjectVM._children.Clear();
+        }
 
         bool addedSomething = false;
         foreach (ItemInfoValue itemInfo in searchResults.Items)
@@ -296,7 +301,7 @@ namespace ArcGIS.Desktop.Core
 
             if (childVM != null)
             {
-              var lck = _vmLock;
+              var lck = subProjectVM._vmLock;
               bool lockTaken = false;
               try
               {
@@ -313,9 +318,13 @@ namespace ArcGIS.Desktop.Core
           }
         }
 
-        // Sorts only when something was added, so an empty batch is not re-sorted.
+        // Sorts only when something was added, so an empty batch is not re-sorted. SortChildren
+        // takes this node's lock, so the result node's own lock is held around it.
         if (addedSomething)
-          this.SortChildren(subProjectVM._children);
+        {
+          lock (subProjectVM._vmLock)
+            this.SortChildren(subProjectVM._children);
+        }
       };
 
       return CoreModule.SearchModule.SearchAsync(searchString, ss);
