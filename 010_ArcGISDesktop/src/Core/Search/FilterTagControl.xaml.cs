@@ -33,7 +33,10 @@ namespace ArcGIS.Desktop.Core.Search
             // Only the collection assigned when the list loads is observed. Every add, remove or
             // clear on it triggers a relayout.
             if (this.TagsSource != null)
+            {
+                this.TagsSource.CollectionChanged -= TagsSource_CollectionChanged;
                 this.TagsSource.CollectionChanged += TagsSource_CollectionChanged;
+            }
         }
 
         private void TagsSource_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
