@@ -578,10 +578,11 @@ namespace ArcGIS.Desktop.Core.Search
 					}
 					catch
 					{
-						// just eat it
+						// Without the org id only public_authoritative can be searched.
+						return " (contentstatus:public_authoritative)";
 					}
-          // Any failure in the portal lookup falls through to the empty result, so the status
-          // filter is then dropped silently.
+          // Any failure in the portal lookup falls back to public_authoritative, so the status
+          // filter is not dropped.
           break;
         case "deprecated":
           return " contentstatus:deprecated";
