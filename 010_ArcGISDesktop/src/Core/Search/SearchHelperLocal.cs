@@ -246,7 +246,7 @@ namespace ArcGIS.Desktop.Core.Search
             }
 
             // Folder
-            else if (currentContextTypeId == "Folders" || currentContextTypeId == "folder_general")
+            else if (currentContextTypeId == "FolderConnection" || currentContextTypeId == "folder_general")
             {
                 switch (CurrentTypeFilter.Type as string)
                 {
