@@ -123,10 +123,13 @@ namespace ArcGIS.Desktop.Core
 			if (Util.IsOnlineItem(contentRootVMLocal))
 			{
 				var searchResults = await contentRootVMLocal.GraphItem.SearchAsync(searchString, searchResultItemVM.NextStart, true);
-				var items = searchResults.Results;
-				searchResultItemVM.NextStart = searchResults.NextStart;
-				searchResultItemVM.TotalCount = searchResults.TotalCount;
-				AddItems(items, contentRootVM, searchResultItemVM);
+				if (searchResults != null)
+				{
+					var items = searchResults.Results;
+					searchResultItemVM.NextStart = searchResults.NextStart;
+					searchResultItemVM.TotalCount = searchResults.TotalCount;
+					AddItems(items, contentRootVM, searchResultItemVM);
+				}
 			}
 			else
 			{
