@@ -8,13 +8,14 @@ namespace ArcGIS.Desktop.Core
   internal class ServiceCredentialsDialogViewModel : ViewModelBase, IServiceCredentialsDialog
   {
     /// <summary>
-    /// Static, so the cancellation cooldown per URL is shared across every dialog instance and is
-    /// not thread-synchronized.
+    /// Static, so the cancellation cooldown per URL is shared across every dialog instance. Access
+    /// is synchronized by locking on the dictionary.
     /// </summary>
     static Dictionary<string, DateTime> _cancellationTimeMap = new Dictionary<string, DateTime>();
 
     void IServiceCredentialsDialog.ShowDialog(ref ServiceCredentialsInfo info)
     {
+      lock (_cancellationTimeMap)
       if (_cancellationTimeMap.ContainsKey(info.url))
       {// dialog was cancelled recently for this server url. Dont display the dialog again. (causes OL to pop up multiple times)
         var diff = DateTime.Now - _cancellationTimeMap[info.url];
@@ -54,6 +55,7 @@ namespace ArcGIS.Desktop.Core
       if (vm.DialogResult == null || vm.DialogResult == false)
       {
         info.IsCanceled = true;
+        lock (_cancellationTimeMap)
         if (!_cancellationTimeMap.ContainsKey(info.url))
         {
           _cancellationTimeMap.Add(info.url, DateTime.Now);
@@ -61,7 +63,7 @@ namespace ArcGIS.Desktop.Core
       }
       else
       {
-        switch (vm.SelectedAuthentication.AuthType)
+        switch (vm.SelectedAuthentication?.AuthType ?? Core.Authentication.AuthenticationType.Basic)
         {
           default:
             // Any auth type other than the two handled below throws, even though the user accepted
