@@ -27,7 +27,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.Wizards.GnToUnMigration.Pages
         /// <summary>
         /// Selected list of tables
         /// </summary>
-        private static ObservableCollection<TableViewModel> _selectedItems = new ObservableCollection<TableViewModel>();
+        private readonly ObservableCollection<TableViewModel> _selectedItems = new ObservableCollection<TableViewModel>();
 
         /// <summary>
         /// Standalone tables
