@@ -325,7 +325,7 @@ namespace ArcGIS.Desktop.Charts
 
         DialogManager.ShowDialog(popMod);
         //If the user saves, at a new field and select it
-        if (popMod.DialogResult == null)
+        if (popMod.DialogResult != true)
           return;
 
         // get the new expression info 
@@ -349,7 +349,7 @@ namespace ArcGIS.Desktop.Charts
         }
 
         //see if it's added already
-        FieldInfo found = XAxisList.FirstOrDefault(e => e.Expression?.Title == updatedExpressionInfo.Title);
+        FieldInfo found = XAxisList.FirstOrDefault(e => e.Expression != null && e.Expression.Title == updatedExpressionInfo.Title);
 
         if (found == null)
         {

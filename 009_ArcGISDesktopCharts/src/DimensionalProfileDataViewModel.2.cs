@@ -21,8 +21,9 @@ namespace ArcGIS.Desktop.Charts
         public override void Dispose(bool garbageCollector)
         {
             // An uninitialized view model never subscribed or built its commands, so there is
-            // nothing to tear down. The disposed flag stops a second pass.
-            if (Disposed || !ViewModelInitialized) return;
+            // nothing to tear down. The disposed flag stops a second pass, and a call from the
+            // finalizer does nothing.
+            if (Disposed || !ViewModelInitialized || !garbageCollector) return;
 
             ChartMetaDataChangedEvent.Unsubscribe(OnChartMetaDataChanged);
             ChartPaneClosedEvent.Unsubscribe(OnPaneClosed);

@@ -64,9 +64,9 @@ namespace ArcGIS.Desktop.Charts
                 DialogManager.ShowDialog(expressionBuilderPopupViewModel, null, null);
                 bool? dialogResult = expressionBuilderPopupViewModel.DialogResult;
 
-                // Only a dialog with no result aborts. A false DialogResult still goes on to apply
-                // the builder's current expression.
-                if (!dialogResult.HasValue)
+                // Only a dialog closed with OK applies the builder's current expression; a
+                // cancelled dialog (false) or one with no result aborts.
+                if (dialogResult != true)
                 {
                     return;
                 }
@@ -82,7 +82,7 @@ namespace ArcGIS.Desktop.Charts
                 // Entries are matched by expression title, not by Name. Name is a fresh GUID on
                 // every edit, so reusing a title edits that entry in place, and a new title adds a
                 // new "<Title>" entry at the end of the list.
-                var newCategorySelectedItem = CategoryList.FirstOrDefault(e => e.Expression?.Title == updatedExpressionInfo.Title);
+                var newCategorySelectedItem = CategoryList.FirstOrDefault(e => e.Expression != null && e.Expression.Title == updatedExpressionInfo.Title);
                 if (newCategorySelectedItem == null)
                 {
                     CategoryList.Add(new FieldInfo(updatedExpressionInfo.Name, $"<{updatedExpressionInfo.Title}>", FieldType.Double, updatedExpressionInfo));
@@ -184,7 +184,7 @@ namespace ArcGIS.Desktop.Charts
                 DialogManager.ShowDialog(expressionBuilderPopupViewModel, null, null);
                 bool? dialogResult = expressionBuilderPopupViewModel.DialogResult;
 
-                if (!dialogResult.HasValue)
+                if (dialogResult != true)
                 {
                     return;
                 }
@@ -194,7 +194,7 @@ namespace ArcGIS.Desktop.Charts
                     Title = textExpressionViewModel.Title,
                     Name = $"e_{Guid.NewGuid().ToString()}"
                 };
-                var newSelectedItem = XAxisFieldList.FirstOrDefault(e => e.Expression?.Title == updatedExpressionInfo.Title);
+                var newSelectedItem = XAxisFieldList.FirstOrDefault(e => e.Expression != null && e.Expression.Title == updatedExpressionInfo.Title);
                 if (newSelectedItem == null)
                 {
                     XAxisFieldList.Add(new FieldInfo(updatedExpressionInfo.Name, $"<{updatedExpressionInfo.Title}>", FieldType.Double, updatedExpressionInfo));
@@ -250,7 +250,7 @@ namespace ArcGIS.Desktop.Charts
                 DialogManager.ShowDialog(expressionBuilderPopupViewModel, null, null);
                 bool? dialogResult = expressionBuilderPopupViewModel.DialogResult;
 
-                if (!dialogResult.HasValue)
+                if (dialogResult != true)
                 {
                     return;
                 }
@@ -260,7 +260,7 @@ namespace ArcGIS.Desktop.Charts
                     Title = textExpressionViewModel.Title,
                     Name = $"e_{Guid.NewGuid().ToString()}"
                 };
-                var newSelectedItem = YAxisFieldList.FirstOrDefault(e => e.Expression?.Title == updatedExpressionInfo.Title);
+                var newSelectedItem = YAxisFieldList.FirstOrDefault(e => e.Expression != null && e.Expression.Title == updatedExpressionInfo.Title);
                 if (newSelectedItem == null)
                 {
                     YAxisFieldList.Add(new FieldInfo(updatedExpressionInfo.Name, $"<{updatedExpressionInfo.Title}>", FieldType.Double, updatedExpressionInfo));
@@ -309,7 +309,7 @@ namespace ArcGIS.Desktop.Charts
                 DialogManager.ShowDialog(expressionBuilderPopupViewModel, null, null);
                 bool? dialogResult = expressionBuilderPopupViewModel.DialogResult;
 
-                if (!dialogResult.HasValue)
+                if (dialogResult != true)
                 {
                     return;
                 }
@@ -319,7 +319,7 @@ namespace ArcGIS.Desktop.Charts
                     Title = textExpressionViewModel.Title,
                     Name = $"e_{Guid.NewGuid().ToString()}"
                 };
-                var newSelectedItem = ZFieldList.FirstOrDefault(e => e.Expression?.Title == updatedExpressionInfo.Title);
+                var newSelectedItem = ZFieldList.FirstOrDefault(e => e.Expression != null && e.Expression.Title == updatedExpressionInfo.Title);
                 if (newSelectedItem == null)
                 {
                     ZFieldList.Add(new FieldInfo(updatedExpressionInfo.Name, $"<{updatedExpressionInfo.Title}>", FieldType.Double, updatedExpressionInfo));
@@ -368,7 +368,7 @@ namespace ArcGIS.Desktop.Charts
                 DialogManager.ShowDialog(expressionBuilderPopupViewModel, null, null);
                 bool? dialogResult = expressionBuilderPopupViewModel.DialogResult;
 
-                if (!dialogResult.HasValue)
+                if (dialogResult != true)
                 {
                     return;
                 }
@@ -378,7 +378,7 @@ namespace ArcGIS.Desktop.Charts
                     Title = textExpressionViewModel.Title,
                     Name = $"e_{Guid.NewGuid().ToString()}"
                 };
-                var newTooltipSelectedItem = TooltipList.FirstOrDefault(e => e.Expression?.Title == updatedExpressionInfo.Title);
+                var newTooltipSelectedItem = TooltipList.FirstOrDefault(e => e.Expression != null && e.Expression.Title == updatedExpressionInfo.Title);
                 if (newTooltipSelectedItem == null)
                 {
                     TooltipList.Add(new FieldInfo(updatedExpressionInfo.Name, $"<{updatedExpressionInfo.Title}>", FieldType.Double, updatedExpressionInfo));

@@ -148,7 +148,12 @@ namespace ArcGIS.Desktop.Charts
         }
         StatsCollection = stats;
       }
-      catch { }
+      catch (Exception ex)
+      {
+        System.Diagnostics.Trace.WriteLine("--- Trajectory Profile Chart Properties Data UpdateStatistics : begin ---");
+        System.Diagnostics.Trace.WriteLine(ex.Message);
+        System.Diagnostics.Trace.WriteLine("--- Trajectory Profile Chart Properties Data UpdateStatistics : end ---");
+      }
     }
 
     private static List<JsonElement> ReadSeries(string metadata)
