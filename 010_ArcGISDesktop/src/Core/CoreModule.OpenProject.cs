@@ -76,7 +76,7 @@ namespace ArcGIS.Desktop.Core
         if (template.CreateProjectFolder)
           folder = System.IO.Path.Combine(folder, string.IsNullOrEmpty(template.CreateProjectFolderName) ? template.ProjectName : template.CreateProjectFolderName);
         System.IO.Directory.CreateDirectory(folder);
-        path = System.IO.Path.ChangeExtension(System.IO.Path.Combine(folder, template.ProjectName), (Application.Current as ProBasedApp)?.ProjectFileExtension ?? ".aprx");
+        path = System.IO.Path.Combine(folder, template.ProjectName) + ((Application.Current as ProBasedApp)?.ProjectFileExtension ?? ".aprx");
       }
       int projectID = await QueuedTask.Run(() =>
       {

@@ -437,7 +437,10 @@ namespace ArcGIS.Desktop.Core
 				return;
 
 			if (_mouseClickTimer != null)
+			{
 				_mouseClickTimer.Stop();
+				_mouseClickTimer = null;
+			}
 
 			var item = e.OriginalSource as FrameworkElement;
 			if (item.DataContext is ItemBaseVM)

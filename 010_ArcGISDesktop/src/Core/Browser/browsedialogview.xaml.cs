@@ -505,14 +505,7 @@ namespace ArcGIS.Desktop.Core.Browser
 
         private void ToggleButton_16_Checked(object sender, RoutedEventArgs e)
         {
-            if (_vm.CatalogVM.IsDetailsOpen)
-            {
-                ToggleDetailsView(true);
-            }
-            else
-            {
-                ToggleDetailsView(false);
-            }
+            ToggleDetailsView(false);
         }
 
         private void ToggleButton_16_Unchecked(object sender, RoutedEventArgs e)
@@ -555,8 +548,7 @@ namespace ArcGIS.Desktop.Core.Browser
 
                 Settings.Default.HideMetadataInDialog = true;
             }
-            // Kept in step with the column widths so ToggleDetails and the toggle buttons read the
-            // right state.
+            // Kept in step with the column widths so ToggleDetails reads the right state.
             _vm.CatalogVM.IsDetailsOpen = show;
         }
         #endregion

@@ -25,7 +25,6 @@ namespace ArcGIS.Desktop.Internal.Core
     {
         #region Private members
 
-        private static OAuthConnectionManager _this = new OAuthConnectionManager();
         private ArcGIS.Desktop.Internal.Framework.IOAuthManagerService _oauthManagerService;
         private ObservableCollection<OAuthItemViewModel> _oauthItems;
 
@@ -405,7 +404,12 @@ namespace ArcGIS.Desktop.Internal.Core
         {
             // Refreshes run one at a time. Afterwards the list is cleared and rebuilt from the
             // service.
-            foreach (var item in OAuthItems)
+            List<OAuthItemViewModel> itemsToRefresh;
+            lock (_oathItemsLock)
+            {
+                itemsToRefresh = OAuthItems.ToList();
+            }
+            foreach (var item in itemsToRefresh)
             {
                 await RefreshOAuthItem(item.ConnectionName);
             }
@@ -728,6 +732,10 @@ namespace ArcGIS.Desktop.Internal.Core
         /// </summary>
         public static readonly System.Guid OAuthConnectionChannel = typeof(OAuthConnectionManager).GUID;
 
+        // Declared after the channel: static initializers run in order, and the constructor
+        // subscribes to the channel.
+        private static OAuthConnectionManager _this = new OAuthConnectionManager();
+
         private static void BroadcastOAuthConnectionEvent(int requestType, string connectionInfo)
         {
             Broadcast.Publish(OAuthConnectionChannel, requestType, connectionInfo);
@@ -762,7 +770,7 @@ namespace ArcGIS.Desktop.Internal.Core
                     if (item != null)
                     {
                         // Names containing a backslash are left out of the administrator list.
-                        if (item.connectionName.Contains('\\')) // skip personal cloud items
+                        if (string.IsNullOrEmpty(item.connectionName) || item.connectionName.Contains('\\')) // skip personal cloud items
                             continue;
 
                         // Names are capped at 50 characters. A 60-character name keeps its first
@@ -781,7 +789,12 @@ namespace ArcGIS.Desktop.Internal.Core
             List<string> adminConnectionNames = new List<string>();
             // Names are collected first and removed afterwards. Each removal changes OAuthItems
             // through the remove event, which would break this enumeration.
-            foreach (OAuthItemViewModel item in OAuthItems)
+            List<OAuthItemViewModel> currentItems;
+            lock (_oathItemsLock)
+            {
+                currentItems = OAuthItems.ToList();
+            }
+            foreach (OAuthItemViewModel item in currentItems)
             {
                 if(item.FromAdmin && adminItems.FirstOrDefault(x=>x.connectionName == item.ConnectionName) == null)
                 {
@@ -800,7 +813,11 @@ namespace ArcGIS.Desktop.Internal.Core
             {
                 // An existing item matches by name or by client ID. It is replaced when it was not
                 // from the administrator or its name differs.
-                var foundItem = OAuthItems.FirstOrDefault(x => x.ConnectionName == item.connectionName || x.ClientID == item.clientid);
+                OAuthItemViewModel foundItem;
+                lock (_oathItemsLock)
+                {
+                    foundItem = OAuthItems.FirstOrDefault(x => x.ConnectionName == item.connectionName || x.ClientID == item.clientid);
+                }
                 if (foundItem == null)
                     await AddOAuthItemAsync(new OAuthItemViewModel(item));
                 else

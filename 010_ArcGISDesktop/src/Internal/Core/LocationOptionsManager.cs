@@ -145,7 +145,7 @@ namespace ArcGIS.Desktop.Internal.Core
       // Get unpacking location
       location = "";
 
-      var key = Registry.CurrentUser.OpenSubKey($@"Software\ESRI\{FrameworkApplication.ProductID}\ArcGIS File Handler\Settings", true);
+      using var key = Registry.CurrentUser.OpenSubKey($@"Software\ESRI\{FrameworkApplication.ProductID}\ArcGIS File Handler\Settings", true);
       // Without the settings key, nothing has been configured yet; the default is returned as
       // valid without checking write access.
       if (key == null)
@@ -252,7 +252,7 @@ namespace ArcGIS.Desktop.Internal.Core
         admin = adminSetting.IsLocked;
       }
 
-      var key = Registry.CurrentUser.OpenSubKey($@"Software\ESRI\{FrameworkApplication.ProductID}\ArcGIS File Handler\Settings", true);
+      using var key = Registry.CurrentUser.OpenSubKey($@"Software\ESRI\{FrameworkApplication.ProductID}\ArcGIS File Handler\Settings", true);
       var o = key?.GetValue(Registry_UnpackingLocationOption);
       if (o != null)
       {
@@ -298,7 +298,7 @@ namespace ArcGIS.Desktop.Internal.Core
       // Get unpacking location
       location = "";
 
-      var key = Registry.CurrentUser.OpenSubKey($@"Software\ESRI\{FrameworkApplication.ProductID}\ArcGIS File Handler\Settings", true);
+      using var key = Registry.CurrentUser.OpenSubKey($@"Software\ESRI\{FrameworkApplication.ProductID}\ArcGIS File Handler\Settings", true);
       if (key == null)
       {
         location = GetDefaultUnpackingPPKXLocation(expandEnviromentVariable);
@@ -379,7 +379,7 @@ namespace ArcGIS.Desktop.Internal.Core
       }
 
 
-      var key = Registry.CurrentUser.OpenSubKey($@"Software\ESRI\{FrameworkApplication.ProductID}\ArcGIS File Handler\Settings", true);
+      using var key = Registry.CurrentUser.OpenSubKey($@"Software\ESRI\{FrameworkApplication.ProductID}\ArcGIS File Handler\Settings", true);
       var o = key?.GetValue(Registry_UnpackingPPKXLocationOption);
       if (o != null)
       {
@@ -403,7 +403,7 @@ namespace ArcGIS.Desktop.Internal.Core
 
       var mode = (int)GetDefaultOfflineMapsDownloadLocationOption();
 
-      var key = Registry.CurrentUser.OpenSubKey($@"Software\ESRI\{FrameworkApplication.ProductID}\ArcGIS File Handler\Settings", true);
+      using var key = Registry.CurrentUser.OpenSubKey($@"Software\ESRI\{FrameworkApplication.ProductID}\ArcGIS File Handler\Settings", true);
       // With no settings key, only the ask mode continues; the code below must then tolerate a
       // null key, which the null-conditional read handles before the branch that uses key
       // directly.
@@ -492,7 +492,7 @@ namespace ArcGIS.Desktop.Internal.Core
         admin = adminSetting.IsLocked;
       }
 
-      var key = Registry.CurrentUser.OpenSubKey($@"Software\ESRI\{FrameworkApplication.ProductID}\ArcGIS File Handler\Settings", true);
+      using var key = Registry.CurrentUser.OpenSubKey($@"Software\ESRI\{FrameworkApplication.ProductID}\ArcGIS File Handler\Settings", true);
       var o = key?.GetValue(Registry_OfflineMapsLocationOption);
       if (o != null)
       {
@@ -541,7 +541,7 @@ namespace ArcGIS.Desktop.Internal.Core
     {
       // Get staging location
       location = "";
-      var key = Registry.CurrentUser.OpenSubKey($@"Software\ESRI\{FrameworkApplication.ProductID}\Sharing");
+      using var key = Registry.CurrentUser.OpenSubKey($@"Software\ESRI\{FrameworkApplication.ProductID}\Sharing");
       if (key != null)
         location = Convert.ToString(key.GetValue(Registry_StagingLocation));
       var adminSetting = ShareDownloadSettings.StageLocation;
@@ -834,7 +834,7 @@ namespace ArcGIS.Desktop.Internal.Core
       useProjectFolder = false;
 
       //get the current settings.
-      var key = Registry.CurrentUser.OpenSubKey($@"Software\ESRI\{FrameworkApplication.ProductID}\ArcGIS File Handler\Settings", true);
+      using var key = Registry.CurrentUser.OpenSubKey($@"Software\ESRI\{FrameworkApplication.ProductID}\ArcGIS File Handler\Settings", true);
       if (key == null)
         return;
 

@@ -294,7 +294,7 @@ namespace ArcGIS.Desktop.Internal.Core
       var hostname = GetHostname(portalUrl);
       var subKey = PortalRegistryManager._SignIn_SettingsRegPath + hostname;
 
-      var settingsKey = Registry.CurrentUser.OpenSubKey(subKey);
+      using var settingsKey = Registry.CurrentUser.OpenSubKey(subKey);
       if (settingsKey == null)
       {
         // Cache the negative result to avoid future registry lookups
@@ -329,7 +329,7 @@ namespace ArcGIS.Desktop.Internal.Core
       var portalHostName = GetHostname(portalUrl);
       var subKey = PortalRegistryManager._SignIn_SettingsRegPath + portalHostName;
 
-      var settingsKey = Registry.CurrentUser.OpenSubKey(subKey, true);
+      using var settingsKey = Registry.CurrentUser.OpenSubKey(subKey, true);
       if (settingsKey == null)
         return;
 
@@ -379,7 +379,7 @@ namespace ArcGIS.Desktop.Internal.Core
         return string.Empty;    
 
       var subKey = PortalRegistryManager._SignIn_SettingsRegPath + hostname;
-      var settingsKey = Registry.CurrentUser.OpenSubKey(subKey);
+      using var settingsKey = Registry.CurrentUser.OpenSubKey(subKey);
       if (settingsKey is null)
         return string.Empty;
 

@@ -35,7 +35,7 @@ namespace ArcGIS.Desktop.Internal.Core.Utilities
     {
       bool? hkcu = null;
       var settingsKeyName = "Software\\ESRI\\" + Internal.Framework.FrameworkApplication.ProductID + "\\" + "Settings";
-      var settingsKey = Registry.CurrentUser.OpenSubKey(settingsKeyName);
+      using var settingsKey = Registry.CurrentUser.OpenSubKey(settingsKeyName);
       if (settingsKey != null)
       {
         var keyValue = settingsKey.GetValue("DisableProjectBackup");
