@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using ArcGIS.Desktop.Core.Portal;
+using ArcGIS.Desktop.Internal.Core;
 using Newtonsoft.Json;
 using Xunit;
 
@@ -32,6 +34,13 @@ namespace Tests.Catalog
 
       Assert.Equal("Org", portalInfo.PortalName);
       Assert.Empty(portalInfo.FeaturedGroupsInternal);
+    }
+
+    // A portal error reply without details is still reported as the portal's error.
+    [Fact]
+    public void PortalErrorWithoutDetailsIsReportedAsTheError()
+    {
+      Assert.Throws<Exception>(() => PortalRequestHelper.CheckResponseError("{\"error\":{\"code\":400,\"message\":\"Invalid token.\"}}", "Could not read the traffic feeds."));
     }
   }
 }
