@@ -24,5 +24,18 @@ namespace Tests.Charts
       await editor.InitializeAsync();
       Assert.True(editor.ViewModelInitialized);
     }
+
+    // Job: the user resets the profile graph's vertical exaggeration before its axes page has loaded the chart; the
+    // command does nothing instead of throwing.
+    [Fact]
+    public void ResettingTheExaggerationBeforeTheAxesPageLoadedDoesNothing()
+    {
+      var table = new StandaloneTable { URI = "CIMPATH=map/table.json" };
+      var page = new ProfileGraphAxesViewModel(table, new Chart(table.URI, "Chart 1"));
+
+      page.OnResetVerticalExaggeration.Execute(null);
+
+      Assert.Null(page.VerticalExaggeration);
+    }
   }
 }

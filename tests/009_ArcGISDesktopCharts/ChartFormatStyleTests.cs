@@ -27,5 +27,24 @@ namespace Tests.Charts
       Assert.Equal("10", await ChartUtils.QueryFormatStyle(chart, labels, FormatStyleType.enumStyleType_TextSize));
       Assert.Null(await ChartUtils.QueryFormatStyle(chart, labels, FormatStyleType.enumStyleType_Width));
     }
+
+    [Fact]
+    public async Task ASizeListShorterThanTheLabelsGivesTheRestItsFirstSize()
+    {
+      var chart = new CIMChart
+      {
+        Axes = new[]
+        {
+          new CIMChartAxis { LabelText = new CIMChartTextProperties { FontSize = 8 } },
+          new CIMChartAxis { LabelText = new CIMChartTextProperties { FontSize = 8 } },
+          new CIMChartAxis { LabelText = new CIMChartTextProperties { FontSize = 8 } },
+        },
+      };
+      var labels = FormatElementType.enumElementType_AxisLabels;
+
+      await ChartUtils.ApplyFormatStyle(chart, labels, FormatStyleType.enumStyleType_TextSize, "9;12");
+
+      Assert.Equal("9;12;9", await ChartUtils.QueryFormatStyle(chart, labels, FormatStyleType.enumStyleType_TextSize));
+    }
   }
 }

@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Charts;
 using Xunit;
@@ -49,6 +53,25 @@ namespace Tests.Charts
 
       ChartUtils.UpdateOrderFields(chart, SortType.enumSortType_YASC, null, null);
       Assert.Equal(SortType.enumSortType_YASC, ChartUtils.GetSortTypeFromCIM(chart));
+    }
+
+    private class Row : IDataGridInfo
+    {
+      public string Name { get; set; }
+      public bool IsSelected { get; set; }
+      public bool IsEditing { get; set; }
+    }
+
+    [Fact]
+    public void RowsDraggedTogetherKeepTheirOwnProperties()
+    {
+      var rows = new ObservableCollection<Row>(new[] { "a", "b", "c", "d" }.Select(n => new Row { Name = n }));
+      var properties = new[] { "a", "b", "c", "d" };
+      var dragged = new List<IDataGridInfo> { rows[0], rows[1] };
+
+      Assert.True(ChartUtils.DragDropItem(Tuple.Create(dragged, (int?)4), rows, properties));
+
+      Assert.Equal(rows.Select(r => r.Name), properties);
     }
 
     [Fact]

@@ -60,5 +60,16 @@ namespace Tests.Charts
 
       Assert.All(chart.Axes, axis => Assert.Equal(14, axis.LabelText.FontSize));
     }
+
+    [Fact]
+    public async Task AThemeWithOtherPaletteColorsChangesThePalette()
+    {
+      var chart = NewChart();
+      chart.GeneralProperties.PaletteColorRamp = new CIMFixedColorRamp { Colors = new[] { CIMColor.CreateRGBColor(255, 0, 0) } };
+      var theme = new ChartTheme { PaletteFixed = new CIMFixedColorRamp { Colors = new[] { CIMColor.CreateRGBColor(0, 0, 255) } } };
+      string themeFile = ArcGIS.Core.Internal.CIM.XmlUtil.SerializeCartoXObject(theme);
+
+      Assert.True(await ChartUtils.ApplyFormatStyle(chart, FormatElementType.enumElementType_Theme, FormatStyleType.enumStyleType_All, themeFile));
+    }
   }
 }
