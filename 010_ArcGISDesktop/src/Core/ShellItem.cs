@@ -191,8 +191,8 @@ namespace ArcGIS.Desktop.Core
 		public Task RenameAsync(string newName) => QueuedTask.Run(() => ((IProjectItemRename)this).Rename(newName), TaskCreationOptions.None);
 		public void Rename(string newName)
 		{
-			// Any failure, such as an existing target or a locked file, is swallowed and the item
-			// keeps its old name.
+			// Any failure, such as an existing target or a locked file, shows its message and the
+			// item keeps its old name.
 			try
 			{
 				if (_shellObject != null)
@@ -215,8 +215,9 @@ namespace ArcGIS.Desktop.Core
 					Initialize(ref iiv);
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
+				DialogManager.ShowMessageBox(ex.Message, string.Empty, MessageBoxButton.OK, MessageBoxImage.Hand);
 			}
 		}
 
