@@ -43,7 +43,7 @@ namespace ArcGIS.Desktop.Core
             bool isSaved = signOn.LoadCredentialsFromVault(hostName, out userName, out password);
             const bool rememberCredentials = true;
             var dlgInfo = new ProxyBasicAuthenticationDlgInfo();
-            dlgInfo.isProxy = false;
+            dlgInfo.isProxy = isProxy;
             dlgInfo.hostName = hostName;
             dlgInfo.userName = userName;
             dlgInfo.password = password;
@@ -143,15 +143,16 @@ namespace ArcGIS.Desktop.Core
             GetCredentials(host, realm, isProxy, out networkCredential);
             if (networkCredential != null)
             {
-                // If the dialog is cancelled or either field is empty, true is still returned
-                // without calling the callback, so the request is left pending.
+                // If the dialog is cancelled or either field is empty, false is returned, which
+                // cancels the request.
                 if (!string.IsNullOrEmpty(networkCredential.UserName) && !string.IsNullOrEmpty(networkCredential.Password))
                 {
                     callback.Continue(networkCredential.UserName, networkCredential.Password);
+                    return true;
                 }
             }
 
-            return true;
+            return false;
         }
 
         protected override IResourceRequestHandler GetResourceRequestHandler(IWebBrowser chromiumWebBrowser, IBrowser browser, IFrame frame, IRequest request, bool isNavigation, bool isDownload, string requestInitiator, ref bool disableDefaultHandling)
