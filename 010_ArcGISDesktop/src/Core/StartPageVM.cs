@@ -329,8 +329,8 @@ namespace ArcGIS.Desktop.Core
 		/// </summary>
 		public System.Threading.Tasks.Task<Project> OpenProject(OnlineProject onlineProject)
 		{
-			// Unlike the recent-project overload, failures other than a version mismatch show no
-			// message. Every failure returns null.
+			// Like the recent-project overload, failures other than a version mismatch show their
+			// message text in an error box. Every failure returns null.
 			try
 			{
 				return ((IBackStageProjectController)CoreModule.Current).OpenProject(onlineProject);
@@ -339,6 +339,8 @@ namespace ArcGIS.Desktop.Core
 			{
 				if (ex is InvalidVersionException)
 					CoreModule.Current.ShowVersionCompatibilityMessage(ex as InvalidVersionException);
+				else
+					DialogManager.ShowMessageBox(ex.Message, ArcGIS.Desktop.Internal.Core.Properties.Resources.ProjectOpenFailure, MessageBoxButton.OK, MessageBoxImage.Error);
 				return null;
 			}
 		}
@@ -356,6 +358,8 @@ namespace ArcGIS.Desktop.Core
 			{
 				if (ex is InvalidVersionException)
 					CoreModule.Current.ShowVersionCompatibilityMessage(ex as InvalidVersionException);
+				else
+					DialogManager.ShowMessageBox(ex.Message, ArcGIS.Desktop.Internal.Core.Properties.Resources.ProjectOpenFailure, MessageBoxButton.OK, MessageBoxImage.Error);
 				return null;
 			}
 		}
