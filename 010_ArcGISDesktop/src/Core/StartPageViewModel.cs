@@ -312,10 +312,12 @@ namespace ArcGIS.Desktop.Core
 			}
 			catch (System.Exception ex)
 			{
-				// Only version conflicts are reported for online projects; any other synchronous
-				// failure is swallowed and returns null.
+				// A version conflict gets its own compatibility message; any other synchronous
+				// failure is shown with its exception text, and null is returned.
 				if (ex is InvalidVersionException)
 					CoreModule.Current.ShowVersionCompatibilityMessage(ex as InvalidVersionException);
+				else
+					ArcGIS.Desktop.Internal.Framework.DialogManager.ShowMessageBox(ex.Message, ArcGIS.Desktop.Internal.Core.Properties.Resources.ProjectOpenFailure, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
 
 				return null;
 			}
@@ -329,10 +331,12 @@ namespace ArcGIS.Desktop.Core
 			}
 			catch (System.Exception ex)
 			{
-				// As with online projects, only version conflicts are reported and other
-				// synchronous failures return null silently.
+				// As with online projects, version conflicts get their own message and other
+				// synchronous failures are shown with their exception text before returning null.
 				if (ex is InvalidVersionException)
 					CoreModule.Current.ShowVersionCompatibilityMessage(ex as InvalidVersionException);
+				else
+					ArcGIS.Desktop.Internal.Framework.DialogManager.ShowMessageBox(ex.Message, ArcGIS.Desktop.Internal.Core.Properties.Resources.ProjectOpenFailure, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
 
 				return null;
 			}
