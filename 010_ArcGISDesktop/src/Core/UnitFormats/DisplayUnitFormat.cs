@@ -200,10 +200,10 @@ namespace ArcGIS.Desktop.Core.UnitFormats
 			}
 			else
 			{
-				// Any other format is accepted only if it is a CIMNumericFormat, and the unit type
-				// is not checked here.
+				// Any other format is accepted only if it is a CIMNumericFormat, and only for unit
+				// types that are not Direction or Angular.
 				CIMNumericFormat format = cimFormat as CIMNumericFormat;
-				if (format != null)
+				if (format != null && UnitFormatType != UnitFormatType.Direction && UnitFormatType != UnitFormatType.Angular)
 				{
 					lock (_lock)
 					{
@@ -323,9 +323,14 @@ namespace ArcGIS.Desktop.Core.UnitFormats
 					var ddu = displayUnit as DirectionDisplayUnit;
 					_directionFormat = ddu.DirectionFormat;
 					// A direction unit's measurement unit follows its format: DMS format maps to
-					// degree-minute-second, and any other format maps to gon.
+					// degree-minute-second, decimal degrees to degrees, radians to radians, and any
+					// other format maps to gon.
 					if (ddu.DirectionFormat.Units == DirectionUnits.DegreesMinutesSeconds)
 						MeasurementUnit = AngularUnit.DegreeMinuteSecond;
+					else if (ddu.DirectionFormat.Units == DirectionUnits.DecimalDegrees)
+						MeasurementUnit = AngularUnit.Degrees;
+					else if (ddu.DirectionFormat.Units == DirectionUnits.Radians)
+						MeasurementUnit = AngularUnit.Radians;
 					else
 						MeasurementUnit = AngularUnit.Gon;
 					break;
