@@ -408,7 +408,7 @@ namespace ArcGIS.Desktop.Core.UnitFormats
 
       // If nothing was replaced, nothing is saved and no event fires, so repeat calls with the
       // current values have no side effects.
-      if (default_was_changed || unit_was_fired)
+      if (default_was_changed || unit_was_fired || changeUnits)
       {
         DisplayUnitEnvironment.GetEnvironment.SaveUnitsToProject();
         var project = Project.Current;
