@@ -361,7 +361,7 @@ namespace ArcGIS.Desktop.Core
 			}
 			set
 			{
-				if (SetProperty(ref _announcementsShowToasts, value, () => AnnouncementsCheckOnStartup))
+				if (SetProperty(ref _announcementsShowToasts, value, () => AnnouncementsShowToasts))
 				{
 					IsModified = true;
 					_announcementsShowToastsChanged = true;
