@@ -73,12 +73,15 @@ namespace ArcGIS.Desktop.Core.Utilities
 			double d = System.Math.Abs(ddValue);
 			double ddmTemp = (d - System.Math.Floor(d)) * 60.0;
 			value.minutes = System.Math.Round(ddmTemp, 8);
-			// A rollover always increments the degrees, so a negative value whose minutes round to
-			// 60 moves toward zero rather than away from it.
+			// A rollover moves the degrees away from zero, so a negative value whose minutes round to
+			// 60 moves away from zero as well.
 			if (value.minutes == 60.0)
 			{
 				value.minutes = 0.0;
-				value.degrees++;
+				if (ddValue >= 0)
+					value.degrees++;
+				else
+					value.degrees--;
 			}
 			return value;
 		}
