@@ -201,6 +201,15 @@ namespace ArcGIS.Desktop.Core
 
     protected override void OnDetaching()
     {
+      this.AssociatedObject.Loaded -= new RoutedEventHandler(this.OnLoaded);
+      this.AssociatedObject.IsVisibleChanged -= new DependencyPropertyChangedEventHandler(this.OnVisibilityChanged);
+      this.AssociatedObject.RemoveHandler(TextBoxBase.TextChangedEvent, new TextChangedEventHandler(this.ComboBox_TextChanged));
+      this.AssociatedObject.SizeChanged -= new SizeChangedEventHandler(this.OnSizeChanged);
+      this.AssociatedObject.DropDownOpened -= new EventHandler(this.OnDropDownOpened);
+      this.AssociatedObject.RemoveHandler(ButtonBase.ClickEvent, new RoutedEventHandler(this.createnewbuttonclick));
+      AdornerLayer adornerLayer = AdornerLayer.GetAdornerLayer((Visual) this.AssociatedObject);
+      if (adornerLayer != null)
+        adornerLayer.Remove((Adorner) this.adorner);
       base.OnDetaching();
     }
 
