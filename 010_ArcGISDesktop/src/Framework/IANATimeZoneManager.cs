@@ -78,7 +78,8 @@ namespace ArcGIS.Desktop.Framework
 				{
 					// The list is created before the queued task starts, so the task's adds land
 					// in the same static list that BuildTimeZoneList reads.
-					_timeZones = new List<IANATimeZoneData>();
+					var list = new List<IANATimeZoneData>();
+					_timeZones = list;
 					_initializingTask = QueuedTask.Run(() =>
 					{
 						var timeZones = TimeZoneService.GetIANATimeZones();
@@ -89,7 +90,7 @@ namespace ArcGIS.Desktop.Framework
 								var ianaTimeZone = IANATimeZoneData.Create(tz);
 								if (ianaTimeZone != null)
 								{
-									_timeZones.Add(ianaTimeZone);
+									list.Add(ianaTimeZone);
 								}
 							}
 						}
@@ -119,7 +120,7 @@ namespace ArcGIS.Desktop.Framework
 		{
 			if (cached)
 				return;
-			_timeZones = new List<IANATimeZoneData>();
+			var list = new List<IANATimeZoneData>();
 			try
 			{
 				var timeZones = TimeZoneService.GetIANATimeZones();
@@ -130,7 +131,7 @@ namespace ArcGIS.Desktop.Framework
 						var ianaTimeZone = IANATimeZoneData.Create(tz);
 						if (ianaTimeZone != null)
 						{
-							_timeZones.Add(ianaTimeZone);
+							list.Add(ianaTimeZone);
 						}
 					}
 				}
@@ -142,6 +143,7 @@ namespace ArcGIS.Desktop.Framework
 			}
 			finally
 			{
+				_timeZones = list;
 				cached = true;
 			}
 		}
@@ -174,12 +176,12 @@ namespace ArcGIS.Desktop.Framework
 		private IReadOnlyList<IANATimeZoneData> BuildTimeZoneList(bool includeLocalTimeZone = true, bool includeUnknownTimeZone = false, bool includeEmptyTimeZone = false)
 		{
 			var results = new List<IANATimeZoneData>();
-            // Special zones appear only if their getters have already created them; until then the
-            // matching include flag adds nothing.
-            if (includeUnknownTimeZone && _unknownTimeZone != null)
-                results.Add(_unknownTimeZone);
-            if (includeEmptyTimeZone && _emptyTimeZone != null)
-                results.Add(_emptyTimeZone);
+            // Special zones are created by their getters on first request when the matching
+            // include flag is set.
+            if (includeUnknownTimeZone)
+                results.Add(GetUnknownTimeZone());
+            if (includeEmptyTimeZone)
+                results.Add(GetEmptyTimeZone());
 			// Order is fixed: unknown, empty, local, then the service catalog, so the special
 			// entries always lead the list.
 			if (includeLocalTimeZone && _localTimeZone != null)
