@@ -126,8 +126,8 @@ namespace ArcGIS.Desktop.Internal.Core
 				return;
 
 			var currentExtent = GetExtent();
-			var widthScale = newExtent.Width / currentExtent.Width;
-			var heightScale = newExtent.Height / currentExtent.Height;
+			var widthScale = currentExtent.Width == 0 ? 0 : newExtent.Width / currentExtent.Width;
+			var heightScale = currentExtent.Height == 0 ? 0 : newExtent.Height / currentExtent.Height;
 			var translateX = newExtent.Left - currentExtent.Left;
 			var translateY = newExtent.Bottom - currentExtent.Bottom;
 
