@@ -903,7 +903,7 @@ namespace ArcGIS.Desktop.Internal.Core
 		{
 			if (!itemInfoValue.HasValue)
 			{
-				return null;
+				return Task.FromResult((VersionReasons)null);
 			}
 			return QueuedTask.Run(delegate
 			{
@@ -1828,10 +1828,11 @@ namespace ArcGIS.Desktop.Internal.Core
 					int num = text.IndexOf("<ControllerMemberships");
 					// 22 is the length of "ControllerMemberships>", so the removed span runs from
 					// the first "<ControllerMemberships" to the end of the first match of that
-					// closing text. For example, with the opening tag at index 10 and the match at
+					// closing text after the opening tag's name. For example, with the opening
+					// tag at index 10 and the match at
 					// index 200, count is 22 + 200 - 10 = 212, and characters 10 through 221 are
 					// cut before the XML is deserialized.
-					int count = 22 + text.IndexOf("ControllerMemberships>") - num;
+					int count = 22 + text.IndexOf("ControllerMemberships>", num + 2) - num;
 					text = text.Remove(num, count);
 				}
 				return XmlUtil.DeserializeXMLEx<DETable>(text, bThrow: false);
@@ -2372,9 +2373,9 @@ namespace ArcGIS.Desktop.Internal.Core
 
 		public static string GetCurrentProjectThumbnailPath()
 		{
-			// The path is built once, from an MD5 hash of the project path, and then reused for
-			// the life of the process. It stays empty until a project is open.
-			if (string.IsNullOrEmpty(_projectThumbnailPath) && CoreModule.CurrentProject != null)
+			// The path is built from an MD5 hash of the current project path whenever a project
+			// is open. It stays empty until a project is open.
+			if (CoreModule.CurrentProject != null)
 			{
 				string recentProjectsThumbnailRootFolder = GetRecentProjectsThumbnailRootFolder();
 				string text = Util.GenerateMD5Hash(CoreModule.CurrentProject.Path);
@@ -2561,7 +2562,7 @@ namespace ArcGIS.Desktop.Internal.Core
 		{
 			if (!itemInfoValue.HasValue)
 			{
-				return null;
+				return Task.FromResult((INativePropertySet)null);
 			}
 			return QueuedTask.Run(delegate
 			{
