@@ -10,13 +10,12 @@ namespace ArcGIS.Desktop.Internal.Core
     { }
       
     /// <summary>
-    /// Every item goes in at the same index, so each new one lands before the one inserted just
-    /// before it and the array ends up reversed.
+    /// Items go in at consecutive indexes starting at the given index, so the array keeps its order.
     /// </summary>
     internal void InsertChildren(int index, Item[] items)
     {
       foreach (Item item in items)
-        this.InsertChild(index, item); 
+        this.InsertChild(index++, item); 
     }
   }
 }
