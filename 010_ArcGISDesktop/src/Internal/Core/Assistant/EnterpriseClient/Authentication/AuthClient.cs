@@ -74,7 +74,8 @@ public sealed class AuthClient : IAuthClient
     {
         try
         {
-            var jElement = JsonDocument.Parse(json).RootElement;
+            using var jDocument = JsonDocument.Parse(json);
+            var jElement = jDocument.RootElement;
 
             // The error payload is discarded, so every portal-side failure yields the same
             // message.
