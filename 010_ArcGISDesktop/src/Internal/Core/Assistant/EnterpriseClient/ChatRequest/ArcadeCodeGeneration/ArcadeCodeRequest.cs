@@ -8,6 +8,7 @@ namespace ArcGIS.Desktop.Internal.Core.Assistant.EnterpriseClient.ChatRequest.Ar
 /// </summary>
 [JsonDerivedType(typeof(VisualizationArcadeContext))]
 [JsonDerivedType(typeof(LabelingArcadeContext))]
+[JsonDerivedType(typeof(PopupArcadeContext))]
 public abstract class ArcadeContext
 {
     /// <summary>
@@ -47,7 +48,7 @@ public class PopupArcadeContext : ArcadeContext
     public QueryGenerationTypes.Field[] Fields { get; set; }
 
     /// <summary>
-    /// Same pattern with the default "popup". This class is not listed by JsonDerivedType on
+    /// Same pattern with the default "popup". This class is listed by JsonDerivedType on
     /// ArcadeContext.
     /// </summary>
     [JsonPropertyName("profile_id")]
