@@ -26,7 +26,7 @@ internal sealed class EsriHttpClientProxy : IHttpClient
         string requestUriWithToken = requestUri + "?token=" + _token;
         using BackgroundProgressorSource bps = new BackgroundProgressorSource();
         // Cancelling the caller's token cancels the progressor that runs the post.
-        cancellationToken.Register(bps.CancellationTokenSource.Cancel);
+        using CancellationTokenRegistration registration = cancellationToken.Register(bps.CancellationTokenSource.Cancel);
         return new EsriHttpResponseMessageProxy(await BackgroundTask.Run(() => _httpClient.Post(requestUriWithToken, content), bps.Progressor));
     }
 }
