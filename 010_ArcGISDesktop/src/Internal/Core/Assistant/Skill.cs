@@ -130,11 +130,15 @@ namespace ArcGIS.Desktop.Internal.Core.Assistant
 
       // Write Result (polymorphic object - System.Text.Json will handle it naturally)
       writer.WritePropertyName("Result");
-      // When Result is null, nothing follows the property name, so the writer emits it as a JSON
-      // null value and ExtractResult reads that back as null.
+      // When Result is null, an explicit JSON null value is written after the property name and
+      // ExtractResult reads that back as null.
       if (value.Result != null)
       {
         JsonSerializer.Serialize(writer, value.Result, options);
+      }
+      else
+      {
+        writer.WriteNullValue();
       }
 
       // Write common properties
