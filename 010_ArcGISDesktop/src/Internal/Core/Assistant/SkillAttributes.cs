@@ -258,11 +258,11 @@ namespace ArcGIS.Desktop.Internal.Core.Assistant
 
     public ItemInfoValue ToItemInfoValue()
     {
-      // The Uri fills both url and catalogPath, and only one of title or name is set, mirroring
-      // how FromItemInfoValue picks them.
+      // The Uri fills catalogPath, and url only when it is a URL; only one of title or name is set,
+      // mirroring how FromItemInfoValue picks them.
       var iiv = new ItemInfoValue()
       {
-        url = Uri,
+        url = ProjectUtil.IsUrl(Uri) ? Uri : null,
         catalogPath = Uri,
         typeID = TypeID,
       };
