@@ -34,7 +34,7 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
       if (_isDisposed)
         return;
 
-      foreach (CSFieldDatum datum in Choices.OfType<CSFieldDatum>().Where(datum => datum != null))
+      foreach (CSFieldDatum datum in Choices.OfType<CSPredefinedDatumType>().Select(choice => choice.Datum as CSFieldDatum).Where(datum => datum != null))
       {
         datum.PropertyChanged -= Datum_PropertyChanged;
         datum.Dispose(garbageCollector);
