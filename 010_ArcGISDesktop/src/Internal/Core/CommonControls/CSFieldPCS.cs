@@ -149,12 +149,15 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
                   _refMetersPerUnit = speRef.GetLinearUnit();
               }
 
-              // Subscribed only after the defaults are assigned, so loading the definition never
-              // rescales false easting and northing.
-              _linearUnit.PropertyChanged += LinearUnit_PropertyChanged;
-
           }
-          catch (Exception) { }
+          catch (Exception ex)
+          {
+              Debug.WriteLine(ex);
+          }
+
+          // Subscribed only after the defaults are assigned, so loading the definition never
+          // rescales false easting and northing.
+          _linearUnit.PropertyChanged += LinearUnit_PropertyChanged;
         }
 
         private void LinearUnit_PropertyChanged(object sender, PropertyChangedEventArgs e)
