@@ -116,7 +116,10 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
                   _verticalShift.FieldValue = speRef.GetVerticalShift();
               }
           }
-          catch (Exception) { }
+          catch (Exception ex)
+          {
+              Debug.WriteLine(ex);
+          }
 		}
 
         private void DatumType_PropertyChanged(object sender, PropertyChangedEventArgs e)
