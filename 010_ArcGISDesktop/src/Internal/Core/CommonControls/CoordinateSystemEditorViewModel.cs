@@ -122,6 +122,12 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 					};
 				}
 
+				if (_csFields == null)
+				{
+					isInitializing = false;
+					return;
+				}
+
 				//listen to the grid field's property changed here.
 				_csFields.PropertyChanged += CS_PropertyChanged;
 
