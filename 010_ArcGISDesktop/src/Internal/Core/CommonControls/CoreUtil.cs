@@ -601,10 +601,9 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
           // chain and are skipped.
           string selectedItemPath = (string)(item?.document?.focuseditem?.path);
 
-          // Culture-aware but case-sensitive comparison, so the caller's path must match
-          // Explorer's reported path exactly, including case; a relative or differently cased path
-          // finds nothing and a new window is opened.
-          if (selectedItemPath != null && selectedItemPath.Equals(selectedFileFullPath, StringComparison.InvariantCulture))
+          // Case-insensitive comparison, as Windows paths are; a relative path finds nothing and a
+          // new window is opened.
+          if (selectedItemPath != null && selectedItemPath.Equals(selectedFileFullPath, StringComparison.OrdinalIgnoreCase))
           {            
             // HWND is narrowed to int to match the SetForegroundWindow declaration.
             windowHandle = (int)item.HWND;
