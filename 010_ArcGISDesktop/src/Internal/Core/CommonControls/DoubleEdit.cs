@@ -267,7 +267,10 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 				doubleEdit.Attributes = DoubleEditAttributes.DefaultSymbolUnits;
 				break;
 			}
-			doubleEdit.Attributes.Type = doubleEditType;
+			if (doubleEdit.Attributes != null)
+			{
+				doubleEdit.Attributes.Type = doubleEditType;
+			}
 		}
 
 		private static void OnAttributesChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
@@ -360,6 +363,10 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 			{
 				doubleEdit.ValueEditBox.HasPopup = true;
 				doubleEdit.ValueEditBox.PopupPickerStyle = popupPickerStyle;
+			}
+			else
+			{
+				doubleEdit.ValueEditBox.HasPopup = false;
 			}
 			doubleEdit.UpdateFormat();
 			// Passing null as the old value defeats the equality check in OnValueChanged. Number
