@@ -25,7 +25,7 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
     public static double[] DefaultPointSizeListWithZero = new double[]{0, 5, 8, 9, 10, 11, 12, 14, 16, 18, 20, 22, 24, 26, 28, 36, 48, 72};
     public static double[] DefaultSymbolSizeListWithZero = new double[]{0, 0.1, 0.2, 0.3, 0.4, 0.5, 0.6, 0.7, 0.8, 0.9, 1.0};
 
-    public static double[] DefaultPointSizeListWithZeroAndNegative = new double[] { -15, -10, -5, 0, 5, 10, 15, 20, 22, 24, 26, 28, 36, 48, 72 };
+    public static double[] DefaultPointSizeListWithZeroAndNegative = new double[] { -15, -10, -5, 0, 5, 8, 9, 10, 11, 12, 14, 16, 18, 20, 22, 24, 26, 28, 36, 48, 72 };
     public static double[] DefaultSymbolSizeListWithZeroAndNegative = new double[] { -0.5, -0.4, -0.3, -0.2, -0.1, 0, 0.1, 0.2, 0.3, 0.4, 0.5, 0.6, 0.7, 0.8, 0.9, 1.0 };
 
 
