@@ -101,7 +101,7 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
               {
                 // C# % keeps the sign of the dividend, so 370 becomes 10 and -370 becomes -10
                 // before conversion.
-                doubleValue %= 360;
+                doubleValue %= GeodesyUtilities.GeodesyService.ConvertAngle(360, 9102, displayUnit.PECode);
                 doubleValue = GeodesyUtilities.GeodesyService.ConvertAngle(doubleValue, displayUnit.PECode, _attributes.DisplayUnits.PECode);
               }
 
@@ -145,7 +145,7 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 
           if (displayUnit != null && angularUnit != null && displayUnit.PECode != angularUnit.PECode)
           {
-            doubleValue %= 360;
+            doubleValue %= GeodesyUtilities.GeodesyService.ConvertAngle(360, 9102, displayUnit.PECode);
             doubleValue = GeodesyUtilities.GeodesyService.ConvertAngle(doubleValue, displayUnit.PECode, angularUnit.PECode);
             doubleValue = FixAngle(doubleValue);
           }
@@ -220,7 +220,7 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
     /// </summary>
     private int DecimalPlaces(double value)
     {
-      string two = value.ToString(CultureInfo.InvariantCulture);
+      string two = value.ToString("0.###############", CultureInfo.InvariantCulture);
       if (!two.Contains(".")) { return 0; }
 
       string[] parts = two.Split('.');
@@ -237,6 +237,8 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
       {
         case DoubleEditType.LinearUnits:
         case DoubleEditType.PageUnits:
+        case DoubleEditType.Symbol2DUnits:
+        case DoubleEditType.Symbol3DUnits:
           // Page units are searched before map linear units, so an abbreviation found in both
           // resolves to the page unit.
           displayUnit = FindLengthDisplayUnit(DisplayUnitEnvironment.GetEnvironment.PageUnits, ref strippedString);
@@ -296,6 +298,7 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
         {
           // Replace removes every occurrence of the abbreviation, not only the trailing one. The
           // upper-case form is removed as well.
+          text = text.Substring(0, text.Length - unit.AbbreviationName.Length);
           text = text.Replace(unit.AbbreviationName, "");
           text = text.Replace(unit.AbbreviationName.ToUpper(), "");
 
