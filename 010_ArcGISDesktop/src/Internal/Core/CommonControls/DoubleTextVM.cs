@@ -262,10 +262,11 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 				if (val <= 0)
 					return false;
 				break;
-			// IncludeNegativeSign and AllowNegative both reject negatives here, even though the
-			// parser only flips the sign for Positive and IncludeNegativeSign.
-			case Attributes.IncludeNegativeSign:
+			// IncludeNegativeSign rejects negatives here, even though the parser only flips the
+			// sign for Positive and IncludeNegativeSign. AllowNegative accepts them.
 			case Attributes.AllowNegative:
+				break;
+			case Attributes.IncludeNegativeSign:
 				if (val < 0)
 					return false;
 				break;
@@ -351,9 +352,9 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 			{
 				if (!String.IsNullOrEmpty(d.AbbreviationName) && text.EndsWith(d.AbbreviationName, true, CultureInfo.CurrentCulture))
 				{
-					// The abbreviation is removed both as written and in upper case; EndsWith
-					// matched without regard to case. Text typed in some other mixed case keeps
-					// its suffix and then fails to parse.
+					// The trailing abbreviation is cut off in whatever case it was typed; it is also
+					// removed elsewhere as written and in upper case.
+					text = text.Substring(0, text.Length - d.AbbreviationName.Length);
 					text = text.Replace(d.AbbreviationName, ""); // remove unit from text to convert to value
 					text = text.Replace(d.AbbreviationName.ToUpper(), "");
 					parsedDU = d;
@@ -394,6 +395,7 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 				// is stripped, and the last match wins.
 				if (text.EndsWith(du.AbbreviationName, true, CultureInfo.CurrentCulture))
 				{
+					text = text.Substring(0, text.Length - du.AbbreviationName.Length);
 					text = text.Replace(du.AbbreviationName, ""); // remove unit from text to convert to value
 					text = text.Replace(du.AbbreviationName.ToUpper(), "");
 					parsedDU = du;
@@ -411,8 +413,8 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 			if (double.TryParse(text, NumberStyles.Any, CultureInfo.CurrentCulture, out val))
 			{
 				// The remainder keeps the sign of the input, so 370 becomes 10 and -370 becomes
-				// -10. It is applied before unit conversion, so the 360 is in the typed unit.
-				val = val % 360; // handle case where user inputs a value exceeding 360
+				// -10. It is applied before unit conversion, so one full turn is taken in the typed unit.
+				val = val % GeodesyService.ConvertAngle(360, 9102, parsedDU.PECode); // handle case where user inputs a value exceeding 360
 
                 AngularDisplayUnit du = _displayUnit as AngularDisplayUnit;
 
@@ -436,7 +438,12 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 			}
 			else
 			{
-				this.Value = angle % 360;
+				// angle is already in display units, so it is stored without conversion
+				_value = angle % 360;
+				_text = ValueToString(_value);
+				if (!String.IsNullOrEmpty(_text))
+					_lastText = _text;
+				NotifyPropertyChanged("Text");
 			}
 		}
 
