@@ -161,6 +161,7 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 			{
 				ShowLocationUnitsEnabled = false;
 				SetProperty(ref _showLocationUnits, false, () => ShowLocationUnits);
+				SyncUnits(null);
 			}
 
 			NotifyPropertyChanged(ShowAdvancedLocationUnitsProperty);
