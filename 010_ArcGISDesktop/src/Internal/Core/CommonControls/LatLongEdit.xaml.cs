@@ -87,8 +87,8 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
       if (!(d is LatLongEdit latlongedit))
         return; //for designer
 
-      // The display type is kept in a static field, so IsDMS, IsDD and IsDDM reflect the latest
-      // change made on any instance, not only this one.
+      // The display type is also kept in a static field; IsDMS, IsDD and IsDDM read this
+      // instance's DisplayType instead.
       _displayType = (DegreeDisplayType)e.NewValue;
       latlongedit.UpdateDisplaySettings();
       latlongedit.RefreshCoordinateDisplay();
@@ -124,6 +124,7 @@ new FrameworkPropertyMetadata(true));
       set
       {
         SetCurrentValue(IsIntervalProperty, value);
+        _isInterval = value;
         UpdateDisplaySettings();
       }
     }
@@ -153,19 +154,19 @@ new FrameworkPropertyMetadata(true));
     private const string c_dmsEditMask = "(1[0-7][0-9]|0?[0-9]?[0-9]|[1][8][0])°[0-5]?[0-9]?\'[0-5]?[0-9]?\"[EWNS]";
 
     #region Edit Mask strings
-    private const string c_dmsLatitudeEditMask = "([0-8][0-9]?|[9]?[0])?°[0-5]?[0-9]?\'([0-5]?[0-9]?\"|[0-5]?[0-9]?\\.[0-9]*\")";
+    private const string c_dmsLatitudeEditMask = "([0-8][0-9]?|[9][0]?)?°[0-5]?[0-9]?\'([0-5]?[0-9]?\"|[0-5]?[0-9]?\\.[0-9]*\")";
     private const string c_dmsLongitudeEditMask = "(1[0-7][0-9]|0?[0-9]?[0-9]|[1][8][0])?°[0-5]?[0-9]?\'([0-5]?[0-9]?\"|[0-5]?[0-9]?\\.[0-9]*\")";
 
-    private const string c_dmsLatitudeEditMaskCard = "([0-8][0-9]?|[9]?[0])?°[0-5]?[0-9]?\'[0-5]?[0-9]?\\.?[0-9]*?\"?[NS]";
+    private const string c_dmsLatitudeEditMaskCard = "([0-8][0-9]?|[9][0]?)?°[0-5]?[0-9]?\'[0-5]?[0-9]?\\.?[0-9]*?\"?[NS]";
     private const string c_dmsLongitudeEditMaskCard = "(1[0-7][0-9]|0?[0-9]?[0-9]|[1][8][0])?°[0-5]?[0-9]?\'[0-5]?[0-9]?\\.?[0-9]*?\"?[EW]";
 
-    private const string c_ddLatitudeEditMask = "([0-8][0-9]?|[9]?[0])?\\.?[0-9]*°";
+    private const string c_ddLatitudeEditMask = "([0-8][0-9]?|[9][0]?)?\\.?[0-9]*°";
     private const string c_ddLongitudeEditMask = "(1[0-7][0-9]|0?[0-9]?[0-9]|[1][8][0])?\\.?[0-9]*°";
 
-    private const string c_ddLatitudeEditMaskCard = "([0-8][0-9]?|[9]?[0])?\\.?[0-9]*°[NS]";
+    private const string c_ddLatitudeEditMaskCard = "([0-8][0-9]?|[9][0]?)?\\.?[0-9]*°[NS]";
     private const string c_ddLongitudeEditMaskCard = "(1[0-7][0-9]|0?[0-9]?[0-9]|[1][8][0])?\\.?[0-9]*°[EW]";
 
-    private const string c_ddmLatitudeEditMask = "([0-8][0-9]?|[9]?[0])?°[0-5]?[0-9]?\\.?[0-9]*\'";
+    private const string c_ddmLatitudeEditMask = "([0-8][0-9]?|[9][0]?)?°[0-5]?[0-9]?\\.?[0-9]*\'";
     private const string c_ddmLongitudeEditMask = "(1[0-7][0-9]|0?[0-9]?[0-9]|[1][8][0])?°[0-5]?[0-9]?\\.?[0-9]*\'";
     private const string c_ddmLatitudeEditMaskCard = "([0-8][0-9]?|[9][0]|[0-9]?)?°([0-5][0-9]|[0-9]?)?\\.?[0-9]*\'[NS]";
     private const string c_ddmLongitudeEditMaskCard = "(1[0-7][0-9]|0?[0-9]?[0-9]|[1][8][0])?°[0-5]?[0-9]?\\.?[0-9]*\'[EW]";
@@ -246,9 +247,9 @@ new FrameworkPropertyMetadata(true));
       return mask;
     }
 
-    public bool IsDMS { get { return _displayType == DegreeDisplayType.DMS; } }
-    public bool IsDD { get { return _displayType == DegreeDisplayType.DD; } }
-    public bool IsDDM { get { return _displayType == DegreeDisplayType.DDM; } }
+    public bool IsDMS { get { return DisplayType == DegreeDisplayType.DMS; } }
+    public bool IsDD { get { return DisplayType == DegreeDisplayType.DD; } }
+    public bool IsDDM { get { return DisplayType == DegreeDisplayType.DDM; } }
     public string SelectedDisplayType
     {
       get { return _selectedDisplayType; }
