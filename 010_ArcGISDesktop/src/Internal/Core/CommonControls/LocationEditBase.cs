@@ -112,6 +112,9 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 
 			var units = await DisplayUnitEnvironment.GetEnvironment.FindLocationUnit(pecode, true);
 
+			if (control.SpatialReferenceXml != srXml)
+				return;
+
 			// Units must be set before UpdateLatLon, because that call reads it through
 			// GetInputUnits.
 			control.Units = units;
@@ -481,8 +484,8 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 				Lon = format;
 			else
 			{
-				// Non-grid text must be exactly two space-separated parts, longitude first. For
-				// example, "A B" gives Lon "A" and Lat "B". Grid text stays whole in Lon.
+				// Non-grid text must be exactly two space-separated parts, latitude first. For
+				// example, "A B" gives Lat "A" and Lon "B". Grid text stays whole in Lon.
 				var parts = format.Split(' ');
 				if (parts == null || parts.Length != 2)
 				{
@@ -491,8 +494,8 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 					return;
 				}
 
-				Lon = parts[0].Trim();
-				Lat = parts[1].Trim();
+				Lat = parts[0].Trim();
+				Lon = parts[1].Trim();
 			}
 
 			if (!string.IsNullOrEmpty(format1))
@@ -510,8 +513,8 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 						return;
 					}
 
-					Lon1 = parts[0].Trim();
-					Lat1 = parts[1].Trim();
+					Lat1 = parts[0].Trim();
+					Lon1 = parts[1].Trim();
 				}
 			}
 		}
