@@ -113,7 +113,7 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 			if (wrapper == null)
 				return;
 
-			wrapper.IsVisible = newValue;
+			wrapper.IsVisible = control.ShowDisplayOption;
 		}
 
 		public static readonly DependencyProperty TypeProperty = DependencyProperty.Register(
