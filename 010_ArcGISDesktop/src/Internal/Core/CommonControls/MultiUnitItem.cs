@@ -66,7 +66,7 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 
     public override int GetHashCode()
     {
-      return Source.GetHashCode() + Caption.GetHashCode();
+      return Source.GetHashCode() + (Units != null ? Units.PECode.GetHashCode() : 0);
     }
 
     /// <summary>
