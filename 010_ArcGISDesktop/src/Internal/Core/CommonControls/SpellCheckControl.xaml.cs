@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -40,7 +41,7 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
         new FrameworkPropertyMetadata(null) { BindsTwoWayByDefault = false });
 
     /// <summary>
-    /// Kept as a field so each rebuilt menu reuses this control's one icon element.
+    /// Kept as a field so each rebuilt menu can reuse this control's icon source.
     /// </summary>
     private Image _zoomIcon = new Image {Source = System.Windows.Application.Current.Resources["ZoomGeneric16"] as ImageSource};
 
@@ -64,7 +65,8 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 
     ~SpellCheckControl()
     {
-      this._listBox.ContextMenuOpening += this.OnOpenContextMenu;
+      if (this._listBox != null && this._listBox.CheckAccess())
+        this._listBox.ContextMenuOpening -= this.OnOpenContextMenu;
       // Only commands already created through their getters are disconnected. Untouched ones stay
       // null.
       this._applySuggestionCmd?.Disconnect();
@@ -222,9 +224,20 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
       if (spellCheckControl == null)
         return;
 
+      var oldItems = e.OldValue as ObservableCollection<WordItem>;
+      if (oldItems != null)
+        oldItems.CollectionChanged -= spellCheckControl.OnWordItemsCollectionChanged;
+
       var wordItems = (ObservableCollection<WordItem>)e.NewValue;
+      if (wordItems != null)
+        wordItems.CollectionChanged += spellCheckControl.OnWordItemsCollectionChanged;
       // true if >= 1 items are in the list (showing), false if there are no items in the list (and we hide the list)
       spellCheckControl.ShowList = wordItems?.Any() ?? false;
+    }
+
+    private void OnWordItemsCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+    {
+      this.ShowList = this.WordItems?.Any() ?? false;
     }
 
     public Action<WordItem, string> ApplySuggestion
@@ -297,7 +310,7 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
           Header = SpellCheckRes.ZoomToElement,
           Command = this.ZoomToCmd,
           CommandParameter = this.SelectedWordItems.First(),
-          Icon = _zoomIcon
+          Icon = new Image {Source = _zoomIcon.Source}
         });
       }
 
