@@ -165,7 +165,7 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
       if (control is ComboBox)
         return string.IsNullOrWhiteSpace(((ComboBox)control).Text);
 
-      if (control is TextBoxBase)
+      if (control is TextBox)
         return string.IsNullOrWhiteSpace(((TextBox)control).Text);
 
       if (control is ItemsControl)
@@ -249,6 +249,8 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
           DependencyPropertyDescriptor.FromProperty(ItemsControl.ItemsSourceProperty,
             itemsControl.GetType()).AddValueChanged(
             itemsControl, Default_ItemsSourceChanged);
+          itemsControl.Loaded += ItemsControl_Loaded;
+          itemsControl.Unloaded += ItemsControl_Unloaded;
           break;
       }
     }
@@ -316,6 +318,19 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
       {
         ShowOrRemove(itemsControl);
       }
+    }
+
+    private void ItemsControl_Unloaded(object sender, RoutedEventArgs e)
+    {
+      DependencyPropertyDescriptor.FromProperty(ItemsControl.ItemsSourceProperty,
+        sender.GetType()).RemoveValueChanged(sender, Default_ItemsSourceChanged);
+    }
+
+    private void ItemsControl_Loaded(object sender, RoutedEventArgs e)
+    {
+      ItemsControl_Unloaded(sender, e);
+      DependencyPropertyDescriptor.FromProperty(ItemsControl.ItemsSourceProperty,
+        sender.GetType()).AddValueChanged(sender, Default_ItemsSourceChanged);
     }
 
     #endregion //Event Handlers
