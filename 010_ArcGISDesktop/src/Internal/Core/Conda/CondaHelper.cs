@@ -145,7 +145,7 @@ namespace ArcGIS.Desktop.Internal.Core.Conda
           return false;
         // Resets only when the default environment under the conda root checks out as read-write;
         // the user's current environment path is passed as the base for the version comparison.
-        if (ValidateEnvironment(System.IO.Path.Combine(settings.PythonCondaRoot, @"envs", _default), settings.PythonCondaEnv) >= Environment.eStatus.eReadWrite)
+        if (ValidateEnvironment(settings.PythonCondaEnv, System.IO.Path.Combine(settings.PythonCondaRoot, @"envs", _default)) >= Environment.eStatus.eReadWrite)
         {
           using (RegistryKey hkcu = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(Path, RegistryKeyPermissionCheck.ReadWriteSubTree))
           {
@@ -233,8 +233,9 @@ namespace ArcGIS.Desktop.Internal.Core.Conda
     {
       childPath = System.IO.Path.GetFullPath(childPath);
       parentPath = System.IO.Path.GetFullPath(parentPath);
-      // Plain prefix test: a sibling such as "C:\env2" also counts as inside "C:\env".
-      return childPath.StartsWith(parentPath, StringComparison.OrdinalIgnoreCase);
+      // Prefix test on a separator boundary, so a sibling such as "C:\env2" is not inside "C:\env".
+      var parentDir = System.IO.Path.EndsInDirectorySeparator(parentPath) ? parentPath : parentPath + System.IO.Path.DirectorySeparatorChar;
+      return childPath.Equals(parentPath, StringComparison.OrdinalIgnoreCase) || childPath.StartsWith(parentDir, StringComparison.OrdinalIgnoreCase);
     }
 
     public static bool IsPythonLoaded(out string env_path)
@@ -338,6 +339,7 @@ namespace ArcGIS.Desktop.Internal.Core.Conda
         var first = _ver.Slice(0, dot);
         // Splits an epoch ("2!1.0") or a letter suffix glued to the major, e.g. "3b1" keeps 3 as
         // major and "b1" as the rest.
+        bool majorParsed = false;
         i = first.IndexOfAny(new[] { '!', '_', 'a', 'b', 'c', 'd', 'e', 'f', 'g', });
         if (i >= 0)
         {
@@ -352,13 +354,13 @@ namespace ArcGIS.Desktop.Internal.Core.Conda
             i++;
           }
           else
-            int.TryParse(first.Slice(0, i), out comp[0]);
+            majorParsed = int.TryParse(first.Slice(0, i), out comp[0]);
 
           _ver = _ver.Slice(i, _ver.Length - i);
           dot -= i;
           first = first.Slice(i, first.Length - i);
         }
-        if (int.TryParse(first, out comp[0]))
+        if (majorParsed || int.TryParse(first, out comp[0]))
         {
           // go through the minor, micro, rev,.... could be N-levels
           int ci = 1;
@@ -443,10 +445,12 @@ namespace ArcGIS.Desktop.Internal.Core.Conda
           return 1;
         if (version is PyVersion v)
           return CompareTo(v);
-        // A py_ver is compared against the current parsed state, which is still the unparsed
-        // sentinel unless a comparison or IsEmpty ran first.
+        // A py_ver is compared against the parsed state, which is parsed first if needed.
         if (version is py_ver vc)
+        {
+          check_init();
           return compare(this._py_ver, vc);
+        }
         if (version is string str)
           return CompareTo(ToPyVersion(str));
         else
@@ -497,7 +501,8 @@ namespace ArcGIS.Desktop.Internal.Core.Conda
         var _vers = v.AsSpan();
         // Codes: 1 "=", 10 "==", 2 ">", 20 ">=", 3 "<", 30 "<=", 40 "!=", 5 "~", 0 a bare version;
         // "!" without "=" and "*" are accepted unchecked.
-        int op = _vers[0] switch { '=' => _vers[1] == '=' ? 10 : 1, '>' => _vers[1] == '=' ? 20 : 2, '<' => _vers[1] == '=' ? 30 : 3, '!' => _vers[1] == '=' ? 40 : -1, '~' => 5, '*' => -2, _ => 0 };
+        char next = _vers.Length > 1 ? _vers[1] : '\0';
+        int op = _vers.Length == 0 ? -1 : _vers[0] switch { '=' => next == '=' ? 10 : 1, '>' => next == '=' ? 20 : 2, '<' => next == '=' ? 30 : 3, '!' => next == '=' ? 40 : -1, '~' => 5, '*' => -2, _ => 0 };
         if (op < 0)
           return true; // unknown operator
         try
