@@ -333,8 +333,7 @@ namespace ArcGIS.Desktop.Internal.Core.DeviceLocation
         };
 
         // max baud rate
-        uint maxBaudRate = (uint)mbo.GetPropertyValue( "MaxBaudRate" );
-        if ( maxBaudRate > 0 )
+        if ( mbo.GetPropertyValue( "MaxBaudRate" ) is uint maxBaudRate && maxBaudRate > 0 )
         {
           spi.BaudRate = (int)maxBaudRate;
         }
