@@ -325,7 +325,10 @@ namespace ArcGIS.Desktop.Internal.Core.DeviceLocation
                         string.Format(DeviceLocationRes.SuccessfulConnection, SelectedSerialPortInfo.ComPort) :
                         string.Format(DeviceLocationRes.UnsuccessfulConnection, SelectedSerialPortInfo.ComPort);
                 }
-                catch (Exception) { }
+                catch (Exception)
+                {
+                    ConnectionStatus = string.Format(DeviceLocationRes.UnsuccessfulConnection, SelectedSerialPortInfo?.ComPort);
+                }
                 finally 
                 {
                     // The finally block always clears the flag on the UI thread, even if Detect
