@@ -414,6 +414,12 @@ namespace ArcGIS.Desktop.Internal.Core.DeviceLocation
       {
         Application.Current.Dispatcher.Invoke(() => IsBusyDetectingDevices = true);
 
+        var currentComPorts = SerialPort.GetPortNames()?.Distinct()?.ToArray();
+        if (currentComPorts != null)
+        {
+          _numComPortsOnMachine = currentComPorts.Length;
+        }
+
         using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM WIN32_SerialPort"))
         {
           //search for new devices
@@ -566,7 +572,7 @@ namespace ArcGIS.Desktop.Internal.Core.DeviceLocation
                                                     : _meterUnitPECode;
           // The antenna height is stored in meters and converted from the unit the user chose.
           lsvm.SerialPortInfo.AntennaHeight = DeviceLocationUtil.ToMeters(propVM.AntennaHeight,
-                                                                          propVM.SelectedAntennaHeightUnit.PECode);
+                                                                          DeviceLocationService.InternalInstance.UserSettings.AntennaHeightUnit);
 
           if (propVM.IsModified)
           {
@@ -636,7 +642,7 @@ namespace ArcGIS.Desktop.Internal.Core.DeviceLocation
                                                     ? propVM.SelectedAntennaHeightUnit.PECode 
                                                     : _meterUnitPECode;
             spi.SerialPortInfo.AntennaHeight = DeviceLocationUtil.ToMeters(propVM.AntennaHeight,
-                                                                           propVM.SelectedAntennaHeightUnit.PECode);
+                                                                           ((DeviceLocationService)(object)DeviceLocationService.Instance).UserSettings.AntennaHeightUnit);
             SelectedLocationDevice = spi;
             spi.IsModified = propVM.IsModified;
             IsModified = true;
