@@ -44,6 +44,8 @@ namespace ArcGIS.Desktop.Internal.Core.DeviceLocation
 
 		private RelayCommand _learnMoreCmd;
 
+		private ESRI.ArcGIS.ItemIndex.ItemInfoValue _validatedLoggingTarget;
+
 		public LogDataViewModel(DeviceLocationContentProvider contentProvider)
 			: base(contentProvider)
 		{
@@ -139,7 +141,7 @@ namespace ArcGIS.Desktop.Internal.Core.DeviceLocation
 			if (!await ValidateLoggingTarget(item))
 				return;
 
-			ContentProvider.OutputFeatureClass = item;
+			ContentProvider.OutputFeatureClass = _validatedLoggingTarget;
 
 			// FeatureClassPath is derived from the provider, so its change must be raised by hand.
 			NotifyPropertyChanged(nameof(FeatureClassPath));
@@ -162,6 +164,7 @@ namespace ArcGIS.Desktop.Internal.Core.DeviceLocation
 				return false;
 			}
 
+			_validatedLoggingTarget = item;
 			return true;
 		}
 
