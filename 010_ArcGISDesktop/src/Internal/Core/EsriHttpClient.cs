@@ -66,9 +66,9 @@ namespace ArcGIS.Desktop.Internal.Core
       string[] lines = responseHeaders?.Split(delimeters, StringSplitOptions.RemoveEmptyEntries) ?? new string[0];
       foreach (string line in lines)
       {
-        // Lines with more than one colon split into three or more parts and are dropped, so a
-        // value such as a date with "15:37:31" is not copied.
-        string[] key_value = line.Split(':');
+        // Only the first colon separates the name from the value, so a value such as a date with
+        // "15:37:31" is kept whole.
+        string[] key_value = line.Split(new[] { ':' }, 2);
         if (key_value.Length == 2)
           esriHttpResponseMsg.Headers.TryAddWithoutValidation(key_value[0].Trim(), key_value[1].Trim());
       }
