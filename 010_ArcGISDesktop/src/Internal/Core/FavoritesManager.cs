@@ -269,8 +269,8 @@ namespace ArcGIS.Desktop.Internal.Core
     }
 
     /// <summary>
-    /// Reverses MoveFavorite. If oldIndex is now beyond the end, the item is appended. This method
-    /// does not save, so the file keeps the moved order until the next save.
+    /// Reverses MoveFavorite. If oldIndex is now beyond the end, the item is appended. The restored
+    /// order is saved to the file.
     /// </summary>
     public void UnDoMoveFavorite(Item item, int oldIndex)
     {
@@ -284,6 +284,8 @@ namespace ArcGIS.Desktop.Internal.Core
       {
         (ItemCacheFactory.Current.FavoritesGraphItem.CacheItem as FavoritesPlace).InsertChild(oldIndex, item);
       }
+
+      SaveFavorites();
     }
 
     public void PersistFavorite(Item item, bool persist = true)
@@ -303,7 +305,7 @@ namespace ArcGIS.Desktop.Internal.Core
 
     /// <summary>
     /// Sets _initiatedHere before writing, so the watcher event from this write is treated as our
-    /// own. A failed write is swallowed, but the UI "has items" flag is still updated from the list
+    /// own. A failed write is rethrown, and the UI "has items" flag is still updated from the list
     /// held in memory.
     /// </summary>
     public void SaveFavorites()
@@ -331,7 +333,8 @@ namespace ArcGIS.Desktop.Internal.Core
       }
       catch (Exception)
       {
-        return;
+        _initiatedHere = false;
+        throw;
       }
       finally
       {
@@ -375,8 +378,8 @@ namespace ArcGIS.Desktop.Internal.Core
     }
 
     /// <summary>
-    /// Adds every persistent favourite to the current project. Any failure part way through stops
-    /// the loop and is swallowed, so only the items before it get added.
+    /// Adds every persistent favourite to the current project. An item that fails is skipped and the
+    /// rest are still added.
     /// </summary>
     public async Task AddPersistFavoritesToProject()
     {
@@ -387,11 +390,11 @@ namespace ArcGIS.Desktop.Internal.Core
           LoadFavorites();
         });
       }
-      try
+      foreach (Item cachedProjectItem in ItemCacheFactory.Current.FavoritesGraphItem.CacheItem.GetChildren())
       {
-        foreach (Item cachedProjectItem in ItemCacheFactory.Current.FavoritesGraphItem.CacheItem.GetChildren())
+        if (cachedProjectItem.FavoriteState == FavoriteStates.Persist_Favorite)
         {
-          if (cachedProjectItem.FavoriteState == FavoriteStates.Persist_Favorite)
+          try
           {
             IProjectItem projectItem = cachedProjectItem as IProjectItem;
             await QueuedTask.Run(() =>
@@ -400,10 +403,10 @@ namespace ArcGIS.Desktop.Internal.Core
             });
             projectItem.OnAddToProject();
           }
+          catch (Exception)
+          {
+          }
         }
-      }
-      catch (Exception)
-      {
       }
     }
 
