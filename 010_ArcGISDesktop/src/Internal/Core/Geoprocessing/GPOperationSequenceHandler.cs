@@ -18,7 +18,7 @@ namespace ArcGIS.Desktop.Internal.Core.Geoprocessing
 
     /// <summary>
     /// Item1 holds the items that receive errors, and Item2 the operations that are serialized.
-    /// ProcessResult pairs the n-th result workflow with the n-th tuple.
+    /// ProcessResult pairs the n-th result workflow with the n-th tuple that has operations.
     /// </summary>
     private List<Tuple<IEnumerable<IGPOperationItem>, IEnumerable<IGPOperation>>> _workflowList;
 
@@ -73,8 +73,8 @@ namespace ArcGIS.Desktop.Internal.Core.Geoprocessing
       XmlDocument xDoc = new XmlDocument();
       XmlNode root = xDoc.AppendChild(xDoc.CreateElement(_operationSequenceTag));
 
-      // A tuple without operations emits no workflow element. The pairing by position in
-      // ProcessResult then shifts for every later tuple.
+      // A tuple without operations emits no workflow element. ProcessResult skips such tuples
+      // so that the pairing by position holds for every later tuple.
       foreach (var tuple in _workflowList)
       {
         var operationEnumerator = tuple.Item2;
@@ -110,6 +110,8 @@ namespace ArcGIS.Desktop.Internal.Core.Geoprocessing
       // stops early when the result has fewer workflows than tuples.
       foreach (var tuple in _workflowList)
       {
+        if (!tuple.Item2.Any())
+          continue;
         XmlNode workflowNode = root.FirstChild;
         if(workflowNode == null)
           break;
