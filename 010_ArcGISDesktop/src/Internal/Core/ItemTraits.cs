@@ -472,7 +472,7 @@ namespace ArcGIS.Desktop.Internal.Core
 						// traits
 						XElement itemContent = itemsComponent.GetContent();
 						// Component content is registered even when null; InitItemTraitsContent
-						// would then throw on its CreateReader call.
+						// skips such entries and GetTraits returns defaults for them.
 						AddTypeId(typeID, itemContent);
 					}
 				}
@@ -494,7 +494,7 @@ namespace ArcGIS.Desktop.Internal.Core
       // initialization.
       foreach (KeyValuePair<string, ItemTraitsDictionaryValue> pair in _typeidToContentDictionary)
       {
-        if (pair.Value.itemTraitsContent == null)
+        if (pair.Value.itemTraitsContent == null && pair.Value.itemXElement != null)
         {
           pair.Value.itemTraitsContent = (ItemTraitsContent)_serializer.Deserialize(pair.Value.itemXElement.CreateReader());
           InsureFilterFlagValue(ref pair.Value.itemTraitsContent);
