@@ -293,6 +293,7 @@ namespace ArcGIS.Desktop.Internal.Core.Language
       CultureInfo spellCulture = FrameworkApplication.ApplicationProperties.DictionaryCulture;
       // A stored culture equal to the default UI locale is treated like no stored culture, so the
       // default option is selected.
+      _wasSetFromWith = true;
       if (spellCulture == null || spellCulture.Name == FrameworkApplication.DefaultUILocale.Name)
       {
         this.UseSpellingDefault = true;
@@ -302,6 +303,7 @@ namespace ArcGIS.Desktop.Internal.Core.Language
       {
         this.UseSpellingDefault = false;
       }
+      _wasSetFromWith = false;
 
       //the next block is a complicated way to select the current OS spell check language
       if (this.SpellDict.ContainsKey(spellCulture.Name))
@@ -477,7 +479,8 @@ namespace ArcGIS.Desktop.Internal.Core.Language
       {
         // The stored help culture is not offered, so it is removed and English is used. If the
         // list has no "en", OnlineSelectedItem stays null.
-        LanguageModel.RemoveOnlineLocale();
+        if (_isOnlineHelpAvailable)
+          LanguageModel.RemoveOnlineLocale();
 
         //set it to English since we don't know what the locale is for the user       
         if (OnlineLocaleList.ContainsKey("en"))
@@ -601,7 +604,13 @@ namespace ArcGIS.Desktop.Internal.Core.Language
           newCultureName = "en-US";
         }
         else
+        {
           newCultureName = this.LocaleList.FirstOrDefault(x => x.Value == SelectedItem).Key;
+          if (newCultureName == null && this.LocaleList.ContainsKey(SelectedItem.Name))
+            newCultureName = SelectedItem.Name;
+          else if (newCultureName == null && this.LocaleList.ContainsKey(SelectedItem.TwoLetterISOLanguageName))
+            newCultureName = SelectedItem.TwoLetterISOLanguageName;
+        }
 
         LanguageModel.WriteUICulture(newCultureName);
       }
