@@ -32,14 +32,16 @@ namespace ArcGIS.Desktop.Internal.Core
 		}
 
 		/// <summary>
-		/// Runs on every value change, including a change to false, so each change adds another
-		/// MouseDown handler; the new value is never checked.
+		/// Runs on every value change; keeps a single MouseDown handler attached while the value
+		/// is true and detaches it when the value is false.
 		/// </summary>
 		private static void OnPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
 		{
 			if (d is ListBox lb)
 			{
-				lb.MouseDown += OnMouseDown;
+				lb.MouseDown -= OnMouseDown;
+				if ((bool)e.NewValue)
+					lb.MouseDown += OnMouseDown;
 			}
 		}
 
