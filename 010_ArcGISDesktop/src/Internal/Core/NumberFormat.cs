@@ -22,10 +22,14 @@ namespace ArcGIS.Desktop.Internal.Core
         private static INativeNumericFormatService _numberFormatService;
         private int _numberFormatHandle = -1;
         private string _numberFormatXml = "";
+        private readonly object _syncRoot = new object();
 
         public NumberFormat(T numberFormat)
         {
             _numberFormat = numberFormat;
+            System.ComponentModel.INotifyPropertyChanged notifier = numberFormat as System.ComponentModel.INotifyPropertyChanged;
+            if (notifier != null)
+                notifier.PropertyChanged += ValueObject_PropertyChanged;
         }
 
         public T ValueObject
@@ -44,11 +48,14 @@ namespace ArcGIS.Desktop.Internal.Core
 
             // The XML is built first because registration needs it. An empty string marks it as
             // stale, as reset by ValueObject_PropertyChanged.
-            if (_numberFormatXml == "")
-                _numberFormatXml = XmlUtil.SerializeCartoXObject(_numberFormat);
-            if (_numberFormatHandle < 0)
-                _numberFormatHandle = service.RegisterNumericFormat(_numberFormatXml);
-            return service.FormatNumber(value, _numberFormatHandle);
+            lock (_syncRoot)
+            {
+                if (_numberFormatXml == "")
+                    _numberFormatXml = XmlUtil.SerializeCartoXObject(_numberFormat);
+                if (_numberFormatHandle < 0)
+                    _numberFormatHandle = service.RegisterNumericFormat(_numberFormatXml);
+                return service.FormatNumber(value, _numberFormatHandle);
+            }
         }
 
         public double TranslateNumber(string value, out bool ok)
@@ -61,18 +68,21 @@ namespace ArcGIS.Desktop.Internal.Core
                 // check ok and not the value.
                 return 0;
             }
-            if (_numberFormatXml == "")
-                _numberFormatXml = XmlUtil.SerializeCartoXObject(_numberFormat);
-            if (_numberFormatHandle < 0)
-                _numberFormatHandle = service.RegisterNumericFormat(_numberFormatXml);
-            return service.TranslateNumber(value, _numberFormatHandle, out ok);
+            lock (_syncRoot)
+            {
+                if (_numberFormatXml == "")
+                    _numberFormatXml = XmlUtil.SerializeCartoXObject(_numberFormat);
+                if (_numberFormatHandle < 0)
+                    _numberFormatHandle = service.RegisterNumericFormat(_numberFormatXml);
+                return service.TranslateNumber(value, _numberFormatHandle, out ok);
+            }
         }
 
 
         public Task<string> FormatNumberAsync(double value)
         {
-            // Runs on a pool thread but shares the cached XML and handle with the synchronous
-            // methods without any locking.
+            // Runs on a pool thread and shares the cached XML and handle with the synchronous
+            // methods under the same lock.
             return Task.Factory.StartNew(() =>
             {
                 try
@@ -81,11 +91,14 @@ namespace ArcGIS.Desktop.Internal.Core
                     if (service == null || _numberFormat == null)
                         return "";
 
-                    if (_numberFormatXml == "")
-                        _numberFormatXml = XmlUtil.SerializeCartoXObject(_numberFormat);
-                    if (_numberFormatHandle < 0)
-                        _numberFormatHandle = service.RegisterNumericFormat(_numberFormatXml);
-                    return service.FormatNumber(value, _numberFormatHandle);
+                    lock (_syncRoot)
+                    {
+                        if (_numberFormatXml == "")
+                            _numberFormatXml = XmlUtil.SerializeCartoXObject(_numberFormat);
+                        if (_numberFormatHandle < 0)
+                            _numberFormatHandle = service.RegisterNumericFormat(_numberFormatXml);
+                        return service.FormatNumber(value, _numberFormatHandle);
+                    }
                 }
                 catch (COMException)
                 {
@@ -158,11 +171,14 @@ namespace ArcGIS.Desktop.Internal.Core
         /// </summary>
         private void ValueObject_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            if (_numberFormatService != null &&
-                _numberFormatHandle >= 0)
-                _numberFormatService.UnregisterNumericFormat(_numberFormatHandle);
-            _numberFormatHandle = -1;
-            _numberFormatXml = "";
+            lock (_syncRoot)
+            {
+                if (_numberFormatService != null &&
+                    _numberFormatHandle >= 0)
+                    _numberFormatService.UnregisterNumericFormat(_numberFormatHandle);
+                _numberFormatHandle = -1;
+                _numberFormatXml = "";
+            }
         }
         private static INativeNumericFormatService GetService()
         {
