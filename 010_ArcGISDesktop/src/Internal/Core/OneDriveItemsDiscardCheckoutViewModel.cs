@@ -496,8 +496,9 @@ namespace ArcGIS.Desktop.Internal.Core
                     progressor.Dispose();
                     ShowResult(string.IsNullOrEmpty(result) ? "" : result, gdbChildFileIdToName);
                 }
-                catch (System.Exception)
+                catch (System.Exception ex)
                 {
+                    _ = MessageBox.Show(ex.ToString(), Properties.Resources.Error, MessageBoxButton.OK, MessageBoxImage.Error);
                     return;
                 }
                 finally
@@ -523,7 +524,7 @@ namespace ArcGIS.Desktop.Internal.Core
         var errorsWithNames = new List<string>();
         // Read before OnOK's finally reloads the list, so names of the files just processed are
         // still present.
-        var idToName = CheckedOutProFiles?.ToDictionary(f => f.FileId, f => f.Name) ?? new Dictionary<string, string>();
+        var idToName = CheckedOutProFiles?.Where(f => f.FileId != null).GroupBy(f => f.FileId).ToDictionary(g => g.Key, g => g.First().Name) ?? new Dictionary<string, string>();
 
         foreach (var item in doc.RootElement.EnumerateArray())
         {
