@@ -148,8 +148,8 @@ namespace ArcGIS.Desktop.Internal.Core
         }
 
         /// <summary>
-        /// Any early return leaves DialogResult unset, so the prompt stays open. An exception falls
-        /// through to the end and still sets DialogResult to true.
+        /// Any early return leaves DialogResult unset, so the prompt stays open. An exception also
+        /// leaves DialogResult unset.
         /// </summary>
         private async Task SignInToOneDriveConnectionAsync()
         {
@@ -185,6 +185,7 @@ namespace ArcGIS.Desktop.Internal.Core
             }
             catch (Exception)
             {
+                return;
             }
 
             DialogResult = true;
