@@ -112,9 +112,9 @@ namespace ArcGIS.Desktop.Internal.Core.Operations
 
         private void InternalUndo()
         {
-            try
+            foreach (Item moved in _movedItems)
             {
-                foreach (Item moved in _movedItems)
+                try
                 {
                     if (moved != null)
                     {
@@ -126,13 +126,19 @@ namespace ArcGIS.Desktop.Internal.Core.Operations
                         File.Delete(path);
                     }
                 }
-                foreach(var item in _items)
+                catch (Exception)
+                {
+                }
+            }
+            foreach(var item in _items)
+            {
+                try
                 {
                     FavoritesManager.Current.RemoveFavoriteImpl(item, true);
                 }
-            }
-            catch (Exception)
-            {
+                catch (Exception)
+                {
+                }
             }
         }
 
@@ -141,6 +147,9 @@ namespace ArcGIS.Desktop.Internal.Core.Operations
             var busyItem = CoreModule.Current.GetBusyItem();
             if (busyItem != null)
                 busyItem.IsBusy = true;
+            try
+            {
+            _movedItems.Clear();
             if (_items != null)
             {
                 // Every item is prompted for first, and only then is anything added, so Cancel on
@@ -168,8 +177,12 @@ namespace ArcGIS.Desktop.Internal.Core.Operations
                 }
                 _copyConnectionFiles = null;
             }
-            if (busyItem != null)
-                busyItem.IsBusy = false;
+            }
+            finally
+            {
+                if (busyItem != null)
+                    busyItem.IsBusy = false;
+            }
         }
 
         private void AddFavorite(Item item, bool copyToFavorites)
