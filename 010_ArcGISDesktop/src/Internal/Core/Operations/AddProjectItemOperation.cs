@@ -140,12 +140,13 @@ namespace ArcGIS.Desktop.Internal.Core.Operations
 						{
 							((IInternalGISProjectItem)project).AddProjectItem(projectItem, _parameters);
 						});
-						// OnAddToProject runs on the UI scheduler after the add task ends; the
-						// returned task is the add itself, so callers may finish before this
-						// notification runs.
+						// OnAddToProject runs on the UI scheduler after the add task completes
+						// successfully; the returned task is the add itself, so callers may
+						// finish before this notification runs.
 						task.ContinueWith((r) =>
 						{
-							projectItem.OnAddToProject();
+							if (r.Status == TaskStatus.RanToCompletion)
+								projectItem.OnAddToProject();
 						}, QueuedTask.UIScheduler);
 						return task;
 					}
@@ -167,6 +168,8 @@ namespace ArcGIS.Desktop.Internal.Core.Operations
 					// built sequence is evaluated twice.
 					task.ContinueWith((r) =>
 					{
+						if (r.Status != TaskStatus.RanToCompletion)
+							return;
 						foreach (Item item in _items)
 						{
 							IProjectItem projectItem = item as IProjectItem;
