@@ -91,10 +91,12 @@ namespace ArcGIS.Desktop.Internal.Core.Operations
 
 			try
 			{
-				await
+				bool added = await
 					QueuedTask.Run(
 						() => CoreModule.CurrentProject.InternalAddProjectItem(containerType, projectItem.Path, projectItem.Name, null));
 
+				if (!added)
+					return null;
 				return projectItem;
 			}
 			catch (Exception)
