@@ -113,8 +113,8 @@ namespace ArcGIS.Desktop.Internal.Core.Operations
 
         if (_items != null)
         {
-          // A failure on one item ends the loop through the catch below, so later items in the
-          // list are skipped silently.
+          // A failure on one item ends the loop and is rethrown by the catch below, so later items
+          // in the list are skipped.
           foreach (var item in _items)
           {
             FavoritesManager.Current.AddFavoriteImpl(item, false);
@@ -122,7 +122,7 @@ namespace ArcGIS.Desktop.Internal.Core.Operations
         }
       }
       catch (Exception)
-      { }
+      { throw; }
     }
 
     /// <summary>
@@ -145,7 +145,7 @@ namespace ArcGIS.Desktop.Internal.Core.Operations
         }
       }
       catch (Exception)
-      { }
+      { throw; }
     }
   }
 }
