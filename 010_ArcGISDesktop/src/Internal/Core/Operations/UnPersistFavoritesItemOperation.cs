@@ -88,6 +88,7 @@ namespace ArcGIS.Desktop.Internal.Core.Operations
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 		}
 
@@ -110,6 +111,7 @@ namespace ArcGIS.Desktop.Internal.Core.Operations
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 		}
 
