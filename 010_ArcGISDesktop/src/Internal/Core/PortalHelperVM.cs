@@ -783,8 +783,9 @@ namespace ArcGIS.Desktop.Internal.Core
     /// </summary>
     internal void ClearSorting()
     {
-      // IsCreatedChecked is left as it was here.
+      // Every sort field and direction flag is cleared here.
       IsRelevanceChecked = false;
+      IsCreatedChecked = false;
       IsTitleChecked = false;
       IsAliasChecked = false;
       IsDateChecked = false;
@@ -935,7 +936,14 @@ namespace ArcGIS.Desktop.Internal.Core
         }
       }
 
-      // Style key, category, score, views, rating and feature type flags are left as they were.
+      // Style key, category, score, views, rating, type and feature type flags are cleared as well.
+      IsStyleKeyChecked = false;
+      IsStyleCategoryChecked = false;
+      IsScoreChecked = false;
+      IsNumViewsChecked = false;
+      IsAvgRatingChecked = false;
+      IsTypeChecked = false;
+      IsFeatureTypeChecked = false;
       IsCreatedChecked = false;
       IsTitleChecked = false;
       IsOwnerChecked = false;
