@@ -143,9 +143,9 @@ namespace ArcGIS.Desktop.Internal.Core
             {
               using (JsonDocument doc = JsonDocument.Parse(reader.ReadToEnd()))
               {
-                // GetProperty throws when sourceUrl is absent; this method has no catch.
-                JsonElement elem = doc.RootElement.GetProperty("sourceUrl");
-                actualProjPath = elem.GetString();
+                // An absent sourceUrl leaves the path empty; this method has no catch.
+                if (doc.RootElement.TryGetProperty("sourceUrl", out JsonElement elem))
+                  actualProjPath = elem.GetString();
               }
             }
           }
