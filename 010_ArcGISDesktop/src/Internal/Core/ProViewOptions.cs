@@ -11,9 +11,8 @@ namespace ArcGIS.Desktop.Internal.Core
 	{
 		protected internal override void OnClick()
 		{
-			// Both buttons flip the same flag, so clicking either one always switches the search
-			// scope, even if it is already checked.
-			CoreModule.Current.IsOrganizationSearch = !CoreModule.Current.IsOrganizationSearch;
+			// Selects organization search; clicking it while already checked keeps that scope.
+			CoreModule.Current.IsOrganizationSearch = true;
 		}
 
 		protected internal override void OnUpdate()
@@ -26,7 +25,7 @@ namespace ArcGIS.Desktop.Internal.Core
 	{
 		protected internal override void OnClick()
 		{
-			CoreModule.Current.IsOrganizationSearch = !CoreModule.Current.IsOrganizationSearch;
+			CoreModule.Current.IsOrganizationSearch = false;
 		}
 
 		protected internal override void OnUpdate()
