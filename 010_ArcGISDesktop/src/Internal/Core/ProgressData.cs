@@ -99,10 +99,8 @@ namespace ArcGIS.Desktop.Internal.Core
         int origPos = _pos;
         if (SetProperty(ref _pos, value, () => Pos))
         {
-          // IsInfinite is raised only when the sign of the position crosses over. A move from 0 to
-          // a negative value does not raise it, because origPos must be greater than 0 for that
-          // branch.
-          if ((origPos < 0 && value >= 0) || (origPos > 0 && value < 0))
+          // IsInfinite is raised only when the position moves between negative and non-negative.
+          if ((origPos < 0 && value >= 0) || (origPos >= 0 && value < 0))
           {
             NotifyPropertyChanged(() => IsInfinite);
           }
