@@ -25,7 +25,7 @@ namespace ArcGIS.Desktop.Internal.Core
 
 		public object Thumbnail
 		{
-			get { return (UIElement)GetValue(ThumbnailProperty); }
+			get { return GetValue(ThumbnailProperty); }
 			set { SetValue(ThumbnailProperty, value); }
 		}
 
