@@ -323,6 +323,10 @@ internal class ProjectHistoryHostViewModel : ViewModelBase, IProjectHistoryHost
 		if (newActiveHistoryControl != null && !newActiveHistoryControl.IsInitialized)
 		{
 			await newActiveHistoryControl.InternalInitAsync();
+			if (_activeHistoryControl != newActiveHistoryControl)
+			{
+				return;
+			}
 		}
 
 		ActiveHistoryControlView = selectedHInfo.Control.Item2;
