@@ -88,9 +88,8 @@ namespace ArcGIS.Desktop.Internal.Core
 		public IEnumerator<T> GetEnumerator()
 		{
 			var children = GetChildren();
-			// Returns null, not an empty enumerator, when there are no children. A foreach over
-			// this container then throws.
-			return children != null ? children.OfType<T>().GetEnumerator() : null;
+			// Returns an empty enumerator when there are no children.
+			return children != null ? children.OfType<T>().GetEnumerator() : Enumerable.Empty<T>().GetEnumerator();
 		}
 
 		Item IProjectItemContainer.First()
