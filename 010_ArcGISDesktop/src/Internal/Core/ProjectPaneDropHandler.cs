@@ -93,9 +93,9 @@ namespace ArcGIS.Desktop.Internal.Core
             knowledgeGraphMapHelpers.Add(item.CacheItem as IInternalKnowledgeGraphMapHelper);
           }
 
-          if (knowledgeGraphMapHelpers.Count > 0)
+          if (knowledgeGraphMapHelpers.Count > 0 && knowledgeGraphMapHelpers[0] != null)
           {
-            await knowledgeGraphMapHelpers[0]?.PrepareTypesList(knowledgeGraphMapHelpers);
+            await knowledgeGraphMapHelpers[0].PrepareTypesList(knowledgeGraphMapHelpers);
             dragInfo.Data = knowledgeGraphMapHelpers[0];
             dragInfo.Effects = DragDropEffects.All;
           }
@@ -1017,7 +1017,7 @@ namespace ArcGIS.Desktop.Internal.Core
 			if (dropInfo.Data == null)
 				return;
 			int targetIndex = dropInfo.InsertIndex;
-			ItemBaseVM target = dropInfo.DragInfo.SourceItem as ItemBaseVM;
+			ItemBaseVM target = dropInfo.DragInfo?.SourceItem as ItemBaseVM;
 			if (target != null && !(target.Parent is FavoritesVM) && m_cachedClipboardItems != null)
 			{
 				//we are dragging and dropping currently using system managed clipboard.
