@@ -27,11 +27,11 @@ namespace ArcGIS.Desktop.Internal.Core
 
       string parentFriendlyName = values[0] as string;
       string friendlyName = values[1] as string;
-      // A non-ItemBaseVM third value makes item null, and the next line then throws.
+      // A non-ItemBaseVM third value makes item null, and the friendly name is then used.
       ItemBaseVM item = values[2] as ItemBaseVM;
 
       // Given that this is the "project item" converter, limit it to projects 
-      if ((item.GraphItem?.CacheItem?.TypeID == "folder_general") &&
+      if ((item?.GraphItem?.CacheItem?.TypeID == "folder_general") &&
           (item.GraphItem?.IsParentProjectItemContainer ?? false))
       {
         result = parentFriendlyName;
@@ -65,9 +65,9 @@ namespace ArcGIS.Desktop.Internal.Core
       if (parameter == null || !(parameter is string))
         throw new ArgumentException("parameter");
 
-      // Parsed with the current thread culture, so a parameter like "1.5" depends on the decimal
+      // Parsed with the invariant culture, so a parameter like "1.5" does not depend on the decimal
       // separator in use.
-      if (!double.TryParse(parameter as string, out double diff))
+      if (!double.TryParse(parameter as string, NumberStyles.Float, CultureInfo.InvariantCulture, out double diff))
         throw new ArgumentException("parameter");
 
       return (double)value - diff;
@@ -98,7 +98,7 @@ namespace ArcGIS.Desktop.Internal.Core
       ItemBaseVM item = values[3] as ItemBaseVM;
 
       // Given that this is the "project item" converter, limit it to projects 
-      if ((item.GraphItem?.CacheItem?.TypeID == "folder_general") &&
+      if ((item?.GraphItem?.CacheItem?.TypeID == "folder_general") &&
           (item.GraphItem?.IsParentProjectItemContainer ?? false))
       {
         var displayName = (CatalogItemDisplayName)Properties.Settings.Default.CatalogItemDisplayName;
