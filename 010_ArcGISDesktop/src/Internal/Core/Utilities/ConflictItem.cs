@@ -40,7 +40,7 @@ namespace ArcGIS.Desktop.Internal.Core.Utilities
 			conflictResolutionItemType = ConflictUtils.GetConflictResolutionItemTypeFromConflictResolutionItemTypeString(saveAction.conflictResolutionItemType);
 			// The ID lookup also runs for catalog items whenever an item ID is present; a failed
 			// or empty lookup leaves item null so the path lookup below can try.
-			if (conflictResolutionItemType == ConflictResolutionItemType.ProjectItem || saveAction.itemID.Length > 0)
+			if (conflictResolutionItemType == ConflictResolutionItemType.ProjectItem || !String.IsNullOrEmpty(saveAction.itemID))
 			{
 				try
 				{
