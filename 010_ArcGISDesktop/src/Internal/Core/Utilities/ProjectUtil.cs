@@ -182,9 +182,10 @@ namespace ArcGIS.Desktop.Internal.Core.Utilities
         return;
       foreach (var child in parent.Children)
       {
-        items.Add((IItemInternal)child);
         if (child.TypeID == "folder_general")
           GetFolderItems((IItemInternal)child, items);
+        else
+          items.Add((IItemInternal)child);
       }
     }
 
@@ -622,12 +623,13 @@ namespace ArcGIS.Desktop.Internal.Core.Utilities
       {
         if (Path.HasExtension(projectPhysicalPath) && Path.GetExtension(projectPhysicalPath).ToLowerInvariant() == ".aprx")
         {
+          string tempFile = null;
           try
           {
             projectName = Path.GetFileNameWithoutExtension(projectPhysicalPath);
 
             // get a temporary directory
-            var tempFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            tempFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 
             // copy the file to it
             File.Copy(projectPhysicalPath, tempFile, true);
@@ -657,9 +659,6 @@ namespace ArcGIS.Desktop.Internal.Core.Utilities
               }
             }
 
-            // cleanup the temp file
-            File.SetAttributes(tempFile, FileAttributes.Normal);
-            File.Delete(tempFile);
           }
           catch (UnauthorizedAccessException)
           {
@@ -668,6 +667,15 @@ namespace ArcGIS.Desktop.Internal.Core.Utilities
           catch (Exception)
           {
             return string.Empty;
+          }
+          finally
+          {
+            // cleanup the temp file
+            if (tempFile != null && File.Exists(tempFile))
+            {
+              File.SetAttributes(tempFile, FileAttributes.Normal);
+              File.Delete(tempFile);
+            }
           }
         }
       }
