@@ -39,6 +39,8 @@ namespace ArcGIS.Desktop.Internal.Core
             this._viewName = viewName;
             this._defaultTemplateSource = defaultTemplateSource;
             this._defaultTemplateKey = defaultTemplateKey;
+            if (defaultTemplateSource != null && defaultTemplateKey != null)
+                this._defaultDataTemplate = ViewItemTemplateSelector.GetTemplate(Tuple.Create(defaultTemplateSource, defaultTemplateKey));
         }
 
 
