@@ -18,11 +18,14 @@ internal class HideProjectPathIfCIM : BehaviorContext<FrameworkElement, ItemBase
 		if (DataContext != null)
 		{
 			string text = DataContext?.GraphItem?.CacheItem?.Path;
-			// This check never sets Visibility back to Visible, so once the element is collapsed
-			// it stays collapsed after the DataContext changes.
+			// The element is made visible again when a later DataContext passes this check.
 			if (string.IsNullOrEmpty(DataContext.Path) || DataContext.Path.Contains("CIMPATH=") || (text != null && text.Contains("CIMPATH=")) || string.IsNullOrEmpty(DataContext.Hyperlink) || (((object)DataContext?.GraphItem?.CacheItem as IDesktopItem)?.IsVirtualShellObject == true))
 			{
 				base.AssociatedObject.Visibility = Visibility.Collapsed;
+			}
+			else
+			{
+				base.AssociatedObject.Visibility = Visibility.Visible;
 			}
 		}
 	}
@@ -172,12 +175,14 @@ internal class ProjectBehaviors
 		{
 			return;
 		}
-		// Each value change adds a further handler without removing the old one. Every handler
-		// runs the command from its own change.
-		treeView.SelectedItemChanged += delegate(object sender2, RoutedPropertyChangedEventArgs<object> e2)
-		{
-			(e.NewValue as System.Windows.Input.ICommand)?.Execute(e2.NewValue);
-		};
+		// A single handler is kept attached; it runs the command currently set on the tree view.
+		treeView.SelectedItemChanged -= OnTreeViewSelectedItemChanged;
+		treeView.SelectedItemChanged += OnTreeViewSelectedItemChanged;
+	}
+
+	private static void OnTreeViewSelectedItemChanged(object sender2, RoutedPropertyChangedEventArgs<object> e2)
+	{
+		((sender2 as DependencyObject)?.GetValue(SelectedItemChangedProperty) as System.Windows.Input.ICommand)?.Execute(e2.NewValue);
 	}
 
 	public static void SetOnVisibleCommand(UIElement element, object value)
@@ -194,18 +199,21 @@ internal class ProjectBehaviors
 	{
 		if (sender is FrameworkElement frameworkElement)
 		{
-			frameworkElement.IsVisibleChanged += delegate(object sender2, DependencyPropertyChangedEventArgs e2)
+			frameworkElement.IsVisibleChanged -= OnElementIsVisibleChanged;
+			frameworkElement.IsVisibleChanged += OnElementIsVisibleChanged;
+		}
+	}
+
+	private static void OnElementIsVisibleChanged(object sender2, DependencyPropertyChangedEventArgs e2)
+	{
+		// The command runs only when the element becomes visible and CanExecute(null) is
+		// true.
+		if (true.Equals(e2.NewValue))
+		{
+			if ((sender2 as DependencyObject)?.GetValue(DetectVisibleProperty) is System.Windows.Input.ICommand command && command.CanExecute(null))
 			{
-				// The command runs only when the element becomes visible and CanExecute(null) is
-				// true.
-				if (true.Equals(e2.NewValue))
-				{
-					if (e.NewValue is System.Windows.Input.ICommand command && command.CanExecute(null))
-					{
-						command.Execute(null);
-					}
-				}
-			};
+				command.Execute(null);
+			}
 		}
 	}
 
@@ -223,19 +231,22 @@ internal class ProjectBehaviors
 	{
 		if (sender is FrameworkElement frameworkElement)
 		{
-			frameworkElement.AddHandler(SearchTextBox.SearchEvent, new RoutedEventHandler(delegate(object sender2, RoutedEventArgs e2)
+			frameworkElement.RemoveHandler(SearchTextBox.SearchEvent, new RoutedEventHandler(OnElementSearch));
+			frameworkElement.AddHandler(SearchTextBox.SearchEvent, new RoutedEventHandler(OnElementSearch));
+		}
+	}
+
+	private static void OnElementSearch(object sender2, RoutedEventArgs e2)
+	{
+		if ((sender2 as DependencyObject)?.GetValue(SearchCommandProperty) is System.Windows.Input.ICommand command)
+		{
+			// The search event is marked handled whenever a command is set, even if
+			// CanExecute rejects the text.
+			e2.Handled = true;
+			if (e2.OriginalSource is TextBox { Text: var text } && command.CanExecute(text))
 			{
-				if (e.NewValue is System.Windows.Input.ICommand command)
-				{
-					// The search event is marked handled whenever a command is set, even if
-					// CanExecute rejects the text.
-					e2.Handled = true;
-					if (e2.OriginalSource is TextBox { Text: var text } && command.CanExecute(text))
-					{
-						command.Execute(text);
-					}
-				}
-			}));
+				command.Execute(text);
+			}
 		}
 	}
 }
