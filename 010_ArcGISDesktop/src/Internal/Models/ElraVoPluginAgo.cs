@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using System.Reflection;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -101,6 +102,7 @@ namespace ArcGIS.Desktop.Internal.Models
             });
           }
           catch { }
+          groupStream.Dispose();
           // Only the first group found is used. If Items is empty, Items[0] throws, and the outer
           // catch returns null.
           if (groupResult == null || groupResult.Items[0] == null)
@@ -129,6 +131,7 @@ namespace ArcGIS.Desktop.Internal.Models
           });
         }
         catch { }
+        contentsStream.Dispose();
         // The token is added to thumbnail links only when one was issued. Links that already carry
         // "?token=" or "?TOKEN=" are left as they are.
         if (result != null && result.Items != null && token != null) {
@@ -214,6 +217,7 @@ namespace ArcGIS.Desktop.Internal.Models
             result = WebUtil.ReadObject<ContentSearchResult>(responseStream);
           }
           catch { }
+          responseStream.Dispose();
           if (result != null && result.Items != null && token != null) {
             //If there is a token, the thumbnail url has to carry it as well.
             foreach (ContentItem item in result.Items) {
@@ -279,7 +283,8 @@ namespace ArcGIS.Desktop.Internal.Models
           }
 
           //Deserialize the Json search result
-          return WebUtil.ReadObject<GroupSearchResult>(responseStream);
+          using (responseStream)
+            return WebUtil.ReadObject<GroupSearchResult>(responseStream);
 
         });
       }
@@ -307,9 +312,9 @@ namespace ArcGIS.Desktop.Internal.Models
 
         string queryString = null;
         // When no sign-in data is available, the URL is built from the current Url without a
-        // token. Url already ends with "sharing/rest/", so "rest/" is added after it.
+        // token. Url already ends with "sharing/rest/", so "content/items/" is added after it.
         if (defaults == null || defaults.Length != 2) {
-          queryString = Url + "rest/content/items/" + item.Id + "/data?tickCount=" + Environment.TickCount.ToString();
+          queryString = Url + "content/items/" + item.Id + "/data?tickCount=" + Environment.TickCount.ToString();
         }
         else
           queryString = defaults[0] + "sharing/rest/content/items/" + item.Id + "/data?tickCount=" + Environment.TickCount.ToString() + "&f=json&token=" + defaults[1];
@@ -558,7 +563,9 @@ namespace ArcGIS.Desktop.Internal.Models.Utilities
       // The type checks run in order. string is tested before IList, and only byte, int, double
       // and long count as numbers. Other numeric types, such as float or decimal, fall through to
       // the object branch and are written as property bags.
-      if (obj is string)
+      if (obj == null)
+        return new XElement(name, new XAttribute("type", "null"));
+      else if (obj is string)
         return new XElement(name, obj, new XAttribute("type", "string"));
       else if (obj is byte || obj is int || obj is double || obj is long)
         return new XElement(name, obj, new XAttribute("type", "number"));
@@ -644,7 +651,7 @@ namespace ArcGIS.Desktop.Internal.Models.Utilities
       else if (type == typeof(long))
         return long.Parse(el.Value);
       else if (type == typeof(double))
-        return double.Parse(el.Value);
+        return double.Parse(el.Value, CultureInfo.InvariantCulture);
       else if (type == typeof(bool))
         return bool.Parse(el.Value);
       else if (type.IsEnum)
@@ -799,7 +806,7 @@ namespace ArcGIS.Desktop.Internal.Models.Utilities
           return x;
         if (Int64.TryParse(el.Value, out y))
           return y;
-        return Double.Parse(el.Value);
+        return Double.Parse(el.Value, CultureInfo.InvariantCulture);
       }
       return null;
     }
@@ -881,12 +888,12 @@ namespace ArcGIS.Desktop.Internal.Models.Utilities
     /// </summary>
     private MethodInfo FindMethodWithAttribute(Type type, Type attributeType)
     {
-      foreach (MethodInfo method in type.GetMethods())
+      foreach (MethodInfo method in type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
       {
         foreach (object attribute in method.GetCustomAttributes(true))
         {
           // An exact type match is needed, so attributes derived from attributeType are not found.
-          // Only public methods are searched.
+          // Public and non-public methods are searched.
           if (attribute.GetType() == attributeType)
             return method;
         }
