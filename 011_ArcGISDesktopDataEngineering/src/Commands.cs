@@ -452,9 +452,8 @@ namespace ArcGIS.Desktop.DataEngineering
 
         public OutlineStatisticsViewModel? FindCachedOutStatVM(string layerURI)
         {
-            // Looks up the raw URI, while CacheOutStatVM stores under URI plus suffix, so the two
-            // keys differ.
-            if (_dictOutlineStatisticsViewModel.TryGetValue(layerURI, out var vm))
+            // Looks up the URI plus suffix, the same key CacheOutStatVM stores under.
+            if (_dictOutlineStatisticsViewModel.TryGetValue(layerURI + _lyr_sfx, out var vm))
                 return vm;
             return null;
         }
