@@ -107,9 +107,10 @@ class DataEngineering_ChartTool(object):
             }
             var info = CreateTool("temporalChart", "DataEngineering_ChartTool");
             if (_mapMember == null)
-                await Task.FromResult("");
+                return await Task.FromResult("");
             var arrayValue = Geoprocessing.MakeValueArray(_mapMember, field, title, typeChart, mapName, typeInput, uri);
             // _result stays empty unless the tool succeeds, then becomes "done".
+            _result = "";
             if (!(await Geoprocessing.ExecuteToolAsync(info[0], arrayValue, null, CancellationToken.None, null, _viewInHistory)).IsFailed)
             {
                 _result = "done";
@@ -125,7 +126,7 @@ class DataEngineering_ChartTool(object):
             }
             var info = CreateTool("ss", "Summary");
             if (_mapMember == null)
-                await Task.FromResult("");
+                return await Task.FromResult("");
             var arrayValue = Geoprocessing.MakeValueArray(_mapMember, fields);
             IGPResult results = await Geoprocessing.ExecuteToolAsync(info[0], arrayValue, null, CancellationToken.None, null, _viewInHistory);
             // Only messages containing "OUTPUT" are kept, and the last such message wins.
