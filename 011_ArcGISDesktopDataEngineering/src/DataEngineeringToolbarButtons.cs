@@ -64,8 +64,9 @@ namespace ArcGIS.Desktop.DataEngineering
                         SelectionCombinationMethod combinationMethod = (FrameworkApplication.FindModule("esri_mapping") as IInternalMappingModule).SelectionSettings.CombinationMethod;
                         await Geoprocessing.OpenToolDialogAsync("management.SelectLayerByAttribute", Geoprocessing.MakeValueArray(mapMember, combinationMethod), null, null, GPExecuteToolFlags.InheritGPOptions | GPExecuteToolFlags.RefreshProjectItems | GPExecuteToolFlags.AddOutputsToMap, GPToolDialogFlags.ShowOnParametersTab | GPToolDialogFlags.SetActiveTab, DEResources.SelectByAttribute);
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        System.Windows.MessageBox.Show(ex.Message, DEResources.SelectByAttribute);
 
                     }
                 }
@@ -115,8 +116,9 @@ namespace ArcGIS.Desktop.DataEngineering
                         outstat?.UpdateInfoAboutLayer(true);
 
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        System.Windows.MessageBox.Show(ex.Message);
 
                     }                 
                 }
