@@ -108,7 +108,7 @@ namespace ArcGIS.Desktop.DataEngineering
             switch (e.Key)
             {
                 case Key.A:
-                    if (cntr)
+                    if (cntr && (Keyboard.Modifiers & ModifierKeys.Control) != 0)
                     {
                         for (int i = 0; i < de_fields.Items.Count; i++)
                         {
