@@ -306,7 +306,7 @@ namespace ArcGIS.Desktop.DataEngineering
                     double xc = i * dx;
                     RectangleGeometry rg = new RectangleGeometry()
                     {
-                        Rect = new Rect(Rx(xc), Ry(sy), dx, sy)
+                        Rect = new Rect(Rx(xc), Ry(Math.Max(sy, 0)), dx, Math.Abs(sy))
                     };
                     geometryGroup.Children.Add(rg);
                 }
@@ -433,7 +433,7 @@ namespace ArcGIS.Desktop.DataEngineering
                     if (N == 1)
                         xc = 0;
                     RectangleGeometry rg = new RectangleGeometry();
-                    rg.Rect = new Rect(Rx(xc), Ry(py), px - gapSpacing, py);
+                    rg.Rect = new Rect(Rx(xc), Ry(Math.Max(py, 0)), px - gapSpacing, Math.Abs(py));
                     geometryGroup.Children.Add(rg);
                 }
             }
