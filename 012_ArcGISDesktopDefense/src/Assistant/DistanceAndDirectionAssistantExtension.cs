@@ -227,13 +227,17 @@ namespace ArcGIS.Desktop.Defense.Assistant
         LinesViewModel LineVM = new LinesViewModel();
         LineVM.Point1 = point1;
         LineVM.Point2 = point2;
+        double azimuth12, azimuth21;
+        double distanceMeters = GeometryEngine.Instance.GeodeticDistanceAndAzimuth(point1, point2, GeodeticCurveType.Geodesic, out azimuth12, out azimuth21);
+        double heading = (azimuth12 + 360.0) % 360.0;
         Geometry geom = await LineVM.CreatePolyline();
         await QueuedTask.Run(() =>
         {
           MapView.Active?.ZoomTo(geom);
         });
 
-        return new AIFunctionResult(Resources.SuccessTxt + " " + CommonDataHelper.GetCurrentMethodName(), false);
+        return new AIFunctionResult(Resources.SuccessTxt + " " + CommonDataHelper.GetCurrentMethodName() +
+          string.Format(" Distance: {0} meters, Heading: {1} degrees", distanceMeters, heading), false);
       }
       catch (Exception ex)
       {
