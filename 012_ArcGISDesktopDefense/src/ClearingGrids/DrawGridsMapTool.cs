@@ -18,8 +18,8 @@ internal class DrawGridsMapTool : MapTool
     {
         IsSketchTool = true;
         SketchType = SketchGeometryType.Rectangle;
-        // Screen output mode returns the rectangle in screen coordinates, not map coordinates.
-        SketchOutputMode = SketchOutputMode.Screen;
+        // Map output mode returns the rectangle in map coordinates, not screen coordinates.
+        SketchOutputMode = SketchOutputMode.Map;
         UseSnapping = true;
         UseSelection = true;
     }
