@@ -59,10 +59,12 @@ internal class DeleteAndRearrangePointsHelper
         await QueuedTask.Run(() =>
         {
             // The cursor recycles its row, so every value is copied out before the next MoveNext.
-            using (RowCursor cursor = SelectedLayer.GetSelection().Search(null, true))
+            using (Selection selection = SelectedLayer.GetSelection())
+            using (FeatureClass featureClass = SelectedLayer.GetFeatureClass())
+            using (RowCursor cursor = selection.Search(null, true))
             {
-                string shapeField = SelectedLayer.GetFeatureClass().GetDefinition().GetShapeField();
-                string objectIdField = SelectedLayer.GetFeatureClass().GetDefinition().GetObjectIDField();
+                string shapeField = featureClass.GetDefinition().GetShapeField();
+                string objectIdField = featureClass.GetDefinition().GetObjectIDField();
                 IReadOnlyList<Field> fields = cursor.GetFields();
                 while (cursor.MoveNext())
                 {
