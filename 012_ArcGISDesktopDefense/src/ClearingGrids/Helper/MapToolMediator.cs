@@ -26,12 +26,12 @@ internal class MapToolMediator
         }
         else
         {
-            // Duplicates are judged by method and target text, not by delegate identity, so a
-            // second callback from an equal-looking target is dropped.
+            // Duplicates are judged by delegate equality (same method on the same target), so a
+            // callback from a distinct target is kept.
             bool flag = false;
             foreach (var item in Dict[token])
             {
-                if (item.Method.ToString() == callback.Method.ToString() && item.Target.ToString() == callback.Target.ToString()) { flag = true; }
+                if (item.Equals(callback)) { flag = true; }
             }
             if (!flag) { Dict[token].Add(callback); }
         }
