@@ -19,9 +19,8 @@ internal static class OperationHelper
 
     public static async Task DoOperationAsync(ArcGIS.Desktop.Framework.Contracts.Operation operation)
     {
-        // The awaited task is null when there is no operation manager, so awaiting it throws
-        // rather than skipping.
-        await OperationManager?.DoAsync(operation)!;
+        // When there is no operation manager, the operation is skipped.
+        await (OperationManager?.DoAsync(operation) ?? Task.CompletedTask);
     }
 
     public static async Task UndoOperationAsync()
@@ -45,13 +44,13 @@ internal static class OperationHelper
         Action<OperationModel> updateMethod)
     {
         Framework.Contracts.Operation operation = new AddNewPointOperation(currentData, newData, updateMethod);
-        await OperationManager?.DoAsync(operation)!;
+        await (OperationManager?.DoAsync(operation) ?? Task.CompletedTask);
     }
 
     public static async Task AddExistingPointOperationAsync(OperationModel data, Action<OperationModel> updateMethod)
     {
         Framework.Contracts.Operation operation = new AddExistingPointOperation(data, updateMethod);
-        await OperationManager?.DoAsync(operation)!;
+        await (OperationManager?.DoAsync(operation) ?? Task.CompletedTask);
     }
 
     /// <summary>
@@ -60,6 +59,6 @@ internal static class OperationHelper
     public static async Task DeletePointOperationAsync(OperationModel data, Action<OperationModel, List<object>> updateMethod)
     {
         Framework.Contracts.Operation operation = new DeletePointOperation(data, updateMethod);
-        await OperationManager?.DoAsync(operation)!;
+        await (OperationManager?.DoAsync(operation) ?? Task.CompletedTask);
     }
 }
