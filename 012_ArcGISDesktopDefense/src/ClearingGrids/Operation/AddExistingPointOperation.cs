@@ -111,6 +111,9 @@ namespace ArcGIS.Desktop.Defense.ClearingGrids.Operation
                         }
 
                         OperationModel opData = _data;
+                        // Labels were already raised before the add, so lower them again.
+                        await UpdateExistingValues(false);
+
                         // Tells the update callback to take this failed step out of the undo
                         // stack.
                         opData.IsRemoveUndoRedo = true;
@@ -148,7 +151,7 @@ namespace ArcGIS.Desktop.Defense.ClearingGrids.Operation
         {
             await QueuedTask.Run(async () =>
             {
-                var featureClass = _data.Layer.GetFeatureClass();
+                using var featureClass = _data.Layer.GetFeatureClass();
 
                 if (featureClass == null)
                 {
@@ -211,16 +214,9 @@ namespace ArcGIS.Desktop.Defense.ClearingGrids.Operation
                     }
                     else
                     {
-                        if (isAdd) // Plus Use Case
-                        {
-                            // Letter sequences compare as strings, so the order is that of the
-                            // field's text collation, not the letter-to-number mapping.
-                            whereClause = _data.FieldName + " >= '" + _data.StringValue?.Replace("'", "''") + "'";
-                        }
-                        else
-                        {
-                            whereClause = _data.FieldName + " > '" + _data.StringValue?.Replace("'", "''") + "'";
-                        }
+                        // Letter sequences are filtered below by the letter-to-number mapping,
+                        // since text collation misorders multi-letter labels.
+                        whereClause = string.Empty;
                     }
 
                     QueryFilter qf = new QueryFilter()
@@ -293,13 +289,23 @@ namespace ArcGIS.Desktop.Defense.ClearingGrids.Operation
                             else
                             {
                                 // Letter sequences always step by one letter here, whatever
-                                // IncrementByNumber is. Labels that are not valid letters keep
-                                // their value but are still stored.
+                                // IncrementByNumber is. Labels that are not valid letters are
+                                // left untouched.
                                 var nlHelper = new NumbersLettersHelper(_data.SelectedSequenceType.DisplayValue, DefenseModule.ClearingGridsOptions.NLOOmitLetters);
-                                if (nlHelper.ValidAlpha(currentValue.ToString()))
+                                string currentText = currentValue?.ToString();
+                                if (!string.IsNullOrEmpty(currentText) && nlHelper.ValidAlpha(currentText))
                                 {
-                                    int inValLetter = nlHelper.LetterToNumber(currentValue.ToString());
+                                    int inValLetter = nlHelper.LetterToNumber(currentText);
+                                    int startLetter = nlHelper.LetterToNumber(_data.StringValue);
+                                    if (isAdd ? inValLetter < startLetter : inValLetter <= startLetter)
+                                    {
+                                        continue;
+                                    }
                                     newValue = nlHelper.NumberToLetter(isAdd ? (inValLetter + 1) : (inValLetter - 1));
+                                }
+                                else
+                                {
+                                    continue;
                                 }
                             }
 
@@ -324,8 +330,8 @@ namespace ArcGIS.Desktop.Defense.ClearingGrids.Operation
 
         protected override async Task UndoAsync()
         {
-            // ObjectId 0 means Do never recorded a feature, so there is nothing to reverse.
-            if (CommonDataHelper.ActiveMap == null || _data == null || _data == null || ObjectId == 0)
+            // An ObjectId below CompareValue means Do never recorded a feature, so there is nothing to reverse.
+            if (CommonDataHelper.ActiveMap == null || _data == null || _data == null || ObjectId < CompareValue)
             {
                 return;
             }
