@@ -196,8 +196,8 @@ namespace ArcGIS.Desktop.Defense.ClearingGrids.Operation
         /// Walks every row in the layer. When isDo is true, it deletes the listed points and
         /// applies the new labels. When false, it maps new labels back to old ones and re-adds the
         /// deleted points. Returns each remaining row's label (null for unlabelled rows) so the
-        /// caller can rebuild its value list. Errors are only logged, and whatever has been
-        /// collected so far is returned.
+        /// caller can rebuild its value list. Errors are logged and then passed on to the
+        /// caller.
         /// </summary>
         public async Task<List<object>> UpdateExistingValues(bool isDo)
         {
@@ -206,7 +206,7 @@ namespace ArcGIS.Desktop.Defense.ClearingGrids.Operation
             await QueuedTask.Run(async () =>
             {
                 int hashCount = _data.CustomFormat.Count(c => c == '#');
-                var featureClass = _data.Layer.GetFeatureClass();
+                using var featureClass = _data.Layer.GetFeatureClass();
 
                 if (featureClass == null)
                 {
@@ -371,7 +371,7 @@ namespace ArcGIS.Desktop.Defense.ClearingGrids.Operation
                     catch (Exception e)
                     {
                         Framework.Utilities.EventLog.Write(Framework.Utilities.EventLog.EventType.ERROR, "Exception: " + e.Message);
-                        return;
+                        throw;
                     }
                 }
             });
