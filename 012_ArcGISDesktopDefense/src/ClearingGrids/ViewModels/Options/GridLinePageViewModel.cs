@@ -132,9 +132,14 @@ internal class GridLinePageViewModel : Page
             _gridSymbolStyleItem = style;
             _gridSymbolSize = DefenseModule.ClearingGridsOptions.GridSymbolSize;
 
-            // Goes through the property setter, so a non-null color triggers a preview update and
-            // sets IsModified even during loading.
-            GridSymbolColor = FontControlHelper.HexToCIMColor(DefenseModule.ClearingGridsOptions.GridSymbolColor);
+            // A non-null color is written to the field and triggers a preview update without
+            // marking the page modified.
+            CIMColor storedColor = FontControlHelper.HexToCIMColor(DefenseModule.ClearingGridsOptions.GridSymbolColor);
+            if (storedColor != null)
+            {
+                _gridSymbolColor = storedColor;
+                UpdateSymbolPreviewImageAsync();
+            }
 
             // With no stored color, size, color and preview come from the style's own symbol;
             // fields are written directly to avoid further change handling.
@@ -185,7 +190,7 @@ internal class GridLinePageViewModel : Page
 
                 if (GridSymbolStyleItem != null)
                 {
-                    if (GridSymbolStyleItem.GetObject() is CIMSymbol symbol && symbol != null)
+                    if (await QueuedTask.Run(() => GridSymbolStyleItem.GetObject()) is CIMSymbol symbol && symbol != null)
                     {
                         // The flag keeps the size and color setters from regenerating the preview
                         // for each value; one regeneration follows below once the flag is cleared.
