@@ -190,7 +190,7 @@ namespace ArcGIS.Desktop.Defense.ClearingGrids.ViewModels.Options
       {
         _mgrsLabelFontVM?.Initialize(
            DefenseModule.ClearingGridsOptions.MGRSLabelFontName,
-           string.Empty,
+           DefenseModule.ClearingGridsOptions.MGRSLabelFontStyleName,
            FontControlHelper.GetFontType(DefenseModule.ClearingGridsOptions.MGRSLabelFontType),
            []
            );
