@@ -34,7 +34,8 @@ namespace ArcGIS.Desktop.Defense.ClearingGrids.ViewModels.Options
                 MapToolMediator.Notify("OnUpdateStartAlpha", null);
                 // Runs on the upper-cased value, so a lower-case entry that matches the start
                 // letter is rejected too. A null value reaches this call unchecked.
-                if (_GOOmitLetters.Contains(DefenseModule.ClearingGridsOptions.ReferenceLabelStartAlpha))
+                if (!string.IsNullOrEmpty(DefenseModule.ClearingGridsOptions.ReferenceLabelStartAlpha) &&
+                    _GOOmitLetters.Contains(DefenseModule.ClearingGridsOptions.ReferenceLabelStartAlpha))
                 {
                     IsValid = false;
                     // Throwing from the setter lets WPF binding show the message; the field
