@@ -150,9 +150,9 @@ namespace ArcGIS.Desktop.Defense.ClearingGrids.ViewModels.Options
         _referenceLabelStartAlpha = value?.ToUpper();
         base.IsModified = true;
 
-        // This raises OnUpdateOmitLetterModel, whose handler writes GOOmitLetters into the shared
-        // options straight away.
-        MapToolMediator.Notify("OnUpdateOmitLetterModel", null);
+        // This raises OnUpdateStartAlpha, whose handler writes ReferenceLabelStartAlpha into the
+        // shared options straight away.
+        MapToolMediator.Notify("OnUpdateStartAlpha", null);
 
         if (string.IsNullOrEmpty(value) || value.Length != 1 || !char.IsLetter(value[0]))
         {
@@ -206,7 +206,8 @@ namespace ArcGIS.Desktop.Defense.ClearingGrids.ViewModels.Options
 
         // Checked against the start letter stored in the shared options, not this page's field, so
         // it relies on that value having been pushed through OnUpdateStartAlpha.
-        if (_GOOmitLetters.Contains(DefenseModule.ClearingGridsOptions.ReferenceLabelStartAlpha))
+        if (!string.IsNullOrEmpty(DefenseModule.ClearingGridsOptions.ReferenceLabelStartAlpha) &&
+            _GOOmitLetters.Contains(DefenseModule.ClearingGridsOptions.ReferenceLabelStartAlpha))
         {
           this.IsValid = false;
           throw new System.Exception(Resources.ErrorInvalidOmitLetters);
@@ -224,7 +225,7 @@ namespace ArcGIS.Desktop.Defense.ClearingGrids.ViewModels.Options
           throw new System.Exception(Resources.ErrorInvalidOmitLetters);
         }
 
-        MapToolMediator.Notify("OnUpdateOmitLetterModel", _GOOmitLetters);
+        MapToolMediator.Notify("OnStartAlphaChanged", _GOOmitLetters);
         NotifyPropertyChanged("GOOmitLetters");
       }
     }
@@ -294,7 +295,7 @@ namespace ArcGIS.Desktop.Defense.ClearingGrids.ViewModels.Options
       {
         _referenceLabelFontVM?.Initialize(
            DefenseModule.ClearingGridsOptions.ReferenceLabelFontName,
-           string.Empty,
+           DefenseModule.ClearingGridsOptions.ReferenceLabelFontStyleName,
            FontControlHelper.GetFontType(DefenseModule.ClearingGridsOptions.ReferenceLabelFontType),
            []
            );
