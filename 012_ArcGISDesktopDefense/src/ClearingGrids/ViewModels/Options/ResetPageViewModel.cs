@@ -34,14 +34,14 @@ namespace ArcGIS.Desktop.Defense.ClearingGrids.ViewModels.Options
     /// <summary>
     /// Sets the model property back to the defaults
     /// </summary>
-    public void ResetCommandClearingGridsOptions()
+    public async void ResetCommandClearingGridsOptions()
     {
       try
       {
         isResetTriggeredProgrammatically = true;
         DefenseModule.ClearingGridsOptions = new ClearingGridsOptionsModel();
         //Reload ProPage
-        ReloadSheetAsync();
+        await ReloadSheetAsync();
       }
       catch (Exception exc)
       {
