@@ -179,7 +179,7 @@ namespace ArcGIS.Desktop.Defense.Common.Helpers
 			};
 
 			// Checking if Filename is Reserved Word
-			if (reservedWords.Where(x => featureClassName.ToUpper() == x).Any())
+			if (reservedWords.Where(x => featureClassName.ToUpper() == x || (x.EndsWith("_") && featureClassName.StartsWith(x, StringComparison.OrdinalIgnoreCase))).Any())
 				return false;
 
 			return true;
@@ -455,7 +455,8 @@ namespace ArcGIS.Desktop.Defense.Common.Helpers
 
 					// The class is opened by name only after Build succeeds, and the layer takes
 					// the same name.
-					var flcp = new FeatureLayerCreationParams(geodatabase.OpenDataset<FeatureClass>(featureClassName))
+					using var openedFeatureClass = geodatabase.OpenDataset<FeatureClass>(featureClassName);
+					var flcp = new FeatureLayerCreationParams(openedFeatureClass)
 					{
 						// The FeatureClass will automatically be added to a new feature layer, and this is the name of that layer
 						Name = featureClassName
@@ -576,7 +577,12 @@ namespace ArcGIS.Desktop.Defense.Common.Helpers
 
 		/// <summary>True when the layer's feature class is stored in a folder (a shapefile), whose object ids start at 0.</summary>
 		internal static Task<bool> IsShapefile(FeatureLayer layer) =>
-			QueuedTask.Run(() => layer?.GetFeatureClass()?.GetDatastore() is FileSystemDatastore);
+			QueuedTask.Run(() =>
+			{
+				using var featureClass = layer?.GetFeatureClass();
+				using var datastore = featureClass?.GetDatastore();
+				return datastore is FileSystemDatastore;
+			});
 
 		/// <summary>Adds a feature with the geometry and one field's value; its object id, or -1 when the edit fails.</summary>
 		internal static Task<long> AddFeatureOnLayer(FeatureLayer layer, Geometry geometry, string fieldName, string value) =>
@@ -586,7 +592,7 @@ namespace ArcGIS.Desktop.Defense.Common.Helpers
 		internal static async Task<long> AddFeaturesOnLayer(FeatureLayer layer, Geometry geometry, Dictionary<string, object> fieldValues)
 		{
 			long objectId = -1;
-			var featureClass = await QueuedTask.Run(() => layer.GetFeatureClass());
+			using var featureClass = await QueuedTask.Run(() => layer.GetFeatureClass());
 			var editOperation = new EditOperation { Name = "Add Feature" };
 			editOperation.Callback(context =>
 			{
@@ -604,7 +610,7 @@ namespace ArcGIS.Desktop.Defense.Common.Helpers
 		/// <summary>Deletes the layer's feature of the object id.</summary>
 		internal static async Task RemoveFeatureFromLayer(FeatureLayer layer, long objectId)
 		{
-			var featureClass = await QueuedTask.Run(() => layer.GetFeatureClass());
+			using var featureClass = await QueuedTask.Run(() => layer.GetFeatureClass());
 			var editOperation = new EditOperation { Name = "Delete Feature" };
 			editOperation.Callback(context =>
 			{
