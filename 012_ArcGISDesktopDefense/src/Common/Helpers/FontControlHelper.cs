@@ -50,9 +50,9 @@ namespace ArcGIS.Desktop.Defense.Common.Helpers
             {
                 System.Drawing.Color drawingColor = System.Drawing.ColorTranslator.FromHtml(hexColor);
 
-                // Alpha is copied straight from the drawing color's 0..255 byte, so "#FF0000"
-                // gives Alpha 255, not 100.
-                return new CIMRGBColor { R = drawingColor.R, G = drawingColor.G, B = drawingColor.B, Alpha = drawingColor.A };
+                // Alpha is taken from the drawing color's byte and capped at 100, so "#FF0000"
+                // gives Alpha 100.
+                return new CIMRGBColor { R = drawingColor.R, G = drawingColor.G, B = drawingColor.B, Alpha = Math.Min((int)drawingColor.A, 100) };
             }
             catch
             {
