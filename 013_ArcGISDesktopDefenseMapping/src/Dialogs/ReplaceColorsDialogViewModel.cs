@@ -150,12 +150,16 @@ namespace ArcGIS.Desktop.DefenseMapping.Dialogs
                 else
                     _items.Clear();
 
+                if (_projectItems.Count == 0)
+                    return;
+
+                var itemName = _projectItems[_selectedItemIndex].ToString();
                 if (_currentProjectItemType == ProjectItemType.style)
                     NewFilePath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "ArcGIS", _projectItems[_selectedItemIndex].FileName);
                 else if (_currentProjectItemType == ProjectItemType.layout)
-                    QueuedTask.Run(() => NewItemName = DefenseMappingManager.DefenseMappingService.GetUniqueName(Project.Current.GetID(), true, _projectItems[_selectedItemIndex].ToString())); 
+                    QueuedTask.Run(() => NewItemName = DefenseMappingManager.DefenseMappingService.GetUniqueName(Project.Current.GetID(), true, itemName)); 
                 else
-                    QueuedTask.Run(() => NewItemName = DefenseMappingManager.DefenseMappingService.GetUniqueName(Project.Current.GetID(), false, _projectItems[_selectedItemIndex].ToString()));
+                    QueuedTask.Run(() => NewItemName = DefenseMappingManager.DefenseMappingService.GetUniqueName(Project.Current.GetID(), false, itemName));
             }
         }
 
@@ -209,11 +213,13 @@ namespace ArcGIS.Desktop.DefenseMapping.Dialogs
             }
         }
 
+        private static readonly Random _rnd = new Random();
+
         private CIMColor GetRandomColor()
         {
-            // A new Random is created on each call. The upper bound of Next is exclusive, so each
+            // One shared Random is used for every call. The upper bound of Next is exclusive, so each
             // channel is 0 to 254; alpha is fixed at 100.
-            Random rnd = new Random();
+            Random rnd = _rnd;
             return CIMColor.CreateRGBColor(rnd.Next(0, 255), rnd.Next(0, 255), rnd.Next(0, 255), 100);
         }
 
