@@ -147,6 +147,9 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.Dialogs
           _items = new ObservableCollection<ReplaceColorItem>();
         else
           _items.Clear();
+        if (_selectedItemIndex < 0 || _selectedItemIndex >= _projectItems.Count)
+          return;
+        var itemName = _projectItems[_selectedItemIndex].ToString();
         if (_currentProjectItemType == ProjectItemType.style)
         {
           // trigger a file name change
@@ -159,14 +162,14 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.Dialogs
           // maps.
           QueuedTask.Run(() =>
           {
-            NewItemName = DefenseMappingManager.DefenseMappingService.GetUniqueName(Project.Current.GetID(), true, _projectItems[_selectedItemIndex].ToString());
+            NewItemName = DefenseMappingManager.DefenseMappingService.GetUniqueName(Project.Current.GetID(), true, itemName);
           });
         }
         else
         {
           QueuedTask.Run(() =>
           {
-            NewItemName = DefenseMappingManager.DefenseMappingService.GetUniqueName(Project.Current.GetID(), false, _projectItems[_selectedItemIndex].ToString());
+            NewItemName = DefenseMappingManager.DefenseMappingService.GetUniqueName(Project.Current.GetID(), false, itemName);
           });
         }
       }
@@ -292,13 +295,15 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.Dialogs
       }
     }
 
+    private static readonly Random _rGen = new Random();
+
     /// <summary>
     /// Get a random color
     /// </summary>
     /// <returns>Random color</returns>
     private CIMColor GetRandomColor()
     {
-      Random rGen = new Random();
+      Random rGen = _rGen;
       // Random.Next excludes its upper bound, so each channel falls in 0–254. Alpha is fixed at
       // 100.
       return CIMColor.CreateRGBColor(rGen.Next(0, 255), rGen.Next(0, 255), rGen.Next(0, 255), 100);
@@ -484,7 +489,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.Dialogs
       try
       {
         string str = "";
-        using (var stream = new FileStream(filePath, FileMode.Open))
+        using (var stream = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
         {
           // determine if there's a leading or trailing " in the stream
           bool tildeWrapped = false;
@@ -549,7 +554,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.Dialogs
               newCount++;
             }
             buffer = buffer1;
-            count = (int)(newCount + 1);
+            count = (int)newCount;
           }
           // When the file is not wrapped, the whole file is decoded as UTF-8.
           str = Encoding.UTF8.GetString(buffer, 0, (int)count);
