@@ -45,7 +45,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.Tools
         private void Initialize()
         {
             IsSketchTool = true;
-            SketchType = SketchGeometryType.Rectangle;
+            SketchType = SketchGeometryType.Polygon;
             SketchOutputMode = SketchOutputMode.Map;
             Cursor = DefenseMappingModule.CrosshairCursor.Value;
             GeomIsSimpleAsFeature = false;
@@ -736,12 +736,11 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.Tools
                     // converted to a clockwise bearing from north.
                     angle = AngularUnit.Radians.ConvertTo(m_centerLine.Angle, AngularUnit.Degrees);
                     angle = GetAngleInDegrees360(angle);
+                    angle = Math.Round(angle, 0);
                     // Rounding could give 360, so values of 360 or more are clamped to 359 to keep
                     // the range 0 to 359.
                     if (angle >= 360d)
                         angle = 359.0;
-
-                    angle = Math.Round(angle, 0);
                 }
             }
 
@@ -824,8 +823,8 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.Tools
         {
             double areaMultiplier = 1;
 
-            // The area from CalculateMetrics is in square meters, but it is multiplied by square
-            // meters per unit rather than divided by it; unknown names, including "Meters", keep a
+            // The area from CalculateMetrics is in square meters and is divided by square
+            // meters per unit; unknown names, including "Meters", keep a
             // factor of 1. The spelling "Milimeters" must match the settings value exactly.
             switch (CurrentSettings.UnitsOfMeasure)
             {
@@ -866,7 +865,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.Tools
                     break;
             }
 
-            return area * areaMultiplier;
+            return area / areaMultiplier;
         }
 
         private async Task<List<LineSegment>> ParAndPerpSegmentsAsync(LineSegment firstSegment, LineSegment lastSegment)
