@@ -111,7 +111,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.Tools
             {
                 try
                 {
-                    await QueuedTask.Run(() =>
+                    bool created = await QueuedTask.Run(() =>
                     {
                         var selectedOIDs = item.Value.Select(i => (int)i).ToArray();
                         ElevationPointFromContourViewModel? view = EmbeddableControl as ElevationPointFromContourViewModel;
@@ -119,7 +119,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.Tools
                         view.IsCancelEnabled = true;
                         var heights = DefenseMappingManager.DefenseMappingService.GetSpotHeight(ArcGIS.Desktop.Internal.Core.InternalProjectExtensions.GetID(ArcGIS.Desktop.Core.Project.Current), MapView.Active?.Map?.URI, ElevationLayerURI, item.Key.URI, item.Value.ToArray(), view, out double[] xCoords, out double[] yCoords);
                         view.IsCancelEnabled = false;
-                        string? shapeFieldFC = ((EditingTemplate.Current?.Layer as FeatureLayer)?.GetFeatureClass()?.GetDefinition()?.GetShapeField());
+                        string? shapeFieldFC = ((currentTemplate?.Layer as FeatureLayer)?.GetFeatureClass()?.GetDefinition()?.GetShapeField());
                         if (heights.Length > 0)
                         {
                             EditOperation editOperation = new() { Name = Properties.Resources.ElevationPointFromContourUndo };
@@ -128,10 +128,10 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.Tools
                             for (int i = 0; i < xCoords.Length; i++)
                             {
                                 MapPoint mapPoint = MapPointBuilderEx.CreateMapPoint(xCoords[i], yCoords[i], rasterSpatialReference);
-                                GeometryEngine.Instance.Project(mapPoint, sr);
+                                mapPoint = GeometryEngine.Instance.Project(mapPoint, sr) as MapPoint;
 
-                                // The keys must match the field aliases produced by
-                                // PopulateAttribute, because that dictionary is keyed by alias.
+                                // The keys must match the field names produced by
+                                // PopulateAttribute, because that dictionary is keyed by field name.
                                 Dictionary<string, object> fields = new()
                                     {
                                         {ElevationField.FieldName, heights[i]},
@@ -153,9 +153,16 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.Tools
                             return Task.FromResult(true);
                         }
                     });
+                    if (!created)
+                    {
+                        EventLog.Write(EventLog.EventType.Error, Properties.Resources.ElevationPointToolFailed);
+                        SetMessage(MessageType.Error, Properties.Resources.ElevationPointToolFailed);
+                    }
                 }
                 catch (System.Exception ex)
                 {
+                    if (EmbeddableControl is ElevationPointFromContourViewModel cancelView)
+                        cancelView.IsCancelEnabled = false;
                     EventLog.Write(EventLog.EventType.Error, ex.ToString());
                     SetMessage(MessageType.Error, Properties.Resources.ElevationPointToolFailed);
                 }
@@ -167,12 +174,12 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.Tools
 
         private void PopulateAttribute(EditOperation editOperation, EditingTemplate editingTemplate, Dictionary<string, object> updatedAttributes, string undoText)
         {
-            // Defaults come from the template's editable, non-system fields, keyed by alias. The
+            // Defaults come from the template's editable, non-system fields, keyed by field name. The
             // supplied values then overwrite or add to these entries.
             Dictionary<string, object>? properties = editingTemplate?.Inspector
                                                ?.ToList()
                                                .Where(a => a.IsEditable && !a.IsSystemField)
-                                               .ToDictionary(a => a.FieldAlias, a => (object)a.CurrentValue);
+                                               .ToDictionary(a => a.FieldName, a => (object)a.CurrentValue);
             foreach (var item in updatedAttributes)
             {
                 properties[item.Key] = item.Value;
