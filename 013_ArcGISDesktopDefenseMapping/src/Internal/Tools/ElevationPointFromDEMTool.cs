@@ -211,9 +211,8 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.Tools
                 SetMessage(MessageType.Error, Resources.ElevationPointNoElevationValue);
                 return false;
             }
-            // The shape field name comes from the editor's current template, which may differ from
-            // the template used for the other attributes.
-            var shapeField = ((EditingTemplate.Current?.Layer as FeatureLayer)?.GetFeatureClass()?.GetDefinition()?.GetShapeField());
+            // The shape field name comes from the same template used for the other attributes.
+            var shapeField = ((currentTemplate.Layer as FeatureLayer)?.GetFeatureClass()?.GetDefinition()?.GetShapeField());
             var attributes = new Dictionary<string, object>() { { ElevationField.FieldName, value }, { shapeField, geometry } };
             var success = await GeometryUtilities.PopulateAttribute(currentTemplate, attributes, Resources.ElevationPointFromDEMUndo);
             if (success)
