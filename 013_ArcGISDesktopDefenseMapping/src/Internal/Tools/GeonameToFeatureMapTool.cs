@@ -109,7 +109,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.Tools
                     // two is ignored, so its selection never adds to the count.
                     var ekvp = map?.GetSelection()?.ToDictionary().Where(
                         f => (f.Key is FeatureLayer) &&
-                        (f.Key as FeatureLayer).GetFeatureClass().GetDefinition().GetFields().Count(
+                        CountFields(f.Key as FeatureLayer,
                             a => a.Name.STREQUALS(m_UFIFieldName) || a.Name.STREQUALS(m_UNIFieldName)) > 1);
 
                     long count = GetFeatureCountTotal(ekvp);
@@ -136,6 +136,15 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.Tools
 
                     return count;
                 });
+        }
+
+        private static int CountFields(FeatureLayer layer, Func<Field, bool> predicate)
+        {
+            using (FeatureClass featureClass = layer.GetFeatureClass())
+            using (FeatureClassDefinition definition = featureClass.GetDefinition())
+            {
+                return definition.GetFields().Count(predicate);
+            }
         }
 
         private Inspector GetInspector()
@@ -186,7 +195,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.Tools
                     // case-insensitively, so the gazetteer layer itself qualifies if it has one.
                     var ekvp = map?.GetSelection()?.ToDictionary().Where(
                         f => (f.Key is FeatureLayer) &&
-                        (f.Key as FeatureLayer).GetFeatureClass().GetDefinition().GetFields().Count(
+                        CountFields(f.Key as FeatureLayer,
                             a => nfiFieldNameList.Contains(a.Name, StringComparer.OrdinalIgnoreCase)) > 0);
 
                     EditOperation editOperation = new EditOperation();
@@ -233,7 +242,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.Tools
                     // with nothing written, Abort keeps an empty operation off the undo stack.
                     if (tm_EditCount > 0)
                     {
-                        editOperation.Execute();
+                        return editOperation.Execute();
                     }
                     else
                     {
