@@ -384,7 +384,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.Tools
       List<string> fieldNameList = ToolPane.PopulateAngleSettings.AngleFields.Split(',').ToList();
       // This filter is lazy. It is evaluated again by Any and again by GetEnumerator below, so the
       // layer definitions are read each time.
-      m_filteredFeatures = selection.Where(f => f.Key is FeatureLayer && ((f.Key as FeatureLayer).GetFeatureClass().GetDefinition().GetFields().Count(a => fieldNameList.Contains(a.Name, StringComparer.OrdinalIgnoreCase)) > 0));
+      m_filteredFeatures = selection.Where(f => f.Key is FeatureLayer && (CountFields(f.Key as FeatureLayer, a => fieldNameList.Contains(a.Name, StringComparer.OrdinalIgnoreCase)) > 0));
 
       if (!m_filteredFeatures.Any())
       {
@@ -406,6 +406,15 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.Tools
         }
       }
       return null;
+    }
+
+    private static int CountFields(FeatureLayer layer, Func<Field, bool> predicate)
+    {
+      using (FeatureClass featureClass = layer.GetFeatureClass())
+      using (FeatureClassDefinition definition = featureClass.GetDefinition())
+      {
+        return definition.GetFields().Count(predicate);
+      }
     }
 
     private async Task<bool> LoadNextFeature(MapView mapView)
@@ -499,7 +508,8 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.Tools
             m_savedSelectedFeatures.Add(item.Key, item.Value);
 
           var firstPair = InitializeEnumerators(selection);
-          await LoadInspector(firstPair, mapView);
+          if (!await LoadInspector(firstPair, mapView))
+            _isExecuting = false;
         }
         else
         {
