@@ -555,7 +555,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.Utilities
 
         // A cross product near zero means the lines are parallel or nearly so, and there is no
         // single intersection. Null tells CreateBoundingRectangle to drop this candidate.
-        if(Math.Abs(dDA1 * dDY1 - dDB1 * dDX1) < (0.00000001))
+        if(Math.Abs(dDA1 * dDY1 - dDB1 * dDX1) <= (0.00000001) * Math.Sqrt((dDA1 * dDA1 + dDB1 * dDB1) * (dDX1 * dDX1 + dDY1 * dDY1)))
         {
           return null;
         }
