@@ -524,6 +524,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.ViewModels
 				IsCanceling = false;
 				SetMessage(MessageType.Warning, Resources.ElevationPointCanceled);
 			}
+			IsCanceling = false;
 			HasCompleted = true;
 		}
 
@@ -567,7 +568,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.ViewModels
 		{
 			HasMessage = true;
 			MessageType = MessageType.Error;
-			if (TreeViewModel?.Items?.Count <= 0)
+			if (!(TreeViewModel?.Items?.Count > 0))
 			{
 				Message = Resources.ElevationPointTopOrDepressionError;
 			}
@@ -622,7 +623,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.ViewModels
 
 		public void AddIds(string layerPath, long[] ids)
 		{
-			if (TreeViewModel?.Items != null)
+			if (TreeViewModel?.Items != null && TreeViewModel.Items.OfType<TreeViewObjectViewModel>().Any((TreeViewObjectViewModel a) => a.Item is MapMember m && Utils.STREQUALS(m.URI, layerPath)))
 			{
 				// Marshalled to the UI thread because the service calls this off the UI thread,
 				// and the tree collections are bound to the view.
@@ -648,7 +649,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.ViewModels
 			}
 			else
 			{
-				// On the first callback the tree is empty, so it is built from this layer's ids
+				// When the tree has no node for this layer, one is built from this layer's ids
 				// with its nodes expanded.
 				Dictionary<MapMember, List<long>> dictionary = new Dictionary<MapMember, List<long>>();
 				MapMember mapMember2 = DefenseMappingModule.MappingInternal.GetMapMember(layerPath);
@@ -660,6 +661,14 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.ViewModels
 					foreach (TreeViewObjectViewModel item2 in items)
 					{
 						item2.IsExpanded = true;
+					}
+					if (TreeViewModel.Items != null)
+					{
+						int index = 0;
+						foreach (TreeViewObjectViewModel existing in TreeViewModel.Items)
+						{
+							items.Insert(index++, existing);
+						}
 					}
 					TreeViewModel.Items = items;
 				}
