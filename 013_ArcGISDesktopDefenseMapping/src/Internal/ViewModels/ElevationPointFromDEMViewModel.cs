@@ -57,17 +57,17 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.ViewModels
       {
         return;
       }
-      MapURI = mapUri;
-
       if (_fieldList != null)
       {
         _fieldList.Clear();
       }
+      ElevationField = null;
 
       Inspector inspector = EditingTemplate.Current?.Inspector;
 
       if (inspector != null)
       {
+        MapURI = mapUri;
         // Only plain editable numeric fields can receive elevation; system, domain-coded and
         // subtype fields are excluded even when numeric.
         bool isNumericField(Attribute item)
