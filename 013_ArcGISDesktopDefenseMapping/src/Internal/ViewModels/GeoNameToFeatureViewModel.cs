@@ -164,8 +164,10 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.ViewModels
       }
       catch (Exception exc)
       {
-        // Failures are only logged; the status message and completion flag stay as they were.
+        // Failures are logged and reported through the status message and a notification.
         EventLog.Write(EventLog.EventType.Error, string.Format("Error executing GeonameToFeature: {0}", exc.Message), false);
+        SetError(EnumError.eOperationFailed, GeoNameToFeatureRes.UFI2NFIString5);
+        Utils.AddNotification(GeoNameToFeatureRes.UFI2NFICaption, GeoNameToFeatureRes.UFI2NFIString5, "Geoname_to_Features32");
       }   
     }
 
@@ -273,7 +275,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.ViewModels
 
         // A layer counts as a source when its feature class has more than one field named UFI or
         // UNI in any case, in practice both fields.
-        var geonamesFiltered = selection.Where(f => ((f.Key is FeatureLayer) && (f.Key as FeatureLayer).GetFeatureClass().GetDefinition().GetFields().Count(a => geoNameFieldList.Contains(a.Name, StringComparer.OrdinalIgnoreCase)) > 1));
+        var geonamesFiltered = selection.Where(f => ((f.Key is FeatureLayer) && HasGeonameFields(f.Key as FeatureLayer, geoNameFieldList)));
         var sourceFeaturesCount = GetFeatureCountTotal(geonamesFiltered);
         // Exactly one selected feature across all source layers is required; zero or several leave
         // the source flag false.
@@ -306,7 +308,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.ViewModels
           }
         }
 
-        EnumError newState = (HasOneOrMoreTargetFeatures && HasOneSourceFeature) ? EnumError.eOk : EnumError.eTuneSelection;
+        EnumError newState = (HasOneOrMoreTargetFeatures && HasOneSourceFeature) ? (GeoNameToFeatureSettings.HasErrors ? EnumError.eValidationError : EnumError.eOk) : EnumError.eTuneSelection;
 
         // Several source candidates get a dedicated warning instead of the generic selection hint.
         if ((newState == EnumError.eTuneSelection) && (sourceFeaturesCount > 1))
@@ -334,6 +336,14 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.ViewModels
         totalCount += entry.Value.Count();
       }
       return totalCount;
+    }
+    private static bool HasGeonameFields(FeatureLayer layer, List<string> fieldNames)
+    {
+      using (var featureClass = layer.GetFeatureClass())
+      using (var definition = featureClass.GetDefinition())
+      {
+        return definition.GetFields().Count(a => fieldNames.Contains(a.Name, StringComparer.OrdinalIgnoreCase)) > 1;
+      }
     }
     private void SettingsErrorHandler(object sender, DataErrorsChangedEventArgs args)
     {
