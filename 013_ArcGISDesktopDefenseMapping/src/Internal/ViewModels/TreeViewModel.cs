@@ -269,9 +269,8 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.ViewModels
                 }
             }
 
-            // If ItemSelection or SelectedItems were null, the lifted comparison is false and
-            // HasSelection is left unchanged.
-            if(ItemSelection?.SelectedItems?.Count <= 0)
+            // HasSelection goes false only when no layer's items are left in the tree.
+            if(Items == null || Items.Count <= 0)
             {
                 HasSelection = false;
             }
@@ -802,7 +801,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.ViewModels
                     SynchronizeWithMap = true;
                 }
 
-                if (ItemSelection?.SelectedItems?.Count <= 0)
+                if (Items == null || Items.Count <= 0)
                 {
                     HasSelection = false;
                 }
@@ -884,7 +883,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.ViewModels
             IEnumerable<TreeViewObjectViewModel> selectedFeatures = null;
             if (null != item)
             {
-                selectedFeatures = item.Children.Cast<TreeViewObjectViewModel>().AsEnumerable();
+                selectedFeatures = Items.Where(p => p.Item is MapMember).SelectMany(p => p.Children).Cast<TreeViewObjectViewModel>();
             }
             else
             {
