@@ -25,7 +25,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.Views
             if (value == null) return false;
             if (!(value is Visibility)) return false;
             var vis = (Visibility)value;
-            return (vis != Visibility.Collapsed && vis != Visibility.Hidden);
+            return (vis == Visibility.Collapsed || vis == Visibility.Hidden);
         }
     }
 }
