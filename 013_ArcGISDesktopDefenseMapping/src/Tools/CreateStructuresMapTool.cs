@@ -20,7 +20,7 @@ using Attribute = ArcGIS.Desktop.Editing.Attributes.Attribute;
 namespace ArcGIS.Desktop.DefenseMapping.Tools
 {
     /// <summary>
-    /// Sketch tool that turns a rectangle sketch into a building feature. The simplified sketch's
+    /// Sketch tool that turns a polygon sketch into a building feature. The simplified sketch's
     /// area decides whether a point, line or polygon is stored, and the measured length, width,
     /// area and orientation are written into the fields named in the settings.
     /// </summary>
@@ -83,7 +83,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Tools
         private void Initialize()
         {
             IsSketchTool = true;
-            SketchType = SketchGeometryType.Rectangle;
+            SketchType = SketchGeometryType.Polygon;
             SketchOutputMode = SketchOutputMode.Map;
             Cursor = DefenseMappingModule.CrosshairCursor.Value;
             // The sketch is kept unsimplified here because CreateStructure simplifies it itself
@@ -748,11 +748,11 @@ namespace ArcGIS.Desktop.DefenseMapping.Tools
                 angle = AngularUnit.Radians.ConvertTo(m_centerLine.Angle, AngularUnit.Degrees);
 
                 angle = GetAngleInDegrees360(angle);
+                angle = Math.Round(angle, 0);
                 if (angle >= 360)
                 {
                     angle = 359;
                 }
-                angle = Math.Round(angle, 0);
             }
             length = mbrCalculator.MBRLength;
             width = mbrCalculator.MBRWidth;
