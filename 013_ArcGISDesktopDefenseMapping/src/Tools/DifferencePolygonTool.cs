@@ -114,7 +114,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Tools
 
 
 				var sketchGeom = PolygonBuilder.CreatePolygon(geometry as Polygon,
-					MapView.Active.Map.SpatialReference);
+					mapView.Map.SpatialReference);
 
 				// If nothing lies under the sketch, the whole sketch is created unchanged.
 				if (intersectGeoms.Count > 0)
