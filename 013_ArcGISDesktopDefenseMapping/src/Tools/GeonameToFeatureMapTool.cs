@@ -108,8 +108,8 @@ namespace ArcGIS.Desktop.DefenseMapping.Tools
             {
                 // Ensure all selected layer contains both the UFI and UNI fields
                 var selected = activeMap?.GetSelection()
-                                         .Where(f => f.Key is FeatureLayer && ((f.Key as FeatureLayer).GetFeatureClass().GetDefinition()).GetFields()
-                                                    .Count(a => (a.Name == GeonameToFeatureMapTool.m_UFIFieldName) || (a.Name == GeonameToFeatureMapTool.m_UNIFieldName)) > 1);
+                                         .Where(f => f.Key is FeatureLayer && CountFields(f.Key as FeatureLayer,
+                                                    a => (a.Name == GeonameToFeatureMapTool.m_UFIFieldName) || (a.Name == GeonameToFeatureMapTool.m_UNIFieldName)) > 1);
 
                 // The total is summed over every qualifying layer. One feature selected in each of
                 // two layers gives 2, which is treated the same as two features in one layer.
@@ -171,6 +171,15 @@ namespace ArcGIS.Desktop.DefenseMapping.Tools
             return totalCount;
         }
 
+        private static int CountFields(FeatureLayer layer, Func<Field, bool> predicate)
+        {
+            using (FeatureClass featureClass = layer.GetFeatureClass())
+            using (FeatureClassDefinition definition = featureClass.GetDefinition())
+            {
+                return definition.GetFields().Count(predicate);
+            }
+        }
+
 
         #region GetGeonameFeatureAsync
 
@@ -194,8 +203,8 @@ namespace ArcGIS.Desktop.DefenseMapping.Tools
             {
                 // Ensure all selected layer contains at least one of the NFI fields
                 var selected = activeMap?.GetSelection()
-                                         .Where(f => f.Key is FeatureLayer && ((f.Key as FeatureLayer).GetFeatureClass().GetDefinition()).GetFields()
-                                                    .Count(a => nfiFieldNameList.Contains(a.Name, StringComparer.OrdinalIgnoreCase))>0);
+                                         .Where(f => f.Key is FeatureLayer && CountFields(f.Key as FeatureLayer,
+                                                    a => nfiFieldNameList.Contains(a.Name, StringComparer.OrdinalIgnoreCase))>0);
 
 
 
@@ -247,8 +256,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Tools
                 // aborted, so no empty edit reaches the undo stack.
                 if (createdCount > 0)
                 {
-                    op.Execute();
-                    return true;
+                    return op.Execute();
                 }
                 else
                 {
