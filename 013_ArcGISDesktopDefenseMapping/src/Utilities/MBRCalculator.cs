@@ -342,12 +342,12 @@ namespace ArcGIS.Desktop.DefenseMapping.Utilities
                 FindDxDy(out dDx3, out dDy3, m_iControlPoints[3]);
 
                 // Each caliper's edge is rotated by a multiple of 90 degrees so that all four are
-                // compared in one frame. Example: edge (0,1) on caliper 1 becomes cosine -1, sine
+                // compared in one frame. Example: edge (0,1) on caliper 1 becomes sine -1, cosine
                 // 0.
-                double dCosineS0 = dDx0, dSineS0 = dDy0;
-                double dCosineC0 = -dDy1, dSineC0 = dDx1;
-                double dCosineS1 = -dDx2, dSineS1 = -dDy2;
-                double dCosineC1 = dDy3, dSineC1 = -dDx3;
+                double dSineS0 = dDx0, dCosineS0 = dDy0;
+                double dSineC0 = -dDy1, dCosineC0 = dDx1;
+                double dSineS1 = -dDx2, dCosineS1 = -dDy2;
+                double dSineC1 = dDy3, dCosineC1 = -dDx3;
 
                 // Set variables to calculate angles between vectors found...
                 double dT0 = 1, dT1 = 0;
@@ -656,8 +656,8 @@ namespace ArcGIS.Desktop.DefenseMapping.Utilities
             double dS = dB2 - dB1;
 
             // A cross product near zero means the lines are parallel or collinear; the tolerance
-            // is absolute, so it depends on coordinate scale.
-            if (Math.Abs((dR * dv) - (dS * dU)) < 0.00000001)
+            // is scaled by the direction lengths, so it does not depend on coordinate scale.
+            if (Math.Abs((dR * dv) - (dS * dU)) <= 0.00000001 * Math.Sqrt(((dR * dR) + (dS * dS)) * ((dU * dU) + (dv * dv))))
             {
                 return null;
             }
