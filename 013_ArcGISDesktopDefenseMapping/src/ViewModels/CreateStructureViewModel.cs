@@ -108,8 +108,9 @@ namespace ArcGIS.Desktop.DefenseMapping.ViewModels
 			
 
 			
-            // When the same map is still active and templates are already cached, LoadTemplates
-            // returns at once and the new empty lists stay empty until layer events fill them.
+            // The cache is dropped so LoadTemplates refills the new lists even when the same map
+            // is still active.
+            _mapTemplates = null;
             await LoadTemplates();
 
             StructureSettings.ErrorsChanged -= ErrorsChangedHandler;
@@ -149,17 +150,17 @@ namespace ArcGIS.Desktop.DefenseMapping.ViewModels
         /// Runs before the layers leave the map, while their templates can still be read for
         /// removal.
         /// </summary>
-        private Task OnLayerRemoved(LayersRemovingEventArgs args)
+        private async Task OnLayerRemoved(LayersRemovingEventArgs args)
         {
             if (args == null || args.Layers == null)
-                return Task.CompletedTask;
+                return;
 
             foreach (var layer in args.Layers)
             {
                 var fl = layer as FeatureLayer;
-                AddOrRemoveTemplates(fl, false);
+                await AddOrRemoveTemplates(fl, false);
             }
-            return Task.CompletedTask;
+            return;
         }
 
         private void OnLayerAdded(LayerEventsArgs args)
@@ -176,10 +177,10 @@ namespace ArcGIS.Desktop.DefenseMapping.ViewModels
         }
 
         /// <summary>
-        /// async void, so callers do not wait; list changes land after the event returns, and an
-        /// exception here is not returned to any caller.
+        /// The layer-added handler does not wait on the returned task, so list changes land after
+        /// that event returns; the layer-removing handler waits for it.
         /// </summary>
-        private async void AddOrRemoveTemplates(FeatureLayer layer, bool add)
+        private async Task AddOrRemoveTemplates(FeatureLayer layer, bool add)
         {
             // we don't know what type of layer was added.
             if (layer == null)
@@ -209,18 +210,22 @@ namespace ArcGIS.Desktop.DefenseMapping.ViewModels
             if (add)
             {
                 if (isLine)
-                    _lineEditingTemplateNames.AddRange(templateNames);
+                    lock (_collectionBinding.GetLock<ObservableRangeCollection<LayerTemplate>, LayerTemplate>(ref _lineEditingTemplateNames))
+                        _lineEditingTemplateNames.AddRange(templateNames);
                 else if (isPoint)
-                    _pointEditingTemplateNames.AddRange(templateNames);
+                    lock (_collectionBinding.GetLock<ObservableRangeCollection<LayerTemplate>, LayerTemplate>(ref _pointEditingTemplateNames))
+                        _pointEditingTemplateNames.AddRange(templateNames);
             }
             else
             {
                 // RemoveRange removes the newly built LayerTemplate objects, so removal only works
                 // if LayerTemplate compares by value.
                 if (isLine)
-                    _lineEditingTemplateNames.RemoveRange(templateNames);
+                    lock (_collectionBinding.GetLock<ObservableRangeCollection<LayerTemplate>, LayerTemplate>(ref _lineEditingTemplateNames))
+                        _lineEditingTemplateNames.RemoveRange(templateNames);
                 else if (isPoint)
-                    _pointEditingTemplateNames.RemoveRange(templateNames);
+                    lock (_collectionBinding.GetLock<ObservableRangeCollection<LayerTemplate>, LayerTemplate>(ref _pointEditingTemplateNames))
+                        _pointEditingTemplateNames.RemoveRange(templateNames);
             }
         }
 
