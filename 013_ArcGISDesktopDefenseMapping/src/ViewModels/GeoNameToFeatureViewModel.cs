@@ -280,7 +280,7 @@ namespace ArcGIS.Desktop.DefenseMapping.ViewModels
 
           // A layer counts as a gazetteer source only when its feature class has both the UFI and
           // UNI fields, matched case-insensitively; one of the two is not enough.
-          var geonameKVP = from f in selection where (f.Key is FeatureLayer) && ((f.Key as FeatureLayer).GetFeatureClass().GetDefinition()).GetFields().Count(a => geoNameFieldList.Contains(a.Name, StringComparer.OrdinalIgnoreCase)) > 1 select f;
+          var geonameKVP = from f in selection where (f.Key is FeatureLayer) && HasGeonameFields(f.Key as FeatureLayer, geoNameFieldList) select f;
 
           var selectedGeonameFeaturesTotal = GetFeatureCountTotal(geonameKVP);
 
@@ -350,6 +350,15 @@ namespace ArcGIS.Desktop.DefenseMapping.ViewModels
         total += l.Value.Count();
       }
       return total;
+    }
+
+    private static bool HasGeonameFields(FeatureLayer layer, List<string> fieldNames)
+    {
+      using (var featureClass = layer.GetFeatureClass())
+      using (var definition = featureClass.GetDefinition())
+      {
+        return definition.GetFields().Count(a => fieldNames.Contains(a.Name, StringComparer.OrdinalIgnoreCase)) > 1;
+      }
     }
 
 
