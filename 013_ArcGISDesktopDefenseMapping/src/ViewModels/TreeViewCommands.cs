@@ -84,6 +84,8 @@ namespace ArcGIS.Desktop.DefenseMapping.ViewModels
         /// </summary>
         protected Func<Task> Implementation { get; set; }
 
+        private bool _isRunning;
+
 
         protected TreeContextCommandBase()
         {
@@ -119,9 +121,9 @@ namespace ArcGIS.Desktop.DefenseMapping.ViewModels
         {
             base.OnUpdate();
             // Enabled and IsChecked are recomputed on every framework update, so they follow the
-            // current selection and context.
+            // current selection and context. IsChecked also stays true while a click is running.
             Enabled = IsEnabled();
-            IsChecked = Checked();
+            IsChecked = _isRunning || Checked();
         }
 
 
@@ -133,9 +135,17 @@ namespace ArcGIS.Desktop.DefenseMapping.ViewModels
             {
                 // IsChecked stays true while the command runs, which marks it as busy in the menu
                 // until OnClickAsync finishes.
+                _isRunning = true;
                 IsChecked = true;
-                await OnClickAsync();
-                IsChecked = false;
+                try
+                {
+                    await OnClickAsync();
+                }
+                finally
+                {
+                    _isRunning = false;
+                    IsChecked = Checked();
+                }
             });
         }
 
