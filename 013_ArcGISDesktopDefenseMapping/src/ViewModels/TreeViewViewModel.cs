@@ -256,8 +256,8 @@ namespace ArcGIS.Desktop.DefenseMapping.ViewModels
 
     private void Item_PropertyChanged(object sender, PropertyChangedEventArgs e)
     {
-      // e.PropertyName may be null for an all-properties notification, which would throw here.
-      if (e.PropertyName.Equals(_strItemProperty, System.StringComparison.OrdinalIgnoreCase))
+      // e.PropertyName may be null or empty for an all-properties notification, which also refreshes the label.
+      if (string.IsNullOrEmpty(e.PropertyName) || e.PropertyName.Equals(_strItemProperty, System.StringComparison.OrdinalIgnoreCase))
       {
         object propValue = GetItemPropertyValue();
         if (propValue != null)
