@@ -294,7 +294,7 @@ namespace ArcGIS.Desktop.Editing.Attributes
 
         if (task != null)
         {
-          await task;
+          await Task.WhenAny(task);
         }
 
         // Yields only when this pass neither joined nor started a lookup, so the retry does not
@@ -308,16 +308,22 @@ namespace ArcGIS.Desktop.Editing.Attributes
         return null;
       }
 
-      customInspector = await task;
-      if (started)
+      try
       {
-        #region Begin Critical Section
-        lock (_lock)
+        customInspector = await task;
+      }
+      finally
+      {
+        if (started)
         {
-          _currentMapMember = null;
-          _currentTask = null;
+          #region Begin Critical Section
+          lock (_lock)
+          {
+            _currentMapMember = null;
+            _currentTask = null;
+          }
+          #endregion End Critical Section
         }
-        #endregion End Critical Section
       }
 
       return customInspector;
