@@ -878,10 +878,10 @@ namespace ArcGIS.Desktop.Editing
 			{
 				if (isNext)
 				{
-					// Column Index is used here instead of DisplayIndex, which the search for the
-					// next column expects. If columns have been reordered, tabbing follows their
-					// underlying order.
-					var col = dataGrid.Columns.GetVisibleEditableColumnsFromIndex(cell.Column.Index + 1, GeneratorDirection.Forward)?.FirstOrDefault();
+					// The search uses DisplayIndex, so columns that were reordered are visited
+					// in their on-screen order. The cell is then addressed by its underlying
+					// column Index.
+					var col = dataGrid.Columns.GetVisibleEditableColumnsFromIndex(cell.Column.DisplayIndex + 1, GeneratorDirection.Forward)?.FirstOrDefault();
 					if (col != null)
 					{
 						return dataGrid[cell.Row.Index, col.Index];
@@ -889,7 +889,7 @@ namespace ArcGIS.Desktop.Editing
 				}
 				else
 				{
-					var col = dataGrid.Columns.GetVisibleEditableColumnsFromIndex(cell.Column.Index - 1, GeneratorDirection.Backward)?.FirstOrDefault();
+					var col = dataGrid.Columns.GetVisibleEditableColumnsFromIndex(cell.Column.DisplayIndex - 1, GeneratorDirection.Backward)?.FirstOrDefault();
 					if (col != null)
 					{
 						return dataGrid[cell.Row.Index, col.Index];
