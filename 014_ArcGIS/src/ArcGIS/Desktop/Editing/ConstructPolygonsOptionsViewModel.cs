@@ -103,6 +103,7 @@ namespace ArcGIS.Desktop.Editing
           IsValidNumber = true;
 
           NotifyPropertyChanged(() => ClusterTolerance);
+          NotifyPropertyChanged(() => ClusterToleranceText);
         }
       );
     }
@@ -135,12 +136,14 @@ namespace ArcGIS.Desktop.Editing
         ArcGISLayerPropertiesChangedEvents.Unsubscribe(_layerModifiedToken);
       _layerModifiedToken = null;
 
+      Parent.PropertyChanged -= Parent_PropertyChanged;
+
       TemplateDropdown?.Dispose();
       TemplateDropdown = null;
 
       _disposed = true;
       // Repeated calls return early through _disposed.
-      GC.SuppressFinalize(true);
+      GC.SuppressFinalize(this);
     }
 
     public ConstructPolygonsViewModel Parent { get; }
