@@ -91,7 +91,7 @@ namespace ArcGIS.Desktop.Editing
 		protected override int GetDisplayedRowIDForSinglePart(int vertexID)
 		{
 			// A single part has no header, so the row ID equals the vertex ID.
-			return vertexID >= VertexCount ? -1 : vertexID;
+			return vertexID >= VertexCount + LastVertexInRingAnnihilator ? -1 : vertexID;
 		}
 
 		protected override int GetDisplayedRowIDForMultiPart(int vertexID, int partIndex, int vertexIndex)
@@ -399,7 +399,7 @@ namespace ArcGIS.Desktop.Editing
 					}
 					// Collapsed parts add only their header. Rows past the target part stop the
 					// walk.
-					if (Expanded.Get(hiPart))
+					if (!forMultiPart || Expanded.Get(hiPart))
 					{
 						if (hiPart > partIndex) return false;
 						if (hiPart == partIndex && lo_2 <= vertexID && vertexID <= hi_2)
