@@ -129,12 +129,13 @@ namespace ArcGIS.Desktop.Editing
     {
       _layer = l;
       _disposed = false;
+      GC.SuppressFinalize(this);
       CheckForWarnings();
     }
 
     /// <summary>
-    /// This finalizer only reports an instance that was never marked disposed. Nothing shown here
-    /// sets _disposed to true outside this block.
+    /// This finalizer only reports an instance that was never marked disposed. Nothing disposes an
+    /// instance, so the constructor suppresses it.
     /// </summary>
     ~LayersWithErrors()
     {
