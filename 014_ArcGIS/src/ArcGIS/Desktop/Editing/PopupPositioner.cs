@@ -17,6 +17,7 @@ namespace ArcGIS.Desktop.Editing
     private FrameworkElement _target;
     private TableDataGrid _tableGrid;
     private ScrollViewer _tableScrollVIewer;
+    private TextBox _editElement;
 
     public PopupPositioner(Popup popup, FrameworkElement target)
     {
@@ -47,7 +48,10 @@ namespace ArcGIS.Desktop.Editing
       _tableGrid = TableGridHelper.FindVisualParent<TableDataGrid>(_popup);
       _tableScrollVIewer = _tableGrid?.FindScrollViewer();
       if (_tableScrollVIewer != null)
+      {
+        _tableScrollVIewer.ScrollChanged -= OnScrollChanged;
         _tableScrollVIewer.ScrollChanged += OnScrollChanged;
+      }
 
       string editElementName =
         TablePopupUtilities.GetTargetEditElementName(_popup);
@@ -57,7 +61,11 @@ namespace ArcGIS.Desktop.Editing
           TableGridHelper.FindVisualChild<TextBox>(
             _popup.Child, editElementName);
         if (editElement != null)
+        {
+          editElement.PreviewKeyDown -= OnTargetTextBoxPreviewKeyDown;
           editElement.PreviewKeyDown += OnTargetTextBoxPreviewKeyDown;
+          _editElement = editElement;
+        }
       }
 
       // Syncs the open state with the target's current visibility, since no visibility change may
@@ -149,9 +157,11 @@ namespace ArcGIS.Desktop.Editing
 
     private void OnTargetUnloaded(object sender, RoutedEventArgs e)
     {
-      // Detaches target and scroll handlers so the positioner can be released once the target
-      // leaves the tree.
+      // Detaches target, edit box and scroll handlers so the positioner can be released once the target
+      // leaves the tree; a later popup load hooks the edit box and scroll handlers again.
       _target.Unloaded -= OnTargetUnloaded;
+      if (_editElement != null)
+        _editElement.PreviewKeyDown -= OnTargetTextBoxPreviewKeyDown;
       _target.IsVisibleChanged -= OnTargetIsVisibleChanged;
 
       if (_tableScrollVIewer != null)
