@@ -1034,7 +1034,7 @@ namespace ArcGIS.Desktop.Editing
       if ((startHeader?.TableField?.Field == null) || (endHeader.TableField == startHeader.TableField))
       {
         SimpleTrace("SelectConsecutiveColumns", "Shift Clicking the same column, make sure it's selected.");
-        SelectColumn(startHeader, true, true);
+        SelectColumn(endHeader, true, true);
         return;
       }
       // The visible fields are ordered in the drag direction, and then the indexes are swapped so
@@ -1250,12 +1250,12 @@ namespace ArcGIS.Desktop.Editing
       ShowSelectionPopup(false, null);
 
       // Mouse capture is released only if this grid took it in OnMouseDownHandler.
-      // OnLostMouseCapture also calls StopSelection, so the flag is cleared immediately after
+      // OnLostMouseCapture also calls StopSelection, so the flag is cleared immediately before
       // release to keep this block from running twice.
       if (_mouseCaptured)
       {
-        Mouse.Capture(null);
         _mouseCaptured = false;
+        Mouse.Capture(null);
       }
     }
 
@@ -1560,8 +1560,8 @@ namespace ArcGIS.Desktop.Editing
     private bool IsOnFirstRow()
     {
       // On a new record, don't allow moving up
-      if (IsOnLastRow())
-        return false;
+      if (IsFocusOnNewRowPlaceHolder())
+        return true;
       VirtualItem<TableGridRow> atRow = base.CurrentItem as VirtualItem<TableGridRow>;
       return (atRow != null) && (atRow.Index == 0);
     }
@@ -2734,6 +2734,8 @@ namespace ArcGIS.Desktop.Editing
                 dataGrid._syncFieldOnEnable = false;
               }), DispatcherPriority.ContextIdle));
         }
+        if (dataGrid.IsEnabled)
+          dataGrid._hasFocusOnDisable = null;
           
         // The rest of this handler only runs for a loaded, bound grid that has just been disabled;
         // an AddNew still pending in the view is cancelled then.
