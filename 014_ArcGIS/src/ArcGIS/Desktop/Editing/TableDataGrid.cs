@@ -375,6 +375,7 @@ namespace ArcGIS.Desktop.Editing
 			presenter.ContentTemplate = FindDataTemplate(editingElement, cell);
 			// Cells are recycled between rows, so the presenter's binding must follow the cell's
 			// new data context.
+			cell.DataContextChanged -= Cell_DataContextChanged;
 			cell.DataContextChanged += Cell_DataContextChanged;
 
 			return presenter;
