@@ -180,14 +180,14 @@ namespace ArcGIS.Desktop.Editing
 			{
 				return;
 			}
-			if (e.NewValue != null)
+			if (e.NewValue != null && e.OldValue == null)
 			{
 				// Setting a template hooks the grid's row events; clearing it unhooks them.
 				dataGrid.LoadingRow += OnDataGridLoadingRow;
 				dataGrid.RowEditEnding += OnDataGridRowEditEnding;
 				dataGrid.UnloadingRow += OnDataGridUnloadingRow;
 			}
-			else
+			else if (e.NewValue == null)
 			{
 				dataGrid.LoadingRow -= OnDataGridLoadingRow;
 				dataGrid.RowEditEnding -= OnDataGridRowEditEnding;
