@@ -23,8 +23,8 @@ namespace ArcGIS.Desktop.Editing
         {
             var d = new TaskFuncData(f);
             AddInThread(d);
-            // The returned task completes only after the job runs; if the job throws, SetResult is
-            // never reached and this task stays pending.
+            // The returned task completes only after the job runs; if the job throws or is
+            // cancelled, this task is faulted or cancelled accordingly.
             return d.Completion.Task;
         }
         internal void Clear()
@@ -63,8 +63,19 @@ namespace ArcGIS.Desktop.Editing
                 return;
 
             // Awaited before SetResult so the caller sees the job's own result, not the wrapper's.
-            var t = await d.WrappedF.Invoke();
-            d.Completion.SetResult(t);
+            try
+            {
+                var t = await d.WrappedF.Invoke();
+                d.Completion.SetResult(t);
+            }
+            catch (OperationCanceledException)
+            {
+                d.Completion.TrySetCanceled();
+            }
+            catch (Exception ex)
+            {
+                d.Completion.TrySetException(ex);
+            }
         }
 
     }
