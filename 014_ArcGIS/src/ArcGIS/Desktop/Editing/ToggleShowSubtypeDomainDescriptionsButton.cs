@@ -3,7 +3,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 namespace ArcGIS.Desktop.Editing
 {
   /// <summary>
-  /// Ribbon button that toggles between field names and aliases on the active table.
+  /// Ribbon button that toggles showing subtype/domain descriptions on the active table.
   /// </summary>
   internal sealed class ToggleShowSubtypeDomainDescriptionsButton : Button
   {
@@ -21,14 +21,14 @@ namespace ArcGIS.Desktop.Editing
 
     protected override void OnClick()
     {
-      TablePaneViewModel.ActiveTableControl?.ToggleFieldAlias();
+      EditUtil.NonAwaitCall(TablePaneViewModel.ActiveTableControl?.ToggleSubtypeDomainDescriptionsAsync());
     }
     
     private void SyncCheckedState()
     {
       var tableVm = TablePaneViewModel.ActiveTableControl;
       if (tableVm != null)
-        IsChecked = tableVm.ShowFieldAlias;
+        IsChecked = tableVm.ShowSubtypeDomainDescriptions;
     }
   }
 }
