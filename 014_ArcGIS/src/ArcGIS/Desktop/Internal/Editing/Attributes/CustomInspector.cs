@@ -67,7 +67,10 @@ namespace ArcGIS.Desktop.Internal.Editing.Attributes
       i._customAttributes = (embeddableControl as ICustomAttributesPane);
 
       if (i._embeddableControl == null || i._userControl == null || i._customAttributes == null)
+      {
+        embeddableControl?.Dispose();
         return null;
+      }
 
       await i.Initialize();
 
