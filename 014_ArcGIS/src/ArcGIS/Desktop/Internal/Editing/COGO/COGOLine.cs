@@ -428,14 +428,14 @@ namespace ArcGIS.Desktop.Internal.Editing.COGO
     {
       get
       {
-				return HasCentralAngle == false ? Double.NaN : TraverseUtils.NorthAzimuthDecimalDegreesToPolarRadians(CentralAngle.Value);
+				return HasCentralAngle == false ? Double.NaN : TraverseUtils.PolarDecimalDegreesToPolarRadians(CentralAngle.Value);
 			}
 		}
     internal double CentralAnglePolarDecimalDegrees
     {
       get
       {
-				return HasCentralAngle == false ? Double.NaN : TraverseUtils.NorthAzimuthDecimalDegreesToPolarDecimalDegrees(CentralAngle.Value);
+				return HasCentralAngle == false ? Double.NaN : CentralAngle.Value;
 			}
 		}
 
