@@ -159,9 +159,9 @@ namespace ArcGIS.Desktop.Internal.Editing.COGO
     {
       get
       {
-				// The distance subtracts the residual, while Direction adds its residual. Example:
-				// an adjusted distance of 100.0 with a residual of 0.02 gives 99.98.
-				return this.AdjustedDistance - this.ResidualDistance;
+				// The distance adds the residual, as Direction adds its residual. Example:
+				// an adjusted distance of 100.0 with a residual of 0.02 gives 100.02.
+				return this.AdjustedDistance + this.ResidualDistance;
 			}
 		}
 	}
