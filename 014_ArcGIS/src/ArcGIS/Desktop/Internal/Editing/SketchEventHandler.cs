@@ -255,7 +255,7 @@ namespace ArcGIS.Desktop.Internal.Editing
 				EditUtil.NonAwaitCall(() => QueuedTask.Run(() =>
 					SketchModifiedEvent.Publish(new SketchModifiedEventArgs
 					(args.MapView?.ToMapView(),
-					prevGeom, _sketchGeometry,
+					prevGeom, geomForMapView,
 					sketchoperationType, isUndo))));
 			}
 		}
