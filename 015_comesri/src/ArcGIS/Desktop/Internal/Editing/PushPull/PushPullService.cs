@@ -77,7 +77,7 @@ namespace ArcGIS.Desktop.Internal.Editing.PushPull
 				out cameraX, out cameraY, out cameraZ,
 				out nearDistance, out farDistance, out viewScale,
 				out dirX, out dirY, out dirZ,
-				out upY, out upZ, out upX, out apiTransform);
+				out upX, out upY, out upZ, out apiTransform);
 
 			// The viewport is written as origin (0,0) plus width and height, e.g. {0, 0, 1920,
 			// 1080}.
