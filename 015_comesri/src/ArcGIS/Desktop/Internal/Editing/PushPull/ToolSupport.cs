@@ -216,12 +216,18 @@ namespace ArcGIS.Desktop.Internal.Editing.PushPull
             Debug.Assert(this._parent._pushPullThread != null);
 
             var sync = new AutoResetEvent(false);
-            // sync.Set sits after the action, so the caller waits until r has returned. If r
-            // throws, Set is never reached and the caller blocks.
+            // sync.Set runs once the action has finished, so the caller waits until r has returned
+            // or thrown.
             this._parent.AddActionAsync(action: () =>
             {
-                r?.Invoke();
-                sync.Set();
+                try
+                {
+                    r?.Invoke();
+                }
+                finally
+                {
+                    sync.Set();
+                }
             }
             );
             sync.WaitOne();
@@ -282,11 +288,11 @@ namespace ArcGIS.Desktop.Internal.Editing.PushPull
                     {
                         _materialIndexes.Add(id);
                         // Materials with PRT parameters are sent as opaque white; the fourth
-                        // argument is 0 here, whereas the colour path sends 100 minus
+                        // argument is 100 here, on the same scale as the colour path's 100 minus
                         // transparency.
                         if (i.PRTParams != null)
                         {
-                            Service.AddMaterial(MapViewID, (int)id, 255, 255, 255, 0);
+                            Service.AddMaterial(MapViewID, (int)id, 255, 255, 255, 100);
                         }
                         else if (i.HasProperty((int)com.esri.filegdb.MaterialType.materialTextureMap))
                         {
