@@ -10,7 +10,8 @@ internal static class CollectionsExtension
   {
     var b = false;
     foreach (var e in c2)
-      b |= c1.Remove(e);
+      while (c1.Remove(e))
+        b = true;
     return b;
   }
 
