@@ -106,7 +106,7 @@ namespace com.esri.cga
             {
                 int idx = _startRule.IndexOf('$');
                 // Strips a style prefix; a '$' at index 0 leaves the whole string.
-                return idx > 0 ? _startRule.Substring(0, idx) : _startRule;
+                return idx > 0 ? _startRule.Substring(idx + 1) : _startRule;
             }
         }
 
