@@ -632,7 +632,7 @@ namespace com.esri.cga {
       });
       foreach (string style in styles) {
         if (style.Length > 0) {
-          importedStyles.Add(style);
+          base.ImportedStyles.Add(style);
         }
       }
     }
