@@ -12,10 +12,10 @@ namespace com.esri.collections
         }
 
         /// <summary>
-        /// This constructor passes no identity comparer, so the set built here uses default
-        /// equality.
+        /// This constructor passes the identity comparer, so the set built here compares by
+        /// reference identity.
         /// </summary>
-        internal IdentityHashSet(int capacity) : base(capacity)
+        internal IdentityHashSet(int capacity) : base(capacity, new IdentityEqualityComparer<T>())
         {
         }
 
