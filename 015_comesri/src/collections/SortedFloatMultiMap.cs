@@ -118,8 +118,11 @@ namespace com.esri.collections
                 return emptyPrototype;
             }
             int end = idx + 1;
-            // Scans forward only from the hit, so entries with the same key before idx are missed
-            // when the search lands mid-run.
+            // Scans both ways from the hit, since the search may land anywhere in a run of equal
+            // keys.
+            for (; idx > 0 && mKeys[idx - 1] == key; idx--)
+            {
+            }
             for (; end < mSize && mKeys[end] == key; end++)
             {
             }
@@ -132,11 +135,10 @@ namespace com.esri.collections
         internal string KeyValueToString(char defChar, char seperator)
         {
             StringBuilder sb = new StringBuilder();
-            // Each key's value is looked up again by key, so duplicate keys may print the same
-            // value.
-            foreach (float k in Keys)
+            // Each entry is printed with its own stored value, so duplicate keys show every value.
+            for (int i = 0; i < mSize; i++)
             {
-                sb.Append(Convert.ToString(k, TextUtilities.EN_US)).Append(defChar).Append(this[k]).Append(seperator);
+                sb.Append(Convert.ToString(mKeys[i], TextUtilities.EN_US)).Append(defChar).Append(mValues[i]).Append(seperator);
             }
             return sb.ToString();
         }
