@@ -39,8 +39,8 @@ namespace com.esri.collections
                 idx = -idx - 1;
                 if (size >= set.Length)
                 {
-                    // Doubles capacity when full. A set created with size 0 cannot grow this way.
-                    set = ArrayUtilities.CopyOf(set, set.Length * 2);
+                    // Doubles capacity when full. A set created with size 0 grows to 1 first.
+                    set = ArrayUtilities.CopyOf(set, Math.Max(1, set.Length * 2));
                 }
                 int len = size - idx;
                 if (len > 0)
