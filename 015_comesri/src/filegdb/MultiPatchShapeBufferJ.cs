@@ -310,18 +310,18 @@ namespace com.esri.filegdb
                 int partDescriptor = (int) value;
                 return 
                     "partType=" + ((PartType) (partDescriptor & 0xF ))+
-                    ",levelOfDetail=" + ((partDescriptor >> 6 ) & 0x3F) +
+                    ",levelOfDetail=" + ((partDescriptor >> 4 ) & 0x3F) +
                     ",priority=" + ((partDescriptor >> 10) & 0x3F) +
                     ",material=" + ((partDescriptor >> 16) & 0xFFFF) +
                     " [" + partDescriptor.ToString("x", TextUtilities.EN_US) + "]";
             }
 
 
-            if (value is sbyte?)
+            if (value is byte?)
             {
-                // The value is masked to 0 to 255 so a negative sbyte prints as two hex digits,
+                // The value is masked to 0 to 255 so it prints as at most two hex digits,
                 // not a sign-extended value.
-                return (((sbyte?) value).Value & 0xFF).ToString("x", TextUtilities.EN_US);
+                return (((byte?) value).Value & 0xFF).ToString("x", TextUtilities.EN_US);
             }
 
             return value.ToString();
@@ -682,6 +682,7 @@ namespace com.esri.filegdb
                         {
                             // the next field will be the size of the value - from the current position skip over that number of bytes
                             int extraSize = bb.GetInt();
+                            CheckCount(bb, extraSize, 1);
                             bb.Position += extraSize;
                         }
                         break;
