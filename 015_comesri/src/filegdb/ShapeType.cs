@@ -73,9 +73,9 @@ namespace com.esri.filegdb
 
     internal mitaDorType GeometryType
     {
-      // The dictionary indexer throws KeyNotFoundException for any code not registered in the
-      // static constructor, including a code whose flag bits make it differ from every key.
-      get { return typeE2geometryType[TypeE]; }
+      // Flag bits are masked off first; the dictionary indexer throws KeyNotFoundException for any
+      // basic code not registered in the static constructor.
+      get { return typeE2geometryType[(ShapeTypeE)(type & IShapeBuffer.shapeBasicTypeMask)]; }
     }
 
     public override String ToString()
@@ -122,7 +122,7 @@ namespace com.esri.filegdb
       }
       // For a code with no named member, the enum prints as a number.
       sb.Append(" - " + TypeE.ToString());
-      return TextExtensions.Substring(sb, 1).ToString() + " [" + type.ToString("x", TextUtilities.EN_US) + "]";
+      return sb.ToString() + " [" + type.ToString("x", TextUtilities.EN_US) + "]";
     }
   }
 }
