@@ -221,6 +221,11 @@ namespace com.esri.graph
           {
             //fast, too tolerant of self-intersections in 2D space onto which stroke shapes were projected
             intPoint = LineIntersectionHeightInterpolation(pos1, pos2, pos3, pos4);
+            if (intPoint != null)
+            {
+              intPoint = new Vector3Df(intPoint.c[0], intPoint.c[1], intPoint.c[2]);
+              tmpResLoc = new IntersectionUtilities.SegmentSegment3DResult(tmpRes);
+            }
           }
 
           if (intPoint != null)
@@ -358,7 +363,7 @@ namespace com.esri.graph
           Vector3Df pos2 = n2.Position;
           if (pos1.Distance(pos2) < treshold)
           {
-            node2NodeMap[n2] = n1;
+            node2NodeMap[n2] = node2NodeMap.GetValueOrNull(n1) ?? n1;
           }
         }
       }
@@ -447,10 +452,10 @@ namespace com.esri.graph
         return;
 
       //need to update the edge map too
-      foreach (object f in edgeMap.Keys)
+      foreach (object f in edgeMap.Keys.ToList())
       {
-        // Assigning to an existing key while enumerating Keys does not add a key, though the
-        // enumerator may still treat it as a change.
+        // Keys are copied first, since assigning to an existing key while enumerating Keys may be
+        // treated as a change.
         if (ReferenceEquals(edgeMap.GetValueOrNull(f), oldEdge))
           edgeMap[f] = newEdge;
       }
