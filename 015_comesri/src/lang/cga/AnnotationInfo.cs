@@ -46,7 +46,7 @@ namespace com.esri.lang.cga
 						  _arg.bval = bool.Parse(attributes.getValue("value"));
 						  break;
 					  case RuleFileInfo.Type.InnerEnum.FLOAT:
-						  _arg.dval = double.Parse(attributes.getValue("value"));
+						  _arg.dval = double.Parse(attributes.getValue("value"), System.Globalization.CultureInfo.InvariantCulture);
 						  break;
 					  case RuleFileInfo.Type.InnerEnum.STR:
 						  _arg.sval = attributes.getValue("value");
