@@ -21,13 +21,17 @@ namespace com.esri.lib3d
             }
 
             // Grows when the table is full. Doubling the mask keeps the length a power of two
-            // (512, 1024, ...). Existing entries are copied to the same slots without rehashing,
-            // so probes can start in the lower half.
+            // (512, 1024, ...). Existing entries are reinserted so each sits on its probe chain
+            // in the larger table.
             if (count >= objects.Length)
             {
                 idxMask <<= 1;
                 idxMask |= 1;
-                objects = com.esri.util.ArrayUtilities.CopyOf<IC3DIntersectableObject>(objects, idxMask + 1);
+                var old = objects;
+                objects = new IC3DIntersectableObject[idxMask + 1];
+                count = 0;
+                foreach (var o in old)
+                    if (o != null) Add(o);
             }
 
             var idx = obj.GetHashCode();
@@ -55,7 +59,7 @@ namespace com.esri.lib3d
         {
             var idx = obj.GetHashCode();
             // Scans at most the whole table from the hash slot, so an absent object just falls
-            // through. Clearing a slot can break a later object's probe chain.
+            // through. Entries after a cleared slot are reinserted so their probe chains stay intact.
             for (int i = 0; i <= idxMask; i++)
             {
                 int j = (i + idx) & idxMask;
@@ -63,6 +67,15 @@ namespace com.esri.lib3d
                 {
                     objects[j] = null;
                     count--;
+                    int k = (j + 1) & idxMask;
+                    while (objects[k] != null)
+                    {
+                        var moved = objects[k];
+                        objects[k] = null;
+                        count--;
+                        Add(moved);
+                        k = (k + 1) & idxMask;
+                    }
                     // Dropping the table when empty is what makes IsNodeEmpty true.
                     if (count == 0)
                         objects = null;
