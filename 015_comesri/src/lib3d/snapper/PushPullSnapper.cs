@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using com.esri.lib3d.buffers;
 using com.esri.lib3d.ui;
 using com.esri.math;
@@ -137,14 +138,16 @@ namespace com.esri.lib3d.snapper
 				rir.data.RemoveAll(entriesToRemove);
 			}
 
-			// Sorting by the view ray must run before the feature sort, because List.Sort is not
-			// stable, so the feature sort may reorder entries of equal rank.
+			// Sorting by the view ray must run before the feature sort; the feature sort is stable,
+			// so entries of equal rank keep their view-ray order.
 			rir.SortEntries(viewOrigin, viewDirection, false);
 			if (snapFeatures != null && st.IsSnappingTo(SnapTargets.SnapTarget.FEATURES)) // Order elements according to their snappingFeature type
 			{
 				// Guide lines move ahead of all other entries and are ordered among themselves by
 				// their SnapFeatureType order; non-guide entries compare equal.
-				rir.data.Sort(new ComparatorAnonymousInnerClass(this));
+				List<RayIntersectionResult.Entry> sortedEntries = rir.data.OrderBy(e => e, new ComparatorAnonymousInnerClass(this)).ToList();
+				rir.data.Clear();
+				rir.data.AddRange(sortedEntries);
 			}
 
 			//Remove components that would break a preserved length constraint
@@ -1019,6 +1022,7 @@ namespace com.esri.lib3d.snapper
 						AddSnappingFeature(v, verts[0], verts[0], verts[1], SnapFeature.SnapFeatureType.ANGLED);
 						Vector3Df vertn = verts[verts.Count - 1];
 						Vector3Df vertn2 = verts[verts.Count - 2];
+						v = CalcAngledVector(vertn, vertn2, normal, snapAngle);
 						alreadyAccountedForFeatures.Add(v);
 						AddSnappingFeature(v, vertn, vertn, vertn2, SnapFeature.SnapFeatureType.ANGLED);
 						v = CalcAngledVector(vertn, vertn2, normal, -snapAngle);
@@ -1113,7 +1117,6 @@ namespace com.esri.lib3d.snapper
 			}
 			ClearSnappingFeatures();
 			// uiSnapRect is reset to 0, so a later Snap creates fresh markers through Initialize.
-			est.Dispose(uiSnapRect, false);
 			uiSnapRect = 0;
 		}
 
