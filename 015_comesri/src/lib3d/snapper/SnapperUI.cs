@@ -285,10 +285,12 @@ namespace com.esri.lib3d.snapper {
     public virtual void SetupGizmoEdge(Vector3Df p1, bool isValidSnap, bool uiHack) {
       int circle = GetRootFirstChildAs(Gizmo.EDGE);
       est.SetArc(circle, est.EDGE_CIRCLE_RADIUS.World(p1), p1, est.NegatedViewVector);
-      // With uiHack the circle gets a one-element style array holding the default Style value.
+      // With uiHack the circle gets a one-element style array holding the snap color.
       if (uiHack) {
-        Style[] styleArray = new Style[1];
+        Style[] styleArray = { SnapColor(isValidSnap) };
         est.SetStyle(circle, styleArray);
+      } else {
+        est.SetStyle(circle, SnapColor(isValidSnap));
       }
       SetGizmoVisibility(Gizmo.EDGE, true);
     }
