@@ -212,19 +212,19 @@ namespace com.esri.lib3d.ui
 			  res.Add(Style.ARROW);
 			  break;
 		  }
-		  // Line bits are exclusive here: a code that combines WIDE with DASH or SOLID yields no
-		  // line style, so StylesToInt followed by IntToStyles does not round-trip such sets.
-		  switch (style & (16 + 32 + 64))
+		  // Line bits are independent: WIDE may combine with DASH or SOLID, so each bit is
+		  // decoded on its own.
+		  if ((style & 16) != 0)
 		  {
-			case 16:
-			  res.Add(Style.WIDE);
-			  break;
-			case 32:
-			  res.Add(Style.DASH);
-			  break;
-			case 64:
-			  res.Add(Style.SOLID);
-			  break;
+			res.Add(Style.WIDE);
+		  }
+		  if ((style & 32) != 0)
+		  {
+			res.Add(Style.DASH);
+		  }
+		  if ((style & 64) != 0)
+		  {
+			res.Add(Style.SOLID);
 		  }
 		  if ((style & 1073741824) != 0)
 		  {
