@@ -286,7 +286,8 @@ namespace com.esri.lib3d.ui.tools
 	
 		/// <summary>
 		/// Inverse of style(set). Each field is masked and matched separately, so at most one
-		/// constant per field comes back. A field value of 0 adds nothing.
+		/// constant per field comes back, except the line styles, whose bits are tested one by
+		/// one. A field value of 0 adds nothing.
 		/// </summary>
 		internal static com.esri.util.EnumSet<IToolCallback_Style> style(int style)
 		{
@@ -407,22 +408,14 @@ namespace com.esri.lib3d.ui.tools
 			default:
 				break;
 			}
-			// Only the single bits 0x10, 0x20 and 0x40 match. A combined pattern such as 0x30 from
-			// WIDE|DASH matches no case and decodes to nothing.
-			switch (style & 0x0070)
-			{
-			case 0x0010:
+			// The line styles are the single bits 0x10, 0x20 and 0x40, so each is tested on its
+			// own. A combined pattern such as 0x30 from WIDE|DASH decodes to both.
+			if ((style & 0x0010) != 0)
 				ret.add(WIDE);
-				break;
-			case 0x0020:
+			if ((style & 0x0020) != 0)
 				ret.add(DASH);
-				break;
-			case 0x0040:
+			if ((style & 0x0040) != 0)
 				ret.add(SOLID);
-				break;
-			default:
-				break;
-			}
 			// VIEWPORT is a single flag outside the other masks, so it is tested on its own.
 			if ((style & 0x40000000) != 0)
 				ret.add(VIEWPORT);
