@@ -65,12 +65,13 @@ namespace com.esri.lib3d.ui.tools
 
 			    if (!ReferenceEquals(currentHandle, null))
 			    {
-				    // When the pick moves to another handle, the old one is deselected but the new
-				    // one is not selected until the next Move finds it again.
+				    // When the pick moves to another handle, the old one is deselected and the new
+				    // one is selected in its place.
 				    if (pickedHandle != currentHandle)
 				    {
 					    currentHandle.setSelected(false, options);
 					    currentHandle = pickedHandle;
+					    currentHandle.setSelected(true, options);
 				    }
 				    else
 				    {
