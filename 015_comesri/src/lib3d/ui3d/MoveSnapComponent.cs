@@ -139,7 +139,7 @@ namespace com.esri.lib3d.ui3d
             var ps = p.Distance(start);
             if (ps < r)
             {
-                var a = MathF.Sin(MathF.Acos(ps / r));
+                var a = r * MathF.Sin(MathF.Acos(ps / r));
                 return d - a;
             }
             else
@@ -165,14 +165,22 @@ namespace com.esri.lib3d.ui3d
 
         public override void Render()
         {
-            if (!NeedsRendering) return;
+            if (!NeedsRendering)
+            {
+                if (enabled)
+                {
+                    est.RemoveSceneNode(handle);
+                    enabled = false;
+                }
+                return;
+            }
             if (axis.snap)
             {
                 var alpha = axis.GetAlpha(est, this);
                 if (alpha < 0.1f) return;
                 var color = UI3DAbstractComponent.CalcColor(axis.color, alpha, true, Selected, axis.planar);
                 // The scene node is created once on first snap render and removed when the handle
-                // renders as an axis. The enabled flag tracks which state it is in.
+                // renders as an axis or is hidden. The enabled flag tracks which state it is in.
                 if (!enabled)
                 {
                     handle = est.CreateHandle(start, handleScreenRadius, false);
