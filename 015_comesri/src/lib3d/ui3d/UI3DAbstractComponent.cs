@@ -324,7 +324,7 @@ namespace com.esri.lib3d.ui3d {
 
         public override string ToString() {
             string str = "UI3DAbstractComponent(" + CollectionUtilities.IdentityHashCode(this) + ")";
-            str += Transform;
+            str += transform ?? uiRoot?.SharedTransform;
             foreach (UI3DAbstractHandle handle in handles) {
                 str += handle;
             }
