@@ -139,10 +139,9 @@ namespace com.esri.lib3d.ui3d {
                 // Dispose, so a later access rebuilds them.
                 if (enable == 0) {
                     diskHandle0 = est.CreateHandle(Vector3Df.C_ZERO, est.ONE_PIXEL);
-                    diskHandle1 = est.CreateHandle(Vector3Df.C_ZERO, est.ONE_PIXEL);
+                    diskHandle1 = bidirectional ? est.CreateHandle(Vector3Df.C_ZERO, est.ONE_PIXEL) : 0;
                     lineHandle = est.CreateLine(new[] { Style.COL_AXIS_FREE });
-                    // The second disk is only attached for bidirectional handles, although it is
-                    // always created.
+                    // The second disk is only created and attached for bidirectional handles.
                     if (bidirectional) {
                         directionHandle = est.CreateNode(diskHandle0, diskHandle1, lineHandle);
                     } else {
@@ -210,6 +209,9 @@ namespace com.esri.lib3d.ui3d {
         }
 
         public override void Dispose() {
+            if (enable != 0 && !enabled) {
+                est.Dispose(ref directionHandle, true);
+            }
             est.Dispose(ref enable, true);
             base.Dispose();
         }
