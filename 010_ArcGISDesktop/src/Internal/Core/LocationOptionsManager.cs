@@ -405,8 +405,7 @@ namespace ArcGIS.Desktop.Internal.Core
 
       using var key = Registry.CurrentUser.OpenSubKey($@"Software\ESRI\{FrameworkApplication.ProductID}\ArcGIS File Handler\Settings", true);
       // With no settings key, only the ask mode continues; the code below must then tolerate a
-      // null key, which the null-conditional read handles before the branch that uses key
-      // directly.
+      // null key, which the null-conditional reads and writes handle.
       if (key == null && mode != (int)LocationOption.LocationOption_AskLocation)
       {
         if (mode == (int)LocationOption.LocationOption_ToProject)
@@ -418,7 +417,7 @@ namespace ArcGIS.Desktop.Internal.Core
 
       {
         var o = key?.GetValue(Registry_OfflineMapsLocationOption);
-        if (o != null)
+        if (o != null && !(ShareDownloadSettings.OfflineMapsDownloadLocationOption?.IsLocked ?? false))
           mode = System.Convert.ToInt32(o);
       }
 
@@ -429,7 +428,7 @@ namespace ArcGIS.Desktop.Internal.Core
           if (ArcGIS.Desktop.Framework.FrameworkApplication.TestMode)
           {
             // Return the last user selected location every time in test mode.
-            var loc1 = key.GetValue(Registry_AskedOfflineMapsLocation);
+            var loc1 = key?.GetValue(Registry_AskedOfflineMapsLocation);
             if (loc1 != null)
               location = loc1.ToString();
             else
@@ -443,11 +442,11 @@ namespace ArcGIS.Desktop.Internal.Core
           //Ask user to select folder
           if (!BrowseFolderLocation(LocationOptionType.LocationType_OfflineMaps, ref location))
             return false;
-          key.SetValue(Registry_AskedOfflineMapsLocation, Environment.ExpandEnvironmentVariables(location), RegistryValueKind.String);
+          key?.SetValue(Registry_AskedOfflineMapsLocation, Environment.ExpandEnvironmentVariables(location), RegistryValueKind.String);
         }
         else
         {
-          var value = key.GetValue(Registry_AskedOfflineMapsLocation);
+          var value = key?.GetValue(Registry_AskedOfflineMapsLocation);
           if (value == null)
             return false;
 
@@ -574,9 +573,8 @@ namespace ArcGIS.Desktop.Internal.Core
     {
       // The Sharing subkey is created on first use, but only when the product key already exists;
       // otherwise nothing is saved and false is returned.
-      var key = Registry.CurrentUser.OpenSubKey($@"Software\ESRI\{FrameworkApplication.ProductID}\Sharing", true);
-      if (key == null)
-        key = Registry.CurrentUser.OpenSubKey($@"Software\ESRI\{FrameworkApplication.ProductID}", true)?.CreateSubKey("Sharing", true);
+      using var productKey = Registry.CurrentUser.OpenSubKey($@"Software\ESRI\{FrameworkApplication.ProductID}", true);
+      using var key = productKey?.OpenSubKey("Sharing", true) ?? productKey?.CreateSubKey("Sharing", true);
       if (key == null)
         return false;
 
@@ -592,14 +590,9 @@ namespace ArcGIS.Desktop.Internal.Core
     {
       // Settings and its parent are created on demand, but only under an existing product key; if
       // that key is missing the call saves nothing and returns false.
-      var key = Registry.CurrentUser.OpenSubKey($@"Software\ESRI\{FrameworkApplication.ProductID}\ArcGIS File Handler\Settings", true);
-      if (key == null)
-      {
-        var parentKey = Registry.CurrentUser.OpenSubKey($@"Software\ESRI\{FrameworkApplication.ProductID}\ArcGIS File Handler", true);
-        if (parentKey == null)
-          parentKey = Registry.CurrentUser.OpenSubKey($@"Software\ESRI\{FrameworkApplication.ProductID}", true)?.CreateSubKey("ArcGIS File Handler", true);
-        key = parentKey?.CreateSubKey("Settings", true);
-      }
+      using var productKey = Registry.CurrentUser.OpenSubKey($@"Software\ESRI\{FrameworkApplication.ProductID}", true);
+      using var parentKey = productKey?.OpenSubKey("ArcGIS File Handler", true) ?? productKey?.CreateSubKey("ArcGIS File Handler", true);
+      using var key = parentKey?.OpenSubKey("Settings", true) ?? parentKey?.CreateSubKey("Settings", true);
 
       if (key == null)
         return false;
