@@ -183,8 +183,7 @@ namespace ArcGIS.Desktop.Internal.Core
           if (string.Equals(pair.Key, Additional_Auth_Header, StringComparison.OrdinalIgnoreCase))
           {
             header = pair.Key + @": " + pair.Value;
-            // The header value is only captured from the request; a match in the response stores
-            // the header text but returns an empty value.
+            // The header value is captured from the request first, then from the response.
             value = pair.Value;
             break;
           }
@@ -201,6 +200,7 @@ namespace ArcGIS.Desktop.Internal.Core
             if (string.Equals(pair.Key, Additional_Auth_Header, StringComparison.OrdinalIgnoreCase))
             {
               header = pair.Key + @": " + pair.Value;
+              value = pair.Value;
               break;
             }
           }
