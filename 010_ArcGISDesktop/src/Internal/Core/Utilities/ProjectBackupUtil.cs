@@ -29,7 +29,7 @@ namespace ArcGIS.Desktop.Internal.Core.Utilities
 
     /// <summary>
     /// Priority order: a DisableProjectBackup value in HKCU wins, then a locked admin CreateBackup
-    /// setting, then the user setting. The HKCU value is returned as is.
+    /// setting, then the user setting. The HKCU value is returned inverted.
     /// </summary>
     internal static bool GetInitialCreateProjectBackups()
     {
@@ -57,7 +57,7 @@ namespace ArcGIS.Desktop.Internal.Core.Utilities
       var settingsCreateBackup = Internal.Core.Properties.Settings.Default.CreateProjectBackups;
       if (hkcu.HasValue && hkcu.HasValue)
       {
-        return hkcu.Value;
+        return !hkcu.Value;
       }
       if (hklm.HasValue && hklm_IsLocked.HasValue && hklm_IsLocked.HasValue && hklm_IsLocked.Value)
       {
