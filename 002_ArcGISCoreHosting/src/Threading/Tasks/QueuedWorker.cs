@@ -73,13 +73,15 @@ namespace ArcGIS.Core.Hosting.Threading.Tasks
       //Note: there is no ContinueOnBackgroundThread, UISynchronizationContext etc as that would be implied by the threading model
 
       BackgroundProgressorSource ps = new BackgroundProgressorSource();
-      // Forwards caller cancellation to the progressor's token source. The registration is never
-      // disposed, so it lives as long as the caller's token.
-      cancellationToken.Register(() => { ps.CancellationTokenSource.Cancel(); });
+      // Forwards caller cancellation to the progressor's token source. The registration is
+      // disposed when the work ends.
+      CancellationTokenRegistration registration = cancellationToken.Register(() => { ps.CancellationTokenSource.Cancel(); });
 
       // All overloads use the QueuedWorker priority, so work runs one item at a time on the same
       // background worker thread.
-      return BackgroundTask.Run(TaskPriority.QueuedWorker, action, ps.Progressor, System.Threading.Tasks.TaskContinuationOptions.None);
+      Task task = BackgroundTask.Run(TaskPriority.QueuedWorker, action, ps.Progressor, System.Threading.Tasks.TaskContinuationOptions.None);
+      task.ContinueWith(t => registration.Dispose(), TaskScheduler.Default);
+      return task;
     }
 
     public static Task<T> Run<T>(Func<T> function)
@@ -90,9 +92,11 @@ namespace ArcGIS.Core.Hosting.Threading.Tasks
     public static Task<T> Run<T>(Func<T> function, CancellationToken cancellationToken)
     {
       BackgroundProgressorSource ps = new BackgroundProgressorSource();
-      cancellationToken.Register(() => { ps.CancellationTokenSource.Cancel(); });
+      CancellationTokenRegistration registration = cancellationToken.Register(() => { ps.CancellationTokenSource.Cancel(); });
 
-      return BackgroundTask.Run(TaskPriority.QueuedWorker, function, ps.Progressor, System.Threading.Tasks.TaskContinuationOptions.None);
+      Task<T> task = BackgroundTask.Run(TaskPriority.QueuedWorker, function, ps.Progressor, System.Threading.Tasks.TaskContinuationOptions.None);
+      task.ContinueWith(t => registration.Dispose(), TaskScheduler.Default);
+      return task;
     }
 
     [DllImport("DADFLib.dll")]
