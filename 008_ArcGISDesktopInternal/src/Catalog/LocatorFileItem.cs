@@ -256,11 +256,12 @@ namespace ArcGIS.Desktop.Internal.Catalog
 			catch (Exception ex)
 			{
 				// Only the failed-tool exception is rethrown, matched by its exact message, so the
-				// two strings must stay identical.
+				// two strings must stay identical. Any other failure shows its message.
 				if (ex.Message == "RenameAsync ERROR; ")
 				{
 					throw;
 				}
+				ArcGIS.Desktop.Internal.Framework.DialogManager.ShowMessageBox(ex.Message, string.Empty, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
 			}
     }
 
