@@ -474,7 +474,8 @@ namespace ArcGIS.Desktop.Charts
                         var metadata = chartItems.Where(it => it["id"].ToString()== _idToProcess.ToString()).FirstOrDefault();
                         if (metadata != null)
                         {
-                            JsonElement statistics = JsonDocument.Parse(item["statistics"].ToString()).RootElement;
+                            using JsonDocument document = JsonDocument.Parse(item["statistics"].ToString());
+                            JsonElement statistics = document.RootElement;
                             var statItems = new ObservableCollection<StatItem>();
                             double val = double.NaN;
 

@@ -38,7 +38,8 @@ namespace ArcGIS.Desktop.Charts
                     var metadata = chartItems.FirstOrDefault(it => it["id"].ToString() == idObj.ToString());
                     if (metadata == null)
                         continue;
-                    JsonElement statistics = JsonDocument.Parse(item["statistics"].ToString()).RootElement;
+                    using JsonDocument document = JsonDocument.Parse(item["statistics"].ToString());
+                    JsonElement statistics = document.RootElement;
                     var statItems = new ObservableCollection<StatItem>();
                     foreach (var stat in statNames)
                     {

@@ -158,7 +158,9 @@ namespace ArcGIS.Desktop.Charts
 
     private static List<JsonElement> ReadSeries(string metadata)
     {
-      var root = JsonDocument.Parse(metadata).RootElement;
+      using var document = JsonDocument.Parse(metadata);
+      // The series outlive the document, so they are read from a copy of its root.
+      var root = document.RootElement.Clone();
       return root.TryGetProperty("series", out var series) && series.ValueKind == JsonValueKind.Array
         ? series.EnumerateArray().ToList() : new List<JsonElement>();
     }
