@@ -491,9 +491,11 @@ namespace ArcGIS.Desktop.Core
       if (oldIndex >= ItemCacheFactory.Current.FavoritesGraphItem.CacheItem.GetChildren().Count())
       {
         ((IItemInternal)ItemCacheFactory.Current.FavoritesGraphItem.CacheItem).AddChild(item);
+        SaveFavorites();
         return;
       }
       (ItemCacheFactory.Current.FavoritesGraphItem.CacheItem as FavoritesPlace).InsertChild(oldIndex, item);
+      SaveFavorites();
     }
     //Used by DragDrop
     internal void PersistFavorite(Item item, bool persist = true)

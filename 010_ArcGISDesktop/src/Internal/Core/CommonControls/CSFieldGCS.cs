@@ -61,7 +61,7 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
         if (speRef != null)
           AssignSubFields(speRef);
       }
-      catch (Exception) { }
+      catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex); }
       Validate();
     }
 

@@ -76,6 +76,7 @@ namespace ArcGIS.Desktop.Internal.Core.Operations
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 		}
 
@@ -83,12 +84,13 @@ namespace ArcGIS.Desktop.Internal.Core.Operations
 		{
 			try
 			{
-				// Exceptions are swallowed, so a failed move leaves _originIndex as it was and the
-				// operation still completes.
+				// Exceptions are rethrown, so a failed move does not complete and is not put on
+				// the undo stack.
 				FavoritesManager.Current.MoveFavoriteImpl(_item, _index, ref _originIndex);
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 		}
 

@@ -90,6 +90,7 @@ namespace ArcGIS.Desktop.Internal.Core.Operations
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 		}
 
@@ -112,6 +113,7 @@ namespace ArcGIS.Desktop.Internal.Core.Operations
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 		}
 	}
