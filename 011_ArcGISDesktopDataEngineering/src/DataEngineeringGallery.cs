@@ -86,12 +86,13 @@ namespace ArcGIS.Desktop.DataEngineering
 					try
 					{
 						// Falls back to resolving the map member from the parent layer. On failure
-						// the tool dialog simply does not open.
+						// the error is shown and the tool dialog does not open.
 						MapMember mapMemberTemp = await DataEngineeringModule.MappingInternal.GetMapMemberAsync(appPane.OutStats.ParentLayer);
 						mapMember = mapMemberTemp;
 					}
-					catch
+					catch (Exception ex)
 					{
+						System.Windows.MessageBox.Show(ex.Message);
 						return ;
 					}
 					
