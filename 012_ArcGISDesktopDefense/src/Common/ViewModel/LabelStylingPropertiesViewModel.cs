@@ -190,7 +190,7 @@ namespace ArcGIS.Desktop.Defense.Common.ViewModel
     /// Loads stored styling into the properties. Empty or null strings leave the matching font or
     /// colour untouched, while the three sizes are always assigned.
     /// </summary>
-    public void Initialize(string labelFontName, string labelFontType, string labelColor, int fontSize, string backgroundColor,
+    public void Initialize(string labelFontName, string labelFontStyleName, string labelFontType, string labelColor, int fontSize, string backgroundColor,
       string haloFontColor, int haloFontSize, string haloOutlineColor, int haloOutlineWidth)
     {
       // Any failure, such as a colour string that cannot be converted, is logged and stops the
@@ -199,9 +199,8 @@ namespace ArcGIS.Desktop.Defense.Common.ViewModel
       {
         if (!string.IsNullOrEmpty(labelFontName))
         {
-          // Only the font name and type are applied here, with an empty style name and no
-          // variations.
-          LabelFontVM?.Initialize(labelFontName, string.Empty, FontControlHelper.GetFontType(labelFontType), Array.Empty<CIMFontVariation>());
+          // Only the font name, style name and type are applied here, with no variations.
+          LabelFontVM?.Initialize(labelFontName, labelFontStyleName, FontControlHelper.GetFontType(labelFontType), Array.Empty<CIMFontVariation>());
         }
 
         if (!string.IsNullOrEmpty(labelColor))

@@ -91,7 +91,7 @@ internal class ImportExportPageViewModel : Page
         }
     }
 
-    private void ImportClearingGridsOptions()
+    private async void ImportClearingGridsOptions()
     {
         try
         {
@@ -140,7 +140,7 @@ internal class ImportExportPageViewModel : Page
                         Project.Current?.SetDirty(true);
 
                         //Update Pages
-                        ReloadSheetAsync();
+                        await ReloadSheetAsync();
 
                         IsModified = true;
                         MessageBox.Show(Resources.ImportSuccessfulMsg, Resources.ImportClearingGridOptionsLabel, MessageBoxButton.OK, MessageBoxImage.Information);

@@ -118,6 +118,7 @@ namespace ArcGIS.Desktop.Defense.ClearingGrids.ViewModels.Options
       _NLOInputFormat = DefenseModule.ClearingGridsOptions.NLOInputFormat;
 
       LabelStylingProperties.Initialize(DefenseModule.ClearingGridsOptions.NumberStylingOptions.LabelFontName,
+        DefenseModule.ClearingGridsOptions.NumberStylingOptions.LabelFontStyleName,
         DefenseModule.ClearingGridsOptions.NumberStylingOptions.LabelFontType,
         DefenseModule.ClearingGridsOptions.NumberStylingOptions.LabelColor,
         DefenseModule.ClearingGridsOptions.NumberStylingOptions.LabelSize,
