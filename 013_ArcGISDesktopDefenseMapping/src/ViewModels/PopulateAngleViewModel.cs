@@ -327,7 +327,7 @@ namespace ArcGIS.Desktop.DefenseMapping.ViewModels
         string[] angleFieldList = PopulateAngleSettings.AngleFields.Split(',');
 
         // Should find selection with one valid layer and one valid OID.
-        if (selection.ToDictionary().Where(f => f.Key is FeatureLayer && ((f.Key as FeatureLayer).GetFeatureClass().GetDefinition()).GetFields().Count(a => angleFieldList.Contains(a.Name, StringComparer.OrdinalIgnoreCase)) > 0).Count() > 0)
+        if (selection.ToDictionary().Where(f => f.Key is FeatureLayer && CountFields(f.Key as FeatureLayer, a => angleFieldList.Contains(a.Name, StringComparer.OrdinalIgnoreCase)) > 0).Count() > 0)
         {
           HasAtLeastOneSelectedAngleFeature = true;
           SetError(EnumError.eOk);
@@ -337,6 +337,15 @@ namespace ArcGIS.Desktop.DefenseMapping.ViewModels
         HasAtLeastOneSelectedAngleFeature = false;
         SetError(EnumError.eTuneSelection);
       });
+    }
+
+    private static int CountFields(FeatureLayer layer, Func<Field, bool> predicate)
+    {
+      using (FeatureClass featureClass = layer.GetFeatureClass())
+      using (FeatureClassDefinition definition = featureClass.GetDefinition())
+      {
+        return definition.GetFields().Count(predicate);
+      }
     }
 
     /// <summary>

@@ -136,7 +136,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.Tools
                 // The sketch is rebuilt in the map's spatial reference so that the union of
                 // features, which may come from layers in other references, can be projected to
                 // match it.
-                var inputGeometry = ArcGIS.Core.Geometry.PolygonBuilder.CreatePolygon(geometry as Polygon, MapView.Active.Map.SpatialReference);
+                var inputGeometry = ArcGIS.Core.Geometry.PolygonBuilder.CreatePolygon(geometry as Polygon, mapView.Map.SpatialReference);
                 // If no polygon features lie under the rectangle, the whole rectangle is created
                 // unchanged.
                 if (polygonFeatures.Count > 0)
