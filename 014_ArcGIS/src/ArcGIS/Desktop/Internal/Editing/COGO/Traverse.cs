@@ -585,7 +585,7 @@ namespace ArcGIS.Desktop.Internal.Editing.COGO
 
 			// Radius is arc length over the angle in radians. For example, an arc of 100 over an
 			// angle of 2 radians gives a radius of 50.
-			double theta = centralAngle.NorthAzimuthDecimalDegreesToPolarRadians();
+			double theta = centralAngle.PolarDecimalDegreesToPolarRadians();
 
 			// avoid divide by zero
 			if (theta == 0)
@@ -606,7 +606,7 @@ namespace ArcGIS.Desktop.Internal.Editing.COGO
 			if (invalid)
 				return double.NaN;
 
-			double theta = (centralAngle.NorthAzimuthDecimalDegreesToPolarRadians());
+			double theta = (centralAngle.PolarDecimalDegreesToPolarRadians());
 			// The chord subtends half the angle on each side of the radius. For example, a chord
 			// of 10 with an angle of pi/3 radians gives 5 / sin(pi/6) = 10.
 			var R = 0.5 * chordLength / Math.Sin(theta / 2);
@@ -626,7 +626,7 @@ namespace ArcGIS.Desktop.Internal.Editing.COGO
 			if (invalid)
 				return double.NaN;
 
-			double theta = centralAngle.NorthAzimuthDecimalDegreesToPolarRadians();
+			double theta = centralAngle.PolarDecimalDegreesToPolarRadians();
 			double chord = 2 * radius * Math.Sin(theta / 2);
 			return chord;
 		}
@@ -646,7 +646,7 @@ namespace ArcGIS.Desktop.Internal.Editing.COGO
 
 			// Asin needs |chord| <= 2|radius|. Outside that range the result is NaN. Abs keeps the
 			// offset positive so the sign of the radius alone picks the side.
-			double theta = Math.Abs(Math.Asin(chordLength / (2 * radius))).PolarRadiansToNorthAzimuthDecimalDegrees();
+			double theta = Math.Abs(Math.Asin(chordLength / (2 * radius))) * 180.0 / Math.PI;
 
 			double chordDirection;
 
