@@ -53,12 +53,13 @@ namespace com.esri.tool
 
 			if (currentHandle != null)
 			{
-				// Moving onto another handle deselects the old one; the new handle is not marked
-				// selected until the next move.
+				// Moving onto another handle deselects the old one and selects the new one in its
+				// place.
 				if (handle != currentHandle)
 				{
 					currentHandle.Selected = false;
 					currentHandle = handle;
+					currentHandle.Selected = true;
 				}
 				else
 				{

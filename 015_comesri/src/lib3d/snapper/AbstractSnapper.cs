@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using com.esri.collections;
 using com.esri.lib3d.buffers;
 using com.esri.math;
@@ -783,7 +784,7 @@ namespace com.esri.lib3d.snapper
         /// <summary>
         /// The list is first ordered along the ray. If snapToFeatures is set, guide hits are then
         /// ordered by the order in which SnapGuideType values are declared and placed ahead of
-        /// non-guide hits; the ray order holds among equal entries only if Sort is stable.
+        /// non-guide hits; that sort is stable, so the ray order holds among equal entries.
         /// </summary>
         protected void SortSnapResults(RayIntersectionResult rir, C3DRay ray, bool snapToFeatures)
         {
@@ -791,7 +792,7 @@ namespace com.esri.lib3d.snapper
             // sort regarding the priorities defined by SnapGuide.snapType:
             if (snapToFeatures)
             {
-                rir.Sort(delegate
+                List<RayIntersectionResult.Entry> sortedEntries = rir.OrderBy(e => e, Comparer<RayIntersectionResult.Entry>.Create(delegate
                     (RayIntersectionResult.Entry e0, RayIntersectionResult.Entry e1)
                 {
                     SnapGuide guide0 = null;
@@ -818,7 +819,9 @@ namespace com.esri.lib3d.snapper
                     }
                     return 0;
                 }
-                );
+                )).ToList();
+                rir.Clear();
+                rir.AddRange(sortedEntries);
             }
         }
 

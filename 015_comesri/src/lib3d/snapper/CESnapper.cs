@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using com.esri.collections;
 using com.esri.lib3d.buffers;
 using com.esri.lib3d.ui;
@@ -488,9 +489,11 @@ namespace com.esri.lib3d.snapper
 			if (snapToFeatures)
 			{
 				// A second sort after the distance sort. Feature lines move ahead of other
-				// entries, ordered by snapType. List.Sort is not stable, so the distance order
-				// among equal keys is not guaranteed to survive.
-				rir.data.Sort(new ComparatorAnonymousInnerClass(this));
+				// entries, ordered by snapType. The sort is stable, so the distance order among
+				// equal keys survives.
+				List<RayIntersectionResult.Entry> sortedEntries = rir.data.OrderBy(e => e, new ComparatorAnonymousInnerClass(this)).ToList();
+				rir.data.Clear();
+				rir.data.AddRange(sortedEntries);
 			}
 		}
 

@@ -53,12 +53,12 @@ namespace com.esri.lib3d.ui
 
 			if (currentHandle != null)
 			{
-			  // Switching handles deselects the old one but does not select the new one until the
-			  // next move over it.
+			  // Switching handles deselects the old one and selects the new one in its place.
 			  if (h != currentHandle)
 			  {
 				currentHandle.SetSelected(false, options);
 				currentHandle = h;
+				currentHandle.SetSelected(true, options);
 			  }
 			  else
 			  {
