@@ -270,7 +270,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 				bool forceUndo = false;
 				var op = new UpdateElementsOperation(layout, oldNames, renameElements, Resources.OperationRenameElement, forceUndo, true);
 				// Runs through the operation manager so the rename can be undone.
-				await ViewModel.OperationManager?.DoAsync(op);
+				await (ViewModel.OperationManager?.DoAsync(op) ?? Task.CompletedTask);
 
 				this.NotifyPropertyChanged(() => Name);
 				this.NotifyPropertyChanged(() => Title);
