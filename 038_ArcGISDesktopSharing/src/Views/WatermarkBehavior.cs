@@ -256,6 +256,13 @@ namespace ArcGIS.Desktop.Sharing.Views
 
         protected override void OnDetaching()
         {
+            AssociatedObject.Loaded -= OnLoaded;
+            AssociatedObject.IsVisibleChanged -= OnVisibilityChanged;
+            AssociatedObject.RemoveHandler(TextBoxBase.TextChangedEvent, new TextChangedEventHandler(ComboBox_TextChanged));
+            AssociatedObject.SizeChanged -= OnSizeChanged;
+            AssociatedObject.DropDownOpened -= OnDropDownOpened;
+            AssociatedObject.RemoveHandler(Button.ClickEvent, new RoutedEventHandler(createnewbuttonclick));
+            AdornerLayer.GetAdornerLayer(AssociatedObject as Visual)?.Remove(adorner);
             base.OnDetaching();
         }
 
