@@ -186,9 +186,9 @@ namespace org.renleza.collections {
             while (num4 < num3)
             {
                 float key = array[num4];
-                // get returns the value found by the binary search, which for a repeated key may
-                // be the same one each time rather than each stored value.
-                stringBuilder.append(global::java.lang.Float.toString(key)).append((char)num).append(get(key)).append((char)num2);
+                // Each entry is printed with its own stored value, so duplicate keys show every
+                // value.
+                stringBuilder.append(global::java.lang.Float.toString(key)).append((char)num).append(oc[num4]).append((char)num2);
                 num4++;
             }
             return stringBuilder.toString();

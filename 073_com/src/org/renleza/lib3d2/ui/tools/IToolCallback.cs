@@ -530,8 +530,8 @@ namespace org.renleza.lib3d2.ui.tools
                 
                 // Decodes a packed int into at most one style per field: colour (mask 15), alpha
                 // (mask 3072), gizmo (mask 12288), handle (mask 49152), move/arrow (mask 896),
-                // line (mask 112), plus the single VIEWPORT flag (bit 30). Bits outside these
-                // masks are ignored.
+                // plus each line flag (mask 112) and the single VIEWPORT flag (bit 30) on its
+                // own. Bits outside these masks are ignored.
                 global::java.util.EnumSet enumSet = global::java.util.EnumSet.noneOf(global::ikvm.@internal.ClassLiteral<global::org.renleza.lib3d2.ui.tools.IToolCallback.Style>.Value);
                 // Colour uses bits 0..3 and holds 15 possible values. A field value of 0 adds no
                 // colour style.
@@ -646,20 +646,14 @@ namespace org.renleza.lib3d2.ui.tools
                         ((global::java.util.AbstractCollection)enumSet).add((object)global::org.renleza.lib3d2.ui.tools.IToolCallback.Style.ARROW);
                         break;
                 }
-                // Line uses bits 4..6 as three separate flags. Only a field value holding exactly
-                // one of them decodes, so WIDE | DASH (48) adds neither style.
-                switch (style & 112)
-                {
-                    case 16:
-                        ((global::java.util.AbstractCollection)enumSet).add((object)global::org.renleza.lib3d2.ui.tools.IToolCallback.Style.WIDE);
-                        break;
-                    case 32:
-                        ((global::java.util.AbstractCollection)enumSet).add((object)global::org.renleza.lib3d2.ui.tools.IToolCallback.Style.DASH);
-                        break;
-                    case 64:
-                        ((global::java.util.AbstractCollection)enumSet).add((object)global::org.renleza.lib3d2.ui.tools.IToolCallback.Style.SOLID);
-                        break;
-                }
+                // Line uses bits 4..6 as three separate flags, so each is tested on its own and
+                // WIDE | DASH (48) decodes to both styles.
+                if ((style & 16) != 0)
+                    ((global::java.util.AbstractCollection)enumSet).add((object)global::org.renleza.lib3d2.ui.tools.IToolCallback.Style.WIDE);
+                if ((style & 32) != 0)
+                    ((global::java.util.AbstractCollection)enumSet).add((object)global::org.renleza.lib3d2.ui.tools.IToolCallback.Style.DASH);
+                if ((style & 64) != 0)
+                    ((global::java.util.AbstractCollection)enumSet).add((object)global::org.renleza.lib3d2.ui.tools.IToolCallback.Style.SOLID);
                 // VIEWPORT is 1 << 30, a lone flag tested on its own, so it is decoded whatever
                 // the other fields hold.
                 if ((style & 1073741824) != 0)
