@@ -44,5 +44,16 @@ namespace Tests.ArcGISDesktopCore
         "{\"kind\":\"AIUserRequest\",\"Result\":\"Which?\",\"Controls\":[null]}"));
       Assert.Throws<JsonException>(() => JsonSerializer.Deserialize<AIFunctionResult>("{\"kind\":\"Other\",\"Result\":1}"));
     }
+
+    // A result without a value is written with a JSON null and read back as null.
+    [Fact]
+    public void ResultWithoutValue_IsWrittenAsNull()
+    {
+      string json = JsonSerializer.Serialize<AIFunctionResult>(new AIFunctionResult(null, true));
+
+      var back = JsonSerializer.Deserialize<AIFunctionResult>(json);
+      Assert.Null(back.Result);
+      Assert.True(back.PreserveResponse);
+    }
   }
 }

@@ -46,5 +46,28 @@ namespace Tests.ArcGISDesktopCore
       Assert.True(CondaHelper.ToPyVersion("1.10").CompareTo(CondaHelper.ToPyVersion("1.9")) > 0);
       Assert.Equal(0, CondaHelper.ToPyVersion("1.0").CompareTo(CondaHelper.ToPyVersion("1.0.0")));
     }
+
+    // An environment folder lies inside the conda root only below a separator: a sibling whose name starts with the
+    // root's name lies outside it.
+    [Fact]
+    public void IsSubDir_TellsASiblingWithTheSamePrefixFromAChild()
+    {
+      string root = Path.Combine(Path.GetTempPath(), "conda-root");
+
+      Assert.True(CondaHelper.isSubDir(root, Path.Combine(root, "envs", "clone")));
+      Assert.False(CondaHelper.isSubDir(root, root + "2"));
+    }
+
+    // A package's dependency conditions are matched against a version: a one-character or empty condition, as a
+    // trailing separator leaves, gives a result rather than an exception.
+    [Fact]
+    public void DependencyMatch_TakesShortAndEmptyConditions()
+    {
+      var version = CondaHelper.ToPyVersion("3.11.8");
+
+      Assert.True(CondaHelper.DependencyMatch(version, ">=3.9,<3.12,"));
+      Assert.False(CondaHelper.DependencyMatch(version, ">=3.12"));
+      Assert.Null(Record.Exception(() => CondaHelper.DependencyMatch(version, ">")));
+    }
   }
 }
