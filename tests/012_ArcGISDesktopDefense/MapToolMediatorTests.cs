@@ -17,5 +17,24 @@ namespace Tests.ArcGISDesktopDefense
       MapToolMediator.Notify("test-other", "ignored");
       Assert.Equal(new object[] { "polygon" }, got);
     }
+
+    // Job: two pages of the same class that listen under one token both hear the notice.
+    [Fact]
+    public void TwoListenersOfTheSameClassBothHearTheSketch()
+    {
+      var first = new Listener();
+      var second = new Listener();
+      MapToolMediator.Register("test-two-listeners", first.On);
+      MapToolMediator.Register("test-two-listeners", second.On);
+      MapToolMediator.Notify("test-two-listeners", "polygon");
+      Assert.Equal(new object[] { "polygon" }, first.Got);
+      Assert.Equal(new object[] { "polygon" }, second.Got);
+    }
+
+    private class Listener
+    {
+      public System.Collections.Generic.List<object> Got { get; } = new System.Collections.Generic.List<object>();
+      public void On(object args) => Got.Add(args);
+    }
   }
 }

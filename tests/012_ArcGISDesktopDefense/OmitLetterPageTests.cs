@@ -25,5 +25,22 @@ namespace Tests.ArcGISDesktopDefense
       Assert.Throws<Exception>(() => page.GOOmitLetters = "A");
       Assert.False(page.IsValid);
     }
+
+    // Job: the page opens with the stored omitted letters while the shared start letter is empty (as options read
+    // without one leave it).
+    [Fact]
+    public void TheOmitLetterPageOpensWhenTheStartLetterIsEmpty()
+    {
+      DefenseModule.ClearingGridsOptions = new ClearingGridsOptionsModel { ReferenceLabelStartAlpha = "", GOOmitLetters = "I,O" };
+      var page = new SheetPage();
+      try
+      {
+        Assert.Equal("I,O", page.GOOmitLetters);
+        Assert.True(page.IsValid);
+      }
+      finally { page.Close(); }
+    }
+
+    private class SheetPage : OmitLetterPageViewModel { public void Close() => Uninitialize(); }
   }
 }

@@ -33,6 +33,21 @@ namespace Tests.ArcGISDesktopDefense
       finally { page.Close(); } // as the sheet closes its pages, so its handlers leave the mediator
     }
 
+    // Job: after the start letter is changed on the page, omitted letters holding the new start letter are refused.
+    [Fact]
+    public void OmittedLettersHoldingTheNewStartLetterAreRefused()
+    {
+      DefenseModule.ClearingGridsOptions = new ClearingGridsOptionsModel { GOOmitLetters = "I,O" };
+      var page = new SheetPage();
+      try
+      {
+        page.ReferenceLabelStartAlpha = "b";
+        Assert.Throws<Exception>(() => page.GOOmitLetters = "B,I");
+        Assert.False(page.IsValid);
+      }
+      finally { page.Close(); }
+    }
+
     private class SheetPage : ReferenceGridPageViewModel { public void Close() => Uninitialize(); }
   }
 }
