@@ -29,5 +29,16 @@ namespace Tests.ArcGISDesktopDefenseMapping
       Assert.Empty(dialog.Items);
       Assert.False(dialog.ColorLoaded);
     }
+
+    // Fault: opened for styles in a project with no custom style, selecting the first row indexed the empty
+    // list and threw; the dialog must stay open with an empty color table.
+    [Fact]
+    public void SelectingTheFirstRowWithNoStylesLeavesAnEmptyTable()
+    {
+      var dialog = new ReplaceColorsDialogViewModel(ProjectItemType.style);
+      dialog.SelectedItemIndex = 0;
+      Assert.Empty(dialog.Items);
+      Assert.False(dialog.ColorLoaded);
+    }
   }
 }
