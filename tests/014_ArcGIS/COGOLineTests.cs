@@ -17,5 +17,15 @@ namespace Tests.ArcGISDesktopEditing
       Assert.Equal(Def.esriCOGOChordBearingChordLength, byChord.GetCOGODefinitionType());
       Assert.Equal(Def.esriCOGORadialEntranceBearingDelta, byRadial.GetCOGODefinitionType());
     }
+
+    // Job: a curve course given by its central angle goes to the engine with that angle as its
+    // deflection; an angle is not turned as a north azimuth.
+    [Fact]
+    public void ACurveCoursesCentralAngleGoesToTheEngineAsItsDeflection()
+    {
+      var course = new Course(COGOLineBuilder.CreateCOGOCircularArc(new CircularArcDefinition { RadialDirection = 90, CentralAngle = 30, Radius = 20 }));
+
+      Assert.Equal(30.0, course.ToCourseDetails().deflection, 9);
+    }
   }
 }

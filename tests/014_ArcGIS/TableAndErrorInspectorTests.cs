@@ -18,28 +18,31 @@ namespace Tests.ArcGISDesktopEditing
     private static string RepositoryFolder([CallerFilePath] string testFile = "") =>
       Path.GetFullPath(Path.Combine(Path.GetDirectoryName(testFile), "..", ".."));
 
-    // A table control that keeps only whether it shows field aliases.
+    // A table control that keeps only whether it shows subtype/domain descriptions.
     public class TableControl : DispatchProxy
     {
-      public bool ShowFieldAlias;
+      public bool ShowSubtypeDomainDescriptions;
 
       protected override object Invoke(MethodInfo method, object[] args)
       {
-        if (method.Name == "get_ShowFieldAlias")
-          return ShowFieldAlias;
-        if (method.Name == "ToggleFieldAlias")
-          ShowFieldAlias = !ShowFieldAlias;
+        if (method.Name == "get_ShowSubtypeDomainDescriptions")
+          return ShowSubtypeDomainDescriptions;
+        if (method.Name == "ToggleSubtypeDomainDescriptionsAsync")
+        {
+          ShowSubtypeDomainDescriptions = !ShowSubtypeDomainDescriptions;
+          return System.Threading.Tasks.Task.CompletedTask;
+        }
         return null;
       }
     }
 
     // Job: the ribbon's toggle button, found by its configuration's id, starts checked as the active table shows
-    // aliases, and a click switches the active table back to field names.
+    // subtype/domain descriptions, and a click switches the active table back to the stored values.
     [Fact]
-    public void TheToggleButtonSwitchesTheActiveTablesFieldAliases()
+    public void TheToggleButtonSwitchesTheActiveTablesSubtypeDomainDescriptions()
     {
       var table = DispatchProxy.Create<ITableOperations, TableControl>();
-      ((TableControl)(object)table).ShowFieldAlias = true;
+      ((TableControl)(object)table).ShowSubtypeDomainDescriptions = true;
       TablePaneViewModel.ActiveTableControl = table;
       try
       {
@@ -50,7 +53,7 @@ namespace Tests.ArcGISDesktopEditing
         Assert.True(button.IsChecked);
 
         button.Execute(null);
-        Assert.False(table.ShowFieldAlias);
+        Assert.False(table.ShowSubtypeDomainDescriptions);
       }
       finally
       {

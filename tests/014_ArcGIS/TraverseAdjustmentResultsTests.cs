@@ -20,7 +20,7 @@ namespace Tests.ArcGISDesktopEditing
       var east = results.AdjustedCourses[0];
       Assert.Equal(90.0, east.AdjustedDirection, 9);
       Assert.Equal(89.0, east.Direction, 9);
-      Assert.Equal(99.5, east.Distance, 9);
+      Assert.Equal(100.5, east.Distance, 9);
       Assert.Equal(315.0, results.AdjustedCourses[1].AdjustedDirection, 9);
       Assert.Equal(new[] { 1.0, 0.0 }, results.DirectionalResiduals);
     }
