@@ -126,6 +126,30 @@ namespace Tests.ComEsri
         }
 
         [Fact]
+        public void EachCrossingFoundOnTheGroundPlaneKeepsItsOwnPosition()
+        {
+            // One long edge crossed by two others at x = 1 and x = 2, tested with heights ignored.
+            var graph = new GraphModel();
+            GraphNode[] n =
+            {
+                new(new Vector3Df(0, 0, 0)), new(new Vector3Df(3, 0, 0)), new(new Vector3Df(1, 0, -1)),
+                new(new Vector3Df(1, 0, 1)), new(new Vector3Df(2, 0, -1)), new(new Vector3Df(2, 0, 1)),
+            };
+            foreach (GraphNode node in n)
+                graph.AddNode(node);
+            var edges = new[] { new GraphEdge(n[0], n[1]), new GraphEdge(n[2], n[3]), new GraphEdge(n[4], n[5]) };
+            graph.AddEdges(edges);
+
+            var crossings = GraphUtilities.FindSelfIntersectionsSorted(graph, false);
+
+            Assert.Equal(2, crossings[edges[0]].Count);
+            Assert.Equal(1f, crossings[edges[0]][0].intersectionPosition.c[0], 3);
+            Assert.Equal(2f, crossings[edges[0]][1].intersectionPosition.c[0], 3);
+            Assert.Equal(1f, Assert.Single(crossings[edges[1]]).intersectionPosition.c[0], 3);
+            Assert.Equal(2f, Assert.Single(crossings[edges[2]]).intersectionPosition.c[0], 3);
+        }
+
+        [Fact]
         public void RuleFileXmlFillsAttributesAndRules()
         {
             var info = new RuleFileInfo("rules.rpk",
