@@ -334,7 +334,7 @@ namespace com.esri.math {
 		internal static SegmentSphereResult SegmentSphere3D(Vector3Df s1p0, Vector3Df s1p1, Vector3Df sphereCenter, float radius) {
 			Vector3Df mid = s1p0.Add(s1p1).Mul(0.5f);
 			Vector3Df dir = s1p1.Sub(s1p0, null).Normalize();
-			float extent = s1p1.Distance(s1p0);
+			float extent = s1p1.Distance(s1p0) * 0.5f;
 			SegmentSphereResult res = new SegmentSphereResult();
 
 			Vector3Df diff = mid.Sub(sphereCenter, null);
