@@ -46,7 +46,8 @@ namespace com.esri.math
 
         public override int GetHashCode()
         {
-            return (int)(c[0] * 1000.0d) ^ (int)(c[1] * 1000.0d);
+            // Equality uses a tolerance, so no component-based hash can agree with it.
+            return 0;
         }
 
         public override bool Equals(object o)
