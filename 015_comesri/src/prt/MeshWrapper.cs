@@ -59,7 +59,7 @@ namespace com.esri.prt {
 					this.materialNames[i] = geom.Materials[i].ToString();
 				}
 
-				this.materialsStartFaces = geom.Faces[1];
+				this.materialsStartFaces = (int[])geom.Faces[1]?.Clone();
 			} else {
 				this.materialNames = new string[1];
 				this.materialsStartFaces = ArrayUtilities.CountUp(1);
@@ -95,8 +95,16 @@ namespace com.esri.prt {
 						count++;
 					}
 				} else {
+					var m = 0;
+					var count = 0;
 					foreach (var face in geom.GetTriangles(false, false)) {
+						if (m < materialsStartFaces.Length && count == materialsStartFaces[m]) {
+							materialsStartFaces[m] = vertices.Count / 9;
+							m++;
+						}
+
 						vertices.AddRange(face);
+						count++;
 					}
 				}
 
@@ -275,15 +283,15 @@ namespace com.esri.prt {
 			this.tcIndices = mesh.TcIndices;
 			this.counts = mesh.Counts;
 			this.holes = mesh.Holes;
-			this.materialNames = mesh.MaterialNames;
+			this.materialNames = (string[])mesh.MaterialNames?.Clone();
 			this.materialsStartFaces = mesh.MaterialStartFaces;
 			// for backwards compatibility, need to check material names
 			if (this.materialNames != null) {
 				for (var i = 0; i < this.materialNames.Length; i++) {
-					// Each stored name is replaced by the MaterialId string of the material that
-					// GetMaterial finds for it.
+					// Each stored name that GetMaterial finds a material for is replaced by the
+					// MaterialId string of that material.
 					this.materialNames[i] = IMaterial.GetMaterial(this.materialNames[i])
-						.MaterialId.ToString();
+						?.MaterialId.ToString() ?? this.materialNames[i];
 				}
 			}
 
@@ -338,13 +346,17 @@ namespace com.esri.prt {
 		private static C3DMaterial[] ToMaterials(string[] materials) {
 			var mats = new C3DMaterial[materials.Length];
 			for (var i = 0; i < materials.Length; i++) {
-				mats[i] = IMaterial.GetMaterial(materials[i]).MaterialId;
+				mats[i] = (IMaterial.GetMaterial(materials[i]) ?? IMaterial.DEFAULT).MaterialId;
 			}
 
 			return mats;
 		}
 
 		internal static void Set(MeshWrapper mesh, C3DGeometryData gd) {
+			mesh.vertexAttr2 = null;
+			mesh.indices2 = null;
+			mesh.counts2 = null;
+			mesh.triangles = null;
 			mesh.Vertices = gd.VertexAttr[0];
 			mesh.VIndices = gd.Indices[0];
 			mesh.Counts = gd.Faces[0];
@@ -406,11 +418,11 @@ namespace com.esri.prt {
 		 * Adds material if does not exist
 		 */
 		public int GetMultipatchMaterialIndex(IMaterial mm, bool add) {
-			var all = this.MultipatchMaterials;
+			var all = this.MultipatchMaterials ?? Array.Empty<IMaterial>();
 			// Reading MultipatchMaterials first makes sure mpMaterials is filled from the current
 			// names.
-			for (var i = 0; i < this.mpMaterials.Length; i++) {
-				if (this.mpMaterials[i].MaterialId.Equals(mm.MaterialId)) {
+			for (var i = 0; i < all.Length; i++) {
+				if (all[i].MaterialId.Equals(mm.MaterialId)) {
 					return i;
 				}
 			}
@@ -418,8 +430,9 @@ namespace com.esri.prt {
 			if (add) {
 				// Name and material are appended together, so both arrays keep the same index.
 				this.materialNames =
-					ArrayUtilities.Append(this.materialNames, mm.MaterialId.ToString());
-				this.mpMaterials = ArrayUtilities.Append(this.mpMaterials, mm);
+					ArrayUtilities.Append(this.HasMaterials ? this.materialNames : Array.Empty<string>(),
+						mm.MaterialId.ToString());
+				this.mpMaterials = ArrayUtilities.Append(all, mm);
 				Invariant();
 				return this.mpMaterials.Length - 1;
 			}
@@ -620,7 +633,8 @@ namespace com.esri.prt {
 		public void RemoveMaterial(int idx) {
 			this.materialsStartFaces =
 				ArrayUtilities.Remove(this.materialsStartFaces, idx);
-			this.materials = ArrayUtilities.Remove(this.materials, idx);
+			this.materialNames = ArrayUtilities.Remove(this.materialNames, idx);
+			this.materials = this.materials == null ? null : ArrayUtilities.Remove(this.materials, idx);
 			// Cleared so that MultipatchMaterials rebuilds it on the next access.
 			this.mpMaterials = null;
 		}
@@ -718,7 +732,7 @@ namespace com.esri.prt {
 						// A zero entry in map means the vertex has not been given a new number
 						// yet.
 						if (map[idx] == 0) {
-							map[idx] = u++;
+							map[idx] = ++u;
 						}
 					}
 				}
@@ -732,8 +746,8 @@ namespace com.esri.prt {
 					faceVertices = mesh.faceVertices[i];
 					for (m = 0; m < faceVertices.Length; m++) {
 						var idx = faceVertices[m];
-						var newIdx = map[idx];
-						indexes[u++] = map[idx];
+						var newIdx = map[idx] - 1;
+						indexes[u++] = newIdx;
 						vertices[newIdx * 3] = v[idx * 3];
 						vertices[newIdx * 3 + 1] = v[idx * 3 + 1];
 						vertices[newIdx * 3 + 2] = v[idx * 3 + 2];
@@ -899,7 +913,7 @@ namespace com.esri.prt {
 				this.numLines++;
 				this.lineVertices = Grow(this.lineVertices, this.numLines + 1);
 				this.lineTextures = Grow(this.lineTextures, this.numLines + 1);
-				return this.numFaces;
+				return this.numLines;
 			}
 
 			internal void AddLineIndexes(int line, int[] indexes) {
