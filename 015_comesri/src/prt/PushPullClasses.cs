@@ -505,9 +505,10 @@ namespace com.esri.prt
             this.json = source.json;
             // A fresh dictionary is created and the typed arrays are cloned, so later Put calls or
             // element edits on either instance do not leak into the other. Scalars and strings are
-            // shared, which is harmless because they are immutable. The names cache is not reset
+            // shared, which is harmless because they are immutable. The names cache is reset
             // here.
             this.attributes = new();
+            namesCache = null;
             foreach (KeyValuePair<string, object> entry in source.attributes)
             {
                 var key = entry.Key;
@@ -534,17 +535,25 @@ namespace com.esri.prt
 
         public override int GetHashCode()
         {
-            // At most ten attribute values feed the hash. Equals compares all of them, so equal
-            // objects still hash equally. Array values hash by reference, so equal but separate
-            // arrays can produce different hashes.
+            // All attribute values feed the hash, so equal objects hash equally. Array values
+            // hash by content, so equal but separate arrays produce the same hash.
             int hash = StartRule.GetHashCode();
-            int count = 10;
             foreach (KeyValuePair<string, object> entry in attributes)
             {
-                if (--count < 0) break;
-                hash ^= entry.Value.GetHashCode();
+                hash ^= ValueHash(entry.Value);
             }
             return hash;
+        }
+
+        private static int ValueHash(object value)
+        {
+            if (value is Array arr)
+            {
+                int h = 17;
+                foreach (object item in arr) h = h * 31 + (item?.GetHashCode() ?? 0);
+                return h;
+            }
+            return value.GetHashCode();
         }
 
 
@@ -556,9 +565,8 @@ namespace com.esri.prt
                 if (StartRule != o.StartRule) return false;
                 if (generator.GetType() != o.generator.GetType()) return false;
                 if (attributes.Count != o.attributes.Count) return false;
-                // The counts already match, so a key missing on the other side is skipped rather
-                // than treated as a mismatch. Two maps that differ only in key names can therefore
-                // compare equal.
+                // The counts already match, so a key missing on the other side is treated as a
+                // mismatch. Two maps that differ only in key names therefore compare unequal.
                 foreach (KeyValuePair<string, object> entry in attributes)
                 {
                     if (o.attributes.TryGetValue(entry.Key, out object otherVal))
@@ -569,6 +577,7 @@ namespace com.esri.prt
                         if (otherVal is string[] strArr && !ArrayUtilities.Equals<string>(strArr, (string[])entry.Value)) return false;
                         if (!otherVal.GetType().IsArray && !otherVal.Equals(entry.Value)) return false;
                     }
+                    else return false;
                 }
                 return true;
             }
