@@ -253,6 +253,7 @@ namespace com.esri.shape
                             )
                         {
                             deleteFaces[lastFace.Index] = true;
+                            facesMerged[firstFace] = lastFace;
 
                             IntList indicesList = new IntList();
                             IntList indicesTxcList = new IntList();
@@ -441,7 +442,7 @@ namespace com.esri.shape
                 {
                     for(int j = 0; j < mat2FaceNew.Length; j++)
                     {
-                        if(mat2FaceNew[j] > i)
+                        if(mat2face[j] > i)
                         {
                             mat2FaceNew[j]--;
                         }
