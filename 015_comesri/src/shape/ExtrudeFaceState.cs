@@ -155,7 +155,7 @@ namespace com.esri.shape
                         // The double cross product gives a direction lying in the side face and
                         // perpendicular to the face normal.
                         Vector3Df direction = fNormal.Cross(face.Normal, default);
-                        direction = direction.Cross(face.Normal, direction);
+                        direction = direction.Cross(face.Normal, direction).Normalize();
                         directions.Add(direction);
                     }
                 }
