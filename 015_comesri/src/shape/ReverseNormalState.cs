@@ -79,7 +79,7 @@ namespace com.esri.shape
                 else
                 {
                     var face = shape as C3DBufferGeometry.Face;
-                    if (face != null)
+                    if (face != null && !reversedShapes.Contains((ToolShape)face.Container))
                     {
                         var ci = (ToolShape)face.Container;
                         int[] geometryIndices = newIndices.GetValueOrNull(ci);
