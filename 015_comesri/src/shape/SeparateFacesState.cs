@@ -167,7 +167,10 @@ namespace com.esri.shape
                             int holeFace = holes[h];
                             C3DBufferGeometry.Face hole = shape.GetFace(holes[h]);
                             hole.CopyVertices(vertex, vertexCount * 3);
-                            hole.CopyTexcoords(texcoord, vertexCount * 2);
+                            if (texcoord != null)
+                            {
+                                hole.CopyTexcoords(texcoord, vertexCount * 2);
+                            }
                             vertexCount += hole.VertexCount;
                             // In the new shape the outer ring is face 0 and the hole from list
                             // position h becomes face h + 1.
