@@ -229,6 +229,7 @@ namespace com.esri.shape
 		else {
 			newShapes = new ToolShape[1];
 			int startIdx = 0, endIdx = 0;
+			int startCoordIdx = 0, endCoordIdx = 0;
 			// The cut points are appended after copies of the arrays, so every existing index into
 			// them stays valid.
 			float[] newVertices = ArrayUtilities.CopyOf(vertices, vertices.Length);
@@ -245,6 +246,7 @@ namespace com.esri.shape
 					Vector3Df texcoord = startEdge.InterpolateTexcoords(startPoint, null);
 					float[] arr = new float[]{texcoord.c[0], texcoord.c[1]};
 					newTexcoords = ArrayUtilities.Append(newTexcoords, arr);
+					startCoordIdx = newTexcoords.Length / 2 - 1;
 				}
 			}
 			if (endEdge != null) {
@@ -255,6 +257,7 @@ namespace com.esri.shape
 						Vector3Df texcoord = endEdge.InterpolateTexcoords(endPoint, null);
 						float[] arr = new float[]{texcoord.c[0], texcoord.c[1]};
 						newTexcoords = ArrayUtilities.Append(newTexcoords, arr);
+						endCoordIdx = newTexcoords.Length / 2 - 1;
 					}
 				}
 				else {
@@ -289,9 +292,9 @@ namespace com.esri.shape
 						if (startEdge.GetVertexIndex(0) == edgeIdx1 && startEdge.GetVertexIndex(1) == edgeIdx2 || startEdge.GetVertexIndex(1) == edgeIdx1 && startEdge.GetVertexIndex(0) == edgeIdx2) {
 							newIndices.Add(startIdx);
 							if (coordIndices != null) {
-								// The new texture index reuses the vertex index of the appended
-								// point.
-								newCoordIndices.Add(startIdx);
+								// The new texture index points at the appended texture
+								// coordinate.
+								newCoordIndices.Add(startCoordIdx);
 							}
 							startIndicesIndex = newIndices.Count - 1;
 						}
@@ -308,7 +311,7 @@ namespace com.esri.shape
 							if (!startEqualsEnd) {
 								newIndices.Add(endIdx);
 								if (coordIndices != null) {
-									newCoordIndices.Add(endIdx);
+									newCoordIndices.Add(endCoordIdx);
 								}
 								endIndicesIndex = newIndices.Count - 1;
 							}
@@ -427,15 +430,15 @@ namespace com.esri.shape
 	/// then replaced by the new shapes in the scene.
 	/// </summary>
 	internal override AbstractShapeOperationState DoInternal()  {
+		if (newShapes == null) {
+			return this;
+		}
 		if (setIsClosedPolygon) {
 			foreach (var sn in newShapes)
 			{
 				sn.IsClosedPolygon = true;
 			}
 			sourceShape.IsClosedPolygon = true;
-		}
-		if (newShapes == null) {
-			return this;
 		}
 		est.ModifyScene(newShapes, CollectionUtilities.Singleton(sourceShape), false);
 		return this;
@@ -446,15 +449,15 @@ namespace com.esri.shape
 	/// source.
 	/// </summary>
 	internal override AbstractShapeOperationState UndoInternal()  {
+		if (newShapes == null) {
+			return this;
+		}
 		if (setIsClosedPolygon) {
 			foreach (var sn in newShapes)
 			{
 				sn.IsClosedPolygon = false;
 			}
 			sourceShape.IsClosedPolygon = false;
-		}
-		if (newShapes == null) {
-			return this;
 		}
 		est.ModifyScene(CollectionUtilities.Singleton(sourceShape), newShapes, false);
 		return this;
