@@ -969,6 +969,7 @@ namespace com.esri.shape
         {
             face2reports.Clear();
             IdentityHashSet<ToolShape> add = null;
+            IdentityHashSet<ToolShape> replaced = null;
             ToolShape select = null;
             foreach (var fm in face2meshes.Keys)
             {
@@ -978,10 +979,9 @@ namespace com.esri.shape
                 int lastIndex = 0;
                 if (shs != null && shs.Length != ms.meshes.Length)
                 {
-                    foreach (ToolShape s in shs)
-                    {
-                        s.Dispose();
-                    }
+                    // Old children leave the scene together with the other dropped shapes below.
+                    replaced ??= new IdentityHashSet<ToolShape>();
+                    replaced.AddRange(shs);
                     shs = null;
                 }
                 if (shs == null)
@@ -1017,10 +1017,10 @@ namespace com.esri.shape
             }
             // Makes sure the hole slot exists; CopyOf(3) leaves it null.
             faces = faces.Length <= 2 ? faces.CopyOf(3) : faces;
-            IdentityHashSet<ToolShape> drop = null;
+            IdentityHashSet<ToolShape> drop = replaced;
             if (dispose.Cardinality > 0)
             {
-                drop = new IdentityHashSet<ToolShape>();
+                drop ??= new IdentityHashSet<ToolShape>();
                 for (int i = dispose.NextSetBit(0); i >= 0; i = dispose.NextSetBit(i + 1))
                 {
                     ToolShape[] shs = face2shapes[i];
