@@ -449,6 +449,7 @@ namespace com.esri.shape.algos
 							startIndex -= facesVertCount[curHoleIndex]; //This will be removed below in RemoveEmptyFaces ...
 						}
 						C3DGeometryContainerUtils.MakeFaceEmpty(curHoleIndex, c);
+						facesVertCount = c.Faces[0];
 						removedHoles = true;
 					}
 					else if (facesVertCount[curHoleIndex] == 0)
@@ -540,7 +541,7 @@ namespace com.esri.shape.algos
 						int removedIndexInIVG = startIndex + i;
 						// If this slot carries the texture index of the group's representative,
 						// the next slot is removed instead so that texture coordinate stays.
-						if (ivgiToTexIndexOfV0 != null && vIndex2IVGVect != null && texIndices != null && texIndices[startIndex + i] == ivgiToTexIndexOfV0[vIndex2IVGVect[curVertIdx]])
+						if (ivgiToTexIndexOfV0 != null && vIndex2IVGVect != null && texIndices != null && ivgiToTexIndexOfV0.TryGetValue(vIndex2IVGVect[curVertIdx], out int texOfV0) && texIndices[startIndex + i] == texOfV0)
 						{
 							removedIndexInIVG = startIndex + ((i + 1) % facesVertCount[faceIndex]);
 						}
