@@ -110,7 +110,10 @@ namespace com.esri.shape.algos
 								holeHelper.SetHoleRelation(holeHelper.GetParentOuter(chosenIndex), removedIndex, true);
 							}
 						}
-						removedFaces.Add(chosenIndex);
+						if (!removedFaces.Contains(chosenIndex))
+						{
+							removedFaces.Add(chosenIndex);
+						}
 					}
 				}
 			}
@@ -122,6 +125,7 @@ namespace com.esri.shape.algos
 					c.Faces[2] = holeHelper.CreateArray();
 				}
 				// If we remove more than 1 face, the sorting changes
+				removedFaces.Sort();
 				for (int i = facesToRemove - 1; i >= 0; i--)
 				{
 					C3DGeometryContainerUtils.RemoveFace(removedFaces[i], c);
