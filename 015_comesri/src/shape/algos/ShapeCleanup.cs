@@ -147,11 +147,11 @@ namespace com.esri.shape.algos
 
                 if (faceMappingIn != null)
                 {
-                    // Entries from input_face onward move up by the number of faces inserted.
+                    // Entries mapped to input_face or later move up by the number of faces inserted.
                     // Entries that are -1 stay unmapped.
-                    for (int j = input_face; j < faceMappingIn.Length; ++j)
+                    for (int j = 0; j < faceMappingIn.Length; ++j)
                     {
-                        if (faceMappingIn[j] != -1)
+                        if (faceMappingIn[j] >= input_face)
                             faceMappingIn[j] += nFacesAdded;
                     }
                 }
