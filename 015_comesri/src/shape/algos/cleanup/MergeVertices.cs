@@ -333,7 +333,7 @@ namespace com.esri.shape.algos.cleanup
 						  for(int i = 0; i < regCurVertIVG.size(); i++)
 						  {
 								bool contains = false;
-								int faceIdxOfCurHole = absIndexToFaceIndex.TryGetValue(regCurVertIVG.get(i), out contains);
+								contains = absIndexToFaceIndex.TryGetValue(regCurVertIVG.get(i), out int faceIdxOfCurHole);
 								if(contains)
 								{
 									 bool foundInTopFace = false;
@@ -418,6 +418,7 @@ namespace com.esri.shape.algos.cleanup
 									 }
 
 									 C3DGeometryContainerUtils.makeFaceEmpty(holeIdx, c);
+									 counts = c.getFaces()[0];
 									 overlapFound = true;
 									 continue;
 								}
