@@ -84,9 +84,17 @@ namespace com.esri.shape.algos.cleanup
 			 int numFaces = counts.Length;
 			 for(int cFace = 0; cFace < numFaces; cFace++)
 			 {
+				  if(removedFaces.contains(cFace))
+				  {
+						continue;
+				  }
 				  int[] i0 = C3DGeometryContainerUtils.getFaceIndices(cFace, c);
 				  for(int nFace = cFace + 1; nFace < numFaces; nFace++)
 				  {
+						if(removedFaces.contains(nFace))
+						{
+							 continue;
+						}
 						int[] i1 = C3DGeometryContainerUtils.getFaceIndices(nFace, c);
 
 						if(sameIndices(i0, i1))
@@ -114,6 +122,10 @@ namespace com.esri.shape.algos.cleanup
 							 }
 
 							 removedFaces.add(indexToRemove);
+							 if(indexToRemove == cFace)
+							 {
+								  break;
+							 }
 						}
 				  }
 			 }
@@ -127,10 +139,16 @@ namespace com.esri.shape.algos.cleanup
 				  }
 
 				  // Faces are removed from the highest index downward so earlier indices stay
-				  // valid. This assumes removedFaces is ascending.
+				  // valid. The indices are sorted ascending first.
+				  int[] sortedRemoved = new int[numRem];
+				  for(int i = 0; i < numRem; i++)
+				  {
+						sortedRemoved[i] = removedFaces.get(i);
+				  }
+				  System.Array.Sort(sortedRemoved);
 				  for(int i = numRem - 1; i >= 0; i--)
 				  {
-						C3DGeometryContainerUtils.removeFace(removedFaces.get(i), c);
+						C3DGeometryContainerUtils.removeFace(sortedRemoved[i], c);
 				  }
 			 }
 			 return removedFaces;
