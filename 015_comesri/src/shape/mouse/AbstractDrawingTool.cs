@@ -116,8 +116,8 @@ namespace com.esri.shape.mouse
         
 		protected virtual void Est_EventGrabber(object sender, com.esri.tool.impl.Event e)
         {
-            // Subclasses opt in; by default every event is ignored here.
-            if (!AcceptChangeToDrawingResolution)
+            // Subclasses opt in to resolution changes; by default those events are ignored here.
+            if (!AcceptChangeToDrawingResolution && (e.type == 37 || (e.type == 2 && (e.keyCode == 16777217 || e.keyCode == 16777218))))
             {
                 return;
             }
@@ -184,7 +184,7 @@ namespace com.esri.shape.mouse
 
 		internal virtual void DisposeUI()
 		{
-			est.Dispose(projectionLine, true);
+			RemoveAndDispose(projectionLine);
 			projectionLine = 0;
 		}
 
