@@ -218,7 +218,8 @@ namespace com.esri.shape.mouse
             {
                 // A snap lying within 0.5 units of the terrain under it counts as terrain, so
                 // later points follow the ground.
-                if (CalcTerrainCursorFromRendercoords(snappedPosition).Distance(snappedPosition) < 0.5f)
+                Vector3Df snapTerrain = CalcTerrainCursorFromRendercoords(snappedPosition);
+                if (snapTerrain != null && snapTerrain.Distance(snappedPosition) < 0.5f)
                 {
                     taldaFenTerrain = true;
                     return false;
