@@ -66,7 +66,9 @@ namespace com.esri.shape.mouse
 				if (clickNumber == 0)
 				{
 					extrudeTool.HandleEnabled = false;
+					clickNumber++;
 					Start(options, 0, 0, true);
+					quad = est.CreateQuad(StyleUtils.Set(new Style[]{Style.COL_SELECTION, Style.SOLID, Style.ALPHA40}));
 					SetRectangle(8.0f, 8.0f, true); 
 					est.Add(quad, est.RENDER_LINE);
 					moved = true;
