@@ -58,7 +58,7 @@ namespace com.esri.shape.mouse
 				snapResults[idCurrentPoint] = null;
 				// Preview objects must exist before PlaceNextPoint reads corners back from line or
 				// quad.
-				UpdateLinesAndQuadObjects();
+				UpdateLinesAndQuad(options);
 				extrudeTool.HandleEnabled = false;
 				PlaceNextPoint(options);
 				moved = true;
