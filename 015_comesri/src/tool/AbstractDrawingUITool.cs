@@ -193,7 +193,7 @@ namespace com.esri.tool
 				if (projPos == null)
 					return;
 
-				Vector3Df point = projPos;
+				Vector3Df point = null;
 				if (point == null)
 				{
 					point = ClickNumber <= 1 ? AbstractSnapper.SnapPosition(est.Snapper.SnapResults) : null;
