@@ -98,11 +98,12 @@ namespace com.esri.tool
         }
         internal override bool Drag(C3DCursor cursor)
         {
-            // Outside OBJECT mode a drag needs the bases from SetupTransform; without them nothing
-            // is changed.
+            // Without a locked basis and outside OBJECT mode a drag needs the bases from
+            // SetupTransform; without them nothing is changed.
             if (currentHandle == null
                   || cursor.ViewMode == IViewportSupport.Mode.STEREO
-                  || (boundBases == null && CoordSysMode != IC3DBasisProvider.CoordinateSystemMode.OBJECT))
+                  || (boundBases == null && est.LockedCoordSystemBasis == null
+                      && CoordSysMode != IC3DBasisProvider.CoordinateSystemMode.OBJECT))
             { // shouldn't happen
                 return false;
             }
