@@ -270,9 +270,8 @@ namespace com.esri.tool
         {
             get
             {
-                // Within the 0x70000 mask the result is always 0 or a multiple of 0x10000, so it
-                // never equals 16 and this is always false.
-                return (modifiers & 0x70000) == 16;
+                // The cancel flag is M_CANCEL (value 16, bit 4), outside the 0x70000 phase field, as IsESC tests.
+                return (modifiers & 16) != 0;
             }
         }
 
