@@ -163,7 +163,7 @@ namespace com.esri.tool
             base.ForcePosition(relative, newPosition);
             // Projects the requested move onto the axis, so only motion along it counts; moves up
             // to 0.1 are ignored.
-            float distance = newPosition.Sub(start, null).Dot(axis.direction);
+            float distance = (relative ? newPosition : newPosition.Sub(start, null)).Dot(axis.direction);
             if (Math.Abs(distance) > .1f)
             {
                 Translation = axis.direction.Mul(distance);
@@ -210,7 +210,7 @@ namespace com.esri.tool
                 float d = ((float)value) - info.distance;
                 // Ignores changes of 0.01 or less so small rounding differences do not
                 // re-translate the handle.
-                if (Math.Abs(d - Distance) > 0.01f)
+                if (Math.Abs(value - Distance) > 0.01f)
                 {
                     this.Translation = info.dir.Mul(d);
                 }
