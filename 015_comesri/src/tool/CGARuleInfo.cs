@@ -67,9 +67,9 @@ namespace com.esri.tool
 
         public int CompareTo(CGARuleInfo other)
         {
-            // Never returns 0; equal Ordinals compare as -1 both ways, so their sort order is not
-            // stable.
-            return template.Ordinal <= other.template.Ordinal ? -1 : 1;
+            // Equal Ordinals compare as 0; their relative order after sorting is not guaranteed
+            // (List.Sort is not stable).
+            return template.Ordinal.CompareTo(other.template.Ordinal);
         }
         internal readonly CGARuleTemplate template;
 
