@@ -130,8 +130,8 @@ namespace com.esri.tool
                 {
                     // Rules are reloaded before the old rule is deactivated so that ruleIndex
                     // refers to the current template list.
-                    LoadRules();
-                    rules[ruleIndex].template.Deactivated(est);
+                    if (LoadRules())
+                        rules[ruleIndex].template.Deactivated(est);
                     ruleIndex = value;
                     if (ruleIndex >= rules.Count)
                     {
@@ -676,12 +676,12 @@ namespace com.esri.tool
                     {
                         if (name.Contains(nameSuffix))
                         {
-                            // The handle name is the text before the first '.', so names that
-                            // contain a dot give a shortened name. The key includes the face, so
+                            // The handle name is the text before the last ".handle.", so names
+                            // that contain a dot are kept whole. The key includes the face, so
                             // every face/handle pair is extracted once only.
-                            string handleName = name.Substring(0, name.IndexOf('.'));
+                            string handleName = name.Substring(0, name.LastIndexOf(nameSuffix, StringComparison.Ordinal));
                             string key = entry.Key+":"+handleName;
-                            if (!handles.ContainsKey(key)) handles.Add(key, ExtractInfos(face, handleName, report.doubles, report.doubles.Count));
+                            if (!handles.ContainsKey(key)) handles.Add(key, ExtractInfos(face, handleName, report.doubles, report.doubles[name].Count));
                         }
                     }
                 }
