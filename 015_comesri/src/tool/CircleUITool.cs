@@ -42,7 +42,7 @@ namespace com.esri.tool
 
       // An absolute step is converted to a segment count, e.g. 30 degrees gives 12; otherwise the
       // live segment count of the circle is the reference.
-      int currentResolution = absolute ? 360 / angleValueDeg : circle.NumSegments;
+      int currentResolution = absolute ? 360 / angleValueDeg : circle?.NumSegments ?? Math.Max(3, (int) Math.Floor(360 / (float) currentCircleResolution));
       float fullCircle = 360.0f;
 
       // Steps outward by the given angle within 5 to 120 degrees and stops at the first step that
