@@ -218,7 +218,8 @@ namespace com.esri.tool
       if (defaultPlanePos != null)
       {
         // We are snapping to an existing vertex that is close to the default plane. Use the default plane as the drawing plane.
-        if (CalcDefaultPlaneCursorFromWorld(snappedPosition).Distance(snappedPosition) < .5f) // relatively close
+        Vector3Df cp = CalcDefaultPlaneCursorFromWorld(snappedPosition);
+        if (cp != null && cp.Distance(snappedPosition) < .5f) // relatively close
         {
           taldaFenDefaultPlane = true;
           return false;
