@@ -1361,15 +1361,18 @@ internal sealed class Editor3DState : IDisposable
         }
         // A copy is taken because ts.SetShape may call back and queue more shapes while this loop
         // runs.
-        var shapes = redrawQueue.ToArray();
-        foreach (var s in shapes)
+        while (redrawQueue.Count > 0)
         {
-            if (!s.IsDisposed && s.Enabled)
+            var shapes = redrawQueue.ToArray();
+            redrawQueue.Clear();
+            foreach (var s in shapes)
             {
-                ts.SetShape(s, UpdateForSnapping);
+                if (!s.IsDisposed && s.Enabled)
+                {
+                    ts.SetShape(s, UpdateForSnapping);
+                }
             }
         }
-        redrawQueue.Clear();
         // these should be done after drawing to avoid flashing
         foreach (var ssh in snapHighlightedShapes)
         {
@@ -2187,8 +2190,7 @@ internal sealed class Editor3DState : IDisposable
 
     /// <summary>
     /// The selection is swapped out while the action runs, with grid snapping turned off. The old
-    /// entries are then added back, but the local ones stay too. An exception in the action skips
-    /// the restore.
+    /// entries then replace the local ones, also when the action throws.
     /// </summary>
     internal void RunWithLocalObjects(ICollection<ISelectable> selection, Action a)
     {
@@ -2197,9 +2199,16 @@ internal sealed class Editor3DState : IDisposable
         this.selection.AddRange(selection);
         bool oldS = SnapToGrid;
         SnapToGrid = false;
-        a.Invoke();
-        SnapToGrid = oldS;
-        this.selection.AddRange(oldSel);
+        try
+        {
+            a.Invoke();
+        }
+        finally
+        {
+            SnapToGrid = oldS;
+            this.selection.Clear();
+            this.selection.AddRange(oldSel);
+        }
     }
 
     internal Matrix4x4f LockedCoordSystemBasis => SnapToGrid ? gridBasis : null;
@@ -2487,20 +2496,19 @@ internal sealed class Editor3DState : IDisposable
     internal Vector3Df GridMainAxis => gridBasisX;
 
     /// <summary>
-    /// Rebuilds the axes from the basis columns. Each row is scaled by the axis length at the same
-    /// index (x by length 0, y by length 1, z by length 2) and not per column. The result equals
-    /// the raw axes only when the lengths are equal.
+    /// Rebuilds the axes from the basis columns. Each column is scaled by the length of its axis
+    /// (x by length 0, y by length 1, z by length 2).
     /// </summary>
     internal void GetGridBasis(Vector3Df x, Vector3Df y, Vector3Df z)
     {
         x.Set(gridBasis.m00 * gridBasisLength.c[0],
-                gridBasis.m10 * gridBasisLength.c[1],
-                gridBasis.m20 * gridBasisLength.c[2]);
-        y.Set(gridBasis.m01 * gridBasisLength.c[0],
+                gridBasis.m10 * gridBasisLength.c[0],
+                gridBasis.m20 * gridBasisLength.c[0]);
+        y.Set(gridBasis.m01 * gridBasisLength.c[1],
                 gridBasis.m11 * gridBasisLength.c[1],
-                gridBasis.m21 * gridBasisLength.c[2]);
-        z.Set(gridBasis.m02 * gridBasisLength.c[0],
-                gridBasis.m12 * gridBasisLength.c[1],
+                gridBasis.m21 * gridBasisLength.c[1]);
+        z.Set(gridBasis.m02 * gridBasisLength.c[2],
+                gridBasis.m12 * gridBasisLength.c[2],
                 gridBasis.m22 * gridBasisLength.c[2]);
     }
 
