@@ -291,6 +291,8 @@ namespace com.esri.tool
           continue;
         else if (currentComponent is Edge ccv && (ccv.GetVertexIndex(0) == i || ccv.GetVertexIndex(1) == i)) //don't snap to start position
           continue;
+        else if (currentComponent is Vertex ccvt && ccvt.Index == i) //don't snap to start position
+          continue;
 
         GetVertexPosition(shape.Container, i, pos);
         pos.Sub(positionStart, v);
