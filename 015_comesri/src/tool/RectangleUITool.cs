@@ -86,7 +86,7 @@ namespace com.esri.tool
 				}
 				else
 				{
-					UpdateLinesAndQuadObjects();
+					UpdateLinesAndQuad(cursor);
 				}
 				if (ShapeExtrudeTool != null)
 				{
