@@ -258,9 +258,9 @@ namespace com.esri.tool
 
         void IC3DVertexProvider.CopyVertices( float[] vertices, int offset )
         {
-            // Copies exactly two vertices (six floats) whatever the node type. For a node with
-            // fewer than two points in its array, or when points is null, the copy fails.
-            Array.Copy( points, 0, vertices, offset, 3 * 2 );
+            // Copies VertexCount vertices (three floats each) for the node type. For a node with
+            // fewer points in its array than that, or when points is null, the copy fails.
+            Array.Copy( points, 0, vertices, offset, 3 * ((IC3DVertexProvider)this).VertexCount );
         }
 
 
