@@ -630,7 +630,7 @@ namespace com.esri.tool
 				AddSnapResults();
 				moved = false;
 				dragged = false;
-				DrawingPlanes.SetPoint(clickNumber, currentStartPoint, CurrentSnapResults);
+				DrawingPlanes.SetPoint(clickNumber, newPoint, CurrentSnapResults);
 				clickNumber++;
 
 				// A point is first inserted into any snapped edges, so a split or close can use
@@ -1077,6 +1077,10 @@ namespace com.esri.tool
 			{
 				ICollection<C3DBufferGeometry.Face> faces = v.FindFaces();
 				C3DBufferGeometry.Face f = PickFaceForTangent(faces);
+				if (f == null)
+				{
+					return;
+				}
 				// Every edge at the vertex recomputes the plane, so the last edge found decides
 				// the result.
 				foreach (C3DBufferGeometry.Edge edge in f.EdgeComponents)
@@ -1379,9 +1383,9 @@ namespace com.esri.tool
 		{
 				int numPoints = polylineToAdd.Count;
 				List<Vector3Df> finalPolyline = new List<Vector3Df>();
-				// Skips the first point, which is already the current vertex, and the last two, so
+				// Skips the first point, which is already the current vertex, and the last one, so
 				// the closing point that coincides with the first vertex is not inserted again.
-				for (int i = 1; i < numPoints - 2; i++)
+				for (int i = 1; i < numPoints - 1; i++)
 				{
 					finalPolyline.Add(polylineToAdd[i]);
 				}
