@@ -166,18 +166,18 @@ namespace com.esri.tool
                     try
                     {
                         // 250 * 10 = 2500 ms per wait. If PreventHandleDeactivation stays true,
-                        // the wait repeats indefinitely.
+                        // the wait repeats until the timer is cancelled.
                         Thread.Sleep(250 * 10);
                     }
                     catch (Exception)
                     {
                     }
-                } while (tool.est.ToolSupport.PreventHandleDeactivation);
+                } while (!Volatile.Read(ref canceled) && tool.est.ToolSupport.PreventHandleDeactivation);
                 tool.est.vps.RunOnToolThread(() =>
                 {
                     // Cancel only sets a flag, so the sleeping task still runs to the end. The
                     // flag is checked here, on the tool thread, before any state is changed.
-                    if (canceled || (tool.HasStarted && tool.IsHandleSelected))
+                    if (canceled || tool.HasStarted || !tool.IsHandleSelected)
                     {
                         return;
                     }
