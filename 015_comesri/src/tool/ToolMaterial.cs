@@ -92,7 +92,7 @@ namespace com.esri.tool
 
         private void ApplyMaterial(UVWriter uvWriter, UVMapperParams uvParams, MaterialKey material, IdentityHashSet<ISelectable> objects, CommitType commit)
         {
-            if (objects.IsEmpty)
+            if (material == null || objects.IsEmpty)
             {
                 return;
             }
