@@ -426,6 +426,7 @@ namespace com.esri.tool
 			if (outline != 0)
 			{
 				est.Dispose(outline, true);
+				outline = 0;
 			}
 		}
 
@@ -555,6 +556,7 @@ namespace com.esri.tool
 			if (outline != 0)
 			{
 				est.Dispose(outline, true);
+				outline = 0;
 			}
 
 			PRTResult[] result = PRTGenerator.RunPRT(est, job);
@@ -567,7 +569,7 @@ namespace com.esri.tool
 
 			// The highlight outline is drawn only for positive offsets that give at least three
 			// points.
-			if (dist > 0)
+			if (dist > 0 && mw != null)
 			{
 				Vector3Df[] vs = GetPoints(mw);
 				if (vs.Length >= 3)
