@@ -455,7 +455,7 @@ namespace com.esri.tool
        */
 		public int ViewportWidth
 		{
-			get { return viewport[2] - viewport[0]; }
+			get { return viewport[2]; }
 		}
 
 		public IViewportSupport.Mode ViewMode
