@@ -693,7 +693,7 @@ sealed class Editor3DState
         float near = this.camParams[7];
         float dist = this.CamPosition.Distance(
             (float) this.camParams[3],
-            (float) this.camParams[3],
+            (float) this.camParams[4],
             (float) this.camParams[5]);
         // The interpolation factor is 0 in perspective, so far always equals near here.
         float far = (float) MathUtilities.Interpolate(near, dist, this.UseOrtho ? 1 : 0);
@@ -1033,7 +1033,7 @@ sealed class Editor3DState
 
     private void TraverseSelection(Object selection, IDictionary<ToolShape, Highlights> hl)
     {
-        if (selection is ICollection<Object> selectionObjs) {
+        if (selection is ICollection<ISelectable> selectionObjs) {
             foreach (Object el in selectionObjs) {
                 this.TraverseSelection(el, hl);
             }
@@ -1962,11 +1962,16 @@ sealed class Editor3DState
         this.selection.AddRange(selection);
         bool s = this.SnapToGrid;
         this.SnapToGrid = false;
-        a();
-        this.SnapToGrid = s;
-        // The saved selection is added back onto whatever the action left, without clearing first.
-        // Snapping is off only while the action runs.
-        this.selection.AddRange(save);
+        try {
+            a();
+        }
+        finally {
+            this.SnapToGrid = s;
+            // The saved selection replaces whatever the action left.
+            // Snapping is off only while the action runs.
+            this.selection.Clear();
+            this.selection.AddRange(save);
+        }
     }
 
     internal Matrix4x4f LockedCoordSystemBasis {
@@ -2249,11 +2254,11 @@ sealed class Editor3DState
 
     internal void GetGridBasis(Vector3Df x, Vector3Df y, Vector3Df z)
     {
-        x.Set(this.gridBasis.m00 * this.gridBasisLength.c[0], this.gridBasis.m10 * this.gridBasisLength.c[1],
-            this.gridBasis.m20 * this.gridBasisLength.c[2]);
-        y.Set(this.gridBasis.m01 * this.gridBasisLength.c[0], this.gridBasis.m11 * this.gridBasisLength.c[1],
-            this.gridBasis.m21 * this.gridBasisLength.c[2]);
-        z.Set(this.gridBasis.m02 * this.gridBasisLength.c[0], this.gridBasis.m12 * this.gridBasisLength.c[1],
+        x.Set(this.gridBasis.m00 * this.gridBasisLength.c[0], this.gridBasis.m10 * this.gridBasisLength.c[0],
+            this.gridBasis.m20 * this.gridBasisLength.c[0]);
+        y.Set(this.gridBasis.m01 * this.gridBasisLength.c[1], this.gridBasis.m11 * this.gridBasisLength.c[1],
+            this.gridBasis.m21 * this.gridBasisLength.c[1]);
+        z.Set(this.gridBasis.m02 * this.gridBasisLength.c[2], this.gridBasis.m12 * this.gridBasisLength.c[2],
             this.gridBasis.m22 * this.gridBasisLength.c[2]);
     }
 
