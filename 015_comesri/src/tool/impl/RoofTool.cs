@@ -221,7 +221,7 @@ namespace com.esri.tool.impl
             {
                 // Parameters are cached per roof type index, so switching the type in the editor
                 // and back again keeps each type's edits for as long as the tool is active.
-                if (!roofParams.TryGetValue(est.RoofTypeIndex, out PRTParams roofParams))
+                if (!this.roofParams.TryGetValue(est.RoofTypeIndex, out PRTParams roofParams))
                 {
                     roofParams = new PRTParams(rpk, "");
                     this.roofParams[est.RoofTypeIndex] = roofParams;
