@@ -259,12 +259,13 @@ namespace com.esri.tool.impl
 		}
 
 		/// <summary>
-		/// Always copies six floats, that is two xyz points, regardless of the node type or vertex
-		/// count.
+		/// Copies the reported vertex count as xyz triples, as far as the point buffer holds them.
 		/// </summary>
 		void IC3DVertexProvider.CopyVertices(float[] vertices, int offset)
 		{
-			Array.Copy(points, 0, vertices, offset, 6);
+			if (points == null)
+				return;
+			Array.Copy(points, 0, vertices, offset, Math.Min(points.Length, ((IC3DVertexProvider)this).VertexCount * 3));
 		}
 
 		/// <summary>
