@@ -40,8 +40,8 @@ namespace com.esri.tool.impl
 		internal void SetColorMaterial(string colorStr)
 		{
 			var red = (float) Convert.ToInt32(colorStr.Substring(1, 1 + 1), 16) / 255;
-			var green = (float) Convert.ToInt32(colorStr.Substring(3, 3 + 1), 16) / 255;
-			var blue = (float) Convert.ToInt32(colorStr.Substring(5, 5 + 1), 16) / 255;
+			var green = (float) Convert.ToInt32(colorStr.Substring(3, 2), 16) / 255;
+			var blue = (float) Convert.ToInt32(colorStr.Substring(5, 2), 16) / 255;
 			currentMaterial = new MaterialKey(red, green, blue, 1);
 			UpdateScene();
 		}
@@ -90,6 +90,10 @@ namespace com.esri.tool.impl
 		}
 		private void ApplyMaterial(UVWriter uvWriter, UVMapperParams uvParams, MaterialKey material, ISet<ISelectable> objects, CommitType commit)
 		{
+			if (material == null)
+			{
+				return;
+			}
 			// Colour and colour-map materials are applied to all objects in one call. A pure
 			// procedural material is applied per run of faces sharing their existing material, so
 			// each run keeps its own base material and UVs.
