@@ -426,6 +426,10 @@ namespace com.esri.tool.undoredo
                         {
                             top--;
                         }
+                        if (i < m_mark)
+                        {
+                            m_mark--;
+                        }
 
                         r.Remove(it);
                     }
