@@ -8,9 +8,13 @@ namespace com.esri.util
         internal static byte[] readFully(System.IO.Stream stream)
         {
             // Requires a seekable stream, because Length must be known. A single Read may return
-            // fewer bytes than asked for, and the rest of the buffer then stays zero.
+            // fewer bytes than asked for, so reads repeat until the buffer is full or the stream ends.
             byte[] buff = new byte[stream.Length];
-            stream.Read(buff);
+            int off = 0, n;
+            while (off < buff.Length && (n = stream.Read(buff, off, buff.Length - off)) > 0)
+            {
+                off += n;
+            }
             return buff;
         }
 
