@@ -27,15 +27,21 @@ namespace com.esri.util
 
 		/// <summary>
 		/// Joins elements offset..offset+length-1 of an array, each formatted on its own with a
-		/// fresh cycle set, so an object repeated in the array is printed again rather than shown
-		/// as a cycle.
+		/// fresh copy of the enclosing cycle set, so an object repeated in the array is printed
+		/// again rather than shown as a cycle, while an array that contains itself is.
 		/// </summary>
 		internal static string ToString(string gOpen, string gSep, string gClose, object array, int flags, int offset, int length)
+		{
+			return ToString(gOpen, gSep, gClose, array, flags, offset, length, "", new com.esri.collections.IdentityHashSet<object>());
+		}
+		private static string ToString(string gOpen, string gSep, string gClose, object array, int flags, int offset, int length, string prefix, ISet<object> visited)
 		{
 			StringBuilder sb = new StringBuilder(gOpen);
 			for (int i = 0; i < length; i++)
 			{
-				sb.Append(i == 0 ? "" : gSep).Append(ToString(gOpen, gSep, gClose, ((Array) array).GetValue(offset + i), flags));
+				ISet<object> seen = new com.esri.collections.IdentityHashSet<object>();
+				seen.UnionWith(visited);
+				sb.Append(i == 0 ? "" : gSep).Append(ToString(gOpen, gSep, gClose, ((Array) array).GetValue(offset + i), flags, prefix, seen));
 			}
 			return sb.Append(gClose).ToString();
 		}
@@ -72,7 +78,7 @@ namespace com.esri.util
 			}
 
 			if (o.GetType().IsArray)
-				return ToString(gOpen, gSep, gClose, o, flags, 0, ((Array) o).Length);
+				return ToString(gOpen, gSep, gClose, o, flags, 0, ((Array) o).Length, prefix, visited);
 
 			// Dictionaries are checked before the plain IEnumerable branch, since a dictionary is
 			// also enumerable and would otherwise print as a list of pairs.
