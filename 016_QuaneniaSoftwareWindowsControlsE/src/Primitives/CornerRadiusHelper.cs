@@ -67,9 +67,9 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives {
 		public static CornerRadius IncrementBottomLeft(CornerRadius value, double delta, CornerRadius? minimum, CornerRadius? maximum, SpinWrapping spinWrapping, int? roundingDecimalPlace) {
 			// Only the stepped corner gets real bounds; the other corners bound to their own
 			// values, so Range leaves them unchanged.
-			CornerRadius min = new CornerRadius(value.TopLeft, value.TopRight, value.BottomRight, minimum.HasValue ? minimum.Value.BottomLeft : 0);
-			// With no minimum the lower bound for bottom corners is 0, while the top corners use
-			// double.MinValue, and the outer Math.Max then keeps every result at zero or above.
+			CornerRadius min = new CornerRadius(value.TopLeft, value.TopRight, value.BottomRight, minimum.HasValue ? minimum.Value.BottomLeft : double.MinValue);
+			// With no minimum the lower bound is double.MinValue, as for the top corners, and the
+			// outer Math.Max then keeps every result at zero or above.
 			CornerRadius max = new CornerRadius(value.TopLeft, value.TopRight, value.BottomRight, maximum.HasValue ? maximum.Value.BottomLeft : double.MaxValue);
 
 			try {
@@ -94,7 +94,7 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives {
 		}
 
 		public static CornerRadius IncrementBottomRight(CornerRadius value, double delta, CornerRadius? minimum, CornerRadius? maximum, SpinWrapping spinWrapping, int? roundingDecimalPlace) {
-			CornerRadius min = new CornerRadius(value.TopLeft, value.TopRight, minimum.HasValue ? minimum.Value.BottomRight : 0, value.BottomLeft);
+			CornerRadius min = new CornerRadius(value.TopLeft, value.TopRight, minimum.HasValue ? minimum.Value.BottomRight : double.MinValue, value.BottomLeft);
 			CornerRadius max = new CornerRadius(value.TopLeft, value.TopRight, maximum.HasValue ? maximum.Value.BottomRight : double.MaxValue, value.BottomLeft);
 
 			try {
