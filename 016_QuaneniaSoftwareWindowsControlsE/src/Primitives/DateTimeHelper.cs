@@ -492,6 +492,7 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives {
 			// values move to the last day of their century, decade, year or month, at midnight.
 			// For example, in Month mode 15 Feb 2024 gives 29 Feb 2024.
 			if (value < DateTime.MaxValue) {
+				try {
 				switch (viewMode) {
 					case MonthCalendarViewMode.Century:
 						int centuryStartYear = Math.Max(DateTime.MinValue.Year, value.Year / 100 * 100);
@@ -509,6 +510,11 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives {
 					case MonthCalendarViewMode.Month:
 						result = new DateTime(value.Year, value.Month, 1).AddMonths(1).AddDays(-1);
 						break;
+				}
+				}
+				catch (ArgumentOutOfRangeException) {
+					// The last period of the DateTime range ends on its final day.
+					result = DateTime.MaxValue.Date;
 				}
 			}
 
