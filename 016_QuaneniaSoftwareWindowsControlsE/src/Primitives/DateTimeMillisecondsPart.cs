@@ -152,11 +152,11 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives {
 			// A maximum of zero means the format matched no case, and the parse fails.
 			if (maximumCharCount > 0) {
 				var found = 0;
-				// The loop counts one digit past the maximum before stopping. For "FF" with
-				// "1234", found reaches 3 and offset moves three characters.
+				// The loop stops once the maximum digit count is reached. For "FF" with
+				// "1234", found reaches 2 and offset moves two characters.
 				while (text.IsNumberAt(startOffset + found)) {
 					found++;
-					if (found > maximumCharCount)
+					if (found >= maximumCharCount)
 						break;
 				}
 				if (found >= minimumCharCount) {
