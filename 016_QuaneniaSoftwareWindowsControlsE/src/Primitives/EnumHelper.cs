@@ -273,14 +273,20 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives {
 
 			if (useDisplayAttributes) {
 				// Each separated name is resolved on its own and the values are ORed together;
-				// names that match nothing are skipped, so text with no match at all yields the
-				// zero value.
+				// names that match nothing are skipped, and text with no match at all fails.
 				var subValues = text.ToString().Split(new char[] { EnumValueSeparator });
 				int intResult = 0;
+				bool matched = false;
 				foreach (var subValue in subValues) {
 					value = GetValue(enumType, subValue.Trim());
+					matched |= (value != null);
 					if (value != null)
 						intResult |= Convert.ToInt32(value, CultureInfo.InvariantCulture);
+				}
+
+				if (!matched) {
+					value = null;
+					return false;
 				}
 
 				try {
