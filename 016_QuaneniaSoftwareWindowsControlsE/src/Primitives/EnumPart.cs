@@ -46,7 +46,7 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives
 				}
 			}
 
-			return (oldValue != request.Value);
+			return !object.Equals(oldValue, request.Value);
 		}
 
 		/// <inheritdoc/>
