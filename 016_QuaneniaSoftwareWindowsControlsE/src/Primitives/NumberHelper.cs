@@ -312,7 +312,7 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives
         if( !IsStandardFormat(format) || format.Contains(";") )
         {
           // Can't start escape on last char or before sep
-          format.Replace("\\\\",  "  ").Replace("\\;",  "  ");  // To preserve position of string
+          string escapedFormat = format.Replace("\\\\",  "  ").Replace("\\;",  "  ");  // To preserve position of string
 
           // Pieces of the custom string that need to be replaced such that parsing can take place per each part
           string positivePart = null;
@@ -321,7 +321,7 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives
           string zeroPart = null;
 
           // Get sep position
-          int firstSeparator = format.IndexOf(';');
+          int firstSeparator = escapedFormat.IndexOf(';');
 
           // If we have a first sep
           if (firstSeparator != -1)
@@ -330,7 +330,7 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives
             positivePart = format.Substring(0, firstSeparator);
 
             // Get sep position
-            int secondSeparator = format.IndexOf(';', (firstSeparator + 1));
+            int secondSeparator = escapedFormat.IndexOf(';', (firstSeparator + 1));
 
             // If we have a second sep
             if (secondSeparator != -1)
@@ -401,7 +401,17 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives
     /// <returns><see langword="true "/>if the given format string is in the standard format; otherwise, <see langword="false"/>.</returns>
     public static bool IsStandardFormat(string format) {
       // A null or empty format is not standard, so callers treat it as custom.
-      return (!string.IsNullOrEmpty(format) && (NumberHelper.StandardNumericFormatStringPrefixes.IndexOf(format[0]) != -1));
+      if (string.IsNullOrEmpty(format) || (NumberHelper.StandardNumericFormatStringPrefixes.IndexOf(format[0]) == -1))
+        return false;
+
+      // The letter may only be followed by precision digits
+      for (int i = 1; i < format.Length; i++)
+      {
+        if ((format[i] < '0') || (format[i] > '9'))
+          return false;
+      }
+
+      return true;
     }
 
     #endregion
