@@ -82,6 +82,7 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives
             else {
               // A part that fails to parse takes up no text, so the next part starts at the same
               // offset.
+              totalOffset = part.StartOffset;
               part.Length = 0;
               part.StringValue = string.Empty;
             }
