@@ -371,7 +371,7 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives
 			match = regex.Match(text);
 
 			// Look for 2 value match.  Regex will match based only on separators found; 2 values is ok
-			if (match.Success)
+			if (match.Success && !match.Groups[2].Value.Contains(trimmedSeparator))
 			{
 				// Otherwise treat all 2 as parts of a Rect
 				double? x = null;
