@@ -99,7 +99,7 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives {
 		private static string CoerceTextForParsingCustomFormat(string text, string format) {
 			// Only custom formats are coerced. Standard formats were already tried by the exact
 			// and general parses.
-			if ((!string.IsNullOrEmpty(text)) && (!string.IsNullOrEmpty(format)) && (!IsStandardFormat(format))) {
+			if ((!string.IsNullOrEmpty(text)) && (!string.IsNullOrEmpty(format)) && !(format.Length == 1 && "ctTgG".IndexOf(format[0]) != -1)) {
 				// Generate the parts for this format style
 				IList<IPart> parts = TimeSpanHelper.GenerateParts(format);
 				PartHelper.UpdateParts(parts, text);
