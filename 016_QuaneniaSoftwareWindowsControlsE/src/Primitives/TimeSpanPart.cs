@@ -100,7 +100,10 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives
 				// There must be digits, and the next segment must be either the end of the string or literal text
 				if (offset > startOffset)
 				{
-					// A match succeeds only when the part directly after this one is a non-empty
+					if (offset == text.Length)
+						return true;
+
+					// Otherwise a match succeeds only when the part directly after this one is a non-empty
 					// literal, and that literal's text, ignoring case, begins right where the
 					// digits end. The returned offset points at the start of the literal, which is
 					// left for the literal part to consume.
@@ -312,7 +315,7 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives
 		/// <summary>
 		/// Gets whether it is okay to trim trailing zeros on the decimal.
 		/// </summary>
-		public bool CanTrimZeros { get { return (!String.IsNullOrEmpty(Format) && Char.IsUpper(Format[0])); } }
+		public bool CanTrimZeros { get { return (!String.IsNullOrEmpty(Format) && Char.IsUpper(Format[Format.Length - 1])); } }
 
 		#endregion
 
@@ -415,7 +418,7 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives
 				while (text.IsNumberAt(startOffset + length))
 				{
 					length++;
-					if (length > maxLength)
+					if (length >= maxLength)
 						break;
 				}
 				// For uppercase formats minLength is 0, so text with no digits still succeeds with
