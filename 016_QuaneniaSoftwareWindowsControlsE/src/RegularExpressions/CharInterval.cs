@@ -163,7 +163,7 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.RegularExpressions
 				// a bracket class; for example '-' prints as "\-" rather than forming a range.
 				if ((RegexHelper.IsPatternSpecialChar(this.start)) || (this.start == '-'))
 					return (String.Format(CultureInfo.InvariantCulture, "\\{0}", this.start));
-				else if ((this.start >= 21) && (this.start <= '~'))
+				else if ((this.start >= 32) && (this.start <= '~'))
 					return (start.ToString());
 				else
 					return (String.Format(CultureInfo.InvariantCulture, "\\u{0:X4}", (int)this.start));
@@ -175,14 +175,14 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.RegularExpressions
 				// prints as "a-z" and '-' to '/' prints as "\--/".
 				if ((RegexHelper.IsPatternSpecialChar(this.start)) || (this.start == '-'))
 					result = (String.Format(CultureInfo.InvariantCulture, "\\{0}", this.start));
-				else if ((this.start >= 21) && (this.start <= '~'))
+				else if ((this.start >= 32) && (this.start <= '~'))
 					result = start.ToString();
 				else
 					result = (String.Format(CultureInfo.InvariantCulture, "\\u{0:X4}", (int)this.start));
 				result += "-";
 				if ((RegexHelper.IsPatternSpecialChar(this.end)) || (this.end == '-'))
 					result += (String.Format(CultureInfo.InvariantCulture, "\\{0}", this.end));
-				else if ((this.end >= 21) && (this.end <= '~'))
+				else if ((this.end >= 32) && (this.end <= '~'))
 					result += end.ToString();
 				else
 					result += (String.Format(CultureInfo.InvariantCulture, "\\u{0:X4}", (int)this.end));
