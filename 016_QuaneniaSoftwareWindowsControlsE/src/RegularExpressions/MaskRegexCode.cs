@@ -152,6 +152,7 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.RegularExpressions {
 					case (Operand.String + MaskRegexCode.Insensitive):
 					case (Operand.String + MaskRegexCode.AutoCorrect): {
 							string matchString = stringTable[GetOpCodeArgument(1)];
+							int appendedLength = Math.Max(0, matchString.Length - pendingStringCharIndex);
 
 							// pendingStringCharIndex is set by Restore from the saved
 							// StringCharIndex, so only the unmatched tail of the literal becomes
@@ -171,7 +172,7 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.RegularExpressions {
 							}
 
 							pendingStringCharIndex = 0;
-							PushTrack();
+							PushTrack(appendedLength);
 							Seek(2);
 							continue;
 						}
@@ -179,9 +180,9 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.RegularExpressions {
 					case (Operand.String + MaskRegexCode.Insensitive + MaskRegexCode.BackTrack):
 					case (Operand.String + MaskRegexCode.AutoCorrect + MaskRegexCode.BackTrack): {
 							string matchString = stringTable[GetOpCodeArgument(1)];
-							// Removes the full literal length even when only a tail was appended
-							// above.
-							text.Remove(text.Length - matchString.Length, matchString.Length);
+							// Removes only the part of the literal that was appended above.
+							int appendedLength = PopTrack();
+							text.Remove(text.Length - appendedLength, appendedLength);
 							break;
 						}
 					case (Operand.Chars):
@@ -244,12 +245,8 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.RegularExpressions {
 							continue;
 						}
 					case (Operand.ForcedRepeatAllowEmptyRepeatEndSetup + MaskRegexCode.BackTrack): {
-							// Shares the rollback list with AlternationBranch; an entry must
-							// already be on the list before this undo runs.
-							newOffset = alternationRollbackSizes[alternationRollbackSizes.Count - 1];
-							if (newOffset < text.Length)
-								text.Remove(newOffset, text.Length - newOffset);
-							alternationRollbackSizes.RemoveAt(alternationRollbackSizes.Count - 1);
+							// Prompt text appended after this point is removed by the undo of
+							// each instruction that appended it.
 							newPosition = PopTrack();
 							newOffset = PopTrack();
 							PopInt();
@@ -1296,7 +1293,7 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.RegularExpressions {
 			if (rightToLeft) {
 				for (int index = strLen; index > 0;) {
 					char ch = str[--index];
-					MarkInputChar(textReaderOffset + (strLen - index + 1), ch);
+					MarkInputChar(textReaderOffset + (strLen - index - 1), ch);
 					// Reading stops at the start of the text, at a prompt character, or at the
 					// first case-insensitive mismatch.
 					if ((reader.IsAtStart) || (reader.PeekReverse() == promptChar) || (Char.ToUpperInvariant(reader.ReadReverse()) != Char.ToUpperInvariant(ch))) {
