@@ -137,9 +137,9 @@ namespace ArcGIS.Core.Data
 
       var sourceConnector = geodatabase.GetConnector();
       Layer firstGeodatabaseLayer = null;
-      // Only top-level layers are scanned here, unlike the flattened list used by the other
-      // lookup, so layers nested in group layers are never found by this method.
-      foreach (var layer in mapView.Map.Layers)
+      // Uses the flattened list, like the other lookup, so layers nested in group layers are
+      // found by this method too.
+      foreach (var layer in mapView.Map.GetLayersAsFlattenedList())
       {
         // A broken error layer from the same geodatabase wins as soon as it is seen, even when
         // another matching layer came earlier. That is why the loop keeps going after the first
@@ -700,9 +700,9 @@ namespace ArcGIS.Core.Data
           {
             var key = keyValue[0];
             var value = keyValue[1];
-            // Unlike the other comparisons, the path here is compared case-sensitively.
+            // Like the other comparisons, the path here is compared ignoring case.
             if (string.Equals(key, DBCONNECTIONPROPERTIES_KEY, StringComparison.OrdinalIgnoreCase)
-                && string.Equals(localPath, value))
+                && string.Equals(localPath, value, StringComparison.OrdinalIgnoreCase))
             {
               // The first DB_CONNECTION_PROPERTIES part equal to the path decides the result.
               // Other keys are not consulted.
