@@ -120,7 +120,7 @@ namespace ArcGIS.Core.Data.Extensions
             // Each layer's connection string is compared against this connector.
             Connector geodatabaseConnector = geodatabase.GetConnector();
             Layer mapMemberCandidate = null;
-            foreach (Layer layer in activeMapView.Map.Layers)
+            foreach (Layer layer in activeMapView.Map.GetLayersAsFlattenedList())
             {
                 // An error layer with a working connection to the same geodatabase is returned at
                 // once and wins over any layer earlier in the list.
@@ -348,7 +348,7 @@ namespace ArcGIS.Core.Data.Extensions
             }
 
             Connector geodatabaseConnector = geodatabase.GetConnector();
-            foreach (Layer layer in activeMapView.Map.Layers)
+            foreach (Layer layer in activeMapView.Map.GetLayersAsFlattenedList())
             {
                 // Unlike the attribute rule lookup, only feature and topology layers count here,
                 // and the first match is returned with no preference among them.
