@@ -316,8 +316,9 @@ namespace ArcGIS.Desktop.GAWizard
                         cmd = wizard_vm.make_command("set-confidence", null, new XAttribute("value", _confidenceLevel.ValueT));
                         _chart_view.Command(cmd);
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        System.Diagnostics.Trace.TraceError("ArealKrigingPage activation: " + ex);
                     }
                 });
             }
