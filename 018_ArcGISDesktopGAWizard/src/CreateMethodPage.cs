@@ -431,7 +431,10 @@ namespace ArcGIS.Desktop.GAWizard
 				foreach (var it2 in it._data_collection)
 					it2.clean();
 
-			update_layers_list(_path_list, obj.IncomingView?.Map);
+			lock (_locks)
+			{
+				update_layers_list(_path_list, obj.IncomingView?.Map);
+			}
 		}
 
 		public ICollectionView MethodList
@@ -505,7 +508,7 @@ namespace ArcGIS.Desktop.GAWizard
 			// Builds the "index followed by '|'-joined entries, joined by '*'" form that
 			// update_layers_list parses when not running in Pro.
 			return string.Join("*", path_list.Select(it => it.Key.ToString()
-				+ string.Join("|", it.Value)));
+				+ string.Join("|", it.Value.Select(v => v[0]))));
 		}
 	}
 
