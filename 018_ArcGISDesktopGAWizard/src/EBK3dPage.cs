@@ -110,8 +110,20 @@ namespace ArcGIS.Desktop.GAWizard
                       var s = _wizard?.Command(wizard_vm.make_command("is-me-dataset"));
                       if (s == "true")
                       {
-                          _is_me_dataset = true;
-                          _transformation_type.IsEnabled = false;
+                          Application.Current.Dispatcher.Invoke(() =>
+                          {
+                              _is_me_dataset = true;
+                              _transformation_type.IsEnabled = false;
+                              switch (_semivariogram_type.Value)
+                              {
+                                  case "EBKSemivariogramModel_Linear":
+                                  case "EBKSemivariogramModel_Power":
+                                  case "EBKSemivariogramModel_ThinPlateSpline":
+                                      _params.Remove(_trends);
+                                      NotifyPropertyChanged("Params");
+                                      break;
+                              }
+                          });
                       }
 
                       s = _wizard?.Command(wizard_vm.make_command("elevation-minmax"));
