@@ -109,11 +109,11 @@ namespace ArcGIS.Desktop.GAWizard
         void send_new_param(XElement param_xml)
         {          
             // Runs off the UI thread because the wizard command may block. The "active" attribute
-            // is stamped just before sending, so it carries the value _active_dm holds at that
+            // is stamped just before sending, so it carries the value _active holds at that
             // moment, not at the time of the change.
             System.Threading.ThreadPool.QueueUserWorkItem((_) =>
             {
-                param_xml.SetAttributeValue("active", _active_dm);
+                param_xml.SetAttributeValue("active", _active);
                 _wizard?.Command(wizard_vm.make_command("nst-set-param", "nst-params-refresh", param_xml));                
             });
         }
@@ -275,7 +275,7 @@ namespace ArcGIS.Desktop.GAWizard
             base.Activate(wizard);
             if (wizard != null)
             {
-                // The view setup runs on a pool thread. Any failure is dropped, which leaves
+                // The view setup runs on a pool thread. Any failure is traced, which leaves
                 // _chart_view null, and update_chart then does nothing.
                 ThreadPool.QueueUserWorkItem((_) =>
                 {
@@ -291,7 +291,10 @@ namespace ArcGIS.Desktop.GAWizard
                         foreach (var it in _chart_types)
                             _chart_view.Command(it.res_cmd());
                     }
-                    catch { }
+                    catch (Exception ex)
+                    {
+                        System.Diagnostics.Trace.TraceError("KrigingNST activation: " + ex);
+                    }
                 });
             }
         }
