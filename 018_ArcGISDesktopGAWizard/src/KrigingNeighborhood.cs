@@ -181,7 +181,7 @@ namespace ArcGIS.Desktop.GAWizard
 
             // First call only: the co-kriging flag is read once and the callback cleared, so later
             // replies can never change it.
-            if (_items == null)
+            if (all_items == null)
             {
                 all_items = new dataset[]
                 {
