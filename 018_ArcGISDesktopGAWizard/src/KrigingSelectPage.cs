@@ -115,6 +115,7 @@ namespace ArcGIS.Desktop.GAWizard
                 it.set_ds(ds_count, beginClaculateMean);
                 foreach (var p in it.allparams())
                 {
+                    WeakEventManager<paramBase, PropertyChangedEventArgs>.RemoveHandler(p, nameof(paramBase.PropertyChanged), param_PropertyChanged);
                     WeakEventManager<paramBase, PropertyChangedEventArgs>.AddHandler(p, nameof(paramBase.PropertyChanged), param_PropertyChanged);
                 }
             });
