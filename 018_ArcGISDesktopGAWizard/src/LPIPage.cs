@@ -185,7 +185,7 @@ namespace ArcGIS.Desktop.GAWizard
       _advance.Value = advanced ? "true" : "false";
       _params.Insert(_params.IndexOf(_output_type) + 1, _advance);
       _output_type.set_list(output_result ? output_list2 : output_list);
-      _output_type.IsEnabled = output_result || (bool)xtable[_scnt.Key].Attribute("enable");
+      _output_type.IsEnabled = output_result || (xtable.ContainsKey(_scnt.Key) && (bool)xtable[_scnt.Key].Attribute("enable"));
       if (_as_trend)
       {
         // A trend page has no output type row.
