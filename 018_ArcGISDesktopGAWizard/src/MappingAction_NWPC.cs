@@ -52,7 +52,7 @@ namespace ArcGIS.Desktop.GAWizard
             {
                 if (active)
                 {
-                    string path = _dataset._path?.ToLower();
+                    string path = get_uri(this);
                     // Fields are fetched on activation only when the path has no cached entry yet.
                     if (!String.IsNullOrEmpty(path) && !_cache.field_list.ContainsKey(path))
                         path_Changed(string.Empty);
@@ -183,23 +183,24 @@ namespace ArcGIS.Desktop.GAWizard
                         flist = new List<string[]>();
                     }
 
-                    _cache.field_list[real_path] = flist;
-                    _cache.default_unit[real_path] = _default_unit;
-
-                    // A path is added to the shared path list only when its query returned at
-                    // least one field.
-                    if (flist.Count > 0)
-                        if (!plist.Any(it => it[1] == real_path))
-                            _cache._path_list.Add(new string[] { real_path, real_path });
-
-
-                    // Property notifications go back to the UI thread, because bound WPF controls
-                    // must be updated there.
+                    // Cache updates and property notifications go back to the UI thread, because
+                    // bound WPF controls and the shared cache are used there.
                     Application.Current.Dispatcher.Invoke((Action)(() =>
                     {
+                        _cache.field_list[real_path] = flist;
+                        _cache.default_unit[real_path] = _default_unit;
+
+                        // A path is added to the shared path list only when its query returned at
+                        // least one field.
+                        if (flist.Count > 0)
+                            if (!plist.Any(it => it[1] == real_path))
+                                _cache._path_list.Add(new string[] { real_path, real_path });
+
                         NotifyPropertyChanged("field_list");
                         NotifyPropertyChanged("field2_list");
                         NotifyPropertyChanged("fieldZ_list");
+                        if (get_uri(this) != path)
+                            return;
                         if (isZ())
                         {
                             try
@@ -568,8 +569,8 @@ namespace ArcGIS.Desktop.GAWizard
             {
                 var dlg = new Microsoft.Win32.OpenFileDialog() { Title = "Select Dataset" };
                 // Without Pro, a plain file dialog is used instead. It offers .img only for "DSR"
-                // and .shp for everything else.
-                dlg.Filter = (data_type == "DSR" ? "Raster Files(*.img)|*.img|" : "Shape Files(*.shp)|*.shp|") +
+                // and the raster collection, and .shp for everything else.
+                dlg.Filter = (data_type == "DSR" || data_type == "DSR-collection" ? "Raster Files(*.img)|*.img|" : "Shape Files(*.shp)|*.shp|") +
                         "All Files(*.*)|*.*";
                 var result = ArcGIS.Desktop.Internal.Framework.DialogManager.ShowFileDialog(dlg, Application.Current.MainWindow);
                 if (!result.GetValueOrDefault())
