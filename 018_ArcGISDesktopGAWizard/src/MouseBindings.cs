@@ -9,7 +9,7 @@ namespace ArcGIS.Desktop.GAWizard
     {
         public static readonly DependencyProperty HandleMouseProperty = DependencyProperty.RegisterAttached("HandleMouse", typeof(object), typeof(MouseBindings), new PropertyMetadata(null, OnHandleMousePropertyChanged));
 
-        public static void SetHandleMouse(DependencyObject dp, DependencyProperty value) { dp.SetValue(HandleMouseProperty, value); }
+        public static void SetHandleMouse(DependencyObject dp, object value) { dp.SetValue(HandleMouseProperty, value); }
         public static object GetHandleMouse(DependencyObject dp) { return (dp.GetValue(HandleMouseProperty)); }
 
         static void OnHandleMousePropertyChanged(DependencyObject dp, DependencyPropertyChangedEventArgs e)
@@ -53,6 +53,7 @@ namespace ArcGIS.Desktop.GAWizard
                 // Scale the new size to device pixels. For example, 200x100 DIPs at a 1.5 scale
                 // gives 300x150. If no presentation source exists, the size stays in DIPs.
                 var m = PresentationSource.FromVisual(sender as Visual).CompositionTarget.TransformToDevice;
+                state.mdpi = m;
                 ss.Width *= m.M11;
                 ss.Height *= m.M22;
             }
