@@ -90,7 +90,7 @@ namespace ArcGIS.Desktop.GAWizard
       var el = root.Elements("value").Single(it => it.Attribute("name").Value == _kernel_val.Key);
       _kernel_val.setFromXML(el);
       //remember the user's KernelParameter for this kernel type
-      if (!(bool)el.Attribute("auto") && !_kernel_val_saved.ContainsKey(_kernel_type.Value))
+      if (!(bool)el.Attribute("auto"))
       {
         _kernel_val_saved[_kernel_type.Value] = _kernel_val.Value;
       }
