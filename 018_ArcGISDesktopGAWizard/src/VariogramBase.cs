@@ -167,7 +167,7 @@ namespace ArcGIS.Desktop.GAWizard
           var nv = Number.TryFromString<double>(value, false);
           // Writing back the value already shown does nothing, so a round trip through the view
           // leaves Value unchanged.
-          if (val != nv.Value)
+          if (val != nv.Value && _naget_val != 0)
           {
             // Inverse of the getter: entering 1 with a nugget of 2 stores 50.
             var nwv = nv.Value * 100 / _naget_val;
