@@ -173,7 +173,7 @@ namespace ArcGIS.Desktop.GAWizard
             //--
             bool b_notify = false;
             // Property change notices fire only for points that actually moved, and the lag
-            // circles are rebuilt only when something moved.
+            // circles are rebuilt only when something moved or the lag count changed.
             if (_pt0.X != _r || _pt0.Y != _r)
             {
                 b_notify = true;
@@ -213,7 +213,7 @@ namespace ArcGIS.Desktop.GAWizard
                 NotifyPropertyChanged("eX"); NotifyPropertyChanged("eY");
             }
             //--
-            if (b_notify)
+            if (b_notify || _elipses.Count != _nlag)
             {
                 List<ellipse_item> ells = new List<ellipse_item>(_nlag);
                 double d_lag = _r / _nlag;
