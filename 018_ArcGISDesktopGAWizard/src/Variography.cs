@@ -108,11 +108,11 @@ namespace ArcGIS.Desktop.GAWizard
 
             string path;
             // With no root path, SelectedText is treated as a bare name and combined with the
-            // remembered folder. Otherwise it is used as the full path.
+            // remembered folder. Otherwise it is combined with the chosen root path.
             if (string.IsNullOrEmpty(browseEnv.CurrentRootPath))
                 path = System.IO.Path.Combine(_export_location, browseEnv.SelectedText);
             else
-                path = browseEnv.SelectedText;
+                path = System.IO.Path.Combine(browseEnv.CurrentRootPath, browseEnv.SelectedText);
 
             // The map path is captured on the calling thread before the background work runs.
             string map_path = ServiceMethods.mapPath;
