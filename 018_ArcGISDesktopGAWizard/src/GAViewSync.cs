@@ -156,6 +156,9 @@ namespace ArcGIS.Desktop.GAWizard
             }
         }
         int IGAProgressSync.IsCanceled() { return 0; }
+        void IGAWizardSync.OnProgressMessage(string txt) { ((IGAProgressSync)this).OnProgressMessage(txt); }
+        void IGAWizardSync.OnProgressPos(int pos) { ((IGAProgressSync)this).OnProgressPos(pos); }
+        int IGAWizardSync.IsCanceled() { return 0; }
         #endregion
 
         #region bitmap support

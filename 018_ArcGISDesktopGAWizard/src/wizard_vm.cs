@@ -207,6 +207,9 @@ namespace ArcGIS.Desktop.GAWizard
         void IGAProgressSync.OnProgressMessage(string txt) { }
         void IGAProgressSync.OnProgressPos(int pos) { }
         int IGAProgressSync.IsCanceled() { return 0; }
+        void IGAWizardSync.OnProgressMessage(string txt) { }
+        void IGAWizardSync.OnProgressPos(int pos) { }
+        int IGAWizardSync.IsCanceled() { return 0; }
 
         void IGAWizardSync.OnStatus(int kind)
         {

@@ -44,6 +44,9 @@ namespace WizardAPI
         EditorBrowsableAttribute(EditorBrowsableState.Never)]
     internal interface IGAWizardSync : IGAProgressSync
     {
+        new void OnProgressMessage([MarshalAs(UnmanagedType.BStr)] string txt);
+        new void OnProgressPos(int pos);
+        new int IsCanceled();
         /// <summary>
         /// kind is a bit combination of btn_status values.
         /// </summary>
