@@ -62,7 +62,7 @@ namespace ArcGIS.Desktop.GAWizard
       try
       {
         sr = new StringReader(xsl);
-        using (var xr = XmlReader.Create(sr))
+        using (var xr = XmlReader.Create(sr, new XmlReaderSettings { CloseInput = true }))
         {
           // Ownership of the string reader passes to the XmlReader here; clearing the local stops
           // the finally block from disposing it a second time.
@@ -133,7 +133,7 @@ namespace ArcGIS.Desktop.GAWizard
           grouping_sep = string.Empty;
         using (var xw = System.Xml.XmlWriter.Create(sb))
         {
-          using (var r = System.Xml.XmlReader.Create(s))
+          using (var r = System.Xml.XmlReader.Create(s, new System.Xml.XmlReaderSettings { CloseInput = true }))
           {
             s = null;
             // First pass: the identity stylesheet copies the resource stylesheet and rewrites its
@@ -342,10 +342,11 @@ namespace ArcGIS.Desktop.GAWizard
     }
     private void notify_pos(int pos)
     {
-      if (null != ProgressChanged)
+      var handler = ProgressChanged;
+      if (null != handler)
       {
         // Raised on the calling thread, unlike messages, which are marshalled to the UI thread.
-        ProgressChanged(this, new ProgressEventArgs() { type = ProgressEventArgs.Type.Pos, data = pos });
+        handler(this, new ProgressEventArgs() { type = ProgressEventArgs.Type.Pos, data = pos });
       }
     }
     public void reset_subscriptions()
