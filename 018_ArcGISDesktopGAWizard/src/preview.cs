@@ -206,6 +206,8 @@ namespace ArcGIS.Desktop.GAWizard
                         // SingleOrDefault throws if the oid appears twice.
                         var i = _weights.IndexOf(w);
                         SelectedNB = i;  // this will trigger request for new server's image
+                        if (i == -1)
+                            NotifyPropertyChanged("SelectedNB");
                     }
                     else
                         NotifyPropertyChanged("SelectedNB");
