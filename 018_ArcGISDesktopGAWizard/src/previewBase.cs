@@ -81,13 +81,18 @@ namespace ArcGIS.Desktop.GAWizard
                 if (System.Threading.Interlocked.CompareExchange(ref _sx, 0, rv) == rv)
                 {
                     // Dispose clears _sync, so work queued earlier sends nothing.
-                    if (_sync != null)
+                    var sync = _sync;
+                    if (sync != null)
                     {
                         double dx = 0, dy = 0;
-                        _view?.ReSize(_sz[0], _sz[1], _sync.meta_id, out dx, out dy);
+                        _view?.ReSize(_sz[0], _sz[1], sync.meta_id, out dx, out dy);
                         // Matrix is a struct, so this shifts the stored field by the offsets the
                         // service returns.
-                        _m.Translate(dx, dy);
+                        System.Windows.Application.Current?.Dispatcher.BeginInvoke(new Action(() =>
+                        {
+                            _m.Translate(dx, dy);
+                            NotifyPropertyChanged("DebugInfo");
+                        }));
                     }
                 }
             }, _sx);
@@ -107,10 +112,11 @@ namespace ArcGIS.Desktop.GAWizard
                 var rv = (int)arg;
                 if (System.Threading.Interlocked.CompareExchange(ref _tx, 0, rv) == rv)
                 {
-                    if (_sync != null)
+                    var sync = _sync;
+                    if (sync != null)
                     {
                         // Sends the matrix captured by this call, with M11 as the only scale.
-                        _view?.Transform(m.OffsetX, m.OffsetY, m.M11, _sync.meta_id);
+                        _view?.Transform(m.OffsetX, m.OffsetY, m.M11, sync.meta_id);
                     }
                 }
             }, _tx);
