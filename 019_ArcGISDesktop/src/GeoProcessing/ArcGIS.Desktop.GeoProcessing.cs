@@ -66,8 +66,8 @@ namespace ArcGIS.Desktop.GeoProcessing
                  .Distinct(new BrowseProjectFilterComparer());
       // When more than one distinct filter remains, the result starts with an "all supported
       // types" entry merged from every filter. Each individual filter follows it.
-      if (flt.Count() == 1)
-        return flt.First();
+      if (flt.Count() <= 1)
+        return flt.FirstOrDefault();
       var f1 = new BrowseProjectFilter();
       // The first filter is cloned so that merging the others into "all" does not change the first
       // filter, which is also added on its own below.
