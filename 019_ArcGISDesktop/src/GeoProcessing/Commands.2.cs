@@ -488,9 +488,10 @@ namespace ArcGIS.Desktop.GeoProcessing
 		internal static async void ValidateModel()
 		{
 
-			// With no pane, ?. yields a null task, and awaiting null throws NullReferenceException
-			// inside this async void method.
-			await GetActiveMbPane()?.ValidateModelAsync();
+			// With no pane there is nothing to validate, so return before awaiting.
+			var pane = GetActiveMbPane();
+			if (pane == null) return;
+			await pane.ValidateModelAsync();
 		}
 
 
