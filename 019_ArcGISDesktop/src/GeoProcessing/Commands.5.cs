@@ -517,6 +517,7 @@ namespace ArcGIS.Desktop.GeoProcessing
     }
 
     int envIndex = -1, preIndex = -1;
+    readonly List<int> preIndexes = new List<int>();
 
     protected override void OnPopup()
     {
@@ -531,6 +532,7 @@ namespace ArcGIS.Desktop.GeoProcessing
       // menu cannot shift the click mapping.
       envIndex = -1;
       preIndex = -1;
+      preIndexes.Clear();
 
       int i = 2;
       int k = 2;
@@ -565,11 +567,12 @@ namespace ArcGIS.Desktop.GeoProcessing
           {
 			  key = GPResources.ModelPrecondition;		
   			  // Every precondition entry (type 103) adds its own separator when it is not first,
-  			  // but preIndex keeps only the latest one. OnClick therefore subtracts at most one
-  			  // row for preconditions.
+  			  // and preIndexes records each one. OnClick subtracts one row for each of them
+  			  // that comes before the clicked row.
   			  if (k > 2)
 			  {
 				  preIndex = k;
+				  preIndexes.Add(k);
 				  AddSeparator();
 				  k++;
 			  }
@@ -609,8 +612,7 @@ namespace ArcGIS.Desktop.GeoProcessing
         int i = index - 2;
         if (envIndex >= 0 && index > envIndex)
           i--;
-        if (preIndex >= 0 && index > preIndex)
-          i--;
+        i -= preIndexes.Count(p => index > p);
         await activePane.OnConnectElementAsync(i, curConnection);
       }
       finally
@@ -824,7 +826,7 @@ namespace ArcGIS.Desktop.GeoProcessing
 		public override Task ApplyAsync(bool flag)
 		{
 			var activePane = FrameworkApplication.Panes.ActivePane as ModelBuilderPaneViewModel;
-			return activePane?.SetElementLockStateAsync(flag) ?? Task.FromResult(0);
+			return activePane?.SetElementLockStateAsync(flag ? _lockAction : !_lockAction) ?? Task.FromResult(0);
 
 		}
 
