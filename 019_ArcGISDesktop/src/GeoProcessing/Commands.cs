@@ -72,7 +72,7 @@ namespace ArcGIS.Desktop.GeoProcessing
 
 		internal static void OnCreateNewNotebook(string notebookPath)
 		{
-			if (!File.Exists(notebookPath))
+			if (File.Exists(notebookPath))
 				return;
 
 			using (var fs = File.Create(notebookPath))
