@@ -19,7 +19,7 @@ namespace ArcGIS.Desktop.GeoProcessing
             // This throws an InvalidCastException if the bound value is not a Color.
             Color val = (Color)value;
            Color color = Color.FromArgb(val.A,val.R, val.G, val.B);
-            return new SolidColorBrush();
+            return new SolidColorBrush(color);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
