@@ -228,6 +228,7 @@ namespace ArcGIS.Desktop.GeoProcessing
                         // the function list, and resets the search.
                         _cur2.ActivePage = _cur2.tool != null ? _cur2.tool : _cur2.main;
                         (_cur2.search.DataContext as SearchToolsViewModel).newSearch(string.Empty);
+                        update_indicator();
                         return;
                     }
                     else
@@ -434,7 +435,7 @@ namespace ArcGIS.Desktop.GeoProcessing
             //remove will change all...
             if (pos == _controls2.Count)
                 pos--;
-            ActiveTab = _controls2[pos];
+            ActiveTab = tab == _cur2 ? _controls2[pos] : _cur2;
         }
 
         protected override Task InitializeAsync()
@@ -490,15 +491,16 @@ namespace ArcGIS.Desktop.GeoProcessing
             (_single_main.DataContext as DEFunctionListViewModel).UpdateList();
             if (_controls2 != null)
             {
-                // Every tab shares one refreshed function list and is reset to it; the first tab
-                // becomes active.
+                // Every tab shares one refreshed function list; the tab already showing it, or
+                // else the first tab, is reset to it and becomes active.
+                Pagelet listTab = _controls2.FirstOrDefault(it => it.ActivePage is DEFunctionList) ?? _controls2[0];
                 for (int i = 0; i < _controls2.Count; i++)
                 {
                     _controls2[i].main = _single_main;
-                    _controls2[i].ActivePage = _controls2[i].main;
                 }
+                listTab.ActivePage = listTab.main;
 
-                ActiveTab = _controls2[0];
+                ActiveTab = listTab;
             }
         }
         private void NewTab()
