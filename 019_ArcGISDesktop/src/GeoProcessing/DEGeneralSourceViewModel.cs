@@ -99,6 +99,7 @@ namespace ArcGIS.Desktop.GeoProcessing
                          value.ToLower().Contains(".shp") ||                          
                          value.ToLower().Contains(".dbf"))
                     {
+                        IsDiskSource = true;
                         
                         _source = new DESelectorSource(value, LocalMap);                       
                         try {
@@ -191,13 +192,13 @@ namespace ArcGIS.Desktop.GeoProcessing
                     // only letters, digits, ':', ',' and '_'.
                     if (System.IO.Directory.Exists(dir) && dir.ToLower().EndsWith(".gdb"))
                     {
-                        // The regex finds the first run of characters outside that set; a run that
+                        // The regex finds every run of characters outside that set; a run that
                         // is exactly "_" is accepted, but longer runs such as "__" are not.
                         Match m = Regex.Match(filename, @"[^0-9a-zA-Z:,]+" );
                         if ( filename.ToLower().EndsWith(".shp") )
                         {
                             CanLoadData = false;
-                        } else if ( m.Success && m.Value !="_")
+                        } else if ( Regex.Matches(filename, @"[^0-9a-zA-Z:,]+").Cast<Match>().Any(x => x.Value != "_") )
                         {
                             CanLoadData = false;
                         }
@@ -324,7 +325,9 @@ namespace ArcGIS.Desktop.GeoProcessing
 
                 }
 
-                // The lists are changed in place, so the view is told to refresh them.
+                // The lists are changed in place, so fresh copies are handed to the view.
+                ListFCTable = new List<DESelectorSource>(_listFCTable);
+                ListFCTableStr = new List<string>(_listFCTableStr);
                 NotifyPropertyChanged(() => ListFCTableStr);
             }
         }
