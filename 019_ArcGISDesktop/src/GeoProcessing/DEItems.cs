@@ -10,6 +10,8 @@ namespace ArcGIS.Desktop.GeoProcessing
   {
 
     IEnumerable<DEToolInfoContainer> _toolsets = null;
+    bool _loading = false;
+    bool _builtForFeatureClass = true;
 
     public override string Title => "Data Engineering Functions";
 
@@ -21,6 +23,9 @@ namespace ArcGIS.Desktop.GeoProcessing
       {
         if (_toolsets != null)
           return _toolsets.Cast<object>();
+        if (_loading)
+          return _toolsets;
+        _loading = true;
 
         // The first read returns null at once and loads on a worker thread; the property-changed
         // notice makes the binding read again and get the cached list.
@@ -53,8 +58,8 @@ namespace ArcGIS.Desktop.GeoProcessing
 
     public async void UpdateToolInfoItems(bool isFeatureClass = true)
     {
-      // Loads only once; a later call with a different flag keeps the first list.
-      if (_toolsets != null)
+      // Rebuilds only when the flag differs from the one the current list was built with.
+      if (_toolsets != null && _builtForFeatureClass == isFeatureClass)
         return;
       var system_tools = await ToolboxUtil.LoadToolboxAsync(ToolboxUtil.system_toolboxes);
       _busy(true);
@@ -80,6 +85,7 @@ namespace ArcGIS.Desktop.GeoProcessing
         }
       }
       _toolsets = toolList.AsEnumerable<DEToolInfoContainer>();
+      _builtForFeatureClass = isFeatureClass;
 
       _busy(false);
       NotifyPropertyChanged(() => ToolInfoItems);
