@@ -42,8 +42,8 @@ namespace ArcGIS.Desktop.GeoProcessing{
         // members directly, matching how GetResultDataType wraps a composite row inside
         // GPMultiValue.
         case "GPMultiValue":
-          // Indexes the first child, so a GPMultiValue node with no datatype children throws here.
-          if (_composite[0].IsComposite)
+          // Only a lone composite child is flattened; lists with several rows keep every row.
+          if (_composite.Length == 1 && _composite[0].IsComposite)
             _composite = _composite[0]._composite;
           _primary_type = type.eMulti;
           break;
@@ -280,7 +280,7 @@ namespace ArcGIS.Desktop.GeoProcessing{
                 _label = it.ColumnName,
                 _controller = this,
                 _composite = new ObservableCollection<DataTypeNameViewModel>(
-                it.types.Skip(1).Select(it2 => new DataTypeNameViewModel { _name = it2.Name, _label = it2.Label }))
+                it.types.Skip(1).Select(it2 => new DataTypeNameViewModel { _name = it2.Name, _label = it2.ColumnName }))
               };
             }
             else {
@@ -294,7 +294,7 @@ namespace ArcGIS.Desktop.GeoProcessing{
       } else {
         _addedtypes = new ObservableCollection<DataTypeNameViewModel>();
         // A simple type becomes one row, so the dialog always starts with at least one entry.
-        _addedtypes.Add(new DataTypeNameViewModel {_name = dataType.Name, _label = dataType.Label, _composite = new ObservableCollection<DataTypeNameViewModel>(), _controller = this});
+        _addedtypes.Add(new DataTypeNameViewModel {_name = dataType.Name, _label = dataType.ColumnName, _composite = new ObservableCollection<DataTypeNameViewModel>(), _controller = this});
       }
 
       // Selects the last row; with one row this is 0.
