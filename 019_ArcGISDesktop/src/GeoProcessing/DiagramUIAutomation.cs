@@ -104,6 +104,7 @@ namespace ArcGIS.Desktop.GeoProcessing
         {
             // Must be attached before base.SaveToXml, which raises SerializeTag while writing
             // items.
+            this.SerializeTag -= OnSerializeTag;
             this.SerializeTag += OnSerializeTag;
             base.SaveToXml(document);
             // The settings elements are appended after the base content, under the document root.
@@ -164,6 +165,7 @@ namespace ArcGIS.Desktop.GeoProcessing
             // The flag stays set for the whole load; a failure in base.LoadFromXml leaves it true.
             _isLoading = true;
             // Attached before base.LoadFromXml, which raises DeserializeTag while reading.
+            DeserializeTag -= OnDeserializeTag;
             DeserializeTag += OnDeserializeTag;
             base.LoadFromXml(document);
             // Load MBProperties
