@@ -60,7 +60,7 @@ namespace ArcGIS.Desktop.GeoProcessing
                 // preview.
                 _temp_workspace = GetTempFMWFileName();
                 if (!await get_embedded_workspace())
-                    _temp_workspace = string.Empty;
+                    DeleteTempWorkspace();
             }
             ReadFMW();
             NotifyPropertyChanged("ShowEmbed");
@@ -94,6 +94,7 @@ namespace ArcGIS.Desktop.GeoProcessing
 
             // The properties reference is dropped. The page must not be used again until
             // InitializeAsync runs.
+            DeleteTempWorkspace();
             _toolProperties = null;
         }
 
@@ -119,9 +120,11 @@ namespace ArcGIS.Desktop.GeoProcessing
 
             var firstLine = File.ReadLines(workspace).FirstOrDefault();
             // A workspace whose first line is exactly "FMW0001" is treated as encrypted. An empty
-            // or missing first line leaves _encrypted as it was from the previous read.
+            // or missing first line is treated as not encrypted.
             if (!string.IsNullOrEmpty(firstLine))
                 _encrypted = firstLine == "FMW0001";
+            else
+                _encrypted = false;
             if (_encrypted)
             {
                 _workspaceBytes = null;
@@ -262,7 +265,9 @@ namespace ArcGIS.Desktop.GeoProcessing
             {
                 if (parentItem == null)
                     return false;
-                // ChangeExtension appends .fmw when the typed name has none.
+                // The typed name goes into the chosen folder (a full path stays as it is), and
+                // ChangeExtension appends .fmw when it has none.
+                item = Path.Combine(parentItem.Path, item);
                 if (!Path.HasExtension(item))
                     item = Path.ChangeExtension(item, ".fmw");
                 Workspace = item;
@@ -294,7 +299,7 @@ namespace ArcGIS.Desktop.GeoProcessing
                 if (_toolProperties.NewETLTool)
                     return true;
                 
-                if (String.IsNullOrEmpty(Workspace) || !File.Exists(Workspace))
+                if (String.IsNullOrEmpty(_workspace) || !File.Exists(_workspace))
                     return false;
                 return true;
             }
@@ -316,11 +321,11 @@ namespace ArcGIS.Desktop.GeoProcessing
                     // embedding stays on.
                     if (_hasEmbeddedWorkspace && String.IsNullOrEmpty(_workspace))
                     {
-                        _hasEmbeddedWorkspace = handle_browse_button(GpResources.DataInteropExportWorkspace, true);
+                        handle_browse_button(GpResources.DataInteropExportWorkspace, true);
                         if (String.IsNullOrEmpty(_workspace))
                             return;
                     }                                      
-                    // After a successful save, the browse sets the flag to true, so this toggle
+                    // After a successful save, the flag is still true, so this toggle
                     // turns it off.
                     _hasEmbeddedWorkspace = !_hasEmbeddedWorkspace;
                     NotifyPropertyChanged("HasEmbeddedWorkspace");
@@ -362,6 +367,17 @@ namespace ArcGIS.Desktop.GeoProcessing
             // The empty file is created so the chosen name is reserved before it is returned.
             File.Create(tempWorkspace).Dispose();
             return tempWorkspace;
+        }
+
+        private void DeleteTempWorkspace()
+        {
+            try
+            {
+                if (!String.IsNullOrEmpty(_temp_workspace) && File.Exists(_temp_workspace))
+                    File.Delete(_temp_workspace);
+            }
+            catch { }
+            _temp_workspace = String.Empty;
         }
 
         public string BannerText
