@@ -94,6 +94,8 @@ namespace ArcGIS.Desktop.GeoProcessing
             if (!(_currentElement == Rect.Empty))
             {
                 _dv.ZoomFactor = 100;                
+                _PreviousStack.Clear();
+                _NextStack.Clear();
             _pane.CanNextExtent = false;
             _pane.CanPreviousExtent = false;
                 IsInitialized = true;
@@ -146,7 +148,7 @@ namespace ArcGIS.Desktop.GeoProcessing
         internal void FitToWindow(bool SuppressDirty = false)
         {
             _pane._PerfLog.MetricStart("FitToWindow");
-            _pane._PerfLog.Message("Before Current Viewport " + _pane.DiagramView.Viewport.ToString(), "FitToWindow");
+            _pane._PerfLog.Message("Before Current Viewport " + _pane.DiagramView?.Viewport.ToString(), "FitToWindow");
             if (_dv == null)
             {
                 _pane._PerfLog.Message("FitToWindow: DiagramView is null", "FitToWindow");
