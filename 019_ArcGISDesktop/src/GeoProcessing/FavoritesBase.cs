@@ -118,15 +118,18 @@ namespace ArcGIS.Desktop.GeoProcessing
 			var list = await _default_list.Value;
             // Defaults are added only to an empty list, so items loaded from saved XML in the
             // meantime are kept.
-            if (list != null && _items.Count == 0)
+			lock (_locks)
 			{
-				foreach (var item in list)
-					_items.Add(item);
+				if (list != null && _items.Count == 0)
+				{
+					foreach (var item in list)
+						_items.Add(item);
 
-				// Notify only for the call that created the shared default task; later calls reuse
-				// the same result.
-				if (refresh)
-					Notify(null);
+					// Notify only for the call that created the shared default task; later calls reuse
+					// the same result.
+					if (refresh)
+						Notify(null);
+				}
 			}
 		}
 
@@ -215,7 +218,7 @@ namespace ArcGIS.Desktop.GeoProcessing
 
 		private static string prjPath()
 		{
-			var folder = Project.Current.HomeFolderPath;
+			var folder = Project.Current?.HomeFolderPath;
 			if (string.IsNullOrEmpty(folder))
 			{
 				try	// in NUnitTest ...
@@ -244,33 +247,42 @@ namespace ArcGIS.Desktop.GeoProcessing
 						   .Select(it =>
 						   {
 							   var ti = it as ToolInfo;
-							   if (ti.IsSystem || ti.IsPortal)
-								   return ti.Node;
+							   try
+							   {
+								   if (ti.IsSystem || ti.IsPortal)
+									   return ti.Node;
 
-							   var full_path = ti.Node.Element("fullpath");
-							   if (full_path == null)
-								   return ti.Node;
+								   var full_path = ti.Node.Element("fullpath");
+								   if (full_path == null)
+									   return ti.Node;
 
-							   // existing relative path data?
-							   if (full_path.HasElements)
-								   return ti.Node;
+								   // existing relative path data?
+								   if (full_path.HasElements)
+									   return ti.Node;
 
-							   prj_path = prj_path ?? prjPath();
+								   prj_path = prj_path ?? prjPath();
 
-							   var path = full_path.Value;
-							   // Only paths under the project folder are made relative; with
-							   // C:\prj as the project folder, C:\prj\tools\a.tbx becomes
-							   // .\tools\a.tbx.
-							   if (!path.StartsWith(prj_path, StringComparison.CurrentCultureIgnoreCase))
-								   return ti.Node;
+								   var path = full_path.Value;
+								   // Only paths under the project folder are made relative; with
+								   // C:\prj as the project folder, C:\prj\tools\a.tbx becomes
+								   // .\tools\a.tbx.
+								   if (string.IsNullOrEmpty(prj_path)
+									   || !path.StartsWith(prj_path, StringComparison.CurrentCultureIgnoreCase)
+									   || (path.Length > prj_path.Length && path[prj_path.Length] != '\\'))
+									   return ti.Node;
 
-							   var relative_path = path.Substring(prj_path.Length);
+								   var relative_path = path.Substring(prj_path.Length);
 
-							   var node = new XElement(ti.Node);
-							   if (addRelativePath)
-								   node.Element("fullpath").Value = $@".{relative_path}";
+								   var node = new XElement(ti.Node);
+								   if (addRelativePath)
+									   node.Element("fullpath").Value = $@".{relative_path}";
 
-							   return node;
+								   return node;
+							   }
+							   catch
+							   {
+								   return ti?.Node;
+							   }
 						   }));
 			}
 			catch
@@ -341,6 +353,7 @@ namespace ArcGIS.Desktop.GeoProcessing
 							var sti = SearchTools.getToolInfo(ti.ItemID);
 							if (sti != null && sti.Name != ti.Name)
 							{
+								var node = sti.Node;
 								if (has_goups)
                                 {
 									if (_items[i] is FavoritesToolInfoViewModel fti)
@@ -349,13 +362,14 @@ namespace ArcGIS.Desktop.GeoProcessing
 											if (!groups.TryGetValue(fti.Group, out var group))
 												group = fti.Group;
 
-											sti.Node.SetAttributeValue("gallery_group", group);
+											node = new XElement(sti.Node);
+											node.SetAttributeValue("gallery_group", group);
 										}
                                 }
 
 								// The item is replaced rather than edited in place, so bindings
 								// see a change to the collection.
-								_items[i] = newToolInfo(sti.Node);
+								_items[i] = newToolInfo(node);
 								changed = true;
 							}
 						}
