@@ -146,7 +146,7 @@ namespace ArcGIS.Desktop.GeoProcessing
                     e.Handled = true;
                 }
             }
-            base.OnMouseDown(e);
+            base.OnPreviewMouseDown(e);
         }
     }
 }
