@@ -203,11 +203,11 @@ namespace ArcGIS.Desktop.GeoProcessing
         protected override void OnFiltersOpen(bool open_close)
         {
             // Filters are rebuilt only when the panel opens and something changed since the last
-            // rebuild, and never when no layers are tracked.
+            // rebuild, and never before layer tracking has started.
             if (!open_close || !_filter_dirty)
                 return;
 
-            if (_lyr_ref == null || _lyr_ref.Count == 0)
+            if (_lyr_ref == null)
                 return;
 
             update_filters(false);
@@ -233,7 +233,7 @@ namespace ArcGIS.Desktop.GeoProcessing
                     // whose layers are gone from every map get no filter.
                     var keys = (from m in GeoprocessingModule.MappingInternal.Maps
                                     from k in _lyr_ref.Keys.Where(k => (from l in m.FindLayers(k, true) select l).Any())
-                                    select k).ToList();
+                                    select k).Distinct().ToList();
 
                     var filters = (from it in fl where (it.GroupName == filter_group) select it).ToList();
                     foreach (var filter in filters)
@@ -294,6 +294,9 @@ namespace ArcGIS.Desktop.GeoProcessing
 
         protected override Task InitializeAsync()
         {
+            if (gpScheduler == null)
+                gpScheduler = GpScheduler.Instance;
+
             // _sync_once starts true and is set to true again here. The project container is
             // loaded on each call that reaches this point.
             if (_sync_once)
