@@ -286,8 +286,10 @@ namespace ArcGIS.Desktop.GeoProcessing
     {
       // Reads the command of the IDLE verb under Python.File. A missing key gives a null command,
       // and Split then throws, so callers wrap this in try/catch.
-      var shell_open_cmd = Registry.GetValue(Path.Combine(
-        Registry.ClassesRoot.OpenSubKey(Path.Combine("Python.File", "shell", IdleKey))?.Name, "command"), null, null)?.ToString();
+      string shell_open_cmd;
+      using (var idle_key = Registry.ClassesRoot.OpenSubKey(Path.Combine("Python.File", "shell", IdleKey)))
+        shell_open_cmd = Registry.GetValue(Path.Combine(
+          idle_key?.Name, "command"), null, null)?.ToString();
       var shell_parts = shell_open_cmd.Split(' ');
       // The first space-separated token, without quotes, is taken as the executable. It is checked
       // on disk before the full command is returned.
@@ -550,11 +552,13 @@ namespace ArcGIS.Desktop.GeoProcessing
         else
         {
           _v.logLineageEnabled = true;
+          _v.logLineageLocked = false;
         }
       }
       else
       {
         _v.logLineageEnabled = true;
+        _v.logLineageLocked = false;
       }
 
       if (_v.removeOverwrittenLayers != settings.RemoveOverwrittenLayers)
@@ -640,7 +644,13 @@ namespace ArcGIS.Desktop.GeoProcessing
       }
       public void UseIdle()
       {
-        UpdateProgram(IdleCommand());
+        try
+        {
+          UpdateProgram(IdleCommand());
+        }
+        catch
+        {
+        }
       }
       public void UpdateProgram(string updated_program)
       {
