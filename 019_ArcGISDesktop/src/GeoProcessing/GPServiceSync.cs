@@ -55,6 +55,9 @@ namespace ArcGIS.Desktop.GeoProcessing
 		// pyt path -> {access granted true/false, own pyt stamp, or external pyt file modified long value}
 		static Dictionary<string, long[]> _access_pyt = null;
 
+		// one write of the answers file at a time
+		static readonly System.Threading.SemaphoreSlim _store_lock = new(1, 1);
+
 		/// <summary>
 		/// Loads the stored answers once and caches them; a missing or unreadable file leaves an
 		/// empty table, so every pyt is asked again.
@@ -134,9 +137,13 @@ namespace ArcGIS.Desktop.GeoProcessing
 		{
 			try
 			{
+				// remove the '@notebook_name' in case
+				int p = path.IndexOf(".pyt", StringComparison.OrdinalIgnoreCase);
+				if (p >= 0)
+					path = path[..(p + 4)];
 				path = System.IO.Path.GetFullPath(path);
-				// Nothing is written when the cache was never loaded or the path was not stored.
-				if (_access_pyt?.Remove(path) ?? false)
+				// Nothing is written when the path was not stored.
+				if (check_init().Remove(path))
 				{
 					store_pyt_access();
 					return true;
@@ -168,8 +175,16 @@ namespace ArcGIS.Desktop.GeoProcessing
 				if (!System.IO.Directory.Exists(dir))
 					System.IO.Directory.CreateDirectory(dir);
 
-				using (System.IO.FileStream fio = new System.IO.FileStream(access_pyt_path, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.Read, bufferSize: 4096, System.IO.FileOptions.Asynchronous))
-					await JsonSerializer.SerializeAsync(fio, value);
+				await _store_lock.WaitAsync();
+				try
+				{
+					using (System.IO.FileStream fio = new System.IO.FileStream(access_pyt_path, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.Read, bufferSize: 4096, System.IO.FileOptions.Asynchronous))
+						await JsonSerializer.SerializeAsync(fio, value);
+				}
+				finally
+				{
+					_store_lock.Release();
+				}
 			}
 			catch
 			{
