@@ -26,6 +26,8 @@ namespace ArcGIS.Desktop.GeoProcessing
         /// </summary>
         public ObservableCollection<StatField> Update(dynamic value, string type)
         {
+            lock (_lock)
+            {
                    
            _current.Clear();
             if (type == "Numeric")
@@ -86,6 +88,7 @@ namespace ArcGIS.Desktop.GeoProcessing
             }
             
 
+            }
             return _current;
 
         }
