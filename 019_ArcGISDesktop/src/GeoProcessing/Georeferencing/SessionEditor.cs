@@ -51,6 +51,8 @@ namespace ArcGIS.Desktop.GeoProcessing.Georeferencing
             session.ResetDirtySessionOnClose();
             session.Dispose();
             _sessions.Remove(session.GetSessionKey);
+            if (_current == session)
+                _current = null;
             
             await FrameworkApplication.SetCurrentToolAsync("esri_mapping_exploreTool");
             //If there are no more sessions we need to deactivate the state
