@@ -62,7 +62,7 @@ namespace ArcGIS.Desktop.GeoProcessing.ModelBuilder
 
 
         private bool _HasFindString => !string.IsNullOrEmpty(_findString);
-        private bool _HasReplaceString => !string.IsNullOrEmpty(_findString);
+        private bool _HasReplaceString => !string.IsNullOrEmpty(_replaceString);
 
         public string FindString
         {
@@ -102,6 +102,7 @@ namespace ArcGIS.Desktop.GeoProcessing.ModelBuilder
 				{
 					_searchTarget = (enumSearchTarget)value;
 					NotifyPropertyChanged("SearchTarget");
+					NotifyPropertyChanged("FRTarget");
 					ClearResults();
 				}
 			}
