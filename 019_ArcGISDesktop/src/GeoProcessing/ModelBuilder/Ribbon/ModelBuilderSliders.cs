@@ -247,8 +247,7 @@ namespace ArcGIS.Desktop.GeoProcessing.ModelBuilder.Ribbon
                 return false;
             }
 
-            // Each assignment also writes back through its setter, which needs a non-null
-            // ViewModel; that was checked above.
+            // Each assignment also writes the same value back through its setter.
             LengthCost = ViewModel.Settings.LengthCost;
             GridSize = ViewModel.Settings.GridSize;
             TurnCost = ViewModel.Settings.TurnCost;
@@ -284,7 +283,8 @@ namespace ArcGIS.Desktop.GeoProcessing.ModelBuilder.Ribbon
                 SetProperty(ref _GridSize, value);
                 // Each setting is stored as a byte, so only 0..255 survive; e.g. 300 is stored as
                 // 44, and the fraction of GridSize is dropped.
-                ViewModel.Settings.GridSize = (byte)value;
+                if (null != ViewModel)
+                    ViewModel.Settings.GridSize = (byte)value;
             }
         }
 
@@ -294,7 +294,8 @@ namespace ArcGIS.Desktop.GeoProcessing.ModelBuilder.Ribbon
             set
             {
                 SetProperty(ref _LengthCost, value);
-                ViewModel.Settings.LengthCost = (byte)value;
+                if (null != ViewModel)
+                    ViewModel.Settings.LengthCost = (byte)value;
             }
         }
 
@@ -304,7 +305,8 @@ namespace ArcGIS.Desktop.GeoProcessing.ModelBuilder.Ribbon
             set
             {
                 SetProperty(ref _CrossingCost, value);
-                ViewModel.Settings.CrossingCost = (byte)value;
+                if (null != ViewModel)
+                    ViewModel.Settings.CrossingCost = (byte)value;
             }
         }
         public int TurnCost
@@ -313,7 +315,8 @@ namespace ArcGIS.Desktop.GeoProcessing.ModelBuilder.Ribbon
             set
             {
                 SetProperty(ref _TurnCost, value);
-                ViewModel.Settings.TurnCost = (byte)value;
+                if (null != ViewModel)
+                    ViewModel.Settings.TurnCost = (byte)value;
 
             }
         }
@@ -323,7 +326,8 @@ namespace ArcGIS.Desktop.GeoProcessing.ModelBuilder.Ribbon
             set
             {
                 SetProperty(ref _NodeVicinityCost, value);
-                ViewModel.Settings.NodeVicinityCost = (byte)value;
+                if (null != ViewModel)
+                    ViewModel.Settings.NodeVicinityCost = (byte)value;
             }
         }
         public Int32 NodeVicinitySize
@@ -332,7 +336,8 @@ namespace ArcGIS.Desktop.GeoProcessing.ModelBuilder.Ribbon
             set
             {
                 SetProperty(ref _NodeVicinitySize, value);
-                ViewModel.Settings.NodeVicinitySize = (byte)value;
+                if (null != ViewModel)
+                    ViewModel.Settings.NodeVicinitySize = (byte)value;
 
             }
          }
@@ -345,6 +350,7 @@ namespace ArcGIS.Desktop.GeoProcessing.ModelBuilder.Ribbon
         {
             if (!disposedValue)
             {
+                MBPaneActivatedEvent.Unsubscribe(token);
                 disposedValue = true;
             }
         }
