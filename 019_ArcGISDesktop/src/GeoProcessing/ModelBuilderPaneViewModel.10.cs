@@ -636,11 +636,11 @@ namespace ArcGIS.Desktop.GeoProcessing
                 if (dropLocationNode != null && dropLocationNode is MBGroupNode)
                     groupLocal = dropLocationNode as MBGroupNode;
 
+                var shift = 0.0;
                 foreach (DiagramNode node in dItems)
                 {
                     if (groupLocal == null)
                         groupLocal = new MBGroupNode(new Rect(pos.X, pos.Y, 100, 100), diagram, this.CreateNewGroupName("", 1));
-                    var shift = 0.0;
                     node.Bounds = new Rect(pos.X + shift, pos.Y + shift, node.Bounds.Width, node.Bounds.Height);
                     shift += 20;
                     groupLocal.Add(node);
@@ -683,6 +683,9 @@ namespace ArcGIS.Desktop.GeoProcessing
                 });
             }
             catch { }
+
+            if ((_disposed || string.IsNullOrEmpty(xmlcontent)) && type == (int)MdElementTypeEnum.History)
+                this.IsHistoryModelLoading = false;
 
             if (_disposed)
                 return;
@@ -744,7 +747,7 @@ namespace ArcGIS.Desktop.GeoProcessing
 
             // The existing incoming link matched by the previous feedback variable tag is removed
             // before the new feedback link is created.
-            var link = this.diagram.FindNode(toElementTag).IncomingLinks.Where(l => (l.Destination.Tag as string) == prevFeedbackVariableTag).FirstOrDefault() as MBLink;
+            var link = this.diagram.FindNode(toElementTag).IncomingLinks.Where(l => (l.Origin.Tag as string) == prevFeedbackVariableTag).FirstOrDefault() as MBLink;
             this.diagram.Links.Remove(link);
 
             MBLink.CreateLink(diagram, fromElementTag, toElementTag, "feedback", LinkTypeEnum.Feedback);
