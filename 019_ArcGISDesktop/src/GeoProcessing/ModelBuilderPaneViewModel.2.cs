@@ -83,6 +83,8 @@ namespace ArcGIS.Desktop.GeoProcessing
                         // because edges refer to nodes by that id. A repeated id overwrites the
                         // earlier entry.
                         nodeMap[nodeElement.Attribute("id").Value] = mbNode;
+                        if (mbNode == null)
+                            continue;
                         // Collects the union of all node bounds; label creation can enlarge it
                         // through the ref argument.
                         rectBounds.Union(mbNode.Bounds);
@@ -102,6 +104,8 @@ namespace ArcGIS.Desktop.GeoProcessing
                             // unknown id throws KeyNotFoundException and ends the load.
                             MBNode sourceNode = nodeMap[edgeElement.Attribute("source").Value];
                             MBNode targetNode = nodeMap[edgeElement.Attribute("target").Value];
+                            if (sourceNode == null || targetNode == null)
+                                continue;
                             MBLink mbLink = await CreateDiagramLinkTSAsync(diagram, sourceNode, targetNode, edgeElement);
                             // When the tool engine offers no valid connection, a labelled
                             // placeholder link is drawn so the edge from the file is still
