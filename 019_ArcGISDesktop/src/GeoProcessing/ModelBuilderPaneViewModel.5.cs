@@ -499,9 +499,9 @@ namespace ArcGIS.Desktop.GeoProcessing
         else
           show_name_conflict_error(conflict);
       }
-      catch (Exception )
+      catch (Exception ex)
       {
-        // intentionally suppress
+        DialogManager.ShowMessageBox(ex.Message, GpResources.ModelBuilder_DefaultUndoRedoCategory, MessageBoxButton.OK, MessageBoxImage.Error);
       }
       _PerfLog.MetricStop("SaveModel");
     }
