@@ -53,7 +53,7 @@ namespace ArcGIS.Desktop.GeoProcessing
                 Title = GpResources.ModelSaveAs,
                 IsMultipleSelect = false,
                 IsSaveMode = true,
-                InitialLocation = File.Exists(directory) ? directory : Project.Current.HomeFolderPath// use path if valid otherwise default to folder
+                InitialLocation = (File.Exists(directory) || Directory.Exists(directory)) ? directory : Project.Current.HomeFolderPath// use path if valid otherwise default to folder
             };
 
             if (!BrowseDialog.ShowDialog(vm).GetValueOrDefault())
@@ -314,7 +314,7 @@ namespace ArcGIS.Desktop.GeoProcessing
                 // The caption is taken from the same string SaveAs returned.
                 UpdateCaption(strVal, out _);
             }
-            catch { }
+            catch { return false; }
             _PerfLog.MetricStop(nameof(SaveAsModelAsync));
             return true;
         }
