@@ -42,7 +42,7 @@ namespace ArcGIS.Desktop.GeoProcessing
                 DiagramNode node = it;
                 if (node != null)
                 {
-                    if (((DiagramItem)node).Id.ToString().Contains("Label") || ContainerNode.GetContainer(node) == null)
+                    if (((DiagramItem)node).Id?.ToString()?.Contains("Label") == true || ContainerNode.GetContainer(node) == null)
                     {
                         if (!(it is MBGroupNode)) return it;
                     }
@@ -170,6 +170,7 @@ namespace ArcGIS.Desktop.GeoProcessing
             }
             catch (Exception ex)
             {
+                ArcGIS.Desktop.Internal.Framework.DialogManager.ShowMessageBox(ex.Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
@@ -393,6 +394,7 @@ namespace ArcGIS.Desktop.GeoProcessing
             }
             catch (Exception ex)
             {
+                ArcGIS.Desktop.Internal.Framework.DialogManager.ShowMessageBox(ex.Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
