@@ -164,9 +164,9 @@ namespace ArcGIS.Desktop.GeoProcessing
                 if (nd.IgnoreLayout) return;
                 // Nodes inside a group that carry no Tag stay where they are.
                 if (nd.MasterGroup != null && nd.Tag == null) return;
-                // X shifts by delta_x plus a fixed 20, and Y moves opposite to delta_y. For
-                // example, with delta (10, 30) a node at (100, 200) moves to (130, 170).
-                nd.Move(nd.Bounds.X + delta_x + 20, nd.Bounds.Y - delta_y);
+                // X shifts by delta_x and Y by delta_y. For
+                // example, with delta (10, 30) a node at (100, 200) moves to (110, 230).
+                nd.Move(nd.Bounds.X + delta_x, nd.Bounds.Y + delta_y);
             }
 
             if (nodeList == null)
@@ -347,7 +347,7 @@ namespace ArcGIS.Desktop.GeoProcessing
             // CompareExchange moves _autosave_pending from 0 to 1, so only the first qualifying
             // change queues a save and later changes do not queue more. The check relies on
             // RefreshReason ordering, where ValueEdit and SchemaEdit rank above DiagramEdit.
-            if (_autoSave && Interlocked.CompareExchange(ref _autosave_pending, 1, 0) == 0 && enumReason >= ModelBuilderReportViewModel.RefreshReason.SchemaEdit)
+            if (_autoSave && enumReason >= ModelBuilderReportViewModel.RefreshReason.SchemaEdit && Interlocked.CompareExchange(ref _autosave_pending, 1, 0) == 0)
             {
                 // Save once the application is idle
                 FrameworkApplication.QueueIdleAction(async () => await SaveModelAsync(false), FrameworkApplication.IdleActionPriority.Low);
@@ -411,12 +411,9 @@ namespace ArcGIS.Desktop.GeoProcessing
                     {
                         var m_win = m_progressor._wnd;
                         m_win.Owner = System.Windows.Window.GetWindow(diagram);
-                        // The entry is dropped on any visibility change, whether the window is
-                        // shown or hidden.
-                        m_win.IsVisibleChanged += ((object s, DependencyPropertyChangedEventArgs o) =>
-                        {
-                            _dialogs.Remove(dialog_id);
-                        });
+                        // The entry is kept until the window is closed, so a reused window is
+                        // wired only once.
+                        m_win.Closed += (object s, EventArgs o) => _dialogs.Remove(dialog_id);
 
                         m_win.KeyDown += (object s, KeyEventArgs o) =>
                         {
@@ -539,13 +536,14 @@ namespace ArcGIS.Desktop.GeoProcessing
         {
             try
             {
-                var outnode = diagram.FindNode(_elementTag) as MBNode;
+                var elementTag = _elementTag;
+                var outnode = diagram.FindNode(elementTag) as MBNode;
                 if (outnode != null)
                 {
-                    // A process element is not a toggle target, so the field itself is cleared and
-                    // stays empty after this call.
+                    // A process element is not a toggle target, so a local copy is cleared and
+                    // the field keeps its value.
                     if (outnode.ElementType == MdElementTypeEnum.mdETProcess || outnode.ElementType == MdElementTypeEnum.mdETReadOnlyProcess)
-                        _elementTag = "";
+                        elementTag = "";
                 }
 
                 var items = diagram.Selection.Nodes.Where(node => node.Tag != null && ((node as MBNode).ElementType == MdElementTypeEnum.mdETParameter || (node as MBNode).ElementType == MdElementTypeEnum.mdETVariable))
@@ -553,12 +551,12 @@ namespace ArcGIS.Desktop.GeoProcessing
 
                 // A remaining element tag that is not among the selected parameters or variables
                 // replaces the selection entirely.
-                if (!string.IsNullOrEmpty(_elementTag))
+                if (!string.IsNullOrEmpty(elementTag))
                 {
-                    if (items.Count() <= 0 || !items.Contains(_elementTag))
+                    if (items.Count() <= 0 || !items.Contains(elementTag))
                     {
                         items.Clear();
-                        items.Add(_elementTag);
+                        items.Add(elementTag);
                     }
                 }
 
