@@ -175,6 +175,8 @@ namespace ArcGIS.Desktop.GeoProcessing
         #endregion
 
         #region DelayArrange
+        private readonly HashSet<DiagramItem> _spreadDelayedItems = new HashSet<DiagramItem>();
+
         /// <summary>
         /// Nonzero skips the layout in ArrangeNewElements and only spreads out unconnected new
         /// nodes.
@@ -361,9 +363,12 @@ namespace ArcGIS.Desktop.GeoProcessing
                         return null;
                     }).Where(it => it!=null).Aggregate(new Vector(0, 0), (ov, i) =>
                         {
-                            Rect bnds = (i as DiagramNode).Bounds;
-                            bnds.Offset(ov);
-                            (i as DiagramNode).Bounds = bnds;
+                            if (_spreadDelayedItems.Add(i))
+                            {
+                                Rect bnds = (i as DiagramNode).Bounds;
+                                bnds.Offset(ov);
+                                (i as DiagramNode).Bounds = bnds;
+                            }
                             return ov + GetTranslationVector();
                         });
                 }
@@ -392,11 +397,12 @@ namespace ArcGIS.Desktop.GeoProcessing
                         // Only the connected items are arranged; the root is cleared before the
                         // unconnected nodes are placed.
                         _layout.Root = null;
-                        Rect bnds = SourceNode.Bounds;
+                        DiagramNode anchor = sourceNode ?? newUnconnectedItems.FirstOrDefault() as DiagramNode;
+                        Rect bnds = anchor != null ? anchor.Bounds : Rect.Empty;
                         // Because bnds carries over from one step to the next, the offsets add up.
                         // With TranslationX = TX and TranslationY = TY, the nodes land at (0,TY),
-                        // (TX,2TY) and (3TX,3TY) from the SourceNode bounds, and each takes the
-                        // size of SourceNode.
+                        // (TX,2TY) and (3TX,3TY) from the anchor bounds (the source node, or else
+                        // the first unconnected node), and each takes the size of the anchor.
                         newUnconnectedItems.Aggregate(new Vector(0, MBConstants.TranslationY), (ov, i) =>
                         {
                             bnds.Offset(ov);
@@ -424,6 +430,7 @@ namespace ArcGIS.Desktop.GeoProcessing
                         newNode.UpdateBounds();
 
                     NewDiagramItems.Clear();
+                    _spreadDelayedItems.Clear();
                 }
             }
         }
