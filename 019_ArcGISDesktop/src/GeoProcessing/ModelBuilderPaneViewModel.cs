@@ -301,7 +301,7 @@ namespace ArcGIS.Desktop.GeoProcessing
                                 newValue = paramObjectToString(valueObj, it);
                             }
                             else
-                                newValue = paramValue?.Element("value")?.Value ?? string.Empty;
+                                newValue = paramValue?.Root?.Element("value")?.Value ?? string.Empty;
 
                             String valueId = string.Empty;
                             // A "<<" + paramName key carries an id for the same parameter. The id
@@ -439,9 +439,9 @@ namespace ArcGIS.Desktop.GeoProcessing
             // create an exporter to the required format
             dynamic exporter = null;
 
-            // Only the exact lowercase ".svg" and ".pdf" extensions choose an exporter.
+            // Only the ".svg" and ".pdf" extensions, in any letter case, choose an exporter.
             string extension = Path.GetExtension(fileName);
-            switch (extension)
+            switch (extension.ToLowerInvariant())
             {
                 case ".svg":
                     exporter = new SvgExporter();
@@ -455,23 +455,25 @@ namespace ArcGIS.Desktop.GeoProcessing
                     break;
             }
 
+            // ResizeToFitItems changes the diagram's bounds, so they are kept here and put
+            // back after the export.
+            var bounds = diagram.Bounds; // save diagram bounds so they can be set back after export
             try
             {
-                // ResizeToFitItems changes the diagram's bounds, so they are kept here and put
-                // back after the export.
-                var bounds = diagram.Bounds; // save diagram bounds so they can be set back after export
-
                 // Shrinks the diagram to its items with a margin of 5, so the image holds only the
                 // model and not the empty canvas.
                 diagram.ResizeToFitItems(5, false);
                 // export the diagram to the chosen format
                 exporter.Export(diagram, fileName);
-
-                diagram.Bounds = bounds; // restore diagram bounds
             }
             catch (Exception e)
             {
                 Debug.Print(e.ToString());
+                DialogManager.ShowMessageBox(e.Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
+            }
+            finally
+            {
+                diagram.Bounds = bounds; // restore diagram bounds
             }
         }
 
@@ -517,14 +519,17 @@ namespace ArcGIS.Desktop.GeoProcessing
             
             try
             {
-                // The script is exported on the queued task thread; any failure is swallowed and
-                // the command simply ends.
+                // The script is exported on the queued task thread; any failure is reported to
+                // the user.
                 await QueuedTask.Run(() =>
                 {
                     _processor?.ExportToScript(FullPathName);
                 });
             }
-            catch { }
+            catch (Exception e)
+            {
+                DialogManager.ShowMessageBox(e.Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
 
         internal async void SendModelToPythonWindowAsync()
@@ -553,17 +558,25 @@ namespace ArcGIS.Desktop.GeoProcessing
                     await QueuedTask.Run(() =>
                     {
                         // Failures here are ignored. If the file was never written, ReadAllText
-                        // below throws and the outer catch ends the command.
+                        // below throws and the outer catch reports it.
                         _processor?.ExportToScript(newfileName);
                     });
                 }
                 catch (Exception e)
                 { }
-                // The pane may have closed while the export was awaited.
-                if (_disposed)
-                    return;
+                string script;
+                try
+                {
+                    // The pane may have closed while the export was awaited.
+                    if (_disposed)
+                        return;
 
-                string script = File.ReadAllText(newfileName);
+                    script = File.ReadAllText(newfileName);
+                }
+                finally
+                {
+                    try { File.Delete(newfileName); } catch (IOException) { } catch (UnauthorizedAccessException) { }
+                }
                 // An empty script is not sent to the console.
                 if (string.IsNullOrEmpty(script))
                     return;
@@ -581,6 +594,7 @@ namespace ArcGIS.Desktop.GeoProcessing
             }
             catch (Exception e)
             {
+                DialogManager.ShowMessageBox(e.Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
@@ -616,13 +630,17 @@ namespace ArcGIS.Desktop.GeoProcessing
 
             try
             {
-                // The report file is written on the queued task thread; any failure is swallowed.
+                // The report file is written on the queued task thread; any failure is reported
+                // to the user.
                 await QueuedTask.Run(() =>
                 {
                     _processor?.GenerateReportFile(fileName);
                 });
             }
-            catch { }
+            catch (Exception e)
+            {
+                DialogManager.ShowMessageBox(e.Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
     }
 }
