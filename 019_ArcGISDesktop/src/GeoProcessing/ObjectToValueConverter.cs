@@ -34,10 +34,11 @@ namespace ArcGIS.Desktop.GeoProcessing
 		static private string to_string(Field fld, out object /*?*/ oref) { oref = null; return fld.Name; }
 		static private string to_string(Dataset dataset, out object /*?*/ oref) {
 			oref = null;
-            Geodatabase gdb = null;
+            Datastore ds = null;
 			try {
 				string folder = string.Empty;
-				gdb = dataset.GetDatastore() as Geodatabase;
+				ds = dataset.GetDatastore();
+				var gdb = ds as Geodatabase;
 				if (gdb != null) {
 					var cnn = gdb.GetConnector();
 					if (cnn is FileGeodatabaseConnectionPath f_cp) {
@@ -49,7 +50,7 @@ namespace ArcGIS.Desktop.GeoProcessing
 				}
 				return $"{folder}\\{dataset.GetName()}";
 			} finally {
-				gdb?.Dispose();
+				ds?.Dispose();
 			}
 		}
 		/// <summary>
