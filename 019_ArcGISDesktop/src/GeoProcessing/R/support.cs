@@ -166,13 +166,16 @@ namespace ArcGIS.Desktop.GeoProcessing.R
                         // stderr is appended to output as well, so callers that only read output
                         // still see R's error text. Line breaks are not kept, since each line is
                         // appended without a separator.
-                        output?.Append(a.Data);
+                        lock (output) output?.Append(a.Data);
                         on_msg?.Invoke(a.Data);
                     };
                     process.ErrorDataReceived += (s, a) =>
                     {
-                        output?.Append(a.Data);
-                        errors?.Append(a.Data);
+                        lock (output)
+                        {
+                            output?.Append(a.Data);
+                            errors?.Append(a.Data);
+                        }
                         on_msg?.Invoke(a.Data);
                     };
 
@@ -195,12 +198,14 @@ namespace ArcGIS.Desktop.GeoProcessing.R
                             if (cancel.IsCancellationRequested)
                             {
                                 process.Kill();
+                                process.WaitForExit();
                                 const string msg = "\nThe process has been terminated.";
                                 on_msg?.Invoke(msg);
                                 errors.Append(msg);
                                 break;
                             }
                         }
+                        process.WaitForExit();
                     }
                     else
                         process.WaitForExit();
@@ -725,7 +730,7 @@ namespace ArcGIS.Desktop.GeoProcessing.R
                     // Maps the assembly version to a repository folder by subtracting 10 from the
                     // major part; for example, assembly 13.2 probes "3.2". Only an HTTP success on
                     // index.html selects that folder, and otherwise base_url is used.
-                    var url = string.Format("{0}/{1}.{2}", base_url, ver.Major - 10, ver.Minor);
+                    var url = string.Format("{0}{1}.{2}", base_url, ver.Major - 10, ver.Minor);
 
                     var request = new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Get, url + "/index.html");
                     using (var response = await client.SendAsync(request))
