@@ -226,7 +226,7 @@ namespace ArcGIS.Desktop.GeoProcessing {
         temp2 = temp0;
         temp0 = row;
         row = tmp;
-        int currentRowMin = int.MaxValue;
+        int currentRowMin = i;
 
         row[0] = i;
 
