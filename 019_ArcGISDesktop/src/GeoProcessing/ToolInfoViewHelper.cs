@@ -29,16 +29,15 @@ namespace ArcGIS.Desktop.GeoProcessing
 			try
 			{
 				// get all history
-				if (_all_history == null)
-					_all_history = GeoprocessingModule.GetHistoryContainer(false)
+				var lu_history = _all_history;
+				if (lu_history == null)
+					_all_history = lu_history = GeoprocessingModule.GetHistoryContainer(false)
 						?.Select(it => it.HistoryData)
 						.Where(it => it.ToolInfo.IsValid)
 						.ToLookup(it => it.ToolInfo.GetPath(), it => it);
 
-				if (_all_history == null)
+				if (lu_history == null)
 					return;
-
-				var lu_history = _all_history;
 
 				// if empty set empty history lists for the view models 
 				if (lu_history.Count == 0)
