@@ -271,13 +271,14 @@ internal sealed class ToolProperties : IDisposable
                     _parameters = new(XDocument.Parse(Editor.QueryParametersInfo()).Root.Elements("param")
                         .Select((it, idx) => new ToolParameter(it, idx)));
                     // The hash of the parameters as loaded is the baseline UpdateAsync compares
-                    // against. When the read fails, no hash is stored, so any later hash counts as
-                    // a change.
+                    // against. When the read fails, the empty list's hash is stored, so the empty
+                    // list does not count as a change.
                     _parameters_origin_hash = compute_params_hash(_parameters);
                 }
                 catch
                 {
                     _parameters = new();
+                    _parameters_origin_hash = compute_params_hash(_parameters);
                 }
 
                 return _parameters;
@@ -522,7 +523,7 @@ internal sealed class ToolProperties : IDisposable
     /// <summary>
     /// Builds one "tool" element that always carries the tool type, toolbox and hasEmbeddedScript,
     /// plus only the values that changed. The result string is the editor's reply or an error
-    /// message. A non-COM failure returns empty.
+    /// message. A non-COM failure returns its exception message.
     /// </summary>
     public Task<string> UpdateAsync()
     {
@@ -640,9 +641,9 @@ internal sealed class ToolProperties : IDisposable
                 {
                     return e.Message;
                 }
-                catch
+                catch (Exception e)
                 {
-                    return string.Empty;
+                    return e.Message;
                 }
             });
     }
