@@ -74,12 +74,12 @@ namespace ArcGIS.Desktop.GeoProcessing
         {
             var pane = FrameworkApplication.Panes.ActivePane as ModelBuilderPaneViewModel;
             if (pane == null) return Task.FromResult<bool?>(default);
-            return Task.FromResult(pane.ZoomToSelection);
+            return Task.FromResult(!pane.ZoomToSelection);
         }
         public override Task ApplyAsync(bool flag)
         {
             var pane = FrameworkApplication.Panes.ActivePane as ModelBuilderPaneViewModel;
-            pane.ZoomToSelection = flag;
+            pane.ZoomToSelection = !flag;
             return Task.FromResult(0);
         }
 
