@@ -122,6 +122,8 @@ namespace ArcGIS.Desktop.GeoProcessing
 				if (v != null)
 					ThreadPool.QueueUserWorkItem((_) =>
 					{
+						lock (_proj_lock)
+						{
 						var list = v.Cast<GeoprocessingProjectItem>().Select((it) =>
 						{
 							// A toolbox that fails to load, or returns nothing, is dropped instead
@@ -154,6 +156,12 @@ namespace ArcGIS.Desktop.GeoProcessing
 							Interlocked.Exchange(ref _all_items, _proj_tools.Concat(_sys_tools));
 							NotifyPropertyChanged(nameof(ToolInfoItems));
 						}
+						else
+						{
+							Interlocked.Exchange(ref _all_items, _sys_tools);
+							NotifyPropertyChanged(nameof(ToolInfoItems));
+						}
+						}
 					});
 			}
 		}
@@ -181,6 +189,9 @@ namespace ArcGIS.Desktop.GeoProcessing
 			get
 			{
 				if (_all_items != null) return _all_items.Cast<object>();
+				// Reads while the first load runs return null without queuing another load.
+				if (_loading) return null;
+				_loading = true;
 				ThreadPool.QueueUserWorkItem(async (_) =>
 				{
 					_busy(true);
@@ -200,14 +211,18 @@ namespace ArcGIS.Desktop.GeoProcessing
 		private IEnumerable<ToolInfoViewModel> _all_items;
 		private ToolInfoViewModel[] _sys_tools;
 		private List<ToolInfoViewModel> _proj_tools;
+		private readonly object _proj_lock = new object();
+		private bool _loading;
 		public override Task<bool> select_by(ToolInfo tool)
 		{
 			if (_all_items != null) return Task.FromResult(locate_in(_all_items, tool));
 			return ToolboxUtil.LoadToolboxAsync(ToolboxUtil.system_toolboxes).ContinueWith((r) =>
 			{
-				Interlocked.Exchange(ref _all_items, r.Result);
+				_sys_tools = r.Result.Where((it) => it.Node.Attribute("alias").Value != "mb").ToArray();
+				Interlocked.Exchange(ref _all_items, _sys_tools);
 				NotifyPropertyChanged(nameof(ToolInfoItems));
-				return locate_in(r.Result, tool);
+				project_changed();
+				return locate_in(_sys_tools, tool);
 			});
 		}
 		internal static void doClickOpen(ToolInfoViewModel tivm)
