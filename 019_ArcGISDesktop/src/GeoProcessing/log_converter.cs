@@ -331,7 +331,7 @@ namespace ArcGIS.Desktop.GeoProcessing
 			{
 				// Reuses the existing "envs" table so repeated calls replace its rows instead of
 				// stacking tables.
-				var table = (flowDocument.Blocks.FirstBlock as Section).Blocks.SingleOrDefault
+				var table = flowDocument.Blocks.SingleOrDefault
 				(it => it is Table && "envs" == (it as Table).Tag as string) as Table;
 				if (table == null)
 				{
@@ -512,13 +512,13 @@ namespace ArcGIS.Desktop.GeoProcessing
 						}
 						else
 						{// just a regular string
-							content.Add(new Run(itm));
+							content.Add(new Run((1 <= content.Count() ? ";" : string.Empty) + itm));
 						}
 					}
 				}
 				else
 				{// must be a null value or a gdb path
-					content.Add(new Run(itm));
+					content.Add(new Run((1 <= content.Count() ? ";" : string.Empty) + itm));
 				}
 				if (!string.IsNullOrEmpty(tail))
 				{// the 'tail' of the splited path, starts with the white space
@@ -716,7 +716,7 @@ namespace ArcGIS.Desktop.GeoProcessing
 
 			if (build_params)
 			{
-				var table = (flowDocument.Blocks.FirstBlock as Section).Blocks.SingleOrDefault
+				var table = flowDocument.Blocks.SingleOrDefault
 				(it => it is Table && "params" == (it as Table).Tag as string) as Table;
 				if (table == null)
 				{
