@@ -109,6 +109,7 @@ namespace ArcGIS.Desktop.GeoProcessing
       _status = status.eRunning;
       _text = string.Empty;
       NotifyPropertyChanged("OnCancel");
+      NotifyPropertyChanged("Text");
       NotifyPropertyChanged("StatusText");
       NotifyPropertyChanged("IsRunning");
       NotifyPropertyChanged("IsPending");
@@ -146,6 +147,7 @@ namespace ArcGIS.Desktop.GeoProcessing
       NotifyPropertyChanged("Pos");
       _isError = as_error;
       NotifyPropertyChanged("IsError");
+      NotifyPropertyChanged("StatusText");
       IsInterrupt = false;
       if (OnCancel != null)
       {
@@ -166,6 +168,7 @@ namespace ArcGIS.Desktop.GeoProcessing
         NotifyPropertyChanged("IsPending");
         NotifyPropertyChanged("IsInfinite");
         NotifyPropertyChanged("StatusText");
+        NotifyPropertyChanged("Pos");
       }
     }
   }
