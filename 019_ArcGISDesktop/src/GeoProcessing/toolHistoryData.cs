@@ -74,7 +74,7 @@ namespace ArcGIS.Desktop.GeoProcessing
         param_name = it.Attribute("name").Value,
         displayname = it.Attribute("displayname").Value,
         type = it.Attribute("datatype").Value,
-        subDType = it.Attribute("subDType")?.Value,
+        subDType = (it.Attribute("subDtype") ?? it.Attribute("subDType"))?.Value,
         isOutput = !environment && it.Attribute("output").Value == "true",
         isDerived = !environment && it.Attribute("derived").Value == "true",
         value = it.Value
