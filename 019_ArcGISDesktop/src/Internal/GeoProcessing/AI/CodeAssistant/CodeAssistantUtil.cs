@@ -69,7 +69,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.AI.CodeAssistant
             {
                 if (!_config.IsValueCreated)
                     return false;
-                return _config.Value["config-path"].Contains("ArcpyAssistant-Beta");
+                return _config.Value.TryGetValue("config-path", out var p) && p.Contains("ArcpyAssistant-Beta");
             }
         }
 
@@ -160,8 +160,9 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.AI.CodeAssistant
                 }
 
                 out_str += "\n\n" + start.FileName + " " + start.Arguments;
-                // ReadToEnd blocks until the child closes stderr.
-                out_str += "\n\nStandardError:\n" + process.StandardError.ReadToEnd();
+                // ReadToEnd blocks until the child closes stderr, so it is read only after exit.
+                if (process.HasExited)
+                    out_str += "\n\nStandardError:\n" + process.StandardError.ReadToEnd();
             }
             catch (Exception e)
             {
@@ -239,12 +240,12 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.AI.CodeAssistant
                     await foreach (var kmsg in h.pull_messages())
                     {
                         // Each generate-log message triggers a fire-and-forget feedback post.
-                        // dynO.value binds at runtime, so the request object must carry a member
-                        // named value.
+                        // dynO.message binds at runtime, so the request object must carry a member
+                        // named message.
                         if (kmsg.kind is "generate-log")
                         {
                             dynamic dynO = o;
-                            PostUserFeedback(dynO.value, kmsg);
+                            PostUserFeedback(dynO.message, kmsg);
                         }
 
                         yield return kmsg;
@@ -308,8 +309,8 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.AI.CodeAssistant
                     { "features", JsonSerializer.Serialize(new[] { features }) },
                 });
 
-                var httpClient = new EsriHttpClient();
-                var response = await httpClient.PostAsync(FeedbackAddFeaturesUrl, content);
+                using var httpClient = new EsriHttpClient();
+                using var response = await httpClient.PostAsync(FeedbackAddFeaturesUrl, content);
                 _ = response.StatusCode;
             }
             catch (Exception)
