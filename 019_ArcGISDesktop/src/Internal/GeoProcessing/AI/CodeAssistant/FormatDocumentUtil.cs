@@ -315,7 +315,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.AI.CodeAssistant {
         public static object new_ai_request(object o, in string request) {
             FlowDocument ft;
             if(o is FlowDocumentScrollViewer doc) {
-                doc.Selection.Text = string.Empty;
+                doc.Selection.Select(doc.Selection.Start, doc.Selection.Start);
                 ft = doc.Document;
             }
             else if(o is FlowDocument ft1) {
