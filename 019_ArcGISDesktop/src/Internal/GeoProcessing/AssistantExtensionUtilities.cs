@@ -201,9 +201,9 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
 							                                  {
 								                                  // These tools are excluded from AI suggestions
 								                                  // depending on whether model tools are wanted.
-								                                  if (!useModelTools && tool.ItemID.Equals("analysis.Enrich") || tool.ItemID.Equals("ba.EnrichLayer") || tool.ItemID.Equals("ba.SummaryReports"))
+								                                  if (!useModelTools && (tool.ItemID.Equals("analysis.Enrich") || tool.ItemID.Equals("ba.EnrichLayer") || tool.ItemID.Equals("ba.SummaryReports")))
 									                                  return null;
-								                                  if (useModelTools && tool.ItemID.Equals("management.CreateSpatialReference") || tool.ItemID.Equals("nd.CreateGeoprocessingModelFromDiagramTemplate"))
+								                                  if (useModelTools && (tool.ItemID.Equals("management.CreateSpatialReference") || tool.ItemID.Equals("nd.CreateGeoprocessingModelFromDiagramTemplate")))
 									                                  return null;
 
 								                                  // Tools listed here are redirected to the tool at
@@ -337,7 +337,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
 				}
 				else
 				{
-					value = xxdoc?.Element("value")?.Value;
+					value = xxdoc?.Root?.Element("value")?.Value;
 				}
 				// Output parameters of supported data types, or DEFile, are candidates for
 				// in-memory output and are set only after validation.
@@ -628,13 +628,12 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
 
 								try
 								{
-									XDocument.Parse(xml2Str);
+									xdoc2 = XDocument.Parse(xml2Str);
 								}
 								catch (Exception ex)
 								{
 								}
 
-								xdoc2 = XDocument.Parse(xml2Str);
 								xdoc2.Root?.Element("msg")?.Remove();
 							}
 						}
