@@ -148,6 +148,7 @@ internal class CodeAssistantExtension : IAICodeChatExtension
                     return new valid_struct(false, String.Empty, "Failed to start validation process.");
                 }
 
+                var stderrTask = proc.StandardError.ReadToEndAsync();
                 // Polling every 50 ms lets cancellation kill the process. Waiting blocks a pool
                 // thread for the whole run.
                 while (!proc.HasExited)
@@ -157,6 +158,8 @@ internal class CodeAssistantExtension : IAICodeChatExtension
                         try
                         {
                             proc.Kill();
+                            proc.WaitForExit();
+                            File.Delete(tmp_file);
                         }
                         catch { }
 
@@ -169,9 +172,10 @@ internal class CodeAssistantExtension : IAICodeChatExtension
                 try
                 {
                     // Read full output
-                    var stderr = proc.StandardError.ReadToEnd();
+                    var stderr = stderrTask.Result;
                     if (proc.ExitCode != 0)
                     {
+                        File.Delete(tmp_file);
                         return new valid_struct(false, String.Empty, stderr);
                     }
 
@@ -179,9 +183,9 @@ internal class CodeAssistantExtension : IAICodeChatExtension
                     if (File.Exists(output_file))
                     {
                         var jsonResult = File.ReadAllText(output_file, utf8nobom);
-                        // Only the result file is deleted on this path; tmp_file is removed only
-                        // when no JSON was produced.
+                        // Both the result file and tmp_file are deleted on this path.
                         File.Delete(output_file);
+                        File.Delete(tmp_file);
                         // Property names in the JSON must match the record parameter names
                         // exactly, because default options are case-sensitive.
                         var valid = JsonSerializer.Deserialize<valid_struct>(jsonResult);
