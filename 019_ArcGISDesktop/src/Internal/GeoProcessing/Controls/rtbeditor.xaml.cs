@@ -285,7 +285,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.Controls
           link.ToolTip = new System.Windows.Controls.ToolTip() { Content = new System.Windows.Documents.Run(link.NavigateUri.ToString()) };
           _canModify = true;
         }
-        catch { }
+        catch { _canModify = true; }
       }
       else if (d._hp_ctrl != null)
         new TextRange(d._hp_ctrl.ElementStart, d._hp_ctrl.ElementEnd).ClearAllProperties();
@@ -298,9 +298,8 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.Controls
         if (pop != null)
         {
           var d = new datax();
-          // Only the first hyperlink in the caret's paragraph is edited, even when it is not under
-          // the caret.
-          var hp = FindObjectFirst<Hyperlink>(this.CaretPosition.Paragraph?.ElementStart, this.CaretPosition.Paragraph?.ElementEnd);
+          // Only the hyperlink under the caret, if any, is edited.
+          var hp = find_Hyperlink(this.CaretPosition);
           if (hp != null)
           {
             d.hp_link = hp.NavigateUri.ToString();
