@@ -206,7 +206,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
                                 bool all_good = false;
                                 if (is_l10)
                                 {
-                                    all_good = embeddings_cache?[0] is not null && embeddings_cache?[1] is not null;
+                                    all_good = embeddings_cache?[0] is not null && embeddings_cache?.ElementAtOrDefault(1) is not null;
                                     if (!all_good)
                                     {
                                         var source_en = embeddings_source_en(ti);
@@ -226,12 +226,12 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
                                         {
                                             embedding_en = EmbeddingsHelper.GenerateEmbeddings(source_en);
                                         }
-                                        if (!string.IsNullOrEmpty(source_l10) && embeddings_cache?[1] is null)
+                                        if (!string.IsNullOrEmpty(source_l10) && embeddings_cache?.ElementAtOrDefault(1) is null)
                                         {
                                             embedding_l10 = EmbeddingsHelper.GenerateEmbeddings(source_l10);
                                         }
 
-                                        embeddings_cache = [embedding_en, embedding_l10];
+                                        embeddings_cache = [embedding_en ?? embeddings_cache?[0], embedding_l10];
                                         pair.Value.embeddings = [.. embeddings_cache.Where(it => it is not null)];
                                     }
                                 }
