@@ -30,6 +30,8 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
         private double _estimateValue = double.NegativeInfinity; //unavailable
         private double _userCreditsValue = double.PositiveInfinity; //unknown
 
+        private int _resetCount;
+
         #endregion Fields
         /// <summary>
         /// The banner cannot be dismissed by the user.
@@ -84,6 +86,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
             EstimatedText = error_msg;
             CommandText = string.Empty;
             _canRun = false;
+            _estimateValue = double.NegativeInfinity;
         }
 
         /// <summary>
@@ -99,7 +102,10 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
             // its display flag overrides show_available.
             if (double.IsPositiveInfinity(_userCreditsValue))
             {
+                int resetCount = _resetCount;
                 PortalCreditUtil.credits_info info = await PortalCreditUtil.QueryCredits();
+                if (resetCount != _resetCount)
+                    return;
 
                 _userCreditsValue = info.user_credits;
                 showUserCreditsValue = info.can_display_credits;
@@ -199,6 +205,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
             // Positive infinity forces the next credit check to query the portal.
             _userCreditsValue = double.PositiveInfinity; //unknown
             _user_has_credits_budget = false;
+            _resetCount++;
         }
 
 
