@@ -36,6 +36,9 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
 					.SelectMany(it => (it.Filters.Count == 0) ? (IList< ArcGIS.Desktop.Core.BrowseProjectFilter>) new List< ArcGIS.Desktop.Core.BrowseProjectFilter> { it } : it.Filters)
 					.Distinct(new BrowseProjectFilterComparer());
 			var num_filters = filters.Count();
+			// only null entries, no filter
+			if (num_filters == 0)
+				return null;
 			// one filter, only one filter
 			if (num_filters == 1)
 				return filters.First();
