@@ -88,6 +88,10 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
                         // Runs inside the queued task because the prediction call and the tool
                         // lookup it makes are awaited from there.
                         var items = await predictAsync(toolPath);
+                        if (items == null)
+                        {
+                            return new AIFunctionResult($"There is no good suggestion for the tool id '{id}'.");
+                        }
                         string res_text = $"Given {toolPath} was useful here are the next 8 most common tools to consider.";
                         res_text += string.Join("\n", items.Select(ti => formatedToolInfo(ti)));
                         res_text += "\n";
@@ -231,9 +235,9 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
                         tool_ran = true;
 
                         IGPResult result = (o as IGPResult);
-                        // Warnings are handled like errors. If there are no error messages, a
-                        // generic failure text is reported instead.
-                        if (result.HasWarnings || (result.ErrorMessages?.Count() > 0))
+                        // A run with error messages is reported as failed, listing those
+                        // messages. Warnings alone do not mark a run as failed.
+                        if (result.ErrorMessages?.Count() > 0)
                         {
                             execFucContext.AddDelayedResult(
                                 result.ErrorMessages?.Any() == true ?
