@@ -69,7 +69,13 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
         [System.ComponentModel.Description("This method will open a tool for the user to help them process their data.")]
         public async void OpenToolAsync([System.ComponentModel.Description("Tool Id if a system toolbox, sometimes it will be a path")] string id)
         {
-            await Geoprocessing.OpenToolDialogAsync(id);
+            try
+            {
+                await Geoprocessing.OpenToolDialogAsync(id);
+            }
+            catch (Exception)
+            {
+            }
         }
 
         [SkillFunctionAttribute]
@@ -78,8 +84,14 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
         {
             // Splits on every '|', so a parameter value that itself contains '|' is broken into
             // separate arguments.
-            var args = parameters.Split('|');
-            await Geoprocessing.OpenToolDialogAsync(id, args);
+            try
+            {
+                var args = parameters.Split('|');
+                await Geoprocessing.OpenToolDialogAsync(id, args);
+            }
+            catch (Exception)
+            {
+            }
         }
 
         [SkillFunctionAttribute]
@@ -158,14 +170,17 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
                 it => embeddings.cos_sin(embeddingQuestion, _srv.GenerateEmbeddings(embeddings.embeddings_source(it)))
             ).OrderBy(it => it.Value);
             // The ranking is in ascending order, so Count - 4 is the 4th highest score and Count -
-            // 8 the 8th; fewer than 8 results makes ElementAt throw.
+            // 8 the 8th; with fewer results the lowest score is used instead.
+            var recommendationCount = recommendation.Count();
+            if (recommendationCount == 0) return (recent, Array.Empty<ToolInfo>());
+            var topIndex = Math.Max(0, recommendationCount - max_tool);
             var middleCase = bcc(
-                recommendation.ElementAt(recommendation.Count() - max_tool).Value,
-                recommendation.ElementAt(recommendation.Count() - 2 * max_tool).Value
+                recommendation.ElementAt(topIndex).Value,
+                recommendation.ElementAt(Math.Max(0, recommendationCount - 2 * max_tool)).Value
                 );
             // Cutoff = s4 - 0.25 * sqrt(s4 * middleCase); with s4 0.8 and middleCase 0.87 it is
             // about 0.8 - 0.21 = 0.59.
-            var estimatedExponentialDistributionCutMe = recommendation.ElementAt(recommendation.Count() - max_tool).Value - 0.25 * Math.Sqrt(recommendation.ElementAt(recommendation.Count() - max_tool).Value * middleCase);
+            var estimatedExponentialDistributionCutMe = recommendation.ElementAt(topIndex).Value - 0.25 * Math.Sqrt(recommendation.ElementAt(topIndex).Value * middleCase);
 
             var recommendationTools = recommendation.Where(it => it.Value >= estimatedExponentialDistributionCutMe).Select(elm => elm.Key).ToArray();
             return (recent, recommendationTools);
@@ -188,7 +203,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
             }
             catch (Exception)
             {
-                return null;
+                return Array.Empty<ToolInfo>();
             }
         }
     }
