@@ -485,6 +485,12 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
                 _v = new ArcGIS.Desktop.GeoProcessing.MBOptionSettings();
                 ArcGIS.Desktop.Internal.GeoProcessing.Properties.Settings.Default.MBOptions = _v;
                 ArcGIS.Desktop.Internal.GeoProcessing.Properties.Settings.Default.Save();
+
+                if (_vex != null)
+                {
+                    Direction = _vex.LayoutType % 2 == 0 ? MindFusion.Diagramming.Wpf.Layout.Direction.TopToBottom : MindFusion.Diagramming.Wpf.Layout.Direction.BottomToTop;
+                    Orientation = _vex.LayoutType < 2 ? MindFusion.Diagramming.Wpf.Layout.Orientation.Vertical : MindFusion.Diagramming.Wpf.Layout.Orientation.Horizontal;
+                }
             }
 
             if (_vex == null)
