@@ -162,6 +162,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder
 
 		protected override Task DoAsync()
 		{
+			_createdIds.Clear();
 			if (_standAlone)
 			{
 				_createdIds.Add(_pane.CreateElementLabelOp(Position, null));
