@@ -83,6 +83,12 @@ namespace MindFusion.Diagramming.Wpf
       AddChild(parent, name).InnerText = value.ToString(CultureInfo.InvariantCulture);
     }
 
+    public uint ReadUInt(string name, XmlElement parent)
+    {
+      string text = Read(name, parent);
+      return string.IsNullOrEmpty(text) ? 0u : uint.Parse(text, CultureInfo.InvariantCulture);
+    }
+
     internal void WriteInt(int value, string name, XmlElement parent)
     {
       AddChild(parent, name).InnerText = value.ToString(CultureInfo.InvariantCulture);

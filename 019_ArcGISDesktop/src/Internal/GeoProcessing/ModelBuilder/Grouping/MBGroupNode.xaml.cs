@@ -574,6 +574,8 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.Grouping
 			this._isLoading = true;
 			base.LoadFromXml(xmlElement, context);
 			Tag = null;
+			this._ErrorCount = context.ReadUInt("ErrorCount", xmlElement);
+			this.ErrorCount = this._ErrorCount;
 			this._isLoading = false;
 		}
 		public void ExportGroupToModel(
