@@ -187,7 +187,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder
             _DestinationType = (MdElementTypeEnum)context.ReadEnum("DestinationType", xmlElement);
             _OriginName = context.ReadString("OriginName", xmlElement);
             _DestinationName = context.ReadString("DestinationName", xmlElement);
-            _ParamName = context.ReadString("ParamName", xmlElement);
+            ParamName = context.ReadString("ParamName", xmlElement);
         }
 
         internal static void UpgradeLink(ArcGIS.Desktop.GeoProcessing.DiagramUIAutomation diagram, DiagramLink link, ref Dictionary<int, MindFusion.Diagramming.Wpf.PointCollection> map)
