@@ -121,7 +121,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder
 
         private bool _HasFindString { get { return !string.IsNullOrEmpty(_findString); } }
 
-        private bool _HasReplaceString { get { return !string.IsNullOrEmpty(_findString); } }
+        private bool _HasReplaceString { get { return !string.IsNullOrEmpty(_replaceString); } }
 
         public bool IgnoreCase
         {
@@ -198,6 +198,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder
                 {
                     _searchTarget = (enumSearchTarget)value;
                     this.NotifyPropertyChanged(nameof(SearchTarget));
+                    this.NotifyPropertyChanged(nameof(FRTarget));
                     FindAll.Execute(null);
                 }
             }
@@ -453,6 +454,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder
             // again.
             _replaceValueList.Clear();
             _FindReplaceContext.Reset();
+            bool replaceFailed = false;
 
             // A do-while is used because Reset sets the index to 0 and ResultCount is known to be
             // above zero, so the first row is processed before Next is called.
@@ -476,7 +478,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder
                         _FindReplaceContext._TargetItemPaths[_FindReplaceContext._CurrentItemIndex] = (_FindReplaceContext._TargetItemPaths[_FindReplaceContext._CurrentItemIndex].path, eHighliteStatus.Replaced);
                     }
                 }
-                catch (Exception) { }
+                catch (Exception) { replaceFailed = true; }
             }
             while (_FindReplaceContext.Next());
 
@@ -486,6 +488,9 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder
                 ReplaceAccumulatedValues();
 
             FindResults = "";
+
+            if (replaceFailed)
+                System.Windows.MessageBox.Show("Some items could not be replaced.");
         }
         #endregion
 
@@ -560,7 +565,14 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder
 
             // _regexOptions carries the case setting, so IgnoreCase affects matching in every
             // mode, including a user-written pattern.
-            return Regex.IsMatch(Value, RegExString, _regexOptions);
+            try
+            {
+                return Regex.IsMatch(Value, RegExString, _regexOptions);
+            }
+            catch (ArgumentException)
+            {
+                return false;
+            }
         }
 
         internal bool FindValuePredicateForReplace(RowItem r)
