@@ -132,6 +132,9 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder
 			var mbsb = d as ModelBuilderStatusBar;
 			if (mbsb != null)
 			{
+				var oldPane = e.OldValue as ModelBuilderPaneViewModel;
+				if (oldPane != null)
+					((PropertyChangedBase)oldPane).PropertyChanged -= mbsb.ViewModel._mbPane_PropertyChanged;
 				// The pane may be null; the subscription is made only for a non-null pane.
 				mbsb.ViewModel._mbPane = e.NewValue as ModelBuilderPaneViewModel;
 				if (mbsb.ViewModel._mbPane != null)
