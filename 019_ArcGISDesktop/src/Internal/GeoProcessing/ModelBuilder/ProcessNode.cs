@@ -107,6 +107,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder
 		protected ModelBuilderReportViewModel.RefreshReason _enumReason = ModelBuilderReportViewModel.RefreshReason.ValueEdit; 
 		ulong _newData;
 		ulong _oldData;
+		string _metricName;
 
 		public MBMixedOperationBase(ModelBuilderPaneViewModel p, ModelBuilderReportViewModel.RefreshReason enumReasonArg = ModelBuilderReportViewModel.RefreshReason.ValueEdit)
 			: base(p)
@@ -119,7 +120,8 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder
 		/// </summary>
 		public async Task InitAsync()
 		{
-			_pane._PerfLog.MetricStart(_operationNameId);
+			_metricName = _operationNameId;
+			_pane._PerfLog.MetricStart(_metricName);
 			try
 			{
 				if (_pane._LastOperation.Count > 0)
@@ -170,14 +172,14 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder
 			}
 			catch (Exception )
 			{
-				_pane._PerfLog.MetricStop(_operationNameId);
+				_pane._PerfLog.MetricStop(_metricName);
 				// Any failure, including the zero handle, becomes a RecoverableException, after
 				// the metric is stopped so it is not left open.
 				throw new RecoverableException();
 			}
 			// The base DoAsync only runs after the new state is stored successfully.
 			await base.DoAsync();
-			_pane._PerfLog.MetricStop(_operationNameId);
+			_pane._PerfLog.MetricStop(_metricName);
 		}
 
 		protected override async Task RedoAsync()
