@@ -279,9 +279,9 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
 
             if (FrameworkApplication.TestMode)
             {
-                return await QueuedTask.Run(() =>
+                return await QueuedTask.Run(async () =>
                 {
-                    _mbViewModel?.ValidateModelAsync(true, true);
+                    await (_mbViewModel?.ValidateModelAsync(true, true) ?? Task.CompletedTask);
                    return new AIFunctionResult("Model is validated.");
                 });
             }
@@ -359,6 +359,10 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
                 {
                     // Several layer URIs are passed in one call, separated by NUL characters.
                     string toolXMLContent = _mbViewModel._processor?.PasteData(2, string.Join("\0", layerUriList), x, y);
+                    if (string.IsNullOrEmpty(toolXMLContent))
+                    {
+                        return toolXMLContent;
+                    }
                     var doc = XDocument.Parse(toolXMLContent);
                     if (doc.Root != null)
                     {
@@ -447,6 +451,10 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
             string xmlcontent = await QueuedTask.Run(() =>
             {
                 string toolXMLContent = _mbViewModel._processor?.PasteData(2, string.Join("\0", iiv.catalogPath), x, y);
+                if (string.IsNullOrEmpty(toolXMLContent))
+                {
+                    return toolXMLContent;
+                }
                 var doc = XDocument.Parse(toolXMLContent);
                 if (doc.Root != null)
                 {
@@ -571,10 +579,10 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
                 {
                     await Application.Current.Dispatcher.Invoke(async () =>
                     {
-                        await _mbViewModel.UpdateGraphAsync(toolXMLContent, _mbViewModel.ElementInsertPos.X, _mbViewModel.ElementInsertPos.Y, true);
-                        // These node tags are taken after the tool is pasted. They are later
+                        // These node tags are taken before the tool is pasted. They are later
                         // compared with the final tags to find the nodes this call added.
                         before = _mbViewModel.diagram.Nodes?.Select(i => i?.Tag?.ToString())?.ToList();
+                        await _mbViewModel.UpdateGraphAsync(toolXMLContent, _mbViewModel.ElementInsertPos.X, _mbViewModel.ElementInsertPos.Y, true);
                     });
                 }
 
@@ -788,7 +796,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
 
                     ArcGIS.Desktop.Framework.FrameworkApplication.State.Deactivate("esri_geoprocessing_EditingModelTool");
                     var after = _mbViewModel.diagram.Nodes?.Select(i => i.Tag.ToString());
-                    // When the pasted diagram had no nodes, the whole model is laid out. Otherwise
+                    // When the diagram had no nodes before the paste, the whole model is laid out. Otherwise
                     // only the new nodes are laid out, so the user's existing arrangement is kept.
                     if (before?.Any() == false)
                     {
