@@ -227,8 +227,8 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ProNotebook
 
     async Task<bool> ServerStatus()
     {
-      var client = new HttpClient();
-      var x = await client.GetAsync(url);
+      using var client = new HttpClient();
+      using var x = await client.GetAsync(url);
 
       if (x.StatusCode != HttpStatusCode.OK)
         return false;
@@ -420,7 +420,10 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ProNotebook
       // nothing is relaunched.
       if (!isInitialized)
       {
-        callbackQueueList[listIndex].Enqueue(callback);
+        lock (indexlock)
+        {
+          callbackQueueList[listIndex].Enqueue(callback);
+        }
         InitializeInternals();
       }
       else
@@ -467,10 +470,11 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ProNotebook
     {
       // The queue is captured before the index moves, so only callbacks queued for this run are
       // drained.
-      var callbackQueue = callbackQueueList[listIndex];
+      Queue<InterpreterStateCallback> callbackQueue;
 
       lock (indexlock)
       {
+        callbackQueue = callbackQueueList[listIndex];
         listIndex = (listIndex + 1) % listSize;
       }
       var localError = error;
@@ -501,7 +505,10 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ProNotebook
         lock (initializationLock)
         {
           if (isInitialized)
+          {
+            TriggerCallbacks();
             return true;
+          }
           
           if (HasNext())
           {
@@ -604,6 +611,10 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ProNotebook
       catch { };
       error = eInterpreterError.eFailedToLaunchKernel;
     }
+    private static string PythonLiteral(string s)
+    {
+      return "'" + s.Replace("\\", "\\\\").Replace("'", "\\'") + "'";
+    }
     static string GetActiveEnvironment()
     {
       var notebookService = ServiceManager.Find<INotebookService>();
@@ -651,6 +662,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ProNotebook
 				// https://learn.microsoft.com/en-us/windows/win32/procthread/process-creation-flags
 				int processCreationFlags = 0x08000000; // --> CREATE_NO_WINDOW
 
+        var pythonExe = PythonLiteral(ActiveEnvironment + "\\python.exe");
         string MplcommandLine = "os.environ['MPLBACKEND'] = 'module://matplotlib_inline.backend_inline'\n";
         if (theme == "dark")
         {
@@ -672,9 +684,9 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ProNotebook
     "patch_subprocess(); " +
     "del patch_subprocess\n" +
     MplcommandLine +
-    $"multiprocessing.set_executable(r'{ActiveEnvironment}\\python.exe')\n" +
+    $"multiprocessing.set_executable({pythonExe})\n" +
     "process = sp.Popen(\n" +
-    $"    [r'{ActiveEnvironment}\\python.exe', '-c', \"{arguments}\"],\n" +
+    $"    [{pythonExe}, '-c', \"{arguments}\"],\n" +
     $"    creationflags={processCreationFlags})\n" +
     "sys.exit()";
         var result = Task<string>.Run(async () => await pythonInterpreter.LaunchNotebookServer(Code)).Result;
