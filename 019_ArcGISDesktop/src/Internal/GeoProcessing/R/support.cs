@@ -155,15 +155,18 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.R
                     var errors = new StringBuilder();
                     proc.OutputDataReceived += (object s, DataReceivedEventArgs a) =>
                     {
-                        output?.Append(a.Data);
+                        lock (output) output?.Append(a.Data);
                         on_msg?.Invoke(a.Data);
                     };
                     proc.ErrorDataReceived += (object s, DataReceivedEventArgs a) =>
                     {
                         // Standard error goes into both buffers, so parsing of the first element
                         // must cope with interleaved stderr lines.
-                        output?.Append(a.Data);  // *** NOTE ***: some information are output here
-                        errors?.Append(a.Data);
+                        lock (output)
+                        {
+                            output?.Append(a.Data);  // *** NOTE ***: some information are output here
+                            errors?.Append(a.Data);
+                        }
                         on_msg?.Invoke(a.Data);
                     };
                     // *** NOTE ***: It looks there are some issue for R 4.0 that the process always can't exit  
@@ -188,12 +191,14 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.R
                             if (cancel.IsCancellationRequested)
                             {
                                 proc.Kill();
+                                proc.WaitForExit();
                                 var ss = "\nThe process has been terminated.";
                                 on_msg?.Invoke(ss);
-                                errors.Append(ss);
+                                lock (output) errors.Append(ss);
                                 break;
                             }
                         }
+                        if (!cancel.IsCancellationRequested) proc.WaitForExit();
                     }
                     var exit_code = proc.ExitCode;
                     // A zero exit code drops the error text, so callers treat a null second
@@ -675,7 +680,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.R
                     Version ver = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
                     // The repository path derives from the assembly version, e.g. 13.4 gives
                     // '/3.4'; it is used only if its index.html answers successfully.
-                    var url = $"{base_url}/{ver.Major - 10}.{ver.Minor}";  // e.g. v11.0 -> 1.0
+                    var url = $"{base_url}{ver.Major - 10}.{ver.Minor}";  // e.g. v11.0 -> 1.0
                     var request = new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Get, url + "/index.html");
                     using (var response = await client.SendAsync(request))
                     {
