@@ -873,8 +873,9 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing {
             // special-instruction step in searchHydroBase.
             if (string.IsNullOrEmpty(wordText))
                 return null;
-            // Regular expression to match <instruction>(.*?)</instruction>
-            string pattern = @"<instruction>(.*?)</instruction>";
+            // Regular expression to match <instruction>(.*?)</instruction>, the opening tag also
+            // spelled <instuction> as the parameter descriptions ask.
+            string pattern = @"<instr?uction>(.*?)</instruction>";
             // By default '.' does not match a newline, so a tag pair whose content spans lines is
             // not captured. The lazy '?' keeps several tag pairs on one line as separate matches
             // instead of one long match. Matching is case-sensitive, so only the exact lower-case
