@@ -343,7 +343,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
 					tblenvs.Tag = "envs";
 					tblenvs.Columns.Add(new TableColumn() { Width = new GridLength(.35, GridUnitType.Star) });
 					tblenvs.Columns.Add(new TableColumn() { Width = new GridLength(.65, GridUnitType.Star) });
-					flowDocument.Blocks.Add(tblenvs);
+					(flowDocument.Blocks.FirstBlock as Section).Blocks.Add(tblenvs);
 				}
 				else
 				{
@@ -513,6 +513,8 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
 				}
 				else
 				{
+					if (hlinks.Count() >= 1)
+						hlinks.Add(new LineBreak());
 					hlinks.Add(new Run(part));
 				}
 				if (string.IsNullOrEmpty(suffix) is false)
@@ -687,7 +689,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
 					tabl.Tag = "params";
 					tabl.Columns.Add(new TableColumn() { Width = new GridLength(.35, GridUnitType.Star) });
 					tabl.Columns.Add(new TableColumn() { Width = new GridLength(.65, GridUnitType.Star) });
-					flowDocument.Blocks.Add(tabl);
+					(flowDocument.Blocks.FirstBlock as Section).Blocks.Add(tabl);
 				}
 				else
 				{
