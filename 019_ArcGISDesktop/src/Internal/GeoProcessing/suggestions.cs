@@ -237,7 +237,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
                     int pm = p.Count();
                     // The second path adds the first tool generated so far to the end of the
                     // prompt, so later candidates follow on from it.
-                    if (firstOrDefault > 0)
+                    if (d > 0 && firstOrDefault > 0)
                     {
                         var l = p.ToList();
                         l.Add(firstOrDefault);
@@ -332,7 +332,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
                     var tkname = token2name(tk);
                     // The vocabulary holds elevated names. They are mapped back to the tool key
                     // before the cache lookup, and tools missing from the cache are dropped.
-                    if (_elevated_tools.Value.TryGetValue(tkname!, out var et))
+                    if (_elevated_tools_reverse.Value.TryGetValue(tkname!, out var et))
                         tkname = et;
                     return _lowname2ti.TryGetValue(tkname!, out var item) ? item : null;
                 }).Where(tk => tk != null).ToList<IGPItemInfo>();
