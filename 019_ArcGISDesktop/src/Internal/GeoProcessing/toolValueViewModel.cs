@@ -196,7 +196,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
 		public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
 		{
 			bool retVal = true;
-			if (string.IsNullOrEmpty(value.ToString()))
+			if (string.IsNullOrEmpty(value?.ToString()))
 			{
 				retVal = false;
 			}
