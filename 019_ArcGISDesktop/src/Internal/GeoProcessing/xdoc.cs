@@ -1005,9 +1005,8 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
               var attr = read_attr(it);
               var tmp = new ListItem();
               // Consecutive inline children share one paragraph. Each block child ends that run,
-              // so the inlines after it start a new paragraph. AddRange ignores repeats of the
-              // same paragraph here only if the block collection accepts them, since the shared
-              // paragraph is returned once for each inline.
+              // so the inlines after it start a new paragraph. The shared paragraph is returned
+              // only for the inline that creates it; later inlines yield null and are skipped.
               tmp.Blocks.AddRange(it.items?.Select(t =>
               {
                 var tmp2 = xdoc.makeTextElement(t, base_path);
@@ -1021,13 +1020,14 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
                   else
                   {
                     p.Inlines.Add(inline);
+                    return null;
                   }
                   return p;
                 }
                 p = null;
                 apply_block_style(tmp2 as Block, in attr);
                 return tmp2;
-              }));
+              }).Where(b => b != null));
               return tmp;
             }
 
