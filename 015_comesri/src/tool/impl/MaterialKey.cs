@@ -255,7 +255,7 @@ internal sealed class MaterialKey
             {
                 guess += 20 + tex.Length;
             }
-            if (oldMPM != null && oldMPM.HasProperty(MaterialProperty.Color))
+            if (oldMPM != null && (oldMPM.HasProperty(MaterialProperty.Color) || oldMPM.PRTParams != null && oldMPM.XRGBA != null))
             {
                 guess += 12;
             }
@@ -353,8 +353,8 @@ internal sealed class MaterialKey
                 {
                     return key.red == red && key.green == green && key.blue == blue && key.alpha == alpha;
                 }
-                // Assumes the other key is of the same kind; a colour key has null prtParams.
-                return key.prtParams!.SequenceEqual(prtParams);
+                // A colour or texture key has null prtParams and never matches.
+                return key.prtParams != null && key.prtParams.SequenceEqual(prtParams);
             }
             if (key.width != width || key.height != height)
             {
