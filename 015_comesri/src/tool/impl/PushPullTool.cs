@@ -301,6 +301,7 @@ namespace com.esri.tool.impl
                         if (i < 2)
                         {
                             m_debuglines[i] = est.CreateLine(StyleUtils.Set(Style.VIEWPORT, Style.COL_HIGHLIGHT));
+                            est.Add(m_debuglines[i], est.VIEWPORT_LINE);
                         }
                         else if (i > 3)
                         {
@@ -314,6 +315,7 @@ namespace com.esri.tool.impl
                         }
 
                     }
+                    debugAdded = true;
                 }
                 float size = 5000;
                 float size2 = 50;
