@@ -136,8 +136,9 @@ namespace ArcGIS.Desktop.Editing
         try
         {
           using (var table = Attributes.Inspector.GetTable(member))
-          using (var geodatabase = table?.GetDatastore() as Geodatabase)
+          using (var datastore = table?.GetDatastore())
           {
+            var geodatabase = datastore as Geodatabase;
             if (geodatabase == null)
               continue;
             var syntax = geodatabase.GetSQLSyntax();

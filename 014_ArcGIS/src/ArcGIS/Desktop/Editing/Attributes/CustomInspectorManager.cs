@@ -109,8 +109,9 @@ namespace ArcGIS.Desktop.Editing.Attributes
             if (t == null)
               return false;
 
-            using (Geodatabase geodatabase = t.GetDatastore() as Geodatabase)
+            using (var datastore = t.GetDatastore())
             {
+              var geodatabase = datastore as Geodatabase;
               if (geodatabase == null)
                 return false;
 
