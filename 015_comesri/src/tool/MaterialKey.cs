@@ -215,7 +215,7 @@ namespace com.esri.tool
 					}
 					if (current != null)
 					{
-						if (current.HasProperty(1))
+						if (current.HasProperty(1) || (current.PRTParams != null && current.XRGBA != null))
 							texCap += 12;
 					}
 					// The sizes add up the encoded bytes; the square root of a third gives the

@@ -39,9 +39,9 @@ namespace com.esri.shape.mouse
         {
             resolutionAbsolute = absolute;
             // In absolute mode the step is taken as degrees per segment, so 360/angle gives the
-            // segment count; otherwise the count currently shown on the arc is compared against. A
-            // zero angle would throw here.
-            int oldResolution = absolute ? 360 / angleValueDeg : circle.NumSegments;
+            // segment count; otherwise the count currently shown on the arc (or the one it will get
+            // while there is none) is compared against. A zero angle would throw here.
+            int oldResolution = absolute ? 360 / angleValueDeg : circle?.NumSegments ?? Math.Max(3, (int) Math.Floor(360.0 / currentCircleResolution));
             const int from = 360;
             int to = absolute ? angleValueDeg : (currentCircleResolution + angleValueDeg);
             // Step sizes stay within 5..120 degrees; if the first candidate leaves the count
