@@ -158,7 +158,7 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives
       {
         Regex regex = new Regex(string.Format(CultureInfo.InvariantCulture, @"^\s*(.*?)\s*{0}\s*(.*?)\s*$", partSeparator), RegexOptions.Singleline);
         Match match = regex.Match(text);
-        if (match.Success) {
+        if (match.Success && !match.Groups[2].Value.Contains(partSeparator)) {
           double? x = null;
           double? y = null;
           // An unparsable coordinate becomes 0 instead of failing the conversion.

@@ -241,11 +241,11 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives
 				String.Format(CultureInfo.InvariantCulture, "^\\s*(.*?)\\s*{0}\\s*(.*?)\\s*$", trimmedSeparator)
 				, RegexOptions.Singleline);
 			// Any separator makes this match. For example, "10, 20" gives groups "10" and "20".
-			// Extra separators stay in the second group.
+			// Extra separators stay in the second group, and such text is not taken as a Size.
 			Match match = regex.Match(text);
 
 			// Look for 2 value match.  Regex will match based only on separators found; 2 values is ok
-			if (match.Success)
+			if (match.Success && !match.Groups[2].Value.Contains(trimmedSeparator))
 			{
 				// Otherwise treat both as parts of a Size
 				double? width = null;

@@ -197,7 +197,7 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives {
 				value.Left,
 				value.Top,
 				value.Right,
-				minimum.HasValue ? minimum.Value.Bottom : 0);
+				minimum.HasValue ? minimum.Value.Bottom : double.MinValue);
 			// The other three sides of both bounds are copied from the value itself, so the Range
 			// call below cannot change them and only this side is constrained. When no maximum is
 			// given, this side has no upper limit beyond double.MaxValue.
@@ -259,8 +259,8 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives {
 				value.Top,
 				value.Right,
 				value.Bottom);
-			// Unlike Bottom and Right, the default lower bound for Left is double.MinValue rather
-			// than 0. The Math.Max(0, ...) below still keeps the result from going negative.
+			// As for every side, the default lower bound for Left is double.MinValue. The
+			// Math.Max(0, ...) below still keeps the result from going negative.
 			Thickness max = new Thickness(
 				maximum.HasValue ? maximum.Value.Left : double.MaxValue,
 				value.Top,
@@ -312,9 +312,9 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives {
 			Thickness min = new Thickness(
 				value.Left,
 				value.Top,
-				minimum.HasValue ? minimum.Value.Right : 0,
+				minimum.HasValue ? minimum.Value.Right : double.MinValue,
 				value.Bottom);
-			// When no minimum is given, the lower bound for Right defaults to 0, matching Bottom.
+			// When no minimum is given, the lower bound for Right is double.MinValue, as for Left.
 			Thickness max = new Thickness(
 				value.Left,
 				value.Top,
@@ -518,7 +518,7 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives {
 				RegexOptions.Singleline
 			);
 			match = regex.Match(text);
-			if (match.Success) {
+			if (match.Success && !match.Groups[2].Value.Contains(splitter)) {
 				double? horizontal = null;
 				double? vertical = null;
 

@@ -104,7 +104,7 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives {
 			Regex regex = new Regex(String.Format(CultureInfo.InvariantCulture, @"^\s*(.*?)\s*{0}\s*(.*?)\s*$", split), RegexOptions.Singleline);
 
 			Match match = regex.Match(text);
-			if (match.Success) {
+			if (match.Success && !match.Groups[2].Value.Contains(split)) {
 				double? x = null, y = null;
 				DoubleHelper.TryConvertFromString(match.Groups[1].Value, format, out x);
 				DoubleHelper.TryConvertFromString(match.Groups[2].Value, format, out y);
@@ -116,7 +116,7 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives {
 
 			// See if the whole string is just a number (and nothing else)
 			int wholeIdx = text.IndexOf(split, StringComparison.OrdinalIgnoreCase);
-			// This is reached only when no separator matched. A lone number fills both
+			// This is reached when the x,y form did not match. A lone number fills both
 			// coordinates, so "5" gives (5,5). Text that starts with the separator gives false.
 			if (wholeIdx == -1) {
 				wholeIdx = text.Length;
