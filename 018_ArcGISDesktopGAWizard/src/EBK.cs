@@ -380,7 +380,10 @@ namespace ArcGIS.Desktop.GAWizard
 					_chart_view.Command(make_resource_cmd(new XAttribute("type", "1"), "EBK_VARIOGRAM_CHART_AXISX", "EBK_VARIOGRAM_CHART_AXISY"));
 					_chart_view.Command(make_resource_cmd(new XAttribute("type", "2"), "EBK_GRAPH_TRANSFORMATION_AXISX", "EBK_GRAPH_TRANSFORMATION_AXISY"));
 				}
-				catch { }
+				catch (Exception ex)
+				{
+					System.Diagnostics.Trace.TraceError("EBK activation: " + ex);
+				}
 			});
 		}
 

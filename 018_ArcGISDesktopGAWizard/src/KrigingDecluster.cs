@@ -542,7 +542,10 @@ namespace ArcGIS.Desktop.GAWizard
                         ));
                         NotifyPropertyChanged(nameof(Chart));
                     }
-                    catch { }
+                    catch (Exception ex)
+                    {
+                        System.Diagnostics.Trace.TraceError("KrigingDecluster activation: " + ex);
+                    }
                 }));
             }
         }

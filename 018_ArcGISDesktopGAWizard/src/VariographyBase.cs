@@ -124,7 +124,10 @@ namespace ArcGIS.Desktop.GAWizard
                         _chart_view?.Command(brushes_cmd);
                         _map_view?.Command(brushes_cmd);
                     }
-                    catch { }
+                    catch (Exception ex)
+                    {
+                        System.Diagnostics.Trace.TraceError("VariographyBase activation: " + ex);
+                    }
                 });
             }
             else
