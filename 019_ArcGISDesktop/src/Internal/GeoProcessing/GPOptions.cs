@@ -314,7 +314,13 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
 			}
 			public void UseIdle()
 			{
-				UpdateProgram(GPOptions.IdleCommand());
+				try
+				{
+					UpdateProgram(GPOptions.IdleCommand());
+				}
+				catch
+				{
+				}
 			}
 			public void UpdateProgram(string updated_program)
 			{
@@ -404,9 +410,11 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
 		private const string IdleKey = "Edit with IDLE (ArcGIS Pro)";
 		public static string IdleCommand()
 		{
-			string z = Registry.GetValue(Path.Combine(
-				Registry.ClassesRoot.OpenSubKey(Path.Combine("Python.File", "shell", IdleKey))?.Name, "command"), null, null)
-				?.ToString();
+			string z;
+			using (var idle_key = Registry.ClassesRoot.OpenSubKey(Path.Combine("Python.File", "shell", IdleKey)))
+				z = Registry.GetValue(Path.Combine(
+					idle_key?.Name, "command"), null, null)
+					?.ToString();
 			// The program is taken as the first space-separated token with its quotes removed, so
 			// an unquoted path with spaces fails the check and gives null.
 			string test = z.Split(' ')[0].Trim('"');

@@ -603,8 +603,10 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder
 			{
 				return;
 			}
-			// If ParentVM is gone, awaiting the null task throws inside this async void method.
-			await ParentVM?.OpenElement(tagToOpen);
+			// If ParentVM is gone there is nothing to open, so return before awaiting.
+			var vm = ParentVM;
+			if (vm == null) return;
+			await vm.OpenElement(tagToOpen);
 		}
 
 		private ICommand _EnableRenameCommand = null;
