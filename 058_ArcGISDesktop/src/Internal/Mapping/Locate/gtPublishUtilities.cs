@@ -401,6 +401,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Locate
             }
 
             this.NotifyPropertyChanged("IsError");
+            this.NotifyPropertyChanged("StatusText");
         }
     }
 
