@@ -107,8 +107,9 @@ namespace ArcGIS.Desktop.LocationReferencing.Utilities
           return false;
 
         using (var featureClass = layer.GetFeatureClass())
-        using (var geodatabase = featureClass?.GetDatastore() as Geodatabase)
+        using (var datastore = featureClass?.GetDatastore())
         {
+          var geodatabase = datastore as Geodatabase;
           if (geodatabase == null || !geodatabase.IsVersioningSupported())
             return true;
 
