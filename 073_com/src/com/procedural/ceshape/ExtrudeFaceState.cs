@@ -1182,7 +1182,7 @@ namespace com.procedural.ceshape
 						C3DBufferGeometry.Face potentialRotationFace = shape.getFace(faces.get(j));
 						// rotate axis 
 						Vector3Df fNormal1 = fNormal.cross(potentialRotationFace.getNormal(), null);
-						fNormal1 = fNormal1.cross(potentialRotationFace.getNormal(), fNormal1);
+						fNormal1 = fNormal1.cross(potentialRotationFace.getNormal(), fNormal1).normalize();
 						candidates.add(fNormal1);
 					}
 				}

@@ -95,7 +95,7 @@ namespace com.procedural.ceshape
 						start = end;
 					}
 				}
-				else if (item is C3DBufferGeometry.Face)
+				else if (item is C3DBufferGeometry.Face && !identityHashSet.contains(((C3DBufferGeometry.Face)item).getContainer()))
 				{
 					var face = (C3DBufferGeometry.Face)item;
 					var shape = (IShape)face.getContainer();

@@ -93,6 +93,8 @@ namespace com.procedural.ceshape
 			float[] newTexcoords = texcoords != null ? (float[])texcoords.Clone() : null;
 			int startIdx = 0;
 			int endIdx = 0;
+			int startCoordIdx = 0;
+			int endCoordIdx = 0;
 			if (startEdge != null)
 			{
 				newVertices = ArrayUtilities.append(newVertices, startPoint.c);
@@ -101,6 +103,7 @@ namespace com.procedural.ceshape
 				{
 					Vector3Df t = startEdge.interpolateTexcoords(startPoint, null);
 					newTexcoords = ArrayUtilities.append(newTexcoords, new float[] { t.c[0], t.c[1] });
+					startCoordIdx = newTexcoords.Length / 2 - 1;
 				}
 			}
 			if (endEdge != null)
@@ -113,6 +116,7 @@ namespace com.procedural.ceshape
 					{
 						Vector3Df t = endEdge.interpolateTexcoords(endPoint, null);
 						newTexcoords = ArrayUtilities.append(newTexcoords, new float[] { t.c[0], t.c[1] });
+						endCoordIdx = newTexcoords.Length / 2 - 1;
 					}
 				}
 				else
@@ -140,7 +144,7 @@ namespace com.procedural.ceshape
 						if (startVertex == null)
 						{
 							ring.add(startIdx);
-							if (coordIndices != null) coordRing.add(startIdx);
+							if (coordIndices != null) coordRing.add(startCoordIdx);
 						}
 						startPos = ring.size() - 1;
 					}
@@ -152,7 +156,7 @@ namespace com.procedural.ceshape
 						if (endVertex == null && !startEqualsEnd)
 						{
 							ring.add(endIdx);
-							if (coordIndices != null) coordRing.add(endIdx);
+							if (coordIndices != null) coordRing.add(endCoordIdx);
 							endPos = ring.size() - 1;
 						}
 						else

@@ -216,11 +216,11 @@ namespace com.procedural.ceshape.algos
                     break;
                 }
                 faceMappingOut = ArrayUtilities.insert(faceMappingOut, -1, idxFace + 1);
-                // Every original face after idxFace is shifted up by one, since the new face is
-                // inserted after it.
-                for (int k = idxFace + 1; k < faceMappingIn.Length; ++k)
+                // Every original face mapped after idxFace is shifted up by one, since the new
+                // face is inserted after it.
+                for (int k = 0; k < faceMappingIn.Length; ++k)
                 {
-                    if (faceMappingIn[k] != -1)
+                    if (faceMappingIn[k] > idxFace)
                     {
                         ++faceMappingIn[k];
                     }

@@ -216,7 +216,7 @@ internal abstract class AbstractDrawingTool : AbstractEditTool
     [MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[] {159, 106, 130, 116, 104})]
     protected internal virtual void disposeUI()
     {
-        @est.dispose(projectionLine, true);
+        removeAndDispose(projectionLine);
         // This is reset so that later projectionLine != 0 checks skip the disposed handle.
         projectionLine = 0;
     }
