@@ -90,5 +90,14 @@ namespace Tests.QuaneniaSoftwareWindowsControlsE
       Assert.Equal(2.5, value);
       Assert.False(DoubleHelper.TryConvertFromString("2.5.5x", DoubleFormat, out _));
     }
+
+    // A custom format whose text starts with a standard letter (C, like currency) is still custom:
+    // its literal text is stripped before the number is read.
+    [Fact]
+    public void DoubleText_ReadsACustomFormatStartingWithAStandardLetter()
+    {
+      Assert.True(DoubleHelper.TryConvertFromString("Cost 5", "Cost 0", out var value));
+      Assert.Equal(5d, value);
+    }
   }
 }
