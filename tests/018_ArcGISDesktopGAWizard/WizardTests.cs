@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Xml.Linq;
 using ArcGIS.Desktop.GAWizard;
@@ -44,6 +46,46 @@ namespace Tests.ArcGISDesktopGAWizard
       Assert.Equal(new[] { "-2", "9", "10" }, t.rows.Select(r => r["err"]));
       err.on_click.Execute(err);
       Assert.Equal(new[] { "10", "9", "-2" }, t.rows.Select(r => r["err"]));
+    }
+
+    [Fact]
+    public void DatasetHelper_FirstReplyNotCokriging_StaysNotCokrigingOnLaterReplies()
+    {
+      int cokriging = 0;
+      var h = new dataset_helper(() => cokriging++, () => { });
+      h.parse(XElement.Parse("<r isCokriging='false'/>"));
+      h.parse(XElement.Parse("<r isCokriging='true'><dataset>0</dataset><dataset>1</dataset></r>"));
+
+      Assert.False(h._isCokriging);
+      Assert.Equal(0, cokriging);
+    }
+
+    [Fact]
+    public void MeasurementError_ValueEnteredWithZeroNugget_KeepsItsValue()
+    {
+      var me = new param_measurement_error.measurement_val("VARIOGRAM_MERROR") { Value = "0" };
+      me.update_list(0);
+
+      me.ValueD = "1";
+      Assert.Equal(0.0, me.ValueT);
+    }
+
+    [Fact]
+    public void DatasetItem_ActivatedWithCachedMixedCasePath_KeepsUsersFieldPick()
+    {
+      var cache = new dataset_item.shared_cache
+      {
+        _path_list = new ObservableCollection<string[]>(),
+        field_list = new Dictionary<string, List<string[]>>
+        {
+          [@"C:\Data\Wells.shp"] = new List<string[]> { new[] { "Value", "value" }, new[] { "Data", "data" } }
+        }
+      };
+      var chosen = new dataset_item_base { _path = @"C:\Data\Wells.shp", _field = "value" };
+      var item = new dataset_item(chosen, "DSA-XX", cache);
+
+      item.activate(true);
+      Assert.Equal("value", chosen._field);
     }
   }
 }
