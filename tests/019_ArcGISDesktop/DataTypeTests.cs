@@ -67,5 +67,15 @@ namespace Tests.ArcGISDesktopGeoProcessing
       Assert.Equal("[Long,String]", type.Label);
       Assert.Equal("GPNoSuchType", new DataType("GPNoSuchType").Label);
     }
+
+    // A multivalue of several rows keeps every row, also when its first row is a composite.
+    [Fact]
+    public void MultivalueOfSeveralRows_KeepsEveryRow()
+    {
+      LoadLabels();
+      var xml = XElement.Parse("<datatype name='GPMultiValue'><datatype name='GPComposite'><datatype name='GPLong'/><datatype name='GPString'/></datatype><datatype name='DEFeatureClass'/></datatype>");
+      var type = new DataType(xml);
+      Assert.Equal(new[] { "GPComposite", "DEFeatureClass" }, type.types.Select(it => it.Name));
+    }
   }
 }

@@ -20,6 +20,15 @@ namespace Tests.ArcGISDesktopGeoProcessing
       Assert.DoesNotContain(" y\n", reply);
     }
 
+    // The parameter description asks for the opening tag spelled <instuction>; instructions so tagged are kept.
+    [Fact]
+    public void ConditionDEM_KeepsInstructionsTaggedAsTheDescriptionSpellsIt()
+    {
+      string reply = new RasterAnalysisSkills().ConditionDEM("<instuction>keep it short</instruction>");
+
+      Assert.Contains("2. keep it short\n", reply);
+    }
+
     [Fact]
     public void IdentifySinks_WithoutInstructions_HasNoBadWorkflowsEntries()
     {

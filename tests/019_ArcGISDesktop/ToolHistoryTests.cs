@@ -55,6 +55,21 @@ namespace Tests.ArcGISDesktopGeoProcessing
         data.build_snippet(true, true));
     }
 
+    // A parameter's subtype that the history writes is read back with the run.
+    [Fact]
+    public void ParameterSubtype_IsReadBackAsWritten()
+    {
+      var param = toolHistoryData.param_info.toXML(new toolHistoryData.param_info
+      {
+        param_name = "in_file", displayname = "Input File", type = "DEFile", subDType = "txt;csv", value = @"C:\data\a.txt"
+      });
+      var data = toolHistoryData.FromString("<process id='gp:run2.xml' ticks='638000000000000000' has_error='false' version='1'>" +
+        "<tool name='Buffer' type='function' toolboxalias='analysis'><displayname>Buffer</displayname></tool>" +
+        "<params>" + param + "</params></process>");
+
+      Assert.Equal("txt;csv", data.ParamList[0].subDType);
+    }
+
     // A record that can't be read stands in the history as a failed run of an unknown tool.
     [Fact]
     public void UnreadableRecord_IsAFailedRunOfAnUnknownTool()

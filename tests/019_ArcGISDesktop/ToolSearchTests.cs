@@ -31,5 +31,13 @@ namespace Tests.ArcGISDesktopGeoProcessing
       var parts = JA.segments("データを結合 Buffer").ToArray();
       Assert.Equal(new[] { "データ", "を", "結", "合", "Buffer" }, parts);
     }
+
+    // An empty word (as a double space leaves) is as far from a short word as that word is long.
+    [Fact]
+    public void EmptyWord_IsAsFarAsTheOtherWordIsLong()
+    {
+      Assert.Equal(3, StringDistance.DLD("", "buf"));
+      Assert.Equal(3, StringDistance.DLD("buf", ""));
+    }
   }
 }
