@@ -112,7 +112,15 @@ namespace ArcGIS.Desktop.GeoProcessing.BDC
       if (selectedItem == null)
         return;
 
-      await BDCManager.SyncMFCDatasets(selectedItem.PhysicalPath);
+      try
+      {
+        await BDCManager.SyncMFCDatasets(selectedItem.PhysicalPath);
+      }
+      catch (Exception ex)
+      {
+        DialogManager.ShowMessageBox(ex.Message, LocalResources.BDCResources.BDC_Error, MessageBoxButton.OK, MessageBoxImage.Error);
+        return;
+      }
 
       // The context item is read again after the sync finishes. Only containers are refreshed, so
       // the catalog shows the synced datasets.
