@@ -218,7 +218,7 @@ namespace ArcGIS.Desktop.GeoProcessing.BDC
             }
 
             // Both busy flags are set together here and cleared together after the tool returns.
-            // The exception path does not clear them.
+            // The exception path clears them as well.
             ConnectVM.IsBusy = ConnectVM.BDCWizard_SharedContent.Shared_IsBusyDiscoveringDatasets = true;
 
             ConnectVM.IsValid = false;
@@ -256,6 +256,12 @@ namespace ArcGIS.Desktop.GeoProcessing.BDC
                 ConnectVM.Messages = string.Join(System.Environment.NewLine, gpResult.Messages
                                         .Where(w => w.ErrorCode.Equals(120284))
                                         .Select(it => it.Text));
+                if (gpResult.IsFailed)
+                {
+                    ConnectVM.IsValid = false;
+                    ConnectVM.Messages = string.Join(System.Environment.NewLine, gpResult.Messages.Select(it => it.Text));
+                    return;
+                }
                 //Read from .bdc file
                 ConnectVM.BDCWizard_SharedContent.Shared_BDCFilePath = gpResult.ReturnValue;
 
@@ -286,6 +292,7 @@ namespace ArcGIS.Desktop.GeoProcessing.BDC
             }
             catch (Exception)
             {
+                ConnectVM.BDCWizard_SharedContent.Shared_IsBusyDiscoveringDatasets = ConnectVM.IsBusy = false;
                 ConnectVM.IsValid = false;
                 ConnectVM.Messages = LocalResources.BDCResources.BDC_Error_ErrorWhileCreatingBDC;
             }
