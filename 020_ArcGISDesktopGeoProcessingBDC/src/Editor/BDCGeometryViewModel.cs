@@ -166,7 +166,7 @@ namespace ArcGIS.Desktop.GeoProcessing.BDC.Editor
                     _datasetProperties.XField = value;
                     // X alone is not enough; the error clears only once Y is also set. Example:
                     // X="lon", Y="" keeps the error; then setting Y="lat" clears it.
-                    _errorMessageXYField = !string.IsNullOrEmpty(YField) ? string.Empty : BDCResources.BDC_Error_XYRequired;
+                    _errorMessageXYField = !string.IsNullOrEmpty(value) && !string.IsNullOrEmpty(YField) ? string.Empty : BDCResources.BDC_Error_XYRequired;
                     IsValid = !HasXYFieldsErrors;
                     NotifyPropertyChanged(() => HasXYFieldsErrors);
                     NotifyPropertyChanged(() => ErrorMessageXYField);
@@ -186,7 +186,7 @@ namespace ArcGIS.Desktop.GeoProcessing.BDC.Editor
                 if (value != null)
                 {
                     _datasetProperties.YField = value;
-                    _errorMessageXYField = !string.IsNullOrEmpty(XField) ? string.Empty : BDCResources.BDC_Error_XYRequired;
+                    _errorMessageXYField = !string.IsNullOrEmpty(value) && !string.IsNullOrEmpty(XField) ? string.Empty : BDCResources.BDC_Error_XYRequired;
                     IsValid = !HasXYFieldsErrors;
                     NotifyPropertyChanged(() => HasXYFieldsErrors);
                     NotifyPropertyChanged(() => ErrorMessageXYField);
@@ -293,7 +293,7 @@ namespace ArcGIS.Desktop.GeoProcessing.BDC.Editor
             get
             {
                 if (_datasetProperties.GeometryFormatType == "XYZ")
-                    IsValid = !HasZFieldErrors;
+                    IsValid = !HasZFieldErrors && !HasXYFieldsErrors;
                 return _errorMessageZField;
             }
 
@@ -467,7 +467,7 @@ namespace ArcGIS.Desktop.GeoProcessing.BDC.Editor
             {
                 if (columnName == "ZField")
                 {
-                    if (!string.IsNullOrEmpty(this.ZField) && _fieldNamesList.Count > 0 && !_fieldNamesList.Contains(this.ZField))
+                    if (!string.IsNullOrEmpty(this.ZField) && _fieldNamesList != null && _fieldNamesList.Count > 0 && !_fieldNamesList.Contains(this.ZField))
                     {
                         _errorMessageZField = BDCResources.BDC_TheField + "'" + this.ZField + "'" + BDCResources.BDC_Error_DoesnExistsInTheDataset;
                         NotifyPropertyChanged(() => ErrorMessageZField);
