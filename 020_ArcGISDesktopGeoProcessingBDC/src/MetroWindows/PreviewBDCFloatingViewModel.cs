@@ -39,10 +39,10 @@ namespace ArcGIS.Desktop.GeoProcessing.BDC.MetroWindows
             {
                 //first line to create header
                 string firstLine = lines[0];
-                // Header names are split on every comma, so a quoted header that contains a comma
-                // yields extra columns, and a repeated header name throws when the column is
+                // Header names are split the same way as the data rows, so commas inside quoted
+                // headers are kept, and a repeated header name throws when the column is
                 // added.
-                string[] headerLabels = firstLine.Split(',');
+                string[] headerLabels = Regex.Split(firstLine, ",(?=(?:[^\"]*\"[^\"]*\")*(?![^\"]*\"))");
                 foreach (string headerWord in headerLabels)
                 {
                     dt.Columns.Add(new DataColumn(headerWord));
@@ -59,9 +59,9 @@ namespace ArcGIS.Desktop.GeoProcessing.BDC.MetroWindows
                     int columnIndex = 0;
                     foreach (string headerWord in headerLabels)
                     {
-                        // A row with fewer fields than headers throws IndexOutOfRangeException,
+                        // A row with fewer fields than headers leaves the missing cells empty,
                         // and extra fields are ignored.
-                        dr[headerWord] = dataWordsToPreview[columnIndex++].Trim('"', ' ');
+                        dr[headerWord] = columnIndex < dataWordsToPreview.Length ? dataWordsToPreview[columnIndex++].Trim('"', ' ') : string.Empty;
                     }
                     //Add a Row to DataTable.
                     dt.Rows.Add(dr);
