@@ -252,6 +252,7 @@ namespace ArcGIS.Desktop.GeoProcessing.BDC.Pages
                         {
                             dsourceName = (string)item.sourceName.Value;
                         }
+                        else { dsourceName = string.Empty; }
 
                         // Each field gets the shared list passed in, so it can see the other
                         // fields. Items are added in JSON order.
