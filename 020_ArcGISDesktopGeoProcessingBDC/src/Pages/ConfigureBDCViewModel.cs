@@ -309,9 +309,10 @@ namespace ArcGIS.Desktop.GeoProcessing.BDC.Pages
             try
             {
                 BDCDatasetProperties datasetToPreview = dataset;
+                GPErrorMessages = Array.Empty<IGPMessage>();
 
-                // Use a temp folder under the user's local appdata for the preview output
-                string sTemp = Path.Combine(new string[6] { Directory.GetDirectoryRoot(Path.GetTempPath()), @"Users", System.Environment.UserName, @"AppData", @"Local", @"Temp" });
+                // Use the user's temp folder for the preview output
+                string sTemp = Path.GetTempPath();
                 List<string> tempPreviewParams = new List<string>() {
                         datasetToPreview.Path,
                         Path.Combine(sTemp, "tempPreview")
@@ -371,6 +372,7 @@ namespace ArcGIS.Desktop.GeoProcessing.BDC.Pages
             catch (Exception ex)
             {
                 System.Diagnostics.Trace.WriteLine($"Wizard exception - {ex.Message}");
+                DialogManager.ShowMessageBox(BDCResources.BDC_Error_ErrorWhilePreviewingDataset, BDCResources.BDC_Error, MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
             }
         }
@@ -441,6 +443,7 @@ namespace ArcGIS.Desktop.GeoProcessing.BDC.Pages
                         dataset.Path, duplicateDatasetName
                         };
 
+                GPErrorMessages = Array.Empty<IGPMessage>();
                 var result = await Geoprocessing.ExecuteToolAsync("gapro.DuplicateDatasetFromBDC", toolParameters, null, null, (event_name, o) =>
                 {
                     if (event_name == "OnValidate")
@@ -587,6 +590,7 @@ namespace ArcGIS.Desktop.GeoProcessing.BDC.Pages
             datasetsList.Add(dataset.Path);
             try
             {
+                GPErrorMessages = Array.Empty<IGPMessage>();
                 var result = await Geoprocessing.ExecuteToolAsync("gapro.RemoveDatasetFromBDC", datasetsList, null, null, (event_name, o) =>
                 {
                     if (event_name == "OnValidate")
@@ -643,7 +647,7 @@ namespace ArcGIS.Desktop.GeoProcessing.BDC.Pages
 
                         Geoprocessing.ShowMessageBox(GPErrorMessages, BDCResources.BDC_Error, result.IsFailed ? GPMessageBoxStyle.Error : GPMessageBoxStyle.Default);
                     }
-                    else if (result.Messages != null)
+                    else if (result.Messages != null && result.Messages.Any(msg => msg.Type == GPMessageType.WarningMessage))
                     {
                         GPWarningMessages = result.Messages.Where(msg => msg.Type == GPMessageType.WarningMessage).ToArray();
                         
@@ -690,7 +694,7 @@ namespace ArcGIS.Desktop.GeoProcessing.BDC.Pages
             // A visible grid means datasets are present, so the stale discovery error is cleared.
             if (IsBDCGridVisibleView == nameof(Visibility.Visible))
             {
-                BDCGridErrorMessages = "";
+                BDCWizard_SharedContent.Shared_BDCGridErrorMessages = "";
             }
 
             // Notify PropertyChanged
@@ -803,6 +807,7 @@ namespace ArcGIS.Desktop.GeoProcessing.BDC.Pages
             // The properties sheet is reopened for as long as the last update tool run failed, so
             // the user can correct the values and try again. The loop ends when the update
             // succeeds or the sheet is cancelled, since both paths set _toolFailed back to false.
+            _toolFailed = false;
             do
             {
                 await OpenDialogBDCProperties(pageId, pageData, dataset, clonedDataset);
@@ -919,6 +924,7 @@ namespace ArcGIS.Desktop.GeoProcessing.BDC.Pages
                     BDCWizard_SharedContent.Shared_BDCGridOperationErrorMessages = string.Empty;
                 }
 
+                GPErrorMessages = Array.Empty<IGPMessage>();
                 var result = await Geoprocessing.ExecuteToolAsync("gapro.UpdateBDCDatasetProperties", toolParameters, null, null, (event_name, o) =>
                 {
                     if (event_name == "OnValidate")
