@@ -154,7 +154,7 @@ namespace ArcGIS.Desktop.GeoProcessing.BDC.Pages
                 {
                     string propinError = this[prop.Name];
 
-                    if (propinError != string.Empty)
+                    if (!string.IsNullOrEmpty(propinError))
                         sb.Append((sb.Length != 0 ? ", " : "") + propinError);
                 }
 
@@ -344,6 +344,7 @@ namespace ArcGIS.Desktop.GeoProcessing.BDC.Pages
 
             //reset BDC information previously discovered
             BDCWizard_SharedContent.Shared_BDCGridOperationErrorMessages = string.Empty;
+            GPErrorMessages = null;
             BDCWizard_SharedContent.Shared_BDCDatasetsList = new ObservableCollection<BDCDatasetProperties>();
             _BDCDatasetsList = new ObservableCollection<BDCDatasetProperties>();
             BDCWizard_SharedContent.Shared_IsBDCGridVisible = "Hidden";
@@ -365,7 +366,7 @@ namespace ArcGIS.Desktop.GeoProcessing.BDC.Pages
                                                 GPExecuteToolFlags.AddOutputsToMap | GPExecuteToolFlags.RefreshProjectItems);
 
                 // The busy flag is cleared before the result is checked, so it is reset on both
-                // success and failure. If the tool throws, the flag stays set.
+                // success and failure. If the tool throws, the flag is cleared in the catch.
                 BDCWizard_SharedContent.Shared_IsBusyDiscoveringDatasets = IsBusy = false;
 
                 if (!result.IsFailed) // all went well and BDC file was created
@@ -395,7 +396,7 @@ namespace ArcGIS.Desktop.GeoProcessing.BDC.Pages
                     this.NotifyPropertyChanged(() => Messages);
                     return;
                 }
-                else if (GPErrorMessages.Length > 0)
+                else if (GPErrorMessages != null && GPErrorMessages.Length > 0)
                 {
                     Geoprocessing.ShowMessageBox(GPErrorMessages, BDCResources.BDC_btn_createConnection,
                        (result.IsFailed) ? GPMessageBoxStyle.Error : GPMessageBoxStyle.Default); // run error
@@ -411,8 +412,10 @@ namespace ArcGIS.Desktop.GeoProcessing.BDC.Pages
             catch (Exception ex)
             {
                 Trace.WriteLine("Wizard exception - " + ex.Message);
+                BDCWizard_SharedContent.Shared_IsBusyDiscoveringDatasets = IsBusy = false;
                 IsValid = false;
-                BDCWizard_SharedContent.Shared_BDCGridOperationErrorMessages = BDCResources.BDC_Error_ErrorWhileCreatingBDC;
+                BDCWizard_SharedContent.Shared_BDCConnectPageErrorMessage = BDCResources.BDC_Error_ErrorWhileCreatingBDC;
+                this.NotifyPropertyChanged(() => Messages);
             }
 
         }
