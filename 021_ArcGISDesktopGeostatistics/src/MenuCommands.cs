@@ -42,7 +42,8 @@ namespace ArcGIS.Desktop.Geostatistics
             {
                 // The checked state is read once, so every selected layer receives the same value
                 // even if committing one layer refreshes the button state.
-                var enableShow3DBox = IsChecked.Value;
+                var enableShow3DBox = !IsChecked.Value;
+                IsChecked = enableShow3DBox;
                 // Commits run concurrently, and an empty selection completes at once.
                 await Task.WhenAll(layer.Select(it => {
                     it.setShow3DBox(enableShow3DBox, false);
