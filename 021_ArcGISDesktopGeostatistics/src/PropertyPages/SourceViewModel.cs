@@ -582,13 +582,20 @@ namespace ArcGIS.Desktop.Geostatistics.PropertyPages
                     // Get values from MCT
                     var mctvals = await QueuedTask.Run<Tuple<int, string>[]>(() =>
                     {
-                        var sr = MCTLayer.GetSpatialReference();
-
-                        return new Tuple<int, string>[]
+                        try
                         {
-                                new Tuple<int, string>(sr.Wkid, sr.Wkt),
-                                new Tuple<int, string>(sr.VcsWkid, sr.VcsWkt)
-                        };
+                            var sr = MCTLayer.GetSpatialReference();
+
+                            return new Tuple<int, string>[]
+                            {
+                                    new Tuple<int, string>(sr.Wkid, sr.Wkt),
+                                    new Tuple<int, string>(sr.VcsWkid, sr.VcsWkt)
+                            };
+                        }
+                        catch
+                        {
+                            return Array.Empty<Tuple<int, string>>();
+                        }
 
                     });
 
