@@ -33,6 +33,7 @@ namespace ArcGIS.Desktop.Geostatistics.Ribbon
           return;
 
         command.Execute(null, slider);
+        e.Handled = true;
       }
     }
 
