@@ -765,7 +765,7 @@ namespace ArcGIS.Desktop.Geostatistics.Symbology
                     if (idx < _classBreaksInfo.Breaks.Length - 1)
                     {
                         ++idx;
-                        _classBreaksInfo.Breaks[idx].Label = ClassBreaks[idx - 1].UpperBound.ToString(format) + "-" + ClassBreaks[idx].UpperBound.ToString(format);
+                        _classBreaksInfo.Breaks[idx].Label = ClassBreaks[idx - 1].UpperBound.ToString(format, nfi) + "-" + ClassBreaks[idx].UpperBound.ToString(format, nfi);
                     }
                 }
                 else
@@ -841,6 +841,9 @@ namespace ArcGIS.Desktop.Geostatistics.Symbology
                 }
                 catch
                 {
+                    // A row without a preview keeps ClassBreaks aligned with Breaks by index.
+                    classBreak = new TClassBreak(cb.Label ?? cb.UpperBound.ToString(@"0,0.0#####"), cb.UpperBound, null);
+                    classBreak.PropertyChanged += OnClassBreaksChanged;
                 }
                 return classBreak;
             }
