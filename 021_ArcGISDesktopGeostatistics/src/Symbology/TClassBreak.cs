@@ -71,9 +71,10 @@ namespace ArcGIS.Desktop.Geostatistics.Symbology
 
         public override int GetHashCode()
         {
-            // The reference-based hash differs from value equality, so two equal breaks may land
-            // in different hash buckets.
-            return base.GetHashCode();
+            // The hash follows value equality: the label ignoring case, and the upper bound.
+            int labelHash = _label == null ? 0 : StringComparer.CurrentCultureIgnoreCase.GetHashCode(_label);
+            int boundHash = (double.IsNaN(_upperBound) || _upperBound == 0) ? 0 : _upperBound.GetHashCode();
+            return unchecked(labelHash * 31 + boundHash);
         }
 
         public override bool Equals(object? obj)
