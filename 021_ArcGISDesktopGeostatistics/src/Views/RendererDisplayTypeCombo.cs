@@ -47,6 +47,7 @@ namespace ArcGIS.Desktop.Geostatistics.Views
                     var res_outputType = GAUtil.getOutputType(model_root);
                     var adjusted_outputTypes = GAUtil.AdjustOutputTypes(uOutputTypes, res_outputType);
                     int i = -1;
+                    _cursel = -1;
                     foreach (var displayType in _displayTypes)
                     {
                         if ((adjusted_outputTypes & displayType.type) == displayType.type)
@@ -54,7 +55,7 @@ namespace ArcGIS.Desktop.Geostatistics.Views
                             this.Add(new ComboBoxItem(displayType.disp_name));
                             i++;
                             // The item matching the layer's current output type becomes the
-                            // selection. If none matches, _cursel keeps its earlier value.
+                            // selection. If none matches, nothing is selected.
                             if (displayType.type == res_outputType)
                                 _cursel = i;
                         }
