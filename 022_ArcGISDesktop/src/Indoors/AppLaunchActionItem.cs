@@ -40,9 +40,9 @@ namespace ArcGIS.Desktop.Indoors
     public Guid LaunchActionId
     {
       get { return _launchActionId; }
-      // The change notice carries the name of the backing field, so bindings listening for
-      // LaunchActionId get no notice.
-      set { SetProperty(ref _launchActionId, value, () => _launchActionId); }
+      // The change notice carries the property name, so bindings listening for
+      // LaunchActionId are notified.
+      set { SetProperty(ref _launchActionId, value, () => LaunchActionId); }
     }
     public bool IsWebUrlEnabled
     {
