@@ -25,8 +25,9 @@ namespace ArcGIS.Desktop.Indoors
         // Input variables
         public AttributeViewModel(Attribute attr, ViewModelBase parent = null)
         {
-            // The parent argument is not stored, so Parent stays null.
+            // The parent argument is stored in Parent.
             this.Attribute = attr;
+            this.Parent = parent;
         }
         internal Attribute Attribute { get; private set; }
         public ViewModelBase Parent { get; private set; }
@@ -218,8 +219,8 @@ namespace ArcGIS.Desktop.Indoors
                     {
                         var casted = Domain as RangeDomainViewModel;
                         bool isAcceptable = false;
-                        // A null or unparseable value passes the range check because of the d ==
-                        // null clause.
+                        // In a date field, a null or unparseable value passes the range check
+                        // because of the d == null clause.
                         if (Attribute.FieldType == FieldType.Date)
                         {
                             var d = value.ToNullableDateTime();
@@ -245,12 +246,12 @@ namespace ArcGIS.Desktop.Indoors
                             var d = value.ToNullableDouble();
                             var mm = casted.MinValue.ToDouble();
                             var mx = casted.MaxValue.ToDouble();
-                            isAcceptable = (d >= mm && d <= mx) || d == null;
+                            isAcceptable = (d >= mm && d <= mx) || workingValue == DBNull.Value;
                         }
                         if (isAcceptable)
                         {
-                            _currentValue = value ?? DBNull.Value;
-                            Attribute.CurrentValue = value ?? DBNull.Value;
+                            _currentValue = workingValue ?? DBNull.Value;
+                            Attribute.CurrentValue = workingValue ?? DBNull.Value;
                             this.NotifyPropertyChanged(() => CurrentValue);
                             this.NotifyPropertyChanged(() => CurrentValueString);
                             this.NotifyPropertyChanged(() => MissingRequiredValue);
