@@ -36,7 +36,7 @@ namespace ArcGIS.Desktop.Indoors
     {
       // values[0] must be the TextBlock giving the font and values[1] the text; the parameter
       // picks "Width", otherwise height is returned.
-      var text = (string)values[1];
+      var text = values[1] as string ?? string.Empty;
       var textBlock = values[0] as TextBlock;
       var sz = MeasureString(text, textBlock, culture);
       if (parameter.ToString() == "Width")
