@@ -401,8 +401,9 @@ namespace ArcGIS.Desktop.Indoors
                 IndoorsGroups.Clear();
                 // The root node has an empty id and no parent. Everything loaded below hangs off
                 // IndoorsGroups[0].
-                IndoorsGroups.Add(new CategoryGroupViewModel(this, ConfigureCategoriesRes.Categories, "", null));
-                IndoorsGroups[0].Children.Clear();
+                CategoryGroupViewModel rootNode = new CategoryGroupViewModel(this, ConfigureCategoriesRes.Categories, "", null);
+                IndoorsGroups.Add(rootNode);
+                rootNode.Children.Clear();
 
                 List<CategorySelectorDisplayBasics> rootCategories = await ServiceMethods.GetRootCategoryIds();
 
@@ -411,7 +412,7 @@ namespace ArcGIS.Desktop.Indoors
                     // The loop awaits the service for every item, so shutdown may start midway.
                     // The check is repeated per item, and an early return leaves the tree partly
                     // filled.
-                    if (IndoorsExtension.IsAppClosing || _isAppClosing) { return; }
+                    if (IndoorsExtension.IsAppClosing || _isAppClosing || IndoorsGroups.Count == 0 || IndoorsGroups[0] != rootNode) { return; }
                     if (root.GetItemType() == "group")
                     {
                         GroupId group = new GroupId();
@@ -426,7 +427,7 @@ namespace ArcGIS.Desktop.Indoors
                         string categoryJson = await ServiceMethods.GetCategoriesJSON(group.Id.ToString());
                         List<IndoorsCategory> childCategories = CategoryManager.ParseCategoriesJSON(categoryJson);
 
-                        CategoryGroupViewModel parent = new CategoryGroupViewModel(this, group.Name, group.Id.ToString(), IndoorsGroups[0]);
+                        CategoryGroupViewModel parent = new CategoryGroupViewModel(this, group.Name, group.Id.ToString(), rootNode);
                         parent.Children.Clear();
                         if (childCategories.Count > 0)
                         {
@@ -445,7 +446,7 @@ namespace ArcGIS.Desktop.Indoors
                             }
                         }
 
-                        IndoorsGroups[0].Children.Add(parent);
+                        rootNode.Children.Add(parent);
                     }
                     else if (root.GetItemType() == "category")
                     {
@@ -454,9 +455,9 @@ namespace ArcGIS.Desktop.Indoors
                         string categoryJson = await ServiceMethods.GetCategoryJSON(root.GetId().ToString());
                         IndoorsCategory cat = CategoryManager.ParseCategoyJSON(categoryJson);
 
-                        CategoryViewModel rootCat = new CategoryViewModel(this, cat, "", IndoorsGroups[0]);
+                        CategoryViewModel rootCat = new CategoryViewModel(this, cat, "", rootNode);
                         rootCat.Children.Clear();
-                        IndoorsGroups[0].Children.Add(rootCat);
+                        rootNode.Children.Add(rootCat);
                     }
                 }
             }
@@ -730,8 +731,8 @@ namespace ArcGIS.Desktop.Indoors
         }
 
         /// <summary>
-        /// Finds the copy number for a new "&lt;name&gt; (n)". Every header that contains the name
-        /// and has parentheses counts, and the single character before its last character is read
+        /// Finds the copy number for a new "&lt;name&gt; (n)". Every header that starts with the name
+        /// followed by " (" and ends with ")" counts, and the text between the parentheses is read
         /// as the number. With "Office (3)" present, 3 is read and 4 is returned. With no such
         /// header, 1 is returned, giving "Office (1)".
         /// </summary>
@@ -756,8 +757,8 @@ namespace ArcGIS.Desktop.Indoors
                         {
                             string header = categories[j].Header;
                             int result;
-                            if (header.Contains(categoryName) && header.Contains('(') && header.Contains(')') &&
-                                int.TryParse(header.Substring(header.Length - 2, 1), out result))
+                            if (header.StartsWith(categoryName + " (", StringComparison.Ordinal) && header.EndsWith(")", StringComparison.Ordinal) &&
+                                int.TryParse(header.Substring(categoryName.Length + 2, header.Length - categoryName.Length - 3), out result))
                             {
                                 nameIndicies.Add(result);
                             }
@@ -769,8 +770,8 @@ namespace ArcGIS.Desktop.Indoors
                     CategoryViewModel category = children[i] as CategoryViewModel;
                     string header = category.Header;
                     int result;
-                    if (header.Contains(categoryName) && header.Contains('(') && header.Contains(')') &&
-                        int.TryParse(header.Substring(header.Length - 2, 1), out result))
+                    if (header.StartsWith(categoryName + " (", StringComparison.Ordinal) && header.EndsWith(")", StringComparison.Ordinal) &&
+                        int.TryParse(header.Substring(categoryName.Length + 2, header.Length - categoryName.Length - 3), out result))
                     {
                         nameIndicies.Add(result);
                     }
@@ -1113,10 +1114,12 @@ namespace ArcGIS.Desktop.Indoors
                         {
                             model = cat;
                         }
-                        // The temporary CategoryBase is disposed even when deserialization
-                        // succeeds and it was chosen as model. The editor then receives a disposed
-                        // object for groups.
-                        cat.Dispose();
+                        // The temporary CategoryBase is disposed only when deserialization
+                        // fails. When chosen as model, it is handed to the editor intact.
+                        else
+                        {
+                            cat.Dispose();
+                        }
                     }
                 }
 
