@@ -278,7 +278,8 @@ namespace ArcGIS.Desktop.Indoors
 			// If no group matches the target category's GroupID, parentVM is null and the move is
 			// skipped silently. The moved items are a copy of the live selection, taken after the
 			// drop resolved its target.
-			await parentVM?.MoveItems(itemsToMove, parentVM.Id, dropInfo.InsertIndex);
+			if (parentVM != null)
+				await parentVM.MoveItems(itemsToMove, parentVM.Id, dropInfo.InsertIndex);
 		}
 
 		private sealed class CategoriesTreeDragPayload
