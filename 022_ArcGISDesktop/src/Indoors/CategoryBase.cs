@@ -254,8 +254,10 @@ namespace ArcGIS.Desktop.Indoors
       finally
       {
         // The System.Drawing bitmap is only a staging buffer and is disposed on success and on
-        // failure; the hBitmap handle it produced is not released here.
+        // failure; the hBitmap handle it produced is deleted here as well.
         bmp?.Dispose();
+        if (hBitmap != IntPtr.Zero)
+          ResourceUtilities.DeleteObject(hBitmap);
       }
     }
 
@@ -267,15 +269,15 @@ namespace ArcGIS.Desktop.Indoors
       copy.Name = original.Name;
       copy.SmallIconName = original.SmallIconName;
       copy.SmallIcon = original.SmallIcon?.Clone();
-      // The handle value is copied as is, so the copy and the original hold the same handle and
-      // both will pass it to DeleteObject when disposed.
-      copy.HandleSmallIcon = original.HandleSmallIcon;
+      // The handles stay with the original, so only the original passes them to DeleteObject
+      // when disposed.
+      copy.HandleSmallIcon = IntPtr.Zero;
       copy.MediumIconName = original.MediumIconName;
       copy.MediumIcon = original.MediumIcon?.Clone();
-      copy.HandleMediumIcon = original.HandleMediumIcon;
+      copy.HandleMediumIcon = IntPtr.Zero;
       copy.LargeIconName = original.LargeIconName;
       copy.LargeIcon = original.LargeIcon?.Clone();
-      copy.HandleLargeIcon = original.HandleLargeIcon;
+      copy.HandleLargeIcon = IntPtr.Zero;
 
       return copy;
     }
