@@ -53,6 +53,9 @@ namespace ArcGIS.Desktop.Indoors
 
         private SubscriptionToken _cacheReadyToken;
 
+        // Root built by the latest rebuild; an earlier rebuild stops once it finds another here.
+        private ConfigureCategoriesLayers_LayerItemViewModel _buildingRoot;
+
         //context menus
         private ContextMenu _rootContextMenu;
         private ContextMenu _featureLayerContextMenu;
@@ -106,7 +109,7 @@ namespace ArcGIS.Desktop.Indoors
 
             _collectionLock_disconnectedCategories = new object();
             DisconnectedCategories = new ObservableCollection<ConfigureCategoriesLayers_CategoryItemViewModel>();
-            BindingOperations.EnableCollectionSynchronization(IndoorsLayers, _collectionLock_disconnectedCategories);
+            BindingOperations.EnableCollectionSynchronization(DisconnectedCategories, _collectionLock_disconnectedCategories);
 
             ApplicationClosingEvent.Subscribe(OnAppClosing);
 
@@ -237,9 +240,10 @@ namespace ArcGIS.Desktop.Indoors
 
             if (!IndoorsModule.LayersCache.IsReady)
             {
-                // Only the most recent token is kept, so Dispose unsubscribes just the last
-                // subscription made here.
-                _cacheReadyToken = IndoorsLayerCacheReadyEvent.Subscribe(InitWhenCacheIsReady);
+                // At most one subscription is held at a time; its token lets the handler and
+                // Dispose unsubscribe it.
+                if (_cacheReadyToken == null)
+                    _cacheReadyToken = IndoorsLayerCacheReadyEvent.Subscribe(InitWhenCacheIsReady);
                 // The cache may have become ready between the first check and the subscription;
                 // checking again closes that gap, and when it is still not ready the handler
                 // rebuilds the tree once the cache reports ready.
@@ -273,6 +277,7 @@ namespace ArcGIS.Desktop.Indoors
 
                 //root item
                 ConfigureCategoriesLayers_LayerItemViewModel rootViewModel = new ConfigureCategoriesLayers_LayerItemViewModel(this, null, ConfigureCategoriesRes.Layers, string.Empty, "");
+                _buildingRoot = rootViewModel;
 
                 //Add a feature layer
                 foreach (CategoryLayer cachedLayer in IndoorsModule.LayersCache.GetCachedLayers())
@@ -293,6 +298,7 @@ namespace ArcGIS.Desktop.Indoors
 
                 #region Collect the categories into a flat list for easy look-up during suggest task (separated to their actual feature layer, if exist)
                 List<CategorySelectorDisplayBasics> rootCategoryIds = await ServiceMethods.GetRootCategoryIds();
+                if (_buildingRoot != rootViewModel) { return; }
 
                 foreach (CategorySelectorDisplayBasics categoryDisplay in rootCategoryIds)
                 {
@@ -305,6 +311,7 @@ namespace ArcGIS.Desktop.Indoors
                         _categoriesFlatList.Add(categoryDisplay.GetGuid(), categoryDisplay.Name.ToUpper());
 
                         string jsonStr = await ServiceMethods.GetCategoriesJSON(categoryDisplay.Id);
+                        if (_buildingRoot != rootViewModel) { return; }
                         List<IndoorsCategory> categoriesFromJson = CategoryManager.ParseCategoriesJSON(jsonStr);
 
                         for (int i = 0; i < categoriesFromJson.Count; i++)
@@ -333,6 +340,7 @@ namespace ArcGIS.Desktop.Indoors
                         _categoriesFlatList.Add(categoryDisplay.GetGuid(), categoryDisplay.Name.ToUpper());
 
                         string jsonStr = await ServiceMethods.GetCategoryJSON(categoryDisplay.Id);
+                        if (_buildingRoot != rootViewModel) { return; }
                         IndoorsCategory category = CategoryManager.ParseCategoyJSON(jsonStr);
 
                         if (!category.Disconnected && _featureLayerViewModels.TryGetValue(category.LayerUri, out ConfigureCategoriesLayers_LayerItemViewModel layer))
@@ -393,6 +401,11 @@ namespace ArcGIS.Desktop.Indoors
         /// </summary>
         private async void InitWhenCacheIsReady(EventArgs obj)
         {
+            if (_cacheReadyToken != null)
+            {
+                IndoorsLayerCacheReadyEvent.Unsubscribe(_cacheReadyToken);
+                _cacheReadyToken = null;
+            }
             await InitializeTreeView();
         }
 
