@@ -8,6 +8,7 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
@@ -45,6 +46,7 @@ namespace ArcGIS.Desktop.Indoors
         /// </summary>
         private List<CategoryLayerInfo> _addLayerInfos = new List<CategoryLayerInfo>();
         private List<string> _removeLayerUris = new List<string>();
+        private readonly SemaphoreSlim _layerBatchLock = new SemaphoreSlim(1, 1);
         private RelayCommand _navigateBackCommand;
         private RelayCommand _applyChangesCommand;
 
@@ -189,43 +191,51 @@ namespace ArcGIS.Desktop.Indoors
         /// </summary>
         private async Task UpdateDisconnectCategoryState(List<ArcGIS.Desktop.Mapping.Layer> layers, bool disconnect)
         {
-            bool reloadView = false;
-            _addLayerInfos.Clear();
-            _removeLayerUris.Clear();
-            // Group layers are flattened so feature layers nested at any depth are handled the
-            // same as top-level ones.
-            foreach (ArcGIS.Desktop.Mapping.Layer layer in layers)
+            await _layerBatchLock.WaitAsync();
+            try
             {
-                if (layer is FeatureLayer flayer)
+                bool reloadView = false;
+                _addLayerInfos.Clear();
+                _removeLayerUris.Clear();
+                // Group layers are flattened so feature layers nested at any depth are handled the
+                // same as top-level ones.
+                foreach (ArcGIS.Desktop.Mapping.Layer layer in layers)
                 {
-                    // The |= makes reloadView become true when any single layer needs a reload.
-                    reloadView |= await UpdateLayer(flayer, disconnect);
-                }
-                else if (layer is GroupLayer groupLayer)
-                {
-                    foreach (ArcGIS.Desktop.Mapping.Layer flayer1 in groupLayer.GetLayersAsFlattenedList())
+                    if (layer is FeatureLayer flayer)
                     {
-                        if (flayer1 is FeatureLayer)
+                        // The |= makes reloadView become true when any single layer needs a reload.
+                        reloadView |= await UpdateLayer(flayer, disconnect);
+                    }
+                    else if (layer is GroupLayer groupLayer)
+                    {
+                        foreach (ArcGIS.Desktop.Mapping.Layer flayer1 in groupLayer.GetLayersAsFlattenedList())
                         {
-                            reloadView |= await UpdateLayer(flayer1 as FeatureLayer, disconnect);
+                            if (flayer1 is FeatureLayer)
+                            {
+                                reloadView |= await UpdateLayer(flayer1 as FeatureLayer, disconnect);
+                            }
                         }
                     }
                 }
-            }
 
-            if (reloadView)
-            {
-                RanDisconnectCategoriesEvent.Publish(new EventArgs());
+                if (reloadView)
+                {
+                    RanDisconnectCategoriesEvent.Publish(new EventArgs());
+                }
+                else if (!disconnect && !_addLayerInfos.IsEmpty())
+                {
+                    // after removing the category, re-add it
+                    AddLayerWithoutCategoriesEvent.Publish(new AddCategoryLayerEventArgs(new List<CategoryLayerInfo>(_addLayerInfos)));
+                }
+                else if (disconnect && !_removeLayerUris.IsEmpty())
+                {
+                    // after updating the service, remove the category
+                    RemoveLayerWithoutCategoriesEvent.Publish(new RemoveCategoryLayerEventArgs(new List<string>(_removeLayerUris)));
+                }
             }
-            else if (!disconnect && !_addLayerInfos.IsEmpty())
+            finally
             {
-                // after removing the category, re-add it
-                AddLayerWithoutCategoriesEvent.Publish(new AddCategoryLayerEventArgs(_addLayerInfos));
-            }
-            else if (disconnect && !_removeLayerUris.IsEmpty())
-            {
-                // after updating the service, remove the category
-                RemoveLayerWithoutCategoriesEvent.Publish(new RemoveCategoryLayerEventArgs(_removeLayerUris));
+                _layerBatchLock.Release();
             }
         }
 
