@@ -47,6 +47,7 @@ namespace ArcGIS.Desktop.Indoors
       // The timer is one-shot: it stops at once, and the next selection restarts it.
       _selectionChangedTimer.Stop();
       var vm = DataContext as CreateCategoryDefineNameViewModel;
+      var parentLayer = ParentLayer;
       if (vm != null && vm.HoldSelectedItem != null)
       {
         await QueuedTask.Run(async () =>
@@ -75,15 +76,15 @@ namespace ArcGIS.Desktop.Indoors
             // A rendered value was picked; its owning layer comes from ParentLayer, which
             // tvLayers_ItemSelected sets.
             test = vm.HoldSelectedItem;
-            if (test is RenderingInfo uniqueValueInfo && ParentLayer != null)
+            if (test is RenderingInfo uniqueValueInfo && parentLayer != null)
             {
               // The wizard is only reset when the value belongs to a different layer, so switching
               // values within one layer keeps the loaded layer state.
-              if (ParentLayer != vm.SelectedLayer)
+              if (parentLayer != vm.SelectedLayer)
               {
                 vm.CategoryWizardContent.Reset(false);
-                vm.SelectedLayer = ParentLayer;
-                vm.CategoryWizardContent.GeometryType = ParentLayer.Layer.ShapeType;
+                vm.SelectedLayer = parentLayer;
+                vm.CategoryWizardContent.GeometryType = parentLayer.Layer.ShapeType;
                 await vm.SelectedLayerChanged();
               }
 
