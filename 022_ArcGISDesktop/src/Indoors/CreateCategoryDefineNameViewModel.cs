@@ -70,6 +70,7 @@ namespace ArcGIS.Desktop.Indoors
 		private int _selectedGroupIndex = -1;
 
 		private string _validationErrorMessage = string.Empty;
+		private int _validationVersion;
 
 		#endregion Private Fields
 
@@ -251,9 +252,12 @@ namespace ArcGIS.Desktop.Indoors
 
 				Thread.Sleep(500);
 
-				// Unsubscribe before reinitializing, which subscribes again.
+				// Unsubscribe before reinitializing, then make sure exactly one subscription remains,
+				// since reinitializing may not subscribe again.
 				CategoryWizardContent.PropertyChanged -= CategoryWizardContent_PropertyChanged;
 				await DoInitialization();
+				CategoryWizardContent.PropertyChanged -= CategoryWizardContent_PropertyChanged;
+				CategoryWizardContent.PropertyChanged += CategoryWizardContent_PropertyChanged;
 			}
 			else if (e.PropertyName == "Groups")
 			{
@@ -591,6 +595,7 @@ namespace ArcGIS.Desktop.Indoors
 		/// </summary>
 		private async void Validate()
 		{
+			var version = ++_validationVersion;
 			_validationErrorMessage = string.Empty;
 
 			if (string.IsNullOrEmpty(CategoryName))
@@ -616,15 +621,19 @@ namespace ArcGIS.Desktop.Indoors
 			if (!string.IsNullOrEmpty(CategoryName))
 			{
 				var exists = await ServiceMethods.DoesCategoryNameExist(CategoryName);
+				if (version != _validationVersion)
+				{
+					return;
+				}
 				if (exists)
 				{
 					_validationErrorMessage += $"{CreateCategoryWizardRes.NameExists}\n";
 				}
 			}
 
-			SetValidationToolTip();
 			// Any message, the name-exists one included, makes the page invalid.
 			IsValid = string.IsNullOrEmpty(_validationErrorMessage);
+			SetValidationToolTip();
 			NotifyPropertyChanged(() => IsValid);
 		}
 
