@@ -106,8 +106,11 @@ namespace ArcGIS.Desktop.Indoors
 			NotifyPropertyChanged(() => ShowErrorMessage);
 			NotifyPropertyChanged(() => PassedInitialization);
 
-			// These subscriptions are undone only in Dispose, which runs from UninitializeAsync or
-			// the finalizer and is guarded against running twice.
+			// Any earlier subscriptions are dropped first so repeated calls keep a single handler;
+			// Dispose, which runs from UninitializeAsync or the finalizer, undoes the rest.
+			ApplicationClosingEvent.Unsubscribe(ClearPane);
+			ProjectClosingEvent.Unsubscribe(ClearPane);
+			ActiveMapChangedReloadCategoryLayersEvent.Unsubscribe(OnCacheUpdatedForNewMap);
 			ApplicationClosingEvent.Subscribe(ClearPane);
 			ProjectClosingEvent.Subscribe(ClearPane);
 			ActiveMapChangedReloadCategoryLayersEvent.Subscribe(OnCacheUpdatedForNewMap);
