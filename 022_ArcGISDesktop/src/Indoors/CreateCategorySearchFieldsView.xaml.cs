@@ -25,7 +25,7 @@ namespace ArcGIS.Desktop.Indoors
       if (e.Key.Equals(Key.Space))
       {
         DataGridCellInfo cellInfo = dgFields.CurrentCell;
-        if (cellInfo.Column.DisplayIndex == 0)
+        if (cellInfo.Column != null && cellInfo.Column.DisplayIndex == 0)
         {
           if (cellInfo.Item is SearchableFieldInfo info)
           {
@@ -41,14 +41,10 @@ namespace ArcGIS.Desktop.Indoors
     /// </summary>
     private void dgFields_CurrentCellChanged(object sender, System.EventArgs e)
     {
-      DataGridCell cell = sender as DataGridCell;
-      if (sender is DataGridCell dataGridCell)
+      DataGridCellInfo cellInfo = dgFields.CurrentCell;
+      if (cellInfo.Column != null && cellInfo.Column.DisplayIndex == 0)
       {
-        DataGridCellInfo cellInfo = new DataGridCellInfo(cell);
-        if (cellInfo.Column.DisplayIndex == 0)
-        {
-          cell.IsEditing = true;
-        }
+        dgFields.BeginEdit();
       }
     }
 
