@@ -172,9 +172,9 @@ namespace ArcGIS.Desktop.Indoors
 				IsValid = false;
 				_validationErrorMessage = CreateCategoryWizardRes.NoEmbeddedDoubleQuote;
 			}
-			// Walks each {name} pair in order. Any name not among TemplateFields makes the page
-			// invalid, and count is the number of valid references. For example, "{A} x {B}" with
-			// both fields present gives count 2.
+			// Walks each {name} pair in order. Any name not among TemplateFields past the None entry
+			// at index 0 makes the page invalid, and count is the number of valid references. For
+			// example, "{A} x {B}" with both fields present gives count 2.
 			int count = 0;
 			int firstIndex = TemplateText.IndexOf('{');
 			int lastIndex = TemplateText.IndexOf('}', firstIndex + 1);
@@ -183,7 +183,7 @@ namespace ArcGIS.Desktop.Indoors
 			for (; firstIndex != -1 && lastIndex != -1 && lastIndex > firstIndex; lastIndex = ((firstIndex != -1) ? TemplateText.IndexOf('}', firstIndex + 1) : (-1)))
 			{
 				string name = TemplateText.Substring(firstIndex + 1, lastIndex - firstIndex - 1);
-				if (!TemplateFields.Exists((FieldNameInfo f) => f.Name.Equals(name)))
+				if (TemplateFields.FindLastIndex((FieldNameInfo f) => f.Name.Equals(name)) <= 0)
 				{
 					IsValid = false;
 					_validationErrorMessage = CreateCategoryWizardRes.InvalidFieldParameter;
