@@ -423,7 +423,8 @@ namespace ArcGIS.Desktop.Indoors
           {
             // Other field types, such as GUID, blob and geometry, are left out, so only fields of
             // these types can be mapped later.
-            foreach (var field in _selectedLayer.GetFeatureClass().Fields())
+            using var featureClass = _selectedLayer.GetFeatureClass();
+            foreach (var field in featureClass.Fields())
             {
               if (field.FieldType == FieldType.Date || field.FieldType == FieldType.Integer || field.FieldType == FieldType.SmallInteger ||
                 field.FieldType == FieldType.Single || field.FieldType == FieldType.Double || field.FieldType == FieldType.String ||
@@ -437,7 +438,7 @@ namespace ArcGIS.Desktop.Indoors
 
             // The datastore is cast to Geodatabase, so a datastore of another kind throws here and
             // ends up in the catch.
-            using (Geodatabase gdb = (Geodatabase)_selectedLayer.GetFeatureClass().GetDatastore())
+            using (Geodatabase gdb = (Geodatabase)featureClass.GetDatastore())
             {
               // file geodatabase or SDE, check if there is a display field
               if (gdb != null && (gdb.GetGeodatabaseType() == GeodatabaseType.LocalDatabase || gdb.GetGeodatabaseType() == GeodatabaseType.RemoteDatabase))
@@ -591,7 +592,7 @@ namespace ArcGIS.Desktop.Indoors
       {
         // Get an unmanaged pointer to IndoorsIcon bitmaps
         bmpHighResolution = BitmapFromSource(HighResImageSource as BitmapSource);
-        // The HBITMAP handles go to the category, and only the managed bitmaps are disposed here.
+        // The HBITMAP handles go to the category; they are deleted here only when it is not built.
         // All three icon sources must already be created, because a null source makes
         // BitmapFromSource fail.
         bmpHighResHbitmap = bmpHighResolution.GetHbitmap(System.Drawing.Color.Transparent);
@@ -618,6 +619,8 @@ namespace ArcGIS.Desktop.Indoors
           SearchFields = SearchFields,
           SuggestionTemplate = SuggestionTemplate
         };
+        // The category now holds the handles and deletes them when it is disposed.
+        bmpHighResHbitmap = bmpMediumResHbitmap = bmpLowResHbitmap = IntPtr.Zero;
 
         if (!String.IsNullOrEmpty(FeatureServiceLayerURL))
           newIndoorsCategory.FeatureServiceLayerUrl = FeatureServiceLayerURL;
@@ -682,6 +685,12 @@ namespace ArcGIS.Desktop.Indoors
       catch (Exception e)
       {
         Logger.Error(e);
+        if (bmpHighResHbitmap != IntPtr.Zero)
+          ResourceUtilities.DeleteObject(bmpHighResHbitmap);
+        if (bmpMediumResHbitmap != IntPtr.Zero)
+          ResourceUtilities.DeleteObject(bmpMediumResHbitmap);
+        if (bmpLowResHbitmap != IntPtr.Zero)
+          ResourceUtilities.DeleteObject(bmpLowResHbitmap);
       }
       finally
       {
