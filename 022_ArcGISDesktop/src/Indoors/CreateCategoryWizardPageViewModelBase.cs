@@ -23,7 +23,7 @@ namespace ArcGIS.Desktop.Indoors
 			CreateCategoryWizardPageViewModelBase currentPage = sender as CreateCategoryWizardPageViewModelBase;
 			// When this page becomes the wizard's current page, the shared model is told, so the
 			// model always knows which page is active.
-			if (currentPage != null && e != null && !string.IsNullOrEmpty(e.PropertyName) && e.PropertyName == GenericExtensionMethods.GetPropertyName<bool>(() => currentPage.IsCurrentPage))
+			if (currentPage != null && e != null && !string.IsNullOrEmpty(e.PropertyName) && e.PropertyName == GenericExtensionMethods.GetPropertyName<bool>(() => currentPage.IsCurrentPage) && currentPage.IsCurrentPage)
 			{
 				CategoryWizardContent.CurrentPage = this;
 			}
