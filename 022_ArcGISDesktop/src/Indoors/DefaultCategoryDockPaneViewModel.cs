@@ -1,3 +1,4 @@
+using ArcGIS.Core.Events;
 using ArcGIS.Desktop.Core.Events;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
@@ -21,6 +22,9 @@ namespace ArcGIS.Desktop.Indoors
         private object _wizardData;
         private UserControl _usercontrol;
         private bool _disposed = false;
+        private SubscriptionToken _appClosingToken;
+        private SubscriptionToken _projectClosingToken;
+        private SubscriptionToken _mapChangedToken;
 
         public DefaultCategoryDockPaneViewModel()
         {
@@ -54,9 +58,10 @@ namespace ArcGIS.Desktop.Indoors
         {
             _wizardData = new DefaultCategoryWizardModel();
             (_wizardData as DefaultCategoryWizardModel).InitializeData(layerURI);
-            ApplicationClosingEvent.Subscribe(ClearPane);
-            ProjectClosingEvent.Subscribe(ClearPane);
-            ActiveMapChangedReloadCategoryLayersEvent.Subscribe(OnCacheUpdatedForNewMap);
+            UnsubscribeEvents();
+            _appClosingToken = ApplicationClosingEvent.Subscribe(ClearPane);
+            _projectClosingToken = ProjectClosingEvent.Subscribe(ClearPane);
+            _mapChangedToken = ActiveMapChangedReloadCategoryLayersEvent.Subscribe(OnCacheUpdatedForNewMap);
 
             // The control is cleared so the next DefaultWizardContent read builds it with the new
             // model.
@@ -69,12 +74,21 @@ namespace ArcGIS.Desktop.Indoors
             {
                 (_wizardData as DefaultCategoryWizardModel).UnhookGroupEvents();
             }
+            UnsubscribeEvents();
             _usercontrol = null;
             // Hiding the pane drops the model and control, and handlers that run later must check
             // for null.
             _wizardData = null;
         }
         #endregion
+
+        private void UnsubscribeEvents()
+        {
+            if (_appClosingToken != null) ApplicationClosingEvent.Unsubscribe(_appClosingToken);
+            if (_projectClosingToken != null) ProjectClosingEvent.Unsubscribe(_projectClosingToken);
+            if (_mapChangedToken != null) ActiveMapChangedReloadCategoryLayersEvent.Unsubscribe(_mapChangedToken);
+            _appClosingToken = _projectClosingToken = _mapChangedToken = null;
+        }
 
         private void OnCacheUpdatedForNewMap(EventArgs args)
         {
