@@ -598,6 +598,8 @@ namespace ArcGIS.Desktop.Indoors
                     IsValid = false;
                     UniqueValueLayers = new ObservableCollection<CategoryLayer>();
                     Thread.Sleep(500);
+                    DefaultCategoryWizardContent.PropertyChanged -= DefaultCategoryWizardContent_PropertyChanged;
+                    IsReloadingLayers = false;
                     await DoInitialization();
                     NotifyPropertyChanged(() => UniqueValueLayers);
                 });
@@ -627,10 +629,10 @@ namespace ArcGIS.Desktop.Indoors
                 _validationErrorMessage += DefaultCategoryRes.MissingLayerSelection + "\n";
             }
 
-            SetValidationToolTip();
             // The page is valid only when there is no error, which for now means a layer is
             // selected.
             IsValid = string.IsNullOrEmpty(_validationErrorMessage);
+            SetValidationToolTip();
             NotifyPropertyChanged(() => IsValid);
         }
 
