@@ -27,7 +27,7 @@ namespace ArcGIS.Desktop.Indoors
 
             // The property name is taken from an expression rather than a literal so a rename of
             // IsCurrentPage keeps this check in step.
-            if (e.PropertyName == ((Expression<Func<bool>>)(() => viewModel.IsCurrentPage)).GetPropertyName())
+            if (e.PropertyName == ((Expression<Func<bool>>)(() => viewModel.IsCurrentPage)).GetPropertyName() && viewModel.IsCurrentPage)
             {
                 DefaultCategoryWizardContent.CurrentPage = this;
             }
