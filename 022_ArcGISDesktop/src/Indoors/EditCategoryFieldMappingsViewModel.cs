@@ -412,9 +412,9 @@ namespace ArcGIS.Desktop.Indoors
             {
                 if (_fieldInfos.Count > 0)
                 {
-                    // The index must be greater than 0, so a FACILITY_ID field at the very first
-                    // position does not count.
-                    if (_fieldInfos.FindIndex(f => f.Name == "FACILITY_ID") > 0)
+                    // The index must be 0 or greater, so a FACILITY_ID field at any position,
+                    // including the very first, counts.
+                    if (_fieldInfos.FindIndex(f => f.Name == "FACILITY_ID") >= 0)
                     {
                         if ((_fieldInfos.FindIndex(f => f.Name == "LEVEL_ID") < 0))
                         {
