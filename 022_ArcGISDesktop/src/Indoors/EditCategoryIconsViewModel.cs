@@ -233,7 +233,7 @@ namespace ArcGIS.Desktop.Indoors
       try
       {
         // Any icon that is still null makes the conversion throw, which is logged; the method
-        // still returns true.
+        // then returns false.
         bmpLarge = CreateCategoryWizardModel.BitmapFromSource(_largeIcon);
         iconInfo.hLargeIcon = bmpLarge.GetHbitmap(Color.Transparent);
 
@@ -248,6 +248,7 @@ namespace ArcGIS.Desktop.Indoors
       catch (Exception exc)
       {
         Logger.Error(exc);
+        return false;
       }
       finally
       {
