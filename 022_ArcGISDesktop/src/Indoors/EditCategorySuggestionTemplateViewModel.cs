@@ -255,9 +255,9 @@ namespace ArcGIS.Desktop.Indoors
                 {
                     string fieldName = TemplateText.Substring(startIndex + 1, endIndex - startIndex - 1);
                     // The match is exact and case-sensitive, so {name} is rejected when the field
-                    // is Name. Brace text that matches "None" passes, because that entry is in the
-                    // list.
-                    if (!TemplateFields.Exists(f => f.Name.Equals(fieldName)))
+                    // is Name. The "None" entry at index 0 is not a layer field and does not
+                    // count as a match.
+                    if (TemplateFields.FindLastIndex(f => f.Name.Equals(fieldName)) <= 0)
                     {
                         ParentVM.IsValid = false;
                         ParentVM.ValidationMessage = CreateCategoryWizardRes.InvalidFieldParameter;
