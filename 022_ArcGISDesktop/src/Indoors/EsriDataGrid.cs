@@ -203,8 +203,11 @@ namespace ArcGIS.Desktop.Indoors
 
     public DataGridCell GetSelectedCell()
     {
-      // Uses the selected item's row and the current cell's display index as the column position.
-      return GetCell(GetSelectedRow(), CurrentCell.Column.DisplayIndex);
+      // Uses the selected item's row and the current cell's column position in the Columns collection.
+      DataGridColumn currentColumn = CurrentCell.Column;
+      if (currentColumn == null)
+        return null;
+      return GetCell(GetSelectedRow(), Columns.IndexOf(currentColumn));
     }
 
     public static DataGridCell TryToFindGridCell(DataGrid grid, DataGridCellInfo cellInfo)
