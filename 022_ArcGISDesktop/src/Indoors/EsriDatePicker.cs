@@ -17,7 +17,9 @@ namespace ArcGIS.Desktop.Indoors
     {
       // Registered with handledEventsToo = true, so the handler runs even after the text box marks
       // Return as handled.
-      RawDatePickerTextBox.AddHandler(UIElement.KeyDownEvent, new KeyEventHandler(HandleDatePickerKeyDown), true);
+      DatePickerTextBox textBox = RawDatePickerTextBox;
+      textBox.RemoveHandler(UIElement.KeyDownEvent, new KeyEventHandler(HandleDatePickerKeyDown));
+      textBox.AddHandler(UIElement.KeyDownEvent, new KeyEventHandler(HandleDatePickerKeyDown), true);
     }
 
 
