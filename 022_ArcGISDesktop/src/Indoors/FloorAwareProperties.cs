@@ -76,10 +76,12 @@ namespace ArcGIS.Desktop.Indoors
 				// inside the SQL string literal.
 				string whereClause = levelIdField + " = '" + id.Replace("'", "''") + "'";
 				var queryFilter = new QueryFilter { WhereClause = whereClause };
-				RowCursor levelRows = levelLayer.Search(queryFilter);
-				if (levelRows.MoveNext())
+				using (RowCursor levelRows = levelLayer.Search(queryFilter))
 				{
-					return levelRows.Current as Feature;
+					if (levelRows.MoveNext())
+					{
+						return levelRows.Current as Feature;
+					}
 				}
 			}
 			return null;
@@ -146,12 +148,15 @@ namespace ArcGIS.Desktop.Indoors
 					// compares against an empty string, so normally no row matches and false is
 					// returned.
 					QueryFilter queryFilter = new QueryFilter { WhereClause = levelIdField + " = '" + MapView.Active.FloorFilter.SelectedLevelID?.Replace("'", "''") + "'" };
-					RowCursor levelCursor = table.Select(queryFilter, SelectionType.ObjectID, SelectionOption.Empty).Search(null);
-					if (levelCursor.MoveNext())
+					using (Selection levelSelection = table.Select(queryFilter, SelectionType.ObjectID, SelectionOption.Empty))
+					using (RowCursor levelCursor = levelSelection.Search(null))
 					{
-						Row currentLevel = levelCursor.Current;
-						levelFeature = currentLevel as Feature;
-						return true;
+						if (levelCursor.MoveNext())
+						{
+							Row currentLevel = levelCursor.Current;
+							levelFeature = currentLevel as Feature;
+							return true;
+						}
 					}
 				}
 			}
@@ -170,24 +175,26 @@ namespace ArcGIS.Desktop.Indoors
 					FilterGeometry = rowFeature.GetShape(),
 					SpatialRelationship = rowFeature.GetShape() is MapPoint ? SpatialRelationship.Within : SpatialRelationship.Intersects
 				};
-				RowCursor facilityCursor = facilityLayer.GetTable().Search(queryFilter);
-				if (facilityCursor.MoveNext())
+				using (RowCursor facilityCursor = facilityLayer.GetTable().Search(queryFilter))
 				{
-					string overlapFacilityId = (string)(facilityCursor.Current as Feature)[MapView.Active.Map.GetDefinition().FloorAwareMapProperties.FacilityLayerProperties.FacilityIDField];
-					string selectedFacilityId = MapView.Active.FloorFilter.SelectedFacilityID;
-					// A facility other than the one picked in the floor filter gives its bottom
-					// level, so the floor filter's selected level is not applied to features drawn
-					// over a different facility.
-					if (overlapFacilityId != selectedFacilityId)
+					if (facilityCursor.MoveNext())
 					{
-						// if overlapping facility it will be lowest level in that facility, child of source level for
-						// the levelized feature - new feature will be on a level below the selected facility's source level
-						return GetLowestLevelOfFacility(overlapFacilityId, ref levelFeature);
-					}
-					else
-					{
-						// get the level feature that is selected in the floor filter
-						return GetFloorFilterLevelFeature(ref levelFeature);
+						string overlapFacilityId = (string)(facilityCursor.Current as Feature)[MapView.Active.Map.GetDefinition().FloorAwareMapProperties.FacilityLayerProperties.FacilityIDField];
+						string selectedFacilityId = MapView.Active.FloorFilter.SelectedFacilityID;
+						// A facility other than the one picked in the floor filter gives its bottom
+						// level, so the floor filter's selected level is not applied to features drawn
+						// over a different facility.
+						if (overlapFacilityId != selectedFacilityId)
+						{
+							// if overlapping facility it will be lowest level in that facility, child of source level for
+							// the levelized feature - new feature will be on a level below the selected facility's source level
+							return GetLowestLevelOfFacility(overlapFacilityId, ref levelFeature);
+						}
+						else
+						{
+							// get the level feature that is selected in the floor filter
+							return GetFloorFilterLevelFeature(ref levelFeature);
+						}
 					}
 				}
 				return false;
@@ -205,11 +212,13 @@ namespace ArcGIS.Desktop.Indoors
 			// VERTICAL_ORDER is zero-indexed for all levels in a facility, the bottom level in the facility will have order = 0
 			string whereClause = "FACILITY_ID = '" + facilityId?.Replace("'", "''") + "' And VERTICAL_ORDER = 0";
 			var queryFilter = new QueryFilter { WhereClause = whereClause };
-			RowCursor levelRows = levelLayer.Search(queryFilter);
-			if (levelRows.MoveNext())
+			using (RowCursor levelRows = levelLayer.Search(queryFilter))
 			{
-				levelFeature = levelRows.Current as Feature;
-				return true;
+				if (levelRows.MoveNext())
+				{
+					levelFeature = levelRows.Current as Feature;
+					return true;
+				}
 			}
 			return false;
 		}
