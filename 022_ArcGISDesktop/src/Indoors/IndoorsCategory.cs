@@ -541,11 +541,17 @@ namespace ArcGIS.Desktop.Indoors
             catch (COMException ex)
             {
                 Trace.WriteLine(ex.ToString());
+                DeleteBitmapHandle(hSmallBitmap);
+                DeleteBitmapHandle(hMediumBitmap);
+                DeleteBitmapHandle(hLargeBitmap);
                 throw new Exception("Failed to update category");
             }
             catch (Exception ex)
             {
                 Trace.WriteLine(ex.ToString());
+                DeleteBitmapHandle(hSmallBitmap);
+                DeleteBitmapHandle(hMediumBitmap);
+                DeleteBitmapHandle(hLargeBitmap);
                 throw new Exception("Failed to update category");
             }
             finally
@@ -557,6 +563,24 @@ namespace ArcGIS.Desktop.Indoors
                 if (bmpSmall != null)
                     bmpSmall.Dispose();
             }
+        }
+
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
+        private static void DeleteBitmapHandle(IntPtr handle)
+        {
+            if (handle != IntPtr.Zero)
+                DeleteObject(handle);
+        }
+
+        [DllImport("user32.dll")]
+        private static extern IntPtr CopyImage(IntPtr hImage, uint uType, int cxDesired, int cyDesired, uint fuFlags);
+
+        internal static IntPtr CopyBitmapHandle(IntPtr handle)
+        {
+            // IMAGE_BITMAP (0), LR_CREATEDIBSECTION (0x2000)
+            return handle == IntPtr.Zero ? IntPtr.Zero : CopyImage(handle, 0, 0, 0, 0x2000);
         }
 
         /// <summary>
@@ -731,20 +755,20 @@ namespace ArcGIS.Desktop.Indoors
         /// <returns>Duplicate copy of original category object.</returns>
         public static new IndoorsCategory DeepCopy(ref IndoorsCategory original)
         {
-            // The icon handles are copied as plain IntPtr values, so the copy and the original
-            // point to the same bitmap handles. Only the ImageSource objects are cloned.
+            // The ImageSource objects are cloned and each icon handle is duplicated, so the copy
+            // and the original hold their own bitmap handles.
             IndoorsCategory copiedCategory = new IndoorsCategory
             {
                 Id = original.Id,
                 Name = original.Name,
                 SmallIconName = original.SmallIconName,
-                HandleSmallIcon = original.HandleSmallIcon,
+                HandleSmallIcon = CopyBitmapHandle(original.HandleSmallIcon),
                 SmallIcon = original.SmallIcon == null ? null : (System.Windows.Media.ImageSource)original.SmallIcon.Clone(),
                 MediumIconName = original.MediumIconName,
-                HandleMediumIcon = original.HandleMediumIcon,
+                HandleMediumIcon = CopyBitmapHandle(original.HandleMediumIcon),
                 MediumIcon = original.MediumIcon == null ? null : (System.Windows.Media.ImageSource)original.MediumIcon.Clone(),
                 LargeIconName = original.LargeIconName,
-                HandleLargeIcon = original.HandleLargeIcon,
+                HandleLargeIcon = CopyBitmapHandle(original.HandleLargeIcon),
                 LargeIcon = original.LargeIcon == null ? null : (System.Windows.Media.ImageSource)original.LargeIcon.Clone(),
 
                 LayerUri = original.LayerUri,
