@@ -442,6 +442,23 @@ namespace ArcGIS.Desktop.Indoors
 				if (IndoorsExtension.IsAppClosing)
 					return;
 
+				// Category layers for uncached layers named in a name change are built on the MCT
+				// before the cache lock is taken.
+				var prebuiltLayers = new Dictionary<string, CategoryLayer>();
+				if (args.EventHints.Contains(MapMemberEventHint.Name))
+				{
+					await QueuedTask.Run(async () =>
+					{
+						foreach (var member in args.MapMembers)
+						{
+							if (member is FeatureLayer preLayer && FindCachedLayer(preLayer.URI) == null &&
+								preLayer.ConnectionStatus == ConnectionStatus.Connected &&
+								(preLayer.ShapeType == mitaDorType.mitaDorPolygon || preLayer.ShapeType == mitaDorType.mitaDorMultiPatch))
+								prebuiltLayers[preLayer.URI] = await MakeCategoryLayerAsync(preLayer);
+						}
+					});
+				}
+
 				// if changed layer is a cached feature layer
 				CategoryLayerInfo changedLayer = null;
 
@@ -487,10 +504,10 @@ namespace ArcGIS.Desktop.Indoors
 									fLayer.ConnectionStatus == ConnectionStatus.Connected &&   // only layers whose data source is connected
 									(fLayer.ShapeType == mitaDorType.mitaDorPolygon || fLayer.ShapeType == mitaDorType.mitaDorMultiPatch))
 								{
-									// Blocking on .Result here runs MakeCategoryLayerAsync while
-									// the cache lock is held; the await inside it cannot release
-									// the lock.
-									CategoryLayer newCacheadLayer = MakeCategoryLayerAsync(fLayer).Result;
+									// The CategoryLayer was built on the MCT before the cache lock
+									// was taken.
+									if (!prebuiltLayers.TryGetValue(fLayer.URI, out CategoryLayer newCacheadLayer))
+										continue;
 									int newLayerLogicalIdx = -1;
 
 									if (activeMapFeatLayer != null && !activeMapFeatLayer.IsEmpty())
