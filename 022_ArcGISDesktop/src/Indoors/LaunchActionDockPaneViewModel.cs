@@ -63,7 +63,14 @@ namespace ArcGIS.Desktop.Indoors
     /// </summary>
     private async void UpdateLaunchActions(AppLaunchActionEventArgs obj)
     {
-      await GetLaunchActionItems();
+      try
+      {
+        await GetLaunchActionItems();
+      }
+      catch (System.Exception ex)
+      {
+        Logger.Error(ex);
+      }
     }
 
     private async void OnActiveMapChanged(EventArgs args)
