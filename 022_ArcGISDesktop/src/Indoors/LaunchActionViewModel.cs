@@ -378,7 +378,14 @@ namespace ArcGIS.Desktop.Indoors
                     }
                 }
             }
-            await GetCategoryListAsync(CategoryIds);
+            try
+            {
+                await GetCategoryListAsync(CategoryIds);
+            }
+            catch (Exception e)
+            {
+                Logger.Error(e);
+            }
         }
         private void ShowLaunchActionListView()
         {
