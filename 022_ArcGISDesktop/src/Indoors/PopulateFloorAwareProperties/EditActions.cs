@@ -163,7 +163,10 @@ namespace ArcGIS.Desktop.Indoors.PopulateFloorAwareProperties
                 createdFeature.Store();
                 existingFeature.Store();
             }
-            catch { }
+            catch (Exception ex)
+            {
+                ArcGIS.Desktop.Internal.Indoors.Logger.Error(ex);
+            }
         }
 
         public static void RowChangeEventAction(RowChangedEventArgs rowChangedEventArgs)
@@ -218,7 +221,10 @@ namespace ArcGIS.Desktop.Indoors.PopulateFloorAwareProperties
                     FloorAwareProperties.DeleteFeatureAction(rowChangedEventArgs.Row as Feature);
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                ArcGIS.Desktop.Internal.Indoors.Logger.Error(ex);
+            }
         }
     }
 }
