@@ -305,7 +305,7 @@ namespace ArcGIS.Desktop.Indoors.PopulateFloorAwareProperties
                 // The heights are the raw Z of the end points, not the level elevations.
                 feature.SetFieldIfEmptyOrNotChanged("HEIGHT_FROM", line.Points[0].Z, overwriteIfNotChanged);
                 feature.SetFieldIfEmptyOrNotChanged("HEIGHT_TO", line.Points[pointCount - 1].Z, overwriteIfNotChanged);
-                var length3D = line.Length;
+                var length3D = line.Length3D;
                 feature.SetFieldIfEmptyOrNotChanged("LENGTH_3D", length3D, overwriteIfNotChanged);
             }
         }
@@ -426,7 +426,8 @@ namespace ArcGIS.Desktop.Indoors.PopulateFloorAwareProperties
             {
                 using var facilityFeature = GetOverlappingFacility(feature);
                 // A moved level belongs to whichever facility it now overlaps.
-                feature.SetFieldByName(_defaultIndoorsLayers._facilityIDField, facilityFeature[_defaultIndoorsLayers._facilityIDField]);
+                if (facilityFeature != null)
+                    feature.SetFieldByName(_defaultIndoorsLayers._facilityIDField, facilityFeature[_defaultIndoorsLayers._facilityIDField]);
             }
             else if (_defaultIndoorsLayers.IsLayerIndoorsTransitions(featureLayer))
             {
@@ -496,7 +497,7 @@ namespace ArcGIS.Desktop.Indoors.PopulateFloorAwareProperties
                 var layer = MapView.Active.Map.FindLayer(levelURI, true) as FeatureLayer;
                 var whereClause = String.Format("{0} = '{1}'", levelIdField, id.Replace("'", "''"));
                 QueryFilter qf = new QueryFilter { WhereClause = whereClause };
-                RowCursor rc = layer.Search(qf);
+                using RowCursor rc = layer.Search(qf);
                 if (rc.MoveNext())
                 {
                     return rc.Current as Feature;
@@ -529,8 +530,8 @@ namespace ArcGIS.Desktop.Indoors.PopulateFloorAwareProperties
                 {
                     var levelTable = layer.GetTable().Result;
                     QueryFilter qf = new() { WhereClause = levelField + " = '" + MapView.Active.FloorFilter.SelectedLevelID?.Replace("'", "''") + "'" };
-                    var selection = levelTable.Select(qf, SelectionType.ObjectID, SelectionOption.OnlyOne);
-                    var resultsCursor = selection.Search(null, true);
+                    using var selection = levelTable.Select(qf, SelectionType.ObjectID, SelectionOption.OnlyOne);
+                    using var resultsCursor = selection.Search(null, true);
                     if (resultsCursor.MoveNext())
                     {
                         return resultsCursor.Current as Feature;
@@ -554,8 +555,8 @@ namespace ArcGIS.Desktop.Indoors.PopulateFloorAwareProperties
                     var levelTable = layer.GetTable().Result;
                     // The vertical order is a number, so it is written without quotes.
                     QueryFilter qf = new QueryFilter { WhereClause = $"{facilityField} = '{facilityId?.Replace("'", "''")}' AND {verticalOrderField} = {MapView.Active.FloorFilter.SelectedVerticalOrder} " };
-                    var selection = levelTable.Select(qf, SelectionType.ObjectID, SelectionOption.OnlyOne);
-                    var resultsCursor = selection.Search(null, true);
+                    using var selection = levelTable.Select(qf, SelectionType.ObjectID, SelectionOption.OnlyOne);
+                    using var resultsCursor = selection.Search(null, true);
                     if (resultsCursor.MoveNext())
                     {
                         return resultsCursor.Current as Feature;
@@ -579,20 +580,21 @@ namespace ArcGIS.Desktop.Indoors.PopulateFloorAwareProperties
                     // Quotes are doubled so a facility ID containing an apostrophe still forms a
                     // valid where clause. This is done the same way in the other queries here.
                     QueryFilter qf = new QueryFilter { WhereClause = facilityField + " = '" + facilityId?.Replace("'", "''") + "'" };
-                    var selection = levelTable.Select(qf, SelectionType.ObjectID, SelectionOption.Normal);
-                    var resultsCursor = selection.Search(null, true);
+                    using var selection = levelTable.Select(qf, SelectionType.ObjectID, SelectionOption.Normal);
+                    using var resultsCursor = selection.Search(null, true);
                     // -1 means no level qualified, and the method returns null.
                     long objectId = -1;
-                    var min = double.MaxValue;
+                    var min = double.MinValue;
                     while (resultsCursor.MoveNext())
                     {
                         using Row row = resultsCursor.Current;
                         var feature = row as Feature;
                         var currentMinZ = feature.GetShape().Extent.ZMin;
-                        // Picks the level whose lowest Z is the smallest one at or above the
+                        // Picks the level whose lowest Z is the largest one at or below the
                         // geometry's lowest Z. For example, with levels at Z 0, 4 and 8, a
-                        // geometry at Z 3 or 4 gets the level at 4, and one at Z 9 gets no level.
-                        if (currentMinZ < min && currentMinZ >= geometry.Extent.ZMin)
+                        // geometry at Z 3 gets the level at 0, one at Z 4 gets the level at 4,
+                        // and one at Z 9 gets the level at 8.
+                        if (currentMinZ > min && currentMinZ <= geometry.Extent.ZMin)
                         {
                             min = currentMinZ;
                             objectId = row.GetObjectID();
@@ -603,8 +605,8 @@ namespace ArcGIS.Desktop.Indoors.PopulateFloorAwareProperties
                         // The row in the loop is disposed as it goes, so the chosen level is
                         // fetched again by OBJECTID to hand back a live feature.
                         var queryFilter = new QueryFilter { WhereClause = $"OBJECTID = {objectId}" };
-                        var selection2 = levelTable.Select(queryFilter, SelectionType.ObjectID, SelectionOption.OnlyOne);
-                        var resultsCursor2 = selection2.Search(null, true);
+                        using var selection2 = levelTable.Select(queryFilter, SelectionType.ObjectID, SelectionOption.OnlyOne);
+                        using var resultsCursor2 = selection2.Search(null, true);
                         if (resultsCursor2.MoveNext())
                         {
                             return resultsCursor2.Current as Feature;
@@ -632,7 +634,7 @@ namespace ArcGIS.Desktop.Indoors.PopulateFloorAwareProperties
             {
                 filter.SpatialRelationship = SpatialRelationship.Intersects;
             }
-            var cursor = _defaultIndoorsLayers._facilityLayer.GetTable().Search(filter, false);
+            using var cursor = _defaultIndoorsLayers._facilityLayer.GetTable().Search(filter, false);
             List<Feature> validFeatures = new();
 
             while (cursor.MoveNext())
@@ -759,7 +761,7 @@ namespace ArcGIS.Desktop.Indoors.PopulateFloorAwareProperties
         {
             var whereClause = _defaultIndoorsLayers._levelIDField + " = '" + levelID?.Replace("'", "''") + "'";
             QueryFilter qf = new QueryFilter { WhereClause = whereClause };
-            RowCursor rc = _defaultIndoorsLayers._LevelLayer.Search(qf);
+            using RowCursor rc = _defaultIndoorsLayers._LevelLayer.Search(qf);
             if (rc.MoveNext())
             {
                 using var currentFeature = rc.Current as Feature;
@@ -778,7 +780,7 @@ namespace ArcGIS.Desktop.Indoors.PopulateFloorAwareProperties
         {
             var whereClause = "FACILITY_ID = '" + facilityId?.Replace("'", "''") + "' And VERTICAL_ORDER = 0";
             QueryFilter qf = new QueryFilter { WhereClause = whereClause };
-            RowCursor rc = _defaultIndoorsLayers._LevelLayer.Search(qf);
+            using RowCursor rc = _defaultIndoorsLayers._LevelLayer.Search(qf);
             if (rc.MoveNext())
             {
                 return rc.Current as Feature;
@@ -862,7 +864,8 @@ namespace ArcGIS.Desktop.Indoors.PopulateFloorAwareProperties
             var searchName = featureName.Length < 5 ? featureName : featureName.Substring(0, 5);
             var whereclause = nameField + " LIKE '" + searchName.Replace("'", "''") + "%'";
             QueryFilter qf = new QueryFilter { WhereClause = whereclause, SubFields = nameField };
-            var selection = featureLayer.Select(qf).Search();
+            using var nameSelection = featureLayer.Select(qf);
+            using var selection = nameSelection.Search();
             HashSet<string> names = new HashSet<string>();
             while (selection.MoveNext())
             {
@@ -889,12 +892,12 @@ namespace ArcGIS.Desktop.Indoors.PopulateFloorAwareProperties
                    return false;
                }
                // When the name would overflow, its end is replaced by "..." plus the suffix. The
-               // result is as long as the original name. For example, an 18-character name with a
+               // result is as long as the field allows. For example, an 18-character field with a
                // 6-character suffix keeps 9 characters, then "...", then the suffix, for 18 in
                // total.
                if (string1.Length + string2.Length > maxLength)
                {
-                   var substring = string1.Substring(0, string1.Length - (string2.Length + 3));
+                   var substring = string1.Substring(0, maxLength - (string2.Length + 3));
                    appendedString = substring + "..." + string2;
                    return true;
                }
