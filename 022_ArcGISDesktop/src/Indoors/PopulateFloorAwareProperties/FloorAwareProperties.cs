@@ -97,6 +97,12 @@ namespace ArcGIS.Desktop.Indoors.PopulateFloorAwareProperties
 
       try
 			{
+        this.isFloorAware = false;
+        this._siteLayer = null;
+        this._facilityLayer = null;
+        this._LevelLayer = null;
+        this._facilityIDField = null;
+        this._levelIDField = null;
         var map = MapUtilities.ActiveMapViewInternal.Map;
         if (map != null)
         {
