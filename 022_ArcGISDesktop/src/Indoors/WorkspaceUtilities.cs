@@ -28,7 +28,10 @@ namespace ArcGIS.Desktop.Indoors
 				return DBMSType.Unknown;
 			}
 
-			return GetDBMSType(dataset.GetDatastore() as Geodatabase);
+			using (Datastore datastore = dataset.GetDatastore())
+			{
+				return GetDBMSType(datastore as Geodatabase);
+			}
 		}
 
 		public static DBMSType GetDBMSType(this Geodatabase workspace)
