@@ -340,17 +340,14 @@ namespace ArcGIS.Desktop.Internal.Indoors
         IsMobileUrlEnabled = value.ToObject<bool>();
       }
 
-      // Empty URI strings are dropped. An empty entry in layerUrls below is kept as "" so
+      // Empty URI strings are kept as "", like empty entries in layerUrls below, so
       // positions still line up.
       if (o.TryGetValue("layerUris", out value))
       {
         foreach (var layerUri in value as JArray)
         {
           var uriString = layerUri.ToString();
-          if (uriString != null && uriString != "")
-          {
-            LayerUris.Add(uriString);
-          }
+          LayerUris.Add(uriString ?? string.Empty);
         }
       }
 
@@ -359,10 +356,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
         foreach (var layerName in value as JArray)
         {
           var nameString = layerName.ToString();
-          if (nameString != null && nameString != "")
-          {
-            LayerNames.Add(nameString);
-          }
+          LayerNames.Add(nameString ?? string.Empty);
         }
       }
 
