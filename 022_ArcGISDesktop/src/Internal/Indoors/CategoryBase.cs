@@ -207,7 +207,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
 					converted.Source = inputBitmapSource;
 					// A fixed 32-bit format fixes the buffer size. For a 16x16 icon the stride is
 					// 64 and the copy is 64 * 16 = 1024 bytes.
-					converted.DestinationFormat = System.Windows.Media.PixelFormats.Bgra32;
+					converted.DestinationFormat = System.Windows.Media.PixelFormats.Pbgra32;
 					converted.EndInit();
 
 					bmp = new SysBitmap(converted.PixelWidth, converted.PixelHeight, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
@@ -231,15 +231,17 @@ namespace ArcGIS.Desktop.Internal.Indoors
 			finally
 			{
 				// The GDI+ bitmap is disposed whether or not the copy succeeded. The result is
-				// built from hBitmap, not from bmp.
+				// built from hBitmap, not from bmp, and hBitmap is deleted as well.
 				if (bmp != null)
 					bmp.Dispose();
+				if (hBitmap != IntPtr.Zero)
+					ResourceUtilities.DeleteObject(hBitmap);
 			}
 		}
 
 		/// <summary>
-		/// Bitmaps are cloned, but handle values are copied as they are, so both objects hold the
-		/// same native handles.
+		/// Bitmaps are cloned, and each native handle is duplicated, so each object holds its own
+		/// native handles.
 		/// </summary>
 		public static CategoryBase DeepCopy(ref CategoryBase original)
 		{
@@ -249,16 +251,25 @@ namespace ArcGIS.Desktop.Internal.Indoors
 				Name = original.Name,
 				SmallIconName = original.SmallIconName,
 				SmallIcon = original.SmallIcon != null ? original.SmallIcon.Clone() : null,
-				HandleSmallIcon = original.HandleSmallIcon,
+				HandleSmallIcon = CopyHandle(original.HandleSmallIcon),
 				MediumIconName = original.MediumIconName,
 				MediumIcon = original.MediumIcon != null ? original.MediumIcon.Clone() : null,
-				HandleMediumIcon = original.HandleMediumIcon,
+				HandleMediumIcon = CopyHandle(original.HandleMediumIcon),
 				LargeIconName = original.LargeIconName,
 				LargeIcon = original.LargeIcon != null ? original.LargeIcon.Clone() : null,
-				HandleLargeIcon = original.HandleLargeIcon
+				HandleLargeIcon = CopyHandle(original.HandleLargeIcon)
 			};
 
 			return copy;
+		}
+
+		[System.Runtime.InteropServices.DllImport("user32.dll", SetLastError = true)]
+		private static extern IntPtr CopyImage(IntPtr hImage, uint uType, int cxDesired, int cyDesired, uint fuFlags);
+
+		protected static IntPtr CopyHandle(IntPtr handle)
+		{
+			// IMAGE_BITMAP (0), LR_CREATEDIBSECTION (0x2000)
+			return handle == IntPtr.Zero ? IntPtr.Zero : CopyImage(handle, 0, 0, 0, 0x2000);
 		}
 	}
 }
