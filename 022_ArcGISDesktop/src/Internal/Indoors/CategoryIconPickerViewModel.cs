@@ -436,7 +436,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
             var spvm = new StyleItemPickerViewModel(_pickingGroupIcon ? CreateCategoryWizardRes.SelectGroupSymbol : CreateCategoryWizardRes.SelectSymbol,
                                                     patchType, CreateCategoryWizardRes.SymbolsFound);
             // not all categories reside in a Map / LayoutView
-            spvm.StyleItemSearch.ForceNonMapContext = false;
+            spvm.StyleItemSearch.ForceNonMapContext = true;
             DialogManager.ShowDialog(spvm);
             // A cancelled dialog or no selected item exits without changing the current icon.
             if ((!spvm.DialogResult.HasValue) || (!spvm.DialogResult.Value) || (spvm.SelectedItem == null))
