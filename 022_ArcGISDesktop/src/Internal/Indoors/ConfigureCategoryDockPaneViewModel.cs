@@ -8,6 +8,7 @@ using ArcGIS.Desktop.Internal.Indoors;
 using ArcGIS.Desktop.Mapping;
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
@@ -41,7 +42,9 @@ namespace ArcGIS.Desktop.Internal.Indoors
     private RelayCommand _navigateBackCommand;
     private RelayCommand _applyChangesCommand;
     private List<CategoryLayerInfo> _addLayerInfos = new List<CategoryLayerInfo>();
+    private readonly SemaphoreSlim _addLayerLock = new SemaphoreSlim(1, 1);
     private List<string> _removeLayerUris = new List<string>();
+    private readonly SemaphoreSlim _removeLayerLock = new SemaphoreSlim(1, 1);
     internal ConfigureCategoryDockPaneViewModel() : base()
     {
       // This writes static state on IndoorsModule and sets the help context, so it runs before the
@@ -153,6 +156,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
     /// </summary>
     private async void OnCategoryLayerAdded(AddCategoryLayerEventArgs args)
     {
+      await this._addLayerLock.WaitAsync();
       try
       {
         bool reloadView = false;
@@ -178,17 +182,22 @@ namespace ArcGIS.Desktop.Internal.Indoors
 
         if (!this._addLayerInfos.IsEmpty())
         {
-          AddLayerWithoutCategoriesEvent.Publish(new AddCategoryLayerEventArgs(this._addLayerInfos));
+          AddLayerWithoutCategoriesEvent.Publish(new AddCategoryLayerEventArgs(new List<CategoryLayerInfo>(this._addLayerInfos)));
         }
       }
 			catch (Exception exc)
 			{
 				Logger.Error(exc);
 			}
+      finally
+      {
+        this._addLayerLock.Release();
+      }
     }
 
     private async void OnCategoryLayerRemoved(RemoveCategoryLayerEventArgs args)
     {
+      await this._removeLayerLock.WaitAsync();
       try
       {
         bool reloadView = false;
@@ -208,13 +217,17 @@ namespace ArcGIS.Desktop.Internal.Indoors
 
         if (!this._removeLayerUris.IsEmpty())
         {
-          RemoveLayerWithoutCategoriesEvent.Publish(new RemoveCategoryLayerEventArgs(this._removeLayerUris));
+          RemoveLayerWithoutCategoriesEvent.Publish(new RemoveCategoryLayerEventArgs(new List<string>(this._removeLayerUris)));
         }
       }
 			catch (Exception exc)
 			{
 				Logger.Error(exc);
 			}
+      finally
+      {
+        this._removeLayerLock.Release();
+      }
     }
 
 		/// <summary>
@@ -371,8 +384,8 @@ namespace ArcGIS.Desktop.Internal.Indoors
           var vm = this._editCategoryPropertyView.DataContext as EditCategoryPropertyBaseViewModel;
           if (vm != null)
           {
+            this.EditCategoryPropertyView = null;
             vm.Dispose();
-            this._editCategoryPropertyView = null;
           }
         }
       }
