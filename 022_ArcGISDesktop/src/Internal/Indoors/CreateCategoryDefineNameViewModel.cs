@@ -29,6 +29,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
         private ObservableCollection<CategoryLayer> _layers = new ObservableCollection<CategoryLayer>();
         private List<GroupId> _groupNames = new List<GroupId>();
         private int _selectedGroupIndex = -1;
+        private int _validationVersion;
         #endregion
 
         #region Constructor...
@@ -374,11 +375,12 @@ namespace ArcGIS.Desktop.Internal.Indoors
                 this.SetValidationToolTip();
                 this.Layers = new ObservableCollection<CategoryLayer>();
                 Thread.Sleep(500);
-                // The handler is detached before reinitializing. DoInitialization attaches it
-                // again when IsReloadingLayers is false, and detaching first keeps it from being
-                // attached twice.
+                // The handler is detached before reinitializing and attached once again afterwards,
+                // so it is neither lost nor attached twice.
                 this.CategoryWizardContent.PropertyChanged -= this.CategoryWizardContent_PropertyChanged;
                 await this.DoInitialization();
+                this.CategoryWizardContent.PropertyChanged -= this.CategoryWizardContent_PropertyChanged;
+                this.CategoryWizardContent.PropertyChanged += this.CategoryWizardContent_PropertyChanged;
             }
             else if (e.PropertyName == "Groups")
             {
@@ -678,6 +680,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
         {
             // Each failed check appends its message plus a newline. The messages accumulate, so
             // several problems can be shown at once, one per line.
+            var version = ++this._validationVersion;
             this._validationErrorMessage = string.Empty;
             if (string.IsNullOrEmpty(this.CategoryName))
             {
@@ -702,7 +705,13 @@ namespace ArcGIS.Desktop.Internal.Indoors
             // updated until the lookup completes.
             if (!string.IsNullOrEmpty(this.CategoryName))
             {
-                if (await ServiceMethods.DoesCategoryNameExist(this.CategoryName))
+                var nameExists = await ServiceMethods.DoesCategoryNameExist(this.CategoryName);
+                if (version != this._validationVersion)
+                {
+                    return;
+                }
+
+                if (nameExists)
                 {
                     this._validationErrorMessage += CreateCategoryWizardRes.NameExists + "\n";
                 }
