@@ -30,6 +30,12 @@ namespace ArcGIS.Desktop.Internal.Indoors
 			InitExpressionBuilder();
 		}
 
+		// The wizard disposes its pages through Dispose() when it closes.
+		protected override void Dispose()
+		{
+			Dispose(true);
+		}
+
 		protected void Dispose(bool disposing)
 		{
 			if (_isDisposed)
@@ -37,6 +43,10 @@ namespace ArcGIS.Desktop.Internal.Indoors
 
 			// Set first so repeated Dispose calls do nothing.
 			_isDisposed = true;
+			if (disposing && CategoryWizardContent != null)
+			{
+				CategoryWizardContent.PropertyChanged -= CategoryWizardContent_PropertyChanged;
+			}
 			if (disposing && _queryExpression != null)
 			{
 				DisposeQueryExpression();
@@ -101,6 +111,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
 						PreviousExpression = CategoryWizardContent.RendererExpression;
 						// Subscribed only after InitializeAsync, so events raised while loading
 						// the renderer expression are not treated as user edits.
+						_queryExpression.PropertyChanged -= _queryExpression_PropertyChanged;
 						_queryExpression.PropertyChanged += _queryExpression_PropertyChanged;
 
 						if (expressionChanged)
