@@ -509,7 +509,8 @@ namespace ArcGIS.Desktop.Internal.Indoors
           try
           {
             //populate the _fieldInfos
-            var fields = _selectedLayer.GetFeatureClass().Fields();
+            using var featureClass = _selectedLayer.GetFeatureClass();
+            var fields = featureClass.Fields();
             foreach (Field field in fields)
             {
               if (field.FieldType == FieldType.SmallInteger ||
@@ -533,7 +534,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
               }
             }
 
-            using (Geodatabase gdb = (Geodatabase)_selectedLayer.GetFeatureClass().GetDatastore())
+            using (Geodatabase gdb = (Geodatabase)featureClass.GetDatastore())
             {
               if (gdb != null && (gdb.GetGeodatabaseType() == GeodatabaseType.RemoteDatabase || gdb.GetGeodatabaseType() == GeodatabaseType.LocalDatabase))
               {
@@ -695,6 +696,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
 
         IndoorsCategory cat = new IndoorsCategory()
         {
+          LayerUri = SelectedLayer.URI,
           Id = Guid.NewGuid(),
           Name = CategoryName,
           LargeIconName = HighResIconName,
@@ -703,11 +705,12 @@ namespace ArcGIS.Desktop.Internal.Indoors
           HandleMediumIcon = bmpStreamMediumResolution,
           SmallIconName = LowResIconName,
           HandleSmallIcon = bmpStreamLowResolution,
-          LayerUri = SelectedLayer.URI,
           FilterExpression = Expression,
           SearchFields = SearchFields,
           SuggestionTemplate = SuggestionTemplate
         };
+        // The category now holds the handles and deletes them when it is disposed.
+        bmpStreamHighResolution = bmpStreamMediumResolution = bmpStreamLowResolution = IntPtr.Zero;
 
         if (!string.IsNullOrEmpty(FeatureServiceLayerURL))
           cat.FeatureServiceLayerUrl = FeatureServiceLayerURL;
@@ -780,6 +783,12 @@ namespace ArcGIS.Desktop.Internal.Indoors
           bmpMediumResolution.Dispose();
         if (bmpLowResolution != null)
           bmpLowResolution.Dispose();
+        if (bmpStreamHighResolution != IntPtr.Zero)
+          ResourceUtilities.DeleteObject(bmpStreamHighResolution);
+        if (bmpStreamMediumResolution != IntPtr.Zero)
+          ResourceUtilities.DeleteObject(bmpStreamMediumResolution);
+        if (bmpStreamLowResolution != IntPtr.Zero)
+          ResourceUtilities.DeleteObject(bmpStreamLowResolution);
       }
     }
 
@@ -1051,7 +1060,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
       {
         foreach (var item in flayers)
         {
-          if (item.ConnectionStatus != ConnectionStatus.Broken)
+          if (item.ConnectionStatus == ConnectionStatus.Broken)
           {
             if (item.URI == facLayerUri)
               linkedLayerNotLoaded = true;
