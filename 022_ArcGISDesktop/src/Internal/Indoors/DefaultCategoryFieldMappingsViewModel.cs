@@ -283,10 +283,10 @@ namespace ArcGIS.Desktop.Internal.Indoors
 				    mitaDorType.mitaDorPolygon)
 				{
 					var fieldInfos = DefaultCategoryWizardContent.FieldInfos;
-					// FindIndex returns -1 when absent, so "> 0" also rejects FACILITY_ID at index
-					// 0; the layer counts as facilities-only when FACILITY_ID sits past the first
-					// field and LEVEL_ID is missing, which lets it skip the level check.
-					if (fieldInfos.FindIndex(f => f.Name == "FACILITY_ID") > 0 &&
+					// FindIndex returns -1 when absent; the layer counts as facilities-only when
+					// FACILITY_ID is present at any index and LEVEL_ID is missing, which lets it
+					// skip the level check.
+					if (fieldInfos.FindIndex(f => f.Name == "FACILITY_ID") >= 0 &&
 					    fieldInfos.FindIndex(f => f.Name == "LEVEL_ID") < 0)
 						isFeaturesServiceFacilitiesLayer = true;
 				}
@@ -341,8 +341,8 @@ namespace ArcGIS.Desktop.Internal.Indoors
 			if (workOrderFieldCount > 0 && workOrderFieldCount != 7)
 				_validationErrorMessage = _validationErrorMessage + CreateCategoryWizardRes.MissingFieldMappingWorkOrder + "\n";
 
-			// SetValidationToolTip reads IsValid, which still holds the previous result here, so
-			// the tooltip can lag one validation behind the IsValid set on the next line.
+			// SetValidationToolTip reads IsValid, which still holds the previous result here; the
+			// IsValid setter on the next line builds the tooltip again when the result changes.
 			SetValidationToolTip();
 			IsValid = string.IsNullOrEmpty(_validationErrorMessage);
 			NotifyPropertyChanged(() => IsValid);
