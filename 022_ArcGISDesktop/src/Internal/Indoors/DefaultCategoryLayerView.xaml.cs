@@ -68,11 +68,12 @@ namespace ArcGIS.Desktop.Internal.Indoors
 				if (viewModel.IsReloadingLayers)
 				{
 					// While layers reload, the new selection is undone through the list box's
-					// non-public selected container; it is taken to be a ListBoxItem and is not
-					// checked for null.
+					// non-public selected container; it is taken to be a ListBoxItem and is
+					// skipped when it is missing or not realized.
 					ListBoxItem listBoxItem = typeof(ListBox).GetProperty("SelectedContainer",
-						System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(layers, null) as ListBoxItem;
-					listBoxItem.IsSelected = false;
+						System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(layers, null) as ListBoxItem;
+					if (listBoxItem != null)
+						listBoxItem.IsSelected = false;
 					e.Handled = true;
 				}
 				else
