@@ -234,6 +234,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
 			// when creating our first category layer, it takes a few seconds for a category to be created based on the layer name.  there are a few seconds when no categories will exist!
 			if (SelectedLayer is not null &&
 				groups.Find(x => x.Name == SelectedLayer.Layer.Name) is null &&
+				SelectedGroupName is not null &&
 				SelectedGroupName.Name == SelectedLayer.Layer.Name)
 			{
 				// Keeps the layer-named group listed while the service has not yet returned it.
@@ -547,7 +548,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
 				IsReloadingLayers = false;
 			}
 		}
-		private void OnLayersReordered(EventArgs obj)
+		private async void OnLayersReordered(EventArgs obj)
 		{
 			try
 			{
@@ -556,7 +557,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
 				var suggestedGroupName = DefaultCategoryWizardContent.SuggestedGroup;
 				IsReloadingLayers = true;
 
-				Application.Current.Dispatcher.Invoke<Task>(async () =>
+				await Application.Current.Dispatcher.Invoke<Task>(async () =>
 				{
 					DefaultCategoryWizardContent.SelectedLayer = null;
 					DefaultCategoryWizardContent.SuggestedGroup = suggestedGroupName;
