@@ -404,7 +404,8 @@ namespace ArcGIS.Desktop.Internal.Indoors
                 {
                     try
                     {
-                        IReadOnlyList<Field> fields = _selectedLayer.GetFeatureClass().Fields();
+                        using var featureClass = _selectedLayer.GetFeatureClass();
+                        IReadOnlyList<Field> fields = featureClass.Fields();
                         foreach (Field field in fields)
                         {
                             // Only field types that can be shown or searched as text, numbers or
@@ -429,7 +430,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
                         }
 
                         //find display field name from the geodatabase
-                        using (Geodatabase gdb = (Geodatabase)_selectedLayer.GetFeatureClass().GetDatastore())
+                        using (Geodatabase gdb = (Geodatabase)featureClass.GetDatastore())
                         {
                             // Only local and remote databases are checked for a display field. Any
                             // other datastore goes to the feature service branch, where a service
@@ -843,14 +844,14 @@ namespace ArcGIS.Desktop.Internal.Indoors
 
         /// <summary>
         /// The map counts as floor-aware only when both facility and level layer URIs are set. The
-        /// flag becomes false when a non-broken feature layer in the active view has either of
+        /// flag becomes true only when a non-broken feature layer in the active view has either of
         /// those URIs. It reads the active map view, not the map passed in the event.
         /// </summary>
         private void UpdateFloorAwareMapProperty(CIMFloorAwareMapProperties floorAwareMapProperties)
         {
             string facilityLayerURI = string.Empty;
             string levelLayerURI = string.Empty;
-            bool doesNotExist = false;
+            bool doesNotExist = true;
             MapViewInternal mapView = MapUtilities.ActiveMapViewInternal;
 
             facilityLayerURI = floorAwareMapProperties.FacilityLayerProperties == null ?
@@ -869,11 +870,11 @@ namespace ArcGIS.Desktop.Internal.Indoors
                     {
                         if (featureLayer.URI == facilityLayerURI)
                         {
-                            doesNotExist = true;
+                            doesNotExist = false;
                         }
                         else if (featureLayer.URI == levelLayerURI)
                         {
-                            doesNotExist = true;
+                            doesNotExist = false;
                         }
                     }
                 }
