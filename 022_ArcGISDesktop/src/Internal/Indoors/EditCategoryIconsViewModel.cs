@@ -252,7 +252,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
 
         /// <summary>
         /// Each BitmapSource is converted to a GDI bitmap and then to an HBITMAP, with transparent
-        /// as the background colour. Failures are logged, and the method still returns true.
+        /// as the background colour. Failures are logged, and the method returns false.
         /// </summary>
         public override async Task<bool> ExecuteAsync()
         {
@@ -275,6 +275,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
             catch (Exception ex)
             {
                 Logger.Error(ex);
+                return false;
             }
             finally
             {
