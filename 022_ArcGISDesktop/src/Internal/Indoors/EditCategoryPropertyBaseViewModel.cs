@@ -144,9 +144,11 @@ namespace ArcGIS.Desktop.Internal.Indoors
             {
                 await QueuedTask.Run(async () =>
                 {
+                    FeatureClass featureClass = null;
                     try
                     {
-                        var fields = flayer.GetFeatureClass().Fields();
+                        featureClass = flayer.GetFeatureClass();
+                        var fields = featureClass.Fields();
                         foreach (var field in fields)
                         {
                             // Only these types are kept. OID is included so the object ID field
@@ -177,7 +179,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
                         {
                             // If the datastore is not a Geodatabase, the explicit cast throws, and
                             // the catch turns that into a false result.
-                            using (var gdb = (Geodatabase)flayer.GetFeatureClass().GetDatastore())
+                            using (var gdb = (Geodatabase)featureClass.GetDatastore())
                             {
                                 if (gdb != null)
                                 {
@@ -209,6 +211,11 @@ namespace ArcGIS.Desktop.Internal.Indoors
                     {
                         Logger.Error(e);
                         foundInfo = false;
+                    }
+                    finally
+                    {
+                        if (featureClass != null)
+                            featureClass.Dispose();
                     }
                 });
             }
