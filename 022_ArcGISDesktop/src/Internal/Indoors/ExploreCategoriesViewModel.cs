@@ -891,7 +891,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
         }
         internal bool CanRenameGroupCmd()
         {
-            if (SelectedItems.Count > 1)
+            if (SelectedItems.Count != 1)
             {
                 return false;
             }
