@@ -795,6 +795,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
 					string? siteLayerName = string.Empty;
 					string? facilityLayerName = string.Empty;
 					string? floorLayerName = string.Empty;
+					bool siteCleared = false;
 					if (indoorMapProperties.HasSiteLayer)
 					{
 						if (sitesLayers.Count == 0 || !sitesLayers.Any(layer => layer.URI.Equals(indoorMapProperties.SiteLayerURI, StringComparison.CurrentCultureIgnoreCase)))
@@ -802,6 +803,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
 							indoorMapProperties.HasSiteLayer = false;
 							siteLayerName = string.Empty;
 							mapDefn.FloorAwareMapProperties.SiteLayerProperties = null;
+							siteCleared = true;
 						}
 						else
 						{
@@ -899,7 +901,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
 						mapDefn.FloorAwareMapProperties = new CIMFloorAwareMapProperties();
 					}
 					var mapProperties = new List<string>();
-					bool madeChange = false;
+					bool madeChange = siteCleared;
 					if (indoorMapProperties.HasSiteLayer)
 					{
 						// The layer is looked up again by name, not by URI. If two candidates
