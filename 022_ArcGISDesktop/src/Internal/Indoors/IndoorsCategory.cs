@@ -332,6 +332,9 @@ namespace ArcGIS.Desktop.Internal.Indoors
       return categoryInfo;
     }
 
+    [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+    private static extern bool DeleteObject(IntPtr hObject);
+
     /// <summary>
     /// Get the GDI handles for each icon so ArcGIS Pro isn't marshalling arrays
     /// </summary>
@@ -347,6 +350,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
       IntPtr hMediumBitmap = IntPtr.Zero;
       System.Drawing.Bitmap bmpSmall = null;
       IntPtr hSmallBitmap = IntPtr.Zero;
+      bool handlesReturned = false;
 
       try
       {
@@ -379,6 +383,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
             }
           });
 
+        handlesReturned = true;
         return categoryInfoWithHandle;
       }
       catch (System.Runtime.InteropServices.COMException ex)
@@ -395,7 +400,18 @@ namespace ArcGIS.Desktop.Internal.Indoors
       }
       finally
       {
-        // Only the managed Bitmaps are disposed here. The HBITMAPs handed out above stay valid.
+        // On success only the managed Bitmaps are disposed here, and the HBITMAPs handed out above
+        // stay valid.
+        if (!handlesReturned)
+        {
+          if (hLargeBitmap != IntPtr.Zero)
+            DeleteObject(hLargeBitmap);
+          if (hMediumBitmap != IntPtr.Zero)
+            DeleteObject(hMediumBitmap);
+          if (hSmallBitmap != IntPtr.Zero)
+            DeleteObject(hSmallBitmap);
+        }
+
         if (bmpLarge != null)
           bmpLarge.Dispose();
 
@@ -538,20 +554,19 @@ namespace ArcGIS.Desktop.Internal.Indoors
     public static IndoorsCategory DeepCopy(ref IndoorsCategory original)
     {
       // The original is passed by ref but never reassigned or changed. The icon images are cloned,
-      // but the icon handles are copied as plain values, so both categories point to the same GDI
-      // handles.
+      // and each icon handle is duplicated, so each category holds its own GDI handles.
       var newCategory = new IndoorsCategory() // Copy base class properties first.
       {
         Id = original.Id,
         Name = original.Name,
         SmallIconName = original.SmallIconName,
-        HandleSmallIcon = original.HandleSmallIcon,
+        HandleSmallIcon = CopyHandle(original.HandleSmallIcon),
         SmallIcon = original.SmallIcon == null ? null : original.SmallIcon.Clone(),
         MediumIconName = original.MediumIconName,
-        HandleMediumIcon = original.HandleMediumIcon,
+        HandleMediumIcon = CopyHandle(original.HandleMediumIcon),
         MediumIcon = original.MediumIcon == null ? null : original.MediumIcon.Clone(),
         LargeIconName = original.LargeIconName,
-        HandleLargeIcon = original.HandleLargeIcon,
+        HandleLargeIcon = CopyHandle(original.HandleLargeIcon),
         LargeIcon = original.LargeIcon == null ? null : original.LargeIcon.Clone(),
         // Indoors Category properties.
         LayerUri = original.LayerUri,
