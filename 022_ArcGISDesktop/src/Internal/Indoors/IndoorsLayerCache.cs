@@ -364,7 +364,8 @@ namespace ArcGIS.Desktop.Internal.Indoors
               if (mapServiceLayerAsFeatureLayer != null)
               {
                 // don't add the layer if it isn't the right geometry
-                var shapeType = mapServiceLayerAsFeatureLayer.GetFeatureClass().GetDefinition().GetShapeType();
+                using var featureClass = mapServiceLayerAsFeatureLayer.GetFeatureClass();
+                var shapeType = featureClass.GetDefinition().GetShapeType();
                 if (shapeType == ArcGIS.Core.Geometry.GeometryType.Point || shapeType == ArcGIS.Core.Geometry.GeometryType.Polygon)
                 {
                   bOK = await AddFeatureLayerAsync(mapServiceLayerAsFeatureLayer, parentGroupLayerName, dynamicLayer.URL, dynamicLayer.URI, sublayerId, ssLayer.URI);
@@ -616,10 +617,11 @@ namespace ArcGIS.Desktop.Internal.Indoors
                 dynamicLayer.URL.ToLower().EndsWith("mapserver") &&
                 dynamicLayer.Layers != null && dynamicLayer.Layers.Count > 0)
               {
-                // not more than one level of nesting in map services
-                for (int i = 0; i < dynamicLayer.Layers.Count; i++)
+                // sublayers nested in composite sublayers are included
+                var serviceSubLayers = CollectServiceSubLayers(dynamicLayer.Layers);
+                for (int i = 0; i < serviceSubLayers.Count; i++)
                 {
-                  var layer = dynamicLayer.Layers[i];
+                  var layer = serviceSubLayers[i];
                   if (layer is ServiceSubLayer ssLayer && ssLayer.MapLayerType == MapLayerType.Operational)
                   {
                     // sublayerId as a string from layer.URI
@@ -946,6 +948,13 @@ namespace ArcGIS.Desktop.Internal.Indoors
                     addedLayerCategory.Index = _layersCache.Count();
                     _layersCache.Add(addedLayerCategory);
                   }
+
+                  // Reset the indexes
+                  int iIndex = 0;
+                  foreach (var categoryLayer in _layersCache)
+                  {
+                    categoryLayer.Index = iIndex++;
+                  }
                 }
 
                 changedLayer = new CategoryLayerInfo(index, addedLayerCategory);
@@ -974,6 +983,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
               // the entry is replaced.
               if (changedLayer.Index > -1 && changedLayer.Index < _layersCache.Count)
               {
+                addedLayerCategory.Index = changedLayer.Index;
                 _layersCache[changedLayer.Index] = addedLayerCategory;
                 changedLayer.CategoryLayer = addedLayerCategory;
               }
@@ -1178,7 +1188,8 @@ namespace ArcGIS.Desktop.Internal.Indoors
           // If creation failed, the transient layer is null and nothing is added.
           if (mapServiceLayerAsFeatureLayer != null)
           {
-            var shapeType = mapServiceLayerAsFeatureLayer.GetFeatureClass().GetDefinition().GetShapeType();
+            using var featureClass = mapServiceLayerAsFeatureLayer.GetFeatureClass();
+            var shapeType = featureClass.GetDefinition().GetShapeType();
             if (shapeType == ArcGIS.Core.Geometry.GeometryType.Point ||
               shapeType == ArcGIS.Core.Geometry.GeometryType.Polygon)
             {
@@ -1496,7 +1507,8 @@ namespace ArcGIS.Desktop.Internal.Indoors
         {
           if (uvRenderer.Groups != null)
           {
-            var fieldDefs = featureLayer.GetFeatureClass().Fields();
+            using var featureClass = featureLayer.GetFeatureClass();
+            var fieldDefs = featureClass.Fields();
 
             bool hasExpression = uvRenderer.ValueExpressionInfo != null;
 
@@ -1624,10 +1636,11 @@ namespace ArcGIS.Desktop.Internal.Indoors
         dynamicLayer.URL.ToLower().EndsWith("mapserver") &&
         dynamicLayer.Layers != null && dynamicLayer.Layers.Count > 0)
       {
-        for (int i = 0; i < dynamicLayer.Layers.Count; i++)
+        // Sublayers nested in composite sublayers are collected too.
+        var serviceSubLayers = CollectServiceSubLayers(dynamicLayer.Layers);
+        for (int i = 0; i < serviceSubLayers.Count; i++)
         {
-          // Only direct ServiceSubLayer children are collected.
-          var layer = dynamicLayer.Layers[i] as ServiceSubLayer;
+          var layer = serviceSubLayers[i];
           if (layer != null && layer.MapLayerType == MapLayerType.Operational)
           {
             removedLayerUris.Add(layer.URI);
@@ -1643,6 +1656,33 @@ namespace ArcGIS.Desktop.Internal.Indoors
           CollectRemovedLayerUris(layer, ref removedLayerUris);
         }
       }
+    }
+
+    /// <summary>
+    /// Collect the operational service sublayers, walking operational composite sublayers recursively
+    /// </summary>
+    /// <param name="layers"></param>
+    /// <returns></returns>
+    private static List<ServiceSubLayer> CollectServiceSubLayers(IEnumerable<Layer> layers)
+    {
+      var result = new List<ServiceSubLayer>();
+      if (layers == null)
+        return result;
+
+      foreach (var layer in layers)
+      {
+        if (layer is ServiceCompositeSubLayer compositeLayer)
+        {
+          if (compositeLayer.MapLayerType == MapLayerType.Operational)
+            result.AddRange(CollectServiceSubLayers(compositeLayer.Layers));
+        }
+        else if (layer is ServiceSubLayer ssLayer && ssLayer.MapLayerType == MapLayerType.Operational)
+        {
+          result.Add(ssLayer);
+        }
+      }
+
+      return result;
     }
 
     /// <summary>
