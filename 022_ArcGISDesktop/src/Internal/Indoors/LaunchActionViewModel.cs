@@ -322,9 +322,16 @@ namespace ArcGIS.Desktop.Internal.Indoors
 
             // Order matters here. FindDeletedCategoryTargets compares against _allCategories,
             // which GetCategoryListAsync refills, and sorting comes last so it sees every target.
-            await GetCategoryListAsync(selectedCategories);
-            FindDeletedCategoryTargets();
-            SortDisconnectedTargets();
+            try
+            {
+                await GetCategoryListAsync(selectedCategories);
+                FindDeletedCategoryTargets();
+                SortDisconnectedTargets();
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex);
+            }
         }
 
         /// <summary>
@@ -438,7 +445,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
                         groupVM.IsCategorySelected = false;
                     }
                     // we should activate the tree if all the subcategories are selected
-                    else if (subcategoryTotalSelected == subCategories.Count)
+                    else if (subCategories.Count > 0 && subcategoryTotalSelected == subCategories.Count)
                     {
                         groupVM.IsCategorySelected = true;
                     }
