@@ -23,7 +23,7 @@ namespace ArcGIS.Desktop.Intelligence.Controls.LinkChart
   internal partial class LinkChartEntitySourceMapSymbolPicker : UserControl, ISymbolApply, ISymbologyUpdateColorCallback
   {
     /// <summary>
-    /// Gates every handler below. Nothing in this file sets it true, so while it stays false,
+    /// Gates every handler below. OnLoaded sets it true; while it stays false,
     /// property changes, image clicks and rebinds return without doing anything.
     /// </summary>
     private bool _isLoaded = false;
@@ -147,6 +147,8 @@ namespace ArcGIS.Desktop.Intelligence.Controls.LinkChart
 
     private async void OnLoaded(object sender, RoutedEventArgs e)
     {
+      _isLoaded = true;
+
       var resourceDictionary = new ResourceDictionary()
       {
         Source = new Uri("pack://application:,,,/ArcGIS.Desktop.Mapping;Component\\TOC\\TOCResources.xaml", UriKind.RelativeOrAbsolute)
@@ -262,17 +264,19 @@ namespace ArcGIS.Desktop.Intelligence.Controls.LinkChart
           return;
         }
 
+        var selectedColor = palette.SelectedColor;
+
         // Closes the menu before applying the colour. A null colour therefore only closes it.
         menu.IsOpen = false;
 
-        // Closing the menu clears SelectedColor through ResetSelectedColor, which is why the null
-        // check comes after the close.
-        if (palette.SelectedColor == null)
+        // Closing the menu clears SelectedColor through ResetSelectedColor, which is why the
+        // colour is read before the close.
+        if (selectedColor == null)
         {
           return;
         }
 
-        SetSymbolColorAsync(palette.SelectedColor);
+        SetSymbolColorAsync(selectedColor);
       }
       catch (Exception ex)
       {
@@ -337,7 +341,7 @@ namespace ArcGIS.Desktop.Intelligence.Controls.LinkChart
           return defaultColor;
         }
 
-        if (symbolReference == null)
+        if (symbolReference?.Symbol == null)
         {
           return defaultColor;
         }
