@@ -30,9 +30,9 @@ namespace ArcGIS.Desktop.Intelligence.Controls
             // applies the same check before detaching.
             if (InternalMappingModule != null)
             {
-                (InternalMappingModule.ActiveTOC.SelectedLinkChartEntities as INotifyCollectionChanged).CollectionChanged += SelectedLinkChartEntities_CollectionChanged;
-                (InternalMappingModule.ActiveTOC.SelectedLinkChartRelationships as INotifyCollectionChanged).CollectionChanged += SelectedLinkChartRelationships_CollectionChanged;
-                (InternalMappingModule.ActiveTOC.SelectedLinkCharts as INotifyCollectionChanged).CollectionChanged += SelectedLinkCharts_CollectionChanged;
+                CollectionChangedEventManager.AddHandler(InternalMappingModule.ActiveTOC.SelectedLinkChartEntities as INotifyCollectionChanged, SelectedLinkChartEntities_CollectionChanged);
+                CollectionChangedEventManager.AddHandler(InternalMappingModule.ActiveTOC.SelectedLinkChartRelationships as INotifyCollectionChanged, SelectedLinkChartRelationships_CollectionChanged);
+                CollectionChangedEventManager.AddHandler(InternalMappingModule.ActiveTOC.SelectedLinkCharts as INotifyCollectionChanged, SelectedLinkCharts_CollectionChanged);
             }
 
             // The subscriptions pass false, and the tokens are kept so the finalizer can
@@ -47,8 +47,8 @@ namespace ArcGIS.Desktop.Intelligence.Controls
         }
 
         /// <summary>
-        /// Cleanup runs here only when the object is finalized. Handlers on live collections can
-        /// keep the instance reachable until then.
+        /// Cleanup runs here only when the object is finalized. The collection handlers are held
+        /// weakly, so they do not keep the instance reachable until then.
         /// </summary>
         ~LinkChartLabelingFontStyleComboBox()
         {
