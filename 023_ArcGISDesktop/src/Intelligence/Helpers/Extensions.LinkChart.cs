@@ -150,8 +150,8 @@ namespace ArcGIS.Desktop.Intelligence.Helpers
           return;
         }
 
-        // skip update if the generated uri is identical
-        if (string.Equals(graphMLUri, newGraphMLUri) || string.Equals(currentLinkChartGraphMLUri, newGraphMLUri))
+        // skip update if the registered uri matches the chart's current value
+        if (string.Equals(currentLinkChartGraphMLUri, newGraphMLUri))
         {
           // Setting an identical URI is skipped, leaving the chart's stored reference as it was.
           ProDiagnosticsEventLogger.Instance?.EventLogWrite(EventType.Debug, "Link chart GraphML binary reference URI matches existing value.");
