@@ -627,9 +627,9 @@ namespace ArcGIS.Desktop.Intelligence
             // to the existing bucket and returned.
             if (result.Key == null || !CIMColor.AreEqual(result.Key, cimColor))
             {
-                // The returned bucket can hold several colours when hashes collide. FirstOrDefault
-                // takes its first entry, which need not be the one just added.
-                return AddCIMColor(hash, cimColor).Values.FirstOrDefault();
+                // The returned bucket can hold several colours when hashes collide, so the entry
+                // equal to the requested colour is taken from it.
+                return AddCIMColor(hash, cimColor).FirstOrDefault(p => CIMColor.AreEqual(p.Key, cimColor)).Value;
             }
 
             return result.Value;
@@ -647,7 +647,7 @@ namespace ArcGIS.Desktop.Intelligence
                 p => CIMColor.AreEqual(p.Key, cimColor));
             if (result.Key == null || !CIMColor.AreEqual(result.Key, cimColor))
             {
-                return AddBrushCimColor(hash, cimColor).Values.FirstOrDefault();
+                return AddBrushCimColor(hash, cimColor).FirstOrDefault(p => CIMColor.AreEqual(p.Key, cimColor)).Value;
             }
 
             return result.Value;
