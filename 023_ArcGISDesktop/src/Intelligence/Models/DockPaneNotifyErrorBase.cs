@@ -144,14 +144,14 @@ namespace ArcGIS.Desktop.Intelligence.Models
 		}
 
 		/// <summary>
-		/// Returns the live dictionary and not a copy; the lock is released on return, so callers
-		/// enumerate it unlocked.
+		/// Returns a copy taken under the lock, so callers can enumerate it without holding
+		/// the lock.
 		/// </summary>
 		public Dictionary<string, ICollection<string>> GetAggregateErrors()
 		{
 			lock (_lock)
 			{
-				return _validationErrors;
+				return _validationErrors.ToDictionary(p => p.Key, p => (ICollection<string>)new List<string>(p.Value));
 			}
 		}
 
