@@ -95,7 +95,7 @@ namespace ArcGIS.Desktop.Intelligence.Models
                     {
                         _validationErrors[propertyName].Add(errorMsg);
                     }
-                    else
+                    else if (!_validationErrors.ContainsKey(propertyName))
                     {
                         _validationErrors[propertyName] = new List<string>() { errorMsg };
                     }
@@ -143,7 +143,12 @@ namespace ArcGIS.Desktop.Intelligence.Models
             {
                 if (_validationErrors.Any())
                 {
+                    var propertyNames = _validationErrors.Keys.ToList();
                     _validationErrors.Clear();
+                    foreach (var propertyName in propertyNames)
+                    {
+                        RaiseErrorsChanged(propertyName);
+                    }
                     NotifyPropertyChanged(() => HasErrors);
                 }
             }
