@@ -83,9 +83,9 @@ namespace ArcGIS.Desktop.Intelligence.Models
                 if (sourceProp == null || targetProp == null) { continue; }
 
                 var copyVal = sourceProp.GetValue(source, null);
-                if (copyVal == null) { return; }
+                if (copyVal == null) { continue; }
                 var cc = Convert.ChangeType(copyVal, targetProp.PropertyType);
-                if (cc == null) { return; }
+                if (cc == null) { continue; }
                 targetProp.SetValue(target, cc);
             }
         }
