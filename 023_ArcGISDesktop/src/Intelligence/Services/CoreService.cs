@@ -113,11 +113,13 @@ namespace ArcGIS.Desktop.Intelligence.Services
             if (!targetFeatureLayer.IsVisibleInView(mapView)) return;
             if (!targetFeatureLayer.IsVisible) return;
 
-            var oidField = targetFeatureLayer.GetFeatureClass()?.GetDefinition()?.GetObjectIDField();
+            using var featureClass = targetFeatureLayer.GetFeatureClass();
+            using var featureClassDefinition = featureClass?.GetDefinition();
+            var oidField = featureClassDefinition?.GetObjectIDField();
             if (oidField == null)
                 return;
 
-            var shapeField = targetFeatureLayer.GetFeatureClass().GetDefinition().GetShapeField();
+            var shapeField = featureClassDefinition.GetShapeField();
             // Only the OID and shape fields are read; the IN list comes from the dictionary keys,
             // for example keys 3 and 7 give "OBJECTID IN (3,7)". An empty dictionary gives "IN
             // ()".
@@ -132,7 +134,7 @@ namespace ArcGIS.Desktop.Intelligence.Services
             // The layer's definition query is ANDed on so that features filtered out of the layer
             // are not returned.
             if (!string.IsNullOrWhiteSpace(definitionQuery))
-                queryFilter.WhereClause = queryFilter.WhereClause + " AND " + definitionQuery;
+                queryFilter.WhereClause = "(" + queryFilter.WhereClause + ") AND (" + definitionQuery + ")";
 
             
             try
