@@ -32,11 +32,13 @@ namespace ArcGIS.Desktop.Intelligence.Services
             if (targetFeatureLayer == null || !targetFeatureLayer.IsVisibleInView(mapView) || !targetFeatureLayer.IsVisible)
                 return;
 
-            var objectIdField = targetFeatureLayer.GetFeatureClass()?.GetDefinition()?.GetObjectIDField();
+            using var featureClass = targetFeatureLayer.GetFeatureClass();
+            using var featureClassDefinition = featureClass?.GetDefinition();
+            var objectIdField = featureClassDefinition?.GetObjectIDField();
             if (objectIdField == null)
                 return;
 
-            var geometryFieldName = targetFeatureLayer.GetFeatureClass().GetDefinition().GetShapeField();
+            var geometryFieldName = featureClassDefinition.GetShapeField();
 
             // With no keys the IN list is empty, which makes an invalid clause; the exception is
             // then caught and logged.
@@ -50,7 +52,7 @@ namespace ArcGIS.Desktop.Intelligence.Services
             {
                 // Adding the layer's definition query keeps features the layer filters out from
                 // being returned.
-                queryFilter.WhereClause += $" AND {definitionQuery}";
+                queryFilter.WhereClause += $" AND ({definitionQuery})";
             }
 
             try
