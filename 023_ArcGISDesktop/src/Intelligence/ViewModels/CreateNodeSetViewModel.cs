@@ -82,6 +82,8 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
             // owner that also disposes it stays harmless.
             if (_disposed) { return; }
 
+            if (!disposing) { _disposed = true; return; }
+
             HookEvents(false);
 
             _mapUri = string.Empty;
@@ -321,7 +323,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
 
             foreach (var fieldName in fieldNames)
             {
-                if (!await LinkChartService.CheckForDistinctValuesAsync(mapMember, fieldName))
+                if (!await LinkChartService.CheckForDistinctValuesAsync(mapMember, fieldName) && !SquashDuplicates)
                 {
                     // The message reads as field name, a space, then the resource text. A null
                     // name shows as UNKNOWN.
