@@ -146,10 +146,13 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
 				hasUpdatedUi = true;
 			}
 			
-			if (ResultItems != null && ResultItems.Any())
+			lock (_resultItemLock)
 			{
-				_resultItems.Clear();
-				hasUpdatedUi = true;
+				if (ResultItems != null && ResultItems.Any())
+				{
+					_resultItems.Clear();
+					hasUpdatedUi = true;
+				}
 			}
 
 			// Property change notifications are raised only when something was actually cleared.
