@@ -117,7 +117,10 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
 			// UpdateUi runs only if something was actually cleared.
 			if (ResultItems != null && ResultItems.Any())
 			{
-				_resultItems.Clear();
+				lock (_resultItemLock)
+				{
+					_resultItems.Clear();
+				}
 				needsUpdate = true;
 			}
 
