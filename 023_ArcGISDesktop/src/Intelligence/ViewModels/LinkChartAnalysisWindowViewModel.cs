@@ -126,6 +126,12 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
       if (_disposed)
         return;
 
+      if (!disposing)
+      {
+        _disposed = true;
+        return;
+      }
+
       // release any managed resources and cal dispose on owned objects.
       ResetViewModel();
 
