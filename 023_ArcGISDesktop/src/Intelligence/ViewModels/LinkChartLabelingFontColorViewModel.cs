@@ -26,6 +26,14 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
 		/// </summary>
 		private bool _disposed;
 
+		/// <summary>
+		/// The TOC selection collections subscribed to at construction, so the handlers are
+		/// removed from the same collections even if the active TOC changes later.
+		/// </summary>
+		private INotifyCollectionChanged _selectedLinkChartEntities;
+		private INotifyCollectionChanged _selectedLinkChartRelationships;
+		private INotifyCollectionChanged _selectedLinkCharts;
+
 		#region Constructor
 		public LinkChartLabelingFontColorViewModel() : base()
 		{
@@ -35,9 +43,12 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
 			// register for selection change
 			if (Common.Modules.InternalMappingModule is not null)
 			{
-				(Common.Modules.InternalMappingModule.ActiveTOC.SelectedLinkChartEntities as INotifyCollectionChanged).CollectionChanged += SelectedLinkChartEntities_CollectionChanged;
-				(Common.Modules.InternalMappingModule.ActiveTOC.SelectedLinkChartRelationships as INotifyCollectionChanged).CollectionChanged += SelectedLinkChartRelationships_CollectionChanged;
-				((INotifyCollectionChanged)Common.Modules.InternalMappingModule.ActiveTOC.SelectedLinkCharts).CollectionChanged += SelectedLinkCharts_CollectionChanged;
+				_selectedLinkChartEntities = Common.Modules.InternalMappingModule.ActiveTOC.SelectedLinkChartEntities as INotifyCollectionChanged;
+				_selectedLinkChartEntities.CollectionChanged += SelectedLinkChartEntities_CollectionChanged;
+				_selectedLinkChartRelationships = Common.Modules.InternalMappingModule.ActiveTOC.SelectedLinkChartRelationships as INotifyCollectionChanged;
+				_selectedLinkChartRelationships.CollectionChanged += SelectedLinkChartRelationships_CollectionChanged;
+				_selectedLinkCharts = (INotifyCollectionChanged)Common.Modules.InternalMappingModule.ActiveTOC.SelectedLinkCharts;
+				_selectedLinkCharts.CollectionChanged += SelectedLinkCharts_CollectionChanged;
 			}
 
 			// subscribe events
@@ -67,11 +78,17 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
 			if (_disposed) { return; }
 
 			// deregister from selection change
-			if (Common.Modules.InternalMappingModule is not null)
+			if (_selectedLinkChartEntities is not null)
 			{
-				(Common.Modules.InternalMappingModule.ActiveTOC.SelectedLinkChartEntities as INotifyCollectionChanged).CollectionChanged -= SelectedLinkChartEntities_CollectionChanged;
-				(Common.Modules.InternalMappingModule.ActiveTOC.SelectedLinkChartRelationships as INotifyCollectionChanged).CollectionChanged -= SelectedLinkChartRelationships_CollectionChanged;
-				((INotifyCollectionChanged)Common.Modules.InternalMappingModule.ActiveTOC.SelectedLinkCharts).CollectionChanged -= SelectedLinkCharts_CollectionChanged;
+				_selectedLinkChartEntities.CollectionChanged -= SelectedLinkChartEntities_CollectionChanged;
+			}
+			if (_selectedLinkChartRelationships is not null)
+			{
+				_selectedLinkChartRelationships.CollectionChanged -= SelectedLinkChartRelationships_CollectionChanged;
+			}
+			if (_selectedLinkCharts is not null)
+			{
+				_selectedLinkCharts.CollectionChanged -= SelectedLinkCharts_CollectionChanged;
 			}
 
 			// unsubscribe events
