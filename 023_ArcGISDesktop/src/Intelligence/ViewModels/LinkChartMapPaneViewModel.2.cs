@@ -355,6 +355,8 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
             // MapViewInitializedEvent instead of drawing on an uninitialized view.
             if (pane?.Initialized == false)
             {
+                if (_eventMapViewInitializedToken != null)
+                    MapViewInitializedEvent.Unsubscribe(_eventMapViewInitializedToken);
                 _eventMapViewInitializedToken = MapViewInitializedEvent.Subscribe(async args =>
                 {
                     await OnMapViewInitializedEvent(args, pane);
