@@ -81,9 +81,12 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
           progressor.Status = string.Empty;
           progressDialog.Show();
 
-          // Leaves the pane open if there is no mapping to save.
+          // Closes without saving if there is no mapping to save.
           if (!this._isClosing || this.LinkChartMapping == null)
+          {
+            this.Close();
             return;
+          }
 
           try
           {
@@ -137,8 +140,9 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
         return;
 
       // Flags this pass as a map-member delete source unless a delete is already being handled,
-      // and the finally block always clears it.
-      if (!this.IsMapMemberDeleteSource && !this.IsLinkChartDeleteSource)
+      // and the finally block clears it only when this pass set it.
+      bool setDeleteSource = !this.IsMapMemberDeleteSource && !this.IsLinkChartDeleteSource;
+      if (setDeleteSource)
         this.FlagManager.Set("IS_MAP_MEMBER_DELETE_SOURCE", true);
       try
       {
@@ -151,7 +155,8 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
       }
       finally
       {
-        this.FlagManager.Set("IS_MAP_MEMBER_DELETE_SOURCE", false);
+        if (setDeleteSource)
+          this.FlagManager.Set("IS_MAP_MEMBER_DELETE_SOURCE", false);
       }
     }
 
@@ -213,8 +218,15 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
 
     protected override async void OnMapMemberPropertyChangedEvent(MapMemberPropertiesChangedEventArgs obj)
     {
-      await this.YWorksGraphControl.UpdateLabelOnSaveAsync(this.IntelDefaultGraph, this.LinkChartMapping, obj);
-      this.FilteredGraph?.NodePredicateChanged();
+      try
+      {
+        await this.YWorksGraphControl.UpdateLabelOnSaveAsync(this.IntelDefaultGraph, this.LinkChartMapping, obj);
+        this.FilteredGraph?.NodePredicateChanged();
+      }
+      catch (Exception ex)
+      {
+        ProDiagnosticsEventLogger.Instance?.EventLogException(ex);
+      }
     }
     #endregion
     #endregion
