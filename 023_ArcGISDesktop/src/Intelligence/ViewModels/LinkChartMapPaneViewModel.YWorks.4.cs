@@ -114,11 +114,10 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
             continue;
           var originNodeKey = intelLinkData.NodeKeys[link.OriginNodeKeyIndex];
 
-          // The lookup key uses the raw node key while the lookup was built with upper-cased keys,
-          // so a match needs the key in the link record to be upper case already; an unmatched key
+          // The lookup key upper-cases the node key to match how the lookup was built; an unmatched key
           // gives an empty group and a null source. The indexer throws KeyNotFoundException if the
           // URI was not among EntitySourceMapUris.
-          var source = entityUri2LongINodeLookup[sourceMapURI][new { Key = originNodeKey, Oid = link.OriginNodeOID }].FirstOrDefault();
+          var source = entityUri2LongINodeLookup[sourceMapURI][new { Key = originNodeKey.ToUpper(), Oid = link.OriginNodeOID }].FirstOrDefault();
 
           var destinationMapURI = intelLinkData.EntitySourceMapUris[link.DestinationEntitySourceMapIndex];
           if (string.IsNullOrWhiteSpace(destinationMapURI))
@@ -128,7 +127,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
             entityUri2LongINodeLookup[sourceMapURI] : entityUri2LongINodeLookup[destinationMapURI];
           var destinationNodeKey = intelLinkData.NodeKeys[link.DestinationNodeKeyIndex];
 
-          var destination = lookupEntityUri[new { Key = destinationNodeKey, Oid = link.DestinationNodeOID }]
+          var destination = lookupEntityUri[new { Key = destinationNodeKey.ToUpper(), Oid = link.DestinationNodeOID }]
             .FirstOrDefault();
 
           // Links whose ends are not both on the chart are dropped without notice, so
