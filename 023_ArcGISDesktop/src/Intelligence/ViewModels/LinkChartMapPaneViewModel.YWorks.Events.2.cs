@@ -227,7 +227,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
 
             // Nothing visible changed unless one of these lists has an entry, so the remaining
             // work is skipped.
-            if (!labelColorsToUpdate.Any() && !returnLabelNamesServices2Update.Any() && !clearSymbolCache.Any() && !entityPreferredSizeCacheToClear.Any())
+            if (!labelColorsToUpdate.Any() && !returnLabelNamesServices2Update.Any() && !clearSymbolCache.Any() && !entityPreferredSizeCacheToClear.Any() && !entityLinksOnMapUpdate.Any())
                 return;
 
             if (layersAndFieldNames.Any())
