@@ -286,6 +286,7 @@ internal partial class LinkChartMapPaneViewModel : ArcGIS.Desktop.Mapping.TOCMap
         catch (IOException ex)
         {
             ProDiagnosticsEventLogger.Instance?.EventLogException(ex, "Export");
+            ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message);
         }
     }
 
@@ -305,6 +306,7 @@ internal partial class LinkChartMapPaneViewModel : ArcGIS.Desktop.Mapping.TOCMap
         catch (Exception exception)
         {
             ProDiagnosticsEventLogger.Instance?.EventLogException(exception, "ExportYFilesXps");
+            ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(exception.Message);
         }
     }
 
@@ -327,6 +329,7 @@ internal partial class LinkChartMapPaneViewModel : ArcGIS.Desktop.Mapping.TOCMap
         catch (Exception exception)
         {
             ProDiagnosticsEventLogger.Instance?.EventLogException(exception, "ExportYWorksPng");
+            ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(exception.Message);
         }
     }
 
