@@ -42,7 +42,7 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Analysis
       ResetGraphAnalysisMarkings(graph);
       // Markings are reset before the background run so stale highlights from a previous analysis
       // never mix with the new result.
-      return CalculateNeighborhood(SourceNodes, graph);
+      return CalculateNeighborhood(SourceNodes.ToList(), graph);
     }
 
     #region Private methods
