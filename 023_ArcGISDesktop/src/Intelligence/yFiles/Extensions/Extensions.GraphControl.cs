@@ -41,13 +41,17 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Extensions
 				graphCopier.Copy(graph, newDefaultGraph);
 
 				int i = 0;
-				// Nodes are paired by position, so the list must hold one entry per copied node in
-				// the same order as newDefaultGraph.Nodes; a shorter list throws
-				// ArgumentOutOfRangeException.
+				// Nodes are paired by position, so the list holds one entry per copied node in
+				// the same order as newDefaultGraph.Nodes; nodes past the end of the list or with
+				// a null entry are left unmapped.
 				foreach (INode newNode in newDefaultGraph.Nodes)
 				{
+					if (i >= listOfLinkChartNodes.Count)
+						break;
 					//once the copy has taken place, map the new graph nodes using the node mapper we created earlier.
-					newGraphLinkChartNodes[newNode] = listOfLinkChartNodes[i++];
+					var linkChartNode = listOfLinkChartNodes[i++];
+					if (linkChartNode != null)
+						newGraphLinkChartNodes[newNode] = linkChartNode;
 				}
 
 				//remove all the edge styles and replace them with a default polyline style
@@ -92,9 +96,9 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Extensions
 					}
 					catch (Exception ex)
 					{
-						// Write errors are only logged; the string then holds whatever reached the
-						// stream, possibly nothing.
+						// Write errors are logged and rethrown, which faults the task.
 						ProDiagnosticsEventLogger.Instance?.EventLogException(ex);
+						throw;
 					}
 
 					stream.Flush();
@@ -160,8 +164,8 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Extensions
 			if (graphLinkChartNodesMapper == null)
 				return _emptyList;
 
-			// Null entries are dropped, so the list can be shorter than the graph's node count.
-			return graphLinkChartNodesMapper[graph].Where(n => n != null).ToList();
+			// Null entries are kept so positions stay aligned with the graph's nodes.
+			return graphLinkChartNodesMapper[graph].ToList();
 		}
 
 		private static List<LinkChartNode> _emptyList = new List<LinkChartNode>();
