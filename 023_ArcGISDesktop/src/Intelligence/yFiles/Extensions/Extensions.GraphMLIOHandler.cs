@@ -25,9 +25,9 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Extensions
 
             try
             {
-                // ASCII encoding turns any non-ASCII character into '?', so names with accents or
-                // other scripts do not survive this path.
-                using var stream = new MemoryStream(System.Text.Encoding.ASCII.GetBytes(graphML));
+                // UTF-8 encoding keeps every character, so names with accents or other scripts
+                // survive this path.
+                using var stream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(graphML));
                 ioh.Read(graph, stream);
                 return true;
             }
