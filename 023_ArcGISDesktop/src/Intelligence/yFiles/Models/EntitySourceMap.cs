@@ -1,5 +1,6 @@
 using ArcGIS.Desktop.Intelligence.yFiles.Interfaces;
 using Newtonsoft.Json;
+using System.Runtime.Serialization;
 
 namespace ArcGIS.Desktop.Intelligence.yFiles.Models
 {
@@ -10,6 +11,7 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Models
 
     public EntitySourceMap()
     {
+      LabelFieldName = string.Empty;
       NodeSettings = new NodeSettings();
       NodeLabelSettings = new NodeLabelSettings();
     }
@@ -51,6 +53,12 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Models
     }
 
     #endregion Public Constructors
+
+    [OnDeserialized]
+    private void OnDeserialized(StreamingContext context)
+    {
+      LabelFieldName = LabelFieldName ?? string.Empty;
+    }
 
     #region Public Properties
 
