@@ -262,7 +262,10 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Behaviors
             // panning.
             myDragStartPoint = null;
             if (myAdorner != null)
+            {
                 myAdorner.HighlightArea = default(Rect);
+                AdornerLayer.GetAdornerLayer(myAdorner.AdornedElement)?.Remove(myAdorner);
+            }
 
             myAdorner = null;
             senderAsTimelineBorder.ReleaseMouseCapture();
