@@ -2,6 +2,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Intelligence;
 using ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels;
 using ArcGIS.Desktop.Mapping;
+using System.Linq;
 
 namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Controls.ProButtons
 {
@@ -16,7 +17,7 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Controls.ProButtons
 
             // Only the first selected layer is used. Each click creates one new timeline and opens
             // one pane for it.
-            var layer = mapView.GetSelectedLayers()?[0];
+            var layer = mapView.GetSelectedLayers()?.FirstOrDefault();
             if (layer == null)
                 return;
 
