@@ -1,3 +1,4 @@
+using System.Linq;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Intelligence;
 using ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels;
@@ -16,7 +17,7 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Controls.ProButtons
 
             // Only the first selected standalone table is used. Each click creates one new
             // timeline and opens one pane for it.
-            var standaloneTable = mapView.GetSelectedStandaloneTables()?[0];
+            var standaloneTable = mapView.GetSelectedStandaloneTables()?.FirstOrDefault();
             if (standaloneTable == null)
                 return;
 
