@@ -107,8 +107,9 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Controls
 
       // Sets the selected item based on the timeline's current binning timespan
       // Sometimes the timeline's binning timespan isn't set so set the selected index to the first item in the list i.e. Minute
-      SelectedItem = ItemCollection?.FirstOrDefault(x => x is TimelineBinningTimespanItem item && item.Value.Equals(currentBinningTimespan))
-        ?? ItemCollection?.FirstOrDefault();
+      var matchingItem = ItemCollection?.FirstOrDefault(x => x is TimelineBinningTimespanItem item && item.Value.Equals(currentBinningTimespan));
+      SelectedItem = matchingItem ?? ItemCollection?.FirstOrDefault();
+      _previousItem = matchingItem as TimelineBinningTimespanItem;
 
       _refreshingSelectedItem = false;
     }
@@ -181,8 +182,8 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Controls
 
       if (item is not TimelineBinningTimespanItem timelineBinningTimespanItem) return;
 
-      // Picking the item already applied does not write to the timeline again. Activation clears
-      // _previousItem, so the first pick on a newly activated timeline is always written.
+      // Picking the item already applied does not write to the timeline again. Refreshing sets
+      // _previousItem to the timeline's applied timespan, so any other pick is written.
       if (Equals(timelineBinningTimespanItem, _previousItem)) return;
 
       _previousItem = timelineBinningTimespanItem;
