@@ -20,17 +20,17 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Helpers
 		}
 
 		/// <summary>
-		/// Rebuilds from the date plus minute minus one, so the hour component is dropped as well
-		/// as seconds.
+		/// Rebuilds from the date and hour plus minute minus one, so seconds are dropped.
 		/// </summary>
 		internal static DateTime SubtractMinuteWithErrorHandling(DateTime startDate)
 		{
 			var num = startDate.Minute - 1;
-			if (startDate.Date.Ticks + TimeSpan.FromMinutes(num).Ticks < 0L)
+			var hourStart = startDate.Date.AddHours(startDate.Hour);
+			if (hourStart.Ticks + TimeSpan.FromMinutes(num).Ticks < 0L)
 			{
 				return DateTime.MinValue;
 			}
-			return startDate.Date.AddMinutes(num);
+			return hourStart.AddMinutes(num);
 		}
 	}
 }
