@@ -120,14 +120,13 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Models
     }
 
     /// <summary>
-    /// Reading PreviewImage dereferences PreviewImages, so this throws when no images are set, not
-    /// false.
+    /// PreviewImages is a struct, so with no images set PreviewImage is null and this is false.
     /// </summary>
     public bool HasPreviewImage => PreviewImage is not null;
 
 	/// <summary>
-	/// Selected items show the highlighted image and others the default; this throws if
-	/// PreviewImages is null.
+	/// Selected items show the highlighted image and others the default; with no images set this
+	/// is null.
 	/// </summary>
 	public ImageSource PreviewImage
 	{
