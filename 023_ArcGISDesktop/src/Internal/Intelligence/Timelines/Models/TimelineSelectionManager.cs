@@ -130,7 +130,7 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Models
     TimelineViewModel?.ClearTemporalItemsSelection(false);
     TimelineViewModel?.SetSelection(args.DictionaryMapMember2OIDs.Select(kvp => new MapMemberUriOidSet(kvp.Key, kvp.Value)).ToList());
     if (!sender_is_me)
-     this.TimelineSummaryViewModel.UpdateSelectedTimeRanges(args.TimeRanges);
+     this.TimelineSummaryViewModel?.UpdateSelectedTimeRanges(args.TimeRanges);
     if (!sender_is_me)
      this.TimelineSummaryViewModel?.SetTimeRangeSelection(args.TimeRanges);
    }
@@ -187,7 +187,7 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Models
      return;
     TimelineViewModel?.ClearTemporalItemsSelection(true);
     TimelineViewModel?.OnMapSelectionChangedEventImpl(obj);
-    TimelineSummaryViewModel.ClearTimeRangeSelection();
+    TimelineSummaryViewModel?.ClearTimeRangeSelection();
     // With no summary view model, an empty range is used, so the time range dictionary is still
     // cleared and reset.
     var origMapRange = TimelineSummaryViewModel?.OnMapSelectionChangedEventImpl(obj) ?? new Dictionary<string, HashSet<TimeRange>>();
