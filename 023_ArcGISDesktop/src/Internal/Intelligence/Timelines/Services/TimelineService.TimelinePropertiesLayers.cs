@@ -765,7 +765,8 @@ internal class TimelineService
                         // false for a URI that is already in the set.
                         if (mapMember is IDisplayTable tbl && tbl.IsSelectable && mapMemberUrisThatAreSelectable.Add(mmDataSource.MapMemberURI))
                         {
-                            HashSet<long> selectedOids = tbl.GetSelection()?.GetObjectIDs().ToHashSet() ?? [];
+                            using var selection = tbl.GetSelection();
+                            HashSet<long> selectedOids = selection?.GetObjectIDs().ToHashSet() ?? [];
                             mapMemberUri2SelectedItemOiDs.TryAdd(mmDataSource.MapMemberURI, selectedOids);
                         }
                     }
@@ -935,14 +936,15 @@ internal class TimelineService
         long highlightIndex = tempTemporalItemDetails.HighlightedSymbolIndex;
 
         // A symbol index that is out of range gives the module's default images instead of a
-        // buffer lookup.
+        // buffer lookup. A highlight index that is out of range gives no highlighted buffer, so
+        // the symbol's own image is used for it.
         if (symbolIndex < 0 || symbolIndex >= temporalData.SymbolBuffers.Length)
         {
             return Task.FromResult(TimelineModule.Instance.DefaultSymbolImageSources);
         }
 
         IPreviewBufferInterop symbolBuffer = temporalData.SymbolBuffers[symbolIndex];
-        IPreviewBufferInterop highlightedBuffer = temporalData.SymbolBuffers[highlightIndex];
+        IPreviewBufferInterop highlightedBuffer = highlightIndex >= 0 && highlightIndex < temporalData.SymbolBuffers.Length ? temporalData.SymbolBuffers[highlightIndex] : null;
 
         return ImageSourceUtilities.GetPreviewImageFromSymbolReferencePreviewBufferAsync(symbolBuffer, highlightedBuffer, TimelineModule.Instance.DefaultSymbolImageSources);
     }
