@@ -254,8 +254,9 @@ internal sealed class TimelineAddLayerViewModel : ViewModelBase, IDisposable
                 proWindow.Close();
             });
         }
-        catch (Exception)
+        catch (Exception e)
         {
+            ProDiagnosticsEventLogger.Instance?.EventLogException(e);
             _isBusy = false;
         }
     }
