@@ -63,9 +63,10 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels
 					// The timeline is changed on the queued worker thread. The lambda captures
 					// value, not the field, so a later toggle cannot change what this call
 					// applies.
+					var timeline = InternalTimeline;
 					QueuedTask.Run(() =>
 					{
-						InternalTimeline.SetHonorSelection(value);
+						timeline.SetHonorSelection(value);
 					});
 				}
 			}
@@ -82,9 +83,10 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels
 				SetProperty(ref _extentFilterEnabled, value);
 				if (IsViewInitialized && InternalTimeline != null)
 				{
+					var timeline = InternalTimeline;
 					QueuedTask.Run(() =>
 					{
-						InternalTimeline.SetHonorExtent(value);
+						timeline.SetHonorExtent(value);
 					});
 				}
 			}
@@ -101,9 +103,10 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels
 				SetProperty(ref _rangeFilterEnabled, value);
 				if (IsViewInitialized && InternalTimeline != null)
 				{
+					var timeline = InternalTimeline;
 					QueuedTask.Run(() =>
 					{
-						InternalTimeline.SetHonorRange(value);
+						timeline.SetHonorRange(value);
 					});
 				}
 			}
