@@ -121,7 +121,7 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels
 		public bool IsViewerClosing => MapView?.IsClosing == true;
 		public override bool ContentsReady => MapView?.Map is not null;
 		public bool DrawingPaused => MapView?.PauseDrawing == true;
-		CIMMapView IMapPane.ViewState => _cimView as CIMMapView;
+		CIMMapView IMapPane.ViewState => _cimMapView;
 
 		string IMapPane.Caption
 		{
@@ -381,7 +381,8 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels
 			if (this.Timeline is null)
 				return;
 
-			Caption = this.Timeline?.Name;
+			if (!string.IsNullOrWhiteSpace(this.Timeline.Name))
+				Caption = this.Timeline.Name;
 			if (!FrameworkApplication.TestMode)
 				SetIcon(null);
 
