@@ -353,10 +353,13 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels
         return;
 
       var currentLayerIds = new HashSet<string>(TimelineLayers.Select(x => x.Id));
-      var incomingLayerIds = new HashSet<string>(args.TimelineLayers.Select(x => x.Id));
+      var incomingLayers = args.TimelineLayers
+        .Where(x => string.Equals(x.Swimlane.Id, Id, StringComparison.OrdinalIgnoreCase))
+        .ToList();
+      var incomingLayerIds = new HashSet<string>(incomingLayers.Select(x => x.Id));
 
       // New layers to create
-      var layersToAdd = args.TimelineLayers
+      var layersToAdd = incomingLayers
         .Where(x => !currentLayerIds.Contains(x.Id))
         .ToList();
 
