@@ -33,7 +33,7 @@ namespace ArcGIS.Desktop.Intelligence.Common.Helpers
             // A missing match means another colour already owns this hash bucket, so this one is
             // converted and added to that bucket.
             return itemFound.Key == null || !ArcGIS.Core.CIM.CIMColor.AreEqual(itemFound.Key, cimColor)
-                ? AddCIMColor(cimColorHashCode, cimColor).Values.FirstOrDefault()
+                ? AddCIMColor(cimColorHashCode, cimColor)[cimColor]
                 : itemFound.Value;
         }
 
@@ -48,7 +48,7 @@ namespace ArcGIS.Desktop.Intelligence.Common.Helpers
             // If no brush in the bucket is close to the requested colour, a new one is created and
             // added to the bucket for this hash.
             return !Color.AreClose(itemFound.Key, color)
-                ? AddBrushCimColor(uiColorHash, color).Values.FirstOrDefault()
+                ? AddBrushCimColor(uiColorHash, color)[color]
                 : itemFound.Value;
         }
 
