@@ -94,7 +94,7 @@ namespace ArcGIS.Desktop.Intelligence.Common.Helpers
             var projFilename = $"\"{aprxFile}\"";
 
             ProDiagnosticsEventLogger.Instance?.EventLogWrite(EventLog.EventType.Information, $"Executing: {proFilename} {projFilename}");
-            var p = new Process
+            using var p = new Process
             {
                 StartInfo = new ProcessStartInfo(proFilename, projFilename)
             };
@@ -210,7 +210,7 @@ namespace ArcGIS.Desktop.Intelligence.Common.Helpers
 
             try
             {
-                var reg = Registry.CurrentUser.OpenSubKey(registryKey);
+                using var reg = Registry.CurrentUser.OpenSubKey(registryKey);
                 if (reg == null)
                     return false;
 
