@@ -26,8 +26,7 @@ namespace ArcGIS.Desktop.Intelligence.Helpers
             if (unique != null)
             {
                 // Bivariate authoring keeps both fields and their normalization fields here; the
-                // plain Fields list is used only when that is absent, and then only its first
-                // entry.
+                // plain Fields list is used only when that is absent, and then all its entries.
                 var bv = unique.AuthoringInfo as CIMBivariateRendererAuthoringInfo;
                 if (bv != null)
                 {
@@ -40,7 +39,7 @@ namespace ArcGIS.Desktop.Intelligence.Helpers
                 }
                 else if(unique.Fields.Any())
                 {
-                    subFields.Add(unique.Fields[0]);
+                    subFields.AddRange(unique.Fields);
                 }
             }
 
