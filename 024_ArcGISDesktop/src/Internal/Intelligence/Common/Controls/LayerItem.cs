@@ -42,13 +42,14 @@ public class LayerItem
       // A zero handle means the layer has no raster behind it, which is reported as a null extent.
       if (handle == IntPtr.Zero)
         return null;
-      var rasterWrapper = Interop.CreateWrapperOnDataHandle<Raster>(handle);
-      return rasterWrapper?.GetExtent();
+      using (var rasterWrapper = Interop.CreateWrapperOnDataHandle<Raster>(handle))
+        return rasterWrapper?.GetExtent();
     }
     if (Item is not null)
     {
       // Items whose dataset is not a raster yield null instead of throwing.
-      return ItemFactory.Instance.GetDataset(Item) is RasterDataset rds ? rds.GetExtent() : null;
+      using (var dataset = ItemFactory.Instance.GetDataset(Item))
+        return dataset is RasterDataset rds ? rds.GetExtent() : null;
     }
     return null;
   }
