@@ -43,11 +43,11 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Helpers
         else
           layerUrl = value;
 
-        // The trim index comes from layerUrl but is applied to value, and layerUrl is not passed
-        // on; the service call below always receives the untouched value.
+        // The trim is applied to layerUrl, which is not passed on; the service call below always
+        // receives the untouched value.
         int baseUrlIndex = layerUrl.IndexOf(@"/ImageServer");
         if(baseUrlIndex != -1)
-          layerUrl = value.Substring(0, baseUrlIndex + @"/ImageServer".Length);
+          layerUrl = layerUrl.Substring(0, baseUrlIndex + @"/ImageServer".Length);
 
         IItemInfoService itemInfoService = ServiceManager.Find<IItemInfoService>();
         string itemInfoStr = null;
