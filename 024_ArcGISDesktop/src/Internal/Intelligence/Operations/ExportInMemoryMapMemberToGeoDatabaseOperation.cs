@@ -135,10 +135,10 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Operations
 
                     var result = await Geoprocessing.ExecuteToolAsync("management.Delete", parameters, null,
                         CancelableProgressor.None, GPExecuteToolFlags.RefreshProjectItems);
-                    // On a failed or cancelled delete the fields below are still cleared, so a
-                    // later Undo is no longer offered even though the table may remain.
+                    // A failed or cancelled delete throws, so the failure is reported and the
+                    // fields below stay set while the table remains.
                     if (result.IsFailed || result.IsCanceled)
-                        return;
+                        throw new Exception("Delete tool failed or was canceled.");
 
                     _ = result.HasWarnings;
                 });
@@ -208,8 +208,8 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Operations
                     int suffix = 0;
                     // Appends _1, _2 and so on until no feature class in the geodatabase has the
                     // name, so "Roads" becomes "Roads_1" when "Roads" already exists. The
-                    // comparison is case-sensitive.
-                    while (featureClassDefinitions.Any(x => string.Equals(datasetNameToUse, x.GetName())))
+                    // comparison ignores case.
+                    while (featureClassDefinitions.Any(x => string.Equals(datasetNameToUse, x.GetName(), StringComparison.OrdinalIgnoreCase)))
                     {
                         datasetNameToUse = string.Format(formatStr, $"_{++suffix}");
                     }
