@@ -142,7 +142,8 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Behaviors
       {
         var listToSelect = new Dictionary<MapMember, List<long>>();
         var myRect = new Rect(myDragStartPoint.Value, e.GetPosition(element) - myDragStartPoint.Value);
-        myAdorner.HighlightArea = myRect;
+        if (myAdorner != null)
+          myAdorner.HighlightArea = myRect;
 
         foreach (var selectableBorder in element.FindVisualChildren<SelectableBorder>().Where(p => p.DataContext is TemporalItem))
         {
@@ -212,7 +213,10 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Behaviors
       myDragStartPoint = null;
 
       if (myAdorner != null)
+      {
         myAdorner.HighlightArea = new Rect();
+        AdornerLayer.GetAdornerLayer(myAdorner.AdornedElement)?.Remove(myAdorner);
+      }
 
       myAdorner = null;
 
