@@ -135,9 +135,9 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Behaviors
             if (myDragStartPoint.HasValue)
             {
                 var rubberBand = new Rect(myDragStartPoint.Value, e.GetPosition(element) - myDragStartPoint.Value);
-                // This line assumes an adorner was created on mouse down, and it does not check
-                // for null here.
-                myAdorner.HighlightArea = rubberBand;
+                // An adorner exists only if mouse down found an adorner layer.
+                if (myAdorner != null)
+                    myAdorner.HighlightArea = rubberBand;
 
                 // raise event
                 (element as TimelineBorder)?.RaiseEvent(new TimelineZoomRoutedEventArgs(TimelineBorder.OnZoomToolEvent,
@@ -149,7 +149,10 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Behaviors
             // including when no drag started.
             myDragStartPoint = null;
             if (myAdorner != null)
+            {
                 myAdorner.HighlightArea = new Rect();
+                AdornerLayer.GetAdornerLayer(myAdorner.AdornedElement)?.Remove(myAdorner);
+            }
             myAdorner = null;
             element.ReleaseMouseCapture();
         }
