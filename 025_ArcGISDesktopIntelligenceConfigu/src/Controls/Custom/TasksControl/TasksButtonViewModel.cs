@@ -56,7 +56,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Controls.Custom.TasksControl
 			if (taskIdDictionary.Any())
 			{
 				TaskList = Project.Current.GetItems<TaskProjectItem>().Where(p =>
-				p?.TaskItemGuid != null && taskIdDictionary[ID].Any(t => t.Equals(p.TaskItemGuid))).ToList();
+				p?.TaskItemGuid != null && taskIdDictionary.ContainsKey(ID) && taskIdDictionary[ID].Any(t => t.Equals(p.TaskItemGuid))).ToList();
 				IsLoading = false;
 				NotifyPropertyChanged(() => (HasEmptyList));
 				return;
@@ -97,7 +97,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Controls.Custom.TasksControl
 			}
 
 			TaskList = Project.Current.GetItems<TaskProjectItem>().Where(p =>
-				p?.TaskItemGuid != null && taskIdDictionary[ID].Any(t => t.Equals(p.TaskItemGuid))).ToList();
+				p?.TaskItemGuid != null && taskIdDictionary.ContainsKey(ID) && taskIdDictionary[ID].Any(t => t.Equals(p.TaskItemGuid))).ToList();
 			IsLoading = false;
 			NotifyPropertyChanged(() => (HasEmptyList));
 		}
