@@ -19,7 +19,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Controls
             string boundingBoxExtent = "";
             string dpi = "1024";
             string imageSize = "96";
-            string altitudeMode = "CLAMPED_TO_GROUND ";
+            string altitudeMode = "CLAMPED_TO_GROUND";
             // MakeValueArray is positional, so this order must match the tool's parameter order or
             // values land in the wrong fields.
             IReadOnlyList<string> toolParameters = Geoprocessing.MakeValueArray(inputLayer, outputFile, compositeAction, compositeLayout, boundingBoxExtent, dpi, imageSize, altitudeMode);
