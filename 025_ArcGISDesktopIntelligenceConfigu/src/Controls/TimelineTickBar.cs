@@ -713,7 +713,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Controls
                 xTick = xTick.AddMinutes(7.5);
             while (xTick.IsWithinDateTimeRange(startDate, endDate))
             {
-                if (xTick.Minute == 7 || xTick.Minute == 22 || xTick.Minute == 37)
+                if (xTick.Minute == 7 || xTick.Minute == 22 || xTick.Minute == 37 || xTick.Minute == 52)
                 {
                     if (xTick.Second == 30)
                         returnTicks.Add(new TimelineTickInfo(xTick));
