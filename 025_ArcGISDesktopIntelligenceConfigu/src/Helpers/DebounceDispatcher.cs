@@ -82,7 +82,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Helpers
                     timer?.Stop();
                     timer = null;
                     action.Invoke(param);
-                    timerStarted = curTime;
+                    timerStarted = DateTime.UtcNow;
                 }), disp);
 
             timer.Start();
