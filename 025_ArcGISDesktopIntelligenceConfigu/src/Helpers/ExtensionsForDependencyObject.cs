@@ -20,7 +20,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Helpers
 
                 if (null == parentObject) return null;
 
-                return parentObject.GetType() == typeof(T) ? (T)parentObject : FindVisualParent<T>(parentObject);
+                return parentObject is T ? (T)parentObject : FindVisualParent<T>(parentObject);
             }
 
             return FindVisualParent<T>(LogicalTreeHelper.GetParent(child));
