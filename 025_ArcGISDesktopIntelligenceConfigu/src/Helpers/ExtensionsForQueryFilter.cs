@@ -27,10 +27,10 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Helpers
                     var item = fieldNames[ndx];
                     // Each pair is treated as (source, target): a name already equal to a target
                     // is kept, otherwise a source name is mapped to its target.
-                    var newFieldName = sourceTableFields.FirstOrDefault(p => p.Item2.Equals(item));
+                    var newFieldName = sourceTableFields.FirstOrDefault(p => string.Equals(p.Item2, item));
                     // A default tuple, with both parts null, means no pair matched.
                     if (newFieldName.Item1 == null && newFieldName.Item2 == null)
-                        newFieldName = sourceTableFields.FirstOrDefault(p => p.Item1.Equals(item));
+                        newFieldName = sourceTableFields.FirstOrDefault(p => string.Equals(p.Item1, item));
 
                     // Names with no mapping, or mapped to a blank target, are kept as given.
                     if (newFieldName.Item1 == null && newFieldName.Item2 == null || string.IsNullOrWhiteSpace(newFieldName.Item2))
