@@ -15,10 +15,9 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Helpers
                 return nameList;
 
             var uniqueValueRenderer = renderer as CIMUniqueValueRenderer;
-            // Only the first unique value field is requested, even when the renderer lists
-            // several.
+            // Every unique value field is requested when the renderer lists several.
             if (uniqueValueRenderer != null && uniqueValueRenderer.Fields.Any())
-                nameList.Add(uniqueValueRenderer.Fields[0]);
+                nameList.AddRange(uniqueValueRenderer.Fields);
 
             var dictionaryRenderer = renderer as CIMDictionaryRenderer;
             if (dictionaryRenderer != null && featureClassDefinition != null)
