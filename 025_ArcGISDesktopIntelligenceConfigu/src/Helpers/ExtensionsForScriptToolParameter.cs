@@ -61,9 +61,9 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Helpers
 			var distinctFilters = toolParameterFilters.Distinct();
 			foreach (var filter in distinctFilters)
 			{
-				string filterForFieldType = string.Empty;
-				// Any filter other than these three maps to an empty string, which matches no
-				// field type.
+				string filterForFieldType = filter;
+				// Any filter other than these aliases is used as given, matching the FieldType
+				// enum name.
 				switch (filter)
 				{
 					case "Text":
@@ -74,6 +74,9 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Helpers
 						break;
 					case "Long":
 						filterForFieldType = "Integer";
+						break;
+					case "Float":
+						filterForFieldType = "Single";
 						break;
 				}
 
