@@ -41,7 +41,8 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Helpers
                 //Source path item exists in Content pane
                 if (layer != null)
                 {
-                    return layer.GetTable()?.GetDefinition()?.GetFields()?.ToList();
+                    using (Table layerTable = layer.GetTable())
+                        return layerTable?.GetDefinition()?.GetFields()?.ToList();
                 }
                 // The path must contain ".gdb" exactly once. The match is case-sensitive, so
                 // ".GDB" gives one part and the method returns null. Example: "C:\d\a.gdb\fds\fc"
