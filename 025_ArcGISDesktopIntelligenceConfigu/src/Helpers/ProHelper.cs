@@ -73,9 +73,9 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Helpers
                     System.IO.Compression.ZipArchiveEntry zae = zip.GetEntry("esriinfo/thumbnail/thumbnail.png");
                     if (zae != null)
                     {
-                        // ExtractToFile does not overwrite. If the file already exists, it throws,
-                        // and the catch below then writes the fallback image.
-                        zae.ExtractToFile(cachedFileFullPath);
+                        // ExtractToFile overwrites any existing file, so caching the same package
+                        // again keeps its own thumbnail.
+                        zae.ExtractToFile(cachedFileFullPath, true);
                     }
                     else
                     {
