@@ -47,6 +47,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Models
             {
                 List<ErrorMessageNotifyItem> errors = new List<ErrorMessageNotifyItem>();
 
+                lock (_lock)
                 foreach (KeyValuePair<string, ICollection<string>> keyValuePair in this.GetAggregateErrors())
                 {
                     MessageType msgType = _errorMessageTypes.ContainsKey(keyValuePair.Key) ? _errorMessageTypes[keyValuePair.Key] : MessageType.Warning;
