@@ -218,9 +218,9 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Models
                     continue;
                 }
 
-                // A result of 0 is skipped as well as -1, so a mapped field at index 0 never
-                // contributes an attribute.
-                if (row.FindField(cimStringMap.Value) < 1)
+                // A result of -1 means the mapped field is absent from the row, so it
+                // contributes no attribute.
+                if (row.FindField(cimStringMap.Value) < 0)
                 {
                     continue;
                 }
