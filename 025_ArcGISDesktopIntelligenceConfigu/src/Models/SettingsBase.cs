@@ -87,11 +87,12 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Models
             if (!IsInitialized)
                 return;
 
+            var hasErrors = PropertyHasErrors(args.PropertyName);
             lock (_lockObject)
             {
                 // A change to a property that currently has validation errors does not set its
                 // flag.
-                if (_dirtyPropertyList.ContainsKey(args.PropertyName) && !PropertyHasErrors(args.PropertyName))
+                if (_dirtyPropertyList.ContainsKey(args.PropertyName) && !hasErrors)
                 {
                     _dirtyPropertyList[args.PropertyName] = true;
                 }
