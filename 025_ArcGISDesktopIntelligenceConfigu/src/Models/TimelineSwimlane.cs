@@ -131,6 +131,8 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Models
       set
       {
         SetProperty(ref _filterValue, value, nameof(FilterValue));
+        // SwimlaneText is derived from FilterValue, so bindings to it must be told too.
+        NotifyPropertyChanged("SwimlaneText");
       }
     }
 
