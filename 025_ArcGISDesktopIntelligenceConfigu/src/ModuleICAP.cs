@@ -234,6 +234,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration
     private void OnProjectClosed(ProjectEventArgs obj)
     {
       _layerUri2FieldDescriptions.Clear();
+      _projectSettingsHydrated = false;
       ProjectSettings?.ConditionsCollection?.Clear();
       ProjectSettings?.ScheduleCollection?.Clear();
 
@@ -409,7 +410,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration
 
     internal async Task InitializeProjectSettingsFromModuleSettings()
     {
-      // Hydration runs once per module lifetime. The flag is set only after a successful
+      // Hydration runs once per open project. The flag is set only after a successful
       // deserialize, so an empty or unreadable project leaves it false and a later open tries
       // again.
       if (_projectSettingsHydrated)
