@@ -22,10 +22,10 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Proxy
 
 		public object this[int index]
 		{
-			get => (ProxyTarget[index] is Attribute att) ? att.CurrentValue : throw new KeyNotFoundException();
+			get => (System.Linq.Enumerable.ElementAtOrDefault(ProxyTarget, index) is Attribute att) ? att.CurrentValue : throw new KeyNotFoundException();
 			set
 			{
-				if (!(ProxyTarget[index] is Attribute att))
+				if (!(System.Linq.Enumerable.ElementAtOrDefault(ProxyTarget, index) is Attribute att))
 				{
 					throw new KeyNotFoundException();
 				}
