@@ -727,11 +727,13 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Services
                         }
 
                         // Get layer's selected OIDs
-                        var selectedROIDs = layer.GetSelection()?.GetObjectIDs()?.ToList();
+                        using var layerSelection = layer.GetSelection();
+                        var selectedROIDs = layerSelection?.GetObjectIDs()?.ToList();
 
                         //query for start_time and end_time, layer's display field for Time label, and layer's category field for Time category
 
-                        var fclassDefinition = layer.GetFeatureClass().GetDefinition();
+                        using var fclass = layer.GetFeatureClass();
+                        using var fclassDefinition = fclass.GetDefinition();
                         var fclassFields = fclassDefinition.GetFields();
                         var featureClassOIDField = fclassDefinition.GetObjectIDField();
 
