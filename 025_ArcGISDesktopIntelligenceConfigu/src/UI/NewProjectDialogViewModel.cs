@@ -98,29 +98,29 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.UI
             // first failure shows its message and stops.
             if (!IsLocationValid())
             {
-                DialogManager.ShowMessageBox(Resources.CreateProjectDialog_InvalidLocationMessage, Resources.CreateProjectDialog_CannotCreateProjectCaption, MessageBoxButton.OK, MessageBoxImage.Question);
+                DialogManager.ShowMessageBox(Resources.CreateProjectDialog_InvalidLocationMessage, Resources.CreateProjectDialog_CannotCreateProjectCaption, MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
             }
 
             if (!IsNameValid())
             {
-                DialogManager.ShowMessageBox(Resources.CreateProjectDialog_InvalidNameMessage, Resources.CreateProjectDialog_CannotCreateProjectCaption, MessageBoxButton.OK, MessageBoxImage.Question);
+                DialogManager.ShowMessageBox(Resources.CreateProjectDialog_InvalidNameMessage, Resources.CreateProjectDialog_CannotCreateProjectCaption, MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
             }
 
             if (!IsNameAvailable())
             {
-                DialogManager.ShowMessageBox(Resources.CreateProjectDialog_FilenameExistsMessage, Resources.CreateProjectDialog_CannotCreateProjectCaption, MessageBoxButton.OK, MessageBoxImage.Question);
+                DialogManager.ShowMessageBox(Resources.CreateProjectDialog_FilenameExistsMessage, Resources.CreateProjectDialog_CannotCreateProjectCaption, MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
             }
             if (!IsGdbNameAvailable())
             {
-                DialogManager.ShowMessageBox(string.Format(Resources.CreateProjectDialog_GdbFilenameExistsMessage, GetGdbPath()), Resources.CreateProjectDialog_CannotCreateProjectCaption, MessageBoxButton.OK, MessageBoxImage.Question);
+                DialogManager.ShowMessageBox(string.Format(Resources.CreateProjectDialog_GdbFilenameExistsMessage, GetGdbPath()), Resources.CreateProjectDialog_CannotCreateProjectCaption, MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
             }
             if (!IsTbxNameAvailable())
             {
-                DialogManager.ShowMessageBox(string.Format(Resources.CreateProjectDialog_TbxFilenameExistsMessage, GetTbxPath()), Resources.CreateProjectDialog_CannotCreateProjectCaption, MessageBoxButton.OK, MessageBoxImage.Question);               
+                DialogManager.ShowMessageBox(string.Format(Resources.CreateProjectDialog_TbxFilenameExistsMessage, GetTbxPath()), Resources.CreateProjectDialog_CannotCreateProjectCaption, MessageBoxButton.OK, MessageBoxImage.Error);               
                 return;
             }
 
@@ -417,8 +417,15 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.UI
                 return false;
             }
 
+            string topCreated = path;
             try
             {
+                var parent = System.IO.Path.GetDirectoryName(topCreated);
+                while (!string.IsNullOrEmpty(parent) && !System.IO.Directory.Exists(parent))
+                {
+                    topCreated = parent;
+                    parent = System.IO.Path.GetDirectoryName(topCreated);
+                }
                 // This can also create missing parent folders.
                 System.IO.Directory.CreateDirectory(path);
             }
@@ -427,9 +434,17 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.UI
             {
                 try
                 {
-                    // Runs even when creation failed. Only the last folder is removed, and only if
-                    // it is empty. Errors are ignored.
-                    System.IO.Directory.Delete(path);
+                    // Runs even when creation failed. The last folder and any parents created with
+                    // it are removed, each only if it is empty. Errors are ignored.
+                    var dir = path;
+                    while (!string.IsNullOrEmpty(dir))
+                    {
+                        if (System.IO.Directory.Exists(dir))
+                            System.IO.Directory.Delete(dir);
+                        if (dir == topCreated)
+                            break;
+                        dir = System.IO.Path.GetDirectoryName(dir);
+                    }
                 }
                 catch { }
             }
