@@ -104,6 +104,9 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.UI
 
             _removeProjectCommand?.Disconnect();
             _removeProjectCommand = null;
+
+            _projectSortCommand?.Disconnect();
+            _projectSortCommand = null;
         }
 
         private void InitRecentProjectsCollection()
@@ -278,7 +281,8 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.UI
             {
                 if (File.Exists(backstageProject.Path))
                 {
-                    // Sets the wait cursor before opening and does not clear it here.
+                    // Sets the wait cursor before opening; a failed open clears it in the catch
+                    // blocks below.
                     System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Wait;
                     await Project.OpenAsync(backstageProject.Path);
                     return;
@@ -289,6 +293,8 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.UI
             }
             catch (InvalidVersionException ex)
             {
+                System.Windows.Input.Mouse.OverrideCursor = null;
+
                 //Write the exception to the log file
                 ModuleICAP.Instance.EventLogger.EventLogException(ex);
 
@@ -298,6 +304,8 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.UI
             }
             catch (Exception ex)
             {
+                System.Windows.Input.Mouse.OverrideCursor = null;
+
                 //Write the exception to the log file
                 ModuleICAP.Instance.EventLogger.EventLogException(ex);
 
