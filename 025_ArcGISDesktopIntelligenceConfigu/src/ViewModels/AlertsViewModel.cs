@@ -110,6 +110,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.ViewModels
         private void OnProjectClosedEvent(Core.Events.ProjectEventArgs obj)
         {
             AlertService.AlertsCollection?.Clear();
+            NotifyPropertyChanged(() => IsEmptyAlerts);
         }
 
         private static void OnShowAttributesPaneCommand()
@@ -138,7 +139,8 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.ViewModels
             // A path such as "folder\\Roads" yields "Roads", which is matched against layers in
             // the active map before the full value is resolved as a URI.
             var conditionName = value.Split(new[] { "\\" }, StringSplitOptions.None).LastOrDefault();
-            FeatureLayer featureLayer = await MapView.Active.Map.FeatureLayerExists(conditionName) ?? await value.GetFeatureLayerFromURIAsync();
+            Map activeMap = MapView.Active?.Map;
+            FeatureLayer featureLayer = (activeMap != null ? await activeMap.FeatureLayerExists(conditionName) : null) ?? await value.GetFeatureLayerFromURIAsync();
             if (featureLayer is null)
             {
                 return;
@@ -146,7 +148,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.ViewModels
             List<string> oidStrList = new List<string>();
             // Collects the IDs of the clicked node: a whole alert takes every group's IDs, a group
             // takes its own and a single record takes one.
-            if (obj is AlertRecord)
+            if (obj is AlertRecord || obj is null)
             {
                 foreach (ObservableCollection<OIDRecord> oidRecordList in alertRecord.GroupOID.TreeOIDList.Select(p => p.OIDList))
                 {
