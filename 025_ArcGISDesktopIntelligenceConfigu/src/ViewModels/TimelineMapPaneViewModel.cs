@@ -566,8 +566,9 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.ViewModels
                             TimelineUri = timeline.URI;
                         }
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        ModuleICAP.Instance.EventLogger?.EventLogException(ex, "InitializeAsync");
                     }
                 }
             }
@@ -1201,24 +1202,25 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.ViewModels
                 progressor.Message = string.Format(TimelineMapPaneViewRes.ClosingCaptionFormat, Caption);
                 progressor.Status = string.Empty;
                 pd.Show();
-                // If the window cannot be saved (no timeline), the method returns without calling
-                // Close(); the pane stays open with IsClosing set.
+                // If the window cannot be saved (no timeline), the save is skipped and Close()
+                // still runs.
                 if (!IsClosing)
                     return;
                 var timeline = TimelineMapping;
-                if (timeline == null)
-                    return;
-                var startTime = new TimeInstant
+                if (timeline != null)
                 {
-                    Time = TimelineControlViewModel.TimelineStartDateTime
-                };
-                var endTime = new TimeInstant
-                {
-                    Time = TimelineControlViewModel.TimelineEndDateTime
-                };
-                // The save is queued and not awaited; Close() follows straight after and does not
-                // wait for it.
-                SaveTimelineStartTimeAndEndTime(timeline, startTime, endTime);
+                    var startTime = new TimeInstant
+                    {
+                        Time = TimelineControlViewModel.TimelineStartDateTime
+                    };
+                    var endTime = new TimeInstant
+                    {
+                        Time = TimelineControlViewModel.TimelineEndDateTime
+                    };
+                    // The save is queued and not awaited; Close() follows straight after and does not
+                    // wait for it.
+                    SaveTimelineStartTimeAndEndTime(timeline, startTime, endTime);
+                }
             }
             Close();
         }
