@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 using System.Text;
 using quaraRel;
 
@@ -125,8 +126,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph {
             case esriFieldType.esriFieldTypeSmallInteger:
               // Any value that parses as a double is written unquoted as it stands, so "12.5"
               // becomes `v`.`p` = 12.5. A value that does not parse adds no clause for this type.
-              if (double.TryParse(PropertyValue.ToString(), out _)) {
-                sb.Append(wcl).Append(PropertyValue);
+              if (double.TryParse(Convert.ToString(PropertyValue, CultureInfo.InvariantCulture), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _)) {
+                sb.Append(wcl).Append(Convert.ToString(PropertyValue, CultureInfo.InvariantCulture));
               }
 
               break;
