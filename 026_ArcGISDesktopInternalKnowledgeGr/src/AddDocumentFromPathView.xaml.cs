@@ -33,11 +33,11 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
 			var tb = (TextBox)(sender);
 			var tbText = "";
-			var paddingText = tb.Text;
-			if (tb.CaretIndex > 0)
+			var paddingText = tb.Text.Substring(tb.SelectionStart + tb.SelectionLength);
+			if (tb.SelectionStart > 0)
 			{
-				tbText = tb.Text.Substring(0, tb.CaretIndex);
-				paddingText = tb.Text.Substring(tb.CaretIndex);
+				tbText = tb.Text.Substring(0, tb.SelectionStart);
+				paddingText = tb.Text.Substring(tb.SelectionStart + tb.SelectionLength);
 			}
 
 			string textToInsert;
