@@ -71,12 +71,12 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                _availableGeometry.Add(geometry);
             }
          }
-         // Point is preselected when offered; otherwise the non-spatial entry from ValidGeometry
+         // Point is preselected when offered; otherwise the non-spatial entry of the shown list
          // is used.
          var selectedGeom = _availableGeometry.Find(p => p.GeometryType == mitaDorType.mitaDorPoint);
          if (selectedGeom == null)
          {
-            selectedGeom = KnowledgeGraphModule.ValidGeometry.Find(p => p.GeometryType == mitaDorType.mitaDorNull);
+            selectedGeom = _availableGeometry.Find(p => p.GeometryType == mitaDorType.mitaDorNull);
          }
          SelectedGeometry = selectedGeom;
          // Built after the list is filled: a List<T> raises no change notifications, so later
@@ -147,7 +147,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             }
 
             if (_parent.TocContent.EntitiesCount?.Keys?.Any(x => string.Equals(x, NewEntityTypeName, StringComparison.OrdinalIgnoreCase)) == true ||
-                _tempEntityTypeNames?.Contains(NewEntityTypeName) == true)
+                _tempEntityTypeNames?.Any(x => string.Equals(x, NewEntityTypeName, StringComparison.OrdinalIgnoreCase)) == true)
             {
                AddError(nameof(NewEntityTypeName), Resources.EntityTypeExistsError);
                return;
@@ -155,7 +155,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
             // The keyword query runs on the QueuedTask. The clash with relationship types is
             // checked only when the name is not a keyword, and both report the same message.
-            var isKeyword = await QueuedTask.Run(() => KnowledgeGraphModule.KGService_IsSQLKeyword(Project.Current.ID, _parent.InvestigationCimPath, NewEntityTypeName));
+            var checkedName = NewEntityTypeName;
+            var isKeyword = await QueuedTask.Run(() => KnowledgeGraphModule.KGService_IsSQLKeyword(Project.Current.ID, _parent.InvestigationCimPath, checkedName));
+            if (checkedName != NewEntityTypeName)
+               return;
             if (isKeyword)
             {
                AddError(nameof(NewEntityTypeName), Resources.EntityTypeError);
