@@ -77,6 +77,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
       private async System.Threading.Tasks.Task ValidateNewRelationshipTypeNameAsync()
       {
+         var name = NewRelationshipTypeName;
          try
          {
             // Clearing first stops an earlier message from outliving the name that caused it.
@@ -91,7 +92,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             }
 
             if (_parent.TocContent.RelationshipsCount?.Keys?.Any(x => string.Equals(x, NewRelationshipTypeName, StringComparison.OrdinalIgnoreCase)) == true ||
-                _tempRelationshiipTypeNames?.Contains(NewRelationshipTypeName) == true)
+                _tempRelationshiipTypeNames?.Any(x => string.Equals(x, NewRelationshipTypeName, StringComparison.OrdinalIgnoreCase)) == true)
             {
                AddError(nameof(NewRelationshipTypeName), Resources.RelationshipTypeExistsError);
                return;
@@ -99,7 +100,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
             // Runs on the QueuedTask. A clash with an entity type is checked only when the name is
             // not a keyword, and gets the same message.
-            var isKeyword = await QueuedTask.Run(() => KnowledgeGraphModule.KGService_IsSQLKeyword(Project.Current.ID, _parent.InvestigationCimPath, NewRelationshipTypeName));
+            var isKeyword = await QueuedTask.Run(() => KnowledgeGraphModule.KGService_IsSQLKeyword(Project.Current.ID, _parent.InvestigationCimPath, name));
+            if (name != NewRelationshipTypeName)
+               return;
             if (isKeyword)
             {
                AddError(nameof(NewRelationshipTypeName), Resources.RelationshipTypeError);
@@ -115,7 +118,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
          catch (Exception e)
          {
             // A failed check becomes a validation error, which keeps Add disabled.
-            AddError(nameof(NewRelationshipTypeName), e.Message);
+            if (name == NewRelationshipTypeName)
+               AddError(nameof(NewRelationshipTypeName), e.Message);
          }
       }
 
