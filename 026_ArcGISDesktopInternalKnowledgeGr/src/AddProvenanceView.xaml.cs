@@ -110,11 +110,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
               txtUrl.SetBinding(TextBox.TextProperty, new Binding($"Values[{index}].Value") { UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged, Mode = BindingMode.TwoWay, NotifyOnValidationError = true });
               txtUrl.SetBinding(TextBox.VisibilityProperty, b2);
               KnowledgeGraphTextBoxBehaviour.SetFocusOnLoaded(txtUrl, false);
-              // These calls set values on entitySearchControl again and replace the automation id
-              // assigned a few lines earlier. The text box itself gets no automation properties
-              // here.
-              entitySearchControl.SetValue(AutomationProperties.AutomationIdProperty, "provenanceSource");
-              entitySearchControl.SetValue(AutomationProperties.NameProperty, ArcGIS.Desktop.Internal.KnowledgeGraph.Properties.Resources.Provenance_Source);
+              // These calls set the automation id and name of the text box.
+              txtUrl.SetValue(AutomationProperties.AutomationIdProperty, "provenanceSource");
+              txtUrl.SetValue(AutomationProperties.NameProperty, ArcGIS.Desktop.Internal.KnowledgeGraph.Properties.Resources.Provenance_Source);
               Grid.SetRow(txtUrl, 0);
 
               
