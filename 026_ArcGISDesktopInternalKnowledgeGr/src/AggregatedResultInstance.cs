@@ -171,7 +171,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 		{
 			get
 			{
-				return new BulkObservableCollection<TypeDataHolder>(_availableEntityTypes.OrderBy(i => i.Name));
+				lock (_availableEntityTypesLock)
+				{
+					return new BulkObservableCollection<TypeDataHolder>(_availableEntityTypes.OrderBy(i => i.Name));
+				}
 			}
 
 			set
@@ -185,8 +188,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 			lock (_availableEntityTypesLock)
 			{
 				_availableEntityTypes.Add(newItem);
-				AvailableEntityTypes.ForceNotification();
+				_availableEntityTypes.ForceNotification();
 			}
+			NotifyPropertyChanged(nameof(AvailableEntityTypes));
 		}
 
 		internal void UpdateAvailableEntityTypes(TypeDataHolder oldType, TypeDataHolder newType)
@@ -197,9 +201,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 				if (updateIndex != -1)
 				{
 					_availableEntityTypes[updateIndex] = newType;
-					AvailableEntityTypes.ForceNotification();
+					_availableEntityTypes.ForceNotification();
 				}
 			}
+			NotifyPropertyChanged(nameof(AvailableEntityTypes));
 		}
 
 		public void AddToAvailableRelationshipTypes(TypeDataHolder newItem)
@@ -207,8 +212,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 			lock (_availableRelationshipTypesLock)
 			{
 				_availableRelationshipTypes.Add(newItem);
-				AvailableRelationshipTypes.ForceNotification();
+				_availableRelationshipTypes.ForceNotification();
 			}
+			NotifyPropertyChanged(nameof(AvailableRelationshipTypes));
 		}
 
 		internal void UpdateAvailableRelationshipTypes(TypeDataHolder oldType, TypeDataHolder newType)
@@ -219,9 +225,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 				if (updateIndex != -1)
 				{
 					_availableRelationshipTypes[updateIndex] = newType;
-					AvailableRelationshipTypes.ForceNotification();
+					_availableRelationshipTypes.ForceNotification();
 				}
 			}
+			NotifyPropertyChanged(nameof(AvailableRelationshipTypes));
 		}
 
 		public string NewEntityTypeNameFormatted
