@@ -200,7 +200,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                     {
                         // After the first pass only unmatched rows are retried. The loop's i++
                         // then moves past the row found here, and the for condition bounds it.
-                        i = results.IndexOf(0);
+                        i = results.IndexOf(0, i);
                         if (i == -1)
                         {
                             break;
