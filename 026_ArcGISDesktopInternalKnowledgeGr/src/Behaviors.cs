@@ -454,6 +454,11 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         {
           // If any existing item refuses to share the selection, the list is emptied so only the
           // new item remains.
+          alreadySelectedItems.ForEach(item =>
+          {
+            if (item != null)
+              item.IsSelected = (item == newSelection);
+          });
           alreadySelectedItems.Clear();
         }
 
