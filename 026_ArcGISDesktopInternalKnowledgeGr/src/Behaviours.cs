@@ -85,9 +85,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 else if (mouseButtonArgs.ChangedButton == MouseButton.Right)
                 {
                     e.Handled = true;
-                    // This requires the DataGrid to have a ContextMenu; without one this line
-                    // throws.
-                    dataGrid.ContextMenu.IsOpen = true;
+                    // Nothing is opened when the DataGrid has no ContextMenu.
+                    if (dataGrid.ContextMenu != null)
+                        dataGrid.ContextMenu.IsOpen = true;
                 }
             }
         }
