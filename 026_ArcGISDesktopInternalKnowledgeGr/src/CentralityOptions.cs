@@ -575,7 +575,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 			// If any value differs from its default, HasChanges stays true, because the defaults
 			// now differ from the applied configuration.
 			bool hasChanges = RefreshOptionValues(null);
-			if (!hasChanges)
+			if (!hasChanges && !DiffersFromDefaults(_currentCentralityConfiguration))
 			{
 				_hasChanges = false;
 				NotifyPropertyChanged("HasChanges");
@@ -632,7 +632,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
 				if (!String.IsNullOrEmpty(formerImportanceProperty))
 				{
-					CentralityPropertyInfo formerImportance = _availableRelationshipProperties.FirstOrDefault(prop => prop.Name == formerImportanceProperty);
+					CentralityPropertyInfo formerImportance = _availableRelationshipProperties.FirstOrDefault(prop => String.Equals(prop.Name, formerImportanceProperty, StringComparison.CurrentCultureIgnoreCase));
 					// If the name is not found, IndexOf(null) returns -1 and the setter stores -1
 					// and selects null.
 					SelectedRelationshipImportancePropertyIndex = _availableRelationshipProperties.IndexOf(formerImportance);
@@ -644,7 +644,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
 				if (!String.IsNullOrEmpty(formerCostProperty))
 				{
-					CentralityPropertyInfo formerCost = _availableRelationshipProperties.FirstOrDefault(prop => prop.Name == formerCostProperty);
+					CentralityPropertyInfo formerCost = _availableRelationshipProperties.FirstOrDefault(prop => String.Equals(prop.Name, formerCostProperty, StringComparison.CurrentCultureIgnoreCase));
 					SelectedRelationshipCostPropertyIndex = _availableRelationshipProperties.IndexOf(formerCost);
 				}
 				else
@@ -665,8 +665,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 			{ 
 				CentralityMode = (CentralityScores)centralityConfiguration.Normalization;
 				CumulateImportance = centralityConfiguration.MultiedgeFactor > 0.5;
-				DefaultRelationshipCostFactor = (float)centralityConfiguration.DefaultRelationshipCost;
-				DefaultRelationshipImportanceFactor = (float)centralityConfiguration.DefaultRelationshipImportance;
+				DefaultRelationshipCostFactor = centralityConfiguration.DefaultRelationshipCost;
+				DefaultRelationshipImportanceFactor = centralityConfiguration.DefaultRelationshipImportance;
 
 				Application.Current.Dispatcher.Invoke(() => 
 				{
@@ -706,6 +706,17 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 		}
 
 
+
+		/// <summary>
+		/// True when a configuration is given and any of its values differs from the defaults.
+		/// </summary>
+		private bool DiffersFromDefaults(CIMKnowledgeGraphLinkChartCentralityConfiguration configuration)
+		{
+			return configuration != null && ((CentralityScores)configuration.Normalization != CentralityScores.Raw || !(configuration.MultiedgeFactor > 0.5) ||
+				configuration.DefaultRelationshipCost != 1.0 || configuration.DefaultRelationshipImportance != 1.0 ||
+				!String.IsNullOrEmpty(configuration.RelationshipCostProperty) || !String.IsNullOrEmpty(configuration.RelationshipImportanceProperty) ||
+				!configuration.ComputeShortestPathsBasedMeasures);
+		}
 
 		/// <summary>
 		/// Returns null for a null or empty name. An unknown name is added at the end with a
