@@ -717,10 +717,15 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             if (CurrentLinkChart != null)
             {
                 var chronologicalLayout = CurrentLinkChart.ActiveLayout.ChronologicalLayoutSettings;
+                var storedAutoApply = CurrentLinkChart.ActiveLayout.AutoApply;
+
+                // Auto-apply is held off while the stored values are read, so the setters do not
+                // write partly loaded values back into the same settings object.
+                AutoApplySettings = false;
                 ApplySettingValues(chronologicalLayout);
 
                 KeepCurrentExtent = CurrentLinkChart.ActiveLayout.PreserveExtent;
-                AutoApplySettings = CurrentLinkChart.ActiveLayout.AutoApply;
+                AutoApplySettings = storedAutoApply;
             }
         }
 
