@@ -75,7 +75,9 @@ internal static class CommunityDataGridMultiSelectionBehavior
           dataGrid.PreviewMouseMove -= DataGrid_PreviewMouseMove;
           dataGrid.PreviewMouseLeftButtonUp -= DataGrid_PreviewMouseUp;
           dataGrid.PreviewKeyDown -= DataGrid_PreviewKeyDown;
-          // Only the GotFocus handler is removed here, and only when the current DataContext
+          dataGrid.DataContextChanged -= DataGridMultiSelectionBehaviorHelpers.HandleDataContextChangedForFocusHandling;
+          // Besides the pending DataContextChanged handler, only the GotFocus handler is removed
+          // here, and only when the current DataContext
           // supports both advanced selection and item highlighting. The other handlers added by
           // the helper stay attached.
           if (dataGrid.DataContext is ISupportAdvancedSelection selectionViewModel)
@@ -1558,6 +1560,13 @@ internal static class CommunityDataGridMultiSelectionBehavior
           }
         }
       }
+    }
+    // Releasing the button anywhere in the grid ends the drag.
+    if (sender is DataGrid releaseGrid && releaseGrid.DataContext is ISupportAdvancedSelection releaseViewModel)
+    {
+      releaseViewModel.IsDraggingSelection = false;
+      releaseViewModel.LastSelectionIndex = (null, null);
+      releaseViewModel.CurrentSelectionIndex = (null, null);
     }
   }
 
