@@ -71,6 +71,45 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             }
         }
 
+        protected override void OnAttached()
+        {
+            base.OnAttached();
+            AssociatedObject.Loaded += AssociatedObject_Loaded;
+            AssociatedObject.Unloaded += AssociatedObject_Unloaded;
+        }
+
+        protected override void OnDetaching()
+        {
+            AssociatedObject.Loaded -= AssociatedObject_Loaded;
+            AssociatedObject.Unloaded -= AssociatedObject_Unloaded;
+            DetachCommunity(HighlightedItem);
+            base.OnDetaching();
+        }
+
+        private void AssociatedObject_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (HighlightedItem is CommunityInfoModel community)
+            {
+                DetachCommunity(community);
+                community.PropertyChanged += Community_PropertyChanged;
+                community.EntitySelectionChanged += Community_EntitySelectionChanged;
+            }
+        }
+
+        private void AssociatedObject_Unloaded(object sender, RoutedEventArgs e)
+        {
+            DetachCommunity(HighlightedItem);
+        }
+
+        private void DetachCommunity(object item)
+        {
+            if (item is CommunityInfoModel community)
+            {
+                community.PropertyChanged -= Community_PropertyChanged;
+                community.EntitySelectionChanged -= Community_EntitySelectionChanged;
+            }
+        }
+
         private void Community_PropertyChanged(object? sender, PropertyChangedEventArgs e)
         {
             // Only the highlight flags matter; other property changes on the community must not
