@@ -334,6 +334,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 		protected override async Task UninitializeAsync()
 		{
 			await base.UninitializeAsync();
+			LinkChartReadyEvent.Unsubscribe(LinkChartReady);
+			ActivePaneChangedEvent.Unsubscribe(ActivePaneChanged);
 			ConnectEvents(false);
 		}
 
@@ -350,8 +352,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 				cimView.InstanceID = this.InstanceID;
 				CIMGenericView cimExtPane = cimView;
 				cimExtPane.ViewProperties.Add(ViewStateMapUriKey, this.MapURI ?? string.Empty);
-				cimExtPane.ViewProperties.Add(ViewStateLinkChartNameKey, _linkChart.Name);
-				cimExtPane.ViewProperties.Add(ViewStateLinkChartUriKey, _linkChart.URI);
+				cimExtPane.ViewProperties.Add(ViewStateLinkChartNameKey, _linkChart?.Name ?? _linkChartName);
+				cimExtPane.ViewProperties.Add(ViewStateLinkChartUriKey, _linkChart?.URI ?? _linkChartUri);
 				cimExtPane.ViewProperties.Add(ViewStateCommunitySortPropertyKey, _communitySortPropertyName);
 				cimExtPane.ViewProperties.Add(ViewStateCommunitySortDirectionKey, _communitySortDirection);
 				cimExtPane.ViewProperties.Add(ViewStateCommunityShowAllRecordsKey, this.ShowAllRecords);
@@ -712,7 +714,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 									community.EntitySortDirection = _sortEntitiesAscending ? ListSortDirection.Ascending : ListSortDirection.Descending;
 									comms.Add(community);
 									communityId++;
-									Application.Current.Dispatcher.Invoke(() =>
+									Application.Current.Dispatcher.InvokeAsync(() =>
 									{
 										community.ShowAllItems = _expandAllEntities;
 									}, System.Windows.Threading.DispatcherPriority.Normal);
@@ -874,7 +876,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 				}
 				finally
 				{
-					m_skipLCSelectionUpdate = hasFailed;
+					m_skipLCSelectionUpdate = false;
 				}
 			}).ConfigureAwait(false);
 		}
@@ -1657,10 +1659,13 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 				}
 
 				// Deselect communities that are no longer visible
-				foreach (CommunityInfoModel community in _communitiesCache.Values.Where(c => c.IsSelected && !_communitiesView.Contains(c)).ToList())
+				lock (_communitiesSync)
 				{
-					community.IsSelected = false;
-					_selectedCommunities.Remove(community.Key);
+					foreach (CommunityInfoModel community in _communitiesCache.Values.Where(c => c.IsSelected && !_communitiesView.Contains(c)).ToList())
+					{
+						community.IsSelected = false;
+						_selectedCommunities.Remove(community.Key);
+					}
 				}
 
 				UpdateCommunityIndexes();
@@ -2029,7 +2034,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 											_selectedCommunities.Clear();
 											_entitiesCache.Clear();
 											_selectedEntities.Clear();
-											Application.Current.Dispatcher.Invoke(() =>
+											Application.Current.Dispatcher.InvokeAsync(() =>
 											{
 												_communities.Clear();
 											}, System.Windows.Threading.DispatcherPriority.Normal);
@@ -2062,6 +2067,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 						}
 						catch
 						{
+							throw;
 						}
 
 						InitializeCommunities(tableOids, types, typenames, communities, displayNames);
