@@ -74,6 +74,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 			{
 				this._showUserMessage = value;
 				this.NotifyPropertyChanged("ShowUserMessage");
+				this.NotifyPropertyChanged("IsPaneBlocked");
+				this.NotifyPropertyChanged("PaneBlockedMessage");
 			}
 		}
 
@@ -90,6 +92,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 				// The blocked state and its text depend on the message, so the UI is told to
 				// re-read both whenever the message changes.
 				this.NotifyPropertyChanged("IsPaneBlocked");
+				this.NotifyPropertyChanged("PaneBlockedMessage");
 			}
 		}
 
@@ -294,7 +297,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 					bool flag = await Utilities.IsConnectedToPortalWithKGS(XmlUtil.ToXml<CIMWorkspaceConnection>(this._associatedInvestigationView.DataConnection), obj?.Portal?.PortalUri);
 					if (flag)
 					{
-						await this.BlockConfigureOverviewPane();
+						await QueuedTask.Run<bool>(() => this.BlockConfigureOverviewPane(), TaskCreationOptions.None);
 					}
 				}
 			}
@@ -327,6 +330,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 			// and server flags before the type options are loaded.
 			await QueuedTask.Run<bool>(new Func<Task<bool>>(this.BlockConfigureOverviewPane), TaskCreationOptions.None);
 			this._options = await this.GetSelectedTypeOptions();
+			if (this._options != null)
+			{
+				this._options.SampleValues = this._sampleValues;
+			}
 			PopupsOptionsControlViewModel popupsOptionsControlViewModel = new PopupsOptionsControlViewModel();
 	
 			PopupsOptionsControlViewModel popupsOptionsControlViewModel2 = popupsOptionsControlViewModel;
