@@ -159,7 +159,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
           return;
         }
 
-        if (await Utilities.ValidateIsSqlKeywordAsync(_entityTypeName))
+        string checkedName = _entityTypeName;
+        if (await Utilities.ValidateIsSqlKeywordAsync(checkedName) && checkedName == _entityTypeName)
         {
           AddError("EntityTypeName", Resources.DataModel_NameKeywordWarning);
         }
