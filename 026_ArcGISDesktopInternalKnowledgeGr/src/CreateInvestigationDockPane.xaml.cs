@@ -245,6 +245,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         protected override void OnHidden()
         {
             _usercontrol = null;
+            _wizardData?.Dispose();
             _wizardData = null;
             ConnectEvents(false);
             base.OnHidden();
