@@ -40,7 +40,7 @@ namespace ArcGIS.Desktop.Geostatistics
       IsChecked = flag;
     }
     /// <summary>
-    /// IsChecked is read as the new state the user chose. It is applied to every selected GALayer,
+    /// The click toggles IsChecked, and the new state is applied to every selected GALayer,
     /// not just the first, and the commits run concurrently.
     /// </summary>
     protected override async void OnClick()
@@ -48,7 +48,8 @@ namespace ArcGIS.Desktop.Geostatistics
       var glayers = GAModule.MappingInternal.ActiveTOC?.SelectedLayers?.OfType<GALayer>().ToList();
       if (glayers == null)
         return;
-      bool val = IsChecked.Value;
+      bool val = !IsChecked.Value;
+      IsChecked = val;
       await Task.WhenAll(glayers.Select(it =>
       {
         it.setIsoQuality(val);
