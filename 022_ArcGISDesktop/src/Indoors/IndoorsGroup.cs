@@ -43,13 +43,13 @@ namespace ArcGIS.Desktop.Indoors
         Id = original.Id,
         Name = original.Name,
         SmallIconName = original.SmallIconName,
-        HandleSmallIcon = original.HandleSmallIcon,
+        HandleSmallIcon = IndoorsCategory.CopyBitmapHandle(original.HandleSmallIcon),
         SmallIcon = (original.SmallIcon == null) ? null : original.SmallIcon.Clone(),
         MediumIconName = original.MediumIconName,
-        HandleMediumIcon = original.HandleMediumIcon,
+        HandleMediumIcon = IndoorsCategory.CopyBitmapHandle(original.HandleMediumIcon),
         MediumIcon = (original.MediumIcon == null) ? null : original.MediumIcon.Clone(),
         LargeIconName = original.LargeIconName,
-        HandleLargeIcon = original.HandleLargeIcon,
+        HandleLargeIcon = IndoorsCategory.CopyBitmapHandle(original.HandleLargeIcon),
         LargeIcon = (original.LargeIcon == null) ? null : original.LargeIcon.Clone()
       };
 

@@ -305,7 +305,8 @@ namespace ArcGIS.Desktop.Internal.Indoors
         movingItems.Add(item);
       };
       
-      await newParent?.MoveItems(movingItems, newParent.Id, dropInfo.InsertIndex);
+      if (newParent != null)
+        await newParent.MoveItems(movingItems, newParent.Id, dropInfo.InsertIndex);
     }
   }
 }

@@ -215,7 +215,8 @@ namespace ArcGIS.Desktop.Internal.Indoors
       }
 
       // Counts the {name} pairs whose name matches a template field exactly, with case-sensitive
-      // comparison. For example, "{NAME} - {FLOOR}" gives 2 when both fields exist.
+      // comparison; the "None" entry at index 0 is not a field. For example, "{NAME} - {FLOOR}"
+      // gives 2 when both fields exist.
       int count = 0;
       int firstBraceIndex = TemplateText.IndexOf('{');
       int secondBraceIndex = TemplateText.IndexOf('}', firstBraceIndex + 1);
@@ -224,7 +225,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
       {
         var fieldName = TemplateText.Substring(firstBraceIndex + 1, secondBraceIndex - firstBraceIndex - 1);
 
-        if (!TemplateFields.Exists(f => f.Name.Equals(fieldName)))
+        if (TemplateFields.FindLastIndex(f => f.Name.Equals(fieldName)) <= 0)
         {
           IsValid = false;
           _validationErrorMessage = CreateCategoryWizardRes.InvalidFieldParameter;

@@ -198,7 +198,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
           //found one
           int length = bracket2 - bracket1 - 1;
           var fieldName = this.TemplateText.Substring(bracket1 + 1, length);
-          if (!this.TemplateFields.Exists(f => f.Name.Equals(fieldName)))
+          if (this.TemplateFields.FindLastIndex(f => f.Name.Equals(fieldName)) <= 0)
           {
             ParentVM.IsValid = false;
             ParentVM.ValidationMessage = CreateCategoryWizardRes.InvalidFieldParameter;

@@ -33,13 +33,13 @@ namespace ArcGIS.Desktop.Internal.Indoors
 				Id = original.Id,
 				Name = original.Name,
 				SmallIconName = original.SmallIconName,
-				HandleSmallIcon = original.HandleSmallIcon,
+				HandleSmallIcon = CopyHandle(original.HandleSmallIcon),
 				SmallIcon = (original.SmallIcon == null) ? null : original.SmallIcon.Clone(),
 				MediumIconName = original.MediumIconName,
-				HandleMediumIcon = original.HandleMediumIcon,
+				HandleMediumIcon = CopyHandle(original.HandleMediumIcon),
 				MediumIcon = (original.MediumIcon == null) ? null : original.MediumIcon.Clone(),
 				LargeIconName = original.LargeIconName,
-				HandleLargeIcon = original.HandleLargeIcon,
+				HandleLargeIcon = CopyHandle(original.HandleLargeIcon),
 				LargeIcon = (original.LargeIcon == null) ? null : original.LargeIcon.Clone()
 			};
 
