@@ -44,6 +44,13 @@ namespace ArcGIS.Desktop.Intelligence.Controls
     private SubscriptionToken _linkChartEntityPropertiesChangedEventToken;
 
     /// <summary>
+    /// The TOC selection collections hooked at construction, so the handlers are removed from the
+    /// same collections even if the active TOC changes later.
+    /// </summary>
+    private INotifyCollectionChanged _selectedLinkChartEntities;
+    private INotifyCollectionChanged _selectedLinkCharts;
+
+    /// <summary>
     /// The base receives 100 at construction; its meaning is defined by FieldsPickerVMBase.
     /// </summary>
     public LinkChartLabelingLabelFieldComboBox() : base(100)
@@ -69,12 +76,14 @@ namespace ArcGIS.Desktop.Intelligence.Controls
       };
       _allowedFieldTypesLock = new object();
 
-      // Selection collections are only hooked when the mapping module exists; Dispose checks the
-      // same condition before unhooking.
+      // Selection collections are only hooked when the mapping module exists; Dispose unhooks the
+      // collections kept here.
       if (Common.Modules.InternalMappingModule is not null)
       {
-        (Common.Modules.InternalMappingModule.ActiveTOC.SelectedLinkChartEntities as INotifyCollectionChanged).CollectionChanged += SelectedLinkChartEntities_CollectionChanged;
-        ((INotifyCollectionChanged)Common.Modules.InternalMappingModule.ActiveTOC.SelectedLinkCharts).CollectionChanged += SelectedLinkCharts_CollectionChanged;
+        _selectedLinkChartEntities = Common.Modules.InternalMappingModule.ActiveTOC.SelectedLinkChartEntities as INotifyCollectionChanged;
+        _selectedLinkChartEntities.CollectionChanged += SelectedLinkChartEntities_CollectionChanged;
+        _selectedLinkCharts = (INotifyCollectionChanged)Common.Modules.InternalMappingModule.ActiveTOC.SelectedLinkCharts;
+        _selectedLinkCharts.CollectionChanged += SelectedLinkCharts_CollectionChanged;
       }
 
       _mapMemberPropertiesChangedEventToken = MapMemberPropertiesChangedEvent.Subscribe(OnMapMemberPropertyChanged, false);
@@ -95,10 +104,10 @@ namespace ArcGIS.Desktop.Intelligence.Controls
     {
       base.Dispose();
 
-      if (Common.Modules.InternalMappingModule is not null)
+      if (_selectedLinkChartEntities is not null)
       {
-        (Common.Modules.InternalMappingModule.ActiveTOC.SelectedLinkChartEntities as INotifyCollectionChanged).CollectionChanged -= SelectedLinkChartEntities_CollectionChanged;
-        ((INotifyCollectionChanged)Common.Modules.InternalMappingModule.ActiveTOC.SelectedLinkCharts).CollectionChanged -= SelectedLinkCharts_CollectionChanged;
+        _selectedLinkChartEntities.CollectionChanged -= SelectedLinkChartEntities_CollectionChanged;
+        _selectedLinkCharts.CollectionChanged -= SelectedLinkCharts_CollectionChanged;
       }
 
       if (_mapMemberPropertiesChangedEventToken is not null)

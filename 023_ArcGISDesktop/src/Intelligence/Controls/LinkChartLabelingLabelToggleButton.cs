@@ -27,8 +27,8 @@ namespace ArcGIS.Desktop.Intelligence.Controls
     {
       if (Common.Modules.InternalMappingModule != null)
       {
-        (Common.Modules.InternalMappingModule.ActiveTOC.SelectedLinkChartEntities as INotifyCollectionChanged).CollectionChanged += SelectedLinkChartEntities_CollectionChanged;
-        (Common.Modules.InternalMappingModule.ActiveTOC.SelectedLinkChartRelationships as INotifyCollectionChanged).CollectionChanged += SelectedLinkChartEntities_CollectionChanged;
+        CollectionChangedEventManager.AddHandler(Common.Modules.InternalMappingModule.ActiveTOC.SelectedLinkChartEntities as INotifyCollectionChanged, SelectedLinkChartEntities_CollectionChanged);
+        CollectionChangedEventManager.AddHandler(Common.Modules.InternalMappingModule.ActiveTOC.SelectedLinkChartRelationships as INotifyCollectionChanged, SelectedLinkChartEntities_CollectionChanged);
       }
 
       _mapMemberPropertiesChangedEventToken = MapMemberPropertiesChangedEvent.Subscribe(OnMapMemberPropertyChanged, false);

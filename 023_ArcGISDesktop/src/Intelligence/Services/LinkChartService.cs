@@ -360,7 +360,8 @@ namespace ArcGIS.Desktop.Intelligence.Services
       #region Methods
 
       /// <summary>
-      /// A symbol index outside the buffer array gives the module's default images.
+      /// A symbol index outside the buffer array gives the module's default images; a highlight
+      /// index outside it gives no highlighted buffer, so the symbol's own image is used for it.
       /// </summary>
       internal static async Task<ImageSourceCacheItem> GetPreviewImagesFromNativeObject(
         TempNodeDetails tempNodeDetails,
@@ -377,7 +378,7 @@ namespace ArcGIS.Desktop.Intelligence.Services
           return LinkChartModule.Instance.DefaultSymbolImageSources;
 
         IPreviewBufferInterop symbolPreview = entityDetails.SymbolBuffers[symbolReferenceIndex];
-        IPreviewBufferInterop highlightedsymbolPreview = entityDetails.SymbolBuffers[highlightedSymbolReferenceIndex];
+        IPreviewBufferInterop highlightedsymbolPreview = highlightedSymbolReferenceIndex >= 0 && highlightedSymbolReferenceIndex < entityDetails.SymbolBuffers.Length ? entityDetails.SymbolBuffers[highlightedSymbolReferenceIndex] : null;
         return await ImageSourceUtilities.GetPreviewImageFromSymbolReferencePreviewBufferAsync(
           symbolPreview, highlightedsymbolPreview, LinkChartModule.Instance.DefaultSymbolImageSources);
       }

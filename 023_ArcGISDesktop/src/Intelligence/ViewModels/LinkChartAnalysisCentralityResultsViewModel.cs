@@ -80,7 +80,10 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
 
 			if (ResultItems != null && ResultItems.Any())
 			{
-				_resultItems.Clear();
+				lock (_resultItemLock)
+				{
+					_resultItems.Clear();
+				}
 				needsUpdate = true;
 			}
 

@@ -118,7 +118,13 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
             if (_disposed)
                 return;
 
-            // Results are cleared whether disposal comes from Dispose or from the finalizer.
+            if (!disposing)
+            {
+                _disposed = true;
+                return;
+            }
+
+            // Results are cleared only on an explicit Dispose, not from the finalizer.
             ClearResults();
 
             _resultItemClickedCommand?.Disconnect();

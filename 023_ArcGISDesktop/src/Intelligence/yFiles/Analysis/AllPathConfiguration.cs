@@ -27,7 +27,7 @@ internal sealed class AllPathConfiguration : PathConfigurationBase
         // Earlier markings are cleared first so highlights from a previous run do not stay next to
         // the new endpoints.
         ResetGraphAnalysisMarkings(graph);
-        return CalculateAllPath(SourceNodes, TargetNodes, graph);
+        return CalculateAllPath(SourceNodes.ToList(), TargetNodes.ToList(), graph);
     }
 
     private async Task CalculateAllPath(IList<yWorks.Graph.INode> sourceNodes, IList<yWorks.Graph.INode> targetNodes,

@@ -38,7 +38,7 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Analysis
             ResetGraphAnalysisMarkings(graph);
             // Clears markings from any earlier run first, so that only this run's results are
             // highlighted on the chart.
-            return CalculateCommonNeighbors(SourceNodes, TargetNodes, graph);
+            return CalculateCommonNeighbors(SourceNodes.ToList(), TargetNodes.ToList(), graph);
         }
 
         async Task CalculateCommonNeighbors(IList<INode> sourceNodes, IList<INode> targetNodes, IGraph graph)

@@ -29,7 +29,7 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Analysis
     protected override Task RunAnalysis(yWorks.Graph.IGraph graph)
     {
       ResetGraphAnalysisMarkings(graph);
-      return Reachability(SourceNodes, graph);
+      return Reachability(SourceNodes.ToList(), graph);
     }
 
     #region Private methods

@@ -22,7 +22,7 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Analysis
     protected override Task RunAnalysis(yWorks.Graph.IGraph graph)
     {
       ResetGraphAnalysisMarkings(graph);
-      return CalculateShortestPath(SourceNodes, TargetNodes, graph);
+      return CalculateShortestPath(SourceNodes.ToList(), TargetNodes.ToList(), graph);
     }
 
     #region Private methods

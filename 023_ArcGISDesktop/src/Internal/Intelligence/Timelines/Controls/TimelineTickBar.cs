@@ -1811,8 +1811,8 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Controls
           break;
         }
 
-        // The step is 7.5 minutes, which is half a quarter hour. The kept values at 7:30, 22:30
-        // and 37:30 past the hour sit between quarter-hour marks.
+        // The step is 7.5 minutes, which is half a quarter hour. The kept values at 7:30, 22:30,
+        // 37:30 and 52:30 past the hour sit between quarter-hour marks.
         major = major.AddMinutes(7.5);
       }
 
@@ -1820,7 +1820,7 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Controls
       {
         // Both the minute and the second must match, because the walk also passes whole-minute
         // values such as 15:00.
-        if ((major.Minute == 7 || major.Minute == 22 || major.Minute == 37) && major.Second == 30)
+        if ((major.Minute == 7 || major.Minute == 22 || major.Minute == 37 || major.Minute == 52) && major.Second == 30)
           existingSeparatorTicks.Add(new TimelineTickInfo(major, true));
 
         //HACK - Stop it from overflowing and crashing app
