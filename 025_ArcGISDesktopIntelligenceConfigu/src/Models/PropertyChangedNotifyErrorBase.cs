@@ -207,14 +207,17 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Models
 		/// </summary>
 		internal void RemoveAllErrors()
 		{
-			// Raises no ErrorsChanged per property, only the HasErrors change. Does nothing when
-			// there are no errors.
+			// Raises ErrorsChanged for each property that had errors, then the HasErrors change.
+			// Does nothing when there are no errors.
 			lock (_lock)
 			{
 				if (!_validationErrors.Any()) 
                     return;
 
+                var propertyNames = _validationErrors.Keys.ToList();
                 _validationErrors.Clear();
+                foreach (var propertyName in propertyNames)
+                    RaiseErrorsChanged(propertyName);
 
                 NotifyPropertyChanged(() => HasErrors);
 			}
