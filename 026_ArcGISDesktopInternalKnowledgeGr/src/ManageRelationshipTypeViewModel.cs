@@ -295,6 +295,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 				ClearErrors("OriginEntity");
 				ClearErrors("RelationshipTypeName");
 				ClearErrors("DestinationEntity");
+				string checkedName = _relationshipTypeName;
 
 				// Name cannot be empty
 				if (String.IsNullOrWhiteSpace(_relationshipTypeName))
@@ -343,8 +344,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 					{
 						AddError("RelationshipTypeName", Resources.DataModel_TypeNameExistsError);
 					}
-					// RelationshipName cannot be a SQL keyword
-					else if (await Utilities.ValidateIsSqlKeywordAsync(_relationshipTypeName))
+					// RelationshipName cannot be a SQL keyword; a result for an older name is dropped
+					else if (await Utilities.ValidateIsSqlKeywordAsync(checkedName) && string.Equals(checkedName, _relationshipTypeName, StringComparison.OrdinalIgnoreCase))
 					{
 						AddError("RelationshipTypeName", Resources.DataModel_NameKeywordWarning);
 					}
