@@ -1,6 +1,7 @@
 using System;
 using ArcGIS.Desktop.Intelligence.Helpers;
 using ArcGIS.Desktop.Internal.Intelligence.Timelines.Enums;
+using ArcGIS.Desktop.Internal.Intelligence.Timelines.Helpers;
 using ArcGIS.Desktop.Internal.Intelligence.Timelines.Models;
 using Xunit;
 
@@ -38,6 +39,13 @@ namespace Tests.ArcGISDesktop.Intelligence
 
       Assert.Equal(new DateTime(2024, 5, 12), wednesday.FirstDayOfWeek(DayOfWeek.Sunday));
       Assert.Equal(new DateTime(2024, 5, 19).AddTicks(-1), wednesday.LastDayOfWeek(DayOfWeek.Sunday));
+    }
+
+    // One minute back from an afternoon time stays in the same hour and drops the seconds.
+    [Fact]
+    public void SubtractMinuteWithErrorHandling_KeepsTheHour()
+    {
+      Assert.Equal(new DateTime(2024, 5, 15, 15, 29, 0), new DateTime(2024, 5, 15, 15, 30, 20).SubtractMinuteWithErrorHandling());
     }
   }
 }
