@@ -47,7 +47,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 		private void PropertiesDataGrid_OnPreviewKeyDown(object sender, KeyEventArgs e)
 		{
 			// NET Core3.1: this was working in NET Framework 4.8 as is, but broke when the source was a ComboBoxItem (i.e. The new Date leels source)
-			if (e.OriginalSource is ComboBoxItem)
+			if (e.OriginalSource is ComboBoxItem && e.Key == Key.Tab)
 			{
 				// fixes tabbing in the following case: When first cell in Values column in focus and we tab we want to not go the the item selection combobox
 				// but rather go to the next cell in the grid
@@ -70,7 +70,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 						}
 					}
 				}
-				// Any key from a drop-down item ends here, whether or not a next cell was found,
+				// Tab from a drop-down item ends here, whether or not a next cell was found,
 				// so the drop-down never sees it.
 				e.Handled = true;
 			}
