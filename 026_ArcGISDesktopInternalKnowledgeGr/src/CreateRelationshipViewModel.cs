@@ -937,6 +937,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 						}
                         else
                         {
+							CurrentEntitySearchResult = null;
 							SelectedEntityType = string.Empty;
 							NewEntityType = string.Empty;
 							CurrentEntitySearchResult = null;
