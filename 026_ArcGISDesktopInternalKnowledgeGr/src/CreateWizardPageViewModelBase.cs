@@ -91,9 +91,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         return;
 
       // is this the current page of the wizard?  Set the current page of the model
-      if (e.PropertyName == Utilities.GetPropertyName(() => viewModel.IsCurrentPage))
+      if (e.PropertyName == Utilities.GetPropertyName(() => viewModel.IsCurrentPage) && viewModel.IsCurrentPage)
       {
-        // Whichever page raises IsCurrentPage becomes the model's current page, and the model's
+        // The page whose IsCurrentPage turns true becomes the model's current page, and the model's
         // IsNewService value is copied onto it so the page shows the shared choice.
         KnowledgeGraphWizardModel.CurrentPage = this;
         KnowledgeGraphWizardModel.CurrentPage.IsNewService = KnowledgeGraphWizardModel.IsNewService;
