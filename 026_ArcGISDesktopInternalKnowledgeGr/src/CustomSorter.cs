@@ -86,7 +86,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             int returnValue = 0;
 
             if(entityX.IsInSearchMode)
-                returnValue = 1;
+                returnValue = entityY.IsInSearchMode ? 0 : 1;
             else if (entityY.IsInSearchMode)
                 returnValue = -1;
             else
@@ -122,7 +122,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             if (pathFilterX.FilterType == pathFilterY.FilterType)
             {
                 if (pathFilterX.IsInSearchMode)
-                    returnValue = 1;
+                    returnValue = pathFilterY.IsInSearchMode ? 0 : 1;
                 else if (pathFilterY.IsInSearchMode)
                     returnValue = -1;
                 else
@@ -172,7 +172,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             int returnValue = 0;
 
             if (traversalDirectionX.IsInSearchMode)
-                returnValue = 1;
+                returnValue = traversalDirectionY.IsInSearchMode ? 0 : 1;
             else if (traversalDirectionY.IsInSearchMode)
                 returnValue = -1;
             else
@@ -205,7 +205,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             int returnValue = 0;
 
             if (timeEventX.IsInSearchMode)
-                returnValue = 1;
+                returnValue = timeEventY.IsInSearchMode ? 0 : 1;
             else if (timeEventY.IsInSearchMode)
                 returnValue = -1;
             else
@@ -244,7 +244,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             int returnValue = 0;
 
             if (numericItemX.DisplayText == InfiniteSymbolCode)
-                returnValue = 1;
+                returnValue = numericItemY.DisplayText == InfiniteSymbolCode ? 0 : 1;
             else if (numericItemY.DisplayText == InfiniteSymbolCode)
                 returnValue = -1;
             else
