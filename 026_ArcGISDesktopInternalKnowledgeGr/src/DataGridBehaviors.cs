@@ -163,10 +163,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                     if (headers != null && headers.DisplayIndex >= 0)
                     {
                         // if column exclusions are enabled and this column index is not listed
-                        if (!ExcludeColumns || !_excludedColumns.Contains(headers.DisplayIndex))
+                        if (!ExcludeColumns || !_excludedColumns.Contains(AssociatedObject.Columns.IndexOf(headers.Column)))
                         {
-                            // get the column from the header display index
-                            var dataColumn = AssociatedObject.Columns[headers.DisplayIndex]; if (dataColumn != null && dataColumn.CanUserSort && !string.IsNullOrEmpty(dataColumn.SortMemberPath))
+                            // get the column from the header
+                            var dataColumn = headers.Column; if (dataColumn != null && dataColumn.CanUserSort && !string.IsNullOrEmpty(dataColumn.SortMemberPath))
                             {
                                 // prevent the default sorting within the DataGrid.  We know we will be handling sorting within the DataGrid from now on
                                 e.Handled = true;
@@ -322,13 +322,13 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         {
             // The row's position is taken relative to the ScrollViewer. For example, a top of 40
             // with a height of 20 gives a bottom of 60, which is checked against the range
-            // VerticalOffset..VerticalOffset+ViewportHeight.
+            // 0..ActualHeight of the ScrollViewer.
             var topLeft = targetRow.TransformToAncestor(scrollViewer).Transform(new System.Windows.Point(0, 0));
             var topPosition = topLeft.Y;
             var bottomPosition = topLeft.Y + targetRow.ActualHeight;
 
-            var viewportTop = scrollViewer.VerticalOffset;
-            var viewportBottom = scrollViewer.VerticalOffset + scrollViewer.ViewportHeight;
+            var viewportTop = 0.0;
+            var viewportBottom = scrollViewer.ActualHeight;
 
             return topPosition >= viewportTop && bottomPosition <= viewportBottom;
         }
@@ -476,7 +476,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                     if (result == null)
                     {
                         // if the cell is still not available, force the virtualization to bring it into view
-                        AssociatedObject.ScrollIntoView(row, AssociatedObject.Columns[columnIndex]);
+                        AssociatedObject.ScrollIntoView(row.Item, AssociatedObject.Columns[columnIndex]);
                         // A second try after ScrollIntoView, in case scrolling realized the cell.
                         result = cellsPresenter.ItemContainerGenerator.ContainerFromIndex(columnIndex) as DataGridCell;
                     }
