@@ -103,7 +103,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 					e.Handled = true;
 					// Arrow-key selection applies only while all records are shown and there is a
 					// current row that supports selection.
-					if (viewModel.CurrentRowIndex >= 0 && viewModel.ShowAllRecords && allItems[viewModel.CurrentRowIndex] is ISupportSelection current)
+					if (viewModel.CurrentRowIndex >= 0 && viewModel.CurrentRowIndex < allItems.Count && viewModel.ShowAllRecords && allItems[viewModel.CurrentRowIndex] is ISupportSelection current)
 					{
 						List<object> keysToSelect = new List<object> { current.Key };
 						// Move the row index up or down based on the key
@@ -152,7 +152,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 				if ((e.Key == Key.Up || e.Key == Key.Down) && KeyboardHelpers.IsControlDown())
 				{
 					e.Handled = true;
-					if (viewModel.CurrentRowIndex >= 0 && viewModel.ShowAllRecords && allItems[viewModel.CurrentRowIndex] is ISupportSelection currentSelection)
+					if (viewModel.CurrentRowIndex >= 0 && viewModel.CurrentRowIndex < allItems.Count && viewModel.ShowAllRecords && allItems[viewModel.CurrentRowIndex] is ISupportSelection currentSelection)
 					{
 
 						List<object> keysToInverse = new List<object> { };
@@ -198,7 +198,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 				if ((e.Key == Key.Up || e.Key == Key.Down) && (!KeyboardHelpers.IsShiftDown() && !KeyboardHelpers.IsControlDown()))
 				{
 					e.Handled = true;
-					if (viewModel.CurrentRowIndex >= 0 && viewModel.ShowAllRecords && allItems[viewModel.CurrentRowIndex] is ISupportSelection currentSelection)
+					if (viewModel.CurrentRowIndex >= 0 && viewModel.CurrentRowIndex < allItems.Count && viewModel.ShowAllRecords && allItems[viewModel.CurrentRowIndex] is ISupportSelection currentSelection)
 					{
 						List<object> newSelection = new List<object> { };
 
@@ -283,9 +283,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 								{
 									// After Page Up the first visible row becomes the new current
 									// row. IndexOf returns -1 if that row is not in AllItems, and
-									// the slice would then throw.
+									// no range is then selected.
 									int anchorIndex = dataGridViewModel.AllItems.IndexOf(visibleItems[0]);
-									if (KeyboardHelpers.IsShiftDown())
+									if (anchorIndex >= 0 && KeyboardHelpers.IsShiftDown())
 									{
 										List<object> keysToUpdate = new();
 
@@ -297,12 +297,12 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 										int rangeEnd = dataGridViewModel.AllItems.Count - 1;
 										if (dataGridViewModel.CurrentRowIndex >= 0) { 
 											operation = SelectionOperation.AddSelection;
-											rangeEnd = dataGridViewModel.CurrentRowIndex;
+											rangeEnd = Math.Min(dataGridViewModel.CurrentRowIndex, rangeEnd);
 										}
 
 										keysToUpdate.AddRange(
 											dataGridViewModel
-											.AllItems[anchorIndex..(rangeEnd + 1)]
+											.AllItems[Math.Min(anchorIndex, rangeEnd)..(Math.Max(anchorIndex, rangeEnd) + 1)]
 											.OfType<ISupportSelection>()
 											.Select(s => s.Key)
 										);
@@ -336,7 +336,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 								if (visibleItems.Count > 0)
 								{
 									int anchorIndex = dataGridViewModel.AllItems.IndexOf(visibleItems[^1]);
-									if (KeyboardHelpers.IsShiftDown())
+									if (anchorIndex >= 0 && KeyboardHelpers.IsShiftDown())
 									{
 										List<object> keysToUpdate = new();
 
@@ -348,12 +348,12 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 										if (dataGridViewModel.CurrentRowIndex >= 0)
 										{
 											operation = SelectionOperation.AddSelection;
-											rangeStart = dataGridViewModel.CurrentRowIndex;
+											rangeStart = Math.Min(dataGridViewModel.CurrentRowIndex, dataGridViewModel.AllItems.Count - 1);
 										}
 
 										keysToUpdate.AddRange(
 											dataGridViewModel
-											.AllItems[rangeStart..(anchorIndex + 1)]
+											.AllItems[Math.Min(rangeStart, anchorIndex)..(Math.Max(rangeStart, anchorIndex) + 1)]
 											.OfType<ISupportSelection>()
 											.Select(s => s.Key)
 										);
