@@ -84,8 +84,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             {
                 if (e.NewValue is string)
                 {
-                    // Handlers are added on each change to a string value and never removed, so
-                    // changing the id again subscribes them once more.
+                    // Handlers are removed before being added on each change to a string value, so
+                    // changing the id again keeps a single subscription.
+                    dataGrid.ContextMenuOpening -= Grid_ContextMenuOpening;
+                    dataGrid.PreviewMouseRightButtonDown -= Grid_PreviewMouseRightButtonDown;
                     dataGrid.ContextMenuOpening += Grid_ContextMenuOpening;
                     dataGrid.PreviewMouseRightButtonDown += Grid_PreviewMouseRightButtonDown;
                 }
