@@ -49,7 +49,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     {
       get
       {
-        if (Value == DBNull.Value)
+        if (Value == null || Value == DBNull.Value)
         {
           return Properties.Resources.Null;
         }
