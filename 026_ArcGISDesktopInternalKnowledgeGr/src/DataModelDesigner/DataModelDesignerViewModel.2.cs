@@ -271,10 +271,11 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelDesigner
           HasActualEndpoints = false
         };
 
-        // The group lookup compares names exactly, while the new-name check above ignores case.
-        RelationshipTypeGroupInfo rtg = _currentConfiguration.QueryRelationshipTypeGroup(grp => grp.Name == new_endpoint.Name);
+        // The group lookup ignores case under the current culture, like the new-name check above.
+        RelationshipTypeGroupInfo rtg = _currentConfiguration.QueryRelationshipTypeGroup(grp => string.Equals(grp.Name, new_endpoint.Name, StringComparison.CurrentCultureIgnoreCase));
         if (rtg != null)
         {
+          new_endpoint.Name = rtg.Name;
           if (rtg.ContainsRelationship(new_endpoint) == false)
           {
             // Adding to an existing group can hand back an orphaned endpoint. It is dropped from
