@@ -168,7 +168,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelDesigner
           qh.PopQuery(queryID);
 
           //Reset the query, so it can subsequently still be canceled if aborted during EntityCount queries               
-          _actualEndpointsQuery = null;
+          lock (_querySync)
+          {
+            _actualEndpointsQuery = null;
+          }
 
           // A canceled endpoints stage never starts the count stage, so the processing flag has to
           // be cleared on this path.
@@ -199,7 +202,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelDesigner
           this.IsProcessingActualDataModel = false;
 
           //Reset the query, so it can subsequently still be canceled if aborted during Actual endpoints analyzing         
-          _entityCountsQuery = null;
+          lock (_querySync)
+          {
+            _entityCountsQuery = null;
+          }
           
           // Not awaited. The analysis runs on a thread-pool thread after
           // IsProcessingActualDataModel has already been cleared.
@@ -494,7 +500,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelDesigner
 
     private void CheckToolbarStates()
     {
-      if (_currentConfiguration != null && _currentConfiguration.QueryEntityTypes(ent => ent.IsSelected).Count > 1)
+      if (_currentConfiguration != null && _currentConfiguration.QueryEntityTypes(ent => ent.IsSelected).Count > 0)
       {
         FrameworkApplication.State.Activate(KnowledgeGraphConstants.DmdHasEntitySelectedState);
       }
