@@ -421,6 +421,12 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelDesigner
 		// update whether the client can access the Portal/offline ArcGIS Data Store that hosts the service
 		private async void UpdateCanAccessPortal()
 		{
+			await UpdateCanAccessPortalAsync();
+		}
+
+		// awaitable form of the portal access update
+		private async Task UpdateCanAccessPortalAsync()
+		{
 			ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
 
 			// A local database has no portal to sign into, so access is always granted.
@@ -526,7 +532,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelDesigner
 		/// </summary>
 		protected override async Task InitializeAsync()
 		{
-			await ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() => UpdateCanAccessPortal());
+			await ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() => UpdateCanAccessPortalAsync());
 
 			// A blocked view defers loading. _isPendingInitialization records that loading is
 			// still owed.
