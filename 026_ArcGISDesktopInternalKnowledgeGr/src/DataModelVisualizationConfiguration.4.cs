@@ -37,9 +37,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
           // Stays mitaDorNull when no property carries a geometry, which marks a non-spatial
           // type.
           var geometryType = mitaDorType.mitaDorNull;
-          // Geometry comes from the first property with a non-null geometry type, deleted or not,
+          // Geometry comes from the first non-deleted property with a non-null geometry type,
           // so a type with two geometry properties keeps only the first one's.
-          var geomProp = ent.Properties.FirstOrDefault((prop) => (mitaDorType)prop.GeometryType != mitaDorType.mitaDorNull);
+          var geomProp = ent.Properties.FirstOrDefault((prop) => !prop.IsDeleted && (mitaDorType)prop.GeometryType != mitaDorType.mitaDorNull);
           if (geomProp != null)
           {
             geometryType = (mitaDorType)(geomProp.GeometryType);
@@ -104,8 +104,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       cimModel.EntityTypes = cimEntityTypes.ToArray();
 
       var cimRelationshipTypes = new List<CIMKGRelationshipType>();
-      // The two collections are locked one after the other, never together, so entity and
-      // relationship types can come from different moments when edited concurrently.
+      // The entity pass and the relationship pass run under separate locks, so entity and
+      // relationship types can come from different moments when edited concurrently. The
+      // relationship pass takes the entity lock first, as everywhere, for its endpoint lookups.
+      lock (_entityTypesLock)
       lock (_relationshipTypeGroupsLock)
       {
         foreach (var rg in _relationshipTypeGroups.Where((rg) => !rg.IsDeleted))
@@ -164,7 +166,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             // saved; it may end up with an empty Endpoints array.
             if (!relationshipType.IsOrphaned)
             {
-              // Endpoints are looked up in _entityTypes while holding only the relationship lock,
+              // Endpoints are looked up in _entityTypes while holding both locks,
               // and deleted entity types are not filtered here, so an endpoint can name a type
               // left out of EntityTypes above.
               var originEntity = _entityTypes.FirstOrDefault((ent) => ent.Id == relationshipType.OriginEntityTypeId);
