@@ -41,10 +41,11 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         //Configure the Entity Type color cache with the matching Entity Type name and custom color
         foreach (CIMKGEntityType cimEntityType in cimDataModelVisualizationConfiguration.EntityTypes)
         {
-          // The colour cache is filled from the custom item colour before the ColorInfo null check
-          // further down. Each colour takes its first three Values as red, green and blue, and
-          // each is truncated to a byte.
-          dataModelVisualizationConfiguration.ConfigureEntityTypeColorCache(cimEntityType.TypeName, Color.FromRgb((byte)cimEntityType.ColorInfo.CustomItemColor.Values[0], (byte)cimEntityType.ColorInfo.CustomItemColor.Values[1], (byte)cimEntityType.ColorInfo.CustomItemColor.Values[2]));
+          // The colour cache is filled from the custom item colour when ColorInfo is present.
+          // Each colour takes its first three Values as red, green and blue, and each is
+          // truncated to a byte.
+          if (cimEntityType.ColorInfo != null)
+            dataModelVisualizationConfiguration.ConfigureEntityTypeColorCache(cimEntityType.TypeName, Color.FromRgb((byte)cimEntityType.ColorInfo.CustomItemColor.Values[0], (byte)cimEntityType.ColorInfo.CustomItemColor.Values[1], (byte)cimEntityType.ColorInfo.CustomItemColor.Values[2]));
           EntityTypeInfo entityTypeInfo = new EntityTypeInfo();
           entityTypeInfo.Name = cimEntityType.TypeName;
           // Only the document entity type is system maintained. An empty or null documentTypeName
@@ -190,7 +191,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         //Configure the Relationship Type color cache with the matching Relationship Type name and custom color
         foreach (CIMKGRelationshipType cimRelationshipType in cimDataModelVisualizationConfiguration.RelationshipTypes)
         {
-          dataModelVisualizationConfiguration.ConfigureRelationshipTypeColorCache(cimRelationshipType.TypeName, Color.FromRgb((byte)cimRelationshipType.ColorInfo.CustomItemColor.Values[0], (byte)cimRelationshipType.ColorInfo.CustomItemColor.Values[1], (byte)cimRelationshipType.ColorInfo.CustomItemColor.Values[2]));
+          if (cimRelationshipType.ColorInfo != null)
+            dataModelVisualizationConfiguration.ConfigureRelationshipTypeColorCache(cimRelationshipType.TypeName, Color.FromRgb((byte)cimRelationshipType.ColorInfo.CustomItemColor.Values[0], (byte)cimRelationshipType.ColorInfo.CustomItemColor.Values[1], (byte)cimRelationshipType.ColorInfo.CustomItemColor.Values[2]));
           // The group collects properties, indexes and every endpoint pairing that shares this
           // relationship type name.
           RelationshipTypeGroupInfo relationshipTypeGroupInfo = new RelationshipTypeGroupInfo(cimRelationshipType.TypeName);
