@@ -192,11 +192,11 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                   {
                     var configOriginEntity = _entityTypes.FirstOrDefault(ent => string.Equals(ent.Name, missingEndpoint.OriginEntityTypeName, System.StringComparison.CurrentCultureIgnoreCase));
                     var configDestinationEntity = _entityTypes.FirstOrDefault(ent => string.Equals(ent.Name, missingEndpoint.DestinationEntityTypeName, System.StringComparison.CurrentCultureIgnoreCase));
-                    if (configOriginEntity != null && configDestinationEntity != null)
+                    if (configOriginEntity != null && configDestinationEntity != null && configRelationshipType.Relationships.FirstOrDefault(rel => rel.OriginEntityTypeId == configOriginEntity.Id && rel.DestinationEntityTypeId == configDestinationEntity.Id) == null)
                     {
-                      // Unlike the merge above, this creates a new endpoint object. It does not
-                      // check for an existing identical connection and does not remove a
-                      // relationship type displaced by AddRelationship.
+                      // Unlike the merge above, this creates a new endpoint object. It skips a
+                      // connection the group already holds and removes a relationship type
+                      // displaced by AddRelationship from the flat list.
                       var endpoint = new RelationshipTypeInfo();
                       endpoint.Name = missingEndpointType;
                       endpoint.OriginEntityTypeId = configOriginEntity.Id;
@@ -205,7 +205,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                       endpoint.DestinationEntityType = configDestinationEntity;
                       // This adds the connection to the group before adding it to the flat list,
                       // the reverse of the order used for merged connections.
-                      configRelationshipType.AddRelationship(endpoint);
+                      var displacedRelationship = configRelationshipType.AddRelationship(endpoint);
+                      if (displacedRelationship != null)
+                        RemoveRelationshipType(displacedRelationship);
                       AddRelationshipType(endpoint);
                     }
                   }
