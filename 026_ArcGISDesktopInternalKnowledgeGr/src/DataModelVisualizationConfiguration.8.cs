@@ -228,7 +228,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 														DestinationEntityTypeId = cfDestination.Id,
 														DestinationEntityType = cfDestination
 													};
-													foundRelationshipTypeGroup.AddRelationship(realEndpoint);
+													var displacedRelationship = foundRelationshipTypeGroup.AddRelationship(realEndpoint);
+													if (displacedRelationship != null)
+														RemoveRelationshipType(displacedRelationship);
 													AddRelationshipType(realEndpoint);
 													modifiedConfiguration = true;
 													continue;
