@@ -58,13 +58,18 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling
         /// <summary>
         /// Replaces the whole set: the list is cleared first and each item then goes through
         /// AddRelationship, so every one picks up the group's colours and flags. Handlers on the
-        /// cleared items stay attached.
+        /// cleared items are detached.
         /// </summary>
         public void AddRelationships(List<RelationshipTypeInfo> relationships)
         {
             // Clear the existing if present.
             lock (_relationshipSync)
             {
+                foreach (var rel in _relationships)
+                {
+                    rel.PropertyChanged -= Relationship_PropertyChanged;
+                }
+
                 _relationships.Clear();
             }
 
@@ -100,6 +105,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling
                 if (_relationships.Count == 1 && _relationships[0].IsOrphaned)
                 {
                     clearedOrphan = _relationships[0];
+                    clearedOrphan.PropertyChanged -= Relationship_PropertyChanged;
                     _relationships.Clear();
                 }
 
@@ -485,11 +491,13 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling
         public ObservableCollection<TypeIndexInfo> Indexes
         {
             get { return _indexes; }
-            // Replacing the collection does not move the CollectionChanged subscription made in
-            // the constructor, so the new collection's changes are not tracked.
+            // Replacing the collection moves the CollectionChanged subscription to the new
+            // collection, so its later changes are tracked.
             set
             {
+                _indexes.CollectionChanged -= Indexes_CollectionChanged;
                 _indexes = value;
+                _indexes.CollectionChanged += Indexes_CollectionChanged;
                 NotifyPropertyChanged("Indexes");
             }
         }
