@@ -457,11 +457,11 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling.Tools
                 if (Edges.Any(rel => rel.OriginEntityTypeId == Guid.Empty && rel.DestinationEntityTypeId == Guid.Empty))
                 {
                     // The layout bounds are taken from every node, including placeholder nodes
-                    // already present. Min and Max throw if the graph has no nodes at all.
+                    // already present. If the graph has no nodes at all, the bounds start at zero.
                     var nodePositions = AssociatedObject.Graph.Nodes.Select(node => node.Layout.ToRectD()).ToList();
 
-                    double nodesBoundsMinX = nodePositions.Min(pos => pos.X);
-                    double nodesBoundsMaxY = nodePositions.Max(pos => pos.Y);
+                    double nodesBoundsMinX = nodePositions.Count > 0 ? nodePositions.Min(pos => pos.X) : 0;
+                    double nodesBoundsMaxY = nodePositions.Count > 0 ? nodePositions.Max(pos => pos.Y) : 0;
 
                     // The 40-unit margin shifts the area left of the leftmost node and below the
                     // lowest node's top edge; DefaultOrphanedEdgeAreaDistance then adds a further
