@@ -455,6 +455,11 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling.Tools
                 }
               }
 
+              if (!modifiedConnectedNodes.Contains(selectedGroupedRelationshipConnection.ParentConnection))
+              {
+                modifiedConnectedNodes.Add(selectedGroupedRelationshipConnection.ParentConnection);
+              }
+
               //remove edge
               try
               {
