@@ -90,13 +90,16 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         case DateTimeOffset dateTimeOffset:
           break;
         default:
-          currentValue = new DateTimeOffset();
+          currentValue = value.HasValue && value.Value > TimeSpan.Zero
+            ? new DateTimeOffset(DateTime.MinValue.Add(value.Value), TimeSpan.Zero)
+            : new DateTimeOffset();
           break;
       }
 
       // The new offset relabels the same clock reading instead of converting it. For example,
       // 10:00 at +02:00 with a new offset of +05:00 becomes 10:00 at +05:00, a different instant.
-      // If the current value is not a DateTimeOffset, the date part is DateTime.MinValue.
+      // If the current value is not a DateTimeOffset, the date part is DateTime.MinValue, moved
+      // forward by a positive offset so that the instant stays in range.
       if (value.HasValue)
         return new DateTimeOffset(((DateTimeOffset)currentValue).DateTime, value.Value);
 
