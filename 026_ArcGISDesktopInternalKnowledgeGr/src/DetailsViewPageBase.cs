@@ -1035,6 +1035,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         KnowledgeGraphModule.DataModelUpdateEvent -= KnowledgeGraphModule_DataModelUpdateEvent;
         KnowledgeGraphModule.DataUpdateEvent -= KnowledgeGraphModule_DataUpdate;
         InvestigationEvent.Unsubscribe(OnInvestigationEvent);
+        _parent.KnowledgeGraphViewVM.IsVisibleChanged -= KnowledgeGraphViewVM_IsVisibleChanged;
         BackStageEvents.Unsubscribe(OnBackstageEventHandler);
 
         _hookedEvents = false;
