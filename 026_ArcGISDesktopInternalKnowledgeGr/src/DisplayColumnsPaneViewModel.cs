@@ -155,6 +155,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     private void OnProjectOpened(ProjectEventArgs arg)
     {
       _isProjectClosing = false;
+      ParentKnowledgeGraphView = null;
+      HasChanges = false;
       _displayColumns.Clear();
       SearchText = string.Empty;
     }
@@ -190,10 +192,15 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         ParentKnowledgeGraphView = parentKnowledgeGraphView;
         if (_parentKnowledgeGraphView != null && _parentKnowledgeGraphView.QueryResultsManager != null)
         {
+          IKnowledgeGraphViewVM loadingView = _parentKnowledgeGraphView;
           try
           {
-            _availableEntityQueryItems = await _parentKnowledgeGraphView.QueryResultsManager.GetEntityQueryItemsAsync();
-            _availableRelationShipQueryItems = await _parentKnowledgeGraphView.QueryResultsManager.GetRelationShipQueryItemsAsync();
+            var entityQueryItems = await loadingView.QueryResultsManager.GetEntityQueryItemsAsync();
+            var relationShipQueryItems = await loadingView.QueryResultsManager.GetRelationShipQueryItemsAsync();
+            if (_parentKnowledgeGraphView != loadingView)
+              return;
+            _availableEntityQueryItems = entityQueryItems;
+            _availableRelationShipQueryItems = relationShipQueryItems;
             RefreshDisplayColumns();
             // The flag is set only after both loads and the refresh succeed. After a failure the
             // next activation tries again.
@@ -202,6 +209,11 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
           catch (Exception e)
           {
             Trace.WriteLine(e.Message);
+            if (_parentKnowledgeGraphView == loadingView)
+            {
+              _selectedDisplayColumns.Clear();
+              _displayColumns.Clear();
+            }
           }
         }
       }
