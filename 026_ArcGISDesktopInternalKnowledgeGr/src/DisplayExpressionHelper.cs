@@ -84,9 +84,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 				{
 					lock(_lockObject)
 					{
-						// The literal -1 is boxed as int, not long. DecodeCookieObject matches
+						// An existing engine cookie is kept so the engine can still be deleted.
+						// Otherwise the literal -1 is boxed as int, not long. DecodeCookieObject matches
 						// neither case for it, so a failed type reads as having no entry at all.
-						DisplayExpressionsMap[typeName] = -1;
+						DisplayExpressionsMap[typeName] = displayExpressionEngineCookieID != -1 ? (object)displayExpressionEngineCookieID : -1;
 					}
 				}
 
