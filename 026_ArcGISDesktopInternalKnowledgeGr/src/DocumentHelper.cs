@@ -117,7 +117,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 			{
 				try
 				{
-					if (Uri.TryCreate(url, UriKind.RelativeOrAbsolute, out var validUrl))
+					if (Uri.TryCreate(url, UriKind.Absolute, out var validUrl))
 					{
 						// Valid URLs are created here for scheme http//  or https:// or file:///  or file://server/share or file:////server/share
 						if (validUrl.IsWellFormedOriginalString() || (validUrl.IsFile || validUrl.IsUnc))
