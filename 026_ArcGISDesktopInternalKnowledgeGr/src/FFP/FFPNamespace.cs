@@ -25,8 +25,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.FFP
 
         /// <summary>
         /// Builds the configuration from origin, destination, include/exclude filters and traversal
-        /// settings. Every nested set must be non-null, since the helpers loop over them without
-        /// checks.
+        /// settings. The item sets, filters and traversal settings must be non-null; a null selector
+        /// list inside an item set is skipped.
         /// </summary>
         internal CIMFilteredFindPathsConfiguration ToPartialCIMFilteredFindPathsConfiguration()
         {
@@ -137,6 +137,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.FFP
         {
             var lst = new List<CIMFilteredFindPathsPathFilter>();
 
+            if (items.instances != null)
             foreach (var instance in items.instances)
                 lst.Add(new CIMFilteredFindPathsPathFilter
                 {
@@ -146,6 +147,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.FFP
                     ID = FormatID(instance.id)
                 });
 
+            if (items.types != null)
             foreach (var type in items.types)
                 lst.Add(new CIMFilteredFindPathsPathFilter
                 {
@@ -154,6 +156,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.FFP
                     ItemTypeName = type
                 });
 
+            if (items.types_with_property_filters != null)
             foreach (var typeandprop in items.types_with_property_filters)
                 lst.Add(new CIMFilteredFindPathsPathFilter
                 {
@@ -194,6 +197,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.FFP
         {
             var lst = new List<CIMFilteredFindPathsEntity>();
 
+            if (items.instances != null)
             foreach (var instance in items.instances)
                 lst.Add(new CIMFilteredFindPathsEntity
                 {
@@ -201,12 +205,14 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.FFP
                     ID = FormatID(instance.id)
                 });
 
+            if (items.types != null)
             foreach (var type in items.types)
                 lst.Add(new CIMFilteredFindPathsEntity
                 {
                     EntityTypeName = type//no ID
                 });
 
+            if (items.types_with_property_filters != null)
             foreach (var typeandprop in items.types_with_property_filters)
                 lst.Add(new CIMFilteredFindPathsEntity
                 {
