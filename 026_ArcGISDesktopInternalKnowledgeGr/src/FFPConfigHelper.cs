@@ -300,7 +300,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 					string oldFFPName = ffpConfiguration.Name;
 
 					// Rename is remove-then-add. If the add fails, the old configuration is
-					// already gone, the result stays true, and no event is raised.
+					// added back, the result is false, and no event is raised.
 					result = KnowledgeGraphModule.KnowledgeGraphService.RemoveFilteredFindPathsConfig(project.ID, investigationUri, ffpConfiguration.Name);
 					if (result)
 					{
@@ -313,6 +313,11 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 							result = true;
 							FilteredFindPathsConfigurationChangedEvent.Publish(new FilteredFindPathsConfigurationChangedEventArgs(investigationUri, CRUDOperation.Renamed, new string[] { oldFFPName, newFFPName }));
 							project.SetDirty(true);
+						}
+						else
+						{
+							result = false;
+							KnowledgeGraphModule.KnowledgeGraphService.AddFilteredFindPathsConfig(project.ID, investigationUri, XmlUtil.ToXml(ffpConfiguration));
 						}
 					}
 				}
