@@ -23,7 +23,15 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 			_op = op;
 			// The provenance type name is fetched on the MCT thread and stays null until that
 			// finishes, so provenance text built earlier has no category prefix.
-			QueuedTask.Run(() => { _provenanceTypeName = DataModelHelper.GetProvenanceTypeName(dataConn); });
+			QueuedTask.Run(() =>
+			{
+				_provenanceTypeName = DataModelHelper.GetProvenanceTypeName(dataConn);
+				_displayText = null;
+				_toolTipText = null;
+				NotifyPropertyChanged(nameof(DisplayText));
+				NotifyPropertyChanged(nameof(ToolTipText));
+				NotifyPropertyChanged(nameof(ClearButtonName));
+			});
 		}
 
 		/// <summary>
@@ -56,7 +64,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 			get
 			{
 				// Cached on first read; since the filter params never change after construction,
-				// the text is built only once unless it came out empty.
+				// the text is rebuilt only once the provenance type name arrives or if it came out empty.
 				if (string.IsNullOrEmpty(_displayText))
 					_displayText = MakeDisplayText(GetFormattedText("  "));
 				return _displayText;
