@@ -769,9 +769,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
           else
           {
             // The search-mode row is kept as the last item. Non-search items are inserted before
-            // the current last element so the search row stays at the end. With an empty list, the
-            // item is simply appended.
-            if (_sourceEntities.Count > 0)
+            // the current last element so the search row stays at the end. When the list does not
+            // end with a search row, the item is simply appended.
+            if (_sourceEntities.Count > 0 && _sourceEntities[_sourceEntities.Count - 1].IsInSearchMode)
               _sourceEntities.Insert(_sourceEntities.Count - 1, entity);
             else
               _sourceEntities.Add(entity);
@@ -887,7 +887,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
           }
           else
           {
-            if (_targetEntities.Count > 0)
+            if (_targetEntities.Count > 0 && _targetEntities[_targetEntities.Count - 1].IsInSearchMode)
               _targetEntities.Insert(_targetEntities.Count - 1, entity);
             else
               _targetEntities.Add(entity);
@@ -1104,7 +1104,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
           }
           else
           {
-            if (_traversalDirections.Count > 0)
+            if (_traversalDirections.Count > 0 && _traversalDirections[_traversalDirections.Count - 1].IsInSearchMode)
               _traversalDirections.Insert(_traversalDirections.Count - 1, traversalDirection);
             else
               _traversalDirections.Add(traversalDirection);
@@ -1217,7 +1217,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
           }
           else
           {
-            if (_timeEvents.Count > 0)
+            if (_timeEvents.Count > 0 && _timeEvents[_timeEvents.Count - 1].IsInSearchMode)
               _timeEvents.Insert(_timeEvents.Count - 1, timeEvent);
             else
               _timeEvents.Add(timeEvent);
@@ -1422,9 +1422,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
               _sourceEntities.Add(sourceEntity);
             }
 
-            // If the target list had no search-mode row, FirstOrDefault returned null and null is
-            // added here. The same applies to the target list below.
-            _sourceEntities.Add(searchModeSourceEntity);
+            // If the target list had no search-mode row, FirstOrDefault returned null and nothing
+            // is added here. The same applies to the target list below.
+            if (searchModeSourceEntity != null)
+              _sourceEntities.Add(searchModeSourceEntity);
 
             foreach (var targetEntity in targetEntities)
             {
@@ -1432,7 +1433,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
               _targetEntities.Add(targetEntity);
             }
 
-            _targetEntities.Add(searchModeTargetEntity);
+            if (searchModeTargetEntity != null)
+              _targetEntities.Add(searchModeTargetEntity);
           }
         }
 
