@@ -52,8 +52,11 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                         {
                             teim.IsTypeEditing = false;
                         }
-                        // set the editing flag to true
-                        this.IsTimeEventEditing = true;
+                        else
+                        {
+                            // set the editing flag to true
+                            this.IsTimeEventEditing = true;
+                        }
                     }
                     else
                     {
@@ -720,8 +723,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 }
                 catch (Exception ex)
                 {
-                    // Only traced. The run flags and messages keep their previous state.
+                    // Traced, and both run targets are disabled. The messages keep their previous state.
                     Trace.TraceError(ex.Message);
+                    _canFindPathsContainer = false;
+                    _canFindPathsOnCurrentLinkChart = false;
                 }
             }
         }
