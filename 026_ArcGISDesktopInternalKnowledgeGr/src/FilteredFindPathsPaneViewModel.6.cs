@@ -620,6 +620,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 					catch (Exception ex)
 					{
 						Trace.TraceError(ex.Message);
+						_ = Utilities.ThreadHelper.RunOnUIThread(() => ShowModalWarning(Properties.Resources.FilteredFindPathsConfigurations, ex.Message));
 					}
 				});
 			}
