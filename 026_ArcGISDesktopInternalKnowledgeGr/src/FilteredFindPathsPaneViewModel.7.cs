@@ -212,7 +212,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
             var t = QueuedTask.Run(() => lc.QueryHelper.GetEntitiesOrRelationshipsByIdsAndTypeExpressions(idsByType, expressionsByType, cypherVariableName, returnEntities, finishedTaskSignal));
 
-            Task.WaitAny(cancelableProgressor.Progressor.IsCanceled ? Task.FromCanceled(new CancellationToken(true)) : Task.CompletedTask, finishedTaskSignal);
+            Task.WaitAny(Task.Delay(Timeout.Infinite, cancelableProgressor.CancellationTokenSource.Token), finishedTaskSignal);
 
             if (cancelableProgressor.Progressor.IsCanceled) {
                 return null;
