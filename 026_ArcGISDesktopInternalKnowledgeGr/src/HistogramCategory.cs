@@ -157,6 +157,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         {
             // The total row is pinned first in descending order and last in ascending order,
             // whatever its count, so it stays at the end the chart treats as the extreme.
+            if (x == y) return 0;
             if (x == _totalItem) return -1;
             if (y == _totalItem) return 1;
             // In selected-records mode rows are ranked by their selected count, matching the
@@ -167,6 +168,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         }
         private int AscendingValueSort(HistogramItem x, HistogramItem y)
         {
+            if (x == y) return 0;
             if (x == _totalItem) return 1;
             if (y == _totalItem) return -1;
             if (TableViewMode.eSelectedRecords == ViewMode)
