@@ -241,7 +241,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
           // until new data comes. A query that returns no rows leaves them in place.
           if (!qi.ClearedValues) {
             Trace.WriteLine($"Thread = {System.Threading.Thread.CurrentThread.ManagedThreadId} {Name} OnQueryCallback {queryID} -- 4");
-            ClearAllValues(qi.ValueType);
+            base.ClearAllValues(qi.ValueType);
             qi.ClearedValues = true;
           }
           Trace.WriteLine($"Thread = {System.Threading.Thread.CurrentThread.ManagedThreadId} {Name} OnQueryCallback {queryID} -- 5 {qi.ValueType}");
