@@ -102,12 +102,12 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                                 sb.Append($"WHERE id(x) IN $`{pNameId}` ");
                                 if (!string.IsNullOrEmpty(extraCondition))
                                 {
-                                    sb.Append($"AND {extraCondition}");
+                                    sb.Append($"AND {extraCondition} ");
                                 }
                             }
                             else if (!string.IsNullOrEmpty(extraCondition))
                             {
-                                sb.Append($"WHERE {extraCondition}");
+                                sb.Append($"WHERE {extraCondition} ");
                                 hasFiltered = true;
                             }
 
