@@ -216,12 +216,11 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
 						AppendQueryTextBoth(sb, _EntityTypesAndIDs[valueType], _RelationshipTypesAndIDs[valueType], bindNames, bindParams, FilterList, filterListHasProvenanceInclusion, filterListHasProvenanceExclusion);
 
-						// An empty query text returns from the whole method, so value types later
-						// in the enum order are skipped this pass even if they still need a query;
-						// their flags stay set until the next RunQuery.
+						// An empty query text skips only this value type; value types later
+						// in the enum order are still queried on this pass.
 						if (sb.Length == 0)
 						{
-							return;
+							continue;
 						}
 
 						// Include-provenance behavior is chosen when the subclass asks for it or
@@ -279,7 +278,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 					// otherwise computed values (e.g. Dictionary<GraphID, Dictionary<GraphID,object>>) would just accumulate
 					if (!qi.ClearedValues)
 					{
-						ClearAllValues(qi.ValueType);
+						base.ClearAllValues(qi.ValueType);
 
 						qi.ClearedValues = true;
 					}
