@@ -40,7 +40,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       bool filterListHasProvenanceInclusion, bool filterListHasProvenanceExclusion)
     {
       ObjectTypeKind kind = isEntity ? ObjectTypeKind.Entity : ObjectTypeKind.Relationship;
-      HashSet<string> allKVPrefixes = Filter.GetAllObjectTypes(kind, filterList, typesAndIDs.Keys);
+      HashSet<string> allKVPrefixes = Filter.GetAllObjectTypes(kind, filterList, (typesAndIDs ?? new Dictionary<string, List<object>>()).Keys);
       var whereDicts = Filter.MakeWhereExpressionDictsForTypes(filterList, new Filter.WhereExpressionInput(kind, allKVPrefixes, "x", "p", _queryHelper.DataConnection));
       IReadOnlyDictionary<string, string> whereDict = whereDicts.Item1;
       IReadOnlyDictionary<string, string> whereDict_excl = whereDicts.Item2;
@@ -120,10 +120,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       {
         return;
       }
-      HashSet<string> allKVPrefixes_e = Filter.GetAllObjectTypes(ObjectTypeKind.Entity, filterList, typesAndIDs_entities.Keys);
+      HashSet<string> allKVPrefixes_e = Filter.GetAllObjectTypes(ObjectTypeKind.Entity, filterList, (typesAndIDs_entities ?? new Dictionary<string, List<object>>()).Keys);
       var whereDicts_e = Filter.MakeWhereExpressionDictsForTypes(filterList, new Filter.WhereExpressionInput(ObjectTypeKind.Entity, allKVPrefixes_e, "x", "p", _queryHelper.DataConnection));
       IReadOnlyDictionary<string, string> whereDict_e = whereDicts_e.Item1;
-      HashSet<string> allKVPrefixes_r = Filter.GetAllObjectTypes(ObjectTypeKind.Relationship, filterList, typesAndIDs_relationships.Keys);
+      HashSet<string> allKVPrefixes_r = Filter.GetAllObjectTypes(ObjectTypeKind.Relationship, filterList, (typesAndIDs_relationships ?? new Dictionary<string, List<object>>()).Keys);
       var whereDicts_r = Filter.MakeWhereExpressionDictsForTypes(filterList, new Filter.WhereExpressionInput(ObjectTypeKind.Relationship, allKVPrefixes_r, "x", "p", _queryHelper.DataConnection));
       IReadOnlyDictionary<string, string> whereDict_r = whereDicts_r.Item1;
       bool combinedTypes_e = AllTypes(typesAndIDs_entities, DataModelHelper.GetDataModelEntityTypeNames(_queryHelper.DataConnection));
@@ -149,8 +149,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         // added together.
         bindNames.Add(typeNameParameter);
         var gvarray = new GraphArrayValue();
-        typesAndIDs_entities.ForEach(kvp => gvarray.AddValue(kvp.Key));
-        typesAndIDs_relationships.ForEach(kvp => gvarray.AddValue(kvp.Key));
+        typesAndIDs_entities?.ForEach(kvp => gvarray.AddValue(kvp.Key));
+        typesAndIDs_relationships?.ForEach(kvp => gvarray.AddValue(kvp.Key));
         bindParams.Add(gvarray);
         sb.Append($"MATCH (p:`").Append(DataModelHelper.GetProvenanceTypeName(_queryHelper.DataConnection)).Append("`) ");
         sb.Append($"WHERE p.`").Append(DataModelHelper.GetProvenancePropertyName(_queryHelper.DataConnection, ProvenancePropertyNameEnum.TypeName)).Append("` IN $`").Append(typeNameParameter).Append("` ");
@@ -220,7 +220,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       {
         base.OnQueryDone(queryID, wasCancelled);
         // Follow-up runs only after all Value rows have arrived, so _docIDs is complete.
-        if (_isSourceProperty && o is QueryInfo qi && qi.ValueType == HistogramValueTypes.Value)
+        if (!wasCancelled && _isSourceProperty && o is QueryInfo qi && qi.ValueType == HistogramValueTypes.Value)
         { 
           // Now we have all the provenance documents IDs, submit a query for their document names
           var sb = new StringBuilder();
