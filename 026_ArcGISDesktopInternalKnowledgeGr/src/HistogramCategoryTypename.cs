@@ -31,14 +31,14 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
           var item = new HistogramItem(kvp.Key, ViewMode);
           switch (valueType) {
             case HistogramValueTypes.Value:
-              // A null OID list throws here.
-              item.Value = kvp.Value.Count;
+              // A null OID list counts as zero.
+              item.Value = kvp.Value?.Count ?? 0;
               break;
             case HistogramValueTypes.SelectedValue:
-              item.SelectedValue = kvp.Value.Count;
+              item.SelectedValue = kvp.Value?.Count ?? 0;
               break;
             case HistogramValueTypes.HighlightedValue:
-              item.HighlightedValue = kvp.Value.Count;
+              item.HighlightedValue = kvp.Value?.Count ?? 0;
               break;
           }
           MergeAllOrSetValueOrAddItem(item, MergeOrSet.SetValue, valueType);
