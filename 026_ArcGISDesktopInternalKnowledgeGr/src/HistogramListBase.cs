@@ -207,15 +207,15 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 switch (info.typeKind)
                 {
                     case ObjectTypeKind.Entity:
-                        entityTypesAndIDs.Add(info.typeName, typeIDDict_entities[info.typeName]);
+                        entityTypesAndIDs[info.typeName] = typeIDDict_entities[info.typeName];
                         break;
                     case ObjectTypeKind.Relationship:
-                        relationshipTypesAndIDs.Add(info.typeName, typeIDDict_relationships[info.typeName]);
+                        relationshipTypesAndIDs[info.typeName] = typeIDDict_relationships[info.typeName];
                         break;
                     case ObjectTypeKind.Provenance:
                         // A provenance type makes the category use the whole entity and
-                        // relationship dictionaries. Later entries in the loop then add to those
-                        // same caller-owned dictionaries.
+                        // relationship dictionaries. Later entries in the loop then set entries
+                        // those same caller-owned dictionaries already hold.
                         entityTypesAndIDs = typeIDDict_entities;
                         relationshipTypesAndIDs = typeIDDict_relationships;
                         break;
