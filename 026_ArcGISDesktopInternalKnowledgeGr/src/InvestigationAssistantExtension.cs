@@ -176,9 +176,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                     {
                         // make sure it exists first
                         var allQueryDefinitionNames = KnowledgeGraphModule.KnowledgeGraphService.GetAllQueryDefinitionNames(ArcGIS.Desktop.Core.Project.Current.ID, kgvm.InvestigationCimPath);
-                        // Name matching here ignores case, unlike the exact match used when
-                        // saving, so the stored spelling is the one used from this point on.
+                        // An exact name match is preferred; otherwise matching ignores case, unlike
+                        // the exact match used when saving, so the stored spelling is the one used from this point on.
                         var savedQueryNameMatch =
+                            allQueryDefinitionNames?.FirstOrDefault(x => string.Equals(x, savedQueryName, StringComparison.Ordinal)) ??
                             allQueryDefinitionNames?.FirstOrDefault(x => string.Equals(x, savedQueryName, StringComparison.InvariantCultureIgnoreCase));
                         if (savedQueryNameMatch == null)
                             return null;
