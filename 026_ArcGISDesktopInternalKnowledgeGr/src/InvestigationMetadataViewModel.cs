@@ -33,6 +33,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     private bool _isUsingExistingService;
     private ICommand _browseFileNameCmd;
     private string _selectedService;
+    private int _nameErrorVersion;
 
     #endregion Fields
 
@@ -291,12 +292,13 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
     private void HandleInvestigationNameError(bool hasError)
     {
+      var version = ++_nameErrorVersion;
       if (hasError)
       {
         // The flag is set after a 200 ms delay, on a thread-pool thread, so the error does not
-        // flash while the user is typing. A later clear is not cancelled by a pending delay, so
-        // the flag can come back on after the name becomes valid.
-        Task.Delay(200).ContinueWith((t) => { ShowInvestigationNameError = true; }, TaskContinuationOptions.OnlyOnRanToCompletion);
+        // flash while the user is typing. A pending delay is ignored if a later call has been
+        // made since it started.
+        Task.Delay(200).ContinueWith((t) => { if (version == _nameErrorVersion) ShowInvestigationNameError = true; }, TaskContinuationOptions.OnlyOnRanToCompletion);
       }
       else
       {
