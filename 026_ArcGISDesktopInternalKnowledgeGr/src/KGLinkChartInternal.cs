@@ -194,7 +194,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 ArcGIS.Desktop.Core.Project.Current.GetID(),
                 linkChart.URI, linkChart.Name, kgLayer.URI, serviceUri);
             // Marked as not needing an update before registration, since the data is appended
-            // right below in this same call; the template path sets true instead.
+            // right below in this same call; if that append fails, it is set to true below.
             lckO.UpdateNeeded = false;
             KnowledgeGraphModule.Current.AddLinkChart(kgLayer, lckO);
 
@@ -224,10 +224,12 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 // No matter what, remove any froced locks by opening up the LC one final time and saving the data.  
                 // NOTE: it's critical to preserve the existing 'updateNeeded' setting in spite of this pseudo add-and-save,
                 // since this link chart may have been added incompletely, and we relay on updateNeeded to fix this dangling state in subsequent session loads.
+                if (appendRes == null)
+                    lckO.UpdateNeeded = true;
                 var mkRef = lckO.ToLinkChartStruct();
                 // Saving with the struct built from lckO writes back UpdateNeeded as set above,
-                // false here, rather than whatever the append left behind. This runs even when the
-                // append throws, so forced locks are released on every path.
+                // true only when the append threw, rather than whatever the append left behind.
+                // This runs even when the append throws, so forced locks are released on every path.
                 KnowledgeGraphModule.KnowledgeLinkChartService?.SaveLinkChartDataToCIM(ArcGIS.Desktop.Internal.Core.InternalProjectExtensions.GetID(ArcGIS.Desktop.Core.Project.Current),
                     linkChart.URI, mkRef, false);
 
@@ -631,20 +633,21 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         /// <returns></returns>
         private Uri GetUriForServiceUri(string serviceUri)
         {
-            // A value beginning with "http" or "https" in any case is parsed with default
-            // canonicalization; anything else is treated as a path or non-web URI whose path and
-            // query must be kept byte for byte, so canonicalization is switched off for it.
+            // A value beginning with "http" or "https" in any case keeps its path and query byte
+            // for byte, so canonicalization is switched off for it; anything else is treated as a
+            // path or non-web URI and parsed with default canonicalization, since the option
+            // would leave a local path unconverted (for example "file://C:\data").
             if (serviceUri.StartsWith("HTTP",StringComparison.OrdinalIgnoreCase))
             {
-                return new Uri(serviceUri);
-            }
-            else
-            {
                 // Without this option the Uri constructor could rewrite escapes or dot segments in
-                // a non-HTTP service path, and the result would no longer match the string the
+                // the service path, and the result would no longer match the string the
                 // service registered.
                 var creationoptions = new UriCreationOptions() { DangerousDisablePathAndQueryCanonicalization = true };
                 return new Uri(serviceUri, creationoptions);
+            }
+            else
+            {
+                return new Uri(serviceUri);
             }
         }
     }
