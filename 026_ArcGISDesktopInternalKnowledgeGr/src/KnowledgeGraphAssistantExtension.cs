@@ -91,8 +91,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
         return new AIFunctionResult(string.Format(ArcGIS.Desktop.Internal.KnowledgeGraph.Properties.Resources.AI_ErrorMessage_CreateInvestigationSuccess, name));
       }
-      catch (System.Exception)
+      catch (System.Exception e)
       {
+        Trace.WriteLine(e.Message);
       }
 
       return new AIFunctionError(ArcGIS.Desktop.Internal.KnowledgeGraph.Properties.Resources.AI_ErrorMessage_CreateInvestigationFail, "");
