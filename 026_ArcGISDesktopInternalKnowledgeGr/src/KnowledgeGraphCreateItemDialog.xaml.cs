@@ -318,12 +318,12 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                     // the TimeOnly clean-up will not happen.
                     if (DataType == SupportedEsriFieldType.TimeOnly)
                     {
-                        _value = dtValue.AddMilliseconds(-dtValue.Millisecond);
                         DateTime arbitraryDate = DateTime.MinValue;
-                        _value = new DateTime(arbitraryDate.Year, arbitraryDate.Month, arbitraryDate.Day, dtValue.Hour, dtValue.Minute, dtValue.Second);
+                        _value = new DateTime(arbitraryDate.Year, arbitraryDate.Month, arbitraryDate.Day, dtValue.Hour, dtValue.Minute, dtValue.Second, dtValue.Millisecond);
                     }
                 }
 
+                NotifyPropertyChanged("Value");
                 CheckDomainError();
 
                 // HasChanges is set even when the new value equals the old one or is null.
