@@ -85,10 +85,12 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                                 }
                                 KnowledgeGraphModule.KnowledgeGraphService.SetDataConnection(Project.Current.ID, InvestigationCimPath, XmlUtil.ToXml(cimwsc));
 
-                                // Only the graph child is dropped, so only it is rebuilt with the
-                                // new name and connection. The other children keep the values they
-                                // were built with.
+                                // All children are dropped, so each is rebuilt with the new name
+                                // and connection.
                                 KgChild = null;
+                                CollectionsChild = null;
+                                DataLoadingConfigurationsChild = null;
+                                FilteredFindPathsConfigurationsChild = null;
 
                                 // Fetch throws if it is not on the worker thread, so the refresh
                                 // runs on the queued task.
@@ -334,6 +336,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
