@@ -401,7 +401,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 {
                     if (provenanceTypeIDs.TryGetValue(kvp.Value.Type, out var ids))
                     {
-                        ids.Add(kvp.Value.ObjectID);
+                        ids.Add(kvp.Value.ID);
                     }
                     else
                         provenanceTypeIDs[kvp.Value.Type] = new List<object> { kvp.Value.ID };
@@ -1080,12 +1080,12 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                         optimizedQueryItemsInList.Add(tocItem);
 
                         // Once the whole graph is selected, the remaining items are not needed.
-                        // The loop stops unless a collections folder or query definition is also
-                        // selected, in which case the query is blocked.
+                        // The loop stops unless a collections folder, queries folder or query
+                        // definition is also selected, in which case the query is blocked.
                         if (!selectedItemsInToC.Any(i =>
                                 i.Dataset is KnowledgeGraphItemType.CollectionsFolder or
                                     KnowledgeGraphItemType.QueryDefinition or
-                                    KnowledgeGraphItemType.QueryDefinition))
+                                    KnowledgeGraphItemType.QueriesFolder))
                             break;
 
                         canIssueQuery = false;
@@ -1332,7 +1332,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 _queryIssuedDetails = new QueryDetails_CustomWithBoundParams
                 {
                     queryText = final_query_text, boundNames = bound_name_list,
-                    boundParams = bound_param_list
+                    boundParams = bound_param_list,
+                    provenanceBehavior = provenance_typesAndOIDs != null && provenance_typesAndOIDs.Any() ?
+                        esriProvenanceBehavior.esriProvenanceInclude : esriProvenanceBehavior.esriProvenanceExclude
                 };
                 QueryResultsMgr.RowSelectionMode =
                     KnowledgeGraphModule.KnowledgeGraphQueryService.QueryHasOneColumnOfNamedObjects(
@@ -1460,7 +1462,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                             queryDetails.queryText,
                             QueryHelper.QueryType.DirectQuery, true,
                             queryDetails.boundNames, queryDetails.boundParams,
-                            esriProvenanceBehavior.esriProvenanceExclude);
+                            queryDetails.provenanceBehavior);
                         break;
 
                     case QueryDetails_Search queryDetails:
@@ -2459,6 +2461,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             internal string queryText;
             internal List<string> boundNames;
             internal List<IGraphValue> boundParams;
+            internal esriProvenanceBehavior provenanceBehavior = esriProvenanceBehavior.esriProvenanceExclude;
         }
 
         private class QueryDetails_Search : QueryDetails
