@@ -160,7 +160,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
           case esriFieldType.DateOnly:
           {
             DateTime dateOnly = (DateTime)propertyFilter.Value;
-            string dateOnlyString = dateOnly.ToString("yyyy-MM-dd");
+            string dateOnlyString = dateOnly.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
             sFilterExpression += $"date('{dateOnlyString}')";
             break;
           }
@@ -168,7 +168,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
           {
             DateTime timeOnly = (DateTime)propertyFilter.Value;
             // This writes seven fractional digits, as in 13:05:09.1234567.
-            string timeOnlyString = timeOnly.ToString("HH:mm:ss.fffffff");
+            string timeOnlyString = timeOnly.ToString("HH:mm:ss.fffffff", CultureInfo.InvariantCulture);
             sFilterExpression += $"localtime('{timeOnlyString}')";
             break;
           }
@@ -531,7 +531,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             }
             case esriFieldType.DateOnly:
             {
-              if(DateTime.TryParse(s.Replace("date('", "").Replace("')", ""), out DateTime foundValue)) value = foundValue;
+              if(DateTime.TryParse(s.Replace("date('", "").Replace("')", ""), CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime foundValue)) value = foundValue;
               break;
             }
             case esriFieldType.TimeOnly:
