@@ -65,7 +65,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         else
         {
           // Is there only one KG in the whole map?
-          var singleKgLayer = MappingInternal?.ActiveMapView?.Map?.GetLayersAsFlattenedList()?.OfType<KnowledgeGraphLayer>()?.Safe();
+          var singleKgLayer = mapView.Map?.GetLayersAsFlattenedList()?.OfType<KnowledgeGraphLayer>()?.Safe();
           if (singleKgLayer is not null && singleKgLayer.Count() == 1)
             kgLayer = singleKgLayer.First();
         }
