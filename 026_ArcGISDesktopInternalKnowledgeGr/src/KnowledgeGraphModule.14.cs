@@ -548,7 +548,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 					{
 						foreach (var sel in selections)
 							AddToMapMap(map, sel.SelectionByType, sel.DataConnection);
-					});
+					}, psr.Progressor);
 					return;
 				}
 
