@@ -31,6 +31,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {
     public sealed partial class KnowledgeGraphModule : ArcGIS.Desktop.Framework.Contracts.Module, IInternalKnowledgeGraphModule, IKnowledgeGraphSync, IKnowledgeLinkChartServiceSync
     {
+        private bool m_lastTopologyOpSucceeded;
+        private bool m_lastTopologyOpChanged;
         /// <summary>
         /// Selects the items connected to the current link chart selection. It returns quietly when
         /// there is no valid link chart; errors and cancellation are reported through
@@ -106,6 +108,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                         SelectionSet selection = GetLinkChartSelection(knowledgeGraphLayer);
 
                         ApplyTopologyOperation(knowledgeGraphLayer, editOperation, linkChartOperation, (MapMemberIDSet)selection, 15, cps.Progressor, label: "");
+                        success = m_lastTopologyOpSucceeded;
+                        topologyChanged = m_lastTopologyOpChanged;
                     }, cps.Progressor);
                 }
             }
@@ -141,6 +145,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         {
             bool topologyChanged = false;
             Interop.ThrowOnWrongThread();
+            m_lastTopologyOpSucceeded = false;
+            m_lastTopologyOpChanged = false;
             try
             {
                 var linkChart = GetLinkChart(knowledgeGraphLayer);
@@ -173,7 +179,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                     foreach (var mm in EnumerateEditableMapMembers(knowledgeGraphLayer))
                     {
                         FeatureLayer featureLayer = mm as FeatureLayer;
-                        var fc = featureLayer.GetFeatureClass();
+                        using var fc = featureLayer.GetFeatureClass();
                         // Want featureclasses with 1 or more rows
                         if ((fc?.GetCount() ?? 0) > 0)
                             lstMemberToEdit.Add(featureLayer);
@@ -223,7 +229,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                         FeatureLayer fl = mm as FeatureLayer;
                         if (fl.ShapeType == mitaDorType.mitaDorPolyline)
                         {
-                            var fc = fl.GetFeatureClass();
+                            using var fc = fl.GetFeatureClass();
                             // Want featureclasses with 1 or more rows
                             if ((fc?.GetCount() ?? 0) > 0)
                             {
@@ -408,6 +414,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
                 cancelableProgressor?.ThrowOperationCanceledExceptionIfCanceled();
                 ThrowIfErrored(editOperation);
+                m_lastTopologyOpChanged = topologyChanged;
+                m_lastTopologyOpSucceeded = true;
             }
             catch (Exception ex)
             {
@@ -455,9 +463,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 {
                     using (var cps = new CancelableProgressorSource(progressDlg))
                     {
-                        await Current.ApplyLayoutToLinkChartInternal(
+                        await QueuedTask.Run(() => Current.ApplyLayoutToLinkChartInternal(
                         knowledgeGraphLayer, originalLayout, newLayout,
-                        preserveExtent, cps.Progressor);
+                        preserveExtent, cps.Progressor), cps.Progressor);
                     }
                 }
             }
@@ -497,7 +505,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 if (mm is FeatureLayer featureLayer)
                 {
                     // Consider feature layers with more than 0 features
-                    var fc = featureLayer.GetFeatureClass();
+                    using var fc = featureLayer.GetFeatureClass();
                     if ((fc != null) && (fc.GetCount() > 0))
                         lstFeatureLayers.Add(featureLayer);
                 }
