@@ -244,7 +244,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                     // members the callback edits.
                     if (member is FeatureLayer featureLayer && featureLayer.ShapeType == mitaDorType.mitaDorPolyline)
                     {
-                        var fc = featureLayer.GetFeatureClass();
+                        using var fc = featureLayer.GetFeatureClass();
                             if (fc != null)
                                 if (fc.GetCount() > 0)
                                     fcMapMembers.Add(featureLayer);
@@ -309,7 +309,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                     foreach (var ce in EnumerateEditableMapMembers(kgl))
                     {
                         var fl = ce as FeatureLayer;
-                        var sel = fl.GetSelection();
+                        using var sel = fl.GetSelection();
                         if (sel == null || sel.GetCount() <= 0)
                             continue;
 
@@ -335,7 +335,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                     }
                     foreach (var st in kgl?.StandaloneTables.Safe())
                     {
-                        var sel = st.GetSelection();
+                        using var sel = st.GetSelection();
                         if (sel == null || sel.GetCount() <= 0)
                             continue;
 
@@ -606,10 +606,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         {
             return QueuedTask.Run(() =>
             {
-                SetLinkChartRootNodes(knowledgeGraphLayer, setRootNodes);
+                return SetLinkChartRootNodes(knowledgeGraphLayer, setRootNodes);
             }, progressor);
         }
-        private async void SetLinkChartRootNodes(KnowledgeGraphLayer knowledgeGraphLayer, bool setRootNodes = true, long[] roots = null)
+        private async Task SetLinkChartRootNodes(KnowledgeGraphLayer knowledgeGraphLayer, bool setRootNodes = true, long[] roots = null)
         {
             ThrowOnWrongThread();
 
@@ -690,6 +690,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                     var mapUri = toMap != null ? toMap.URI : outmap.URI;
                     string exceptionMessage = null;
                     KnowledgeGraphModule.KnowledgeLinkChartService.AddLinkChartToMap(lc.ProjectID, fromKGLayer.URI, mapUri, ref exceptionMessage);
+                    if (!string.IsNullOrEmpty(exceptionMessage))
+                        throw new Exception(exceptionMessage);
 
                     // Cancellation is checked only after the link chart was added, so canceling
                     // doesn't undo the addition. The throw is reported below and null is returned.
