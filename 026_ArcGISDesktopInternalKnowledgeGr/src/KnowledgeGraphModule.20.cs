@@ -147,6 +147,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 systemGeneratedPropertyNames.Add(KnowledgeGraphConstants.DefaultSpatialPropertyName);
                 #endregion
 
+                try
+                {
                 using (ProgressDialog progressDialog = new ProgressDialog(Properties.Resources.DataModel_ApplyingDataModelChangesMessage, false))
                 {
                     if (!FrameworkApplication.TestMode)
@@ -175,9 +177,12 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                         await activeDataModelDesigner.CleanupAfterSynchronizationAsync();
                     }
                 }
-
+                }
+                finally
+                {
                 //Set all designers and sub-designer services back to read/write
                 activeDataModelDesigner.IsSynchronizingDataModel = false;
+                }
             }
         }
 
@@ -461,9 +466,11 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 // configuration name.
                 dataModelDesign.ConfigurationName = newName;
 
-                await QueuedTask.Run(() => {
-                    KGService_AddDMVConfig(Project.Current.ID, projItem.InvestigationCimPath, dataModelDesign);
+                bool added = await QueuedTask.Run(() => {
+                    return KGService_AddDMVConfig(Project.Current.ID, projItem.InvestigationCimPath, dataModelDesign);
                 });
+                if (!added)
+                    return;
 
                 // Notify
                 DataModelVisualizationConfigurationChangedEvent.Publish(new DataModelVisualizationConfigurationChangedEventArgs(projItem.InvestigationCimPath, CRUDOperation.Added, new[] { newName }));
