@@ -209,8 +209,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       long IDsArrayIndex = 0;
 
       // IDsArrayIndex is never reset between types, so IDs are taken from a.IDs in order and each
-      // type's loop stops when the running index reaches that type's count value. With counts 3
-      // then 5, the first type gets IDs 0..2 and the second gets IDs 3..4.
+      // type's loop stops after taking that type's count of IDs. With counts 3
+      // then 5, the first type gets IDs 0..2 and the second gets IDs 3..7.
       for (long pairIndex = 0; pairIndex < numPairs; pairIndex++)
       {
         List<object> safeTypedIDs = new List<object>();
@@ -219,7 +219,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         // stays where it was.
         if (!idsCountForThisType.HasValue)
           continue;
-        for (; IDsArrayIndex < idsCountForThisType; IDsArrayIndex++)
+        for (long endIndex = IDsArrayIndex + idsCountForThisType.Value; IDsArrayIndex < endIndex; IDsArrayIndex++)
         {
           // this 'CheckedTypedID' is cast as 'object' in response to sanitization.
           safeTypedIDs.Add(a.IDs.GetValue(IDsArrayIndex));
