@@ -183,8 +183,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
               map.OperationManager?.RemoveUndoOperation(operation);
           }
         }
-        catch
+        catch (Exception e)
         {
+          Trace.TraceError(e.Message);
         }
 
         return Task.CompletedTask;
