@@ -311,6 +311,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                     return new Tuple<bool, string>(true, string.Empty);
                 }, null, null);
 
+                operation.Execute();
+                ThrowIfErrored(operation);
+
 #if DEBUG
                 Trace.WriteLine($"{nameof(AddSelectedNodesAsync)}: Successfully executed the {linkChartOperation} with label \"{label}\" and display name property \"{displayNameProperty}\"");
 #endif
