@@ -505,6 +505,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
                 #region Delete Indexes
                 var deleteIndicesPerTypePerType = new Dictionary<string, List<TypeIndexInfo>>();
+                string pendingTypeName = null;
                 try
                 {
                     // Entity types that do not implement ISupportTypeIndexes are dropped by
@@ -525,9 +526,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                             if (newIndices.Any())
                             {
                                 // Dictionary.Add throws on a repeated type name; the catch below
-                                // then clears every pending re-add.
+                                // then keeps the re-adds of types already deleted.
                                 deleteIndicesPerTypePerType.Add(typeName, new List<TypeIndexInfo>());
                                 deleteIndicesPerTypePerType[typeName].AddRange(newIndices);
+                                pendingTypeName = typeName;
                             }
 
                             // delete indexes
@@ -543,6 +545,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                                 // One call per type, so indexes on earlier types stay deleted if a
                                 // later type fails.
                                 KGEditService_DeleteIndexes(currentProject.ID, module.activeDataModelDesigner.DataConnection, new TypedIndexNames[1] { typedIndexNames });
+                                pendingTypeName = null;
                                 var messageInfoIndex = new MessageInfoModel
                                 {
                                     Message = string.Format(Properties.Resources.DataModel_DeletedIndexesPerTypeMessage, typeName, string.Join(',', typedIndexNames.indexNames)),
@@ -561,8 +564,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                         MessageType = MessageType.Error
                     };
                     module.logs.Add(messageInfoError);
-                    // those indexes cannot be added
-                    deleteIndicesPerTypePerType.Clear();
+                    // the indexes of the failing type cannot be added
+                    if (pendingTypeName != null)
+                        deleteIndicesPerTypePerType.Remove(pendingTypeName);
                     module.MessageBoxDialogWarning(ex, true);
                 }
                 #endregion
@@ -580,7 +584,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                             var typeName = ((ISupportNameInfo)typeIndex).Name;
                             List<TypeIndexInfo> newIndices = typeIndex.Indexes.Where(idx => idx.IsNew).ToList();
                             // Modified indexes come back only if their deletion above succeeded;
-                            // otherwise the map was cleared.
+                            // otherwise their entry was removed from the map.
                             if (deleteIndicesPerTypePerType.TryGetValue(typeName, out List<TypeIndexInfo> modifiedIndices))
                             {
                                 newIndices.AddRange(modifiedIndices);
