@@ -113,7 +113,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     internal static async void UpdateSelection(object contextMenuContext = null)
     {
       var window = FrameworkApplication.ActiveWindow;
-      NamedObjectSelection selection = null;
+      NamedObjectSelection selection = new NamedObjectSelection();
       if (window is KnowledgeGraphViewVM)
       {
         if (contextMenuContext is KnowledgeGraphViewDetailsControlVM detailsVm)
