@@ -127,11 +127,11 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 										oneOfTheMultipleErrors.GetAllWarnings(out System.Array datasetTypes2, out System.Array warnings2);
 										ConvertWarnings(datasetTypes2, warnings2, warningsToErrorStackAlternate);
 									}
-									// errorString is still empty here, so only the two warning
-									// lists are counted. For example, two top-level warnings and
+									// errorString is still empty here, so only the warning and
+									// per-result error lists are counted. For example, two top-level warnings and
 									// one per-result warning give 3 > 2, so the expander is
 									// offered.
-									showMore = showMore || errorString.Count + warningsToErrorStack.Count + warningsToErrorStackAlternate.Count > lines_of_error;
+									showMore = showMore || errorString.Count + warningsToErrorStack.Count + errorsToErrorStack.Count + warningsToErrorStackAlternate.Count > lines_of_error;
 									// Top-level warnings go first, then per-result errors, then
 									// per-result warnings.
 									errorString.FillShortErrorString(warningsToErrorStack, ref stringsAddedToShortErrorString, ref shortErrorString);
@@ -228,7 +228,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 					invEntityItem.isContainer = KnowledgeGraphConstants.IIV_false;
 					invEntityItem.propertyNames = $"{KnowledgeGraphConstants.IIV_graphName},{KnowledgeGraphConstants.IIV_investigationURI}";
 					// Values line up with propertyNames by position.
-					invEntityItem.propertyValues = $"{graphName} ,{investigationCimPath}";
+					invEntityItem.propertyValues = $"{graphName},{investigationCimPath}";
 					invEntityItem.workspaceFactoryID = Utilities.DataConnectionHelper.GetWorkspaceConnectionFromKGDataConnection(dataConnection)?.WorkspaceFactory.ToString();
 
 					// Other view types open nothing.
