@@ -320,6 +320,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 				URI = l.kgURI,
 				ActiveLayout = activeLayout,
 				LayoutParameters = l.layoutParameters,
+				RootNodeOIDs = l.rootOIDs ?? Array.Empty<long>(),
 				CollapseRelationships = l.collapseRelationships,
 				CentralityIsUpToDate = l.centralitytIsUpToDate,
 				CentralityOptions = KnowledgeGraphModule.InternalCoreModule.CIMPayloadUtil.Deserialize<CIMKnowledgeGraphLinkChartCentralityConfiguration>(l.payload_CentralityConfiguration),
