@@ -119,13 +119,22 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 var investigationUri = KnowledgeGraphService.GetQueryDefinitionXML(currentProjectId, investigationCimPath, oldName);
                 // The XML is read before the old entry is removed because the old name no longer
                 // resolves afterwards. The renamed copy is then added under the new name.
-                KnowledgeGraphService.RemoveQueryDefinition(currentProjectId, investigationCimPath, oldName);
                 var investigationCimData = XmlUtil.FromXml<CIMKnowledgeGraphQueryDefinition>(investigationUri);
                 if (investigationCimData != null)
                 {
                     investigationCimData.Name = newName;
+                    var renamedXml = investigationCimData.ToXml();
 
-                    KGService_AddQueryDefinition(currentProjectId, investigationCimPath, investigationCimData.ToXml());
+                    KnowledgeGraphService.RemoveQueryDefinition(currentProjectId, investigationCimPath, oldName);
+                    try
+                    {
+                        KGService_AddQueryDefinition(currentProjectId, investigationCimPath, renamedXml);
+                    }
+                    catch
+                    {
+                        KGService_AddQueryDefinition(currentProjectId, investigationCimPath, investigationUri);
+                        throw;
+                    }
                 }
                 else
                 {
@@ -299,7 +308,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                             catalogPath = Utilities.DataConnectionHelper.GetServiceURIFromDataConnection(vm.DataConnection),
                             isContainer = KnowledgeGraphConstants.IIV_false,
                             propertyNames = $"{KnowledgeGraphConstants.IIV_graphName},{KnowledgeGraphConstants.IIV_investigationURI}",
-                            propertyValues = $"{vm.GraphName} ,{uri}"
+                            propertyValues = $"{vm.GraphName},{uri}"
                         }
                     };
 
