@@ -372,14 +372,21 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
 				await QueuedTask.Run(() =>
 				{
-					try
+					var handlers = DataModelUpdateEvent?.GetInvocationList();
+					if (handlers == null)
+						return;
+					// Each subscriber is invoked on its own, so one that throws is logged and the
+					// handlers after it still run.
+					foreach (var handler in handlers)
 					{
-						// A subscriber exception is swallowed without logging. Because it is a
-						// multicast invoke, handlers after the throwing one do not run.
-						DataModelUpdateEvent?.Invoke(_this, cimwrkspConnection);
-					}
-					catch
-					{
+						try
+						{
+							((System.EventHandler<CIMWorkspaceConnection>)handler)(_this, cimwrkspConnection);
+						}
+						catch (System.Exception ex)
+						{
+							EventLog.Write(EventLog.EventType.Error, $"OnDataModelUpdating, subscriber error. {ex.Message}");
+						}
 					}
 				});
 			}
