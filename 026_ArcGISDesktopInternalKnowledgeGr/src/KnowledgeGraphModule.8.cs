@@ -52,6 +52,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         _onMapMemberPropertiesChangedToken ??= MapMemberPropertiesChangedEvent.Subscribe(OnMapMemberPropertiesChanged);
         _onMapMemberDataSourceChangingToken ??= MapMemberDataSourceChangingEvent.Subscribe(OnMapMemberDataSourceChanging);
 
+        ((INotifyCollectionChanged)MappingInternal.ActiveTOC.SelectedLayers).CollectionChanged -= SelectedLayersChanged;
         ((INotifyCollectionChanged)MappingInternal.ActiveTOC.SelectedLayers).CollectionChanged += SelectedLayersChanged;
 
         _onSelectionChangedToken ??= MapSelectionChangedEvent.Subscribe(OnSelectionChanged);
@@ -594,6 +595,11 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       if (lc.UpdateNeeded)
       {
         var (updated, requiresLayout) = await UpdateLinkChartAsync(lc);
+
+        if (requiresLayout)
+        {
+          lc.NotifyTopologyUpdate();
+        }
 
         if (updated)
         {
