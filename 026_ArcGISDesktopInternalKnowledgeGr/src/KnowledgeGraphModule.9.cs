@@ -159,7 +159,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
                 foreach (var lc in powered)
                 {
-                    if (!lc.UpdateNeeded)
+                    if (lc.UpdateNeeded)
                     {
                         var lcr = lc.ToLinkChartStruct();
                         try
