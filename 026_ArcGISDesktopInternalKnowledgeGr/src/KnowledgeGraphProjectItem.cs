@@ -59,6 +59,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 				base.IsInvalid = false;
 				ItemCacheFactory.Current.NotifyItemInValidStateChanaged(this);
 				Refresh();
+				return true;
 			}
 			return false;
 		}
@@ -609,7 +610,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 						{
 							// Graph-level selections take names two levels down, from folder to
 							// type; duplicates collapse because entries are assigned by key.
-							foreach (var childItem in GetItems())
+							foreach (var childItem in item.GetItems())
 							{
 								foreach (var gItem in childItem.GetItems())
 								{
@@ -620,7 +621,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 						else if (item.Dataset == KnowledgeGraphItemType.EntityFolder ||
 							item.Dataset == KnowledgeGraphItemType.RelationshipFolder)
 						{
-							foreach (var gItem in GetItems())
+							foreach (var gItem in item.GetItems())
 							{                             
 								TypesList[gItem.Name] = new List<long>();                             
 							}
