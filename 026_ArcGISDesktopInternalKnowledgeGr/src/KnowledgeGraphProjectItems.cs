@@ -126,7 +126,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                     // Updated replaces the definition in place. The name stays the same, so the
                     // item keeps its identity.
                     case CRUDOperation.Updated:
-                        var q = _queries.FirstOrDefault(qd => qd.Name.Equals(obj.TargettedItems[0].Name));
+                        var q = _queries?.FirstOrDefault(qd => qd.Name.Equals(obj.TargettedItems[0].Name));
                         if(q != null)
                         {
                             q.QueryDef = obj.TargettedItems[0];
@@ -137,7 +137,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                     case CRUDOperation.Renamed:
                         try
                         {
-                            var renamed = _queries.FirstOrDefault(qd => qd.Name.Equals(obj.TargettedItems[0].Name));
+                            var renamed = _queries.FirstOrDefault(qd => qd.Name.Equals(obj.TargettedItems[0].Name) || qd.Name.Equals(obj.TargettedItems[1].Name));
                             if (renamed != null)
                             {
                                 renamed.Name = obj.TargettedItems[1].Name;
