@@ -586,7 +586,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       if (e.DataObject.GetDataPresent(typeof(String)))
       {
         String text = (String)e.DataObject.GetData(typeof(String));
-        if (!Int32.TryParse(text, out int _))
+        if (Regex.IsMatch(text, "[^0-9]") || !Int32.TryParse(text, out int _))
         {
           e.CancelCommand();
           return;
