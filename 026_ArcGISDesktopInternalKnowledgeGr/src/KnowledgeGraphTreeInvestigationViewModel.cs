@@ -135,17 +135,23 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         public override void ApplySearch(string text)
         {
             // Every child is assumed to be a graph item; any other type gives a null and throws.
-            foreach (var item in Children)
+            lock (_vmLock)
             {
-                (item as KnowledgeGraphTreeGraphViewModel).ApplySearch(text);
+                foreach (var item in Children)
+                {
+                    (item as KnowledgeGraphTreeGraphViewModel).ApplySearch(text);
+                }
             }
         }
 
         public override void ClearSearch()
         {
-            foreach (var item in Children)
+            lock (_vmLock)
             {
-                (item as KnowledgeGraphTreeGraphViewModel).ClearSearch();
+                foreach (var item in Children)
+                {
+                    (item as KnowledgeGraphTreeGraphViewModel).ClearSearch();
+                }
             }
         }
         internal void AddGraph(KnowledgeGraphTreeGraphViewModel temp)
