@@ -81,6 +81,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     {
       // The table is cleared before the await and refilled after it. The lock is needed because
       // query callbacks write to the same dictionary.
+      _queryHelper.CancelAllQueries();
       lock (_ItemsCount_LOCK)
       {
         ItemsCount.Clear();
@@ -173,7 +174,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
               {
                 if ((oRefNode[2] as string) is string typeName1)
                 {
-                  var oProvID = pGraphRow[0];
+                  var oProvID = (long)pGraphRow[0];
 
                   lock (_ItemsCount_LOCK)
                   {
@@ -191,7 +192,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 }
                 else if ((oRefNode[2] is ITuple oQueryInfo) && (oQueryInfo.Length == 2) && (oQueryInfo[0] is string sType) && (oQueryInfo[1] is string sProp))
                 {
-                  var oProvID = pGraphRow[0];
+                  var oProvID = (long)pGraphRow[0];
 
                   lock (_ItemsCount_LOCK)
                   {
