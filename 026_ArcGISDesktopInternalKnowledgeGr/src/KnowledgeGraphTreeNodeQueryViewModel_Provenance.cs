@@ -51,6 +51,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     /// </summary>
     protected override async void FireGetAllQuery(bool syncToc = false)
     {
+      await this.FireGetAllQueryAsync(syncToc);
+    }
+    private async Task FireGetAllQueryAsync(bool syncToc)
+    {
       this._queryHelper.GetProvenanceNodeCount(syncToc);
       var types = await this.GetAllTypeNamesAsync();
       if (types != null && types.Any())
@@ -129,6 +133,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     }
     public override async Task DoGetAllQuery(bool syncToc)
     {
+      this._queryHelper.CancelAllQueries();
       lock (_ItemsCount_LOCK)
       {
         this.ItemsCount.Clear();
@@ -156,7 +161,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       this._queryHelper.CancelAllQueries();
       this._queryHelper.SetQueryBatchProcessingPending(true);
       this.NotifyPropertyChanged("IsCounting");
-      this.FireGetAllQuery(syncToc);
+      await this.FireGetAllQueryAsync(syncToc);
       this._queryHelper.SetQueryBatchProcessingPending(false);
       this.NotifyPropertyChanged("IsCounting");
     }
