@@ -77,7 +77,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                         Style styleCell = new Style(typeof(DataGridCell));
                         styleCell.BasedOn = statsViewerControl.FindResource("NoSel_CellStyleWithFocus") as Style;
                         styleCell.Setters.Add(new Setter(AutomationProperties.AutomationIdProperty, isValueCol ? "provenanceRead_Value" : "provenanceRead_" + col.ProvenancePropertyName));
-                        styleCell.Setters.Add(new Setter(AutomationProperties.NameProperty, new System.Windows.Data.Binding("Provenance.Values[" + col.ProvenancePropertyName + "].ValueString")));
+                        styleCell.Setters.Add(new Setter(AutomationProperties.NameProperty, new System.Windows.Data.Binding(isValueCol ? "Value" : "Provenance.Values[" + col.ProvenancePropertyName + "].ValueString")));
                         styleCell.Seal(); // Seals style so it cannot be further modified after making it shared class resource.
 
                         var dgColl = statsViewerControl._provenanceSourceGrid.Columns;
