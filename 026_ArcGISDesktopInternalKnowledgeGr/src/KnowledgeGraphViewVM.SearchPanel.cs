@@ -1157,8 +1157,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 					}
 				}
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				Trace.TraceError($@"SearchPanelManager - queryID - {queryID} - OnQueryCallback exception -- {ex.Message}");
 			}
 		}
 		public void OnQueryDone(int queryID, bool wasCancelled)
