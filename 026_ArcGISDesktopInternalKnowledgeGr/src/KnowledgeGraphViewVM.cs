@@ -257,7 +257,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
           Utilities.GetTypeInfo(invName, kvp.Key, out hasCachedTypeInfo, out cachedTypeInfo);
           if (cachedTypeInfo == null)
           {
-            return;
+            continue;
           }
 
           Utilities.UpdateOrCreatePropertyInfo(InvestigationCimPath, kvp.Key, kvp.Value, hasCachedTypeInfo, cachedTypeInfo, false);
@@ -364,6 +364,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       var tempContents = TocContent;
       TocContent = null;
       tempContents?.Dispose();
+      EventSubscription(false);
 
       base.OnClosed();
     }
@@ -1575,7 +1576,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       var levelsToSearch = 4;// by n levels which is needed .. tweak it per the sever tree view
       var iter = selectedItem;
 
-      while (levelsToSearch > 0)
+      while (levelsToSearch > 0 && iter != null)
       {
         if (iter.ItemTypeID == KnowledgeGraphConstants.KnowledgeGraphInvestigationTypeID)
         {
