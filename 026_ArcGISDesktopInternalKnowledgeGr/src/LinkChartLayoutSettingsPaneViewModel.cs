@@ -388,6 +388,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 if (_currentLinkChart == null)
                 {
                     IsInitializing = true;
+                    LinkChartReadyEvent.Unsubscribe(LinkChartReady);
                     LinkChartReadyEvent.Subscribe(LinkChartReady);
                 }
                 else
@@ -641,7 +642,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             {
                 if ((cPV.MapView?.Map ?? null) == (obj.MapView?.Map ?? null))
                 {
-                    SetAssociatedPaneAsync(_currentPane);
+                    QueuedTask.Run(SetupFromCurrentPane);
                 }
             }
         }
