@@ -262,7 +262,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             IdealEdgeLength = _idealEdgeLengthMultiplicativeDefaultValue;
             // Keep-extent is checked only if that option is currently enabled.
             KeepCurrentExtent = _isKeepCurrentExtentEnabled;
-            CheckControlState(false);
+            CheckControlState(true);
         }
 
         private void RetrieveLinkChartData()
@@ -279,7 +279,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         }
 
         /// <summary>
-        /// hasUserChangedMode is true only when the user toggled auto mode. In that case the modes
+        /// hasUserChangedMode is true when the user toggled auto mode or reset the settings. In that case the modes
         /// are kept rather than read from the chart's signs.
         /// </summary>
         private void CheckControlState(bool hasUserChangedMode)
