@@ -405,10 +405,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             logMessages.Add($"Relationship '{relationship.Name}' was expected to have a source column for its ID property '{relationship.Type.IDProperty}' but the source could not be determined, this relationship may not be created during the Import Knowledge Graph Data geoprocessing operation.");
           }
         }
-        List<string> columnsDefined = columnMappings.Select(x => x.ColumnSource).ToList();
+        List<string> columnsDefined = ImportColumns.Select(x => x.Name).ToList();
         // Except is a set difference using ordinal, case-sensitive comparison, so duplicates
-        // collapse. For example, mapping sources {A, B, A} with columnsUsed {A} report only B.
-        // Only sources that were mapped but never marked used are listed.
+        // collapse. For example, table columns {A, B, A} with columnsUsed {A} report only B.
+        // Only table columns that were never marked used are listed.
         IEnumerable<string> columnsNotMapped = columnsDefined.Except(columnsUsed);
         if (columnsNotMapped.Any())
         {
