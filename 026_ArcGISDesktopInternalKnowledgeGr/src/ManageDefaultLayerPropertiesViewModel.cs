@@ -84,16 +84,17 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             if (_dataConnection == null)
                 return;
 
-            // Any failure while reading keys yields null, which becomes an empty array, so the
-            // list is cleared instead of the error surfacing.
+            // Any failure while reading keys is reported and yields null, which becomes an empty
+            // array, so the list is cleared.
             var allKeys = await QueuedTask.Run(() =>
             {
                 try
                 {
                     return KnowledgeGraphModule.KnowledgeGraphService.GetAllClientDataKeys(_dataConnection.ToXml());
                 }
-                catch
+                catch (Exception e)
                 {
+                    MessageBox.Show(e.Message, Properties.Resources.Error);
                     return null;
                 }
             }) ?? Array.Empty<string>();
@@ -475,7 +476,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             get
             {
                 // the view may unsubscribe and subscribe multiple times for the same thread/viewmodel
-                _groupedDisplayKeys_collectionBindingHelper.EnableCollectionSynchronization(_keys, _groupedDisplayKeys_LOCK);
+                _groupedDisplayKeys_collectionBindingHelper.EnableCollectionSynchronization(_groupedDisplayKeys, _groupedDisplayKeys_LOCK);
 
                 return _groupedDisplayKeys;
             }
