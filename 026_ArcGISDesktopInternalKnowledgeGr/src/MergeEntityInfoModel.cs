@@ -26,8 +26,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       _type = type;
 
       // The task is not awaited, so the constructor returns before DisplayName and Properties are
-      // filled. Exceptions from InitializeAsync are not observed here.
+      // filled. Exceptions from InitializeAsync are observed and traced by the continuation below.
       var task = InitializeAsync(entity, propertyNames, propertyValues, skipProperties);
+      task.ContinueWith(t => System.Diagnostics.Trace.TraceError("MergeEntityInfoModel initialization failed: {0}", t.Exception.Flatten()), TaskContinuationOptions.OnlyOnFaulted);
     }
 
     private CIMWorkspaceConnection _workspaceConnection;
