@@ -140,12 +140,13 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                     switch (value)
                     {
                         case IdealEdgeLengthMode.Multiplicative:
-                            IdealEdgeLength = settings.MultiplicativeIdealEdgeLength;
+                            _idealEdgeLength = settings.MultiplicativeIdealEdgeLength;
                             break;
                         case IdealEdgeLengthMode.Absolute:
-                            IdealEdgeLength = settings.AbsoluteIdealEdgeLength;
+                            _idealEdgeLength = settings.AbsoluteIdealEdgeLength;
                             break;
                     }
+                    NotifyPropertyChanged("IdealEdgeLength");
                 }
                 _idealEdgeLengthMode = value;
                 NotifyPropertyChanged("IdealEdgeLengthMode");
@@ -234,11 +235,11 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         private void ResetToDefaultValues()
         {
             var defaultSettings = new ArcGIS.Core.CIM.CIMKnowledgeLinkChartOrganicLayoutSettings();
-            ApplySettingValues(defaultSettings);
-            KeepCurrentExtent = new ArcGIS.Core.CIM.CIMKnowledgeLinkChartLayout().PreserveExtent;
             // Defaults also switch auto-apply off, so loading them does not relayout until the
             // user applies.
             AutoApplySettings = false;
+            ApplySettingValues(defaultSettings);
+            KeepCurrentExtent = new ArcGIS.Core.CIM.CIMKnowledgeLinkChartLayout().PreserveExtent;
             CheckState(true);
         }
 
@@ -250,6 +251,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 ApplySettingValues(settings);
                 KeepCurrentExtent = CurrentLinkChart.ActiveLayout.PreserveExtent;
                 AutoApplySettings = CurrentLinkChart.ActiveLayout.AutoApply;
+                CheckState(true);
             }
         }
 
