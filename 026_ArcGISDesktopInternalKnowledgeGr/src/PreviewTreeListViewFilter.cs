@@ -59,8 +59,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                     case FilteredFindPathsPreviewFilterType.ByEntityAndRelationship:
                         // Matching is a case-insensitive substring test in the current culture.
                         // For example, "port" matches "Airport".
-                        hasFilterMatchOnOriginOrDestinationEntity = (!string.IsNullOrEmpty(path.OriginEntity.DisplayName) && path.OriginEntity.DisplayName.Contains(Value, StringComparison.CurrentCultureIgnoreCase)) ||
-                                                                    (!string.IsNullOrEmpty(path.DestinationEntity.DisplayName) && path.DestinationEntity.DisplayName.Contains(Value, StringComparison.CurrentCultureIgnoreCase));
+                        hasFilterMatchOnOriginOrDestinationEntity = (!string.IsNullOrEmpty(path.OriginEntity?.DisplayName) && path.OriginEntity.DisplayName.Contains(Value, StringComparison.CurrentCultureIgnoreCase)) ||
+                                                                    (!string.IsNullOrEmpty(path.DestinationEntity?.DisplayName) && path.DestinationEntity.DisplayName.Contains(Value, StringComparison.CurrentCultureIgnoreCase));
                         break;
                 }
             }
