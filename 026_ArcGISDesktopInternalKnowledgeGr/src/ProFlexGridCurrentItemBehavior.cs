@@ -29,10 +29,7 @@ public class ProFlexGridCurrentItemBehavior : Behavior<Fw.Controls.ProFlexGrid>
     {
       HookUpInitialization();
     }
-    else
-    {
-      AssociatedObject.DataContextChanged += AssociatedObject_DataContextChanged;
-    }
+    AssociatedObject.DataContextChanged += AssociatedObject_DataContextChanged;
 
     // Deferred to Loaded priority so the grid template and its ScrollViewer exist before the row
     // header panel is looked up.
@@ -43,7 +40,11 @@ public class ProFlexGridCurrentItemBehavior : Behavior<Fw.Controls.ProFlexGrid>
   {
     base.OnDetaching();
 
-    // Only the current data context is unsubscribed; a context replaced earlier keeps its handler.
+    // Only the current data context is still subscribed; contexts replaced earlier were unsubscribed on change.
+    if (AssociatedObject != null)
+    {
+      AssociatedObject.DataContextChanged -= AssociatedObject_DataContextChanged;
+    }
     var context = AssociatedObject?.DataContext as ISupportLifeCycleNotification;
     if (context != null)
     {
@@ -67,6 +68,11 @@ public class ProFlexGridCurrentItemBehavior : Behavior<Fw.Controls.ProFlexGrid>
 
   private void AssociatedObject_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
   {
+    var oldContext = e.OldValue as ISupportLifeCycleNotification;
+    if (oldContext != null)
+    {
+      oldContext.InitializationFinished -= LifeCycleNotification_InitializationFinished;
+    }
     HookUpInitialization();
   }
 
