@@ -44,8 +44,8 @@ internal static class ProFlexGridKeyboardSortBehavior
   }
 
   /// <summary>
-  /// async void: exceptions from the sort are not observed by the caller, and e.Handled is set only
-  /// after the await, after routing has moved on.
+  /// async void: exceptions from the sort are not observed by the caller; e.Handled is set before
+  /// the await so routing sees it.
   /// </summary>
   private static async void ProFlexGrid_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
   {
@@ -68,6 +68,7 @@ internal static class ProFlexGridKeyboardSortBehavior
                 if (currentColumn != null && currentColumn.AllowSorting && !string.IsNullOrEmpty(currentColumn.SortMemberPath))
                 {
                   var selection = dataGrid.Selection;
+                  e.Handled = true;
 
                   // Shift down sorts one direction, otherwise the other; the string path
                   // identifies the column's sort member.
