@@ -8,6 +8,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {
     internal class ProFlexGridRowAutoSizeBehavior : Behavior<ProFlexGrid>
     {
+        private INotifyCollectionChanged _subscribedCollection;
+
         #region Overrides
 
         protected override void OnAttached()
@@ -19,9 +21,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         protected override void OnDetaching()
         {
             AssociatedObject.ItemsSourceChanged -= Grid_ItemsSourceChanged;
-            if (AssociatedObject.DataCollection != null)
+            if (_subscribedCollection != null)
             {
-                AssociatedObject.DataCollection.CollectionChanged -= DataCollection_CollectionChanged;
+                _subscribedCollection.CollectionChanged -= DataCollection_CollectionChanged;
+                _subscribedCollection = null;
             }
             base.OnDetaching();
         }
@@ -32,13 +35,19 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
         /// <summary>
         /// Subscribes to the new DataCollection each time ItemsSource changes; an earlier
-        /// collection is not unsubscribed here.
+        /// collection is unsubscribed here.
         /// </summary>
         private void Grid_ItemsSourceChanged(object sender, EventArgs e)
         {
+            if (_subscribedCollection != null)
+            {
+                _subscribedCollection.CollectionChanged -= DataCollection_CollectionChanged;
+                _subscribedCollection = null;
+            }
             if (AssociatedObject.DataCollection != null)
             {
-                AssociatedObject.DataCollection.CollectionChanged += DataCollection_CollectionChanged;
+                _subscribedCollection = AssociatedObject.DataCollection;
+                _subscribedCollection.CollectionChanged += DataCollection_CollectionChanged;
             }
         }
 
