@@ -84,8 +84,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         }
 
         /// <summary>
-        /// Handlers are added whenever a string value is set and are never removed, so setting it
-        /// again adds them a second time.
+        /// Handlers are removed and added again whenever a string value is set, so each grid holds
+        /// them only once.
         /// </summary>
         private static void OnRowContextMenuIdPropertyChanged(DependencyObject dp, DependencyPropertyChangedEventArgs e)
         {
@@ -94,6 +94,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             {
                 if (e.NewValue is string)
                 {
+                    grid.ContextMenuOpening -= Grid_ContextMenuOpening;
+                    grid.PreviewMouseRightButtonDown -= Grid_PreviewMouseRightButtonDown;
                     grid.ContextMenuOpening += Grid_ContextMenuOpening;
                     grid.PreviewMouseRightButtonDown += Grid_PreviewMouseRightButtonDown;
                 }
@@ -175,7 +177,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 menuHandler.ContextMenuItemRow = r;
              
 
-                // With no row item under the mouse, grid.ContextMenu is left as it was, though the
+                // With no row item under the mouse, grid.ContextMenu is cleared, and the
                 // event is still marked handled.
                 if (menuHandler.ContextMenuItem != null)
                 {
@@ -206,6 +208,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                         menuHandler.UpdateContextMenuItemStates();
                         grid.ContextMenu = menuHandler.GetRowContextMenu();
                     }
+                }
+                else
+                {
+                    grid.ContextMenu = null;
                 }
 
 
