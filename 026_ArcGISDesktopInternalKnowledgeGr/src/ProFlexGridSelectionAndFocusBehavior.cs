@@ -677,7 +677,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 				}
 			}
 
-			if (KeyboardHelpers.IsShiftDown())
+			if (KeyboardHelpers.IsShiftDown() && currentFocusRow >= 0)
 			{
 				// The first value is the focused row despite its name; the range runs from it to
 				// the clicked row in either order, for example rows 7 to 3 give 3..7.
