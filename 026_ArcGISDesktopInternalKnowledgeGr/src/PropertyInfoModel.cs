@@ -825,19 +825,18 @@ public class PropertyInfoModel : ArcGIS.Desktop.Framework.Contracts.PropertyChan
                 {
                     if (_currentDateValue != null && _currentOffsetValue != null)
                     {
-                        // This writes the backing field directly. Unlike CurrentDateValue,
-                        // changing the offset does not run FieldValue validation, notifications or
-                        // hand-off to grouped properties.
-                        _fieldValue = new DateTimeOffset((DateTime)_currentDateValue, (TimeSpan)_currentOffsetValue);
+                        // As with CurrentDateValue, this goes through the FieldValue setter so the
+                        // value is validated, notified and passed to grouped properties.
+                        FieldValue = new DateTimeOffset((DateTime)_currentDateValue, (TimeSpan)_currentOffsetValue);
                     }
                     else
                     {
-                        _fieldValue = null;
+                        FieldValue = null;
                     }
                 }
                 else
                 {
-                    _fieldValue = _currentDateValue;
+                    FieldValue = _currentDateValue;
                 }
                 _skipDatePartsInit = false;
             }
@@ -897,7 +896,7 @@ public class PropertyInfoModel : ArcGIS.Desktop.Framework.Contracts.PropertyChan
                 }
                 else
                 {
-                    _hasExpressionError = false;
+                    _hasExpressionError = false; ValidateProperty();
                 }
             });
         }
@@ -970,7 +969,9 @@ public class PropertyInfoModel : ArcGIS.Desktop.Framework.Contracts.PropertyChan
             {
                 // Callers in setters do not await this method. HasError and ErrorMessage may
                 // therefore update after the setter returns, once the keyword lookup finishes.
-                isSqlKeyword = await Utilities.ValidateIsSqlKeywordAsync(Project.Current.ID, _investigationCimPath, _name);
+                // A result for a former name is dropped, as the rename runs its own validation.
+                string checkedName = _name;
+                isSqlKeyword = await Utilities.ValidateIsSqlKeywordAsync(Project.Current.ID, _investigationCimPath, checkedName) && checkedName == _name;
             }
 
             bool isSystemReservedName = GetIsSystemReservedName(_name);
