@@ -1330,8 +1330,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                     {
                       foreach (var aggIp in ip.AggregatedProvenanceInstance)
                       {
-                        if (aggIp.NamedObject.QrValue is QueryResultValue_EntityProvenance)
-                          getInstancePropertyValueDataHolderRelationship2.First(x => string.Equals(type, x.TypeName)).Ids.Add(aggIp.NamedObject.ID);
+                        if (aggIp.NamedObject.QrValue is QueryResultValue_EntityProvenance aggqrValProvenance)
+                          getInstancePropertyValueDataHolderRelationship2.First(x => string.Equals(type, x.TypeName)).Ids.Add(aggqrValProvenance.InstanceId);
                       }
                     }
                   }
@@ -1609,6 +1609,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
           catch (Exception e)
           {
             Trace.WriteLine("DoDeleteProvenanceCommand failed - " + e.Message);
+            if (!FrameworkApplication.TestMode)
+              MessageBox.Show(Properties.Resources.EditFailed + (string.IsNullOrWhiteSpace(e.Message) ? "" : "\n" + e.Message), Properties.Resources.Failed, MessageBoxButton.OK, MessageBoxImage.Error);
           }
           finally
           {
