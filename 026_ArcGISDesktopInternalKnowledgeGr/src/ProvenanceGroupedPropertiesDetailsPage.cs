@@ -883,7 +883,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         internal override async Task<string> DoApplyEdits()
         {
             // The page is forced read-only for the length of the apply. The previous value is kept
-            // in _oldReadonly and restored once the properties are reset.
+            // in _oldReadonly and restored when the apply ends.
             _isApplyInProgress = true;
             _oldReadonly = IsReadOnly;
             IsReadOnly = true;
@@ -931,6 +931,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                             MessageBox.Show(Resources.EditFailed + (string.IsNullOrWhiteSpace(ex.Message) ? "" : "\n" + ex.Message), Resources.Failed, MessageBoxButton.OK, MessageBoxImage.Error);
                         }
                         _isApplyInProgress = false;
+                        IsReadOnly = _oldReadonly;
                         // A non-empty return is the error message. An empty string means the apply
                         // succeeded.
                         return ex.Message;
@@ -976,6 +977,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                             MessageBox.Show(Resources.EditFailed + (string.IsNullOrWhiteSpace(ex.Message) ? "" : "\n" + ex.Message), Resources.Failed, MessageBoxButton.OK, MessageBoxImage.Error);
                         }
                         _isApplyInProgress = false;
+                        IsReadOnly = _oldReadonly;
                         return ex.Message;
                     }
                 }
