@@ -72,6 +72,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
           // The Value column is always read-only and sorts on the row's Value property rather than
           // an indexed value.
           addConstraintInfoEditControls = string.Equals(col.Header, Resources.Value_HeaderString);
+          valueIndex = 0;
           if (!addConstraintInfoEditControls)
           {
             var fContext = ppDp.Parent.ProvenanceColumnsCollection.Columns.FirstOrDefault(c => string.Equals(c.ProvenancePropertyName, col.ProvenancePropertyName));
@@ -97,7 +98,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
           readStyle.Setters.Add(new Setter(AutomationProperties.AutomationIdProperty,
             addConstraintInfoEditControls ? @"provenanceRead_Value" : $@"provenanceRead_{col.ProvenancePropertyName}"));
           readStyle.Setters.Add(new Setter(AutomationProperties.NameProperty,
-            new System.Windows.Data.Binding($@"Values[{valueIndex}].ValueString")));
+            new System.Windows.Data.Binding(addConstraintInfoEditControls ? @"Value" : $@"Values[{valueIndex}].ValueString")));
           // Sealed, so the style can no longer be changed once it is applied to the column.
           readStyle.Seal();
           #endregion
