@@ -191,11 +191,16 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             }
             set
             {
-                // Combined with the current Date, which starts at DateTime.MinValue when there is
-                // none. DateTimeOffset throws unless the offset is whole minutes within ±14 hours.
+                // Combined with the current Date, which starts at the earliest date the offset allows
+                // when there is none. DateTimeOffset throws unless the offset is whole minutes within ±14 hours.
                 if (Type == esriFieldType.esriFieldTypeTimestampOffset && value.HasValue)
                 {
-                    Value = new DateTimeOffset(Date.GetValueOrDefault(), value.GetValueOrDefault());
+                    var date = Date.GetValueOrDefault();
+                    if (value.Value > TimeSpan.Zero && date < DateTime.MinValue.Add(value.Value))
+                    {
+                        date = DateTime.MinValue.Add(value.Value);
+                    }
+                    Value = new DateTimeOffset(date, value.GetValueOrDefault());
                 }
             }
         }
@@ -235,10 +240,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         {
             if (v)
             {
-                if (BulkUpdateHelper.CanBulkUpdate)
-                {
-                    _bulkUpdateSuspended = true;
-                }
+                _bulkUpdateSuspended = BulkUpdateHelper.CanBulkUpdate;
                 BulkUpdateHelper.CanBulkUpdate = false;
             }
             else
@@ -255,6 +257,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             SuspendBulkUpdate(true);
             Value = value;
             IsDirty = true;
+            NotifyPropertyChanged(nameof(ValueString));
             if (DomainDataHolder != null && DomainDataHolder.HasCodedValueDomain)
             {
                 // Fields are set directly because the CurrentCodedValue setter would assign Value
