@@ -1144,6 +1144,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
               var qref = (queryRefObj as List<object>)?[0];
               Trace.WriteLine($"Error in SendQuery - GetEntityCount - {qref}");
               // Without a type set, nothing is sent and the caller gets false with no callback.
+              PopQuery(queryParams.queryID);
               return false;
             }
           }
@@ -1186,6 +1187,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
             var qref = (queryRefObj as List<object>)?[0];
             Trace.WriteLine($"Error in SendQuery - GetEntityCount - {qref}");
+            PopQuery(queryParams.queryID);
             return false;
           }
         case QueryType.GetDocumentProperty:
@@ -2090,7 +2092,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 { 
                   foreach (var typeName in entityTypes)
                   {
-                    if (includeAllEntityTypes || namedTypes.Contains(typeName))
+                    if (includeAllEntityTypes || (namedTypes?.Contains(typeName) == true))
                     {
                       entityTypeNames.Add(typeName);
                       var typeProps = DataModelHelper.GetEntityType(typeName, DataConnection)?.Properties;
@@ -2122,7 +2124,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 { 
                   foreach (var typeName in relationshipTypes)
                   {
-                    if (includeAllRelationshipTypes || namedTypes.Contains(typeName))
+                    if (includeAllRelationshipTypes || (namedTypes?.Contains(typeName) == true))
                     {
                       relationshipTypeNames.Add(typeName);
                     }
