@@ -171,12 +171,12 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             string docTypeName = DataModelHelper.GetDocumentTypeName(cwc);
             if (string.Equals(graphEntity.Label, docTypeName))
             {
-                return QueryResultValue_EntityDocument.CreateInstance_NoTracking(graphEntity, null, cwc);
+                return QueryResultValue_EntityDocument.CreateInstance_NoTracking(graphEntity, displayColumns, cwc);
             }
             string provTypeName = DataModelHelper.GetProvenanceTypeName(cwc);
             if (string.Equals(graphEntity.Label, provTypeName))
             {
-                return QueryResultValue_EntityProvenance.CreateInstance_NoTracking(graphEntity, null, cwc);
+                return QueryResultValue_EntityProvenance.CreateInstance_NoTracking(graphEntity, displayColumns, cwc);
             }
             return new QueryResultValue_Entity(graphEntity, displayColumns, cwc, null);
         }
