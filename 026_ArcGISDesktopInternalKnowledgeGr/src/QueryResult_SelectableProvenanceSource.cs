@@ -51,9 +51,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             !string.IsNullOrEmpty(ProvenanceSourceDocumentName))
           return ProvenanceSourceDocumentName;
 
-        // With no grouping list this passes null to IsValueNull. An empty list throws from
-        // ElementAt.
-        if (Utilities.IsValueNull(PropertiesUsedForGrouping?.ElementAt(0).Value))
+        // With no grouping list, or an empty one, this passes null to IsValueNull.
+        if (Utilities.IsValueNull(PropertiesUsedForGrouping?.FirstOrDefault()?.Value))
           return Resources.Null;
 
         string value;
@@ -207,11 +206,16 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
     internal void UpdateDisplayExpressionBasedOnDomain(Dictionary<string, DomainDataHolder> provDict, bool showDomainCodeDescription)
     {
-      // With no domain dictionary or no grouping properties, Source becomes empty.
-      // SourceDisplayName can then fall back to that empty string.
-      if (provDict == null || !provDict.Any() || PropertiesUsedForGrouping == null || PropertiesUsedForGrouping.Count == 0)
+      // With no grouping properties, Source becomes empty. With no domain dictionary, Source is the
+      // first grouping value's text. SourceDisplayName can then fall back to that string.
+      if (PropertiesUsedForGrouping == null || PropertiesUsedForGrouping.Count == 0)
       {
         this.Source = string.Empty;
+        return;
+      }
+      if (provDict == null || !provDict.Any())
+      {
+        this.Source = PropertiesUsedForGrouping[0].Value?.ToString() ?? string.Empty;
         return;
       }
 
