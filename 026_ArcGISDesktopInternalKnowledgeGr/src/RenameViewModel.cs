@@ -110,6 +110,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 		/// </summary>
 		private async void ValidateTypeName()
 		{
+			var name = _currentTypeName;
 			try
 			{
 				ClearErrors(nameof(CurrentTypeName));
@@ -130,7 +131,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 					}
 				}
 
-				if (await Utilities.ValidateIsSqlKeywordAsync(_currentTypeName))
+				if (await Utilities.ValidateIsSqlKeywordAsync(name) && name == _currentTypeName)
 				{
 					AddError(nameof(CurrentTypeName), Resources.DataModel_NameKeywordWarning);
 				}
@@ -138,7 +139,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 			catch (Exception ex)
 			{
 				// A failed keyword lookup is shown as a validation error, which also disables OK.
-				AddError(nameof(CurrentTypeName), ex.Message);
+				if (name == _currentTypeName)
+					AddError(nameof(CurrentTypeName), ex.Message);
 			}
 
 			await Task.CompletedTask;
