@@ -34,7 +34,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Ribbon
 			UpdateIcons();
 		}
 
-		protected override void OnClick()
+		protected override async void OnClick()
 		{
 			try
 			{
@@ -44,11 +44,11 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Ribbon
 				CIMKnowledgeLinkChartLayout newLayout = LinkChartLayout.ToCIMLayout(KnowledgeGraphModule.Current.ActiveLinkChartLayout);
 
 				// Apply the Layout in the background
-				QueuedTask.Run(
+				await QueuedTask.Run(
 					async () =>
 					{
-						// This runs on the QueuedTask thread and the returned task is not awaited,
-						// so an exception thrown inside it never reaches the catch below.
+						// This runs on the QueuedTask thread and the returned task is awaited,
+						// so an exception thrown inside it reaches the catch below.
 						await KnowledgeGraphModule.ApplyLayoutToLinkChartMap(
 							KnowledgeGraphModule.GetActiveKnowledgeGraphLayer(), 
 							originalLayout.Algorithm,
@@ -57,7 +57,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Ribbon
 			}
 			catch (Exception ex)
 			{
-				// Only failures while building the layouts on the UI thread are caught here; they
+				// Failures while building or applying the layouts are caught here; they
 				// are traced and the click otherwise does nothing.
 				Trace.WriteLine("Failed to apply link chart layout: " + ex.Message);
 			}
