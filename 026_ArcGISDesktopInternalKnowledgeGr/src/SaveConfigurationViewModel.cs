@@ -179,7 +179,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             _error = Resources.Ltp_ConfigurationNameInvalidMessage;
           }
         }
-        else if (propertyName == "Configuration")
+        else if (propertyName == "ConfigurationName")
         {
           // If no configuration has been selected and the new configuration name
           // is also empty, this configuration is not saveable
