@@ -61,13 +61,13 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
     public ICommand SaveEditsCmd => _saveEditsCmd ??= new RelayCommand(async () =>
     {
-      await Project.Current?.SaveEditsAsync();
+      await (Project.Current?.SaveEditsAsync() ?? Task.CompletedTask);
       NotifyPropertyChanged(nameof(Visible));
     }, true);
 
     public ICommand DiscardEditsCmd => _discardEditsCmd ??= new RelayCommand(async () =>
     {
-      await Project.Current?.DiscardEditsAsync();
+      await (Project.Current?.DiscardEditsAsync() ?? Task.CompletedTask);
       NotifyPropertyChanged(nameof(Visible));
     }, true);
 
@@ -120,6 +120,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       {
         p.PropertyChanged -= Project_PropertyChanged;
       }
+      HasProjectEdits = false;
       return Task.CompletedTask;
     }
 
@@ -130,6 +131,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       {
         p.PropertyChanged += Project_PropertyChanged;
       }
+      HasProjectEdits = p?.HasEdits ?? false;
     }
 
     private bool HasProjectEdits
