@@ -108,7 +108,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
             /// <summary>
             /// Adds the definition when its name is not yet in the investigation and otherwise
-            /// replaces the stored one. Returns false only for null input or a failed add.
+            /// replaces the stored one. Returns false for null input or a failed add or update.
             /// </summary>
             internal static bool SaveOrSaveAs(CIMKnowledgeGraphQueryDefinition queryDef, string investigationCimPath)
             {
@@ -130,17 +130,16 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
                 else
                 {
-                    // The update result is not checked, so this path returns true even when the
-                    // replace fails.
-                    UpdateQuery(queryDef, investigationCimPath);
+                    // A failed replace makes this path return false.
+                    if (!UpdateQuery(queryDef, investigationCimPath))
+                        return false;
                 }
                 return true;
             }
     
 
             /// <summary>
-            /// Returns true whenever UpdateQueryDefinition returns without throwing, including when
-            /// it reports false.
+            /// Returns the result of UpdateQueryDefinition, or false when it throws.
             /// </summary>
             internal static bool UpdateQuery(ArcGIS.Core.CIM.CIMKnowledgeGraphQueryDefinition queryDef, string investigationCimPath)
             {
@@ -151,8 +150,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 try
                 {
                     var project = Project.Current;
-                    QueryDefinitionHelper.UpdateQueryDefinition(project, investigationCimPath, queryDef);
-                    return true;
+                    return QueryDefinitionHelper.UpdateQueryDefinition(project, investigationCimPath, queryDef);
                 }
                 catch
                 {
