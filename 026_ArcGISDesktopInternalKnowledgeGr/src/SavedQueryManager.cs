@@ -313,7 +313,7 @@ public class SavedQueryManager : PropertyChangedBase, ISavedQueryInformationProv
 
         // After a save the matching list item may be a new instance, so the target is looked up
         // again by name instead of keeping the stale reference.
-        if (SaveQueryOutcome.QuerySaved == retVal.SaveQueryOutcome &&
+        if (SaveQueryOutcome.QuerySaved == retVal.SaveQueryOutcome && value != null &&
             string.CompareOrdinal(value.Name, retVal.QueryDef.Name) == 0)
         {
           // we just saved so find the new instance
@@ -489,8 +489,7 @@ public class SavedQueryManager : PropertyChangedBase, ISavedQueryInformationProv
 
     // update name since this command could be called elsewhere
     queryDef.Name = string.IsNullOrEmpty(queryName) ? savedQuery.Name : queryName;
-    // The edit flag is cleared before the background write, so a failed write still leaves it
-    // cleared.
+    // The edit flag is cleared before the background write and set again if the write fails.
     SelectedQueryHasEdit = false;
 
     return QueuedTask.Run(() =>
@@ -501,9 +500,14 @@ public class SavedQueryManager : PropertyChangedBase, ISavedQueryInformationProv
         // as a self update.
         _performingSelfUpdate = true;
 
-        Utilities.SavedQueryHelper.UpdateQuery(queryDef, savedQuery.InvestigationCimPath);
+        var saved = Utilities.SavedQueryHelper.UpdateQuery(queryDef, savedQuery.InvestigationCimPath);
 
         _performingSelfUpdate = false;
+        if (!saved)
+        {
+          SelectedQueryHasEdit = true;
+          return new SaveQueryResults {SaveQueryOutcome = SaveQueryOutcome.QueryNotSaved};
+        }
         // The list is searched again after the write so the parent gets the item that now holds
         // the saved definition.
         _parent.QuerySaved(FindSavedQuery(queryDef.Name, savedQuery.InvestigationCimPath));
@@ -516,6 +520,8 @@ public class SavedQueryManager : PropertyChangedBase, ISavedQueryInformationProv
       }
       catch
       {
+        _performingSelfUpdate = false;
+        SelectedQueryHasEdit = true;
         return new SaveQueryResults {SaveQueryOutcome = SaveQueryOutcome.QueryNotSaved};
       }
     });
@@ -566,13 +572,14 @@ public class SavedQueryManager : PropertyChangedBase, ISavedQueryInformationProv
           {
             _performingSelfUpdate = true; // prevent OnQueryDefinitionChanged - only save on disk
 
-            Utilities.SavedQueryHelper.SaveOrSaveAs(queryDef, investigationCimPath);
+            var saved = Utilities.SavedQueryHelper.SaveOrSaveAs(queryDef, investigationCimPath);
 
             _performingSelfUpdate = false;
-            return true;
+            return saved;
           }
           catch (Exception exc)
           {
+            _performingSelfUpdate = false;
             Trace.TraceError(exc.Message);
           }
 
