@@ -79,6 +79,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                         case CRUDOperation.Deleted:
                             lock (_savedQueriesLock)
                             {
+                                isSelected = !SelectedSavedQuery.IsNewItem &&
+                                    obj.TargettedItems.Any(t => SelectedSavedQuery.Name.Equals(t.Name));
                                 foreach (var targettedItems in obj.TargettedItems)
                                 {
                                     // With no match c is null, and Remove returns false without
