@@ -49,6 +49,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Search
         private Popup _popup;
         private DataGrid _parentDataGrid;
         private bool _isPopupClosing;
+        private bool _isPreselecting;
 
         private bool _hasPanelFocus = false;
         private bool _isFocusWithinResults = false;
@@ -314,6 +315,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Search
             var control = o as EntitySearchControl;
             if (control != null)
             {
+                control.SetSearchManagerSubscriptions(e.OldValue as EntitySearchManager, false);
                 // With a null manager nothing is rewired. Template parts that do not exist yet are
                 // wired later in OnApplyTemplate. The not-supported warning reflects
                 // IsSearchSupported only at the moment of assignment.
@@ -322,6 +324,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Search
                     if (control._searchResultListBox != null)
                     {
                         control._searchResultListBox.ItemsSource = control.SearchManager.SearchResult;
+                        control._searchResultListBox.SelectionChanged -= control.SearchResultListBox_SelectionChanged;
                         control._searchResultListBox.SelectionChanged += control.SearchResultListBox_SelectionChanged;
                     }
 
@@ -335,8 +338,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Search
                         control._typeFilterTagControl.TagsSource = control.SearchManager.TypeFilterTags;
                     }
 
-                    control.SearchManager.SearchFinished += control.SearchManager_SearchFinished;
-                    control.SearchManager.FiltersChanged += control.SearchManager_FiltersChanged;
+                    control.SetSearchManagerSubscriptions(control.SearchManager, true);
                     control.ShowSearchNotSupportedWarning = !control.SearchManager.IsSearchSupported;
                 }
             }
@@ -361,10 +363,17 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Search
                         var searchResult = searchManager.SearchResult;
                         if (searchResult != null && searchResult.Count > 0)
                         {
-                            // Setting SelectedItem raises SelectionChanged. That handler applies
-                            // the item only when the most recent input was not from the keyboard,
-                            // so a preselection after typing stays only a highlight.
-                            this._searchResultListBox.SelectedItem = this.SearchManager.SearchResult[0];
+                            // Setting SelectedItem raises SelectionChanged. That handler ignores
+                            // it while _isPreselecting is set, so a preselection stays only a highlight.
+                            this._isPreselecting = true;
+                            try
+                            {
+                                this._searchResultListBox.SelectedItem = this.SearchManager.SearchResult[0];
+                            }
+                            finally
+                            {
+                                this._isPreselecting = false;
+                            }
                         }
                     }
                 }
@@ -645,6 +654,21 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Search
             _searchDelayTimer = new DispatcherTimer();
             _searchDelayTimer.Interval = this.SearchTimeDelay.TimeSpan;
             _searchDelayTimer.Tick += OnSearchDelayTimerTick;
+            this.Loaded += (s, e) => SetSearchManagerSubscriptions(SearchManager, true);
+            this.Unloaded += (s, e) => SetSearchManagerSubscriptions(SearchManager, false);
+        }
+
+        private void SetSearchManagerSubscriptions(EntitySearchManager manager, bool subscribe)
+        {
+            if (manager == null)
+                return;
+            manager.SearchFinished -= SearchManager_SearchFinished;
+            manager.FiltersChanged -= SearchManager_FiltersChanged;
+            if (subscribe)
+            {
+                manager.SearchFinished += SearchManager_SearchFinished;
+                manager.FiltersChanged += SearchManager_FiltersChanged;
+            }
         }
 
         private void OnSearchDelayTimerTick(Object o, EventArgs e)
@@ -684,6 +708,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Search
         /// </summary>
         private void SearchResultListBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            if (_isPreselecting)
+                return;
+
             //make sure that keyboard navigation via the ListBox selection is not applied
             //passing keyboard navigation to the ListBox would cause it to overwrite the panel navigation state
             if (!(InputManager.Current.MostRecentInputDevice is KeyboardDevice))
@@ -837,6 +864,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Search
                 content.Visibility = Visibility.Visible;
 
                 //focusable child elements
+                _additionalElements.Clear();
                 _additionalElements.AddRange(ExtendedPopupContent.FindVisualChildren<UIElement>().Where(ui => ui.Focusable));
             }
         }
@@ -1380,6 +1408,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Search
                 if (SearchManager != null)
                 {
                     this._searchResultListBox.ItemsSource = SearchManager.SearchResult;
+                    this._searchResultListBox.SelectionChanged -= SearchResultListBox_SelectionChanged;
                     this._searchResultListBox.SelectionChanged += SearchResultListBox_SelectionChanged;
                 }
             }
