@@ -34,8 +34,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Search
 
             SaveEditsControlMgr.ExplanatoryMessage = Properties.Resources.SaveEditsExplanatoryMessage;
 
-            // This subscribes to a static event, so the module keeps this view model reachable
-            // after the dialog closes.
+            // This subscribes to a static event; the handler is removed once a dialog result is set.
             KnowledgeGraphModule.DataModelUpdateEvent += KnowledgeGraphModule_DataModelUpdateEvent;
         }
         #endregion
@@ -50,7 +49,12 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Search
         public bool? DialogResult
         {
             get => _dialogResult;
-            set => SetProperty(ref _dialogResult, value, () => DialogResult);
+            set
+            {
+                SetProperty(ref _dialogResult, value, () => DialogResult);
+                if (value != null)
+                    KnowledgeGraphModule.DataModelUpdateEvent -= KnowledgeGraphModule_DataModelUpdateEvent;
+            }
         }
 
         public object DestinationEntity
