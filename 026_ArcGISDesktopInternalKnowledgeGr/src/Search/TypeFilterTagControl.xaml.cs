@@ -122,6 +122,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Search
       this._hardWidth = this.TagControlOverflowButton.ActualWidth + this.clearBtn.ActualWidth + 1.0;
       if (this.TagsSource != null)
       {
+        this.TagsSource.CollectionChanged -= TagsSource_CollectionChanged;
         this.TagsSource.CollectionChanged += TagsSource_CollectionChanged;
       }
     }
