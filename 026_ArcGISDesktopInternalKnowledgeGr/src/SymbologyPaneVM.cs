@@ -136,7 +136,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                     var isConnectedToAssoscPortalwithKGS = await Utilities.IsConnectedToPortalWithKGS(XmlUtil.ToXml(_associatedInvestigationView.DataConnection), obj?.Portal?.PortalUri);
 
                     if (isConnectedToAssoscPortalwithKGS)
-                        await BlockSymbologyPane();
+                        await QueuedTask.Run(async () => await BlockSymbologyPane());
                 }
             }
             catch
@@ -252,9 +252,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 if (!string.IsNullOrEmpty(typeInfoXml))
                 {
                     var type = XmlUtil.FromXml<CIMKnowledgeGraphInvestigationTypeInfo>(typeInfoXml);
-                    // Precedence: the && chain is the ternary's condition, so a type with a null
-                    // symbol still reaches the line-symbol check.
-                    if (type is not null && type.Symbol is not null && _selectedType.Dataset == KnowledgeGraphItemType.Entity ? type.Symbol?.Symbol is CIMPointSymbol : type.Symbol?.Symbol is CIMLineSymbol)
+                    // The ternary is grouped so that a null type or symbol is rejected before the
+                    // point or line symbol check.
+                    if (type is not null && type.Symbol is not null && (_selectedType.Dataset == KnowledgeGraphItemType.Entity ? type.Symbol?.Symbol is CIMPointSymbol : type.Symbol?.Symbol is CIMLineSymbol))
                     {
                         SymbolReferenceXML = XmlUtil.ToXml(type.Symbol);
                     }
@@ -440,11 +440,12 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             else
             {
                 _associatedInvestigationView = newInvestigationView;
-                // Unlike the TOC event handler, this path does not check CanSetSymbology or
-                // exclude query definition and provenance types.
+                // Like the TOC event handler, this path checks CanSetSymbology and excludes
+                // query definition and provenance types.
                 if (newInvestigationView.SelectedItemInTOC?.Count == 1)
                 {
-                    if (newInvestigationView.SelectedItemInTOC.FirstOrDefault() is KnowledgeGraphTreeTypeViewModel type)
+                    if (newInvestigationView.SelectedItemInTOC.FirstOrDefault() is KnowledgeGraphTreeTypeViewModel type && type.CanSetSymbology &&
+                        type is not KnowledgeGraphTreeQueryDefinitionViewModel and not KnowledgeGraphTreeProvenanceByPropertyViewModel)
                     {
                         _selectedType = type;
                         Caption = string.Format(Resources.SymbologyPaneCaption, _associatedInvestigationView?.Caption, _selectedType.DisplayName);
