@@ -18,7 +18,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 		private void MoveButton_OnPreviewMouseDown(object sender, MouseButtonEventArgs e)
 		{
 			// Pressing the move button starts dragging the window.
-			DragMove();
+			if (e.ChangedButton == MouseButton.Left && e.LeftButton == MouseButtonState.Pressed)
+				DragMove();
 		}
 
 		private void MoveButton_OnMouseDoubleClick(object sender, MouseButtonEventArgs e)
