@@ -996,6 +996,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             QueriesVM?.CancelAllQueries();
             SearchesVM?.CancelAllQueries();
             EventSubscription(false);
+            QueryDefinitionChangedEvent.Unsubscribe(QueryDefinitionChanged);
             base.Dispose();
         }
 
