@@ -48,6 +48,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
 		public Task PrepareTypesList(object input)
 		{
+			TypesList = null;
 			if (input is List<KnowledgeGraphTreeBaseViewModel> treeItems)
 			{
 				// A fresh dictionary per drag, so types from an earlier drag are never carried
