@@ -94,7 +94,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 				{
 					// Leading digits and underscores pass only when the matching Allow flag is
 					// set; letters, control keys and Tab always pass.
-					if (!e.Key.IsKeyboardControlCharacter() && !e.Key.IsLetter() && !(e.Key == Key.Tab) && !((e.Key.IsNumber() && _allowNumbersAsLeadingCharacter) || (e.Key.IsUnderscore() && _allowUnderscoreAsLeadingCharacter)))
+					if (!e.Key.IsKeyboardControlCharacter() && !e.Key.IsLetter() && !(e.Key == Key.Tab) && !((e.Key.IsNumber() && (Keyboard.Modifiers & ModifierKeys.Shift) == 0 && _allowNumbersAsLeadingCharacter) || (e.Key.IsUnderscore() && _allowUnderscoreAsLeadingCharacter)))
 						e.Handled = true;
 				}
 				else if (!e.Key.IsKeyboardControlCharacter())
