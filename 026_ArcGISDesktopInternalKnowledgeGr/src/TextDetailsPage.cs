@@ -331,7 +331,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       _bps = new BackgroundProgressorSource();
       var (fileName, filePath, text, exception) = await Utilities.DocumentHelper.GetFileNameFilePathTextAsync(_document.Url, _bps);
 
-      if (_bps?.CancellationTokenSource?.IsCancellationRequested == true)
+      if (_bps == null || _bps.CancellationTokenSource?.IsCancellationRequested == true)
       {
         return;
       }
@@ -579,8 +579,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     /// </summary>
     internal override Task DoCancelEdits()
     {
-      ResetIsDirty();
       DocumentText = _originaltext;
+      ResetIsDirty();
       return Task.CompletedTask;
     }
 
