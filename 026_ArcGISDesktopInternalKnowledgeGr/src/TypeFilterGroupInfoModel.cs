@@ -99,6 +99,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                     tf.PropertyChanged += TypeFilter_PropertyChanged;
                 }
             }
+            NotifyPropertyChanged("TotalChildrenCount");
+            NotifyPropertyChanged("SelectedChildrenCount");
         }
 
         /// <summary>
