@@ -515,14 +515,14 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 for (int i = 0; i < propKeys.Length; i++)
                 {
                     // Looked up by name in the data model; FirstOrDefault returns null when a
-                    // returned key is not in the schema, and reading .Type then throws, so every
-                    // key in the value must exist in dsetProperties.
+                    // returned key is not in the schema, and the schema type is then left
+                    // unset for that key.
                     esriFieldType? typeInDataMode = null;
                     if (dsetProperties != null && dsetProperties.Any())
                     {
                         // Name match is ordinal and case-sensitive, so a key differing only in
                         // case from the schema name counts as absent.
-                        typeInDataMode = dsetProperties.FirstOrDefault(t => string.Equals(t.Name, propKeys.GetValue(i).ToString())).Type;
+                        typeInDataMode = dsetProperties.FirstOrDefault(t => string.Equals(t.Name, propKeys.GetValue(i).ToString()))?.Type;
                     }
                     properties.Add(new DataModelHelper.DMPropWrapper(propKeys.GetValue(i).ToString(), MapObjectTypeToFieldType(objectValues.GetValue(i), (esriGraphDataValueType)graphDataValueTypes.GetValue(i), typeInDataMode)));
                 }
