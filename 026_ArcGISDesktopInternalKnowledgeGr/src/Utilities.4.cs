@@ -157,7 +157,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             foreach (var prefix in KnowledgeGraphConstants.ReservedPropertyNamePrefix)
             {
                 //Allow propagation and document to start with reserved keywords
-                if (NewTypeNameFormatted.StartsWith(prefix, StringComparison.InvariantCultureIgnoreCase) && !NewTypeNameFormatted.Equals(dataModelDocumentTypeName))
+                if (NewTypeNameFormatted.StartsWith(prefix, StringComparison.InvariantCultureIgnoreCase) && !NewTypeNameFormatted.Equals(dataModelDocumentTypeName) && !NewTypeNameFormatted.Equals(dataModelHasDocumentTypeName))
                 {
                     return TypeNameValidationError.Invalid;
                 }
