@@ -229,7 +229,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 			{
 				// "\r\n" is replaced first so that a Windows line break becomes one space instead
 				// of two.
-				return original.Replace("\r\n", " ").Replace("\n", " ");
+				return original.Replace("\r\n", " ").Replace("\n", " ").Replace("\r", " ");
 			}
 			return original;
 		}
@@ -589,13 +589,13 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 					if (init)
 					{
 						// With init true, values are copied onto the template. With init false,
-						// IsDifferentValue is set from the comparison result instead.
+						// IsDifferentValue is set once any compared value differs.
 						found.InitValue(dupdIP.Value);
 
 					}
 					else
 					{
-						found.IsDifferentValue = CompareValues(found.Value, dupdIP.Value, dupdIP.SelectedDataType.FieldType);
+						found.IsDifferentValue |= !CompareValues(found.Value, dupdIP.Value, dupdIP.SelectedDataType.FieldType);
 					}
 
 					// sometimes we get a payload with no visibility set on it.
