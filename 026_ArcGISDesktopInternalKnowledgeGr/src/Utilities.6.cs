@@ -423,7 +423,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
           }
 
           ArcGIS.Desktop.Core.Project.Current.SetDirty(true);
-          InvestigationEvent.PublishAsync(new InvestigationEventArgs(investigationCimPath, new Tuple<string, string>(typeName, displayExpressionInfo.Expression), InvestigationEventAction.UpdateDisplayExpression));
+          InvestigationEvent.PublishAsync(new InvestigationEventArgs(investigationCimPath, new Tuple<string, string>(typeName, displayExpressionInfo?.Expression), InvestigationEventAction.UpdateDisplayExpression));
         }
         catch (Exception ex)
         {
