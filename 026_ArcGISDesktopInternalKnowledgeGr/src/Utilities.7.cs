@@ -136,19 +136,16 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                         if (applicablePropertyNames.Count == 0)
                             continue;
 
+                        if (propertyNames.Count == 0)
                         foreach (var propertyName in applicablePropertyNames)
                         {
-                            // Each qualifying type first adds its own property objects, and the
-                            // intersect below then keeps only those equal to this type's
-                            // properties. Because of this, the result depends on how
-                            // IGraphProperty defines equality. If equality is by reference, every
-                            // earlier entry is dropped and only the last qualifying type's
-                            // properties remain.
+                            // Only the first qualifying type adds its own property objects; later
+                            // types narrow the set by property name below.
                             propertyNames.Add(graphProperties.First(x => string.Equals(x.Name, propertyName)));
                         }
 
                         // Remove non-applicable property names. These become actually propertyNames
-                        propertyNames.IntersectWith(graphProperties);
+                        propertyNames.RemoveWhere(p => !applicablePropertyNames.Contains(p.Name));
                         // Once nothing is shared, no later type can add anything back through the
                         // intersect, so the loop stops early.
                         if (propertyNames.Count == 0)
@@ -339,13 +336,13 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                             // Floating-point text is read with the invariant culture, so "1.5"
                             // parses the same in every locale. Integers and dates use the current
                             // culture.
-                            if (float.TryParse(sourceText, NumberStyles.Any, CultureInfo.InvariantCulture, out float value))
+                            if (float.TryParse(sourceText, NumberStyles.Float, CultureInfo.InvariantCulture, out float value))
                                 result = value;
                             break;
                         }
                     case ArcGIS.Core.CIM.esriFieldType.Double:
                         {
-                            if (double.TryParse(sourceText, NumberStyles.Any, CultureInfo.InvariantCulture, out double value))
+                            if (double.TryParse(sourceText, NumberStyles.Float, CultureInfo.InvariantCulture, out double value))
                                 result = value;
                             break;
                         }
