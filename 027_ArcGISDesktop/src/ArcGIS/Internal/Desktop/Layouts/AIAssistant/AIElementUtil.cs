@@ -89,7 +89,7 @@ namespace ArcGIS.Internal.Desktop.Layouts.AIAssistant
         if (scaleBar.IsDualScaleBar)
           return "DualScaleBar";
         // Dual scale bars are checked first, then scale lines, then the remaining fill styles.
-        return scaleBar.CIMElement is CIMScaleLine ? "ScaleLine" : (scaleBar.CIMElement is CIMDualScaleBar ? "DoubleFillScaleBar" : "SingleFillScaleBar");
+        return scaleBar.CIMElement is CIMScaleLine ? "ScaleLine" : (scaleBar.CIMElement is CIMDoubleFillScaleBar ? "DoubleFillScaleBar" : "SingleFillScaleBar");
       }
       if (e is NorthArrow)
         return "NorthArrow";
@@ -299,7 +299,7 @@ namespace ArcGIS.Internal.Desktop.Layouts.AIAssistant
       Geometry shape)
     {
       IElementFactory elementFactory = AIUtil.GetElementFactory();
-      return elementFactory?.CreateGraphicElement((IElementContainer) layout, shape, (CIMSymbol) null, "", true, (ElementInfo) null);
+      return elementFactory?.CreateGraphicElement((IElementContainer) layout, shape, (CIMSymbol) null, elementName, true, (ElementInfo) null);
     }
 
     internal static ArcGIS.Desktop.Layouts.Element CreateTextElement(
