@@ -354,7 +354,6 @@ Page-level operations (page size, margins, rulers, guides, zoom, export, print) 
     {
         { "mapFrame", "MapFrame" },
         { "map_frame", "MapFrame" },
-        { "mapframe", "MapFrame" },
         { "parent", "MapFrame" },
         { "parentElement", "MapFrame" },
 
@@ -439,16 +438,16 @@ Page-level operations (page size, margins, rulers, guides, zoom, export, print) 
                             propertyAsk = askRes.Item2;
                         }
 
-                        Dictionary<string, object> advancedAsk = null;
-                        askRes = JsonParser.GetValue<Dictionary<string, object>>(spec, "advancedAsk");
-                        if (askRes.Item1)
+                        string advancedAsk = null;
+                        var advRes = JsonParser.GetValue<string>(spec, "advancedAsk");
+                        if (advRes.Item1)
                         {
-                            advancedAsk = askRes.Item2;
+                            advancedAsk = advRes.Item2;
                         }
 
                         // Creation only places the element. All styling is applied in a second
                         // pass through element_set_property, using the element's name.
-                        Element element = await CreateElement(layout, elementType, propertyAsk, advancedAsk);
+                        Element element = await CreateElement(layout, elementType, propertyAsk, null);
                         if (element == null)
                         {
                             return (false, "Failed to create " + elementType + ".");
@@ -457,14 +456,18 @@ Page-level operations (page size, margins, rulers, guides, zoom, export, print) 
                         // The set pass is skipped for empty property and advanced specs. In that
                         // case the element keeps the defaults from its creation helper.
                         bool hasProperties = propertyAsk != null && propertyAsk.Any();
-                        bool hasAdvanced = advancedAsk != null && advancedAsk.Any();
+                        bool hasAdvanced = !string.IsNullOrWhiteSpace(advancedAsk);
                         if (hasProperties || hasAdvanced)
                         {
                             // When only advancedAsk is present, an empty object is sent so that
                             // the set call still gets a property string.
                             string propertyJson = propertyAsk != null ? JsonConvert.SerializeObject(propertyAsk) : "{}";
-                            string advancedJson = advancedAsk != null ? JsonConvert.SerializeObject(advancedAsk) : null;
-                            await element_set_property(new string[] { element.Name }, propertyJson, advancedJson);
+                            string advancedJson = hasAdvanced ? advancedAsk : null;
+                            AIFunctionResult setRes = await element_set_property(new string[] { element.Name }, propertyJson, advancedJson);
+                            if (setRes is AIFunctionError)
+                            {
+                                return (false, "Created " + element.Name + " but failed to set its properties: " + setRes.Result);
+                            }
                         }
 
                         createdNames.Add(element.Name);
@@ -521,10 +524,13 @@ Page-level operations (page size, margins, rulers, guides, zoom, export, print) 
                         return (false, "Specify valid properties to query.");
                     }
 
-                    Dictionary<string, object> returnProperties = new Dictionary<string, object>();
+                    Dictionary<string, object> allProperties = new Dictionary<string, object>();
 
                     foreach (var ele in eles)
                     {
+                        Dictionary<string, object> returnProperties = eles.Count() > 1 ? new Dictionary<string, object>() : allProperties;
+                        if (returnProperties != allProperties)
+                            allProperties[ele.Name] = returnProperties;
                         // The element definition is read once per element and queried for every
                         // requested key.
                         CIMElement cimElement = ele.GetDefinition();
@@ -595,7 +601,7 @@ Page-level operations (page size, margins, rulers, guides, zoom, export, print) 
                         }
                     }
 
-                    string resultString = JsonConvert.SerializeObject(returnProperties, ElementAssistantExtension._jsonSettings);
+                    string resultString = JsonConvert.SerializeObject(allProperties, ElementAssistantExtension._jsonSettings);
                     return (true, resultString);
                 }
                 catch (Exception ex)
@@ -645,6 +651,7 @@ Page-level operations (page size, margins, rulers, guides, zoom, export, print) 
                         return (false, "Specify valid properties to modify.");
                     }
 
+                    List<string> unknownProps = new List<string>();
                     foreach (var ele in eles)
                     {
                         // element name
@@ -664,23 +671,25 @@ Page-level operations (page size, margins, rulers, guides, zoom, export, print) 
                         }
 
                         // Placement runs before the property loop and removes its keys from
-                        // requestedProps. The loop then sees only non-placement properties.
-                        bool hasPosition = requestedProps.ContainsKey("Position");
-                        bool hasSize = requestedProps.ContainsKey("Size");
+                        // this element's copy of requestedProps. The loop then sees only
+                        // non-placement properties.
+                        Dictionary<string, object> elementProps = new Dictionary<string, object>(requestedProps, requestedProps.Comparer);
+                        bool hasPosition = elementProps.ContainsKey("Position");
+                        bool hasSize = elementProps.ContainsKey("Size");
                         if (hasPosition || hasSize)
                         {
-                            ModifySizeAndPosition(layout, ele, requestedProps);
+                            ModifySizeAndPosition(layout, ele, elementProps);
                         }
 
                         Dictionary<string, object> modified = new Dictionary<string, object>();
-                        foreach (string requestedProp in requestedProps.Keys)
+                        foreach (string requestedProp in elementProps.Keys)
                         {
                             try
                             {
                                 PropertyInfo prop = AIUtil.FindProperty(cimElement, requestedProp);
                                 if (prop != null)
                                 {
-                                    object value = requestedProps[requestedProp];
+                                    object value = elementProps[requestedProp];
                                     // The model sends enum values as strings, so they are parsed
                                     // by name, ignoring case. An unknown name throws, and the
                                     // catch below reports it.
@@ -690,21 +699,22 @@ Page-level operations (page size, margins, rulers, guides, zoom, export, print) 
                                     }
                                     AIUtil.SetProperty(cimElement, requestedProp, prop.PropertyType, value);
                                     // The raw requested value is recorded, not the parsed enum.
-                                    modified[requestedProp] = requestedProps[requestedProp];
+                                    modified[requestedProp] = elementProps[requestedProp];
                                 }
                                 else if (requestedProp.Contains("Graphic.Symbol", StringComparison.OrdinalIgnoreCase))
                                 {
                                     // Symbol and frame keys are written inside cimElement, and
                                     // SetDefinition below stores them.
-                                    ModifySymbol(cimElement, requestedProp, requestedProps[requestedProp]);
+                                    ModifySymbol(cimElement, requestedProp, elementProps[requestedProp]);
                                 }
                                 else if (requestedProp.Contains("GraphicFrame", StringComparison.OrdinalIgnoreCase))
                                 {
-                                    ModifyGraphicFrame(cimElement, requestedProp, requestedProps[requestedProp]);
+                                    ModifyGraphicFrame(cimElement, requestedProp, elementProps[requestedProp]);
                                 }
                                 else
                                 {
                                     modified[requestedProp] = "Unknown property: " + requestedProp;
+                                    unknownProps.Add(requestedProp);
                                 }
                             }
                             catch (Exception event_ex)
@@ -717,7 +727,8 @@ Page-level operations (page size, margins, rulers, guides, zoom, export, print) 
                         // Commits every change collected for this element in a single write.
                         ele.SetDefinition(cimElement);
                     }
-                    return (true, "Modified: " + string.Join(", ", eles.Select(e => e.Name)) + " — " + string.Join(", ", requestedProps.Keys));
+                    return (true, "Modified: " + string.Join(", ", eles.Select(e => e.Name)) + " — " + string.Join(", ", requestedProps.Keys.Where(k => !unknownProps.Contains(k)))
+                        + (unknownProps.Any() ? " — Unknown properties: " + string.Join(", ", unknownProps.Distinct()) : ""));
                 }
                 catch (Exception ex)
                 {
@@ -1212,9 +1223,8 @@ Page-level operations (page size, margins, rulers, guides, zoom, export, print) 
                     break;
 
                 case CIMPolygonSymbol polySym:
-                    // FillColor is checked before the generic Size test. Polygons have no bare
-                    // "Color" branch, so "Graphic.Symbol.Color" on a polygon returns null.
-                    if (propSuffix.EndsWith("FillColor", StringComparison.OrdinalIgnoreCase))
+                    // FillColor and the plain "Color" read the fill; OutlineColor the outline.
+                    if (propSuffix.EndsWith("Color", StringComparison.OrdinalIgnoreCase) && !propSuffix.EndsWith("OutlineColor", StringComparison.OrdinalIgnoreCase))
                         return JsonParser.ColorToJson(polySym.GetColor());
                     if (propSuffix.EndsWith("OutlineColor", StringComparison.OrdinalIgnoreCase))
                         return JsonParser.ColorToJson(polySym.GetOutlineColor());
@@ -1303,10 +1313,9 @@ Page-level operations (page size, margins, rulers, guides, zoom, export, print) 
                     return true;
 
                 case CIMPolygonSymbol polySym:
-                    // FillColor is tested before OutlineColor, so each suffix reaches its own
-                    // setter. A plain "Color" key on a polygon matches neither and falls through
-                    // to Size, then to false.
-                    if (propSuffix.EndsWith("FillColor", StringComparison.OrdinalIgnoreCase) && value is string colorStr5)
+                    // OutlineColor goes to the outline; FillColor and the plain "Color" that all
+                    // symbols share go to the fill.
+                    if (propSuffix.EndsWith("Color", StringComparison.OrdinalIgnoreCase) && !propSuffix.EndsWith("OutlineColor", StringComparison.OrdinalIgnoreCase) && value is string colorStr5)
                     {
                         CIMColor color5 = JsonParser.JsonToColor(colorStr5);
                         if (color5 == null)
@@ -1368,7 +1377,8 @@ Page-level operations (page size, margins, rulers, guides, zoom, export, print) 
             if (symRef?.Symbol == null)
                 return;
 
-            WriteSymbolProperty(symRef.Symbol, propKey, value);
+            if (!WriteSymbolProperty(symRef.Symbol, propKey, value))
+                throw new InvalidOperationException("Unsupported symbol property: " + propKey);
             symRef.Symbol = symRef.Symbol; // setter may copy; ensure update
         }
         #endregion
