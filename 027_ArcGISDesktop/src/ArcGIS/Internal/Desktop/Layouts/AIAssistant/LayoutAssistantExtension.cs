@@ -425,7 +425,8 @@ Rules:
 
     /// <summary>
     /// Synonyms for keys are matched ignoring case, so spellings of the same key are reduced to one
-    /// name. "Orientation" is mapped to "Landscape", which ModifyDimensions reads as a boolean.
+    /// name. "Orientation" is mapped to "Landscape", which ModifyDimensions reads as a boolean or as
+    /// the text "Landscape" or "Portrait".
     /// </summary>
     private static readonly Dictionary<string, string> _layoutKeySynonyms = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
     {
@@ -640,11 +641,15 @@ Rules:
       {
         string unitsString = requestedProps["Page.Units"] as string;
         requestedProps.Remove("Page.Units");
-        // Units are changed only when the name differs, ignoring case. This only swaps the unit;
-        // it does not convert the existing width and height.
+        // Units are changed only when the name differs, ignoring case. The existing width and
+        // height are converted to the new unit.
         if (!cimLayout.Page.Units.Name.Equals(unitsString, StringComparison.OrdinalIgnoreCase))
         {
+          var oldUnits = cimLayout.Page.Units;
           cimLayout.Page.Units = AIUtil.ParsePageUnits(unitsString);
+          var unitFactor = oldUnits.ConversionFactor / cimLayout.Page.Units.ConversionFactor;
+          cimLayout.Page.Width *= unitFactor;
+          cimLayout.Page.Height *= unitFactor;
           pageModified = true;
         }
       }
@@ -667,9 +672,13 @@ Rules:
 
       if (requestedProps.ContainsKey("Landscape"))
       {
-        // This direct cast throws if the value is not a boolean, for example the string "true".
-        // The exception ends up as an "Error setting property" result.
-        var landscapeEnabled = (bool)requestedProps["Landscape"];
+        // A text value is read as "Landscape", "Portrait", "true" or "false". Any other value is
+        // cast directly to a boolean, and a failed cast ends up as an "Error setting property" result.
+        var landscapeValue = requestedProps["Landscape"];
+        var landscapeEnabled = landscapeValue is string landscapeText
+          ? landscapeText.Equals("Landscape", StringComparison.OrdinalIgnoreCase)
+            || (bool.TryParse(landscapeText, out var landscapeFlag) && landscapeFlag)
+          : (bool)landscapeValue;
         requestedProps.Remove("Landscape");
         // Orientation is applied after width and height, so "Landscape" can swap explicitly sent
         // dimensions. For example, Width 8.5 and Height 11 with Landscape true become 11 by 8.5.
@@ -1480,18 +1489,23 @@ For all commands, commandAsk must be a JSON string with CapitalCamelCase keys ma
         }
 
         var layout = await QueuedTask.Run(() => LayoutAssistantExtension.GetLayout(layoutName));
-        // List and ListTemplates do not need a layout. Every other command fails here when neither
-        // the named layout nor an active layout exists, including Rename, which looks up its own
-        // OldName.
-        if (layout is null && command is not "List" and not "ListTemplates")
+        // "All" for Close means every open layout, unless a layout with that name exists.
+        var closeAll = layout is null && command == "Close"
+                       && string.Equals(layoutName, "All", StringComparison.OrdinalIgnoreCase);
+        // List, ListTemplates and Rename, which looks up its own OldName, do not need a layout,
+        // and neither does closing all layouts. Every other command fails here when neither the
+        // named layout nor an active layout exists.
+        if (layout is null && command is not "List" and not "ListTemplates" and not "Rename" && !closeAll)
           return new AIFunctionError("Layout not found");
         switch (command)
         {
           case "Zoom":
             {
-              // The zoom acts on the active layout view, not on the resolved layout. An invalid
-              // "To" value returns its error text as a normal result rather than as an error.
-              return new AIFunctionResult(ZoomLayout(requestedProps).Item2) { PreserveResponse = true };
+              // The zoom acts on the active layout view, not on the resolved layout.
+              (var ok, var text) = ZoomLayout(requestedProps);
+              if (!ok)
+                return new AIFunctionError(text);
+              return new AIFunctionResult(text) { PreserveResponse = true };
             }
           case "Export":
             {
@@ -1523,7 +1537,7 @@ For all commands, commandAsk must be a JSON string with CapitalCamelCase keys ma
             }
           case "Close":
             {
-              (var ok, var text) = await CloseLayout(layoutName ?? layout?.Name);
+              (var ok, var text) = await CloseLayout(closeAll ? null : layoutName ?? layout?.Name);
               if (!ok)
                 return new AIFunctionError(text);
               return new AIFunctionResult(text) { PreserveResponse = true };
