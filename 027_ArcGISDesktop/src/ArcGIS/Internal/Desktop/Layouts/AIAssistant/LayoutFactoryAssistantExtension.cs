@@ -191,7 +191,7 @@ BEST PRACTICES
       {
         try
         {
-          return Directory.GetFiles(LayoutsModule.TemplatePath, "*.pagx");
+          return Directory.GetFiles(LayoutsModule.TemplatePath, "*.pagx").Select(f => Path.GetFileName(f)).ToArray();
         }
         catch (Exception) { }
 
@@ -222,7 +222,9 @@ BEST PRACTICES
             templateName += @".pagx";
 
           var item = init.Core.Utilities.ProjectUtil.GetFolderItems(LayoutsModule.TemplatePath)
-            ?.FirstOrDefault(i => init.Layouts.Utilities.LayoutUtil.FuzzyDistance(i.Name, templateName) < 6);
+            ?.Where(i => init.Layouts.Utilities.LayoutUtil.FuzzyDistance(i.Name, templateName) < 6)
+            .OrderBy(i => init.Layouts.Utilities.LayoutUtil.FuzzyDistance(i.Name, templateName))
+            .FirstOrDefault();
 
           if (item == null)
             return null;
@@ -315,11 +317,12 @@ BEST PRACTICES
 
       var layout = await QueuedTask.Run(async () =>
       {
+        Layout cimLayout = null;
         try
         {
           // Creates a layout with a default page; size and orientation are applied afterwards by
           // name, so the rename has to happen first for those lookups to find it.
-          var cimLayout = LayoutFactory.Instance.CreateLayout(default(CIMPage));
+          cimLayout = LayoutFactory.Instance.CreateLayout(default(CIMPage));
 
           if (!string.IsNullOrEmpty(layoutName))
           {
@@ -342,11 +345,11 @@ BEST PRACTICES
         }
         catch (Exception) { }
 
-        return default(Layout);
+        return cimLayout;
       });
 
       if (layout == null)
-        return null;
+        return new AIFunctionError(@"Failed to create layout.");
 
       // The pane must be created on the UI thread, outside the queued task.
       await Utilities.StartOnUIThread(() =>
@@ -359,12 +362,11 @@ BEST PRACTICES
 
     [AIAssistantFunction]
     [Description("Delete layout from project.")]
-    public Task<AIFunctionResult> DeleteLayout(
+    public async Task<AIFunctionResult> DeleteLayout(
       [Description("Layout name.")] string name)
     {
-      // The queued task is not awaited; the result wraps the task itself, so callers get the task
-      // rather than a finished true or false.
-      var success = QueuedTask.Run(() =>
+      // The queued task is awaited, so callers get a finished true or false.
+      var success = await QueuedTask.Run(() =>
       {
         try
         {
@@ -381,18 +383,18 @@ BEST PRACTICES
         return false;
       });
 
-      return Task.FromResult(new AIFunctionResult(success));
+      return success ? new AIFunctionResult(true) : new AIFunctionError(false);
     }
 
     [AIAssistantFunction]
     [Description("Renames a layout.")]
-    public Task<AIFunctionResult> RenameLayout(
+    public async Task<AIFunctionResult> RenameLayout(
       [Description("Layout's old name.")] string oldName,
       [Description("Layout's new name.")] string newName)
     {
-      // As in DeleteLayout, the task is wrapped without awaiting, and CreateLayoutFromTemplate
-      // awaits this wrapper, not the rename itself.
-      var success = QueuedTask.Run(() =>
+      // As in DeleteLayout, the task is awaited, so CreateLayoutFromTemplate awaits the rename
+      // itself.
+      var success = await QueuedTask.Run(() =>
       {
         try
         {
@@ -411,7 +413,7 @@ BEST PRACTICES
         return false;
       });
 
-      return Task.FromResult(new AIFunctionResult(success));
+      return success ? new AIFunctionResult(true) : new AIFunctionError(false);
     }
 
     /// <summary>
