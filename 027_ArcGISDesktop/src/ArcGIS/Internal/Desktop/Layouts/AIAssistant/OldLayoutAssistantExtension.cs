@@ -372,6 +372,11 @@ For these functions:
                       break;
                   }
 
+                  // The width and height are converted to the new unit, so the page keeps its size.
+                  var unitFactor = layout.Page.Units.ConversionFactor / page.Units.ConversionFactor;
+                  page.Width *= unitFactor;
+                  page.Height *= unitFactor;
+
                   await layout.SetPageAsync(
                         page,
                         PageUpdateHint.Other,
@@ -1147,7 +1152,7 @@ propertyAsk: ['chart_type: pie', 'show_percentages: true', 'explode_largest: tru
                 Geometry geomShape = null;
 
                 Element element = null;
-                var ask = typeAsk?.Trim().Replace(" ", "")?.ToLower();
+                var ask = typeAsk?.Trim().Replace(" ", "").Replace("_", "")?.ToLower();
                 // Branch order decides the element type because matching is by substring.
                 // "dualscale" must be tested before "scale", or a dual scale bar would become a
                 // plain scale bar. "chart" is tested before "map", so a request holding both words
