@@ -89,8 +89,7 @@ internal static class ArcGISTagValidator
                         // Search backwards in stack for matching opening tag
                         var tempStack = new Stack<(string tagName, int position)>();
                         // If no matching opener exists, the closing tag is dropped, and every
-                        // popped tag has already been removed from the stack, so none of them is
-                        // auto-closed later.
+                        // popped tag is restored to the stack so it is still auto-closed later.
                         bool foundMatch = false;
 
                         while (tagStack.Count > 0)
@@ -121,6 +120,12 @@ internal static class ArcGISTagValidator
                                 // Not the match, push back to temp stack
                                 tempStack.Push(currentTag);
                             }
+                        }
+
+                        if (!foundMatch)
+                        {
+                            while (tempStack.Count > 0)
+                                tagStack.Push(tempStack.Pop());
                         }
                     }
                 }
