@@ -58,6 +58,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.Control
       ElementEvent.Unsubscribe(OnMapFrameViewChanged);
       LayoutViewEvent.Unsubscribe(OnLayoutViewEvent);
 
+      if (_prevLayoutView != null)
+        _prevLayoutView.PropertyChanged -= OnLayoutViewPropertyChanged;
+
       if (ZoomPercentCmd != null)
       {
         ZoomPercentCmd.Disconnect();
