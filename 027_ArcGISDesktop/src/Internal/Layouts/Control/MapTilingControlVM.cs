@@ -884,7 +884,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Control
       {
         m_dMapWidth = MapWidth;
         m_dMapHeight = MapHeight;
-        m_bMapEq2Paper = m_dMapHeight == m_dPaperWidth && m_dMapHeight == m_dPaperHeight;
+        m_bMapEq2Paper = m_dMapWidth == m_dPaperWidth && m_dMapHeight == m_dPaperHeight;
         return;
       }
 
