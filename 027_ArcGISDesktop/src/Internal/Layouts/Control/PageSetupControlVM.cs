@@ -111,7 +111,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Control
         NotifyPropertyChanged("PageSizeList");
 
         // When the page has no units, 109008 (inch, per the unit switch below) is used for
-        // conversion. The unit selection below still reads _page.Units directly.
+        // conversion. The unit selection below uses the same fallback code.
         var coreUnit = _page.Units != null ? _page.Units : CIMGeomertyHelper.ConstructUnit(109008);
 
         _units = await QueuedTask.Run(() => (CIMGeomertyHelper.ToCIMUnit(coreUnit) as LinearUnit));
@@ -125,7 +125,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.Control
 
         // FirstOrDefault yields null when the page's unit code is not among the environment's page
         // units. The FindDescriptor call below then dereferences SelectedPageUnit.
-        SelectedPageUnit = PageUnits.FirstOrDefault(item => item.LinearUnit.WKID == _page.Units.FactoryCode);
+        var unitCode = _page.Units != null ? _page.Units.FactoryCode : 109008;
+        SelectedPageUnit = PageUnits.FirstOrDefault(item => item.LinearUnit.WKID == unitCode);
         NotifyPropertyChanged("SelectedUnitAttributes");
         NotifyPropertyChanged("SelectedMarginAttributes");
 
@@ -718,7 +719,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Control
       if (!_updatingMargins)
       {
         IsModified = true;
-        PageMarginType type = PageMarginTypeInfo.TypeFromValues(_units, _page.Margin.Top, _page.Margin.Bottom, _page.Margin.Left, _page.Margin.Right);
+        PageMarginType type = PageMarginTypeInfo.TypeFromValues(_units, _margins.Top, _margins.Bottom, _margins.Left, _margins.Right);
         _selectedMarginType = _marginTypes.Where(mp => mp.Type == type).FirstOrDefault();
         NotifyPropertyChanged("SelectedMarginType");
       }
