@@ -383,7 +383,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Controls
       // An empty field name from an accepted dialog writes nothing.
       if (!string.IsNullOrEmpty(dlg.TemplateFieldName))
       {
-        _lastFieldName = dlg.TemplateFieldName;
+        ReportTemplateFieldName = dlg.TemplateFieldName;
         Apply();
       }
     }
@@ -436,6 +436,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Controls
 
       var arcadeExpression = string.Empty;
       Filter = string.Empty;
+      _initialFieldName = string.Empty;
 
       // Tag kinds are tested in order arcade, field=, filter; a tag holding "arcade" never reaches
       // the field branch. Each reads the first quoted value after its keyword, e.g. <dyn
