@@ -171,11 +171,11 @@ namespace ArcGIS.Desktop.Internal.Layouts.Dialogs
     public RelayCommand MoveUpCmd { get; private set; }
     internal void OnMoveUp()
     {
-      // Scans top to bottom from index 1, so each selected row moves up one place and is visited
-      // only once.
+      // Scans top to bottom from index 1, so each selected row moves up one place, unless the row
+      // above it is also selected, and is visited only once.
       for (int i = 1; i < _rows.Count; ++i)
       {
-        if (_rows[i].IsSelected)
+        if (_rows[i].IsSelected && !_rows[i - 1].IsSelected)
           _rows.Move(i, (i - 1));
       }
     }
@@ -187,7 +187,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Dialogs
       // moves down once.
       for (int i = _rows.Count - 2; i >= 0; --i)
       {
-        if (_rows[i].IsSelected)
+        if (_rows[i].IsSelected && !_rows[i + 1].IsSelected)
           _rows.Move(i, (i + 1));
       }
     }
