@@ -72,8 +72,6 @@ namespace ArcGIS.Desktop.Internal.Layouts.Dialogs
     /// </summary>
     internal static async Task<bool> DoDeleteAsync(ArcGIS.Desktop.Layouts.Layout layout, string newMapPath, Element[] updateElements)
     {
-      var layoutView = LayoutsModule.ActiveLayoutView;
-
       // With the warning turned off, nothing is asked and nothing is removed.
       if (!Properties.Settings.Default.WarnAboutAssociatedExtentIndicators)
         return true;
@@ -128,7 +126,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Dialogs
       {
         if (mapFramesWithExtentIndicators.Count > 0)
         {
-          await layoutView.Layout.DoBulkUpdateAsync(mapFramesWithExtentIndicators.Select(x => x.Name).ToArray(), true, Resources.OperationRemoveExtentIndicators,
+          await layout.DoBulkUpdateAsync(mapFramesWithExtentIndicators.Select(x => x.Name).ToArray(), true, Resources.OperationRemoveExtentIndicators,
            (elemCIM, i) =>
            {
              ((CIMMapFrame)elemCIM).ExtentIndicators = null;
@@ -140,7 +138,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Dialogs
         {
           // For the other frames, only the indicators whose source is one of the changed elements
           // are removed; the rest are kept.
-          await layoutView.Layout.DoBulkUpdateAsync(otherMapFrames.Select(x => x.Name).ToArray(), true, Resources.OperationRemoveExtentIndicators,
+          await layout.DoBulkUpdateAsync(otherMapFrames.Select(x => x.Name).ToArray(), true, Resources.OperationRemoveExtentIndicators,
            (elemCIM, i) =>
            {
              var extentIndicators = ((CIMMapFrame)elemCIM).ExtentIndicators;
