@@ -357,8 +357,10 @@ namespace ArcGIS.Desktop.Internal.Layouts.Dialogs
         if (!string.IsNullOrEmpty(message))
           _errors.Add(propertyName, message);
       }
-      // OK now reflects only the property just validated.
-      IsOKEnabled = string.IsNullOrEmpty(message);
+      // OK reflects the full validation and the property just validated.
+      ValidateDataValues();
+      if (!string.IsNullOrEmpty(message))
+        IsOKEnabled = false;
 
       _validating = false;
     }
