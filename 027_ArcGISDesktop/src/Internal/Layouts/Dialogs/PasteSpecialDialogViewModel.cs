@@ -140,8 +140,10 @@ namespace ArcGIS.Desktop.Internal.Layouts.Dialogs
 				// Assigned once, after all the checks, so the view binds to the complete list.
 				FormatList = observableCollection;
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				_types?.Clear();
+				EventLog.Write(EventLog.EventType.Error, $"PasteSpecial could not read the clipboard: {ex.Message}", false);
 			}
 		}
 
