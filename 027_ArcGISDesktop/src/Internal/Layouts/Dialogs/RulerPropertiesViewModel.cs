@@ -130,7 +130,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Dialogs
 			}
 			NotifyPropertyChanged("Units");
 			// Matches the page's factory code by WKID. Stays null if no display unit matches.
-			_selectedUnit = Units.FirstOrDefault((PageUnit u) => u.LinearUnit.WKID == _layout.Page.Units.FactoryCode);
+			_selectedUnit = Units.FirstOrDefault((PageUnit u) => u.LinearUnit.WKID == (_layout.Page.Units != null ? _layout.Page.Units.FactoryCode : 109008));
 			NotifyPropertyChanged("SelectedUnit");
 			_rulerDivision = _layout.Page.SmallestRulerDivision;
 			NotifyPropertyChanged("RulerDivisionAttributes");
@@ -159,9 +159,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.Dialogs
 				// The page is edited on a clone and written back with SetPageAsync, not changed in
 				// place.
 				CIMPage clone = await Util.CloneCIMObjectAsync(_layout.Page);
-				int factoryCode = clone.Units.FactoryCode;
-				// Requires a selected unit.
-				int wKID = _selectedUnit.LinearUnit.WKID;
+				int factoryCode = clone.Units != null ? clone.Units.FactoryCode : 109008;
+				// Without a selected unit, the page keeps its current units.
+				int wKID = _selectedUnit?.LinearUnit.WKID ?? factoryCode;
 				// On a unit change, width and height are converted so the page keeps its size. The
 				// division is stored as entered, without conversion.
 				if (factoryCode != wKID)
