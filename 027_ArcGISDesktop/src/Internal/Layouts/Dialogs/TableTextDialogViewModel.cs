@@ -738,7 +738,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Dialogs
 		/// For value types, only the selected item and the distinct flag are set; Types is left as
 		/// it was. Statistic types build a sorted list, and the numeric statistics are offered only
 		/// when the current field type is numeric. If typeName matches no statistic, the lookup
-		/// falls back by caption, which leaves the selection null when there is no match.
+		/// falls back to the count statistic.
 		/// </summary>
 		private void FillTypes(string typeName)
 		{
@@ -789,7 +789,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Dialogs
 				_selectedType = Types.Where(t => t.TableTextType == typeName).FirstOrDefault();
 				if (_selectedType == null)
 				{
-					_selectedType = Types.Where(t => t.Caption == Properties.Resources.TableTextValue).FirstOrDefault();
+					_selectedType = Types.Where(t => t.TableTextType == "count").FirstOrDefault();
 				}
 				NotifyPropertyChanged("SelectedType");
 				NotifyPropertyChanged("IsStatistic");
@@ -1017,6 +1017,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Dialogs
 			if (Query != null)
 			{
 				Query.PropertyChanged -= OnQueryExpressionChanged;
+				Query.Dispose();
 			}
 			Query = new QueryBuilderExpression();
 			if (MapMember != null)
