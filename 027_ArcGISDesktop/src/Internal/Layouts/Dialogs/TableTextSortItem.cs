@@ -37,7 +37,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Dialogs
 
 		public override int GetHashCode()
 		{
-			return Alias.GetHashCode();
+			return (Field ?? Alias).GetHashCode();
 		}
 	}
 }
