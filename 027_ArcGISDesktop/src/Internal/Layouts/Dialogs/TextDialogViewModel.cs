@@ -10,7 +10,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Dialogs
     public TextDialogViewModel(string title, string caption, string text)
     {
       Title = title;
-      NotifyPropertyChanged(() => Text);
+      NotifyPropertyChanged(() => Title);
       Caption = caption;
       NotifyPropertyChanged(() => Caption);
       Text = text;
