@@ -427,6 +427,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
 
 			int insertPos;
 			int oldSize;
+			bool changeBegun = false;
 			try
 			{
 				// Offsets are taken before the edit because the rebuild replaces every TextPointer
@@ -435,6 +436,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
 				oldSize = control.CaretPosition.DocumentStart.GetOffsetToPosition(control.CaretPosition.DocumentEnd);
 
 				control.BeginChange();
+				changeBegun = true;
 
 				if (control.Selection.IsEmpty == true)
 				{
@@ -451,6 +453,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
 				control.InText = "";
 				control.InText = text;
 				control.EndChange();
+				changeBegun = false;
 
 				// Deferred so the caret is placed after the rebuilt document is in place. A
 				// failure here leaves the caret where WPF put it.
@@ -473,6 +476,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
 			}
 			catch (Exception)
 			{
+				if (changeBegun)
+					control.EndChange();
 
 			}
 			#endregion
@@ -660,6 +665,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
 							}
 							else if (inline is Run)
 								sb.Append((inline as Run).Text);
+							else if (inline is LineBreak)
+								sb.Append(Environment.NewLine);
 						}
 					}
 				}
@@ -700,7 +707,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
 							}
 							else if (inline is Run)
 							{
-								if (Selection.Contains(inline.ContentStart) || Selection.Contains(inline.ContentEnd))
+								if (Selection.Contains(inline.ContentStart) || Selection.Contains(inline.ContentEnd) || (inline.ContentStart.CompareTo(Selection.Start) <= 0 && inline.ContentEnd.CompareTo(Selection.End) >= 0))
 								{
 									var run = inline as Run;
 									// Clip the selection to this run. For the run "Hello" with the
@@ -717,6 +724,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
 										selection += run.Text.Substring(startDiff, length);
 								}
 							}
+							else if (inline is LineBreak && Selection.Contains(inline.ContentStart) && Selection.Contains(inline.ContentEnd))
+								selection += Environment.NewLine;
 						}
 					}
 				}
@@ -816,9 +825,11 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
 				if (lines == null || !lines.Any())
 					continue;
 
-				foreach (var line in lines)
+				for (int i = 0; i < lines.Length; i++)
 				{
-					p.Inlines.Add(new Run(line));
+					if (i > 0)
+						p.Inlines.Add(new LineBreak());
+					p.Inlines.Add(new Run(lines[i]));
 				}
 			}
 			// set the display block
@@ -863,6 +874,10 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
 						else if (inline is Run)
 						{
 							sb.Append((inline as Run).Text);
+						}
+						else if (inline is LineBreak)
+						{
+							sb.Append(Environment.NewLine);
 						}
 					}
 				}
