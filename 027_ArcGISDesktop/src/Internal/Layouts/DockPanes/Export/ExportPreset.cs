@@ -153,10 +153,15 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Export
       {
         char c = input[i];
 
+        if (inString && c == '\\')
+        {
+          // A backslash inside a string escapes the next character, so that character is skipped.
+          i++;
+          continue;
+        }
+
         if (c == '"')
         {
-          // A quote preceded by a backslash is escaped and does not end the string.
-          if (i == 0 || input[i - 1] != '\\')
         inString = !inString;
         }
 
@@ -191,10 +196,32 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Export
       }
 
       string fmt = "", tn = "";
-      var from = File.ReadAllText(filePath);
+      string from;
+      try
+      {
+        from = File.ReadAllText(filePath);
+      }
+      catch (Exception e) when (e is FileNotFoundException || e is DirectoryNotFoundException)
+      {
+        retVal.Code = ReadResultCode.FileNotFound;
+        retVal.Message = e.Message;
+        return retVal;
+      }
+      catch (Exception e)
+      {
+        retVal.Code = ReadResultCode.UnableToRead;
+        retVal.Message = e.Message;
+        return retVal;
+      }
 
       // Four parts cover kind, type name, format JSON and optional map series JSON.
       var arr = SplitSafe(from, 4);
+      if (arr.Length < 2)
+      {
+        retVal.Code = ReadResultCode.InvalidFile;
+        retVal.Message = Resources.InvalidExportPresetFile;
+        return retVal;
+      }
       fmt = arr[0];
       if (fmt == "Map")
       {
