@@ -555,9 +555,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
                 
             videoFormat.FrameRate = vm.FrameRate;
             videoFormat.HonorPageAdvancement = vm.HonorPageAdvancement;
-            // Only the Seconds component of the page duration is used, so whole minutes in the
-            // TimeSpan are dropped; for example, 1 minute 5 seconds becomes 5.
-            videoFormat.DefaultPageDuration = vm.PageDuration.Seconds;
+            // The whole page duration is used in seconds, so 1 minute 5 seconds becomes 65.
+            videoFormat.DefaultPageDuration = (int)vm.PageDuration.TotalSeconds;
             videoFormat.OutputFileName = ExportLocation;
             break;
           }
@@ -612,9 +611,10 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
 
     internal void SaveExportSettings(ExportFormat exportSettings)
     {
+      RegistryKey key = null;
       try
       {
-        RegistryKey key = Registry.CurrentUser.OpenSubKey(RegistryPath, true);
+        key = Registry.CurrentUser.OpenSubKey(RegistryPath, true);
         if (key == null)
           key = Registry.CurrentUser.CreateSubKey(RegistryPath);
 
@@ -655,6 +655,10 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
         }
       }
       catch (Exception) { } // throw away the exception to avoid crash using arguments[] to log error message.
+      finally
+      {
+        key?.Dispose();
+      }
     }
 
     /// <summary>
@@ -668,7 +672,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
 
       // Unlike the save, a missing key returns null here, and errors from the registry or
       // deserialization are not caught here and reach the caller.
-      RegistryKey key = Registry.CurrentUser.OpenSubKey(RegistryPath, true);
+      using (RegistryKey key = Registry.CurrentUser.OpenSubKey(RegistryPath, true))
       if (key != null)
       {
         string exportName = SelectedTypeItem.Caption.ToLower() + RegistryKeyNameExt;
