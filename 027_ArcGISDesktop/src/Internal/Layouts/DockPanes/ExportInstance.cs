@@ -247,7 +247,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
                         exportInput.ExportFeedback.Success = true;
                         successful = true;
                         // A cancel during ExportPages must not be overwritten by Finished.
-                        if (_status != ExportStatus.Canceled)
+                        if (_status != ExportStatus.Canceled && _status != ExportStatus.Cancelling)
                             _status = ExportStatus.Finished;
                     }
                     catch (Exception ex)
@@ -304,7 +304,15 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
             // A cancel during page gathering, or a failure, ends the export before any clone or
             // dialog is created.
             if (Status == ExportStatus.Cancelling || Status == ExportStatus.Canceled || Status == ExportStatus.Failed)
+            {
+                // restore selected index features if we cleared selection earlier
+                if (selectedOIDs != null)
+                    await QueuedTask.Run(() =>
+                    {
+                        LayoutUtil.RestoreMapSeriesFeatureSelection(Layout, selectedOIDs);
+                    });
                 return;
+            }
             if (_exportRunMode == ExportRunMode.Background)
             {
                 using (VirtualClone virtualRepository = new VirtualClone())
