@@ -269,9 +269,12 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
 			// The command is disconnected and cleared in Dispose.
 			SymbolCmd = new RelayCommand(() => ApplySymbol(), true);
 
-			SymbolHeader = string.Format(ArcGIS.Desktop.Internal.Layouts.Properties.Resources.Spacer, ArcGIS.Desktop.Internal.Layouts.Properties.Resources.DefaultLineSymbol, ArcGIS.Desktop.Internal.Layouts.Properties.Resources.Symbol);
-			ColorHeader = string.Format(ArcGIS.Desktop.Internal.Layouts.Properties.Resources.Spacer, ArcGIS.Desktop.Internal.Layouts.Properties.Resources.DefaultLineSymbol, ArcGIS.Desktop.Internal.Layouts.Properties.Resources.Color);
-			LineWidthHeader = string.Format(ArcGIS.Desktop.Internal.Layouts.Properties.Resources.Spacer, ArcGIS.Desktop.Internal.Layouts.Properties.Resources.DefaultLineSymbol, ArcGIS.Desktop.Internal.Layouts.Properties.Resources.LineWidth);
+			if (SubElementName == null)
+			{
+				SymbolHeader = string.Format(ArcGIS.Desktop.Internal.Layouts.Properties.Resources.Spacer, ArcGIS.Desktop.Internal.Layouts.Properties.Resources.DefaultLineSymbol, ArcGIS.Desktop.Internal.Layouts.Properties.Resources.Symbol);
+				ColorHeader = string.Format(ArcGIS.Desktop.Internal.Layouts.Properties.Resources.Spacer, ArcGIS.Desktop.Internal.Layouts.Properties.Resources.DefaultLineSymbol, ArcGIS.Desktop.Internal.Layouts.Properties.Resources.Color);
+				LineWidthHeader = string.Format(ArcGIS.Desktop.Internal.Layouts.Properties.Resources.Spacer, ArcGIS.Desktop.Internal.Layouts.Properties.Resources.DefaultLineSymbol, ArcGIS.Desktop.Internal.Layouts.Properties.Resources.LineWidth);
+			}
 
 			Refresh();
 		}
