@@ -80,8 +80,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         if (Height is not null)
           placements[i].height = Height.Value;
 
-        // Choosing BottomLeftCorner never marks the anchor as changed.
-        if (placements[i].anchor != _anchor && _anchor != Anchor.BottomLeftCorner)
+        // Only an anchor chosen since the query is written: a mixed selection queries as
+        // BottomLeftCorner (ElementUtil.QueryElementPlacementAsync) and must keep its anchors.
+        if (placements[i].anchor != _anchor && _anchor != _placement.anchor)
         {
           placements[i].anchorChanged = true;
           placements[i].anchor = _anchor;
