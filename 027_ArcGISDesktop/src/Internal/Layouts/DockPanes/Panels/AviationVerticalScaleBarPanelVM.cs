@@ -453,7 +453,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       // Sets the named property on the scale properties object itself; the commit that follows is
       // what applies the change.
       SetAviationValue(value, o, propName);
-      await CommitAsync("TrueNorthArrowLength", false);
+      await CommitAsync(string.Format("Update Aviation Vertical Scale Bar: {0}", Name), false);
     }
 
     internal void SetAviationValue<T>(T value, object sObjectName, string propName)
