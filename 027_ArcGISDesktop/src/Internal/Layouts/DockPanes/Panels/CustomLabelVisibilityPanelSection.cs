@@ -237,6 +237,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			}
 
 			// only done for 'key' properties, drawlineendpoint, fromtick set inside 'SetComponentValues' above
+			_labelVisibility = _labelVisibilityVal;
+			_labelsVertical = _labelsVerticalVal;
 			NotifyPropertyChanged(nameof(LabelVisibility));
 			NotifyPropertyChanged(nameof(LabelsVertical));
 		}
@@ -340,7 +342,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			if (Visible)
 			{
 				_edgeVM.ElementType = GridElementType.Tab;
-				_edgeVM.IsTab = false;
+				_edgeVM.IsTab = true;
 				if (forceEdgeSelectionUpdated)
 				{
 					var gridLineSelection = mgr.SelectedGridLines().FirstOrDefault();
