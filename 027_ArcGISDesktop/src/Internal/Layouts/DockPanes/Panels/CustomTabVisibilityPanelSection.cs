@@ -114,6 +114,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			{
 				_edgeVM.EdgeSelectionChanged -= _edgeVM_EdgeSelectionChanged;
 				_edgeVM.EdgeVisibilityChanged -= _vm.Value_EdgeVisibilityChangedAsync;
+				_vm.ComponentsPanelModel.ComponentManager.Selection.CollectionChanged -= SelectedComponentChanged;
 			}
 		}
 		private void _edgeVM_EdgeSelectionChanged(object sender, System.EventArgs e)
@@ -138,6 +139,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 				}
 			}
 			// now update the controls
+			_tabVisibility = _tabVisibilityVal;
 			NotifyPropertyChanged(@"TabVisibility");
 		}
 		internal override void Refresh(CIMMapGrid mapGrid)
@@ -264,13 +266,12 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 						else
 							tmpVal = _edgeVM.EdgeVisibleEast;
 
-						// A later selected edge that is visible and differs from the first one
-						// makes the result null (mixed). Edges whose value is null or false never
-						// clear it.
+						// A later selected edge that differs from the first one
+						// makes the result null (mixed).
 						for (int i = 1; i < _edgeVM.SelectedEdges.Count; i++)
 						{
 							var data = _edgeVM.Edges[selection[i]];
-							if (data.IsVisibleEast != null && data.IsVisibleEast.Value && data.IsVisibleEast != tmpVal)
+							if (data.IsVisibleEast != tmpVal)
 								tmpVal = null;
 						}
 						_tabVisibilityVal = tmpVal;
