@@ -142,9 +142,11 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			_divisionValue = InitialValue<double?>("Division", default(double?));
 			if (_divisionValue.HasValue)
 			{
-				// The text field is left unchanged when the elements hold no division value.
+				// The text field is cleared when the elements hold no division value.
 				_divisionValueText = System.Convert.ToString(_divisionValue);
 			}
+			else
+				_divisionValueText = "";
 
 			// labels
 			var fitStrat = InitialValue("FittingStrategy", ScaleBarFittingStrategy.AdjustNumberOfDivisions);
@@ -315,7 +317,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 
 		private void CommitDivisions(object obj)
 		{
-			Commit<int>("Divisions", (obj as int?).Value);
+			if (obj is int divisions)
+				Commit<int>("Divisions", divisions);
 		}
 
 		public int? Subdivisions
@@ -330,7 +333,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 
 		private void CommitSubdivisions(object obj)
 		{
-			Commit<int>("Subdivisions", (obj as int?).Value);
+			if (obj is int subdivisions)
+				Commit<int>("Subdivisions", subdivisions);
 		}
 
 		#endregion Props
