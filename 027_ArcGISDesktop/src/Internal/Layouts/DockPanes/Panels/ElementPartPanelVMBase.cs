@@ -167,6 +167,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       }
       catch (Exception ex)
       {
+        throw;
       }
     }
   }
