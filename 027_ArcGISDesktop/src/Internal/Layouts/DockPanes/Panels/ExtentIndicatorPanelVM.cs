@@ -293,7 +293,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
           return true;
         // Leaders are disabled when the selected element is the series frame, and always enabled
         // when there is no spatial series.
-        return _elements?.FirstOrDefault().Name != (_container as Layout)?.MapSeries?.MapFrame?.Name;
+        return _elements?.FirstOrDefault()?.Name != (_container as Layout)?.MapSeries?.MapFrame?.Name;
       }
     }
 
@@ -468,9 +468,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         {
           foreach (CIMExtentIndicator existingIndicator in mapFrame.CIMMapFrame?.ExtentIndicators)
           {
-            // The selected indicator is skipped, so it never clashes with itself. The match is
-            // exact on the trimmed text.
-            if (!selectedParts.Contains(existingIndicator) && existingIndicator.Name == newName)
+            // The selected indicator is skipped, so it never clashes with itself. The match
+            // ignores case on the trimmed text.
+            if (!selectedParts.Contains(existingIndicator) && string.Equals(existingIndicator.Name, newName, StringComparison.OrdinalIgnoreCase))
               return Resources.ExtentIndicatorUniqueName;
           }
         }
