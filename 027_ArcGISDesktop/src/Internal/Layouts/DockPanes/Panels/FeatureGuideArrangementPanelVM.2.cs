@@ -272,9 +272,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
     }
     internal async Task CommitColumns(int? columns)
     {
-      // The check is on the current Columns property, not the argument passed from the delayed
-      // call. A null argument with a non-null property would fail on .Value.
-      if (Columns == null)
+      // The check is on the argument passed from the delayed call, not the current Columns property.
+      if (columns == null)
         return;
 
       this.WriteValue(nameof(CIMTableFrame.Columns), columns.Value);
@@ -681,7 +680,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       await this.CommitSortFields();
 
       //Set the new combobox item to have focus
-      SymbolizerUtils.SymbolizerDataGridSetFocus(addFieldArgs.DataGridContext, FieldItems.Count - 1, 0, false);
+      SymbolizerUtils.SymbolizerDataGridSetFocus(addFieldArgs.DataGridContext, SortFieldItems.Count - 1, 0, false);
     }
 
     public RelayCommand RemoveSortFieldCmd { get; private set; }
@@ -1176,7 +1175,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
           PostfixClause = sSortFields
         };
 
-        RowCursor fcCursor = layerFC.Search(inExtFilter, false);
+        using (layerFC)
+        using (RowCursor fcCursor = layerFC.Search(inExtFilter, false))
+        {
         if (fcCursor == null)
           return;
 
@@ -1217,7 +1218,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 
         while (fcCursor.MoveNext())
         {
-          var feature = fcCursor.Current as Feature;
+          using (var feature = fcCursor.Current as Feature)
           if (feature != null)
           {
             var oid = feature.GetObjectID();
@@ -1269,7 +1270,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
             }
             else
             {
-              IDN = feature[idnIndex].ToString();
+              IDN = feature[idnIndex]?.ToString();
             }
 
             //Create the GRID coordinate (right now takes four)
@@ -1293,10 +1294,10 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
             }
             else
             {
-              grd = feature[grdIndex].ToString();
+              grd = feature[grdIndex]?.ToString();
             }
 
-            var name = feature[nmIndex].ToString();
+            var name = feature[nmIndex]?.ToString();
 
             //Assemble the bookmark name, description extent etc.
             string bm_name = String.Format(BOOKMARK_NAME_FORMAT, IDN, grd, name);
@@ -1322,6 +1323,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 
             map.AddBookmark(bm);
           }
+        }
         }
 
       });
