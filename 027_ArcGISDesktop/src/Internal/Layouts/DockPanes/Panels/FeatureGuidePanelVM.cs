@@ -204,10 +204,13 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 				var featureLayer = mapMember as FeatureLayer;
 				LayerFields = await QueuedTask.Run(() =>
 				{
-					var featClassDef = featureLayer?.GetFeatureClass()?.GetDefinition();
-					if (featClassDef == null)
-						return null;
-					return featClassDef.GetFields();
+					using (var featClass = featureLayer?.GetFeatureClass())
+					using (var featClassDef = featClass?.GetDefinition())
+					{
+						if (featClassDef == null)
+							return null;
+						return featClassDef.GetFields();
+					}
 				});
 
 			}
