@@ -32,10 +32,9 @@ namespace ArcGIS.Desktop.GeoProcessing.BDC.Pages
             if (!(sender is BDCWizardViewModelBase) || e == null || String.IsNullOrEmpty(e.PropertyName)) { return; }
 
             //when new page must be displayed: for example Connect page = true and Page1 page = false, Page1 is IsCurrentPage
-            if ((!(BDCWizard_SharedContent == null)) && e.PropertyName == "IsCurrentPage")
+            if ((!(BDCWizard_SharedContent == null)) && e.PropertyName == "IsCurrentPage" && IsCurrentPage)
             {
-                // Any IsCurrentPage change on this page, whether it becomes true or false, makes
-                // it the shared CurrentPage.
+                // The page whose IsCurrentPage turns true becomes the shared CurrentPage.
                 BDCWizard_SharedContent.CurrentPage = this;
             }
         }
