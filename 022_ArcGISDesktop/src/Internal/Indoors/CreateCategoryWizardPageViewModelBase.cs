@@ -23,10 +23,10 @@ namespace ArcGIS.Desktop.Internal.Indoors
             if (viewModel == null || e == null || string.IsNullOrEmpty(e.PropertyName))
                 return;
 
-            // Only a change to IsCurrentPage is handled; the page then registers itself as the
+            // Only IsCurrentPage turning true is handled; the page then registers itself as the
             // wizard data's current page. CategoryWizardContent is null when Data is not a
             // CreateCategoryWizardModel.
-            if (e.PropertyName == GenericExtensionMethods.GetPropertyName(() => viewModel.IsCurrentPage))
+            if (e.PropertyName == GenericExtensionMethods.GetPropertyName(() => viewModel.IsCurrentPage) && viewModel.IsCurrentPage)
                 CategoryWizardContent.CurrentPage = this;
 
         }

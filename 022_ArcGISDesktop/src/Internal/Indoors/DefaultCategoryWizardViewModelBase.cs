@@ -30,9 +30,9 @@ namespace ArcGIS.Desktop.Internal.Indoors
 				return;
 			}
 
-			// Only an IsCurrentPage change is handled; it makes this page the current page in the
+			// Only IsCurrentPage turning true is handled; it makes this page the current page in the
 			// shared wizard data.
-			if (e.PropertyName == GenericExtensionMethods.GetPropertyName<bool>(() => viewModel.IsCurrentPage))
+			if (e.PropertyName == GenericExtensionMethods.GetPropertyName<bool>(() => viewModel.IsCurrentPage) && viewModel.IsCurrentPage)
 			{
 				DefaultCategoryWizardContent.CurrentPage = this;
 			}
