@@ -152,14 +152,14 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph {
             case esriFieldType.esriFieldTypeDateOnly:
               if (PropertyValue is DateTime dDate) {
                 dDate = DateTime.SpecifyKind(dDate, DateTimeKind.Unspecified); // make sure there is no UTC offset
-                sb.Append(wcl).Append("date('").Append(dDate.ToString("yyyy-MM-dd")).Append("')");
+                sb.Append(wcl).Append("date('").Append(dDate.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)).Append("')");
               }
 
               break;
             case esriFieldType.esriFieldTypeTimeOnly:
               if (PropertyValue is DateTime dTime) {
                 dTime = DateTime.SpecifyKind(dTime, DateTimeKind.Unspecified); // make sure there is no UTC offset
-                sb.Append(wcl).Append("localtime('").Append(dTime.ToString("HH:mm:ss.fffffff")).Append("')");
+                sb.Append(wcl).Append("localtime('").Append(dTime.ToString("HH:mm:ss.fffffff", CultureInfo.InvariantCulture)).Append("')");
               }
 
               break;

@@ -700,15 +700,16 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         {
             // A fresh CIM settings object supplies the default values.
             var defaultSettings = new CIMKnowledgeLinkChartChronologicalLayoutSettings();
+
+            // Defaults always turn auto-apply off, whatever the chart stores, before they are
+            // loaded so the setters do not apply them.
+            AutoApplySettings = false;
             ApplySettingValues(defaultSettings);
 
             // The default keep-extent value comes from a new layout object instead of a hard-coded
             // value.
             var defaultLinkChartLayout = new CIMKnowledgeLinkChartLayout();
             KeepCurrentExtent = defaultLinkChartLayout.PreserveExtent;
-
-            // Defaults always turn auto-apply off, whatever the chart stores.
-            AutoApplySettings = false;
         }
 
         private void ResetToFormerValues()
@@ -746,8 +747,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             NotifyPropertyChanged("IsTimeDirectionLeft");
             NotifyPropertyChanged("IsTimeDirectionRight");
 
-            // These setters each call TryAutoApply. Outside initialization, a reset can trigger
-            // applies while values are still being copied.
+            // These setters each call TryAutoApply. Both resets turn auto-apply off first, so
+            // loading values does not apply them while they are still being copied.
             TimeBannerUtcOffsetInMinutes = settings.TimeBannerUTCOffsetInMinutes;
             EventTicksVisualization = (EventTicksVisualization)settings.EventsTicksVisualization;
             ShowDurationLineForNonZeroDurationEntityEvents = settings.ShowDurationLineForNonZeroDurationEntityEvents;

@@ -1037,7 +1037,7 @@ internal static class CommunityDataGridMultiSelectionBehavior
                 {
                   // The first visible row becomes the current row.
                   var index = selectionViewModel.AllItems.IndexOf(visibleItems[0]);
-                  if (KeyboardHelpers.IsShiftDown())
+                  if (index >= 0 && KeyboardHelpers.IsShiftDown())
                   {
                     List<object> selection = [];
                     var operation = SelectionOperation.NewSelection;
@@ -1048,7 +1048,7 @@ internal static class CommunityDataGridMultiSelectionBehavior
                     if (selectionViewModel.CurrentRowIndex >= 0)
                     {
                       operation = SelectionOperation.AddSelection;
-                      endIndex = selectionViewModel.CurrentRowIndex;
+                      endIndex = Math.Min(selectionViewModel.CurrentRowIndex, endIndex);
                     }
                     var startIndex = Math.Min(index, endIndex);
                     endIndex = Math.Max(index, endIndex);
@@ -1085,7 +1085,7 @@ internal static class CommunityDataGridMultiSelectionBehavior
                   // PageDown uses the last visible row. Without a current row and with Shift, the
                   // range starts at row 0.
                   var index = selectionViewModel.AllItems.IndexOf(visibleItems[^1]);
-                  if (KeyboardHelpers.IsShiftDown())
+                  if (index >= 0 && KeyboardHelpers.IsShiftDown())
                   {
                     List<object> selection = new List<object>();
                     var operation = SelectionOperation.NewSelection;
@@ -1093,7 +1093,7 @@ internal static class CommunityDataGridMultiSelectionBehavior
                     if (selectionViewModel.CurrentRowIndex >= 0)
                     {
                       operation = SelectionOperation.AddSelection;
-                      startIndex = selectionViewModel.CurrentRowIndex;
+                      startIndex = Math.Min(selectionViewModel.CurrentRowIndex, selectionViewModel.AllItems.Count - 1);
                     }
                     var endIndex = Math.Max(startIndex, index);
                     startIndex = Math.Min(startIndex, index);

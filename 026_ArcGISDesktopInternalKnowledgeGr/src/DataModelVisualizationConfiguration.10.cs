@@ -45,11 +45,17 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       if (sender is EntityTypeInfo entityType)
       {
         List<string> errorMessages = new List<string>();
+        string checkedName = entityType.Name;
 
         if (string.IsNullOrEmpty(entityType.Name))
           errorMessages.Add(Resources.DataModel_TypeNameEmptyError);
-        else if (await Utilities.ValidateIsSqlKeywordAsync(entityType.Name))
+        else if (await Utilities.ValidateIsSqlKeywordAsync(checkedName))
+        {
+          // A result for a former name is dropped; the validation requested by the rename sets the state.
+          if (checkedName != entityType.Name)
+            return;
           errorMessages.Add(Resources.DataModel_NameKeywordWarning);
+        }
         else
         {
           lock (_entityTypesLock)
@@ -83,11 +89,17 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       else if (sender is RelationshipTypeGroupInfo relationshipTypeGroup)
       {
         List<string> errorMessages = new List<string>();
+        string checkedName = relationshipTypeGroup.Name;
 
         if (string.IsNullOrEmpty(relationshipTypeGroup.Name))
           errorMessages.Add(Resources.DataModel_TypeNameEmptyError);
-        else if (await Utilities.ValidateIsSqlKeywordAsync(relationshipTypeGroup.Name))
+        else if (await Utilities.ValidateIsSqlKeywordAsync(checkedName))
+        {
+          // A result for a former name is dropped; the validation requested by the rename sets the state.
+          if (checkedName != relationshipTypeGroup.Name)
+            return;
           errorMessages.Add(Resources.DataModel_NameKeywordWarning);
+        }
         else
         {
           lock (_relationshipTypeGroupsLock)

@@ -23,7 +23,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     private void MoveButton_OnPreviewMouseDown(object sender, MouseButtonEventArgs e)
     {
       // The preview event runs before the button handles the press; DragMove blocks until release.
-      DragMove();
+      if (e.ChangedButton == MouseButton.Left && e.LeftButton == MouseButtonState.Pressed)
+        DragMove();
     }
 
     private void MoveButton_OnMouseDoubleClick(object sender, MouseButtonEventArgs e)

@@ -103,7 +103,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 			{
 				var flyr = layer as FeatureLayer;
 
-				var sel = flyr.GetSelection();
+				using var sel = flyr.GetSelection();
 				// Layers with nothing selected are left out, so they produce no group in the
 				// encoded array.
 				if (sel != null && sel.GetCount() >= 1)

@@ -389,7 +389,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 if (layer is FeatureLayer fl
                     && QueryLayerDataConnection(projectID, fl.URI) is CIMKnowledgeGraphTableDataConnection kgdc)
                 {
-                    var selection = fl.GetSelection();
+                    using var selection = fl.GetSelection();
                     if (selection != null && selection.GetCount() > 0)
                     {
                         // Results are keyed by table name, and Dictionary.Add throws if another
@@ -403,7 +403,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             {
                 if (QueryLayerDataConnection(projectID, standaloneTable.URI) is CIMKnowledgeGraphTableDataConnection kgdc)
                 {
-                    var selection = standaloneTable.GetSelection();
+                    using var selection = standaloneTable.GetSelection();
                     if (selection != null && selection.GetCount() > 0)
                     {
                         result.Add(standaloneTable.GetTable().GetName(), new List<long>(selection.GetObjectIDs()));

@@ -262,7 +262,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       int upItemLevelMax = 4;
       ArcGIS.Desktop.Core.ItemBaseVM traversalItem = selectedItem;
 
-      while (upItemLevelMax > 0)
+      while (upItemLevelMax > 0 && traversalItem != null)
       {
         if (traversalItem.ItemTypeID == KnowledgeGraphConstants.KnowledgeGraphInvestigationTypeID)
         {

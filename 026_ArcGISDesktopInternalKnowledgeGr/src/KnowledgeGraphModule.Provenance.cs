@@ -64,7 +64,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                     name = typeName, title = typeName, guid = Guid.NewGuid().ToString().ToUpper(),
                     url = serviceURI, catalogPath = serviceURI, isContainer = KnowledgeGraphConstants.IIV_false,
                     propertyNames = $"{KnowledgeGraphConstants.IIV_graphName},{KnowledgeGraphConstants.IIV_investigationURI}",
-                    propertyValues = $"{view.GraphName} ,{view.InvestigationCimPath}",
+                    propertyValues = $"{view.GraphName},{view.InvestigationCimPath}",
                     workspaceFactoryID = Utilities.DataConnectionHelper.GetWorkspaceConnectionFromKGDataConnection(dataConnection)?.WorkspaceFactory.ToString()
                 };
                 await DesignView.OpenFieldsViewFromItemAsync(item);

@@ -352,7 +352,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                         await ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() =>
                        {
                            Current?.AddToMapMap(map, typesList, dataConnection);
-                       });
+                       }, progress.Progressor);
                     }
                 }
                 catch (Exception e)

@@ -24,8 +24,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       _workspaceConnection = workspaceConnection;
       _type = type;
       // Fire-and-forget, as for entities. Properties and DisplayName arrive later, and exceptions
-      // are not observed.
+      // are observed and traced by the continuation below.
       var task = InitializeAsync(relationship, propertyNames, propertyValues, skipProperties);
+      task.ContinueWith(t => System.Diagnostics.Trace.TraceError("MergeRelationshipInfoModel initialization failed: {0}", t.Exception.Flatten()), TaskContinuationOptions.OnlyOnFaulted);
     }
 
     private CIMWorkspaceConnection _workspaceConnection;

@@ -669,6 +669,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling
 		/// </summary>
 		private async void CheckError()
 		{
+			string checkedName = _name;
 			// Deleted indexes that already exist are exempt from validation. New deleted ones are
 			// still checked.
 			if ((!_isNew && _isDeleted))
@@ -682,8 +683,11 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling
 				_errorMessage = Resources.DataModel_IndexNameEmptyErrorMessage;
 				ShowError = true;
 			}
-			else if (await Utilities.ValidateIsSqlKeywordAsync(_name))
+			else if (await Utilities.ValidateIsSqlKeywordAsync(checkedName))
 			{
+				// A result for a former name is dropped; the check for the current name sets the error.
+				if (checkedName != _name)
+					return;
 				_errorMessage = Resources.DataModel_NameKeywordWarning;
 				ShowError = true;
 			}

@@ -496,6 +496,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling
 		/// </summary>
 		private async void CheckError()
 		{
+			string checkedName = _name;
 			if (!_isNew && _isDeleted)
 			{
 				_errorMessage = string.Empty;
@@ -511,8 +512,11 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling
 				_errorMessage = Resources.DataModel_SystemReservedPropertyNameErrorMessage;
 				ShowError = true;
 			}
-			else if (!_isSystemMaintained && await Utilities.ValidateIsSqlKeywordAsync(_name))
+			else if (!_isSystemMaintained && await Utilities.ValidateIsSqlKeywordAsync(checkedName))
 			{
+				// A result for a former name is dropped; the check for the current name sets the error.
+				if (checkedName != _name)
+					return;
 				_errorMessage = Resources.DataModel_NameKeywordWarning;
 				ShowError = true;
 			}
