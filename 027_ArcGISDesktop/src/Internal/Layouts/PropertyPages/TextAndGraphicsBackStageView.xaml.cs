@@ -252,7 +252,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.PropertyPages
         // Reset stays enabled after a save, because the stored font values keep the reset possible
         // even once DefaultFontModified is cleared. Any one of these values under the current
         // user's key is enough.
-        var reg = Registry.CurrentUser.OpenSubKey(@"Software\ESRI\ElraVo\Symbology\Settings", true);
+        using (var reg = Registry.CurrentUser.OpenSubKey(@"Software\ESRI\ElraVo\Symbology\Settings", true))
         if (reg != null && ((reg.GetValue("DefaultFontName") != null) ||
            (reg.GetValue("DefaultFontWeight") != null) ||
            (reg.GetValue("DefaultFontItalic") != null) ||

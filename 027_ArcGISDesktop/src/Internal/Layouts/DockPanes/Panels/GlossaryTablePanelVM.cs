@@ -171,9 +171,19 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			{
 				IReadOnlyList<Field> fields = null;
 				if (layer is FeatureLayer featureLayer)
-					fields = await QueuedTask.Run(() => featureLayer?.GetFeatureClass()?.GetDefinition().GetFields());
+					fields = await QueuedTask.Run(() =>
+					{
+						using (var featClass = featureLayer?.GetFeatureClass())
+						using (var def = featClass?.GetDefinition())
+							return def?.GetFields();
+					});
 				else if (layer is StandaloneTable standaloneTable)
-					fields = await QueuedTask.Run(() => standaloneTable?.GetTable()?.GetDefinition().GetFields());
+					fields = await QueuedTask.Run(() =>
+					{
+						using (var table = standaloneTable?.GetTable())
+						using (var def = table?.GetDefinition())
+							return def?.GetFields();
+					});
 
 				TableFields = fields;
 			}

@@ -179,10 +179,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         // non-annotation layer yields null fields.
         LayerFields = await QueuedTask.Run(() =>
         {
-          var layerDefinition =
-            annoLayer?.GetFeatureClass()?.GetDefinition() as FeatureClassDefinition;
-
-          return layerDefinition?.GetFields();
+          using (var featClass = annoLayer?.GetFeatureClass())
+          using (var layerDefinition = featClass?.GetDefinition() as FeatureClassDefinition)
+            return layerDefinition?.GetFields();
         });
       }
 
