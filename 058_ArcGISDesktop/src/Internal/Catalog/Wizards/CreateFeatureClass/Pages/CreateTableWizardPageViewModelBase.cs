@@ -38,7 +38,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.Wizards.CreateFeatureClass.Pages
       if (viewModel == null || e == null || string.IsNullOrEmpty(e.PropertyName)) return;
 
       // Only the current page is recorded, in the table model that both wizards' models are.
-      if (e.PropertyName == Utilities.GetPropertyName<bool>(() => viewModel.IsCurrentPage))
+      if (e.PropertyName == Utilities.GetPropertyName<bool>(() => viewModel.IsCurrentPage) && viewModel.IsCurrentPage)
         TableWizardContent.CurrentPage = this;
     }
 
