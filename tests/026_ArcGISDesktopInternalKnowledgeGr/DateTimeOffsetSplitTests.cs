@@ -29,5 +29,14 @@ namespace Tests.ArcGISDesktopKnowledgeGraph
       Assert.Equal(new DateTimeOffset(2025, 1, 2, 0, 0, 0, TimeSpan.Zero), DateTimeOffsetSplit.SetJustDate(new DateTime(2025, 1, 2), null));
       Assert.Null(DateTimeOffsetSplit.SetJustDate(null, new DateTimeOffset(2024, 5, 1, 10, 0, 0, TimeSpan.Zero)));
     }
+
+    [Fact]
+    public void APositiveOffsetOnAValueThatIsNoDateTimeOffsetStaysInRange()
+    {
+      object value = DateTimeOffsetSplit.SetJustOffset(TimeSpan.FromHours(5), null);
+
+      Assert.Equal(TimeSpan.FromHours(5), DateTimeOffsetSplit.GetJustOffset(value));
+      Assert.Equal(DateTime.MinValue, ((DateTimeOffset)value).UtcDateTime);
+    }
   }
 }

@@ -27,5 +27,22 @@ namespace Tests.ArcGISDesktopKnowledgeGraph
       Assert.Equal("Backward", config.DefaultTraversalDirectionType.ToString());
       Assert.Equal("Forward", config.TraversalDirections.Single(d => d.RelationshipTypeName == "Knows").TraversalDirectionType.ToString());
     }
+
+    [Fact]
+    public void ItemSetsThatOmitSelectorListsStillBecomeAConfiguration()
+    {
+      var json = "{\"ffp_partial_config\":{" +
+        "\"origin\":{\"types\":[\"Place\"]}," +
+        "\"destination\":{\"instances\":[{\"type\":\"Person\",\"id\":\"ab-12\"}]}," +
+        "\"include\":{\"entities\":{\"types\":[\"Person\"]},\"relationships\":{}}," +
+        "\"exclude\":{\"entities\":{},\"relationships\":{\"types_with_property_filters\":[{\"type\":\"Knows\",\"property_filter\":\"x > 1\"}]}}," +
+        "\"relationship_traversal\":{\"default_traversal\":\"Any\",\"traversal_by_type\":{}}}}";
+
+      var config = FFPTestCase.FromJSON(json).ffp_partial_config.ToPartialCIMFilteredFindPathsConfiguration();
+
+      Assert.Equal(new[] { "Place" }, config.OriginEntities.Select(e => e.EntityTypeName));
+      Assert.Equal(new[] { "{AB-12}" }, config.DestinationEntities.Select(e => e.ID));
+      Assert.Equal(new[] { "Person", "Knows" }, config.PathFilters.Select(f => f.ItemTypeName));
+    }
   }
 }

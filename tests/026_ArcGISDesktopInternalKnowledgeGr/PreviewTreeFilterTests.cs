@@ -37,5 +37,23 @@ namespace Tests.ArcGISDesktopKnowledgeGraph
       filter.FilterType = FilteredFindPathsPreviewFilterType.ByEntity;
       Assert.Equal(DataFilterResult.Included, filter.Filter(root, null));
     }
+
+    // Job: filtering by entity a root path that has only its destination entity set: it is kept when
+    // that entity matches and dropped otherwise, instead of failing on the missing origin.
+    [Fact]
+    public void ARootPathWithOneEndEntityIsFilteredOnThatEntity()
+    {
+      var root = new PathInfo
+      {
+        IsRoot = true,
+        DestinationEntity = new PathEntityInfo { DisplayName = "Bank" },
+        SubPaths = new List<PathInfo> { SubPath("Bob", "Knows") },
+      };
+      var filter = new PreviewTreeListViewFilter { FilterType = FilteredFindPathsPreviewFilterType.ByEntity, Value = "bank" };
+
+      Assert.Equal(DataFilterResult.Included, filter.Filter(root, null));
+      filter.Value = "carol";
+      Assert.Equal(DataFilterResult.ExcludedWithDescendants, filter.Filter(root, null));
+    }
   }
 }
