@@ -23,5 +23,11 @@ namespace Tests.Layouts
       Assert.Equal(new[] { 255f, 0f, 0f, 50f }, new[] { color.R, color.G, color.B, color.Alpha });
       Assert.Equal("RGBA(255,0,0,0.5)", JsonParser.ColorToJson(color));
     }
+
+    [Fact]
+    public void ElementExtensionWithItsKeySynonymsStarts()
+    {
+      Assert.Contains("element_create", new ElementAssistantExtension().ModelInstructions);
+    }
   }
 }

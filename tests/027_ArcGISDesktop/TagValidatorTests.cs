@@ -12,5 +12,11 @@ namespace Tests.Layouts
     {
       Assert.Equal("<BOL><ITA>a &amp; b</ITA></BOL><UND>c</UND>", ArcGISTagValidator.Validate("<BOL><ITA>a & b</BOL><UND>c"));
     }
+
+    [Fact]
+    public void StrayClosingTagIsDroppedAndOpenTagsStillClosed()
+    {
+      Assert.Equal("<BOL><ITA>ab</ITA></BOL>", ArcGISTagValidator.Validate("<BOL><ITA>a</UND>b"));
+    }
   }
 }
