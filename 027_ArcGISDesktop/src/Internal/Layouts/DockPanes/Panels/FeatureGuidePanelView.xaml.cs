@@ -59,7 +59,10 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       }
       set
       {
-        FieldType = eFeatureGuideFieldType.GridReferenceField;
+        if (value)
+          FieldType = eFeatureGuideFieldType.GridReferenceField;
+        else if (FieldType == eFeatureGuideFieldType.GridReferenceField)
+          FieldType = eFeatureGuideFieldType.None;
       }
     }
     public bool WrapText
