@@ -437,9 +437,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			// Blank-out rule for multi-selection: once a later grid line differs from the first,
 			// the field becomes null or empty and stays so for the rest of this pass. For example,
 			// offsets 2, 2, 5 end as null, so the box shows blank instead of 2. The symbol compare
-			// calls Equals on the incoming reference, so a grid line whose Symbol is null throws
-			// here.
-			if (!symRef.Equals(_labelSymbolVal))
+			// uses the static Equals, so a grid line whose Symbol is null merges like a mixed
+			// value.
+			if (!Equals(symRef, _labelSymbolVal))
 				_labelSymbolVal = null;
 
 			if (string.Compare(dynamicStringTemplate, _labelTemplateVal) != 0)
@@ -521,6 +521,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			HorizontalRightVisible = _horzRightVisible;
 			HorizontalRightXOffset = _horzRightXOffset;
 			HorizontalRightYOffset = _horzRightYOffset;
+
+			NotifyPropertyChanged(string.Empty);
 
 			_initializing = false;
 		}
