@@ -66,6 +66,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       NotifyPropertyChanged("Name");
       NotifyPropertyChanged("IsVisible");
       NotifyPropertyChanged("IsLocked");
+      NotifyPropertyChanged("ShowLocking");
       NotifyPropertyChanged("ShowAltText");
       NotifyPropertyChanged("AltText");
 
