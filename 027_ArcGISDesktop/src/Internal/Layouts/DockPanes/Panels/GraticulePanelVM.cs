@@ -121,13 +121,22 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
     }
 
     /// <summary>
-    /// The menu is built once and reused. Later calls return the cached menu, whose check marks are
-    /// updated only by OnOptionChecked.
+    /// The menu is built once and reused. Later calls return the cached menu, with its check marks
+    /// refreshed from the current settings.
     /// </summary>
     internal override async Task<ContextMenu> CreateContextMenu()
     {
       if (_graticuleContextMenu != null)
+      {
+        await ArcGIS.Desktop.Internal.Mapping.Utilities.StartOnUIThread(() =>
+        {
+          (_graticuleContextMenu.Items[2] as MenuItem).IsChecked = IsDMS;
+          (_graticuleContextMenu.Items[3] as MenuItem).IsChecked = IsDD;
+          (_graticuleContextMenu.Items[4] as MenuItem).IsChecked = IsDDM;
+          (_graticuleContextMenu.Items[6] as MenuItem).IsChecked = ShowCardinalDirection;
+        }, DispatcherPriority.Normal);
         return _graticuleContextMenu;
+      }
 
       // WPF menu items must be created on the UI thread.
       await ArcGIS.Desktop.Internal.Mapping.Utilities.StartOnUIThread(() =>
