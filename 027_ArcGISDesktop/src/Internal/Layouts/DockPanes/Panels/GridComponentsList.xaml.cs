@@ -31,7 +31,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 
     private void TextBox_LostFocus(object sender, RoutedEventArgs e)
     {
-      if (!(Keyboard.FocusedElement is TextBox textBox))
+      if (!(sender is TextBox textBox))
         return;
 
       //Revert to unedited state when losing focus
