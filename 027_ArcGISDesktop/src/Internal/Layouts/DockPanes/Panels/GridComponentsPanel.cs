@@ -339,6 +339,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 					await _parent.OptionsPanelModel.SetProperties(grids);
 				}
 				GridChanged();
+				_setting = true;
 			}
 			await base.SetProperties(grids);
 			_gridLineProvider.Source = grid;
@@ -377,6 +378,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			// !IsRefGridCompatible term here is false.
 			if (grid is CIMReferenceGrid)
 			{
+				_canAddCustomGridComponent = false;
+				NotifyPropertyChanged("CanAddCustomGridComponent");
 				_canAddRefGridComponent = IsRefGridCompatible(grid);
 				NotifyPropertyChanged("CanAddRefGridComponent");
 				_canAddRefGridLabels = _canAddRefGridComponent && !ContainsLabels(grid);
@@ -421,6 +424,14 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			}
 			else
 			{
+				_canAddRefGridComponent = false;
+				NotifyPropertyChanged("CanAddRefGridComponent");
+				_canAddRefGridLabels = false;
+				NotifyPropertyChanged("CanAddRefGridLabels");
+				_canAddRefGridTabs = false;
+				NotifyPropertyChanged("CanAddRefGridTabs");
+				_canAddCustomGridComponent = false;
+				NotifyPropertyChanged("CanAddCustomGridComponent");
 				_canAddGridLines = true;
 				NotifyPropertyChanged("CanAddGridLines");
 				_canAddTicks = true;
@@ -846,8 +857,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 
 		/// <summary>
 		/// Disconnects each command and drops it, so bindings no longer call into this panel.
-		/// AddGZDLabelsCmd, SelectionChangedCmd and the collection and project event handlers are
-		/// not released here.
+		/// The collection and project event handlers are removed as well.
 		/// </summary>
 		void IDisposable.Dispose()
 		{
@@ -931,6 +941,19 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 				MoveComponentDownCmd.Disconnect();
 				MoveComponentDownCmd = null;
 			}
+			if (AddGZDLabelsCmd != null)
+			{
+				AddGZDLabelsCmd.Disconnect();
+				AddGZDLabelsCmd = null;
+			}
+			if (SelectionChangedCmd != null)
+			{
+				SelectionChangedCmd.Disconnect();
+				SelectionChangedCmd = null;
+			}
+			ComponentManager.Selection.CollectionChanged -= Selection_CollectionChanged;
+			ComponentManager.Components.CollectionChanged -= Components_CollectionChanged;
+			ProjectOpenedEvent.Unsubscribe(OnProjectOpened);
 		}
 
 		public bool CanAddMGRSComponent
