@@ -234,7 +234,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 
       if (LayoutsModule.ActiveLayoutView != null)
       {
-        LayoutsModule.ActiveLayoutView.ViewerExtentChanged += ActiveLayoutView_ViewerExtentChanged;
+        SubscribeViewerExtentChanged(LayoutsModule.ActiveLayoutView, this);
       }
 
       LayoutEvent.Subscribe(OnLayoutEvent);
@@ -447,6 +447,24 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
     {
       ClearOverlayControls();
       CreateOverlayControls();
+    }
+
+    /// <summary>
+    /// Holds the view model weakly so the view's event does not keep it alive; the handler
+    /// removes itself once the view model has been collected.
+    /// </summary>
+    private static void SubscribeViewerExtentChanged(LayoutViewInternal view, GridCornerVisibilityControlVM vm)
+    {
+      var weakVm = new WeakReference<GridCornerVisibilityControlVM>(vm);
+      EventHandler handler = null;
+      handler = (s, e) =>
+      {
+        if (weakVm.TryGetTarget(out GridCornerVisibilityControlVM target))
+          target.ActiveLayoutView_ViewerExtentChanged(s, e);
+        else
+          view.ViewerExtentChanged -= handler;
+      };
+      view.ViewerExtentChanged += handler;
     }
 
     internal void UpdatePanelAndOverlayControls()
