@@ -128,8 +128,11 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       else
       {
         ClearEdgeOverlay();
+        if (_layoutView != null)
+          _layoutView.ViewerExtentChanged -= ActiveLayoutView_ViewerExtentChanged;
         _layout = layoutView.Layout;
         _layoutView = layoutView;
+        _layoutView.ViewerExtentChanged += ActiveLayoutView_ViewerExtentChanged;
       }
     }
 
@@ -646,6 +649,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       var origin = ((ElementPartPanelVMBase)_parent).InitialValue<MapPoint>("CustomOrigin", null);
       if (origin != null)
         _customOriginSpatialReference = origin.SpatialReference;
+      else
+        _customOriginSpatialReference = null;
 
       // Assume all grids have the same grid type. If not sidestep this and rely on the 
       // individual CIMGridCustomOrigins, in the case where there are multiple grids selected.
