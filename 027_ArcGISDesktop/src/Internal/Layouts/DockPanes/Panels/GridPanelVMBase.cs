@@ -1130,8 +1130,10 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         }
         else if (gridLine.ElementType == GridElementType.Labels || gridLine.ElementType == GridElementType.TabLabels)
         {
-          ((gridLine.FromTick.GridEndpoint.GridLabelTemplate as CIMSimpleGridLabelTemplate).DynamicStringTemplate) = labelTemplate;
-          ((gridLine.ToTick.GridEndpoint.GridLabelTemplate as CIMSimpleGridLabelTemplate).DynamicStringTemplate) = labelTemplate;
+          if (gridLine.FromTick.GridEndpoint.GridLabelTemplate is CIMSimpleGridLabelTemplate fromSimple)
+            fromSimple.DynamicStringTemplate = labelTemplate;
+          if (gridLine.ToTick.GridEndpoint.GridLabelTemplate is CIMSimpleGridLabelTemplate toSimple)
+            toSimple.DynamicStringTemplate = labelTemplate;
         }
       });
     }
