@@ -392,7 +392,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			}
 			else
 			{
-				if (!labelSymbol.Equals(_labelSymbolVal))
+				if (!object.Equals(labelSymbol, _labelSymbolVal))
 					_labelSymbolVal = null;
 
 				if (!offset.Equals(_labelOffsetVal))
