@@ -45,9 +45,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 		internal async void InitAsync()
 		{
 			if (_vm.Layout == null) return;
-			// A null SelectedElementParts gives a null count, which passes this check; the
-			// FirstOrDefault below would then throw.
-			if (_vm.Layout.SelectedElementParts?.Count() == 0) return;
+			// A null or empty SelectedElementParts ends initialization here, before the
+			// FirstOrDefault below.
+			if (_vm.Layout.SelectedElementParts == null || _vm.Layout.SelectedElementParts.Count() == 0) return;
 
 			var customGrid = _vm.Layout.SelectedElementParts.FirstOrDefault() as CIMCustomGrid;
 
@@ -233,7 +233,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			string newExpression = null;
 			if (northing.FromTick?.GridEndpoint != null)
 			{
-				newExpression = (northing.FromTick?.GridEndpoint?.GridLabelTemplate as CIMCustomGridLabelTemplate)?.LabelExpressionInfo.Expression;
+				newExpression = (northing.FromTick?.GridEndpoint?.GridLabelTemplate as CIMCustomGridLabelTemplate)?.LabelExpressionInfo?.Expression;
 			}
 
 			// The first line component, or a single selected one, seeds the shared value; later
