@@ -813,7 +813,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         if (value.HasValue && SetProperty(ref _autoVisibility, value, () => AutoVisibility))
         {
           Commit("AutoVisibility", value.Value);
-          NotifyPropertyChanged("AreCountOptionsVisible");
+          NotifyPropertyChanged("IsUseMapSeriesShapeVisible");
         }
       }
     }
@@ -1138,9 +1138,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
           SetUseSeparator(item, value);
         await base.CommitAsync(Layouts.Properties.Resources.OperationUpdateLegendItems, false);
       }
-      catch (Exception)
+      catch (Exception ex)
       {
-        return;
+        ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message, Caption);
       }
     }
     #endregion
@@ -1253,8 +1253,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 
     /// <summary>
     /// Writes the value to the parts, then commits them as one undoable "update legend items"
-    /// operation. Any exception is swallowed, so a failed write leaves the panel showing the new
-    /// value.
+    /// operation. Any exception is reported to the user.
     /// </summary>
     async Task CommitAsync<T>(string propName, T value)
     {
@@ -1266,6 +1265,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       }
       catch (Exception ex)
       {
+        ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message, Caption);
       }
     }
     #endregion
