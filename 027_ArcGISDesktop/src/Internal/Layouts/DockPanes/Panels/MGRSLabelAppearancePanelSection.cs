@@ -61,6 +61,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         public void InitXOffset(double offset)
         {
             SetProperty(ref _xOffset, offset, () => XOffset);
+            this.NotifyPropertyChanged("XOffset");
         }
 
         private double? _yOffset = 0;
@@ -80,6 +81,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         public void InitYOffset(double offset)
         {
             SetProperty(ref _yOffset, offset, () => YOffset);
+            this.NotifyPropertyChanged("YOffset");
         }
 
         /// <summary>
@@ -174,7 +176,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
                 if (northing.FromTick?.GridEndpoint != null)
                 {
                     var toTemplate = northing.FromTick?.GridEndpoint?.GridLabelTemplate as CIMSimpleGridLabelTemplate;
-                    symbol = toTemplate.Symbol;
+                    symbol = toTemplate?.Symbol;
                 }
             }
 
