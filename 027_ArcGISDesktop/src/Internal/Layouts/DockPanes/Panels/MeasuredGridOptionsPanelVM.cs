@@ -524,7 +524,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 
             // The indexes are taken out from the highest position down so that each removal leaves
             // the positions still queued valid.
-            removeIndexes.Reverse();
+            removeIndexes.Sort((a, b) => b.CompareTo(a));
             foreach (var removeIndex in removeIndexes)
             {
               this._parent.ComponentsPanelModel.ComponentManager.RemoveComponent(removeIndex);
