@@ -94,6 +94,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
     double? _calculatedAngle;
     System.Windows.Threading.DispatcherTimer _timer;
     bool _calculatingAngle;
+    bool _recalculateAngle;
     ArcGIS.Core.CIM.CIMSymbolReference _pointSymbol = null;
     ArcGIS.Desktop.Internal.Core.DelayedExecute _deAngle = new ArcGIS.Desktop.Internal.Core.DelayedExecute();
     #endregion variables
@@ -333,14 +334,17 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         || string.IsNullOrEmpty(this.MapFrameName)
         || TypeItem == null || !CalibrationAngle.HasValue)
       {
+        if (_calculatingAngle)
+          _recalculateAngle = true;
         this.CalculatedAngle = this.CalibrationAngle;
         return;
       }
 
       _calculatingAngle = true;
+      _recalculateAngle = false;
       // Writes the field directly, so no change notification is raised for this interim NaN.
       _calculatedAngle = double.NaN;
-      double angle = await ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() =>
+      double? angle = await ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run<double?>(() =>
       {
         try
         {
@@ -349,10 +353,12 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
             TypeItem.NorthType, CalibrationAngle.Value);
         }
         catch (System.Exception) { }
-        return 0.0;
+        return null;
       });
       this.CalculatedAngle = angle;
       this._calculatingAngle = false;
+      if (_recalculateAngle)
+        await CalculateAngleAsync();
     }
 
     #region symbol
