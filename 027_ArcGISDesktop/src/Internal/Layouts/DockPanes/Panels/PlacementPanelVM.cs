@@ -150,8 +150,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
           }
       }
 
-	  // The cast throws if the queried rotation is null.
-	  _originalRotation = (double)Rotation;
+	  // A null queried rotation, as with mixed rotations, keeps the previous value.
+	  if (Rotation.HasValue)
+		_originalRotation = Rotation.Value;
 
 	  if (_cimElements.Count() == 1)
 	  {
@@ -579,7 +580,12 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 	internal async Task SetRoundingAsync(double? value)
 	{
 	  // No setter guard on _initialized here: the value is stored and applied as soon as it
-	  // differs.
+	  // differs. A cleared field keeps the current value.
+	  if (!value.HasValue)
+	  {
+		NotifyPropertyChanged(nameof(CornerRounding));
+		return;
+	  }
 	  if (!SetProperty(ref _cornerRounding, value, () => CornerRounding))
 		return;
 	  var elements = _elements?.ToArray();
@@ -592,8 +598,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 		{
 		  if (element is GraphicElement elem)
 		  {
-			// The cast throws when the value is null, for example when the field is cleared. A
-			// commit runs for each graphic element.
+			// The value is never null here. A commit runs for each graphic element.
 			elem.SetDoubleAttribute("Rounding", (double)value);
 			_updateCIM = true;
 			await CommitAsync(Resources.OperationUpdateGraphicElements);
@@ -762,8 +767,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 	  if (_aspectRatioChecked.HasValue && _aspectRatioChecked.Value)
 	  {
 		{
-		  // A ratio of -1 gives NaN, which the comparison below treats as different, so height
-		  // would become NaN.
+		  // A ratio of -1 leaves height as it is.
+		  if (_aspectRatio <= 0)
+			return;
 		  var height = _aspectRatio > 0 ? Width.Value / _aspectRatio : Double.NaN;
 		  if (!Util.IsAboutEqual(height, Height.Value, 2))
 		  {
@@ -785,6 +791,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 	  if (_aspectRatioChecked.HasValue && _aspectRatioChecked.Value)
 	  {
 		{
+		  if (_aspectRatio <= 0)
+			return;
 		  double width = _aspectRatio > 0 ? Height.Value * _aspectRatio : Double.NaN;
 		  if (!Util.IsAboutEqual(width, Width.Value, 2))
 		  {
