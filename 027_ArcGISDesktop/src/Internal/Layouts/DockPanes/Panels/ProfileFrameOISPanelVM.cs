@@ -170,7 +170,11 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 				WriteValue<T>(propName, value);
 				await CommitAsync(Resources.OperationUpdateProfileFrameOIS, false);
 			}
-			catch (Exception) { }
+			catch (Exception ex)
+			{
+				ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message);
+				try { await Query(); } catch (Exception) { }
+			}
 		}
 
 		#endregion
