@@ -557,7 +557,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 
     /// <summary>
     /// Fire-and-forget wrapper so property setters can commit without awaiting; failures are
-    /// swallowed in CommitAsync, so a failed write leaves the UI showing the new value.
+    /// reported to the user from CommitAsync.
     /// </summary>
     private async void Commit<T>(string propName, T value)
     {
@@ -572,8 +572,10 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         WriteValue(propName, value);
         await base.CommitAsync(Properties.Resources.OperationUpdateProfileFrameObstacle, false);
       }
-      catch (Exception)
+      catch (Exception ex)
       {
+        ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message, Caption);
+        try { await Query(); } catch (Exception) { }
       }
     }
     #endregion
