@@ -91,6 +91,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         }
         _horizontalScale = new MultiUnitValue { Value = !hScale.HasValue || !hScale.HasValue ? 0 : hScale.Value, UnitType = UnitType.Linear, PECode = peCode };
 
+        peCode = 0;
         LinearUnit vUnit = GetValue<LinearUnit, CIMProfileGrid>("Grid", "VerticalScaleUnits", null);
         if (vUnit != null)
         {
@@ -382,7 +383,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       }
       set
       {
-        if (SetProperty(ref _subDivisionsX, value, () => SubDivisionsX))
+        if (value.HasValue && SetProperty(ref _subDivisionsX, value, () => SubDivisionsX))
         {
           this.CommitValue<int, CIMProfileGrid>(_subDivisionsX.Value, "Grid", "SubDivisionsX");
         }
@@ -397,7 +398,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       }
       set
       {
-        if (SetProperty(ref _subDivisionsY, value, () => SubDivisionsY))
+        if (value.HasValue && SetProperty(ref _subDivisionsY, value, () => SubDivisionsY))
         {
           this.CommitValue<int, CIMProfileGrid>(_subDivisionsY.Value, "Grid", "SubDivisionsY");
         }
@@ -448,7 +449,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       get { return _intervalMeters; }
       set
       {
-        if (SetProperty(ref _intervalMeters, value, () => IntervalMeters))
+        if (value.HasValue && SetProperty(ref _intervalMeters, value, () => IntervalMeters))
         {
           this.CommitValue<int, CIMProfileGrid>(_intervalMeters.Value, "Grid", "VerticalIntervalInMeters");
         }
@@ -460,7 +461,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       get { return _intervalFeet; }
       set
       {
-        if (SetProperty(ref _intervalFeet, value, () => IntervalFeet))
+        if (value.HasValue && SetProperty(ref _intervalFeet, value, () => IntervalFeet))
         {
           this.CommitValue<int, CIMProfileGrid>(_intervalFeet.Value, "Grid", "VerticalIntervalInFeet");
         }
@@ -527,7 +528,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       }
       set
       {
-        if (SetProperty(ref _elevationChangeThreshold, value, () => ElevationChangeThreshold))
+        if (value.HasValue && SetProperty(ref _elevationChangeThreshold, value, () => ElevationChangeThreshold))
         {
           this.CommitValue<double, CIMProfileRunway>(_elevationChangeThreshold.Value, "Runway", "ElevationChangeThreshold");
         }
@@ -542,7 +543,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       }
       set
       {
-        if (SetProperty(ref _precision, value, () => Precision))
+        if (value.HasValue && SetProperty(ref _precision, value, () => Precision))
         {
           this.CommitValue<int, CIMProfileRunway>(_precision.Value, "Runway", "Precision");
         }
