@@ -78,9 +78,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 		{
 			get
 			{
-				// Throws if the options panel is not a GraticuleOptionsPanelVM, since the cast
-				// result is used without a check.
-				return (this.OptionsPanelModel as GraticuleOptionsPanelVM).AutoScale;
+				return this.OptionsPanelModel?.AutoScale;
 			}
 		}
 
