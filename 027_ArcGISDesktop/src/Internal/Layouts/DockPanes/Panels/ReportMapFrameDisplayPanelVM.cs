@@ -526,6 +526,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 				{
 					_spatialSeriesProps.Margin = value.Value;
 					_spatialSeriesProps.MarginType = value.UnitType;
+					_spatialSeriesProps.MarginUnits = linearNew as ArcGIS.Core.Geometry.LinearUnit;
 					CommitAsync(LocalResources.ReportRes.ReportMapFrameDisplayOptions, false).Wait();
 				}
 			});
@@ -652,7 +653,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 					//back to modes other than data driven scale
 					if (string.IsNullOrEmpty(this.FromNone(_scaleFieldProperties.SelectedFieldName)))
 					{
-						_spatialSeriesProps.ExtentOptions = ExtentFitType.BestFit;
+						_spatialSeriesProps.ExtentOptions = IsBestFitEnabled ? ExtentFitType.BestFit : ExtentFitType.ExtentCenter;
 						NotifyPropertyChanged(() => ExtentOptions);
 					}
 					SetScaleFieldAsync(this.FromNone(_scaleFieldProperties.SelectedFieldName));
