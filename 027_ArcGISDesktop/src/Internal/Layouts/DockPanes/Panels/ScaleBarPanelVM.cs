@@ -122,11 +122,11 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 				int index = 0;
 
 				// set the selected index;
-				foundUnit = true;
 				foreach (LinearDisplayUnit discoveredUnit in Units)
 				{
 					if (discoveredUnit.PECode == unit.FactoryCode)
 					{
+						foundUnit = true;
 						selectedIndex = index;
 						selectedUnit = discoveredUnit;
 						break;
@@ -249,8 +249,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			{
 				if (SetProperty(ref _computeAtCenter, value, () => ComputeAtCenter))
 				{
-					// Assigning null from the view makes .Value throw here; the same holds for the
-					// other nullable setters below.
+					// Assigning null from the view makes .Value throw here; the same holds for
+					// ShowDivisionBeforeZero below.
 					CommitValue(_computeAtCenter.Value, "ComputeAtCenter");
 				}
 			}
@@ -407,7 +407,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			get { return _unitLabelGap; }
 			set
 			{
-				if (SetProperty(ref _unitLabelGap, value, () => UnitLabelGap))
+				if (SetProperty(ref _unitLabelGap, value, () => UnitLabelGap) && _unitLabelGap.HasValue)
 				{
 					CommitValue(_unitLabelGap.Value, "UnitLabelGap");
 				}
@@ -419,7 +419,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			get { return _unitLabelVerticalGap; }
 			set
 			{
-				if (SetProperty(ref _unitLabelVerticalGap, value, () => UnitLabelVerticalGap))
+				if (SetProperty(ref _unitLabelVerticalGap, value, () => UnitLabelVerticalGap) && _unitLabelVerticalGap.HasValue)
 				{
 					CommitValue(_unitLabelVerticalGap.Value, "UnitLabelVerticalGap");
 				}
@@ -445,7 +445,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			get { return _divisionValue; }
 			set
 			{
-				if (SetProperty(ref _divisionValue, value, () => DivisionValue))
+				if (SetProperty(ref _divisionValue, value, () => DivisionValue) && _divisionValue.HasValue)
 				{
 					CommitValue(_divisionValue.Value, "Division");
 				}
@@ -581,7 +581,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			}
 			set
 			{
-				if (SetProperty(ref _divisions, value, () => Divisions))
+				if (SetProperty(ref _divisions, value, () => Divisions) && _divisions.HasValue)
 				{
 					CommitValue(_divisions.Value, "Divisions");
 				}
@@ -596,7 +596,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			}
 			set
 			{
-				if (SetProperty(ref _subdivisions, value, () => Subdivisions))
+				if (SetProperty(ref _subdivisions, value, () => Subdivisions) && _subdivisions.HasValue)
 				{
 					CommitValue(_subdivisions.Value, "Subdivisions");
 				}
