@@ -74,6 +74,30 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 				MidpointMarkSymbolCmd = null;
 			}
 
+			if (Symbol1Cmd != null)
+			{
+				Symbol1Cmd.Disconnect();
+				Symbol1Cmd = null;
+			}
+
+			if (Symbol2Cmd != null)
+			{
+				Symbol2Cmd.Disconnect();
+				Symbol2Cmd = null;
+			}
+
+			if (SingleFillSymbolCmd != null)
+			{
+				SingleFillSymbolCmd.Disconnect();
+				SingleFillSymbolCmd = null;
+			}
+
+			if (LineSymbolCmd != null)
+			{
+				LineSymbolCmd.Disconnect();
+				LineSymbolCmd = null;
+			}
+
 			base.Dispose();
 		}
 
@@ -777,8 +801,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			{
 				if (SetProperty(ref _roundingOptionIndex, value, () => RoundingOptionIndex))
 				{
-					_numberFormat.RoundingOption = (esriRoundingOptionEnum)_roundingOptionIndex;
-					CommitValue(_numberFormat, "NumberFormat");
+					CommitNumberFormat(f => f.RoundingOption = (esriRoundingOptionEnum)_roundingOptionIndex);
 				}
 			}
 		}
@@ -789,12 +812,11 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			{
 				if (SetProperty(ref _roundingValue, value, () => RoundingValue))
 				{
-					// The value is stored in the shared format at once, but written to the
-					// elements only after the 500 ms delay. Query skips reloading it until then.
-					_numberFormat.RoundingValue = (int)_roundingValue;
+					// The value is written to the elements only after the 500 ms delay. Query
+					// skips reloading it until then.
 					_deRounding.Execute(500, new Action<object>((obj) =>
 					{
-						CommitValue(_numberFormat, "NumberFormat");
+						CommitNumberFormat(f => f.RoundingValue = (int)_roundingValue);
 					}), null);
 				}
 			}
@@ -856,8 +878,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			{
 				if (SetProperty(ref _showPlusSign, value, () => ShowPlusSign))
 				{
-					_numberFormat.ShowPlusSign = (bool)_showPlusSign;
-					CommitValue(_numberFormat, "NumberFormat");
+					CommitNumberFormat(f => f.ShowPlusSign = (bool)_showPlusSign);
 				}
 			}
 		}
@@ -973,7 +994,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			{
 				if (SetProperty(ref _divisionMarkSymbol, value, () => DivisionMarkSymbol))
 				{
-					CommitValue(_divisionMarkSymbol, "DivisionSymbol");
+					CommitValue(_divisionMarkSymbol, "DivisionMarkSymbol");
 				}
 			}
 		}
@@ -997,7 +1018,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			{
 				if (SetProperty(ref _subdivisionMarkSymbol, value, () => SubdivisionMarkSymbol))
 				{
-					CommitValue(_subdivisionMarkSymbol, "SubdivisionSymbol");
+					CommitValue(_subdivisionMarkSymbol, "SubdivisionMarkSymbol");
 				}
 			}
 		}
@@ -1100,7 +1121,10 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			{
 				if (SetProperty(ref _doubleFillSymbol1, value, () => DoubleFillSymbol1))
 				{
-					CommitValue(_doubleFillSymbol1, "FillSymbol1");
+					if (IsDualScaleBar)
+						CommitValue(_doubleFillSymbol1, new[] { "UpperScaleBar.FillSymbol1", "LowerScaleBar.FillSymbol1", });
+					else
+						CommitValue(_doubleFillSymbol1, "FillSymbol1");
 				}
 			}
 		}
@@ -1112,7 +1136,10 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			{
 				if (SetProperty(ref _doubleFillSymbol2, value, () => DoubleFillSymbol2))
 				{
-					CommitValue(_doubleFillSymbol2, "FillSymbol2");
+					if (IsDualScaleBar)
+						CommitValue(_doubleFillSymbol2, new[] { "UpperScaleBar.FillSymbol2", "LowerScaleBar.FillSymbol2", });
+					else
+						CommitValue(_doubleFillSymbol2, "FillSymbol2");
 				}
 			}
 		}
@@ -1159,7 +1186,10 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			{
 				if (SetProperty(ref _lineSymbol, value, () => LineSymbol))
 				{
-					CommitValue(_lineSymbol, "LineSymbol");
+					if (IsDualScaleBar)
+						CommitValue(_lineSymbol, new[] { "UpperScaleBar.LineSymbol", "LowerScaleBar.LineSymbol", });
+					else
+						CommitValue(_lineSymbol, "LineSymbol");
 				}
 			}
 		}
@@ -1230,6 +1260,25 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 		private async void CommitProperty()
 		{
 			await CommitAsync(Resources.OperationUpdateScaleBars, false);
+		}
+
+		private void CommitNumberFormat(Action<CIMNumericFormat> apply)
+		{
+			if (_numberFormat != null)
+			{
+				apply(_numberFormat);
+				CommitValue(_numberFormat, "NumberFormat");
+				return;
+			}
+			foreach (CIMElement element in _cimElements)
+			{
+				CIMNumericFormat format = LayoutUtil.GetValue<CIMNumberFormat>(element, "NumberFormat") as CIMNumericFormat;
+				if (format == null)
+					continue;
+				apply(format);
+				LayoutUtil.SetValue<CIMNumberFormat>(element, "NumberFormat", format);
+			}
+			CommitProperty();
 		}
 
 		#endregion
