@@ -164,6 +164,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       _mapUri = mapFrame?.Map?.URI;
       NotifyPropertyChanged("MapURI");
       NotifyPropertyChanged("IsMapEnabled");
+      NotifyPropertyChanged("UseContourField");
 
       var layer = mapFrame?.FindLayer(LayerURI);
 
@@ -288,6 +289,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         if (SetProperty(ref _updateDynamically, value, () => UpdateDynamically))
         {
           _ = SaveChanges("AutoUpdate", _updateDynamically);
+          NotifyPropertyChanged("UseContourField");
         }
       }
     }
