@@ -542,7 +542,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
             _tabWidthVal = null;
         }
 
-        if (!northing.Symbol.Equals(_symbol1Val))
+        if (!Equals(northing.Symbol, _symbol1Val))
           _symbol1Val = null;
 
         // A line with no alternating symbol does not break agreement; only a differing non-null
@@ -631,6 +631,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       NotifyPropertyChanged("Symbol2");
 
       // these properties are not bound to anything, so force them to null
+      bool wasInitializing = _initializing;
+      _initializing = true;
       if (Symbol1 == null)
       {
         // Setting a placeholder and then null forces two real changes, so bindings see a null even
@@ -643,6 +645,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         Symbol2 = new CIMSymbolReference();
         Symbol2 = null;
       }
+      _initializing = wasInitializing;
     }
 
     #endregion Handle external changes to display
