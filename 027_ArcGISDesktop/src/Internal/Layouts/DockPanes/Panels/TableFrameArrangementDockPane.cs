@@ -558,6 +558,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       if (cimTableFrame == null || cimTableFrame.Fields == null)
         return;
 
+      var sortItems = SortFieldItems?.ToList();
       await QueuedTask.Run(async () =>
         {
           //reset all the sorting
@@ -569,11 +570,11 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
           }
 
           //Commit the sort order
-          if (SortFieldItems != null)
+          if (sortItems != null)
           {
             var fields = new List<CIMTableFrameField>(cimTableFrame.Fields);
             int sortOrder = 0;
-            foreach (var item in SortFieldItems)
+            foreach (var item in sortItems)
             {
               // The frame's field is matched by exact, case-sensitive Name.
               var f = cimTableFrame.Fields.FirstOrDefault((xf) => { return ((CIMTableField)xf).Name == item.Name; });
