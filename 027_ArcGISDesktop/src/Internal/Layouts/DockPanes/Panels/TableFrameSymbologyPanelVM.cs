@@ -209,10 +209,10 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
             NotifyPropertyChanged("Alternate1RowBackgroundSymbol");
 
             // Writing the field directly bypasses SetAlternate1RowBackgroundCountAsync, so
-            // Row1Format is not raised here. The label keeps its old singular or plural word until
-            // the count is next edited.
+            // Row1Format is raised here by hand.
             _alternate1RowBackgroundCount = InitialValue<int?>("Alternate1RowBackgroundCount");
             NotifyPropertyChanged("Alternate1RowBackgroundCount");
+            NotifyPropertyChanged("Row1Format");
 
             o = await Element.QueryStyleAsObjectAsync(_view, _elements, ServiceContracts.SubStyle.All, false, "alternate2rowbackground");
             this.Alternate2RowBackgroundSymbol = o as CIMSymbolReference;
@@ -220,6 +220,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 
             _alternate2RowBackgroundCount = InitialValue<int?>("Alternate2RowBackgroundCount");
             NotifyPropertyChanged("Alternate2RowBackgroundCount");
+            NotifyPropertyChanged("Row2Format");
 
             // The base query runs last, after every table-specific property is filled.
             await base.Query();
