@@ -219,7 +219,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.PlugIns
             // c_maxPixels. For an 8.5 by 11 inch page this gives 5957.
             MaxResolution =(int)Math.Floor(Math.Min(maxResolutionHeight, maxResolutionWidth));
             // The check uses >=, matching the inclusive pixel limit used for map export.
-            if (Resolution >= MaxResolution)
+            if (Resolution >= Math.Min(maxResolutionHeight, maxResolutionWidth))
                 initialRes = true;
 
             // Pixel size is inches times dpi; for example, 11 inches at 300 dpi gives 3300 pixels.
