@@ -398,11 +398,11 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.PlugIns
 				//so they know their preference is not valid for this mapframe
 				if (SimulateOverprint)
 				{
-					// The checkbox is enabled only when overprint is on and the source is CMYK,
+					// The checkbox is disabled when overprint is on and the source is CMYK,
 					// which is the case where rasterization was forced on.
-					return (SourceColorModel == ColorModel.CMYK);
+					return (SourceColorModel != ColorModel.CMYK);
 				}
-				return false;
+				return true;
 			}
 		}
 
