@@ -44,7 +44,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.PlugIns
 
         private void VideoExportPlugInVM_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == "Width" && e.PropertyName == "Height")
+            if (e.PropertyName == "Width" || e.PropertyName == "Height")
             {
                 if (Resolutions.Count > 0)
                 {
