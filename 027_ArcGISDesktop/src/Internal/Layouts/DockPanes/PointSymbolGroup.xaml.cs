@@ -93,9 +93,12 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
       SymbolCmd = new RelayCommand(() => ApplySymbol(), true);
 
       // Headers name the default point symbol until SubElementName supplies a part name.
-      SymbolHeader = string.Format(Res.Spacer, Res.DefaultPointSymbol, Res.Symbol);
-      ColorHeader = string.Format(Res.Spacer, Res.DefaultPointSymbol, Res.Color);
-      PointSizeHeader = string.Format(Res.Spacer, Res.DefaultPointSymbol, Res.PointSize);
+      if (string.IsNullOrEmpty(SubElementName))
+      {
+        SymbolHeader = string.Format(Res.Spacer, Res.DefaultPointSymbol, Res.Symbol);
+        ColorHeader = string.Format(Res.Spacer, Res.DefaultPointSymbol, Res.Color);
+        PointSizeHeader = string.Format(Res.Spacer, Res.DefaultPointSymbol, Res.PointSize);
+      }
 
       Refresh();
     }
