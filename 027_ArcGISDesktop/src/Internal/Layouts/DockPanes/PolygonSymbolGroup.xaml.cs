@@ -58,9 +58,13 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
 
 			// These headers use the default-polygon-symbol label until SubElementName supplies a
 			// name.
-			SymbolHeader = string.Format(ArcGIS.Desktop.Internal.Layouts.Properties.Resources.Spacer, ArcGIS.Desktop.Internal.Layouts.Properties.Resources.DefaultPolygonSymbol, ArcGIS.Desktop.Internal.Layouts.Properties.Resources.Symbol);
-			ColorHeader = string.Format(ArcGIS.Desktop.Internal.Layouts.Properties.Resources.Spacer, ArcGIS.Desktop.Internal.Layouts.Properties.Resources.DefaultPolygonSymbol, ArcGIS.Desktop.Internal.Layouts.Properties.Resources.Color);
-			OutlineWidthHeader = string.Format(ArcGIS.Desktop.Internal.Layouts.Properties.Resources.Spacer, ArcGIS.Desktop.Internal.Layouts.Properties.Resources.DefaultPolygonSymbol, ArcGIS.Desktop.Internal.Layouts.Properties.Resources.OutlineWidth);
+			if (string.IsNullOrEmpty(SubElementName))
+			{
+				SymbolHeader = string.Format(ArcGIS.Desktop.Internal.Layouts.Properties.Resources.Spacer, ArcGIS.Desktop.Internal.Layouts.Properties.Resources.DefaultPolygonSymbol, ArcGIS.Desktop.Internal.Layouts.Properties.Resources.Symbol);
+				ColorHeader = string.Format(ArcGIS.Desktop.Internal.Layouts.Properties.Resources.Spacer, ArcGIS.Desktop.Internal.Layouts.Properties.Resources.DefaultPolygonSymbol, ArcGIS.Desktop.Internal.Layouts.Properties.Resources.Color);
+				OutlineColorHeader = string.Format(ArcGIS.Desktop.Internal.Layouts.Properties.Resources.Spacer, ArcGIS.Desktop.Internal.Layouts.Properties.Resources.DefaultPolygonSymbol, ArcGIS.Desktop.Internal.Layouts.Properties.Resources.OutlineColor);
+				OutlineWidthHeader = string.Format(ArcGIS.Desktop.Internal.Layouts.Properties.Resources.Spacer, ArcGIS.Desktop.Internal.Layouts.Properties.Resources.DefaultPolygonSymbol, ArcGIS.Desktop.Internal.Layouts.Properties.Resources.OutlineWidth);
+			}
 
 			Refresh();
 		}
