@@ -181,10 +181,17 @@ namespace ArcGIS.Desktop.Internal.Layouts
       if (element == null)
         return null;
 
-      // A nested match's index refers to its own container, yet RemoveAt runs on this collection;
-      // the bounds check only rejects indexes outside this list.
-      if (indexInContainer < 0 || _elements.Count() <= indexInContainer)
+      // A nested match's index refers to its own container, so the group that holds it removes it.
+      if (indexInContainer < 0 || _elements.Count() <= indexInContainer || !ReferenceEquals(_elements[indexInContainer], element))
+      {
+        foreach (var container in new List<Element>(_elements).OfType<IElementContainerInternal>())
+        {
+          var removed = container.RemoveElement(elementName, recurse);
+          if (removed != null)
+            return removed;
+        }
         return null;
+      }
 
       _elements.RemoveAt(indexInContainer); //now we can just remove however deeply the element is placed
       return element;
