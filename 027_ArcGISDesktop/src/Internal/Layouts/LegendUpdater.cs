@@ -72,17 +72,24 @@ namespace ArcGIS.Desktop.Internal.Layouts
                                         ((cimElement as CIMLegend)).Items = newItems.ToArray();
                                     });
                             }
-                            // Exclusion entries are updated on the local CIM copy only, after the
-                            // bulk update has run; no update call follows this step.
+                            // Exclusion entries for removed layers are dropped and applied with a
+                            // bulk update when at least one was removed.
                             if (cimLegend.ExcludedLayers != null)
                             {
                                 List<string> newExcludeds = new List<string>();
-                                foreach (var layer in obj.Layers)
+                                foreach (var excluded in cimLegend.ExcludedLayers)
                                 {
-                                    if (!cimLegend.ExcludedLayers.Contains(layer.URI))
-                                        newExcludeds.Add(layer.URI);
+                                    if (!obj.Layers.Any(l => excluded == l.URI))
+                                        newExcludeds.Add(excluded);
                                 }
-                                cimLegend.ExcludedLayers = newExcludeds.ToArray();
+                                if (cimLegend.ExcludedLayers.Length != newExcludeds.Count)
+                                {
+                                    await Layout.DoBulkUpdateAsync(layout, new[] { legend.Name }, true,
+                                        Properties.Resources.OperationDeleteLegendLayer, (cimElement, i) =>
+                                        {
+                                            ((cimElement as CIMLegend)).ExcludedLayers = newExcludeds.ToArray();
+                                        });
+                                }
                             }
                         }
                     }
