@@ -230,9 +230,8 @@ namespace ArcGIS.Desktop.Internal.Layouts
 
         internal Task RefreshAsync(Dictionary<RefreshMapHint, Dictionary<string, List<string>>> updates)
         {
-            // Only the first hint's map set is checked for entries; if it is empty, nothing is
-            // refreshed and _updates is kept.
-            if (updates is null || !(updates.Values.FirstOrDefault()?.Any() ?? false))
+            // If no hint's map set has entries, nothing is refreshed and _updates is kept.
+            if (updates is null || !updates.Values.Any(v => v.Any()))
                 return Task.FromResult(0);
 
             _updates = null;
