@@ -41,12 +41,11 @@ namespace ArcGIS.Desktop.Internal.Layouts.Operations
 					continue;
 
 				var foundElement = element.Parent.FindElement(element.Name, true) as Element;
-				// Stops batching at the first element that its parent no longer resolves to by
-				// name, so elements after it are left out of the operation, while earlier ones
-				// stay batched.
+				// Skips any element that its parent no longer resolves to by name; the other
+				// elements stay batched.
 				if (foundElement == null || foundElement != element)
 				{
-					return;
+					continue;
 				}
 
 				BatchElement(element);
@@ -114,9 +113,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.Operations
 			}
 			catch (Exception ex)
 			{
-				// Failures are logged and the step still reports success, so it stays in the undo
-				// history.
+				// Failures are logged and the step reports failure.
 				EventLog.Write(EventLog.EventType.Error, "DeleteElementsOperation.DoInternal: " + ex.Message);
+				return false;
 			}
 			return true;
 		}
