@@ -170,7 +170,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Operations
 			catch (COMException comException)
 			{
 				// A graphic-limit failure is rethrown as a translated exception; any other COM
-				// failure is only logged.
+				// failure is logged and rethrown.
 				var ex = LayoutExceptionTranslator.TranslateGraphicLimitException(comException, _container);
 				if (ex != null)
 				{
@@ -178,10 +178,12 @@ namespace ArcGIS.Desktop.Internal.Layouts.Operations
 				}
 
 				EventLog.Write(EventLog.EventType.Error, "InsertElementOperation.InternalDo: " + comException.Message);
+				throw;
 			}
 			catch (Exception ex)
 			{
 				EventLog.Write(EventLog.EventType.Error, "InsertElementOperation.InternalDo: " + ex.Message);
+				throw;
 			}
 		}
 
