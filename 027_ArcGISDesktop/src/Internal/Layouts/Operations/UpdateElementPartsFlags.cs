@@ -133,9 +133,10 @@ namespace ArcGIS.Desktop.Internal.Layouts.Operations
       catch (Exception)
       {
         EventLog.Write(EventLog.EventType.Error, $"The layout element part flags {Name} could be not updated because of an exception thrown in DoInternal.", false);
+        return false;
       }
 
-      // Always returns true, even after an exception has been logged.
+      // Returns false when an exception has been logged.
       return true;
     }
 
