@@ -127,9 +127,10 @@ namespace ArcGIS.Desktop.Internal.Layouts.Operations
       catch (Exception)
       {
         EventLog.Write(EventLog.EventType.Error, $"The layout element flag {Name} could be not updated because of an exception thrown in DoInternal.", false);
+        return false;
       }
 
-      // Always returns true, even after an exception has been logged.
+      // Returns true only when no exception has been logged.
       return true;
     }
 
