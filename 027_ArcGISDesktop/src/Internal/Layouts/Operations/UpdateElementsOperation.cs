@@ -120,7 +120,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Operations
             associatedNames = new List<string>();
           // Surrounds are gathered at construction so undo can restore them, since changing a map
           // frame can also alter the surrounds tied to it.
-          var associatedSurrounds = MapFrame.FindSurrounds(container as Layout, cimElem.Name);
+          var associatedSurrounds = MapFrame.FindSurrounds(container as Layout, _oldNames[Array.IndexOf(_cimElements, cimElem)]);
           if (associatedSurrounds != null && associatedSurrounds.Any())
             associatedNames.AddRange(associatedSurrounds.Select(e => e.Name));
         }
@@ -200,8 +200,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.Operations
     }
 
     /// <summary>
-    /// Returns false only when there is nothing to update or the elements cannot be found. An
-    /// exception is logged and still returns true.
+    /// Returns false when there is nothing to update, the elements cannot be found, or an
+    /// exception was thrown (it is logged).
     /// </summary>
     protected virtual bool DoInternal()
     {
@@ -231,7 +231,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Operations
         var oldElements = _oldNames.Select(elementName => _container?.FindElement(elementName, true)).Cast<Element>()?.ToList();
         // The current state is read again on every run, including redo, so undo always restores
         // what came just before the latest update.
-        if (oldElements?.Any() != true)
+        if (oldElements?.Any() != true || oldElements.Contains(null))
           return false;
 
         // Elements are looked up by their old names, and a new definition may rename them.
@@ -248,6 +248,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Operations
           names += cimElem.Name + ",";
         EventLog.Write(EventLog.EventType.Error, $"The layout element {names} could be not updated because of an exception thrown in DoInternal.", false);
         EventLog.Write(EventLog.EventType.Error, exc.Message, false);
+        return false;
       }
 
       return true;
@@ -271,7 +272,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Operations
       try
       {
         //Get all selected elements by container
-        var selectedElements = (_container as IElementContainerInternal)?.SelectedElementNames?.Select(name => _container.FindElement(name, true) as Element);
+        var selectedElements = (_container as IElementContainerInternal)?.SelectedElementNames?.Select(name => _container.FindElement(name, true) as Element).ToList();
 
         //restore old names of old selected elements 
         LayoutsModule.ElementService.UpdateElements(_projID, (_container as IElementContainerInternal).URI, _newNames, _oldPayloads, _mapScale, true);
