@@ -61,8 +61,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.PropertyPages
 		{
 			BookmarkName = source.BookmarkName;
 			BookmarkDescription = source.BookmarkDescription;
-			// The copy drops the category so it is not carried over from the source.
-			Category = null;
+			// The copy keeps the category of the source.
+			Category = source.Category;
 			MapURI = source.MapURI;
 			MapName = source.MapName;
 		}
