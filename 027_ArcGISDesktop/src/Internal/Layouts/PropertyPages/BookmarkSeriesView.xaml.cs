@@ -108,14 +108,20 @@ namespace ArcGIS.Desktop.Internal.Layouts.PropertyPages
 
         /// <summary>
         /// The list is kept so the view model's reload notification can scroll it. The handler is
-        /// subscribed on every Loaded event and never removed here.
+        /// subscribed on each Loaded event, replacing any earlier subscription.
         /// </summary>
         private void _itemsList_Loaded(object sender, RoutedEventArgs e)
         {
+            var oldVm = _itemsList?.DataContext as BookmarkSeriesViewModel;
+            if (oldVm != null)
+                oldVm.PropertyChanged -= Vm_PropertyChanged;
             _itemsList = sender as ListBox;
             var vm = _itemsList?.DataContext as BookmarkSeriesViewModel;
             if (vm != null)
+            {
+                vm.PropertyChanged -= Vm_PropertyChanged;
                 vm.PropertyChanged += Vm_PropertyChanged;
+            }
         }
 
         private void Vm_PropertyChanged(object sender, PropertyChangedEventArgs e)
