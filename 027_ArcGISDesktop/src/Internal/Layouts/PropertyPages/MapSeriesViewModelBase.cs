@@ -72,7 +72,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.PropertyPages
       {
         var mfGeom = mapFrame.CIMElement;
         if (_mapFrameScaleChanged && _mapFrameScale.Value > 0d)
-          QueuedTask.Run(() =>
+          return QueuedTask.Run(() =>
           {
             var mf = mapFrame.CIMElement as CIMMapFrame;
             mf.View.Camera.Scale = _mapFrameScale.Value;
@@ -85,7 +85,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.PropertyPages
                                 Resources.OperationNavigateMapFrame,
                                 addToHistory: false,
                                 suppressLayersSync:true);
-            Layout.OperationManager.DoAsync(element);
+            return Layout.OperationManager.DoAsync(element);
           });
       }
       return Task.FromResult(0);
