@@ -255,9 +255,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.PropertyPages
                IsNumberFieldEmpty = IsEmpty(FromNone(_numberFieldProperties.SelectedFieldName));
             else if (sender == _scaleFieldProperties)
                //Set extent option is not valid  
-               if (string.IsNullOrEmpty(FromNone(_scaleFieldProperties.SelectedFieldName)))
+               if (_extentOptions == ExtentFitType.DataDriven && string.IsNullOrEmpty(FromNone(_scaleFieldProperties.SelectedFieldName)))
                {
-                  _extentOptions = ExtentFitType.BestFit;
+                  _extentOptions = IsBestFitEnabled ? ExtentFitType.BestFit : ExtentFitType.ExtentCenter;
                   NotifyPropertyChanged("ExtentOptions");
                }
          }
