@@ -394,9 +394,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 
         // WORK VARIABLES
         var lvi = LayoutsModule.ActiveLayoutView;
-        // Defaults come from the default map frame and the layer selected in the contents pane.
+        // Defaults come from the default map frame and the retained source layer.
         // Every early return hands back these defaults.
-        var info = new ProfileFrameInfo(lvi?.DefaultMapFrame?.Name, TableFrame.SelectedLayer?.URI);
+        var info = new ProfileFrameInfo(lvi?.DefaultMapFrame?.Name, Source?.URI);
 
         // SANITY CHECKS
         if (lvi == null)
