@@ -79,7 +79,10 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
       _defaultMapFrame = LayoutsModule.ActiveLayoutView?.DefaultMapFrame;
       var galleryItemList = await FindChartsAsync();
       if (galleryItemList == null || !galleryItemList.Any())
+      {
+        Clear();
         return;
+      }
       // An existing collection is replaced in place; otherwise items are added one by one.
       if (ItemCollection != null && ItemCollection.Any())
         CopyFrom(galleryItemList);
