@@ -32,8 +32,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
           await newLayout.SetNameAsync(tempLayout.Name);
 
       }
-      catch (System.Exception)
+      catch (System.Exception ex)
       {
+        ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message);
       }
     }
   }
