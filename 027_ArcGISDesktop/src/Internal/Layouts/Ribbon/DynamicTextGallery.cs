@@ -287,13 +287,17 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 		protected virtual async void Fill()
 		{
 			var unparsed = new List<string>();
+			var sent = new List<DynamicTextItem>();
 			foreach (var d in _parsedDynamicTexts)
 			{
 				// Entries whose token comes back empty are left out of the batch sent to
 				// ParseDynamicTexts.
 				var token = await d.GetTokenAsync(false);
 				if (!string.IsNullOrEmpty(token))
+				{
 					unparsed.Add(token);
+					sent.Add(d);
+				}
 			}
 
 			await QueuedTask.Run(() =>
@@ -312,21 +316,22 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 							if (parsed != null && parsed.Length > 0)
 							{
 								// Results are applied by index, so parsed[i] is written to
-								// _parsedDynamicTexts[i].
+								// the entry whose token was sent at position i.
 								for (int i = 0; i < parsed.Length; i++)
 								{
+									var entry = sent[i];
 									// Text is reset first, so repeated opens do not accumulate
 									// prefixes or suffixes. For example, prefix "P", result
 									// "1:500" and suffix "S" give "P 1:500 S".
-									_parsedDynamicTexts[i].Text = "";
-									if (!string.IsNullOrEmpty(_parsedDynamicTexts[i].Prefix))
+									entry.Text = "";
+									if (!string.IsNullOrEmpty(entry.Prefix))
 									{
-										_parsedDynamicTexts[i].Text += _parsedDynamicTexts[i].Prefix + " ";
+										entry.Text += entry.Prefix + " ";
 									}
-									_parsedDynamicTexts[i].Text += parsed[i];
-									if (!string.IsNullOrEmpty(_parsedDynamicTexts[i].Suffix))
+									entry.Text += parsed[i];
+									if (!string.IsNullOrEmpty(entry.Suffix))
 									{
-										_parsedDynamicTexts[i].Text += " " + _parsedDynamicTexts[i].Suffix;
+										entry.Text += " " + entry.Suffix;
 									}
 								}
 							}
