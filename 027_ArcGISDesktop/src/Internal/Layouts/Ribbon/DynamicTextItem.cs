@@ -160,6 +160,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 				if (props.mapMember == null)
 				{
 					DialogManager.ShowDialog(new TextDialogViewModel(dlg.Title, dlg.Caption, Resources.TableTextAddData));
+					dlg.Dispose();
 					return string.Empty;
 				}
 
