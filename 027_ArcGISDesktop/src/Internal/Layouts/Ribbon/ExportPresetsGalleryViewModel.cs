@@ -188,6 +188,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 						var paths = Directory.GetFiles(rootDir);
 						foreach (string filePath in paths)
 						{
+							try
+							{
 							// The extension test ignores case, so "A.XPRT" and "a.xprt" are both
 							// read.
 							if (System.IO.Path.GetExtension(filePath).ToLower() != ".xprt")
@@ -214,6 +216,11 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 							}
 							item.Ext = preset.Ext;
 							items.Add(item);
+							}
+							catch (Exception ex)
+							{
+								ArcGIS.Desktop.Framework.Utilities.EventLog.Write(ArcGIS.Desktop.Framework.Utilities.EventLog.EventType.Error, Resources.ErrorReadingPreset + " - " + filePath + " - " + ex.Message, false);
+							}
 						}
 					}
 					catch { }
