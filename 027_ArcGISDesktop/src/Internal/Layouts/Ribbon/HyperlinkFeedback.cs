@@ -110,9 +110,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 			if (doubleClickTimer == null)
 			{
 				this.doubleClickTimer = new DispatcherTimer();
-				// TimeSpan ticks are 100 ns each, so 20,000,000 ticks gives 2 seconds for the
+				// TimeSpan ticks are 100 ns each, so 2,000,000 ticks gives 0.2 seconds for the
 				// second click to arrive.
-				this.doubleClickTimer.Interval = new System.TimeSpan(20000000L);
+				this.doubleClickTimer.Interval = new System.TimeSpan(DOUBLE_CLICK_INTERVAL);
 				this.doubleClickTimer.Tick += new System.EventHandler(doubleClickTimer_Tick);
 			}
 
@@ -221,11 +221,10 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 				_msg = _msg.Replace("\\n\\r", Environment.NewLine);
 			else
 				_msg = _msg.Replace("\\n\\r", "");
-			// This constructor throws for a relative or malformed path.
-			Uri uri = new Uri(path);
+			// A relative or malformed path does not parse and is treated as unsafe.
 			// The dialog appends why the link was refused: either a file extension not in the
 			// supported list, or a scheme not in the supported list.
-			if (!TableHyperlinkHelper.IsSafeUri(uri, true))
+			if (!Uri.TryCreate(path, UriKind.Absolute, out Uri uri) || !TableHyperlinkHelper.IsSafeUri(uri, true))
 			{
 				if (Uri.TryCreate(path, UriKind.Absolute, out Uri uri2))
 				{
@@ -315,7 +314,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 					}
 					// UseShellExecute lets the operating system open the address with its
 					// associated handler.
-					System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo { FileName = this._url, UseShellExecute = true, WorkingDirectory = System.Environment.CurrentDirectory });
+					System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo { FileName = str, UseShellExecute = true, WorkingDirectory = System.Environment.CurrentDirectory });
 				}
 				catch (Exception exception)
 				{
