@@ -20,9 +20,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
       var view = (FrameworkApplication.Panes?.ActivePane as ViewerPaneViewModel)?.GetActiveView();
       //Revert to explore tool if this is a map view
       _toolID = view is MapViewInternal ? "esri_mapping_exploreTool" : (view is ReportViewInternal ? "esri_reports_pageNavigateTool" : "esri_layouts_pageNavigateTool");
-      // The wrapper is fetched only once, for whichever tool ID is current at the first update,
-      // and is not refreshed when the ID later changes.
-      _wrapper ??= FrameworkApplication.GetPlugInWrapper(_toolID, true);
+      // The wrapper is fetched for whichever tool ID is current at this update,
+      // so it follows the ID when it changes.
+      _wrapper = FrameworkApplication.GetPlugInWrapper(_toolID, true);
 
       if (_wrapper != null)
       {
