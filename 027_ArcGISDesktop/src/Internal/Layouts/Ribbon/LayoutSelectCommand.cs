@@ -22,9 +22,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
     {
       // Report views use their own rectangle select tool; every other view uses the layout one.
       _toolID = (FrameworkApplication.Panes?.ActivePane as ViewerPaneViewModel)?.GetActiveView() is ReportViewInternal ? "esri_reports_selectByRectangleTool" : "esri_layouts_selectByRectangleTool";
-      // Cached on first update only, so later changes to the tool ID do not change which wrapper
-      // supplies Enabled.
-      _wrapper ??= FrameworkApplication.GetPlugInWrapper(_toolID, true);
+      // Looked up on every update so the wrapper that supplies Enabled matches the current tool ID.
+      _wrapper = FrameworkApplication.GetPlugInWrapper(_toolID, true);
 
       if (_wrapper != null)
       {
