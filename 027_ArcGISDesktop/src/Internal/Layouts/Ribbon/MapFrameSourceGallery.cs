@@ -63,7 +63,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 					{
 						if (String.IsNullOrEmpty(path))
 							path = mapFrame.MapPath;
-						else if (path != mapFrame.MapPath)
+						else if (!String.IsNullOrEmpty(mapFrame.MapPath) && path != mapFrame.MapPath)
 							return Task.FromResult<MapItem>(null);
 					}
 				}
