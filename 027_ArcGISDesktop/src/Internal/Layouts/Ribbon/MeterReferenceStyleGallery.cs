@@ -674,8 +674,10 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                base.SelectedIndex = -1;
+                ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message);
             }
         }
     }
