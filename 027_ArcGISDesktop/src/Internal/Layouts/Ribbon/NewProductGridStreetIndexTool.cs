@@ -28,9 +28,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 		{
 			get
 			{
-				// Matched ignoring case, but the trailing space is part of the name, so a layer
-				// named without it never matches.
-				List<string> expectedNames = new List<string>() { "ComplexOutline_A " };
+				// Matched ignoring case, with or without a trailing space in the layer name.
+				List<string> expectedNames = new List<string>() { "ComplexOutline_A ", "ComplexOutline_A" };
 				List<string> expectedFieldNames = new List<string>() { "NAM", "CAT", "MGRSValue" };
 				List<FieldType> expectedFieldTypes = new List<FieldType>() { FieldType.String, FieldType.SmallInteger };
 
