@@ -139,9 +139,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 			{
 				case GeometryType.Envelope:
 					{
-						// An envelope is rejected only when both sides are zero, while a polygon
-						// is rejected when either side is zero, so a flat rectangle still passes.
-						if (geometry.Extent.Width == 0 && geometry.Extent.Height == 0)
+						// An envelope, like a polygon, is rejected when either side is zero,
+						// so a flat rectangle does not pass.
+						if (geometry.Extent.Width == 0 || geometry.Extent.Height == 0)
 							return;
 						break;
 					}
