@@ -26,9 +26,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 
         protected override void Query()
         {
-            // With no active layout view this dereference throws, unlike the divisions spinner
+            // With no active layout view there is nothing to query, as in the divisions spinner
             // which checks for null.
-            if (LayoutsModule.ActiveLayoutView.ElementSelectionCount <= 0)
+            if (LayoutsModule.ActiveLayoutView == null || LayoutsModule.ActiveLayoutView.ElementSelectionCount <= 0)
                 return;
 
             var selectedScalebars = ElementUtil.SelectedElements?.OfType<ScaleBar>();
