@@ -66,6 +66,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
             }
             catch(System.Exception ex)
             {
+                ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message);
             }
         }
     }
