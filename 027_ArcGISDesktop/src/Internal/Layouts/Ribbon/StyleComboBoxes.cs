@@ -90,10 +90,14 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 		/// </summary>
 		private void OnSymbolUnitsChanged(UnitChangedEventArgs args)
 		{
+			if (SubStyle.CornerRounding == _subStyle)
+				return;
+
 			var variableUnit = DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(109016, DisplayUnitType.Linear);
 			var unit = DisplayUnitEnvironment.GetEnvironment.DefaultSymbol2DUnit;
 
 			DoubleTextVM.SetUnits(variableUnit, unit);
+			Clear();
 			Fill();
 
 			Text = DoubleTextVM.Text;
