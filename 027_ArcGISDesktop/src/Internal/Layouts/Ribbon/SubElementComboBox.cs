@@ -129,7 +129,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 			}
 			// Choosing the caption already active does nothing, so no redundant assignment of
 			// LayoutsModule.SubElement is made.
-			if (item.Text == LayoutsModule.SubElement.Caption)
+			if (LayoutsModule.SubElement != null && item.Text == LayoutsModule.SubElement.Caption)
 			{
 				return;
 			}
@@ -243,6 +243,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 		private string _lastTemplatePath;
 		private bool _selecting;
 		private readonly Dictionary<string, List<GalleryItem>> _items = new Dictionary<string, List<GalleryItem>>();
+		private Task _scanTask = Task.CompletedTask;
 
 		public TemplateGalleryViewModel()
 		{ }
@@ -418,16 +419,24 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 				// the scan takes the diff branch instead of starting another full scan.
 				_items[templateDir] = new List<GalleryItem>();
 				//Run the query async and load the gallery and gallery items on the UI thread 
-				await BackgroundTask.Run(TaskPriority.normal, () =>
+				_scanTask = BackgroundTask.Run(TaskPriority.normal, () =>
 				{
 					IEnumerable<ArcGIS.Desktop.Core.Item> templates = GetFolderItems(templateDir);
-					// Folders reached through recursion are added ahead of their templates, so
-					// AddTemplates groups each following template under that folder's name.
-					_items[templateDir].AddRange(AddTemplates(Resources.Custom, templates, true));
-					_lastTemplatePath = templateDir;
+					lock (_items)
+					{
+						// Folders reached through recursion are added ahead of their templates, so
+						// AddTemplates groups each following template under that folder's name.
+						_items[templateDir].AddRange(AddTemplates(Resources.Custom, templates, true));
+						_lastTemplatePath = templateDir;
+					}
 				}, BackgroundProgressor.None, TaskContinuationOptions.None);
+				await _scanTask;
 				//initial load item details 
-				var backgroundItems = _items[templateDir].OfType<LayoutTemplateItem>().ToArray();
+				LayoutTemplateItem[] backgroundItems;
+				lock (_items)
+				{
+					backgroundItems = _items[templateDir].OfType<LayoutTemplateItem>().ToArray();
+				}
 				// Not awaited: item details load in the background after the gallery already has
 				// its items, so the drop-down does not wait on metadata.
 				BackgroundTask.Run(TaskPriority.normal, () =>
@@ -441,9 +450,12 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 			else
 			{ // Same template folder, but no indexer info e.g. index becomes available... etc.
 			  // Check for new items by comparing data.ItemInfoValue.name via data.ItemInfoValue.name which is unique per template
+				await _scanTask;
 				await BackgroundTask.Run(TaskPriority.normal, () =>
 				{
 					IEnumerable<ArcGIS.Desktop.Core.Item> templates = GetFolderItems(templateDir);
+					lock (_items)
+					{
 					// Any new items
 					var diffItems = templates?.Where(t => !_items[templateDir].OfType<LayoutTemplateItem>().Any(i => i.Item?.ItemInfoValue.name == t.Name))?.ToArray();
 					// Any removed items
@@ -462,9 +474,13 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 							_items[templateDir].Remove(item);
 						}
 					}
+					}
 				}, BackgroundProgressor.None, TaskContinuationOptions.None);
 			}
-			return _items[templateDir];
+			lock (_items)
+			{
+				return _items[templateDir].ToList();
+			}
 		}
 
 		protected override async void OnClick(GalleryItem item)
