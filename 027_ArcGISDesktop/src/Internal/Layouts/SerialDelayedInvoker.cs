@@ -68,8 +68,14 @@ namespace ArcGIS.Desktop.Internal.Layouts
 				}
 
 				_waiting = true;
-				await _lastFunction();
-				_waiting = false;
+				try
+				{
+					await _lastFunction();
+				}
+				finally
+				{
+					_waiting = false;
+				}
 				// Calls that arrive while the function runs cause another pass with the latest
 				// function.
 				if (val == _lastValue)
