@@ -18,7 +18,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Styles
   /// </summary>
   internal class LegendItemCatalogStyle : CatalogStylePlugInBase
   {
-    internal override Type ObjectType => Type.GetType("CIMLegendItem");
+    internal override Type ObjectType => typeof(CIMLegendItem);
 
     internal override StyleItemType StyleItemType => StyleItemType.LegendItem;
 
