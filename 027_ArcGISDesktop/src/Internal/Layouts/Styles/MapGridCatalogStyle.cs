@@ -21,7 +21,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Styles
   /// </summary>
   internal class MapGridCatalogStyle : CatalogStylePlugInBase
   {
-    internal override Type ObjectType => Type.GetType("CIMMapGrid");
+    internal override Type ObjectType => typeof(CIMMapGrid);
 
     internal override StyleItemType StyleItemType => StyleItemType.MapGridSymbol;
 
@@ -207,12 +207,13 @@ namespace ArcGIS.Desktop.Internal.Layouts.Styles
         }
         else if (gridLine.ElementType == GridElementType.Tick)
         {
-          // Both end ticks get the symbol. If either end tick is missing, only the first interior
-          // tick changes.
-          if (gridLine.FromTick != null && gridLine.ToTick != null)
+          // The from tick and, if present, the to tick get the symbol. Without a from tick, only
+          // the first interior tick changes.
+          if (gridLine.FromTick != null)
           {
             gridLine.FromTick.Symbol = symbol;
-            gridLine.ToTick.Symbol = symbol;
+            if (gridLine.ToTick != null)
+              gridLine.ToTick.Symbol = symbol;
           }
           else if (gridLine.InteriorTicks?.Length > 0)
           {
@@ -221,22 +222,25 @@ namespace ArcGIS.Desktop.Internal.Layouts.Styles
         }
         else // ElementType == Label
         {
-          // The symbol is written to both endpoint templates so they stay equal. The template type
-          // is taken from the from-tick endpoint only.
-          if (gridLine.FromTick.GridEndpoint.GridLabelTemplate is CIMSimpleGridLabelTemplate)
+          // The symbol is written to both endpoint templates when they share a type, so they stay
+          // equal. The template type is taken from the from-tick endpoint only.
+          if (gridLine.FromTick?.GridEndpoint?.GridLabelTemplate is CIMSimpleGridLabelTemplate)
           {
             (gridLine.FromTick.GridEndpoint.GridLabelTemplate as CIMSimpleGridLabelTemplate).Symbol = symbol;
-            (gridLine.ToTick.GridEndpoint.GridLabelTemplate as CIMSimpleGridLabelTemplate).Symbol = symbol;
+            if (gridLine.ToTick?.GridEndpoint?.GridLabelTemplate is CIMSimpleGridLabelTemplate)
+              (gridLine.ToTick.GridEndpoint.GridLabelTemplate as CIMSimpleGridLabelTemplate).Symbol = symbol;
           }
-          if (gridLine.FromTick.GridEndpoint.GridLabelTemplate is CIMReferenceGridLabelTemplate)
+          if (gridLine.FromTick?.GridEndpoint?.GridLabelTemplate is CIMReferenceGridLabelTemplate)
           {
             (gridLine.FromTick.GridEndpoint.GridLabelTemplate as CIMReferenceGridLabelTemplate).Symbol = symbol;
-            (gridLine.ToTick.GridEndpoint.GridLabelTemplate as CIMReferenceGridLabelTemplate).Symbol = symbol;
+            if (gridLine.ToTick?.GridEndpoint?.GridLabelTemplate is CIMReferenceGridLabelTemplate)
+              (gridLine.ToTick.GridEndpoint.GridLabelTemplate as CIMReferenceGridLabelTemplate).Symbol = symbol;
           }
-          if (gridLine.FromTick.GridEndpoint.GridLabelTemplate is CIMCustomGridLabelTemplate)
+          if (gridLine.FromTick?.GridEndpoint?.GridLabelTemplate is CIMCustomGridLabelTemplate)
           {
             (gridLine.FromTick.GridEndpoint.GridLabelTemplate as CIMCustomGridLabelTemplate).Symbol = symbol;
-            (gridLine.ToTick.GridEndpoint.GridLabelTemplate as CIMCustomGridLabelTemplate).Symbol = symbol;
+            if (gridLine.ToTick?.GridEndpoint?.GridLabelTemplate is CIMCustomGridLabelTemplate)
+              (gridLine.ToTick.GridEndpoint.GridLabelTemplate as CIMCustomGridLabelTemplate).Symbol = symbol;
           }
         }
       }
