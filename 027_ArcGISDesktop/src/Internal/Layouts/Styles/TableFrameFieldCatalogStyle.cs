@@ -23,7 +23,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Styles
     {
       get
       {
-        return Type.GetType("CIMTableFrameField");
+        return typeof(CIMTableFrameField);
       }
     }
 
