@@ -48,6 +48,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
 		//Definition of double click threshold benefited from stackoverflow
 		//http://stackoverflow.com/questions/4012687/double-click-vs-slowdoubleclick-in-wpf-is-handled-as-single-click
 		private DispatcherTimer _mouseClickTimer;
+		private EventHandler _pendingTickHandler;
 
 		[DllImport("user32.dll")]
 		private static extern int GetDoubleClickTime();
@@ -149,6 +150,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
 				// don't start renaming if more (or less) than one layer is selected
 				&& (treeViewItemVM.QueryDependentSelection(SelectionIntent.Descendants)?.Count ?? 0) + 1 == treeViewItemVM.Root?.ItemSelection?.SelectedItems?.Count)
 			{
+				_mouseClickTimer.Tick -= _pendingTickHandler;
+				_pendingTickHandler = handler;
 				_mouseClickTimer.Tick += handler;
 				_mouseClickTimer.Start();
 			}
