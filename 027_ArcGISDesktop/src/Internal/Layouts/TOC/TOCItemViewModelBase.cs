@@ -213,9 +213,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
 				if (container != null)
 				{
 					//The neighbors...
-					var mapFrames = container.Find(i => i != null)?.OfType<TOCMapFrameViewModel>();
-					// Find can return null, and the foreach loops below would then throw on it.
-					var tocItems = container.Find(i => i != null)?.OfType<TOCElementViewModel>();
+					var mapFrames = container.Find(i => i != null)?.OfType<TOCMapFrameViewModel>() ?? Enumerable.Empty<TOCMapFrameViewModel>();
+					// Find can return null, in which case an empty sequence is used instead.
+					var tocItems = container.Find(i => i != null)?.OfType<TOCElementViewModel>() ?? Enumerable.Empty<TOCElementViewModel>();
 
 					//Loop through all Map Frames in the map.
 					foreach (var mapFrameVM in mapFrames)
@@ -270,8 +270,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
 					//Refresh the expander state for each item found.
 					container.Find(i => i != null)?.ForEach(item =>
 					{
-						// Raises IsExpanded once per found item, but always on this item only.
-						NotifyPropertyChanged(nameof(IsExpanded));
+						// Raises IsExpanded on each found item of this type.
+						(item as TOCItemViewModelBase)?.NotifyPropertyChanged(nameof(IsExpanded));
 					});
 				}
 			}
