@@ -1580,8 +1580,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
     }
 
     /// <summary>
-    /// This is async void, so any exception would escape to the dispatcher. The catch swallows all
-    /// of them, and a failed drop leaves no message.
+    /// This is async void, so any exception would escape to the dispatcher. The catch handles all
+    /// of them and shows the error message to the user.
     /// </summary>
     public override async void OnDrop(ArcGIS.Desktop.Framework.DragDrop.DropInfo dropInfo)
     {
@@ -1629,7 +1629,10 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
         if (await OnDropProfileFrameObstacleAsync(dropInfo, targetItem, insertIndex))
           return;
       }
-      catch (Exception) {}
+      catch (Exception ex)
+      {
+        ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message);
+      }
     }
     #endregion
 
