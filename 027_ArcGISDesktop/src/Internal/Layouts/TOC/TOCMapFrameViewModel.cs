@@ -259,9 +259,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
 							extntIndcViewModel, Layout.IsElementPartSelected(this.MapFrame, extentIndicator));
 					}
 
-					// The frame node is selected only when no part of that kind is selected, so a
-					// frame and its parts are never selected together.
-					if (Layout.SelectedElementParts.OfType<CIMExtentIndicator>()?.Count() == 0)
+					// The frame node is selected only when none of its own extent indicators is
+					// selected, so a frame and its parts are never selected together.
+					if (!frame.ExtentIndicators.Any(extentIndicator => Layout.IsElementPartSelected(this.MapFrame, extentIndicator)))
 					{
 						Root.ItemSelection.SelectItem(this,
 							Layout.IsSelected(this.MapFrame));
@@ -291,7 +291,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
 							Layout.IsElementPartSelected(this.MapFrame, grid));
 					}
 
-					if (Layout.SelectedElementParts.OfType<CIMMapGrid>()?.Count() == 0)
+					if (!frame.Grids.Any(grid => Layout.IsElementPartSelected(this.MapFrame, grid)))
 					{
 						Root.ItemSelection.SelectItem(this,
 								Layout.IsSelected(this.MapFrame));
@@ -311,8 +311,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
 				RefreshOverrideLayerVisibility();
 
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				EventLog.Write(EventLog.EventType.Exception, "TOCMapFrameViewModel.AdoptMapNode: " + ex.Message, false);
 			}
 		}
 
