@@ -25,13 +25,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
                 //changing from single to dual
                 TOCElementViewModel newDualItem = ElementItemViewModelFactory.Create(Element, LayoutViewInternal, Root, this);
 
-                //We have to preserve the selection state (item was removed from Parent.Children and replaced with new item
-                TOCElementViewModel sv = (Root as IMultiSelectTreeViewModel).ItemSelection.AnchorItem as TOCElementViewModel;
-                // -1 means no swap: it stays so when the anchor item is null, is not a
-                // TOCElementViewModel, is not selected, or is not found in Parent.Children.
-                int i = -1;
-                if (sv?.IsSelected == true)
-                    i = Parent.Children.IndexOf(sv);
+                // -1 means no swap: it stays so when this item is not found in Parent.Children.
+                int i = Parent.Children.IndexOf(this);
 
                 if (newDualItem != null && i >= 0)
                 {
