@@ -237,9 +237,10 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
           }
 
           // Select the table frame element itself if none of its fields are selected
-          var selectedMapElementParts = Layout.SelectedElementParts.OfType<CIMTableFrameField>();
-          // The frame is selected only when no table frame field is selected anywhere on the
-          // layout, not just within this frame.
+          var selectedMapElementParts = this.Children.OfType<TOCTableFrameFieldViewModel>()
+            .Where(fieldVm => Layout.IsElementPartSelected(TableFrame, fieldVm.TableFrameField));
+          // The frame is selected only when none of this frame's own fields is selected on the
+          // layout.
           if (selectedMapElementParts == null || selectedMapElementParts.Count() == 0)
             Root.ItemSelection.SelectItem(this, Layout.IsSelected(TableFrame));
         }
