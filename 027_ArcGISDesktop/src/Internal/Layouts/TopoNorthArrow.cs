@@ -44,11 +44,10 @@ namespace ArcGIS.Desktop.Internal.Layouts
     internal override void Init(CIMElement cimElement)
     {
       base.Init(cimElement);
-      var rose = cimElement as CIMTopoCompassRose;
-      // The flag is only recomputed when the element is a CIMTopoCompassRose, and the cast to
-      // CIMTopoNorthArrow must then succeed.
-      if (rose != null)
-        IsAspectRatioDisabled = (cimElement as CIMTopoNorthArrow).DrawToSpecification;
+      var na = cimElement as CIMTopoNorthArrow;
+      // The flag is only recomputed when the element is a CIMTopoNorthArrow.
+      if (na != null)
+        IsAspectRatioDisabled = na.DrawToSpecification;
     }
   }
 }
