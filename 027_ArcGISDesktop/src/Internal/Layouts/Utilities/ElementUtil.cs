@@ -1737,8 +1737,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
 
       ServiceContracts.Placement template = Element.GetEmptyPlacement();
 
-      // Emptiness is checked against the current selection, even when a list is passed in.
-      var selected = SelectedElements;
+      // Emptiness is checked against the elements in use, whether passed in or selected.
+      var selected = selectedElements;
       if (selected == null || !selected.Any())
       {
         return template;
