@@ -143,9 +143,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
 
                 String fontSize = this.GetProperty("font-size");
                 // The last two characters are taken as the unit, so "12pt" becomes size '12'. A
-                // value that starts with a digit but is shorter than two characters would make
-                // Remove throw.
-                if (fontSize?.Length>0 && Char.IsDigit(fontSize[0]))
+                // value that starts with a digit but is shorter than two characters is left out.
+                if (fontSize?.Length>1 && Char.IsDigit(fontSize[0]))
                 {
                     fontSize = fontSize.Remove(fontSize.Length - 2, 2);
                     fontStart += (" size = '" + fontSize + "'");
