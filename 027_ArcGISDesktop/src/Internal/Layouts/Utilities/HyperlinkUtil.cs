@@ -102,7 +102,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
           int green = checkString.IndexOf("green=\"122\"", 4);
           int blue = checkString.IndexOf("blue=\"194\"", 4);
           int end = checkString.ToUpper().IndexOf(">", 4);
-          if (red >= 0 && green >= 0 && blue >= 0 && end >= 0)
+          if (red >= 0 && red < end && green >= 0 && green < end && blue >= 0 && blue < end && end >= 0)
           {
             // Skips to the tag's '>'; the loop's increment then moves past it.
             inTextI += end;
@@ -112,7 +112,10 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
             outText += ch;
         }
         else if (checkString.ToUpper().StartsWith(@"</CLR>") && foundColor)
+        {
           inTextI += 5;
+          foundColor = false;
+        }
         else
           outText += ch;
       }
@@ -126,8 +129,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
     /// <param name="e">Arguments for click</param>
     public static void RequestNavigate(object sender, System.Windows.Navigation.RequestNavigateEventArgs e)
     {
-      // File URIs are never launched. Other URIs are opened through the shell's default handler.
-      if (!e.Uri.IsFile)
+      // File URIs are never launched. Other safe URIs are opened through the shell's default handler.
+      if (!e.Uri.IsFile && TableHyperlinkHelper.IsSafeUri(e.Uri, true))
         System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(e.Uri.ToString())
         {
           UseShellExecute = true
@@ -155,16 +158,18 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
         int linkEnd = -1;
         while (openIndexBase >= 0 || openIndex >= 0)
         {
-          // When both tag forms occur, the bare <LINK> form is handled first, even if the
-          // attributed one appears earlier in the line.
-          if (openIndexBase >= 0)
+          // When both tag forms occur, whichever appears earlier in the line is handled first.
+          if (openIndexBase >= 0 && (openIndex < 0 || openIndexBase < openIndex))
           {
             string str = line.Substring(curIndex, openIndexBase - curIndex);
             paragraph.Inlines.Add(str);
 
             linkEnd = uLine.IndexOf(@"</LINK>", openIndexBase);
             if (linkEnd < 0)
+            {
+              curIndex = openIndexBase;
               break;
+            }
 
             // Here 6 is the length of "<LINK>".
             int openStart = openIndexBase + 6;
@@ -216,7 +221,10 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
 
             linkEnd = uLine.IndexOf(@"</LINK>", openIndex);
             if (linkEnd < 0)
+            {
+              curIndex = openIndex;
               break;
+            }
 
             // The url attribute is assumed to follow this tag. If it is missing, -1 would be
             // passed as a start index and throw.
@@ -274,7 +282,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
         }
         if (linkEnd < 0)
         {
-          paragraph.Inlines.Add(new System.Windows.Documents.Run(line));
+          paragraph.Inlines.Add(new System.Windows.Documents.Run(line.Substring(curIndex)));
           return;
         }
         int endIndex = linkEnd + 7;
@@ -325,7 +333,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
             // API Bug - the max will sometimes extend beyond the text
             if (displayText?.Length > taggedText.Length)
             {
-              displayText = displayText.Substring(min, taggedText.Length);
+              displayText = displayText.Substring(min, taggedText.Length - min);
               max = min + displayText.Length;
             }
 
@@ -597,6 +605,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
           {
             if (!inTag)
               cleanText += taggedText[i];
+            else if (taggedText[i] == '>')
+              inTag = false;
           }
           else
           {
@@ -714,8 +724,16 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
 
       HttpResponseMessage resp;
       string testUri = "https://" + wwwAddress;
-      using (resp = await _httpClient.GetAsync(testUri,
-            HttpCompletionOption.ResponseHeadersRead))
+      try
+      {
+        resp = await _httpClient.GetAsync(testUri,
+            HttpCompletionOption.ResponseHeadersRead);
+      }
+      catch (Exception ex) when (ex is HttpRequestException || ex is TaskCanceledException)
+      {
+        return "";
+      }
+      using (resp)
       {
         if (resp?.IsSuccessStatusCode == true)
         {
