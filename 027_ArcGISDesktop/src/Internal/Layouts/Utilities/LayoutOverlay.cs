@@ -58,7 +58,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
 
     public int AddControl(double xPage, double yPage, System.Windows.Controls.Control overlayControl)
     {
-      if (_layoutView == null)
+      if ((_layoutView == null) || (_drawingCanvas == null))
         return -1;
 
       // Fall back to the rendered width when no explicit width is set; Width is NaN by default in
@@ -67,6 +67,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
       if (Double.IsNaN(width) || (width <= 0.0))
         width = overlayControl.ActualWidth;
       var height = overlayControl.Height;
+      if (Double.IsNaN(height) || (height <= 0.0))
+        height = overlayControl.ActualHeight;
 
       double xClient = 0.0, yClient = 0.0;
       // WorldToClient turns page units into client pixels, which are then scaled to device
