@@ -110,9 +110,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
         X = cimMapFrame.View.Camera.X,
         Y = cimMapFrame.View.Camera.Y
       };
-      // The spatial reference is read without a null check, so a map with no spatial reference
-      // fails here rather than falling back to a ratio of one.
-      var oneInPageUnits = CalcOneMapInPageUnits(cameraCenter, mapFrame.Map?.SpatialReference.ToXml(), pageUnits);
+      // A map with no spatial reference yields a null string and so falls back to a ratio of one.
+      var oneInPageUnits = CalcOneMapInPageUnits(cameraCenter, mapFrame.Map.SpatialReference?.ToXml(), pageUnits);
       // find the ratio:  how many page units per scale
       var ratio = oneInPageUnits / cimMapFrame.View.Camera.Scale; //number of Page units per map unit
 
@@ -195,7 +194,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
         X = cimMapFrame.View.Camera.X,
         Y = cimMapFrame.View.Camera.Y
       };
-      // Unlike TaldaFenPage, a missing spatial reference here yields a null string and so a ratio
+      // As in TaldaFenPage, a missing spatial reference here yields a null string and so a ratio
       // based on scale alone.
       double oneInPageUnits = CalcOneMapInPageUnits(cameraCenter, mapFrame.Map.SpatialReference?.ToXml(), pageUnits);
       // New ratio should be multiplied instead of divided (different from the conversion from Map to Page!)!
