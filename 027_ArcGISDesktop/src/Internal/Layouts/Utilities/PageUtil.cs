@@ -143,7 +143,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
 		/// <returns></returns>
 		public static double Convert(double value, int fromPECode, int toPECode)
 		{
-			if (fromPECode == toPECode || value == double.NaN)
+			if (fromPECode == toPECode || double.IsNaN(value))
 				return value;
 
 			var fromDisplayUnit = (DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(fromPECode, DisplayUnitType.Linear) as LinearDisplayUnit);
