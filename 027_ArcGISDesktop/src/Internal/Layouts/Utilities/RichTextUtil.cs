@@ -650,6 +650,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
 					_linkInfo = new LinkTextTag("LINK", _closeStack);
 				}
 				_listLevel = -1;
+				_text = null;
 			}
 
 			internal void Update(Span span, Run run)
