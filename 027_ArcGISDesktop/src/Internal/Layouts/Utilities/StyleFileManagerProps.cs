@@ -251,14 +251,15 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
 
       CIMGridLine[] gridLines = null;
 
-      // Only graticule, measured and reference grids are handled when setting; custom grids are
-      // left unchanged.
+      // Graticule, measured, reference and custom grids are handled when setting.
       if (mapGrid is CIMGraticule)
         gridLines = (mapGrid as CIMGraticule).GridLines;
       else if (mapGrid is CIMMeasuredGrid)
         gridLines = (mapGrid as CIMMeasuredGrid).GridLines;
       else if (mapGrid is CIMReferenceGrid)
         gridLines = (mapGrid as CIMReferenceGrid).GridLines;
+      else if (mapGrid is CIMCustomGrid)
+        gridLines = (mapGrid as CIMCustomGrid).GridLines;
 
       if (gridLines == null)
         return;
@@ -289,20 +290,25 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
           {
             // Any element type other than line or tick is handled as a label, with the template
             // type taken from the start tick and the same symbol written to both ends.
-            if (((CIMTick)line.FromTick).GridEndpoint.GridLabelTemplate is CIMSimpleGridLabelTemplate)
+            var fromTemplate = ((CIMTick)line.FromTick)?.GridEndpoint?.GridLabelTemplate;
+            var toTemplate = ((CIMTick)line.ToTick)?.GridEndpoint?.GridLabelTemplate;
+            if (fromTemplate is CIMSimpleGridLabelTemplate)
             {
-              (((CIMTick)line.FromTick).GridEndpoint.GridLabelTemplate as CIMSimpleGridLabelTemplate).Symbol = symbol;
-              (((CIMTick)line.ToTick).GridEndpoint.GridLabelTemplate as CIMSimpleGridLabelTemplate).Symbol = symbol;
+              (fromTemplate as CIMSimpleGridLabelTemplate).Symbol = symbol;
+              if (toTemplate is CIMSimpleGridLabelTemplate)
+                (toTemplate as CIMSimpleGridLabelTemplate).Symbol = symbol;
             }
-            if (((CIMTick)line.FromTick).GridEndpoint.GridLabelTemplate is CIMReferenceGridLabelTemplate)
+            if (fromTemplate is CIMReferenceGridLabelTemplate)
             {
-              (((CIMTick)line.FromTick).GridEndpoint.GridLabelTemplate as CIMReferenceGridLabelTemplate).Symbol = symbol;
-              (((CIMTick)line.ToTick).GridEndpoint.GridLabelTemplate as CIMReferenceGridLabelTemplate).Symbol = symbol;
+              (fromTemplate as CIMReferenceGridLabelTemplate).Symbol = symbol;
+              if (toTemplate is CIMReferenceGridLabelTemplate)
+                (toTemplate as CIMReferenceGridLabelTemplate).Symbol = symbol;
             }
-            if (((CIMTick)line.FromTick).GridEndpoint.GridLabelTemplate is CIMCustomGridLabelTemplate)
+            if (fromTemplate is CIMCustomGridLabelTemplate)
             {
-              (((CIMTick)line.FromTick).GridEndpoint.GridLabelTemplate as CIMCustomGridLabelTemplate).Symbol = symbol;
-              (((CIMTick)line.ToTick).GridEndpoint.GridLabelTemplate as CIMCustomGridLabelTemplate).Symbol = symbol;
+              (fromTemplate as CIMCustomGridLabelTemplate).Symbol = symbol;
+              if (toTemplate is CIMCustomGridLabelTemplate)
+                (toTemplate as CIMCustomGridLabelTemplate).Symbol = symbol;
             }
           }
         }
