@@ -157,7 +157,9 @@ namespace ArcGIS.Desktop.Internal.Layouts
       {
         //try to find the fileName, extension and baseDir
         var layoutView = ArcGIS.Desktop.Layouts.LayoutsModule.ActiveLayoutView;
-        // The active layout view wins over the layout captured in the constructor.
+        if (layoutView != null && _layout != null && layoutView.Layout?.URI != _layout.URI)
+          layoutView = null;
+        // An active view of the layout captured in the constructor is used when present.
         var layout = layoutView == null ? _layout : layoutView.Layout;
         if (layout != null)
         {
@@ -279,17 +281,25 @@ namespace ArcGIS.Desktop.Internal.Layouts
                 // The current page is read before exporting and shown again afterwards, because
                 // exporting changes the series' current page.
                 var currentPageId = layout.MapSeries.CurrentPageID;
-                PrintPages(layout, ddpInfo, baseDir, fileName, extention, exportParams, mapSeriesParams, pages);
-                //set the map series current page to its original.
-                var projId = Project.Current.GetID();
-                var layoutPath = layout.URI;
-                LayoutsModule.LayoutService.ShowMapSeriesPage(projId, layoutPath, currentPageId);
+                try
+                {
+                  PrintPages(layout, ddpInfo, baseDir, fileName, extention, exportParams, mapSeriesParams, pages);
+                }
+                finally
+                {
+                  //set the map series current page to its original.
+                  var projId = Project.Current.GetID();
+                  var layoutPath = layout.URI;
+                  LayoutsModule.LayoutService.ShowMapSeriesPage(projId, layoutPath, currentPageId);
+                }
               }, _progressor).ContinueWith(completedTask =>
               {
                 // The continuation runs on the UI thread whether the task succeeded, failed or was
                 // cancelled, so the dialog is always hidden.
                 cps.Dispose();
                 _dlg.Hide();
+                if (completedTask.IsFaulted)
+                  ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(completedTask.Exception.GetBaseException().Message);
               }, QueuedTask.UIScheduler);
             }
           }
@@ -436,9 +446,8 @@ namespace ArcGIS.Desktop.Internal.Layouts
       }
       catch (Exception e)
       {
-        // Rethrowing wraps the failure and keeps only its message; the original exception and
-        // stack trace are dropped.
-        throw new Exception("Export service failure: " + e.Message);
+        // Rethrowing wraps the failure, keeping the original exception as the inner exception.
+        throw new Exception("Export service failure: " + e.Message, e);
       }
     }
   }
