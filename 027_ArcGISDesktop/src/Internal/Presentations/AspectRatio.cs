@@ -120,8 +120,8 @@ namespace ArcGIS.Desktop.Internal.Presentations
     {
       return new CIMAspectRatio()
       {
-        Width = this.Width,
-        Height = this.Height
+        Width = width,
+        Height = height
       };
     }
   }
