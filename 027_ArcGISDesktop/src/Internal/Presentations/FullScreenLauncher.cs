@@ -119,8 +119,11 @@ namespace ArcGIS.Desktop.Internal.Presentations
 				return false;
 
 			if (!popupItems.Any() || page == null)
+			{
 				foreach (var window in FullScreens)
 					window.ClosePopups();
+				return FullScreens.Any();
+			}
 
 			if (InfoViewModel == null)
 			{
