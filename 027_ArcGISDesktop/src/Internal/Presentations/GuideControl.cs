@@ -72,7 +72,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
     private void OnPresentationEventFired(InternalPresentationEventArgs eventArgs)
     {
       var guideArgs = eventArgs as PresentationGuideRefreshEventArgs;
-      if (guideArgs != null && guideArgs.URI == VM.Presentation.URI)
+      if (guideArgs != null && VM?.Presentation != null && guideArgs.URI == VM.Presentation.URI)
       {
         Utilities.RunOnUIThread(() =>
         {
@@ -113,7 +113,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
     {
       Utilities.StartOnUIThread(() =>
       {
-        if ((VM?.MapView != null && e.PropertyName == "ZoomScale" || e.PropertyName == "Camera") && !VM.IsPresenting)
+        if (VM?.MapView != null && (e.PropertyName == "ZoomScale" || e.PropertyName == "Camera") && !VM.IsPresenting)
         {
           if (VM.Presentation?.PageSettings?.ShowGuides == true)
             InvalidateVisual();
