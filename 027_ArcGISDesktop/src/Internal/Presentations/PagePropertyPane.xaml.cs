@@ -32,7 +32,12 @@ namespace ArcGIS.Desktop.Internal.Presentations
 
 	  // Re-checks when the application regains activation, so a video source changed outside the
 	  // app is picked up on return.
-	  Application.Current.Activated += Current_Activated;
+	  Loaded += (s, e) =>
+	  {
+	    Application.Current.Activated -= Current_Activated;
+	    Application.Current.Activated += Current_Activated;
+	  };
+	  Unloaded += (s, e) => Application.Current.Activated -= Current_Activated;
     }
 
 	private void Current_Activated(object sender, EventArgs e)
