@@ -517,7 +517,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 
 			// Rechecked on every definition update. An empty URI is never treated as broken.
 			// Setting this also raises a change notification for CanRepairDataSource.
-			IsBrokenDataSource = !string.IsNullOrEmpty(VideoURI) && !File.Exists(VideoURI);
+			IsBrokenDataSource = !string.IsNullOrEmpty(newURI) && !File.Exists(newURI);
 
 			return true;
 		}
