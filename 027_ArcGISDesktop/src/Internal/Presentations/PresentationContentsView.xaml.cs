@@ -171,7 +171,9 @@ namespace ArcGIS.Desktop.Internal.Presentations
       EventHandler handler = null;
       handler = (tickSender, tickEventArgs) =>
       {
-        if (MouseDownArgs == null)
+        _mouseClickTimer.Stop();
+        _mouseClickTimer.Tick -= handler;
+        if (MouseDownArgs != e)
         {
           return;
         }
@@ -453,7 +455,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 
       TreeViewItem viewItem = clickedObj is TreeViewItem ? clickedObj as TreeViewItem : clickedObj.FindVisualParent<TreeViewItem>();
 
-      vm.ContextualItem = viewItem.DataContext as TreeViewItemViewModel;
+      vm.ContextualItem = viewItem?.DataContext as TreeViewItemViewModel;
     }
 
     /// <summary>
