@@ -18,9 +18,8 @@ namespace ArcGIS.Desktop.Internal.Presentations
         {
             // create element based on host; if annotation or dimension layer element container (active), find page
             var hostURI = (host as IElementContainerInternal).URI;
-            // A host without a URI cannot be matched to a page, so no element is made.
-            if (string.IsNullOrEmpty(hostURI)) return null;
-            var presentationHost = PresentationsModule.FindElementContainer(hostURI);
+            // A host without a URI cannot be matched to a page, so the element stays in the original host.
+            var presentationHost = string.IsNullOrEmpty(hostURI) ? null : PresentationsModule.FindElementContainer(hostURI);
             if (presentationHost?.ElementContainer is not null)
             {
                 // When parent was the host itself, it follows the host to the page container so
