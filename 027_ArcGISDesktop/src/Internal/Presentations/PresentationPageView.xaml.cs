@@ -325,6 +325,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
                     }
                     else if (IsVideoPage)
                     {
+                        GIFPlayer = null;
                         if (MediaPlayer == null )
                         {
                             MediaPlayer = new MediaPlayer();
@@ -367,7 +368,8 @@ namespace ArcGIS.Desktop.Internal.Presentations
                     if (MediaPlayer?.Source != null)
                     {
                         MediaPlayer.Pause();
-                        MediaPlayer.Position = TimeSpan.FromSeconds((mediaPage as VideoPageViewModel).StartTime);
+                        if (mediaPage is VideoPageViewModel videoMedia)
+                            MediaPlayer.Position = TimeSpan.FromSeconds(videoMedia.StartTime);
                     }
 
                     IsContentLoaded = true;
@@ -545,6 +547,8 @@ namespace ArcGIS.Desktop.Internal.Presentations
                 {
                     BackgroundGrid.Children.Remove(MapControl);
                 }
+                MapControl = null;
+                IsBackgroundViewInitialized = false;
             }
 
             // DoLoadPage is async void, so LoadPage returns before the page is loaded. Completion
@@ -928,6 +932,9 @@ namespace ArcGIS.Desktop.Internal.Presentations
                     }
                 });
 
+                // The view may hold another page once the capture returns.
+                if (PageVM?.Page != mapPage) return;
+
                 bool imageCaptured = imageBytes != null && pw >= 1 && ph >= 1;//atleast 1X1
 
                 bool mayNeedRedraw = false;
@@ -1115,12 +1122,13 @@ namespace ArcGIS.Desktop.Internal.Presentations
             // Time past the hold time, clamped at zero. For example, a 5 s hold and 12 s elapsed
             // give 7000 ms, and 3 s elapsed gives 0. Without automatic advancement, wait is 0 and
             // ts is the whole elapsed time.
+            var isHoldTimeOver = ts >= wait;
             ts = ts > wait ? ts - wait : 0;
             timeElapsed = TimeSpan.FromMilliseconds(ts);
 
             if (!(PageVM is VideoPageViewModel videoPage))
             {
-                CanAdvance = honorHoldTime && ts >= wait;
+                CanAdvance = honorHoldTime && isHoldTimeOver;
                 return;
             }
 
