@@ -278,7 +278,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 			// Defaults to opaque white; a page colour with zero alpha is ignored and white is
 			// kept.
 			var background = new CIMRGBColor() { Alpha = 100, R = 255, G = 255, B = 255 };
-			if (Page?.Definition.BackgroundColor != null)
+			if (Page?.Definition?.BackgroundColor != null)
 			{
 				var backEntry = ColorHelper.ConvertToRGB(Page.Definition.BackgroundColor, colorMgmtArgsInterop);
 				if (backEntry.Alpha > 0)
@@ -531,9 +531,9 @@ namespace ArcGIS.Desktop.Internal.Presentations
 		public virtual void EndPresenting()
 		{
 			IsPresenting = false;
-			// The timer flag is cleared on end as well as on start, so a page that ended
-			// presenting is not left paused.
-			IsTimerPaused = false;
+			// The timer flag returns to its paused default on end, so a page that ended
+			// presenting does not report a running timer.
+			IsTimerPaused = true;
 			IsReadyForPresenting = false;
 		}
 
