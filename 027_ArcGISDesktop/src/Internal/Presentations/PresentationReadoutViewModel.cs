@@ -82,7 +82,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
     public override void CancelDrawing()
     {
       this.NotifyPropertyChanged(() => this.IsRefreshOrCancelClicked);
-      base.CanCancelDrawing();
+      base.CancelDrawing();
     }
 
     protected override void ResetMapViewFocus()
