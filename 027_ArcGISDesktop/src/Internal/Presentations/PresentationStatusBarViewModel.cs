@@ -80,7 +80,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
         protected void ZoomPage(double percentage)
         {
             // Needs a view and a positive number; NaN from a failed parse stops here.
-            if (MapView == null || double.IsNaN(percentage) || percentage <= 0 || Math.Abs(percentage - _zoomPercentage) < .1)
+            if (MapView == null || double.IsNaN(percentage) || percentage <= 0 || Math.Abs(percentage - _zoomPercentage * 100) < .1)
                 return;
 
             try
@@ -118,7 +118,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
             get => _zoomPercentage;
             set
             {
-                if (_zoomPercentage == value) return;
+                if (_zoomPercentage * 100 == value) return;
 
                 // Guards PercentReadout so bindings writing back during this update do not store
                 // text as a pending user entry.
