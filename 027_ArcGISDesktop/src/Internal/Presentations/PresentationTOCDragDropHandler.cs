@@ -584,7 +584,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
       }
 
       // move or copy - copy only supports copying to the same target container.
-      if (Keyboard.IsKeyDown(Key.RightShift) || Keyboard.IsKeyDown(Key.RightCtrl))
+      if (Keyboard.IsKeyDown(Key.LeftCtrl) || Keyboard.IsKeyDown(Key.RightCtrl))
       {
         var container = targetElementVM.PageVM?.Page?.ElementContainer;
         if (container == null)
