@@ -38,7 +38,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 		/// Group nodes start with the expander shown; RefreshExpander hides it when the group is
 		/// empty.
 		/// </summary>
-		public override Visibility ExpanderVisibility { get => Visibility.Visible; set => SetProperty(ref _expanderVisibility, value); }
+		public override Visibility ExpanderVisibility { get => _expanderVisibility; set => SetProperty(ref _expanderVisibility, value); }
 		public PresentationTOCGroupElementViewModel(GroupElement groupElement, ITreeViewRootNode root, TreeViewItemViewModel parent)
 			: base(groupElement, root, parent)
 		{
