@@ -18,6 +18,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 		private bool _canStartEditingTitle = false;
 		private bool _isEditingTitle = false;
 		private bool _isEditable = false;
+		private int _editableVersion = 0;
 		public PresentationTOCItemViewModel(ITreeViewRootNode root, TreeViewItemViewModel parent)
 			: base(root, parent, false)
 		{
@@ -49,6 +50,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 			set
 			{
 				_isEditable = value;
+				_editableVersion++;
 				// Changing editability disarms any pending delayed StartEditing call.
 				_canStartEditingTitle = false;
 			}
@@ -73,11 +75,13 @@ namespace ArcGIS.Desktop.Internal.Presentations
 			// Arms a delayed edit; IsEditable set, CancelEditing or the end of this call clears
 			// the flag, so a second click only starts editing if nothing reset it during the wait.
 			_canStartEditingTitle = true;
+			int editableVersion = _editableVersion;
 			await Task.Delay(delayInMilliseconds);
 
 			if (!_canStartEditingTitle)
 			{
-				_isEditable = false;
+				if (editableVersion == _editableVersion)
+					_isEditable = false;
 				return;
 			}
 			// No in-place editor is opened while a drag is in progress, but the chance is still
