@@ -329,13 +329,13 @@ namespace ArcGIS.Desktop.Internal.Presentations
 			foreach (var child in observableCollection)
 			{
 				if (!(child is TOCItemViewModel itemVM))
-					return;
+					continue;
 
 				//disable context menu for items, don't want users to try any TOC commands
 				itemVM.ContextMenuID = "";
 
 				if (!(itemVM is TOCLayerViewModel vm))
-					return;
+					continue;
 
 				// set up nodes for syncing the children with the corresponding view for layout page
 				itemVM.Children.CollectionChanged -= Children_CollectionChanged;
@@ -712,6 +712,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 			}
 			catch (Exception e)
 			{
+				System.Diagnostics.Trace.TraceError(e.ToString());
 			}
 		}
 
@@ -793,6 +794,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 					}
 					catch (Exception e)
 					{
+						System.Diagnostics.Trace.TraceError(e.ToString());
 					}
 				});
 			},
