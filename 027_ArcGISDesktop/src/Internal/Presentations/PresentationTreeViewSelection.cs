@@ -28,7 +28,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
       }
 
       // Suspend events while new changes are made and then after SuspendEvents(false) is called synchronize.
-      base.SuspendEvents(true);
+      base.SuspendEvents(suspend);
 
       // changing of the active page planned to happen immediately, outside of QueuedTask (i.e. doesn't use OperationManager)
       if ((suspend == false) && ((SelectedItems.Count() > 0)))
