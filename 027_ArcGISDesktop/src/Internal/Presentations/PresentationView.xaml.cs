@@ -335,7 +335,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
         this.FullScreenWindow.Unloaded += this.FullScreenWindow_Unloaded;
 
         // Identify results on the active map page are routed to this view while presenting.
-        // Leaving full screen clears the handler on VM.MapView.
+        // Leaving full screen clears the handler on the active page's map view.
         if (VM.ActivePage is MapPresentationPage page && page.MapView != null)
           ((MapViewInternal)page.MapView).IdentifyHandler = this;
 
@@ -374,7 +374,8 @@ namespace ArcGIS.Desktop.Internal.Presentations
         // Leaving full screen raises no Loaded event, so toggling is re-enabled right away.
         CanToggleFullScreen = true;
 
-        ((MapViewInternal)this.VM.MapView).IdentifyHandler = null;
+        if (VM.ActivePage is MapPresentationPage activePage && activePage.MapView != null)
+          ((MapViewInternal)activePage.MapView).IdentifyHandler = null;
       }
 
       // Wait on a pool thread, not the UI thread. FullScreenWindow_Loaded and
