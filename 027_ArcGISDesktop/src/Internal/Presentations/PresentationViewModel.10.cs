@@ -181,10 +181,11 @@ namespace ArcGIS.Desktop.Internal.Presentations
                 
                 if (mapPageItem != null)
                 {
-                    // A map page whose data source is broken is left out of map mode, though the
-                    // mode flag has already changed.
+                    // A map page whose data source is broken is left out of map mode, and the
+                    // mode flag is set back.
                     if (value == false && ActivePageItem.IsBrokenDataSource == true)
                     {
+                        _isPageNavigationMode = !value;
                         return;
                     }
 
@@ -276,6 +277,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
                                 op0.Container = mapView.GetGraphicsLayer(true);
                                 {
                                     op0.ElementContainer = elementContainer;
+                                    op1.Do(op0);
 
                                     // This return leaves the queued lambda, not the method, so the
                                     // code after the await still runs.
