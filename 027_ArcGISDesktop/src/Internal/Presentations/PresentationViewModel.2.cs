@@ -411,7 +411,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
       // awaited sub view lookup resumed on.
       await ArcGIS.Desktop.Internal.Mapping.Utilities.StartOnUIThread(async () =>
       {
-        await ActivateMapView(subMapView, request);
+        await ActivateMapView(subMapView ?? (MapViewInternal)MapView, request);
       });
       return;
     }
@@ -482,9 +482,8 @@ namespace ArcGIS.Desktop.Internal.Presentations
           var cimMapView = (ActivePage?.Definition as CIMMapPresentationPage)?.MapView?.MapView;   // ActivePage is unchanged
           if (cimMapView != null)
           {
-            // The old controls are uninitialized before any new controls are created or the time
-            // is set, so two control sets never stay attached to the sub view.
-            subMapView.Controls.Uninitialize();
+            // The old controls are uninitialized just before new controls are created, so two
+            // control sets never stay attached to the sub view.
             // init sub map 
             var noTimeExtentChanged = await ArcGIS.Desktop.Internal.Mapping.PresentationUtils.SetSimulationTime(cimMapView);
             if (!noTimeExtentChanged &&
@@ -499,6 +498,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
             // otherwise the existing controls stay in place.
             if (!noTimeExtentChanged)
             {
+              subMapView.Controls.Uninitialize();
               subMapView.Controls = new MapViewControls(mapView);
               subMapView.Controls.SetViewer(subMapView.MapViewer);
 
