@@ -231,6 +231,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 
     private async Task InternalSetPageNavigationMode(bool value, bool saveChanges = true, bool clearSelection = true, bool selectAll = false, bool setActivePage = true)
     {
+      bool wasPageNavigationMode = _isPageNavigationMode;
       try
       {
         // With no active page, only the requested mode is recorded and the view activated. The
@@ -264,7 +265,10 @@ namespace ArcGIS.Desktop.Internal.Presentations
         {
           // Leaving navigation mode on a map page with a broken data source is refused.
           if (!value && ActivePageItem.IsBrokenDataSource)
+          {
+            _isPageNavigationMode = true;
             return;
+          }
           subMapView = await GetOrCreateSubMapView(mapPage.MapURI, mapPage.CIMMapView);
           mapPage.ConnectMapView(subMapView);
           if (subMapView != null && subMapView.Is2D)
@@ -330,6 +334,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
           }
           catch (Exception)
           {
+            throw;
           }
         });
 
@@ -341,9 +346,12 @@ namespace ArcGIS.Desktop.Internal.Presentations
 
         RequestActivateMapView(value);
       }
-      catch (Exception)
+      catch (Exception ex)
       {
-
+        EventLog.Write(EventLog.EventType.Insight, $"The page navigation mode could not be changed: {ex.Message}", false);
+        _isPageNavigationMode = wasPageNavigationMode;
+        OnPropertiesChanged();
+        RequestActivateMapView(_isPageNavigationMode);
       }
 
     }
@@ -519,7 +527,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
       if (ActivePageItem == null)
       {
         // ReSharper disable once MethodSupportsCancellation
-        await OnSelectedPageIndexChanged(startIndex, 0, false);
+        await OnSelectedPageIndexChanged(-1, startIndex, false);
       }
 
       foreach (PresentationPageViewModel vm in PageItems.ToList())
@@ -589,6 +597,9 @@ namespace ArcGIS.Desktop.Internal.Presentations
       else
       {
         MapView.PresentationViewer.SetPageMarginColor(XmlUtil.SerializeCartoXObject(PresentationsModule.GetControlBackgroundColor()));
+        MapView.BlockCloseBanner = false;
+        MapView.IgnoreBannerClose = false;
+        Mapping.PresentationUtils.RestoreIdentify();
         IsPreview = isPreview = presenting = IsFullScreen = false;
         IsFullScreen = presenting;
       }
@@ -654,16 +665,18 @@ namespace ArcGIS.Desktop.Internal.Presentations
       
       // After full screen the pane returns to page navigation with the navigation tool.
       // InternalSetPageNavigationMode returns early if the mode already matches, so in that case
-      // only the page is re-applied to the view.
+      // the page is re-applied and the view activated here.
       if (!wasPreview)
       {
-        if (!_isPageNavigationMode || FrameworkApplication.CurrentTool != "esri_presentations_pageNavigaionTool")
+        if (!_isPageNavigationMode)
         {
           await InternalSetPageNavigationMode(true, false, true, false, true);
         }
         else
         {
           await SetActivePageToViewAsync(false);
+          if (FrameworkApplication.CurrentTool != "esri_presentations_pageNavigaionTool")
+            RequestActivateMapView(true);
         }
       }
       else
@@ -685,7 +698,8 @@ namespace ArcGIS.Desktop.Internal.Presentations
 
          // Cleanup any existing guides
          //
-         List<UIElement> guides = MapView.ViewerHost.GetItems<UIElement>().Where(e => Equals(e.Uid, "ShowGuides")).ToList();
+         List<UIElement> oldGuides = MapView.ViewerHost.GetItems<UIElement>().Where(e => Equals(e.Uid, "ShowGuides")).ToList();
+         List<UIElement> guides = new List<UIElement>();
          // Add new guides only if show is on
          if (show)
          {
@@ -731,7 +745,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
            return;
 
          // Syncing lifetimes and adding new guides
-         ((List<IViewerItem>)mapViewHost.Items).RemoveAll(e => guides.Contains(e as UIElement));
+         ((List<IViewerItem>)mapViewHost.Items).RemoveAll(e => oldGuides.Contains(e as UIElement));
          guides.ForEach(e => mapViewHost.Add(e));
 
          // Another version's step: there MapView could be a map page's sub view, whose guides are copied onto its master view.
@@ -744,8 +758,8 @@ namespace ArcGIS.Desktop.Internal.Presentations
            ViewerHost masterHost = sv.Master.ViewerHost;
            guides.Clear();
            // Cleanup any existing guides
-           foreach (var item in masterHost.GetItems<UIElement>().Where(e => Equals(e.Uid, "ShowGuides")))
-             mapViewHost.Remove(item);
+           foreach (var item in masterHost.GetItems<UIElement>().Where(e => Equals(e.Uid, "ShowGuides")).ToList())
+             masterHost.Remove(item);
 
            // Add new guides only if show is on
            if (show)
