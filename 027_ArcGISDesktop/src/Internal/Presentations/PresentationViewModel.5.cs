@@ -568,9 +568,12 @@ namespace ArcGIS.Desktop.Internal.Presentations
                 }
 
 
-                isFinished = true;
-                if (progDlg.WindowDisplayed)
-                    progDlg.Dispatcher.Invoke(new Action(() => progDlg.Dispose()));
+                progDlg.Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    isFinished = true;
+                    if (progDlg.WindowDisplayed)
+                        progDlg.Dispose();
+                }), DispatcherPriority.ApplicationIdle);
             });
 
             // If the background work already set isFinished before this check, the dialog is never
@@ -732,9 +735,12 @@ namespace ArcGIS.Desktop.Internal.Presentations
                         progDlg.Dispatcher.Invoke(new Action(() => progDlg.Dispose()));
                 }
 
-                isFinished = true;
-                if (progDlg.WindowDisplayed)
-                    progDlg.Dispatcher.Invoke(new Action(() => progDlg.Dispose()));
+                progDlg.Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    isFinished = true;
+                    if (progDlg.WindowDisplayed)
+                        progDlg.Dispose();
+                }), DispatcherPriority.ApplicationIdle);
             });
 
             // The same isFinished check as in PreloadAllPages: the dialog only opens when loading
