@@ -37,10 +37,10 @@ namespace ArcGIS.Desktop.Internal.Presentations
 				Owner = Utilities.FindActiveWindowForDialogOwner()
 			};
 
-			int selectedPageIndex = 0;
+			int selectedPageIndex = _selectedPageIndex;
 			bool isFinished = false;
-			// _selectedPageIndex counts the pages visited during the loop and is reset to 0 once
-			// the loop ends.
+			// _selectedPageIndex counts the pages visited during the loop and is restored to the
+			// selected page once the loop ends.
 			_selectedPageIndex = 0;
 			foreach (var pageItem in pageItems)
 			{
@@ -48,6 +48,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 				var pageParams = new ActivePresentationPageParams {PageIndex = -1, PagePath = pageItem.Page?.URI, ZoomFullExtent = false, ActivateSubView = false, FullScreen = false};
 				if (progDlg.HasUserCancelled)
 					break;
+				EventHandler drawingCompleted = null;
 				// A failure on one page is swallowed so the remaining pages still get their
 				// thumbnails.
 				try
@@ -58,7 +59,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 					DisplayedPageItem = pageItem;
 					var stamp = new DrawingCompletedStamp { Source = DisplayedPageItem, Time = DateTime.Now };
 					bool timeOut = false;
-					EventHandler drawingCompleted = (sender, e) =>
+					drawingCompleted = (sender, e) =>
 					{
 						timeOut = true;
 					};
@@ -90,6 +91,11 @@ namespace ArcGIS.Desktop.Internal.Presentations
 				}
 				catch (Exception)
 				{
+				}
+				finally
+				{
+					if (drawingCompleted != null)
+						_view.ViewerDrawingCompleted -= drawingCompleted;
 				}
 			}//end forach
 			isFinished = true;
@@ -149,13 +155,14 @@ namespace ArcGIS.Desktop.Internal.Presentations
 				var pageParams = new ActivePresentationPageParams { PageIndex = -1, PagePath = pageTuple.Item2.Page?.URI, ZoomFullExtent = false, ActivateSubView = false, FullScreen = false };
 				if (progDlg.HasUserCancelled)
 					break;
+				EventHandler drawingCompleted = null;
 				try
 				{
 					progDlg.Line1 = string.Format(titleFmt, pageTuple.Item1);
 
 					DisplayedPageItem = pageTuple.Item2;
 					bool timeOut = false;
-					EventHandler drawingCompleted = (sender, e) =>
+					drawingCompleted = (sender, e) =>
 					{
 						timeOut = true;
 					};
@@ -178,6 +185,11 @@ namespace ArcGIS.Desktop.Internal.Presentations
 				}
 				catch (Exception)
 				{
+				}
+				finally
+				{
+					if (drawingCompleted != null)
+						_view.ViewerDrawingCompleted -= drawingCompleted;
 				}
 			}//end forach
 			isFinished = true;
