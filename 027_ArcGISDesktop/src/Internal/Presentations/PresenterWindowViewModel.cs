@@ -24,7 +24,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 		public PresenterWindowViewModel(PresentationViewModel presentationViewModel, bool isPresenterView) : base(presentationViewModel, isPresenterView)
 		{
 			if (presentationViewModel != null)
-				presentationViewModel.PropertyChanged += PresentationViewModel_PropertyChanged;
+				System.ComponentModel.PropertyChangedEventManager.AddHandler(presentationViewModel, PresentationViewModel_PropertyChanged, string.Empty);
 		}
 
 		public FlowDocument SpeakerNotesDocument
