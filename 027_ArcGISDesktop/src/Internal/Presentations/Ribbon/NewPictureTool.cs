@@ -48,7 +48,7 @@ namespace ArcGIS.Desktop.Internal.Presentations.Ribbon
 
             // SVG files are not compressed; instead their size on disk is checked against the same
             // 20971520-byte (20 MiB) limit.
-            bool canCompress = !SourceUrl.EndsWith(".svg");
+            bool canCompress = !SourceUrl.EndsWith(".svg", StringComparison.OrdinalIgnoreCase);
 
             if (canCompress)
             {
