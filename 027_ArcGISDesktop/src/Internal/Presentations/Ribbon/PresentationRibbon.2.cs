@@ -187,7 +187,7 @@ namespace ArcGIS.Desktop.Internal.Presentations.Ribbon
     {
         protected override AnimationTransition FlyTransition
         {
-            get { return AnimationTransition.Exponential; }
+            get { return AnimationTransition.Hop; }
         }
     }
 
