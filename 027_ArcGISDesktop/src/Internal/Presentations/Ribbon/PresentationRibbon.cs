@@ -332,7 +332,10 @@ namespace ArcGIS.Desktop.Internal.Presentations.Ribbon
         protected virtual void CreateOrUpdateGalleryItems(List<Monitor> monitors)
         {
             if (PresentationsModule.ActiveVM == null)
+            {
+                AllScreens = new List<Monitor>();
                 return;
+            }
             List<MonitorGalleryItem> gItems = new List<MonitorGalleryItem>();
             // The primary monitor is moved to the front of the caller's list, so it is always the
             // first gallery item.
@@ -401,10 +404,10 @@ namespace ArcGIS.Desktop.Internal.Presentations.Ribbon
             // Setting SelectedItem can fire OnClick. This flag makes that call skip
             // HandleItemClick, and RefreshList clears it afterwards in its finally block.
             this.IsInternalSetSelectedItem = true;
-            // The selection is matched by monitor name, so if two monitors share a name the first
-            // one is selected.
+            // The selection is matched by device name, so each monitor is told apart even when
+            // monitor names are empty or shared.
             this.SelectedItem = gItems.Where(item =>
-                    item.Monitor.MonitorName == selectedScreen.MonitorName)
+                    item.Monitor.DeviceName == selectedScreen.DeviceName)
                     .FirstOrDefault();
         }
 
