@@ -44,7 +44,10 @@ namespace ArcGIS.Desktop.Internal.Presentations.Ribbon
 		{
 			// refresh the button state
 			if (e.IncomingPane is not PresentationViewModel)
+			{
+				Utilities.StartOnUIThread(() => Enabled = false);
 				return;
+			}
 
 			UpdateEnabledState();
 		}
@@ -167,7 +170,7 @@ namespace ArcGIS.Desktop.Internal.Presentations.Ribbon
 				//Save the json export
 				List<PageNotes> jsonList = new List<PageNotes>();
 				// JSON is chosen only for a .json ending; any other name is written as text.
-				if (browse.SelectedText.EndsWith(".json"))
+				if (browse.SelectedText.EndsWith(".json", StringComparison.OrdinalIgnoreCase))
 				{
 					StreamWriter sw = new StreamWriter(browse.SelectedText, false);
 					foreach (var item in fileItems)
@@ -196,14 +199,15 @@ namespace ArcGIS.Desktop.Internal.Presentations.Ribbon
 						stextWriter.WriteLine(string.Format(PresentationRes.PageIndexFmt, item.Index));
 						var split = item.CleanSpeakerNotes.Split("\n");
 						foreach (var line in split)
-							stextWriter.Write("\t" + line);
-						stextWriter.Write("\n\n");
+							stextWriter.WriteLine("\t" + line);
+						stextWriter.WriteLine();
 					}
 					stextWriter.Dispose();
 				}
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message, PresentationRes.SaveSpeakerNotes);
 			}
 
 			base.OnClick();
