@@ -161,6 +161,8 @@ namespace ArcGIS.Desktop.Internal.Presentations
 				return;
 
 			var xaml = GetCleanNotes();
+			if (string.IsNullOrEmpty(xaml))
+				return;
 
 			//Clear the dirty flag - any further editing will mark it an not proceed here
 			IsTextDirty = false;
@@ -180,6 +182,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 			}
 			catch (Exception ex)
 			{
+				IsTextDirty = true;
 
 			}
 		}
@@ -289,7 +292,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 					() => notes = GetCleanNotes(),
 					DispatcherPriority.Normal, true);
 
-				if (notes == page.SpeakerNotes)
+				if (notes == page.SpeakerNotes && SourcePage == page)
 					return;
 			}
 
