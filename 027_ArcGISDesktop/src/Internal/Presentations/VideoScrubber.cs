@@ -67,7 +67,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
       if (Mouse.PrimaryDevice.LeftButton != MouseButtonState.Pressed && IsScrubbing)
         IsScrubbing = false;
 
-      var halfLabelWidth = PositionLabel.ActualWidth * .5;
+      var halfLabelWidth = (PositionLabel?.ActualWidth ?? 0) * .5;
 
       if (PositionLabel != null)
       {
@@ -126,7 +126,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
         // The pointer label is shown only when it sits more than one label width plus 5 away from
         // the position label, and never while scrubbing, so the two labels do not cover each
         // other.
-        bool overlapsPageIndicator = !IsScrubbing && Math.Abs(CursorPositionLabel.Margin.Left - PositionLabel.Margin.Left) > (halfLabelWidth * 2.0) + 5;
+        bool overlapsPageIndicator = !IsScrubbing && Math.Abs(CursorPositionLabel.Margin.Left - (PositionLabel?.Margin.Left ?? 0)) > (halfLabelWidth * 2.0) + 5;
 
         if (overlapsPageIndicator && CursorPositionLabel.Visibility != Visibility.Visible)
           CursorPositionLabel.Visibility = Visibility.Visible;
