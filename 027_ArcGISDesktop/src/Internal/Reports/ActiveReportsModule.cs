@@ -505,10 +505,11 @@ namespace ArcGIS.Desktop.Internal.Reports
             catch (Exception e)
             {
                 ReportUtilities.BlindCatchHandler(e);
+                return false;
             }
 
-            // Returns true even when the service call threw, because the exception is handled and
-            // not rethrown.
+            // Returns false when the service call threw; the exception is handled and not
+            // rethrown.
             return true;
         }
         /// <summary>
