@@ -148,6 +148,9 @@ namespace ArcGIS.Desktop.Internal.Reports
 			// Test to make sure we are on the correct thread.
 			Interop.ThrowOnWrongThread();
 
+			if (_addedSectionElementNames == null)
+				return;
+
 			ReportUtilities.BlindCatchHandler(() =>
 			{
 				foreach (var elementName in _addedSectionElementNames)
