@@ -401,7 +401,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Dialogs
                   ExpressionParser parser = ExpressionParser.CreateExpressionParser(LabelExpressionEngine.Arcade, ExpressionType.Text);
                   var fieldNames = TextExpressionUtils.QueryFieldNamesInExpression(decodedArcade, ", ", parser.ExpressionEngine);
                   if (!string.IsNullOrEmpty(fieldNames))
-                    elementStatFields = fieldNames.Split(',').ToList();
+                    elementStatFields = fieldNames.Split(',').Select(f => f.Trim()).ToList();
                 }
 
                 if (elementStatFields.Count > 0)//Apply to each field
@@ -527,7 +527,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Dialogs
             var fieldNames = TextExpressionUtils.QueryFieldNamesInExpression(decodedArcade, ", ", parser.ExpressionEngine);
             if (!string.IsNullOrEmpty(fieldNames))
             {
-              var elementStatFields = fieldNames.Split(',').ToList();//Examples: "STATUS", "STATUS, Dec_e_all_large"
+              var elementStatFields = fieldNames.Split(',').Select(f => f.Trim()).ToList();//Examples: "STATUS", "STATUS, Dec_e_all_large"
               foreach (var fieldName in elementStatFields)
               {
                 // Expression fields are recorded with no format and no statistic.
