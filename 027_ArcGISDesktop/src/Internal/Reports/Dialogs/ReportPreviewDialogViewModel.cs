@@ -39,6 +39,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Dialogs
 		/// after the current page.
 		/// </summary>
 		private bool _cancelThumbnails;
+		private bool _windowClosed;
 
 		private string _windowTitle;
 		private ObservableCollection<ReportPreviewItem> _pageList = new ObservableCollection<ReportPreviewItem>();
@@ -312,6 +313,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Dialogs
 			// writing pages.
 			OnCancel();
 			_cancelThumbnails = true;
+			_windowClosed = true;
 
 			//clean up any preview data
 			_report.PreviewPages = null;
@@ -384,6 +386,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Dialogs
 				return;
 			}
 			_report = report;
+			_windowClosed = false;
 			WindowTitle = _report.Name + " " + ReportRes.ReportPreviewWindowTitle;
 
 			await GeneratePreviewPages();
@@ -444,6 +447,12 @@ namespace ArcGIS.Desktop.Internal.Reports.Dialogs
 					ReportRes.ReportPreviewMsg,
 					ReportRes.ReportPreviewGeneratingMsg, ReportRes.ReportPreviewCancelMsg);
 
+				if (_windowClosed)
+				{
+					virtualRepository.Dispose();
+					return;
+				}
+
 				// Stored only after generation finishes, so GenerateThumbnail returns null until
 				// the clone is ready.
 				_virtualRepository = virtualRepository;
@@ -456,6 +465,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Dialogs
 			{
 				_displayPositionMsg = ex.Message;
 				NotifyPropertyChanged(() => DisplayPositionMsg);
+				EnableRefresh = true;
 			}
 
 			// Runs on success and on failure, so the empty-page message also shows after an
@@ -470,6 +480,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Dialogs
 			PageList.Clear();
 			if (_report.PreviewPages == null)
 			{
+				EnableRefresh = true;
 				return;
 			}
 
