@@ -526,8 +526,9 @@ namespace ArcGIS.Desktop.Internal.Reports.Dialogs
 
         DialogResult = true;
       }
-      catch (Exception)
+      catch (Exception ex)
       {
+        ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message);
       }
     }
 
@@ -780,7 +781,8 @@ namespace ArcGIS.Desktop.Internal.Reports.Dialogs
     {
       FieldFormatInfo retVal = null;
       // A null field name would make TryGetValue throw an ArgumentNullException.
-      _fieldInfoLookup.TryGetValue(fieldName, out retVal);
+      if (fieldName != null)
+        _fieldInfoLookup.TryGetValue(fieldName, out retVal);
 
       return retVal;
     }
@@ -868,7 +870,8 @@ namespace ArcGIS.Desktop.Internal.Reports.Dialogs
             ? CreateDefaultNumericFormat(FieldType.Integer, forCountStat: true)
             : current.NumberFormat;
 
-          props.CurrentNumberFormat = _selectedNumberFormat;
+          if (props != null)
+            props.CurrentNumberFormat = _selectedNumberFormat;
           NumberProperties = props;
           NotifyPropertyChanged(nameof(NumberProperties));
         }
@@ -904,7 +907,8 @@ namespace ArcGIS.Desktop.Internal.Reports.Dialogs
           NumberProperties = null;
           NotifyPropertyChanged(nameof(NumberProperties));
           _selectedNumberFormat = current.NumberFormat;
-          props.CurrentNumberFormat = current.NumberFormat;
+          if (props != null)
+            props.CurrentNumberFormat = current.NumberFormat;
           NumberProperties = props;
           NotifyPropertyChanged(nameof(NumberProperties));
         }
