@@ -181,7 +181,10 @@ namespace ArcGIS.Desktop.Internal.Reports.Dialogs
 				foreach (var item in relateList)
 					RelateList.Add(item);
 			}
-			catch { }
+			catch (System.Exception ex)
+			{
+				ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message);
+			}
 		}
 		#endregion Private Methods
 	}
