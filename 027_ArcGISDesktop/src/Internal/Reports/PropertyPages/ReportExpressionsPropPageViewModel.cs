@@ -474,7 +474,7 @@ namespace ArcGIS.Desktop.Internal.Reports.PropertyPages
 
 			// Keeping the name of the expression being edited is allowed; without this, the item
 			// would count as a duplicate of itself.
-			if (name == _currentExpressionName)
+			if (name == _currentExpressionName && !string.IsNullOrWhiteSpace(name))
 			{
 				return true;
 			}
