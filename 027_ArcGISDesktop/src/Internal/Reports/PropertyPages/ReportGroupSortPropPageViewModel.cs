@@ -52,6 +52,8 @@ namespace ArcGIS.Desktop.Internal.Reports.PropertyPages
     {
       if (_sortingFieldsVM != null)
         _sortingFieldsVM.PropertyChanged -= _sortingFieldsVM_PropertyChanged;
+      if (_groupingFieldsVM != null)
+        _groupingFieldsVM.PropertyChanged -= _sortingFieldsVM_PropertyChanged;
       _clearSortCmd?.Disconnect();
       _clearSortCmd = null;
     }
@@ -240,6 +242,7 @@ namespace ArcGIS.Desktop.Internal.Reports.PropertyPages
       // The handler is attached only after LoadSortState. Loading the saved state therefore does
       // not mark the page as modified.
       _sortingFieldsVM.PropertyChanged += _sortingFieldsVM_PropertyChanged;
+      _groupingFieldsVM.PropertyChanged += _sortingFieldsVM_PropertyChanged;
 
       NotifyPropertyChanged(nameof(EnableControls));
       // Until this flag is set, SetSource only stores the new source, and InitializeAsync picks it
@@ -345,16 +348,16 @@ namespace ArcGIS.Desktop.Internal.Reports.PropertyPages
       if (IsTemplate)
       {
         if (_relateSection is not null)
-          fields = (_relateSection.CIMElement as CIMRelatedReportSection).DataSource?.Fields?.ToList();
+          fields = (_relateSection.CIMElement as CIMRelatedReportSection)?.DataSource?.Fields?.ToList();
         else
-          fields = (_reportSection?.CIMElement as CIMReportSection).DataSource?.Fields?.ToList();
+          fields = (_reportSection?.CIMElement as CIMReportSection)?.DataSource?.Fields?.ToList();
         if (fields == null)
           fields = new List<CIMReportField>();
       }
       else
       {
         //clone the fields
-        fields = _origFields.Select(f => XmlUtil.FromXml<CIMReportField>(XmlUtil.ToXml(f))).ToList();
+        fields = _origFields?.Select(f => XmlUtil.FromXml<CIMReportField>(XmlUtil.ToXml(f))).ToList() ?? new List<CIMReportField>();
       }
       //clear the sort order and group state
       fields.ForEach(x => {
