@@ -159,9 +159,9 @@ namespace ArcGIS.Desktop.Internal.Reports
 					{
 						newPayloads[i] = LayoutsModule.InternalCoreModule.CIMPayloadUtil.Serialize(_attachmentChanges[i], CIMPayloadFormat.JSON);
 					}
-					// Attachment payloads are swapped for all changed elements by name. The old
+					// Attachment payloads are swapped for the changed attachment frames by name. The old
 					// payloads are queried first, so that Undo can restore them.
-					var names = _elementChanges.Select(change => change.ElementName).ToArray();
+					var names = _attachmentChanges.Select(element => element.Name).ToArray();
 					_oldAttachmentPayloads = LayoutsModule.ElementService.QueryElements(_currentProjectID, _layout.URI, names, ServiceContracts.SerializationFlags.complete);
 					// The element objects are looked up before UpdateElements, and their names are
 					// read afterwards, so that Undo addresses each element by the name it has
