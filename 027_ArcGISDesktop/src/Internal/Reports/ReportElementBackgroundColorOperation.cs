@@ -78,9 +78,10 @@ namespace ArcGIS.Desktop.Internal.Reports
                 // does nothing.
                 this._valid = true;
             }
-            catch
+            catch (Exception e)
             {
                 // Proceed without giving up!
+                ReportUtilities.BlindCatchHandler(e);
                 return;
             }
         }
@@ -112,7 +113,7 @@ namespace ArcGIS.Desktop.Internal.Reports
         protected override bool Do()
         {
             this.InternalDo();
-            return true;
+            return this._valid;
         }
 
         internal void InternalDo()
