@@ -23,10 +23,11 @@ namespace ArcGIS.Desktop.Internal.Reports
     {
       get
       {
-        // Section lists are only dereferenced when the report field pair is missing; with neither
-        // added, SectionNames is null and this throws.
+        // Section lists are only dereferenced when the report field pair is missing; they are null
+        // until a section change is added.
         return (!string.IsNullOrEmpty(ReportSectionName) && !string.IsNullOrEmpty(ReportFieldsXml)) ||
-          (SectionNames.Count > 0 && SectionNames.Count == SectionFieldPropertiesXml.Count);
+          (SectionNames != null && SectionFieldPropertiesXml != null &&
+           SectionNames.Count > 0 && SectionNames.Count == SectionFieldPropertiesXml.Count);
       }
     }
 
