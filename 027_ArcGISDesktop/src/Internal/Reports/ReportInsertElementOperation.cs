@@ -256,7 +256,7 @@ namespace ArcGIS.Desktop.Internal.Reports
               }
             }
           }
-          else if(_report.IsTemplate)
+          else if(_report.IsTemplate && containerReportSectionElement != null)
           {
             var newReportField = new CIMReportField()
             {
