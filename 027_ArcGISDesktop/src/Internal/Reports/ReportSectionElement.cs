@@ -125,9 +125,9 @@ namespace ArcGIS.Desktop.Internal.Reports
                 }
             }
 
-            // The child collection is only rebuilt when a new element was created. If children
-            // were only removed, the old collection is left as it is.
-            if (resetNeeded)
+            // The child collection is only rebuilt when a new element was created or when the
+            // number of children changed, for example after children were removed.
+            if (resetNeeded || newElements.Count != parentContainer.InternalElements.Count())
             {
                 parentContainer.InternalElements.Clear();
                 parentContainer.InternalElements.Add(newElements);
@@ -968,8 +968,7 @@ namespace ArcGIS.Desktop.Internal.Reports
             oldReportSectionPlacement.sizeChanged = true;
             _oldPlacements.Add(oldReportSectionPlacement);
 
-            // Copies the old placement, changing only the height. Note that lockedAspectDisabled
-            // is copied from lockedAspectChanged.
+            // Copies the old placement, changing only the height.
             ServiceContracts.Placement newReportSectionPlacement = new ServiceContracts.Placement()
             {
                 anchor = oldReportSectionPlacement.anchor,
@@ -978,7 +977,7 @@ namespace ArcGIS.Desktop.Internal.Reports
                 left = oldReportSectionPlacement.left,
                 lockedAspect = oldReportSectionPlacement.lockedAspect,
                 lockedAspectChanged = oldReportSectionPlacement.lockedAspectChanged,
-                lockedAspectDisabled = oldReportSectionPlacement.lockedAspectChanged,
+                lockedAspectDisabled = oldReportSectionPlacement.lockedAspectDisabled,
                 rotation = oldReportSectionPlacement.rotation,
                 rotationChanged = oldReportSectionPlacement.rotationChanged,
                 x = oldReportSectionPlacement.x,
@@ -1003,7 +1002,7 @@ namespace ArcGIS.Desktop.Internal.Reports
                 left = oldOverlayPlacement.left,
                 lockedAspect = oldOverlayPlacement.lockedAspect,
                 lockedAspectChanged = oldOverlayPlacement.lockedAspectChanged,
-                lockedAspectDisabled = oldOverlayPlacement.lockedAspectChanged,
+                lockedAspectDisabled = oldOverlayPlacement.lockedAspectDisabled,
                 rotation = oldOverlayPlacement.rotation,
                 rotationChanged = oldOverlayPlacement.rotationChanged,
                 x = oldOverlayPlacement.x,
