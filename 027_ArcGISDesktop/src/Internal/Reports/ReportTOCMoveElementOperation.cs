@@ -180,7 +180,7 @@ namespace ArcGIS.Desktop.Internal.Reports
         protected override bool Do()
         {
             this.InternalDo();
-            return true;
+            return this._valid;
         }
 
         internal void InternalDo()
@@ -222,6 +222,10 @@ namespace ArcGIS.Desktop.Internal.Reports
 
         internal void InternalUndo()
         {
+            if (!this._valid)
+            {
+                return;
+            }
             // This restores each element's old index under its old parent group. The names and
             // orders are the sorted pairs captured in Initialize.
             LayoutsModule.ElementService.SetElementZOrder(Project.Current.GetID(), _layout.URI, _elementNames, _oldZOrders, _oldGroupElementName);
@@ -254,7 +258,7 @@ namespace ArcGIS.Desktop.Internal.Reports
                 left = current.left,
                 lockedAspect = current.lockedAspect,
                 lockedAspectChanged = current.lockedAspectChanged,
-                lockedAspectDisabled = current.lockedAspectChanged,
+                lockedAspectDisabled = current.lockedAspectDisabled,
                 rotation = current.rotation,
                 rotationChanged = current.rotationChanged,
                 x = current.x,
