@@ -236,7 +236,7 @@ namespace ArcGIS.Desktop.Internal.Reports
             if (newSectionFieldMap.TryGetValue(containerSectionElement.Name, out sectionFieldPropsList) == false)
             {
               sectionFieldPropsList = containerSectionElement.GetCIMReportElementFieldProperties();
-              oldSectionFieldMap[containerSectionElement.Name] = sectionFieldPropsList.ToList();
+              oldSectionFieldMap[containerSectionElement.Name] = sectionFieldPropsList.Select(f => ArcGIS.Core.Internal.CIM.XmlUtil.FromXml<CIMReportElementFieldProperties>(ArcGIS.Core.Internal.CIM.XmlUtil.ToXml(f))).ToList();
               newSectionFieldMap[containerSectionElement.Name] = sectionFieldPropsList;
             }
 
