@@ -212,7 +212,7 @@ namespace ArcGIS.Desktop.Internal.Reports
                 left = current.left,
                 lockedAspect = current.lockedAspect,
                 lockedAspectChanged = current.lockedAspectChanged,
-                lockedAspectDisabled = current.lockedAspectChanged,
+                lockedAspectDisabled = current.lockedAspectDisabled,
                 rotation = current.rotation,
                 rotationChanged = current.rotationChanged,
                 x = current.x,
@@ -721,11 +721,11 @@ namespace ArcGIS.Desktop.Internal.Reports
                     if (rootSection != null)
                     {
                         // A root section with no data source, or a broken one, passes its state to
-                        // the relate. When the root has no data source, relSec is assigned from a
-                        // null DataSource.
+                        // the relate. When the root has no data source, the relate is marked as
+                        // broken.
                         if (rootSection.DataSource == null || rootSection.DataSource.ConnectionStatus == ConnectionStatus.BrokenUnknownCause)
                         {
-                            relSec.DataSource.ConnectionStatus = rootSection.DataSource.ConnectionStatus;
+                            relSec.DataSource.ConnectionStatus = rootSection.DataSource?.ConnectionStatus ?? ConnectionStatus.BrokenUnknownCause;
                         }
                         else
                         {
@@ -772,8 +772,9 @@ namespace ArcGIS.Desktop.Internal.Reports
                     }
                 }
             }
-            catch
+            catch (Exception e)
             {
+                LogError($"ReportUtilities.ValidateDataSources() Exception: {e}");
             }
         }
 
@@ -1250,8 +1251,6 @@ namespace ArcGIS.Desktop.Internal.Reports
                 return (null, false);
 
             var containerSection = container as CIMReportSectionElement;
-            if (containerSection == null)
-                return (null, false);
 
             // The nearest containing report section is returned. When an inner group matches but
             // is not itself a report section, the outer section is returned instead.
@@ -1859,8 +1858,9 @@ namespace ArcGIS.Desktop.Internal.Reports
                                     supplementalPage.LayoutURI = cimElementUri;
                                 }
                             }
-                            catch
+                            catch (Exception e)
                             {
+                                LogError($"ReportUtilities.CreateReportFromTemplate() failed to load page file: {e}");
                             }
                         }
                         else
@@ -1882,7 +1882,7 @@ namespace ArcGIS.Desktop.Internal.Reports
             var json = templateDataDef.TemplateDoc.ToJson();
        
             string reportURI = null;
-            // Any import or removal failure is swallowed. The method then returns null whenever no
+            // Any import or removal failure is logged. The method then returns null whenever no
             // report URI was produced.
             try
             {
@@ -1903,7 +1903,10 @@ namespace ArcGIS.Desktop.Internal.Reports
                     }
                 }
             }
-            catch (Exception) { }
+            catch (Exception e)
+            {
+                LogError($"ReportUtilities.CreateReportFromTemplate() Exception: {e}");
+            }
 
             if (!string.IsNullOrEmpty(reportURI))
             {
