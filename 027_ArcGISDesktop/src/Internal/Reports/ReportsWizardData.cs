@@ -417,7 +417,7 @@ namespace ArcGIS.Desktop.Internal.Reports
             continue;
           // Fields picked up from a changed source start hidden and unselected, so switching the
           // source never adds columns to the report on its own.
-          var reportField = new CIMReportField() { IsVisible = false, Name = fieldDesc.Name, FieldOrder = Fields.Count() + 1 };
+          var reportField = new CIMReportField() { IsVisible = false, Name = fieldDesc.Name, FieldOrder = Fields.Count() };
           this.Fields.Add(reportField);
           FieldTypeLookup[fieldDesc.Name] = fieldDesc.Type;
           FieldAliasLookup[fieldDesc.Name] = fieldDesc.Alias;
@@ -812,6 +812,7 @@ namespace ArcGIS.Desktop.Internal.Reports
       _reportStyle = string.Empty;
       _wizardMode = ReportWizardMode.NewReport;
       IsCustomTemplate = false;
+      IsGroupingTemplate = false;
       IsLabelTemplate = false;
       _systemTemplateData = null;
       // Cleared in place so existing references to these collections stay valid.
