@@ -73,7 +73,10 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
         {
             List<ChartGalleryItem> foundCharts = await FindChartsAsync();
             if (foundCharts == null || !foundCharts.Any())
+            {
+                Clear();
                 return;
+            }
 
             // Existing items are replaced in place; an empty gallery is filled item by item.
             if (this.ItemCollection != null && this.ItemCollection.Any())
