@@ -568,7 +568,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
                     elementHeight = totalHeight;
 
                     // handle header label positioning to fit element width
-                    var headerSection = reportSection.Parent?.GetElements()?.First(e => e is ReportPageHeader || e is ReportGroupHeader) as ReportSectionElement;
+                    var headerSection = reportSection.Parent?.GetElements()?.FirstOrDefault(e => e is ReportPageHeader || e is ReportGroupHeader) as ReportSectionElement;
                     Envelope headerExtent = null;
                     if (dlg.AddLabel && headerSection != null)
                     {
@@ -691,10 +691,10 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
                 // Clears the default text left over from the last element, so later text inserts
                 // do not pick up a field token.
                 LayoutsModule.InsertDefaults.DefaultText = "";
-                LayoutsModule.Current.DeferElementAddedEvent = false;
             }
             finally
             {
+                LayoutsModule.Current.DeferElementAddedEvent = false;
                 progSource.Dispose();
             }
         }
