@@ -174,7 +174,12 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
         // Runs on the MCT with the monitor's progressor; the UI-scheduled continuation then closes
         // the progress dialog whether the export succeeded or failed.
         _report.Export(pdfFormat, ThisCallback);
-      }, _cancelMonitor.Progressor).ContinueWith((t) => { ThisCallback.OnExportCompleted(0); }, QueuedTask.UIScheduler);
+      }, _cancelMonitor.Progressor).ContinueWith((t) =>
+      {
+        ThisCallback.OnExportCompleted(0);
+        if (t.IsFaulted)
+          global::ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(t.Exception.GetBaseException().Message);
+      }, QueuedTask.UIScheduler);
     }
 
     void IExportEventsCallback.OnAnimationExportFrame(double frameIndex)
