@@ -217,7 +217,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
 				this.Initialize();
 				return;
 			}
-			if (args.ReportEventHint == ReportEventHint.GroupUpdated && args.ReportSectionElement != null)
+			if (args.ReportEventHint == ReportEventHint.GroupUpdated && args.ReportSectionElement != null && _report != null)
 			{
 				_report.ActivateReportSection(args.ReportSectionElement);
 			}
@@ -232,7 +232,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
 			if (_ignoreUpdate)
 				return;
 
-			if (_report == null)
+			if (_report == null || _originalGroupField == null)
 				return;
 
 			if (LayoutsModule.ActiveLayoutView == null ||
@@ -275,12 +275,12 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
 
 		internal async Task ShowTemplateGroupFieldDialog()
 		{
-			if (_report == null)
+			if (_report == null || _originalGroupField == null)
 				return;
 
 			ReportTemplateTextDialogViewModel reportTemplateTextDialogViewModel = new ReportTemplateTextDialogViewModel(false, false, true, false);
 
-			(new Func<Task>(() => { return reportTemplateTextDialogViewModel.Initialize(_report.Layout, new ReportDynamicText(ReportTextProperties.Value, GroupFieldName)); })).NonAwaitCall("ShowTemplateGroupFieldDialog");
+			await reportTemplateTextDialogViewModel.Initialize(_report.Layout, new ReportDynamicText(ReportTextProperties.Value, GroupFieldName));
 
 			DialogManager.ShowDialog(reportTemplateTextDialogViewModel);
 			// A cancelled dialog, or an unchanged field name below, ends without an operation.
