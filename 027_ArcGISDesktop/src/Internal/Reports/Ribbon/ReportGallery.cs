@@ -26,6 +26,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
   internal abstract class ReportGallery : Gallery
   {
     protected bool _isInitialized;
+    private bool _isInitializing;
 
     public bool IsInitialized => _isInitialized;
     public abstract Task<bool> InitializeAsync();
@@ -41,8 +42,18 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
       // Clears the selection so choosing the same paper size again still counts as a click.
       this.SelectedIndex = -1;
 
-      if (!_isInitialized)
-        _isInitialized = await InitializeAsync();
+      if (!_isInitialized && !_isInitializing)
+      {
+        _isInitializing = true;
+        try
+        {
+          _isInitialized = await InitializeAsync();
+        }
+        finally
+        {
+          _isInitializing = false;
+        }
+      }
     }
 
     protected override void OnClick(object item)
