@@ -223,9 +223,12 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
 				var newPage = XmlUtil.FromXml<CIMPage>(XmlUtil.ToXml(page));
 
 				// swap height and width
-				var newHeight = newPage.Height;
-				newPage.Height = newPage.Width;
-				newPage.Width = newHeight;
+				if (PageUtil.InferOrientation(newPage.Width, newPage.Height) != newitem.Orientation)
+				{
+					var newHeight = newPage.Height;
+					newPage.Height = newPage.Width;
+					newPage.Width = newHeight;
+				}
 
 				// copy the guides!
 				newPage.Guides = report.Layout.Page?.Guides;
