@@ -47,7 +47,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
 			ElementEvent.Subscribe(OnElementEvent, false);
 		}
 
-		public void Dispose()
+		public virtual void Dispose()
 		{
 			ElementSelectionChangedEvent.Unsubscribe(OnElementSelectionChanged);
 			ElementEvent.Unsubscribe(OnElementEvent);
@@ -333,6 +333,12 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
 			ElementEvent.Subscribe(OnElementEvent, false);
 		}
 
+		public override void Dispose()
+		{
+			ElementEvent.Unsubscribe(OnElementEvent);
+			base.Dispose();
+		}
+
 		internal override void Initialize()
 		{
 			base.Initialize();
@@ -459,6 +465,12 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
 		public ReportKeepSubsectionTogetherCheckBox()
 		{
 			ElementEvent.Subscribe(OnElementEvent, false);
+		}
+
+		public override void Dispose()
+		{
+			ElementEvent.Unsubscribe(OnElementEvent);
+			base.Dispose();
 		}
 
 		internal override void Initialize()
