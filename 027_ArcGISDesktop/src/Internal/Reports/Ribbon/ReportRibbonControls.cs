@@ -36,6 +36,13 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
     #endregion
 
     #region Overrides
+    public override void Dispose()
+    {
+      ElementEvent.Unsubscribe(OnElementEvent);
+      ReportSectionChangedEvent.Unsubscribe(OnReportColumnChange);
+      base.Dispose();
+    }
+
     internal override void Initialize()
     {
       base.Initialize();
@@ -455,7 +462,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
     #region Internal Methods
     internal async Task ApplyAsync(ComboBoxItem item)
     {
-      if (_ignoreUpdate || _report == null || item == null)
+      if (_ignoreUpdate || _report == null || item == null || _originalGroupField == null)
         return;
 
       if (LayoutsModule.ActiveLayoutView == null || LayoutsModule.ActiveLayoutView.Layout == null)
