@@ -293,6 +293,9 @@ namespace ArcGIS.Desktop.Internal.Reports.Wizard
             if (_wizardData != null)
                 _wizardData.PropertyChanged -= WizardData_PropertyChanged;
 
+            if (_customTemplateDataList != null)
+                _customTemplateDataList.ValueChanged -= WizardSourceData_ValueChanged;
+
             _wizardData = null;
 
             ClearSectionDataItems();
@@ -409,7 +412,9 @@ namespace ArcGIS.Desktop.Internal.Reports.Wizard
                 item.PropertyChanged += ReportsDataItem_PropertyChanged;
 
                 // The new item replaces the old one at the same position so section order is kept;
-                // the old item's handler stays attached.
+                // the old item's handler is detached.
+                oldItem.PropertyChanged -= ReportsDataItem_PropertyChanged;
+
                 _sectionDataItems[_sectionDataItems.IndexOf(oldItem)] = item;
             }
             catch { }
@@ -457,7 +462,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Wizard
                 sourceData.SetReportRows(reportsDataItem.SelectedReportDataRowOption);
 
             // Only the expression text is stored in the source data.
-            if (e.PropertyName == @"QueryRowsExpression")
+            if (e.PropertyName == @"QueryRowsExpression" && reportsDataItem.QueryRowsExpression != null)
                 sourceData.QueryExpression = reportsDataItem.QueryRowsExpression.Text;
 
             NotifyPropertyChanged(@"IsValid");
