@@ -43,6 +43,10 @@ namespace ArcGIS.Desktop.Internal.Reports.Wizard
                 _wizardData.PropertyChanged -= WizardData_PropertyChanged;
             }
             _wizardData = null;
+            if (_customTemplateDataList != null)
+            {
+                _customTemplateDataList.ValueChanged -= WizardSourceData_ValueChanged;
+            }
 
             if(_sectionElementList != null)
             {
