@@ -500,7 +500,9 @@ namespace ArcGIS.Desktop.Internal.Reports.Wizard
               // dereferenced.
               var parentItem = _sectionElementList.FirstOrDefault(x => x.SourceSectionName == templateInfo.ParentSectionName);
               await sourceElementItem.SetRelateList(parentItem.SelectedSource);
-              sourceElementItem.SelectedSource = SelectSource(templateDataItem, sourceElementItem.SourceList.ToList());
+              var relateSourceList = sourceElementItem.SourceList.ToList();
+              sourceElementItem.SelectedSource = SelectSource(templateDataItem, relateSourceList);
+              sourceElementItem.SourceList = new ObservableCollection<ReportSourceItem>(relateSourceList);
               templateDataItem.UpdateDataSource(sourceElementItem.SelectedSource);
             }
 
