@@ -358,9 +358,9 @@ namespace ArcGIS.Desktop.Internal.Reports.Wizard
         if (templates != null)
           foreach (var template in templates)
           {
-            // A file in the custom folder whose path equals a system template's path is skipped,
-            // so no template is listed under both tabs.
-            if (_systemTemplates.Any(t => t.Path == template.Path))
+            // A file in the custom folder whose path equals a loaded system template's path is
+            // skipped, so no template is listed under both tabs.
+            if (_systemTemplates?.Any(t => t.Path == template.Path) == true)
               continue;
             _customTemplates.Add(template);
           }
