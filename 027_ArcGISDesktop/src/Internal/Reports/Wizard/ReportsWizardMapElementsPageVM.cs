@@ -102,9 +102,13 @@ namespace ArcGIS.Desktop.Internal.Reports.Wizard
             {
                 SetProperty(ref _mapList, value, @"MapList");
 
-                // HasMaps reads the new list, so it is raised after the list is set; ShowMapList
-                // is not raised here.
+                // HasMaps, ShowMapList and the message read the new list, so they are raised after
+                // the list is set.
                 NotifyPropertyChanged(@"HasMaps");
+
+                NotifyPropertyChanged(@"ShowMapList");
+
+                NotifyPropertyChanged(@"WizardReportMapElementMessage");
             }
         }
 
