@@ -219,6 +219,10 @@ namespace ArcGIS.Desktop.Internal.Reports
 		{
 			try
 			{
+				if (!_valid)
+				{
+					return;
+				}
 				var queryResult = LayoutsModule.ElementService.QueryElements(Project.Current.GetID(), _layout.URI, new string[] { _elementName }, ServiceContracts.SerializationFlags.complete);
 				if (queryResult != null && queryResult.Length == 0)
 				{
