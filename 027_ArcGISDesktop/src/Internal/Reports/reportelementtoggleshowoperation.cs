@@ -115,7 +115,7 @@ namespace ArcGIS.Desktop.Internal.Reports
 		protected override bool Do()
 		{
 			InternalDo();
-			return true;
+			return _valid;
 		}
 
 		/// <summary>
@@ -225,11 +225,13 @@ namespace ArcGIS.Desktop.Internal.Reports
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 		}
 
 		internal void InternalDo()
 		{
+			bool pageChanged = false;
 			try
 			{
 				Interop.ThrowOnWrongThread();
@@ -277,6 +279,7 @@ namespace ArcGIS.Desktop.Internal.Reports
 
 					var payload = LayoutsModule.InternalCoreModule.CIMPayloadUtil.Serialize(page, DesktopService.CIMPayloadFormat.JSON);
 					LayoutsModule.LayoutService.SetPage(Project.Current.GetID(), _layout.URI, payload, ServiceContracts.PageUpdateHint.Other, false);
+					pageChanged = true;
 				}
 
 				// The visibility is set before the moves are applied; the moves were worked out
@@ -291,6 +294,11 @@ namespace ArcGIS.Desktop.Internal.Reports
 			}
 			catch (Exception)
 			{
+				if (pageChanged)
+				{
+					// Put the page, visibility and placements back as they were before this Do.
+					InternalUndo();
+				}
 			}
 		}
 
