@@ -32,8 +32,7 @@ namespace ArcGIS.Desktop.Layouts
     {
       get
       {
-        // Names are read from the "BookmarkNames" key while the setter writes "Bookmarks", so a
-        // value set here is not returned by this getter.
+        // Names are read from the "BookmarkNames" key, the same key the setter writes.
         string[] bookmarkNames = GetValue<string[]>("BookmarkNames", null);
         if (bookmarkNames == null)
           return null;
@@ -55,7 +54,7 @@ namespace ArcGIS.Desktop.Layouts
       }
       set
       {
-        SetValue<string[]>("Bookmarks", value?.Select((b) => b.Name).ToArray());
+        SetValue<string[]>("BookmarkNames", value?.Select((b) => b.Name).ToArray());
       }
     }
 
