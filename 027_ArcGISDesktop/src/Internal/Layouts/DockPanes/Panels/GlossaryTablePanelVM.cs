@@ -34,6 +34,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 		private string _delimiter = " ";
 		private ObservableCollection<Tuple<string, string>> _delimiterList = new ObservableCollection<Tuple<string, string>>();
 		private GlossaryTableFieldItem _selectedFieldItem;
+		private bool _clearingDuplicates;
 
 		#endregion Fields
 
@@ -460,7 +461,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 
 		internal async Task CommitFields()
 		{
-			if (_querying)
+			if (_querying || _clearingDuplicates)
 				return;
 
 			await QueuedTask.Run(async () =>
@@ -475,8 +476,18 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 						.Where(item => item.FieldName == selectedItem.FieldName && item.FieldType != selectedItem.FieldType);
 
 					if (duplicatedItems.Any())
-						duplicatedItems.ToList()
-							.ForEach(item => item.FieldName = null);
+					{
+						_clearingDuplicates = true;
+						try
+						{
+							duplicatedItems.ToList()
+								.ForEach(item => item.FieldName = null);
+						}
+						finally
+						{
+							_clearingDuplicates = false;
+						}
+					}
 				}
 				NotifyPropertyChanged(() => FieldItems);
 
