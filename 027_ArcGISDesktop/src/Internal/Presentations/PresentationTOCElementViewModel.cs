@@ -366,6 +366,9 @@ namespace ArcGIS.Desktop.Internal.Presentations
 				// Iterate each sibling element, and create a list op all parts for each element, and all flags
 				foreach (PresentationTOCElementViewModel sibling in ((PresentationTOCItemViewModel)Parent).GetChildren())
 				{
+					if (sibling != this && (includeSiblings == false || IsSibling(sibling) == false))
+						continue;
+
 					var parts = ElementPart.GetParts(sibling.Element);
 
 					allParts.AddRange(parts);
