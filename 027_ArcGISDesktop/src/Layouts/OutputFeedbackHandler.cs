@@ -54,8 +54,8 @@ namespace ArcGIS.Desktop.Layouts
 			_cancelAction = cancelAction;
 			_bPrint_Export = bPrint_Export;
 			_layoutURI = layoutURI;
-			// The layout is resolved once, here. Later callbacks fall back to it only when no
-			// layout view is active.
+			// The layout is resolved once, here. Later callbacks use it unless an active layout
+			// view shows this same layout.
 			_layout = LayoutsModule.Current.GetLayout(_layoutURI);
 			_mapSeriesTOC = mapSeriesTOC;
 		}
@@ -120,8 +120,10 @@ namespace ArcGIS.Desktop.Layouts
 		void IExportEventsCallback.OnAdvancedExportParams(ref AdvancedExportParams advancedExportParams, bool bLayoutMode)
 		{
 			var layoutView = LayoutsModule.ActiveLayoutView;
-			// An active layout view takes precedence over the layout captured in the constructor.
-			var layout = layoutView == null ? _layout : LayoutsModule.ActiveLayoutView.Layout;
+			if (layoutView != null && _layout != null && layoutView.Layout?.URI != _layout.URI)
+				layoutView = null;
+			// An active view of the layout captured in the constructor is used when present.
+			var layout = layoutView == null ? _layout : layoutView.Layout;
 			var ddpInfo = new DDPInfo();
 			var exportPageSettings = LayoutsModule.Current.ExportPageSettings;
 
@@ -283,6 +285,8 @@ namespace ArcGIS.Desktop.Layouts
 				return;
 
 			var layoutView = LayoutsModule.ActiveLayoutView;
+			if (layoutView != null && _layout != null && layoutView.Layout?.URI != _layout.URI)
+				layoutView = null;
 			var layout = layoutView == null ? _layout : layoutView.Layout;
 			if (layout == null)
 				return;

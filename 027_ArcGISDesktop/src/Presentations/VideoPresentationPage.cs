@@ -185,7 +185,7 @@ namespace ArcGIS.Desktop.Presentations
       }
 
       // Update IsBrokenDataSource
-      this.IsBrokenDataSource = !string.IsNullOrEmpty(this.VideoURI) && File.Exists(this.VideoURI);
+      this.IsBrokenDataSource = !string.IsNullOrEmpty(this.VideoURI) && !File.Exists(this.VideoURI);
 
       return true;
     }

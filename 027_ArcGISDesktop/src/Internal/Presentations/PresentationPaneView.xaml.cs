@@ -411,7 +411,9 @@ namespace ArcGIS.Desktop.Internal.Presentations
 			CanToggleFullScreen = true;
 			IsPresenting = false;
 
-			VM.MapView.IdentifyHandler = null;
+			// The handler was set on the map pages' views (ToggleFullScreenMode, OnPageOpening), not on VM.MapView.
+			foreach (var mapPage in VM.Presentation?.GetAllPages().OfType<MapPresentationPage>().Where(p => p.MapView?.IdentifyHandler == this) ?? Enumerable.Empty<MapPresentationPage>())
+				mapPage.MapView.IdentifyHandler = null;
 
 			VM.ExitFullScreenCmd.Execute(null);
 		}

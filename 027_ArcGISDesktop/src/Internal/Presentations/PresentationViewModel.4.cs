@@ -501,6 +501,8 @@ namespace ArcGIS.Desktop.Internal.Presentations
 			ActiveToolChangedEvent.Unsubscribe(OnActiveToolChanged);
 			ElementEvent.Unsubscribe(OnElementEvent);
 			ColorVisionDeficiencyModeChangedEvent.Unsubscribe(OnColorVisionModeChanged);
+			Application.Current.Activated -= CheckVideoSource;
+			Layouts.Properties.Settings.Default.PropertyChanged -= LayoutSettingChanged;
 
 			base.OnClosed();
 		}

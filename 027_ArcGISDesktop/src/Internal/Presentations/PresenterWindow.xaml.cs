@@ -340,6 +340,9 @@ namespace ArcGIS.Desktop.Internal.Presentations
 				new OverlayControlEventArgs(_timeSliderControl, false, false));
 			View_OverlayControlChanged(null,
 				new OverlayControlEventArgs(_rangeSliderControl, false, false));
+			// The view outlives this window; the handler added in the constructor goes with it.
+			if (PresentationViewModel?.View != null)
+				PresentationViewModel.View.OverlayControlChanged -= View_OverlayControlChanged;
 
 			if (this.DuplicateViewControl == null)
 				return;

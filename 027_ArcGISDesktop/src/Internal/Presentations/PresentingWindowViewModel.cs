@@ -19,7 +19,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
       VM = presentationViewModel;
       IsPresenterView = isPresenterView;
       if (VM != null)
-        VM.PropertyChanged += OnPresentationPropertyChanged;
+        PropertyChangedEventManager.AddHandler(VM, OnPresentationPropertyChanged, string.Empty);
     }
 
     public PresentationViewModel VM { get; }

@@ -129,9 +129,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
 						}
 					}
 
-					// The legend node takes the layout's selection only when no legend item part
+					// The legend node takes the layout's selection only when none of its own items
 					// is selected, so a parent and its child are never selected together.
-					if (Layout.SelectedElementParts.OfType<CIMLegendItem>()?.Count() == 0)
+					if (legend?.Items?.Any(legendItem => Layout.IsElementPartSelected(this.Legend, legendItem)) != true)
 					{
 						Root.ItemSelection.SelectItem(this,
 							Layout.IsSelected(this.Legend));

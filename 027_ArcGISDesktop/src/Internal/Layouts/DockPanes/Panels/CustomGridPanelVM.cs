@@ -101,12 +101,13 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 							{
 								CIMGridLine gridLines = customGrid.GridLines[index];
 								// Tab lines and non-tick lines carry no tick label template here,
-								// so only tick lines get both end labels set.
+								// so only tick lines get both end labels set; an end without a
+								// custom label template or expression info is left as it is.
 								if (gridLines is not CIMTabGridLine &&
 									gridLines.ElementType == GridElementType.Tick)
 								{
-									(((gridLines.FromTick as CIMTick).GridEndpoint.GridLabelTemplate) as CIMCustomGridLabelTemplate).LabelExpressionInfo.Expression = fieldName;
-									(((gridLines.ToTick as CIMTick).GridEndpoint.GridLabelTemplate) as CIMCustomGridLabelTemplate).LabelExpressionInfo.Expression = fieldName;
+									(((gridLines.FromTick as CIMTick)?.GridEndpoint?.GridLabelTemplate) as CIMCustomGridLabelTemplate)?.LabelExpressionInfo?.Expression = fieldName;
+									(((gridLines.ToTick as CIMTick)?.GridEndpoint?.GridLabelTemplate) as CIMCustomGridLabelTemplate)?.LabelExpressionInfo?.Expression = fieldName;
 								}
 							}
 						}
@@ -118,8 +119,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 							if (gridLines is not CIMTabGridLine &&
 								gridLines.ElementType == GridElementType.Tick)
 							{
-								(((gridLines.FromTick as CIMTick).GridEndpoint.GridLabelTemplate) as CIMCustomGridLabelTemplate).LabelExpressionInfo.Expression = fieldName;
-								(((gridLines.ToTick as CIMTick).GridEndpoint.GridLabelTemplate) as CIMCustomGridLabelTemplate).LabelExpressionInfo.Expression = fieldName;
+								(((gridLines.FromTick as CIMTick)?.GridEndpoint?.GridLabelTemplate) as CIMCustomGridLabelTemplate)?.LabelExpressionInfo?.Expression = fieldName;
+								(((gridLines.ToTick as CIMTick)?.GridEndpoint?.GridLabelTemplate) as CIMCustomGridLabelTemplate)?.LabelExpressionInfo?.Expression = fieldName;
 							}
 						}
 					}

@@ -342,8 +342,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 		#region Private Members
 
 		/// <summary>
-		/// async void so property setters can commit without awaiting; failures are swallowed in
-		/// CommitAsync.
+		/// async void so property setters can commit without awaiting; failures are reported to the
+		/// user from CommitAsync.
 		/// </summary>
 		private async void Commit<T>(string propName, T value)
 		{
@@ -358,7 +358,11 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 				// Changes are not added to undo history.
 				await CommitAsync(Resources.OperationUpdateDualScaleBarParts, addToHistory: false);
 			}
-			catch (Exception) { }
+			catch (Exception ex)
+			{
+				ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message, Caption);
+				try { await Query(); } catch (Exception) { }
+			}
 		}
 
 		private async Task CommitMultipleAsync(string[] propNames, object[] values)
@@ -373,7 +377,11 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 					await CommitAsync(Resources.OperationUpdateDualScaleBarParts, addToHistory: false);
 				}
 			}
-			catch (Exception) { }
+			catch (Exception ex)
+			{
+				ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message, Caption);
+				try { await Query(); } catch (Exception) { }
+			}
 		}
 
 		internal async Task<ArcGIS.Core.Geometry.LinearUnit> GetUnit(int peCode)

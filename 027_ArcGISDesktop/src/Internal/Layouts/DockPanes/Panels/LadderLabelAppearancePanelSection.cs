@@ -237,7 +237,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
                 _gapYVal = null;
             if (!position.Equals(_positionVal))
                 _positionVal = null;
-            if (!symbol.Equals(_labelSymbolVal))
+            if (!Equals(symbol, _labelSymbolVal))
                 _labelSymbolVal = null;
             // String.Compare returns 0 only on equal text. Any difference blanks the template.
             if (String.Compare(labelTemplate, _labelTemplateVal) != 0)
