@@ -298,9 +298,9 @@ namespace ArcGIS.Desktop.Layouts
 				else
 				{
 					// Only the first series chooses the icon. A missing chart, a null series array
-					// or a null first series falls through to the generic icon. An empty series
-					// array throws on the index, because only null is guarded.
-					switch (cimChart?.Series?[0]?.GetType().Name?.Split('.')?.Last())
+					// or a null first series falls through to the generic icon, and so does an
+					// empty series array.
+					switch (cimChart?.Series?.FirstOrDefault()?.GetType().Name?.Split('.')?.Last())
 					{
 						case "CIMChartBarSeries": imageURI = "Bar_Chart16"; break;
 						case "CIMChartPieSeries": imageURI = "PieChart16"; break;
@@ -328,7 +328,7 @@ namespace ArcGIS.Desktop.Layouts
 				}
 				else
 				{
-					switch (cimChart?.Series?[0]?.GetType().Name?.Split('.')?.Last())
+					switch (cimChart?.Series?.FirstOrDefault()?.GetType().Name?.Split('.')?.Last())
 					{
 						case "CIMChartBarSeries": imageURI = "Bar_Chart32"; break;
 						case "CIMChartPieSeries": imageURI = "PieChart32"; break;
