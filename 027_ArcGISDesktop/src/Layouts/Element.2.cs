@@ -264,6 +264,8 @@ namespace ArcGIS.Desktop.Layouts
 
 			var root = _host as Layout;
 			LayoutsModule.Current.ConvertToGraphics(root, new[] { this });
+			if (root == null)
+				return new List<IElement>();
 			// The result is the layout's selection after conversion, not a list built from the
 			// converted items. This relies on the new graphics being selected.
 			return root.SelectedElements;
