@@ -982,7 +982,7 @@ namespace ArcGIS.Desktop.Layouts
             {
               _lastSelectedProfileFrameObstacle = layout?.SelectedElementParts?.ToArray();
               _terrainObstacleProfileObstacleSubElements = new ObservableCollection<SubElement>();
-              _lastProfileFrameOISToken = ElementPart.GetToken(null);
+              _lastSelectedProfileFrameToken = ElementPart.GetToken(null);
               _terrainObstacleProfileObstacleSubElements.Add(new SubElement(Aviation.LocalResources.AviationRes.ObstacleElement, "", "", "esri_layouts_profileFrameObstacleCondition",
                                                                         Mapping.StyleItemType.Unknown, false, ElementDockPaneVM.SubElementOptionsPlugInVM,
                                                                         typeof(DockPanes.Panels.ProfileFrameObstaclePanelVM), selectedSubStyles));
@@ -1007,7 +1007,7 @@ namespace ArcGIS.Desktop.Layouts
             {
               _lastSelectedProfileFrameObstacle = layout?.SelectedElementParts?.ToArray();
               _terrainObstacleProfileObstacleSubElements = new ObservableCollection<SubElement>();
-              _lastProfileFrameOISToken = ElementPart.GetToken(null);
+              _lastSelectedProfileFrameToken = ElementPart.GetToken(null);
               _terrainObstacleProfileObstacleSubElements.Add(new SubElement(Aviation.LocalResources.AviationRes.ObstacleElement, "", "", "esri_layouts_profileFrameObstacleCondition",
                                                                         Mapping.StyleItemType.Unknown, false, ElementDockPaneVM.SubElementOptionsPlugInVM,
                                                                         typeof(DockPanes.Panels.ProfileFrameObstaclePanelVM), selectedSubStyles));
@@ -1034,7 +1034,7 @@ namespace ArcGIS.Desktop.Layouts
             _aviationNorthArrowSubElements.Add(new SubElement(Resources.SETopoNorthArrow, "", "", "esri_layouts_aviationNorthArrowCondition", Mapping.StyleItemType.Unknown, false, ElementDockPaneVM.ElementOptionsPlugInVM, typeof(Panels.AviationNorthArrowPanelVM), selectedSubStyles));
             _aviationNorthArrowSubElements.Add(new SubElement(Aviation.LocalResources.AviationRes.AviationNorthArrowTrueNorthLineSymbol, "", "tn_line", "esri_layouts_aviationNorthArrowLineCondition", Mapping.StyleItemType.LineSymbol, false, ElementDockPaneVM.StylePlugInVM, null, null));
             _aviationNorthArrowSubElements.Add(new SubElement(Aviation.LocalResources.AviationRes.AviationNorthArrowTrueNorthMarker, "", "tnmarker", "esri_layouts_topoNorthArrowTNCondition", Mapping.StyleItemType.PointSymbol, false, ElementDockPaneVM.StylePlugInVM, null, null));
-            _aviationNorthArrowSubElements.Add(new SubElement(Aviation.LocalResources.AviationRes.AviationNorthArrowTrueNorthIndicator, "", "tnindicator", "esri_layouts_aviationNorthArrowLineCondition", Mapping.StyleItemType.TextSymbol, false, ElementDockPaneVM.StylePlugInVM, null, null));
+            _aviationNorthArrowSubElements.Add(new SubElement(Aviation.LocalResources.AviationRes.AviationNorthArrowTrueNorthIndicator, "", "tnindicator", "esri_layouts_aviationNorthArrowTextCondition", Mapping.StyleItemType.TextSymbol, false, ElementDockPaneVM.StylePlugInVM, null, null));
             _aviationNorthArrowSubElements.Add(new SubElement(Aviation.LocalResources.AviationRes.AviationNorthArrowMagneticNorthLineSymbol, "", "mn_line", "esri_layouts_aviationNorthArrowLineCondition", Mapping.StyleItemType.LineSymbol, false, ElementDockPaneVM.StylePlugInVM, null, null));
             _aviationNorthArrowSubElements.Add(new SubElement(Aviation.LocalResources.AviationRes.AviationNorthArrowMNPositiveSym, "", "mnmarker_positive", "esri_layouts_topoNorthArrowMNCondition", Mapping.StyleItemType.PointSymbol, false, ElementDockPaneVM.StylePlugInVM, null, null));
             _aviationNorthArrowSubElements.Add(new SubElement(Aviation.LocalResources.AviationRes.AviationNorthArrowMNNegativeSym, "", "mnmarker_negative", "esri_layouts_topoNorthArrowMNCondition", Mapping.StyleItemType.PointSymbol, false, ElementDockPaneVM.StylePlugInVM, null, null));
