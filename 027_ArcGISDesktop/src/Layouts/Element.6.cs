@@ -59,7 +59,7 @@ namespace ArcGIS.Desktop.Layouts
 				{
 					selValues = new List<string[]>() { new string[] { await QueryInlineEditingStyleAsync(
 						LayoutsModule.GetSubElementPart(true, ServiceContracts.SubStyle.All),
-						ServiceContracts.SubStyle.FontName) } };
+						ServiceContracts.SubStyle.FontHorizontalAlignment) } };
 				}
 				else // not in-line edit layout element
 				{
@@ -74,7 +74,7 @@ namespace ArcGIS.Desktop.Layouts
 				for (int i = 0; i < selElements.Length; i++)
 				{
 					string value = selValues[i]?.FirstOrDefault();
-					for (int s = 1; s < selValues[i].Length; s++)
+					for (int s = 1; s < (selValues[i]?.Length ?? 0); s++)
 					{
 						if (selValues[i][s] != value)
 						{
