@@ -312,14 +312,16 @@ namespace ArcGIS.Desktop.Layouts
         {
             LayoutUtil.EnsureCIMThread();
             var placement = QueryPlacement(ServiceContracts.ElementPlacementOptions.Simple, true);
-            // Only left and bottom are used; right and top are accepted but never applied, so
-            // width and height stay as they were and the box is moved, not resized.
+            // Left and bottom move the box; right and top set its width and height.
             double deltaX = left - placement.left;
             double deltaY = bottom - placement.bottom;
             placement.x += deltaX;
             placement.y += deltaY;
             placement.bottom += deltaY;
             placement.left += deltaX;
+            placement.width = right - left;
+            placement.height = top - bottom;
+            placement.sizeChanged = true;
             ApplyPlacementChange(placement);
         }
 
@@ -493,8 +495,7 @@ namespace ArcGIS.Desktop.Layouts
             LayoutUtil.EnsureCIMThread();
             try
             {
-                // Any exception from the update or the operation is swallowed, so a failed call
-                // leaves no trace for the caller.
+                // Any exception from the update or the operation is passed on to the caller.
                 SetCustomProperty(CIMElement, key, value);
                 (_host as IElementContainerInternal).OperationManager.Do(new UpdateElementsOperation(
                     _host, new string[] { Name }, new CIMElement[] { CIMElement },
@@ -502,6 +503,7 @@ namespace ArcGIS.Desktop.Layouts
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
@@ -545,6 +547,7 @@ namespace ArcGIS.Desktop.Layouts
             }
             catch (Exception)
             {
+                throw;
             }
         }
     }
