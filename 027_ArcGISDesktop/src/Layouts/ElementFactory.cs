@@ -364,6 +364,7 @@ namespace ArcGIS.Desktop.Layouts
 					switch (textType)
 					{
 						case TextType.RectangleParagraph:
+						case TextType.CircleParagraph:
 						case TextType.PolygonParagraph:
 							break;
 						default:
@@ -911,9 +912,11 @@ namespace ArcGIS.Desktop.Layouts
 
 			LayoutUtil.EnsureCIMThread();
 
-			// The result is not checked for null before ApplyElementInfo runs and before its Name
+			// A null result is returned as null before ApplyElementInfo runs and before its Name
 			// is read.
 			var result = ElementFactoryInternal.CreateElement(elementContainer, ServiceContracts.LayoutElementType.Attachment, elementName, frame.ToXml(), url, Progressor.None) as AttachmentFrame;
+			if (result == null)
+				return null;
 			ApplyElementInfo(result, elementInfo);
 
 			if (!select)
