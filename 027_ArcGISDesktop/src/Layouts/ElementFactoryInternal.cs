@@ -124,10 +124,9 @@ namespace ArcGIS.Desktop.Layouts
           PointN point = new PointN();
           if (layout.Page?.Margin != null)
           {
-            // When a margin exists, Y is taken from Margin.Bottom rather than from the page
-            // height.
+            // When a margin exists, Y is taken from the page height less Margin.Top.
             point.X = layout.Page.Margin.Left;
-            point.Y = layout.Page.Margin.Bottom;
+            point.Y = layout.Page.Height - layout.Page.Margin.Top;
           }
           else
           {
@@ -740,7 +739,7 @@ namespace ArcGIS.Desktop.Layouts
 
       MapSurroundInfo info = customProperty as MapSurroundInfo;
       // If customProperty is not a MapSurroundInfo, the map frame is cleared to null. This applies
-      // to the string passed by the elevation guide and profile handlers.
+      // to the empty string passed by the scale bar handlers when their frame is unusable.
       cimMapSurround.MapFrame = info?.MapFrameName;
     }
 
@@ -749,14 +748,15 @@ namespace ArcGIS.Desktop.Layouts
       LayoutUtil.EnsureCIMThread();
 
       // info is dereferenced without a null check, so the scale bar types always require a
-      // ScaleBarInfo. Reassigning customProperty has no effect, because info is passed on below.
+      // ScaleBarInfo. Reassigning customProperty clears the map frame, because customProperty is
+      // passed on below.
       ScaleBarInfo info = customProperty as ScaleBarInfo;
       var mapFrameName = info.MapFrameName;
       MapFrame mapFrame = layout.FindElement(mapFrameName) as MapFrame;
       if (mapFrame == null || mapFrame.Map == null || mapFrame.Map.IsScene)
         customProperty = "";
 
-      OnCreateMapSurround(layout, cimElement, info);
+      OnCreateMapSurround(layout, cimElement, customProperty);
       CIMScaleBar scaleBar = cimElement as CIMScaleBar;
       if (scaleBar == null)
         return;
@@ -783,7 +783,7 @@ namespace ArcGIS.Desktop.Layouts
       if (mapFrame == null || mapFrame.Map == null || mapFrame.Map.IsScene)
         customProperty = "";
 
-      OnCreateMapSurround(layout, cimElement, info);
+      OnCreateMapSurround(layout, cimElement, customProperty);
       CIMDualScaleBar scaleBar = cimElement as CIMDualScaleBar;
       if (scaleBar == null)
         return;
@@ -1056,7 +1056,7 @@ namespace ArcGIS.Desktop.Layouts
       if (info == null)
         return;
 
-      OnCreateMapSurround(layout, cimElement, info.MapFrameName);
+      OnCreateMapSurround(layout, cimElement, info);
       elevationGuideBarElement.ElevationBandLayerURI = info.MapMemberUri;
     }
 
@@ -1069,7 +1069,7 @@ namespace ArcGIS.Desktop.Layouts
       ProfileFrameInfo info = customProperty as ProfileFrameInfo;
       if (info == null)
         return;
-      OnCreateMapSurround(layout, cimElement, info.MapFrameName);
+      OnCreateMapSurround(layout, cimElement, info);
       cimData.OISLayerURI = info.MapMemberUri;
       cimData.RunwayDesignator = info.RunwayCenterlineID;
       cimData.PrimaryOISDescription = info.Specification;
