@@ -48,7 +48,7 @@ namespace ArcGIS.Desktop.Layouts.Events
       // Initialize remaining properties
       _hint = hint;
       _container = container ?? LayoutsModule.ActiveElementView?.ElementContainer;
-      _elements = ElementUtil.FindElements(container, elementNames, true);
+      _elements = ElementUtil.FindElements(_container, elementNames, true);
     }
 
     /// <summary>
