@@ -150,7 +150,7 @@ namespace ArcGIS.Desktop.Layouts
     {
       // The layer is looked up again by URI in this legend's own map, so a layer from another map,
       // or a missing map frame, gives null and the drop is refused.
-      layer = legend.MapFrame?.Map.FindLayer(layer?.URI, true);
+      layer = legend.MapFrame?.Map?.FindLayer(layer?.URI, true);
 
       if (layer == null)
         return false;
