@@ -258,9 +258,10 @@ namespace ArcGIS.Desktop.Layouts
         // starts with.
         if (PageIDs == null || CurrentPageID < 0)
           return null;
-        // If the current ID is not in the array, IndexOf returns -1, which is not greater than 0,
-        // so it is not decremented.
+        // If the current ID is not in the array, IndexOf returns -1 and no page number is given.
         int index = Array.IndexOf(PageIDs, CurrentPageID);
+        if (index < 0)
+          return null;
         // Stays on the first page rather than wrapping. With index 0 it returns the first page's
         // number again.
         if (0 < index)
@@ -283,6 +284,8 @@ namespace ArcGIS.Desktop.Layouts
         // 4's number again.
         if (index < PageIDs.Length - 1)
           index++;
+        if (index < 0)
+          return null;
         return PageIDToNumber(PageIDs[index]);
       }
     }
