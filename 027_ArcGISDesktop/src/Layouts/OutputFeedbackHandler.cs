@@ -361,7 +361,8 @@ namespace ArcGIS.Desktop.Layouts
 									break;
 								}
 							}
-							selectedPageIDs.Add(layout.MapSeriesPageIDs[i]);
+							if (i < layout.MapSeriesPageIDs.Count())
+								selectedPageIDs.Add(layout.MapSeriesPageIDs[i]);
 						}
 						pages = selectedPageIDs.ToArray();
 					}
