@@ -367,11 +367,11 @@ namespace ArcGIS.Desktop.Mapping
                     true,
                     LayoutsModule.GetActiveMapScale());
 
-                // Copies are matched by name against top-level elements only, so copies that land
-                // inside the target group are found only if the container reports them at top
-                // level. A copy whose name matches no element is left out instead of raising an
+                // Copies are matched by name against all nesting levels, so copies that land
+                // inside the target group or inside copied groups are found as well. A copy whose
+                // name matches no element is left out instead of raising an
                 // error.
-                return (((IElementContainer)graphicsLayer).GetElements().Cast<Element>())
+                return (((IElementContainer)graphicsLayer).GetFlattenedElements().OfType<Element>())
                         .Where(e => copies.Any(c => string.Compare(c, e.Name) == 0))
                         .ToList();
             }
