@@ -498,10 +498,9 @@ namespace ArcGIS.Desktop.Presentations
     internal MapPresentationPage(Presentation presentation, string uri, CIMPresentationPage definition)
       : base(presentation, uri, definition)
     {
-      // The constructor reads CIMMapView directly, so a map page definition without a map view
-      // throws here.
-      HasTime = (CIMMapView.TimeDisplay?.TimeValue != null);
-      HasRange = (CIMMapView.LayerRanges?.Length > 0);
+      // A map page definition without a map view has neither time nor range.
+      HasTime = (CIMMapView?.TimeDisplay?.TimeValue != null);
+      HasRange = (CIMMapView?.LayerRanges?.Length > 0);
     }
 
     internal void ConnectMapView(PresentationSubView mapView)
@@ -538,7 +537,7 @@ namespace ArcGIS.Desktop.Presentations
           bIsUpdateCamera = true;
         else
         {
-          //when comparing the camera, vp size diff less or equal to 1 pixel is same
+          //when comparing the camera, vp size diff less or equal to 4 pixels is same
           var vpWidthDiff = Convert.ToInt32(Math.Abs((oldCam.ViewportWidth - newCam.ViewportWidth) * 100 / newCam.Scale / 2.54 * 96));
           if (Math.Abs(vpWidthDiff) > 4)
             bIsUpdateCamera = true;
