@@ -118,11 +118,11 @@ namespace ArcGIS.Desktop.Presentations
 		/// <returns>the collection of pages.</returns>
 		public IEnumerable<PresentationPage> GetAllPages()
 		{
-			// This returns the live list, not a copy. Callers that enumerate it while SyncPageList
-			// replaces the contents are not protected by the lock.
+			// This returns a copy taken under the lock, so callers can enumerate it while
+			// SyncPageList replaces the contents.
 			lock (PageAccessLock)
 			{
-				return _pages;
+				return _pages.ToList();
 			}
 		}
 
@@ -165,6 +165,7 @@ namespace ArcGIS.Desktop.Presentations
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 		}
 
@@ -201,7 +202,7 @@ namespace ArcGIS.Desktop.Presentations
 			}
 			catch (Exception)
 			{
-
+				throw;
 			}
 		}
 
@@ -244,6 +245,7 @@ namespace ArcGIS.Desktop.Presentations
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 		}
 
@@ -283,6 +285,7 @@ namespace ArcGIS.Desktop.Presentations
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 		}
 
@@ -318,6 +321,7 @@ namespace ArcGIS.Desktop.Presentations
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 		}
 
@@ -595,6 +599,7 @@ namespace ArcGIS.Desktop.Presentations
 			catch (Exception ex)
 			{
 				exportInput.ExportFeedback.Exception = ex;
+				throw;
 			}
 		}
 		#endregion
@@ -926,9 +931,6 @@ namespace ArcGIS.Desktop.Presentations
 			if (Project.Current == null)
 				return;
 
-			// Subscribes the events raised by the plugin.
-			PortalProjectUpdateEvent.Subscribe(PortalProjectUpdate, false);
-
 			_projectID = Project.Current.GetID();
 			lock (PageAccessLock)
 			{
@@ -979,12 +981,23 @@ namespace ArcGIS.Desktop.Presentations
 				Initialized = true;
 				CheckBrokenDataSources();
 
+				// Subscribes the events raised by the plugin.
+				PortalProjectUpdateEvent.Subscribe(PortalProjectUpdate, false);
+
 				ProjectSavingEvent.Subscribe(OnProjectSaving, false);
 
 				ProjectItemDeletedEvent.Subscribe(OnProjectItemDeleted, false);
 			}
 			catch (Exception)
 			{
+				if (!Initialized)
+				{
+					lock (PageAccessLock)
+					{
+						URI = String.Empty;
+						_pages.Clear();
+					}
+				}
 			}
 		}
 
@@ -1210,7 +1223,7 @@ namespace ArcGIS.Desktop.Presentations
 			List<int> noneDefinedIndices = new List<int>();
 
 			// Its slots follow the order of newPageURIs. A slot stays null if its definition fails
-			// to deserialize, and later loops read ElementContainer from every slot.
+			// to deserialize, and such slots are dropped before the list is replaced.
 			PresentationPage[] arrPages = new PresentationPage[newPageURIs.Length];
 
 			// ToDictionary throws if two current pages share a URI.
@@ -1264,6 +1277,8 @@ namespace ArcGIS.Desktop.Presentations
 				arrPages[noneDefinedIndices[i]] = page;
 				addPages.Add(page);
 			}
+
+			arrPages = arrPages.Where(p => p != null).ToArray();
 
 			// The list is replaced under the lock so that readers never see a partly rebuilt list.
 			// Container URIs are cleared here and rebuilt only after the layers are synced.
@@ -1578,18 +1593,17 @@ namespace ArcGIS.Desktop.Presentations
 				double pageWidth = Definition.PageSettings.Width;
 				double pageHeight = Definition.PageSettings.Height;
 				// The page size is compared as float so that tiny double noise in stored sizes
-				// does not count as a new ratio. Sizes are cut to whole units before reducing, so
-				// 13.33 x 7.5 becomes 13 x 7 and the divisor is 1.
+				// does not count as a new ratio. Sizes are rounded to tenths of a unit before
+				// reducing.
 				if (!hasRatio || (float)(pageWidth / pageHeight) != (float)ratio)
 				{
 					ratio = pageWidth / pageHeight;
-					// Multiplying by 10, casting to int and then dividing by 10 in int arithmetic
-					// keeps only the whole part. For example 8.5 gives 85 / 10 = 8.
-					int roundedWidth = (int)(pageWidth * 10D) / 10;
-					int roundedHeight = (int)(pageHeight * 10D) / 10;
-					// Both rounded sizes must be above zero here, or the divisor and the divisions
-					// below may fail. A page smaller than one unit in either direction gives a
-					// rounded size of 0.
+					// Multiplying by 10 and rounding keeps the sizes in tenths of a unit. For
+					// example 8.5 gives 85.
+					int roundedWidth = Math.Max(1, (int)Math.Round(pageWidth * 10D));
+					int roundedHeight = Math.Max(1, (int)Math.Round(pageHeight * 10D));
+					// Both rounded sizes are at least 1 here, so the divisor and the divisions
+					// below are safe.
 					int divisor = PresentationUtils.GreatestCommonDivisor(roundedWidth, roundedHeight);
 					int reducedWidth = roundedWidth / divisor;
 					roundedHeight /= divisor;
