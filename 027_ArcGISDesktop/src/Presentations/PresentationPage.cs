@@ -295,11 +295,11 @@ namespace ArcGIS.Desktop.Presentations
 			get { return _elementContainer; }
 			set
 			{
-				// The handler is removed before it is added, so assigning the same container again
-				// never doubles the subscription.
+				// The handler is removed from the old container before it is added to the new one,
+				// so assigning the same container again never doubles the subscription.
 				if (_elementContainer != value)
 				{
-					(value as IElementContainerInternal)?.Instance.CollectionChanged -= Element_CollectionChanged;
+					(_elementContainer as IElementContainerInternal)?.Instance.CollectionChanged -= Element_CollectionChanged;
 					(value as IElementContainerInternal)?.Instance.CollectionChanged += Element_CollectionChanged;
 				}
 				_elementContainer = value;
@@ -361,12 +361,12 @@ namespace ArcGIS.Desktop.Presentations
 		{
 			// Compares serialized JSON so that a definition equal in content does not raise change
 			// notifications. When both sides are null this returns false early.
-			if (Definition?.ToJson() == definition?.ToJson())
+			if (definition == null || Definition?.ToJson() == definition.ToJson())
 				return false;
 
 			// Speaker notes are compared before Definition is replaced, because after the
 			// assignment the old value is gone.
-			var speakerNotesUpdated = definition.SpeakerNotes != Definition.SpeakerNotes;
+			var speakerNotesUpdated = definition.SpeakerNotes != Definition?.SpeakerNotes;
 
 			// Hints are gathered while the old definition is still in place, so overrides can
 			// compare the old definition with the new one.
