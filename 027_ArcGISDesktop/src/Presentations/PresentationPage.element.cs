@@ -261,10 +261,9 @@ namespace ArcGIS.Desktop.Presentations
 				var copies = LayoutsModule.ElementService.InsertElements(Project.Current.GetID(),
 					graphicsLayer.URI, payloads, group?.Name, null, true, LayoutsModule.GetActiveMapScale());
 
-				// Copies are matched by name against the host's flattened list. The copies land in
-				// this page's layer, so the result holds elements only when host and target are
-				// the same container.
-				return (host as IElementContainer).GetFlattenedElements().OfType<Element>().Where(
+				// Copies are matched by name against the flattened list of this page's layer,
+				// where the copies land.
+				return (graphicsLayer as IElementContainer).GetFlattenedElements().OfType<Element>().Where(
 							e => copies.Any(c => string.Compare(c, e.Name) == 0)).ToList();
 			}
 			catch (System.Runtime.InteropServices.COMException e)
@@ -604,7 +603,7 @@ namespace ArcGIS.Desktop.Presentations
 
 		void IElementContainer.UnselectElements(IEnumerable<string> names, bool syncViewer, bool syncTOC)
 		{
-			((IElementContainer)ElementContainer)?.UnselectElements(names, syncViewer, true);
+			((IElementContainer)ElementContainer)?.UnselectElements(names, syncViewer, syncTOC);
 		}
 
 		IReadOnlyList<ArcGIS.Desktop.Mapping.IElement> IElementContainer.GetSelectedElements()
