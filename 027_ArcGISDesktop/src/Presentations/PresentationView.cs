@@ -535,8 +535,8 @@ namespace ArcGIS.Desktop.Presentations
     /// </summary>
     public Size GetViewSize()
     {
-      // View is not null-checked, so calling this with no active view throws.
-      if (!View.IsInitialized)
+      // With no active view, or one not yet initialized, a NaN size is returned.
+      if (View is null || !View.IsInitialized)
         return new Size(Double.NaN, Double.NaN);
 
       RECT r;
