@@ -448,11 +448,7 @@ namespace ArcGIS.Desktop.Presentations
                 return presentation;
             }
 
-            if (_presentations.ContainsKey(path))
-            {
-                presentation = _presentations[path];
-            }
-            else
+            if (!_presentations.TryGetValue(path, out presentation))
             {
                 if (!load) return presentation;
             }
@@ -853,7 +849,7 @@ namespace ArcGIS.Desktop.Presentations
                     pageDef.SourceURL = imageURI;
                     pageDef.ImageURI = temporaryURI = tmpPath;
                 }
-                catch (System.Exception) { }
+                catch (System.Exception) { return; }
 
                 // Now insert the page using the data provided
                 await QueuedTask.Run(() => InsertPage(pageDef));
@@ -1186,9 +1182,7 @@ namespace ArcGIS.Desktop.Presentations
         }
         void IPresentationCallback.OnPresentationChanged(string path, PresentationChangedHints hint, object[] attributes)
         {
-            if (!_presentations.ContainsKey(path)) return;
-
-            var pres = _presentations[path];
+            if (!_presentations.TryGetValue(path, out var pres)) return;
 
             if (hint == PresentationChangedHints.ClosePresentation)
             {
