@@ -172,7 +172,7 @@ namespace ArcGIS.Desktop.Reports
       // A source with no fields, or with an empty field list, is rejected after the assignment.
       if (_fieldDescs == null)
       {
-        throw new ArgumentException("MapMember", "MapMember is not a valid report data source.");
+        throw new ArgumentException("MapMember is not a valid report data source.", "MapMember");
       }
     }
 
@@ -186,14 +186,14 @@ namespace ArcGIS.Desktop.Reports
       // Set before loading so LoadFieldDescriptions reads from it. Map and chart defaults are not
       // refreshed for a connection.
       DataConnection = dataConnection;
-      LoadFieldDescriptions();
-      LoadDefaultFieldValues();
-      // Must be cleared after loading; a still-set MapMember would win inside
+      // Must be cleared before loading; a still-set MapMember would win inside
       // LoadFieldDescriptions.
       MapMember = null;
+      LoadFieldDescriptions();
+      LoadDefaultFieldValues();
       if (_fieldDescs == null)
       {
-        throw new ArgumentException("DataConnection", "DataConnection is not a valid report data source");
+        throw new ArgumentException("DataConnection is not a valid report data source", "DataConnection");
       }
     }
 
