@@ -94,7 +94,7 @@ namespace ArcGIS.Desktop.Reports
 					selectedNames.Add(iElement.Name);
 			}
 			//Select the original selected layout elements.
-			foreach (IElement iElement in _host?.GetSelectedElements())
+			foreach (IElement iElement in _host?.GetSelectedElements() ?? Enumerable.Empty<IElement>())
 			{
 				selectedNames.Add(iElement.Name);
 			}
