@@ -12,7 +12,7 @@ namespace ArcGIS.Desktop.Reports
 	public static class ReportStylingManager
 	{
 		private static List<string> _stylings = new List<string>();
-		private static bool _initialized = false;
+		private static volatile bool _initialized = false;
 
 		/// <summary>
 		/// Get all the report styling information.
@@ -44,12 +44,12 @@ namespace ArcGIS.Desktop.Reports
 		{
 			if (!_initialized)
 			{
-				// The flag is set before the names are added. The list is not locked, so
+				// The flag is set after the names are added. The list is not locked, so
 				// concurrent first loads must not happen.
-				_initialized = true;
                 _stylings.Add("Black and White");
                 _stylings.Add("Cool Tones");
                 _stylings.Add("Warm Tones");
+				_initialized = true;
             }
         }
 
