@@ -62,8 +62,12 @@ namespace ArcGIS.Desktop.Reports
 			get
 			{
 				// Takes the first open layout pane showing this report's layout. The result is
-				// null when no such pane is found.
-				var panes = FrameworkApplication.Panes.FindLayoutPanes(Report?.Layout);
+				// null when no such pane is found, or when no report layout is attached (a null
+				// layout would match every layout pane).
+				var layout = Report?.Layout;
+				if (layout == null)
+					return null;
+				var panes = FrameworkApplication.Panes.FindLayoutPanes(layout);
 				var layoutPane = panes?.Cast<LayoutPaneViewModel>().FirstOrDefault();
 				return layoutPane?.LayoutView;
 			}
@@ -78,7 +82,7 @@ namespace ArcGIS.Desktop.Reports
 			// The zoom methods and Refresh check the thread first; the selection methods below do
 			// not.
 			ThrowOnWrongThread();
-			return LayoutView.ZoomTo(geometry);
+			return LayoutView?.ZoomTo(geometry) ?? false;
 		}
 
 		/// <summary>
@@ -87,7 +91,7 @@ namespace ArcGIS.Desktop.Reports
 		public bool ZoomToWholePage()
 		{
 			ThrowOnWrongThread();
-			return LayoutView.ZoomToWholePage();
+			return LayoutView?.ZoomToWholePage() ?? false;
 		}
 
 		/// <summary>
@@ -96,7 +100,7 @@ namespace ArcGIS.Desktop.Reports
 		public bool ZoomToPageWidth()
 		{
 			ThrowOnWrongThread();
-			return LayoutView.ZoomToPageWidth();
+			return LayoutView?.ZoomToPageWidth() ?? false;
 		}
 
 		/// <summary>
@@ -105,7 +109,7 @@ namespace ArcGIS.Desktop.Reports
 		public bool ZoomToSelectedElements()
 		{
 			ThrowOnWrongThread();
-			return LayoutView.ZoomToSelectedElements();
+			return LayoutView?.ZoomToSelectedElements() ?? false;
 		}
 
 		/// <summary>
@@ -115,7 +119,7 @@ namespace ArcGIS.Desktop.Reports
 		public bool ZoomToElement(Element element)
 		{
 			ThrowOnWrongThread();
-			return LayoutView.ZoomToElement(element);
+			return LayoutView?.ZoomToElement(element) ?? false;
 		}
 
 		/// <summary>
@@ -125,7 +129,7 @@ namespace ArcGIS.Desktop.Reports
 		public bool ZoomToElements(IEnumerable<Element> elements)
 		{
 			ThrowOnWrongThread();
-			return LayoutView.ZoomToElements(elements);
+			return LayoutView?.ZoomToElements(elements) ?? false;
 		}
 
 		/// <summary>
