@@ -278,7 +278,7 @@ internal interface IElementService
 
     // Enables/disables spell checking on all text elements
     void EnableSpellChecking(
-         [In, MarshalAs(UnmanagedType.I4)] Int64 repositoryID
+         [In, MarshalAs(UnmanagedType.I4)] Int32 repositoryID
         , [In, MarshalAs(UnmanagedType.BStr)] string layoutPath
         , [In, MarshalAs(UnmanagedType.VariantBool)] bool isEnabled);
 
