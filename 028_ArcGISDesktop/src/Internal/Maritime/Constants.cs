@@ -334,9 +334,9 @@ namespace ArcGIS.Desktop.Internal.Maritime
 
         public const string TreeContextMenuFlashID = "esri_maritime_treecontextflash";
 
-        public const string TreeContextMenuPanID = "esri_maritime_treecontextzoom";
+        public const string TreeContextMenuPanID = "esri_maritime_treecontextpan";
 
-        public const string TreeContextMenuZoomID = "esri_maritime_treecontextpan";
+        public const string TreeContextMenuZoomID = "esri_maritime_treecontextzoom";
 
         public const string TreeContextMenuSelectID = "esri_maritime_treecontextselectonly";
 
