@@ -15,6 +15,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
         private string _name;
         private object _value;
         private System.Collections.ObjectModel.ObservableCollection<PropertyNode> _children;
+        private System.ComponentModel.PropertyChangedEventHandler _sourceChangedHandler;
         /// <summary>
         /// Gets the name of the TreeViewItem.
         /// </summary>
@@ -58,7 +59,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                 // A nullable target converts to its underlying type; for an int?
                                 // property the text "42" becomes the boxed int 42.
                                 System.Type underlyingType = System.Nullable.GetUnderlyingType(PropertyInfo.PropertyType);
-                                convertedValue = System.Convert.ChangeType(value, underlyingType);
+                                convertedValue = value is string text && text.Length == 0 ? null : System.Convert.ChangeType(value, underlyingType);
                             }
                             else if (PropertyInfo.PropertyType.IsEnum && sourceType == typeof(string))
                             {
@@ -430,7 +431,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
             {
                 // The handler writes _value directly rather than through Value. A change coming
                 // from the model is therefore not written back to it or to its Specified flag.
-                notifier.PropertyChanged += (s, e) =>
+                _sourceChangedHandler = (s, e) =>
                 {
                     if (e.PropertyName != PropertyInfo.Name)
                         return;
@@ -453,6 +454,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                     if (!object.Equals(_value, newValue))
                         SetProperty(ref _value, newValue, "Value");
                 };
+                notifier.PropertyChanged += _sourceChangedHandler;
             }
             PopulateChildren(visited);
         }
@@ -577,6 +579,8 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
             System.Collections.Generic.HashSet<object> visited = new System.Collections.Generic.HashSet<object>(ReferenceEqualityComparer.Instance);
             // Clearing first keeps the children matching the current collection, numbered from 1:
             // the third item becomes "[3]" or "[3] label".
+            foreach (PropertyNode child in Children)
+                DetachSourceHandlers(child);
             Children.Clear();
             if (!(_value is System.Collections.IEnumerable items))
                 return;
@@ -593,6 +597,16 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                 Children.Add(new PropertyNode(childName, item, null, null, visited));
                 index++;
             }
+        }
+        private static void DetachSourceHandlers(PropertyNode node)
+        {
+            if (node._sourceChangedHandler != null && node.SourceObject is System.ComponentModel.INotifyPropertyChanged notifier)
+                notifier.PropertyChanged -= node._sourceChangedHandler;
+            node._sourceChangedHandler = null;
+            if (node.Children == null)
+                return;
+            foreach (PropertyNode child in node.Children)
+                DetachSourceHandlers(child);
         }
         private static object GetDefault(System.Type type)
         {
