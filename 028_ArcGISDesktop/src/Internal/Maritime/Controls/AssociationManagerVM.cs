@@ -65,6 +65,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
         {
             // Registers the lock used for collection synchronization. Code that changes the tree
             // collections from a background thread takes this same lock.
+            _gdbRelationships = new ObservableCollection<GdbRelationships>();
             _collectionBindingHelper.EnableCollectionSynchronization(_gdbRelationships, _lockObj);
 
             //subscribe to events
@@ -86,7 +87,11 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
         public ObservableCollection<GdbRelationships> GdbRelationships
         {
             get { return _gdbRelationships; }
-            set { SetProperty(ref _gdbRelationships, value, () => GdbRelationships); }
+            set
+            {
+                SetProperty(ref _gdbRelationships, value, () => GdbRelationships);
+                _collectionBindingHelper?.EnableCollectionSynchronization(_gdbRelationships, _lockObj);
+            }
         }
 
         /// <summary>
@@ -172,11 +177,11 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 
         public void Dispose()
         {
-            m_mapSelection.Clear();
+            m_mapSelection?.Clear();
             m_setFeatureAssociationTables.Clear();
             m_setInfoAssociationTables.Clear();
             m_mapFeaturesToDisplay.Clear();
-            _gdbRelationships.Clear();
+            _gdbRelationships?.Clear();
             m_mapGuidToOID.Clear();
             _collectionBindingHelper = null;
 
@@ -240,25 +245,28 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                 // Removed source layers take their feature nodes with them, while associations
                 // pointing into a removed layer lose their destination layer. Commands then see a
                 // null layer and stay disabled.
-                foreach (FeatureLayer fl in obj.Layers.OfType<FeatureLayer>())
+                lock (_lockObj)
                 {
-                    foreach (GdbRelationships gdbRelationship in GdbRelationships)
+                    foreach (FeatureLayer fl in obj.Layers.OfType<FeatureLayer>())
                     {
-                        foreach (FeatureRelationship featureRelationship in gdbRelationship.FeatureRelationships)
+                        foreach (GdbRelationships gdbRelationship in GdbRelationships)
                         {
-                            if (featureRelationship.SourceFeatureMapMember == fl)
+                            foreach (FeatureRelationship featureRelationship in gdbRelationship.FeatureRelationships)
                             {
-                                listFeatRelationshipsToRemove.Add(Tuple.Create(gdbRelationship, featureRelationship));
-                            }
-                            else
-                            {
-                                foreach (AssociationCollection ac in featureRelationship.Associations)
+                                if (featureRelationship.SourceFeatureMapMember == fl)
                                 {
-                                    foreach (AssociationBase ai in ac.Items)
+                                    listFeatRelationshipsToRemove.Add(Tuple.Create(gdbRelationship, featureRelationship));
+                                }
+                                else
+                                {
+                                    foreach (AssociationCollection ac in featureRelationship.Associations)
                                     {
-                                        if (ai.DestinationMapMember == fl)
+                                        foreach (AssociationBase ai in ac.Items)
                                         {
-                                            ai.DestinationMapMember = null;
+                                            if (ai.DestinationMapMember == fl)
+                                            {
+                                                ai.DestinationMapMember = null;
+                                            }
                                         }
                                     }
                                 }
@@ -299,32 +307,35 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                             {
                                 string sConnectionString = MaritimeUtilities.TrimConnectionString(ds.GetConnectionString());
                                 MaritimeUtilities.Deconstruct(ds.GetSQLSyntax().ParseTableName(sTableName), out string _, out string _, out string sFeatureClassName);
-                                foreach (GdbRelationships relationship in GdbRelationships)
+                                lock (_lockObj)
                                 {
-                                    // Destinations are relinked only in the group whose database
-                                    // holds the added layer. The break stops after that one match.
-                                    if (relationship.ConnectionString != sConnectionString)
+                                    foreach (GdbRelationships relationship in GdbRelationships)
                                     {
-                                        continue;
-                                    }
-
-                                    foreach (FeatureRelationship tableId in relationship.FeatureRelationships)
-                                    {
-                                        foreach (AssociationCollection ac in tableId.Associations)
+                                        // Destinations are relinked only in the group whose database
+                                        // holds the added layer. The break stops after that one match.
+                                        if (relationship.ConnectionString != sConnectionString)
                                         {
-                                            foreach (AssociationBase ai in ac.Items)
+                                            continue;
+                                        }
+
+                                        foreach (FeatureRelationship tableId in relationship.FeatureRelationships)
+                                        {
+                                            foreach (AssociationCollection ac in tableId.Associations)
                                             {
-                                                // Destination classes are compared by the
-                                                // unqualified name, which is also how
-                                                // DestinationFeatureClass is stored.
-                                                if (ai.DestinationFeatureClass == sFeatureClassName)
+                                                foreach (AssociationBase ai in ac.Items)
                                                 {
-                                                    ai.DestinationMapMember = fl;
+                                                    // Destination classes are compared by the
+                                                    // unqualified name, which is also how
+                                                    // DestinationFeatureClass is stored.
+                                                    if (ai.DestinationFeatureClass == sFeatureClassName)
+                                                    {
+                                                        ai.DestinationMapMember = fl;
+                                                    }
                                                 }
                                             }
                                         }
+                                        break;
                                     }
-                                    break;
                                 }
                             }
                         }
@@ -523,7 +534,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                    {
                                        // Commands are enabled only while the target layer is still
                                        // in the active map and visible.
-                                       Layer layer = MapView.Active.Map.GetLayersAsFlattenedList().Where(layer => layer == feature.SourceFeatureMapMember).FirstOrDefault();
+                                       Layer layer = MapView.Active?.Map?.GetLayersAsFlattenedList().Where(layer => layer == feature.SourceFeatureMapMember).FirstOrDefault();
                                        if (layer == null)
                                        {
                                            return false;
@@ -536,7 +547,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                        AssociationBase association = param as AssociationBase;
                                        if (association != null)
                                        {
-                                           Layer layer = MapView.Active.Map.GetLayersAsFlattenedList().Where(layer => layer == association.DestinationMapMember).FirstOrDefault();
+                                           Layer layer = MapView.Active?.Map?.GetLayersAsFlattenedList().Where(layer => layer == association.DestinationMapMember).FirstOrDefault();
                                            if (layer == null)
                                            {
                                                return false;
@@ -616,7 +627,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                    FeatureRelationship feature = param as FeatureRelationship;
                                    if (feature != null)
                                    {
-                                       Layer layer = MapView.Active.Map.GetLayersAsFlattenedList().Where(layer => layer == feature.SourceFeatureMapMember).FirstOrDefault();
+                                       Layer layer = MapView.Active?.Map?.GetLayersAsFlattenedList().Where(layer => layer == feature.SourceFeatureMapMember).FirstOrDefault();
                                        if (layer == null)
                                        {
                                            return false;
@@ -629,7 +640,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                        AssociationBase association = param as AssociationBase;
                                        if (association != null)
                                        {
-                                           Layer layer = MapView.Active.Map.GetLayersAsFlattenedList().Where(layer => layer == association.DestinationMapMember).FirstOrDefault();
+                                           Layer layer = MapView.Active?.Map?.GetLayersAsFlattenedList().Where(layer => layer == association.DestinationMapMember).FirstOrDefault();
                                            if (layer == null)
                                            {
                                                return false;
@@ -667,7 +678,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                            foreach (AssociationBase va in associationCollection.Items)
                                            {
                                                AssociationBase association = va as AssociationBase;
-                                               if (association != null)
+                                               if (association != null && association.DestinationMapMember != null)
                                                {
                                                    SelectionSetBuilder selectionSetBuilder = new SelectionSetBuilder();
                                                    selectionSetBuilder.Add(association.DestinationMapMember, association.DestinationOID);
@@ -689,7 +700,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                            AssociationBase association = va as AssociationBase;
                                            if (association != null)
                                            {
-                                               Layer layer = MapView.Active.Map.GetLayersAsFlattenedList().Where(lyr => lyr == association.DestinationMapMember).FirstOrDefault();
+                                               Layer layer = MapView.Active?.Map?.GetLayersAsFlattenedList().Where(lyr => lyr == association.DestinationMapMember).FirstOrDefault();
                                                if (layer != null && layer.IsVisible)
                                                {
                                                    return true;
@@ -743,7 +754,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                    FeatureRelationship feature = param as FeatureRelationship;
                                    if (feature != null)
                                    {
-                                       Layer layer = MapView.Active.Map.GetLayersAsFlattenedList().Where(layer => layer == feature.SourceFeatureMapMember).FirstOrDefault();
+                                       Layer layer = MapView.Active?.Map?.GetLayersAsFlattenedList().Where(layer => layer == feature.SourceFeatureMapMember).FirstOrDefault();
                                        if (layer == null)
                                        {
                                            return false;
@@ -756,7 +767,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                        AssociationBase association = param as AssociationBase;
                                        if (association != null)
                                        {
-                                           Layer layer = MapView.Active.Map.GetLayersAsFlattenedList().Where(layer => layer == association.DestinationMapMember).FirstOrDefault();
+                                           Layer layer = MapView.Active?.Map?.GetLayersAsFlattenedList().Where(layer => layer == association.DestinationMapMember).FirstOrDefault();
                                            if (layer == null)
                                            {
                                                return false;
@@ -878,7 +889,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                    FeatureRelationship feature = param as FeatureRelationship;
                                    if (feature != null)
                                    {
-                                       Layer layer = MapView.Active.Map.GetLayersAsFlattenedList().Where(layer => layer == feature.SourceFeatureMapMember).FirstOrDefault();
+                                       Layer layer = MapView.Active?.Map?.GetLayersAsFlattenedList().Where(layer => layer == feature.SourceFeatureMapMember).FirstOrDefault();
                                        if (layer == null)
                                        {
                                            return false;
@@ -891,7 +902,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                        AssociationBase association = param as AssociationBase;
                                        if (association != null)
                                        {
-                                           Layer layer = MapView.Active.Map.GetLayersAsFlattenedList().Where(layer => layer == association.DestinationMapMember).FirstOrDefault();
+                                           Layer layer = MapView.Active?.Map?.GetLayersAsFlattenedList().Where(layer => layer == association.DestinationMapMember).FirstOrDefault();
                                            if (layer == null)
                                            {
                                                return false;
@@ -997,7 +1008,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                    FeatureRelationship feature = param as FeatureRelationship;
                                    if (feature != null)
                                    {
-                                       Layer layer = MapView.Active.Map.GetLayersAsFlattenedList().Where(layer => layer == feature.SourceFeatureMapMember).FirstOrDefault();
+                                       Layer layer = MapView.Active?.Map?.GetLayersAsFlattenedList().Where(layer => layer == feature.SourceFeatureMapMember).FirstOrDefault();
                                        if (layer == null)
                                        {
                                            return false;
@@ -1010,7 +1021,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                        AssociationBase association = param as AssociationBase;
                                        if (association != null)
                                        {
-                                           Layer layer = MapView.Active.Map.GetLayersAsFlattenedList().Where(layer => layer == association.DestinationMapMember).FirstOrDefault();
+                                           Layer layer = MapView.Active?.Map?.GetLayersAsFlattenedList().Where(layer => layer == association.DestinationMapMember).FirstOrDefault();
                                            if (layer == null)
                                            {
                                                return false;
@@ -1177,7 +1188,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                                                            // with the total selection to choose between the
                                                                            // "already associated" message and the "restriction"
                                                                            // message.
-                                                                           if (mapMemberOIDListPair.Value.Contains(informationAssociation.DestinationOID))
+                                                                           if (informationAssociation.DestinationOID == selectedFeatureOID)
                                                                            {
                                                                                iSelectedRecordAlreadyAssociatedCount++;
                                                                            }
@@ -1481,7 +1492,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                                                        if (featBindingDef.RefFeatureCodes.Contains(featureAssociation.DestinationS100Code))
                                                                        {
                                                                            iCurrentFeatureBindingMultiplicityRange++;
-                                                                           if (mapMemberOIDListPair.Value.Contains(featureAssociation.DestinationOID))
+                                                                           if (featureAssociation.DestinationOID == selectedFeatureOID)
                                                                            {
                                                                                iSelectedRecordAlreadyAssociatedCount++;
                                                                            }
@@ -2743,6 +2754,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                     ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(
                         exc.Message,
                         "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                    return;
                 }
                 finally
                 {
@@ -2896,6 +2908,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                         ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(
                           exc.Message,
                           "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                        return;
                     }
 
                     lock (_lockObj)
@@ -3073,6 +3086,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                     ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(
                         exc.Message,
                         "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                    return;
                 }
                 finally
                 {
@@ -3165,6 +3179,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                     }
 
                     List<Tuple<Guid, Guid>> listReverseDeletions = new List<Tuple<Guid, Guid>>();
+                    bool bQueryFailed = false;
 
                     await QueuedTask.Run(() =>
                     {
@@ -3214,8 +3229,12 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                             ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(
                                 exc.Message,
                                 "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                            bQueryFailed = true;
                         }
                     });
+
+                    if (bQueryFailed)
+                        return;
 
                     if (await deleteFeatureOp.ExecuteAsync() == false)
                     {
@@ -3336,6 +3355,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 
             qf.SubFields = objectIdField + ", " + globalIdField;
 
+            using (targetFeatureClass)
             using (RowCursor cursor = targetFeatureClass.Search(qf, true))
             {
                 if (cursor != null)
