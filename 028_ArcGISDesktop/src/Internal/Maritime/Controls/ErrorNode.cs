@@ -464,11 +464,12 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 
         public void ToggleErrorGeometry(bool toggle)
         {
+            SetProperty(ref _errorGeometryToggledOn, toggle, "ErrorGeometryToggledOn");
             if (toggle == true)
             {
-                // Adding an overlay runs on the ArcGIS worker thread, but removing one and setting
-                // the flag happen right away on the calling thread. The flag is therefore true
-                // before the overlay exists.
+                // Adding and removing an overlay both run on the ArcGIS worker thread, in the order
+                // they were asked for, but the flag is set first on the calling thread. The flag is
+                // therefore true before the overlay exists.
                 QueuedTask.Run(() =>
                 {
                     ToggleOnErrorGeometry();
@@ -476,13 +477,16 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
             }
             else
             {
-                ToggleOffErrorGeometry();
+                QueuedTask.Run(() =>
+                {
+                    ToggleOffErrorGeometry();
+                }, TaskCreationOptions.None);
             }
-            SetProperty(ref _errorGeometryToggledOn, toggle, "ErrorGeometryToggledOn");
         }
 
         public void TogglePrimitiveGeometry(bool toggle)
         {
+            SetProperty(ref _primitiveGeometryToggledOn, toggle, "PrimitiveGeometryToggledOn");
             if (toggle == true)
             {
                 QueuedTask.Run(() =>
@@ -492,9 +496,11 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
             }
             else
             {
-                ToggleOffPrimitiveGeometry();
+                QueuedTask.Run(() =>
+                {
+                    ToggleOffPrimitiveGeometry();
+                }, TaskCreationOptions.None);
             }
-            SetProperty(ref _primitiveGeometryToggledOn, toggle, "PrimitiveGeometryToggledOn");
         }
 
         private void ToggleOnErrorGeometry()
@@ -547,8 +553,14 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                     {
                         // The geometry is projected into the active map's spatial reference, so it
                         // lines up with the map. This needs an active map view.
-                        Geometry graphicsGeom = S58ErrMgrUtil.ProjectGeometry(this.ErrorGeometry, MapView.Active.Extent.SpatialReference);
-                        this.ErrorGeometryOverlay = MapView.Active.AddOverlay(graphicsGeom, graphicsSymbolRef);
+                        MapView mapView = MapView.Active;
+                        if (mapView == null)
+                        {
+                            ErrorGeometryToggledOn = false;
+                            return;
+                        }
+                        Geometry graphicsGeom = S58ErrMgrUtil.ProjectGeometry(this.ErrorGeometry, mapView.Extent.SpatialReference);
+                        this.ErrorGeometryOverlay = mapView.AddOverlay(graphicsGeom, graphicsSymbolRef);
                     }
                 }
             }
@@ -565,6 +577,12 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
         {
             if (HasPrimitiveGeometry && this.PrimitiveGeometryOverlay == null)
             {
+                if (MapView.Active == null)
+                {
+                    PrimitiveGeometryToggledOn = false;
+                    return;
+                }
+
                 // add to map, in the same projection as the map
                 CIMColor graphicsColor = ColorFactory.Instance.CreateColor(System.Drawing.Color.FromArgb(100, 255, 0, 0));
 
@@ -657,12 +675,12 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
         }
 
         /// <summary>
-        /// Only the error overlay is removed here. A primitive overlay that was drawn is not
-        /// disposed by this call.
+        /// Both the error overlay and the primitive overlay are removed here.
         /// </summary>
         public void Dispose()
         {
             ToggleOffErrorGeometry();
+            ToggleOffPrimitiveGeometry();
         }
     }
 
