@@ -68,7 +68,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 						// Top-level non-feature layers, including existing group layers, are kept
 						// outside the theme groups and moved to the top first.
 						var listSkippedLayers = MapView.Active?.Map?.GetLayersAsFlattenedList()
-							.Where(layer => layer is not FeatureLayer && layer.Parent is not GroupLayer)
+							.Where(layer => layer is not BasicFeatureLayer && layer.Parent is not GroupLayer)
 							.ToList();
 						
 						foreach (BasicFeatureLayer layer in selectedLayers)
@@ -95,6 +95,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 							catch { }
 
 							if (myTable == null) continue;
+							using var themeTable = myTable;
 
 							var queryFilter = new QueryFilter {	SubFields = "FeatureClass, GroupTheme" };
 
