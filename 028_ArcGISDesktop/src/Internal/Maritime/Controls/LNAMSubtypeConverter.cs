@@ -15,8 +15,8 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
             if (values.Length != 2) return null;
 
             string sSubtypeMinusFCSubtype = values[1] as string;
-            // LastIndexOf returns -1 when there is no underscore, and Substring then throws. A
-            // null values[1] also throws here.
+            if (sSubtypeMinusFCSubtype == null) return null;
+            // LastIndexOf returns -1 when there is no underscore, and Substring then throws.
             sSubtypeMinusFCSubtype = sSubtypeMinusFCSubtype.Substring(0, sSubtypeMinusFCSubtype.LastIndexOf('_'));
 
             return values[0] + " (" + sSubtypeMinusFCSubtype + ")";
