@@ -500,7 +500,10 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                     }
                 }
 
-                _displayGroupCollection.Add(displayGroup);
+                lock (_collectionLock)
+                {
+                    _displayGroupCollection.Add(displayGroup);
+                }
             }
 
             //Add unmapped parameters/param groups to AdvancedOptions group
@@ -520,7 +523,10 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
             if (advDisplayGroup.ListParameters.Count > 0 ||
                 advDisplayGroup.ListParameterGroups.Count > 0)
             {
-                _displayGroupCollection.Add(advDisplayGroup);
+                lock (_collectionLock)
+                {
+                    _displayGroupCollection.Add(advDisplayGroup);
+                }
             }
 
             //Stored expanded state
