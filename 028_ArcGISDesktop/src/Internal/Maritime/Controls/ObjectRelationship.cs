@@ -437,7 +437,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls {
 				if (value) {
 					// Filtering is started without awaiting, so the node expands before the
 					// candidate list is trimmed.
-					FilterCandidateSlavesAsync();
+					FilterCandidateSlavesAsync().ContinueWith(t => System.Diagnostics.Debug.WriteLine(t.Exception), TaskContinuationOptions.OnlyOnFaulted);
 				}
 				
 				SetProperty(ref _isExpanded, value);
@@ -450,9 +450,10 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls {
 			// The scale lookup and geometry tests run on the queued worker thread; invalid
 			// candidates are only collected there and removed afterwards, so the candidate
 			// collection is not modified while it is being enumerated.
+			var candidateSlaves = CandidateSlaves.ToList();
 			await QueuedTask.Run(async () => {
 				var compilationScale = await S57CompilationScale.GetInstanceAsync();	
-				foreach (var candidate in CandidateSlaves) {
+				foreach (var candidate in candidateSlaves) {
 					// A candidate is dropped here only when the scale bands differ and neither
 					// conflate exception applies: a conflate candidate survives if its scale is
 					// below the structure's, and a conflate structure survives if its scale is
