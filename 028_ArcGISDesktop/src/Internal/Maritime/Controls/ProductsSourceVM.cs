@@ -210,6 +210,8 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
         }
         catch
         {
+          _prodDefnTable?.Dispose();
+          _prodDefnTable = null;
           return;
         }
 
