@@ -116,7 +116,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                 {
                                     // Open the feature class and cache all the GUIDs of the displayed features
                                     string sTableFullName = syntax.QualifyTableName(sDb, sOwner, keyValuePair.Key);
-                                    Table fc = gdb.OpenDataset<Table>(sTableFullName);
+                                    using Table fc = gdb.OpenDataset<Table>(sTableFullName);
                                     // The set starts with every displayed GUID of this table; the
                                     // query below removes the ones still present, leaving only
                                     // references to deleted records.
@@ -205,6 +205,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                 {
                                     if (!deleteFeatureOp.IsCancelled && !FrameworkApplication.TestMode)
                                         DialogManager.ShowMessageBox(RelationshipManagerRes.ErrorDeleteRelationship, RelationshipManagerRes.Error, MessageBoxButton.OK, MessageBoxImage.Error);
+                                    iRelationshipDeleteCount = 0;
                                     return;
                                 }
                             });
@@ -335,6 +336,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                     {
                                         MessageBox.Show(ex.Message, @"Error", MessageBoxButton.OK, MessageBoxImage.Error);
                                     }
+                                    return;
                                 }
                                 finally
                                 {
@@ -364,7 +366,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                             m.AddCandidateSlave((S57RelationshipChild) s);
 
                                         if (m.IsExpanded)
-                                            m.FilterCandidateSlavesAsync();
+                                            m.FilterCandidateSlavesAsync().ContinueWith(t => System.Diagnostics.Debug.WriteLine(t.Exception), System.Threading.Tasks.TaskContinuationOptions.OnlyOnFaulted);
                                     }
                                 }
                             }
@@ -573,9 +575,9 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                     }
                                     else
                                     {
-                                        foreach (StandaloneTable table in MapView.Active?.Map?.StandaloneTables)
+                                        foreach (StandaloneTable table in MapView.Active?.Map?.StandaloneTables ?? Enumerable.Empty<StandaloneTable>())
                                         {
-                                            Table t = table.GetTable();
+                                            using Table t = table.GetTable();
                                             using (Datastore ds = t.GetDatastore())
                                             {
                                                 if (MaritimeUtilities.TrimConnectionString(ds.GetConnectionString()) ==
