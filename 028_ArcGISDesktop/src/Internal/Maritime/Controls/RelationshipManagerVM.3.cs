@@ -112,9 +112,10 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                 }
                                 catch (Exception e)
                                 {
-                                    // An exception from ExecuteAsync is reported, but execution
-                                    // continues to the in-memory removal below.
+                                    // An exception from ExecuteAsync is reported, and the
+                                    // in-memory model is left as it is.
                                     MessageBox.Show(e.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                                    return;
                                 }
                                 finally
                                 {
@@ -326,12 +327,12 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                     }
 
                                     ArcGIS.Core.Geometry.Geometry slaveGeometry;
-                                    // A slave with no geometry ends the whole loop, not just this
-                                    // slave. Slaves after it are neither linked nor reported.
+                                    // A slave with no geometry is skipped, and the loop goes on
+                                    // with the next slave.
                                     if (slaveShape is ArcGIS.Core.Geometry.Geometry)
                                         slaveGeometry = (ArcGIS.Core.Geometry.Geometry)slaveShape;
                                     else
-                                        break;
+                                        continue;
 
                                     // if this slave's possible master object count is more than one
                                     if (listCandidateMasters.Count > 1)
@@ -584,9 +585,9 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                         }
                                         catch (Exception e)
                                         {
-                                            // An exception leaves the token set. The model is then
-                                            // still updated below, even though the row may not
-                                            // have been written.
+                                            // An exception clears the token too, so the model is
+                                            // not updated for a row that was not written.
+                                            token = null;
                                             if (!FrameworkApplication.TestMode)
                                                 MessageBox.Show(e.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
                                         }
