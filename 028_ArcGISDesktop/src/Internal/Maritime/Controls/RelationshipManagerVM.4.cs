@@ -1779,6 +1779,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                 catch (Exception e)
                 {
                     MessageBox.Show(e.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                    return;
                 }
                 finally
                 {
@@ -1820,7 +1821,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                             master.AddCandidateSlave(childNode);
                             if (master.IsExpanded)
                             {
-                                master.FilterCandidateSlavesAsync();
+                                master.FilterCandidateSlavesAsync().ContinueWith(t => System.Diagnostics.Debug.WriteLine(t.Exception), TaskContinuationOptions.OnlyOnFaulted);
                             }
                         }
                     }
@@ -1896,6 +1897,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                 catch (Exception e)
                 {
                     MessageBox.Show(e.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                    return;
                 }
                 finally
                 {
@@ -1988,6 +1990,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                 catch (Exception e)
                 {
                     MessageBox.Show(e.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                    return;
                 }
                 finally
                 {
