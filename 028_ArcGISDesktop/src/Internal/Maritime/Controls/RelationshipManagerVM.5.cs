@@ -137,7 +137,8 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                                 s57Child.Geometry = row[featureClassDefinition.GetShapeField()] as Geometry;
                                                 // The shape read here is stored on the member too,
                                                 // so it is not queried again later.
-                                                extent = extent == null ? s57Child.Geometry.Extent : extent.Union(s57Child.Geometry.Extent);
+                                                if (s57Child.Geometry != null)
+                                                    extent = extent == null ? s57Child.Geometry.Extent : extent.Union(s57Child.Geometry.Extent);
                                             }
                                         }
                                     }
@@ -164,10 +165,10 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                         if (s57Obj.Geometry == null)
                                             QueryS57ObjectGeometry(s57Obj);
 
-                                        // This assumes QueryS57ObjectGeometry has filled in a
-                                        // geometry. If it did not, the dereference throws and the
-                                        // catch below shows the error, which ends the loop early.
-                                        extent = extent == null ? s57Obj.Geometry.Extent : extent.Union(s57Obj.Geometry.Extent);
+                                        // A member for which QueryS57ObjectGeometry found no
+                                        // geometry is skipped.
+                                        if (s57Obj.Geometry != null)
+                                            extent = extent == null ? s57Obj.Geometry.Extent : extent.Union(s57Obj.Geometry.Extent);
                                     }
                                 }
                                 else if (s57Child.TableName.Length > 0)
@@ -231,6 +232,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                             catch { }
 
                             if (S57Table != null)
+                            using (S57Table)
                             {
                                 var featureClass = S57Table as FeatureClass;
                                 if(featureClass != null)
@@ -336,10 +338,9 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                             using (var row = rowCursor.Current)
                                             {
                                                 s57Obj.FeatureMapMember = S57Layer;
-                                                // The object ID is cast to int, so an object ID
-                                                // above int.MaxValue would throw here. The catch
-                                                // below would then report it.
-                                                s57Obj.OID = (int)row[featureClassDefinition.GetObjectIDField()];
+                                                // The object ID is converted to long, so 32-bit and
+                                                // 64-bit object IDs are both read.
+                                                s57Obj.OID = Convert.ToInt64(row[featureClassDefinition.GetObjectIDField()]);
                                                 s57Obj.Geometry = row[featureClassDefinition.GetShapeField()] as Geometry;
                                                 bFeatureExists = true;
                                                 return true;
@@ -352,7 +353,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 
                         // Standalone tables are searched next, because they cover objects that
                         // have no shape. No geometry is set for these.
-                        var S57TableLayers = MapView.Active?.Map?.StandaloneTables.Where((sal) => { return sal.GetTable().GetName() == sQualifiedTableName; });
+                        var S57TableLayers = MapView.Active?.Map?.StandaloneTables.Where((sal) => { return sal.GetTable()?.GetName() == sQualifiedTableName; });
                         if (S57TableLayers != null)
                         {
                             foreach (var S57TableLayer in S57TableLayers)
@@ -374,7 +375,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                             using (var row = rowCursor.Current)
                                             {
                                                 s57Obj.FeatureMapMember = S57TableLayer;
-                                                s57Obj.OID = (int)row[tableDefinition.GetObjectIDField()];
+                                                s57Obj.OID = Convert.ToInt64(row[tableDefinition.GetObjectIDField()]);
                                                 bFeatureExists = true;
                                                 return true;
                                             }
@@ -390,19 +391,21 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                         {
                             if (datastore != null && datastore is Geodatabase)
                             {
-                                var S57Table = (datastore as Geodatabase).OpenDataset<Table>(sQualifiedTableName);
-                                var tableDefinition = S57Table.GetDefinition();
-                                var queryFilter = new QueryFilter
+                                using (var S57Table = (datastore as Geodatabase).OpenDataset<Table>(sQualifiedTableName))
                                 {
-                                    SubFields = $"{tableDefinition.GetGlobalIDField()}, {tableDefinition.GetObjectIDField()}",
-                                    WhereClause = $"{tableDefinition.GetGlobalIDField()} = '{s57Obj.GUID.ToString("B").ToUpper()}'"
-                                };
-
-                                using (var rowCursor = S57Table.Search(queryFilter))
-                                {
-                                    if (rowCursor != null && rowCursor.MoveNext())
+                                    var tableDefinition = S57Table.GetDefinition();
+                                    var queryFilter = new QueryFilter
                                     {
-                                        bFeatureExists = true;
+                                        SubFields = $"{tableDefinition.GetGlobalIDField()}, {tableDefinition.GetObjectIDField()}",
+                                        WhereClause = $"{tableDefinition.GetGlobalIDField()} = '{s57Obj.GUID.ToString("B").ToUpper()}'"
+                                    };
+
+                                    using (var rowCursor = S57Table.Search(queryFilter))
+                                    {
+                                        if (rowCursor != null && rowCursor.MoveNext())
+                                        {
+                                            bFeatureExists = true;
+                                        }
                                     }
                                 }
                             }
