@@ -335,7 +335,8 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
         // active view) keeps the old list and the old view.
         if (incomingMap != activeViewMap)
         {
-          S57GdbRelationships?.Clear();
+          lock (_lockObj)
+            S57GdbRelationships?.Clear();
           m_activeMapView = args.IncomingView;
         }
       }
@@ -374,14 +375,14 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                   // Returns after the first Nautical match, so the rest of the batch is not
                   // examined; once the list is cleared there is nothing left to unlink. Invoke
                   // blocks until the UI thread has cleared the list.
-                  Application.Current.Dispatcher.Invoke(() => { S57GdbRelationships?.Clear(); });
+                  Application.Current.Dispatcher.Invoke(() => { lock (_lockObj) S57GdbRelationships?.Clear(); });
                   return;
                 }
               }
             }
             else if (mm is StandaloneTable st && st.GetTable().GetName().EndsWith("PLTS_COLLECTIONS"))
             {
-              Application.Current.Dispatcher.Invoke(() => { S57GdbRelationships?.Clear(); });
+              Application.Current.Dispatcher.Invoke(() => { lock (_lockObj) S57GdbRelationships?.Clear(); });
               return;
             }
           }
@@ -402,7 +403,8 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
       {
         // Clears the list only when the closed map is the one that was tracked; closing any other
         // map leaves the list as it is.
-        S57GdbRelationships?.Clear();
+        lock (_lockObj)
+          S57GdbRelationships?.Clear();
         m_activeMapView = null;
       }
     }
@@ -412,14 +414,15 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
       if (S57GdbRelationships == null)
         return;
 
-      // Runs on the worker thread and walks S57GdbRelationships without taking _lockObj, so it
-      // races with any refresh that rewrites the list.
+      // Runs on the worker thread and walks S57GdbRelationships under _lockObj, so it does not
+      // race with a refresh that rewrites the list.
       QueuedTask.Run(() =>
       {
         var features = obj.Layers.OfType<FeatureLayer>();
 
         foreach (FeatureLayer flayer in features)
         {
+          lock (_lockObj)
           foreach (S57GdbRelationships s57GdbRelationships in S57GdbRelationships)
           {
             foreach (RelationshipGroup relationshipGrp in s57GdbRelationships.RelationshipGroups)
@@ -476,14 +479,14 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
       });
     }
 
-    private void OnLayersAdded(LayerEventsArgs obj)
+    private async void OnLayersAdded(LayerEventsArgs obj)
     {
       if (S57GdbRelationships == null)
         return;
 
       try
       {
-        QueuedTask.Run(() =>
+        await QueuedTask.Run(() =>
         {
           IEnumerable<FeatureLayer> enumerableFLayers = obj.Layers.OfType<FeatureLayer>();
 
@@ -498,6 +501,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
               {
                 var workspaceConnStr = MaritimeUtilities.TrimConnectionString(datastore.GetConnectionString());
 
+                lock (_lockObj)
                 foreach (S57GdbRelationships s57GdbRelationships in S57GdbRelationships)
                 {
                   if (s57GdbRelationships.ConnectionString != workspaceConnStr)
@@ -544,14 +548,14 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
       }
     }
 
-    private void OnStandaloneTableAdded(StandaloneTableEventArgs obj)
+    private async void OnStandaloneTableAdded(StandaloneTableEventArgs obj)
     {
       if (S57GdbRelationships == null)
         return;
 
       try
       {
-        QueuedTask.Run(() =>
+        await QueuedTask.Run(() =>
         {
           foreach (StandaloneTable standaloneTable in obj.Tables)
           {
@@ -569,6 +573,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
               if (plainTableName.ToUpper() != "PLTS_COLLECTIONS")
                 continue;
 
+              lock (_lockObj)
               foreach (S57GdbRelationships s57GdbRelationships in S57GdbRelationships)
               {
                 if (s57GdbRelationships.ConnectionString != workspaceConnStr)
@@ -621,13 +626,28 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
       {
         foreach (StandaloneTable standaloneTable in obj.Tables)
         {
-          // This compares the layer's display name in the map, not the table name, so a renamed
-          // table view is not recognised.
-          if (standaloneTable.Name.ToUpper() != "PLTS_COLLECTIONS")
+          // This compares the table name in its workspace, not the layer's display name in the
+          // map, so a renamed table view is still recognised.
+          var table = standaloneTable.GetTable();
+          if (table == null)
+            continue;
+          string workspaceConnStr;
+          string plainTableName;
+          using (Datastore datastore = table.GetDatastore())
+          {
+            workspaceConnStr = MaritimeUtilities.TrimConnectionString(datastore.GetConnectionString());
+            var (_, _, namePart) = datastore.GetSQLSyntax().ParseTableName(table.GetName());
+            plainTableName = namePart;
+          }
+          if (plainTableName.ToUpper() != "PLTS_COLLECTIONS")
             continue;
 
+          lock (_lockObj)
           foreach (S57GdbRelationships s57GdbRelationships in S57GdbRelationships)
           {
+            if (s57GdbRelationships.ConnectionString != workspaceConnStr)
+              continue;
+
             foreach (RelationshipGroup relationshipGrp in s57GdbRelationships.RelationshipGroups)
             {
               if (relationshipGrp.MemberType != RelationshipGroup.GroupType.eAssociationsGroup &&
@@ -648,9 +668,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                 }
               }
             }
-            // This break sits outside the group loop and has no connection-string test, so only
-            // the first database entry in the list is ever unlinked, whatever workspace the
-            // removed table came from.
+            // Only the first entry for the removed table's workspace is unlinked.
             break;
           }
         }
