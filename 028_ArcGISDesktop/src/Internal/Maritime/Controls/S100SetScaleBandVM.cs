@@ -82,10 +82,11 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 			{
 				if (value != null && value.Length > 0)
 				{
-					// Whitespace is removed and thousands separators are allowed, so "  12,000 "
-					// and "12000" both parse as 12000 in the invariant culture.
+					// Whitespace is removed and thousands separators of the current culture or
+					// commas are allowed, so "  12,000 " and "12000" both parse as 12000.
 					string sParsed = new string(value.Where(c => !char.IsWhiteSpace(c)).ToArray());
-					if (Int32.TryParse(sParsed, NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out int nScaleValue))
+					if (Int32.TryParse(sParsed, NumberStyles.AllowThousands, System.Globalization.CultureInfo.CurrentCulture, out int nScaleValue) ||
+						Int32.TryParse(sParsed, NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out nScaleValue))
 					{
 						if (_lowCompScale != nScaleValue)
 						{
@@ -128,7 +129,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 								// larger listed scale, e.g. lower 12,000 at index 5 gives upper
 								// 22,000.
 								int nIdx = _lowCompilationScales.IndexOf(nScaleValue);
-								HighCompScaleString = _highCompilationScales[nIdx].ToString();
+								HighCompScaleString = nIdx >= 0 ? _highCompilationScales[nIdx].ToString() : NULL_STRING;
 							}
 						}
 					}
@@ -152,7 +153,8 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 				}
 
 				string sParsed = new (value.Where(c => !char.IsWhiteSpace(c)).ToArray());    // remove any spaces that were entered
-				if (Int32.TryParse(sParsed, NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out int nScaleValue))
+				if (Int32.TryParse(sParsed, NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out int nScaleValue) ||
+					Int32.TryParse(sParsed, NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out nScaleValue))
 				{
 					if (_highCompScale != nScaleValue)
 					{
@@ -192,7 +194,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 							// list, the next smaller listed scale. Upper 8,000 at index 4 gives
 							// lower 4,000.
 							int nIdx = _highCompilationScales.IndexOf(nScaleValue);
-							LowCompScaleString = _lowCompilationScales[nIdx].ToString();
+							LowCompScaleString = _lowCompilationScales[nIdx >= 0 ? nIdx : _lowCompilationScales.Count - 1].ToString();
 						}
 					}
 				}
@@ -222,10 +224,13 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 				MapViewSelLayers = MapViewSelLayers.Union(MapView.Active.GetSelectedLayers());
 
 			var maps = _internalMapping.ActiveTOC?.SelectedMaps;
-			foreach (Map m in maps)
+			if (maps != null)
 			{
-				MapViewSelLayers = MapViewSelLayers.Union(m.Layers).ToList().AsReadOnly();
-				members.UnionWith(m.StandaloneTables);
+				foreach (Map m in maps)
+				{
+					MapViewSelLayers = MapViewSelLayers.Union(m.Layers).ToList().AsReadOnly();
+					members.UnionWith(m.StandaloneTables);
+				}
 			}
 
 			if (MapViewSelLayers != null)
@@ -253,11 +258,14 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 				members.UnionWith(tables);
 			}
 
-			foreach (var cat in _internalMapping.ActiveTOC.SelectedCategories)
+			if (_internalMapping.ActiveTOC != null)
 			{
-				if (cat is ITOCDataSource tocCat)
+				foreach (var cat in _internalMapping.ActiveTOC.SelectedCategories)
 				{
-					members.UnionWith(tocCat.GetMembers());
+					if (cat is ITOCDataSource tocCat)
+					{
+						members.UnionWith(tocCat.GetMembers());
+					}
 				}
 			}
 			// A selected sublayer of a subtype group layer is swapped for its parent, since
@@ -299,7 +307,8 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 					EventLog.Write(EventLog.EventType.Error, "Maritime (S100 Set Scale Band): No active map view.");
 				return;
 			}
-			var bWasPaused = MapView.Active.DrawingPaused;
+			var activeView = MapView.Active;
+			var bWasPaused = activeView.DrawingPaused;
 			try
 			{
 				MapView.Active.DrawingPaused = true;
@@ -535,7 +544,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 								_mapMember2PreviousDefnFilter[t.Item1] = activeDefinitionQuery;
 
 							t.Item1.InsertDefinitionQuery(
-								CloneDefinitionQuery(t.Item1.ActiveDefinitionQuery, SetScaleBandRes.S100SetScaleBand, t.Item2), true);
+								CloneDefinitionQuery(activeDefinitionQuery, SetScaleBandRes.S100SetScaleBand, t.Item2), true);
 						}
 					}
 					// And finally, all the subtype group layers
@@ -557,7 +566,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 								_mapMember2PreviousDefnFilter[t.Item1] = activeDefinitionQuery;
 
 							t.Item1.InsertDefinitionQuery(
-								CloneDefinitionQuery(t.Item1.ActiveDefinitionQuery, SetScaleBandRes.S100SetScaleBand, t.Item2), true);
+								CloneDefinitionQuery(activeDefinitionQuery, SetScaleBandRes.S100SetScaleBand, t.Item2), true);
 						}
 					}
 				});
@@ -568,7 +577,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 			}
 			finally
 			{
-				MapView.Active.DrawingPaused = bWasPaused;
+				activeView.DrawingPaused = bWasPaused;
 				SetScaleBandEnabled = true;
 				AppendScaleBandEnabled = true;
 				ClearScaleBandEnabled = true;
@@ -609,10 +618,10 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 			bool bResult = false;
 			await QueuedTask.Run(() =>
 			{
-				var ftLayerTable = featureLayer.GetTable();
+				using var ftLayerTable = featureLayer.GetTable();
 				if (ftLayerTable != null)
 				{
-					var td = ftLayerTable.GetDefinition();
+					using var td = ftLayerTable.GetDefinition();
 					if ((td.FindField("compilationScale") >= 0) && (td.FindField("minimumCompilationScale") >= 0))
 					{
 						bResult = true;
@@ -630,10 +639,10 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 			bool bResult = false;
 			await QueuedTask.Run(() =>
 			{
-				var ftLayerTable = (subtypeGroupLayer.Layers.First() as BasicFeatureLayer)?.GetTable();
+				using var ftLayerTable = (subtypeGroupLayer.Layers.First() as BasicFeatureLayer)?.GetTable();
 				if (ftLayerTable != null)
 				{
-					var td = ftLayerTable.GetDefinition();
+					using var td = ftLayerTable.GetDefinition();
 					if ((td.FindField("compilationScale") >= 0) && (td.FindField("minimumCompilationScale") >= 0))
 					{
 						bResult = true;
@@ -647,10 +656,10 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 			bool bResult = false;
 			await QueuedTask.Run(() =>
 			{
-				var stTable = standaloneTable.GetTable();
+				using var stTable = standaloneTable.GetTable();
 				if (stTable != null)
 				{
-					var td = stTable.GetDefinition();
+					using var td = stTable.GetDefinition();
 					if ((td.FindField("compilationScale") >= 0) && (td.FindField("minimumCompilationScale") >= 0))
 					{
 						bResult = true;
