@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
@@ -18,9 +19,11 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
         #region Fields
         /// <summary>
         /// Shared across every caller; it is created on the first call to GetInstanceAsync and kept
-        /// for the lifetime of the process.
+        /// for the lifetime of the process. While its scale bands failed to load, later calls try
+        /// again.
         /// </summary>
         private static S57CompilationScale _instance;
+        private bool _loaded;
         private List<int> _scaleBands;
         private int _compilationScale = 1;
         #endregion
@@ -39,11 +42,11 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
         /// <returns>S57CompilationScale</returns>
         public static async Task<S57CompilationScale> GetInstanceAsync()
         {
-            // Two callers that both see null before the await can each build an instance; the last
-            // one to finish becomes the instance that is kept.
-            if (_instance == null)
+            // Two callers that both see null before the await can each build an instance; the first
+            // one to finish becomes the instance that is kept and both callers receive it.
+            if (_instance == null || !_instance._loaded)
             {
-                var newInstance = new S57CompilationScale();
+                var newInstance = _instance ?? new S57CompilationScale();
                 // The service call and the settings read run on the QueuedTask thread, and the
                 // caller awaits that work.
                 await QueuedTask.Run(() =>
@@ -55,17 +58,19 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                         maritimeService.GetScaleBands(out scaleBands);
                         newInstance._scaleBands = scaleBands.ToList();
                         newInstance.CompilationScale = Settings.Default.S57CompilationScale;
+                        newInstance._loaded = true;
                     }
                     catch
                     {
-                        MessageBox.Show(S57CompilationScaleRes.ErrorRetrievingScaleBands,
+                        if (newInstance != _instance)
+                            MessageBox.Show(S57CompilationScaleRes.ErrorRetrievingScaleBands,
                                         S57CompilationScaleRes.Error,
                                         System.Windows.MessageBoxButton.OK,
                                         System.Windows.MessageBoxImage.Error);
                     }
                     return;
                 });
-                _instance = newInstance;
+                Interlocked.CompareExchange(ref _instance, newInstance, null);
             }
 
             return _instance;
