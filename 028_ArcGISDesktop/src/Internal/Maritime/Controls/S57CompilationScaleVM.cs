@@ -69,6 +69,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
             NotifyPropertyChanged(()=> CompilationScalesList);
             // The setter parses this value, formats it with separators, and saves it back to
             // settings.
+            _iCompilationScale = 0;
             CompilationScaleString = compilationScale.ToString();
         }
         #endregion
@@ -89,23 +90,23 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 
                     //format value to int
                     int iValue;
-                    // Only comma thousands separators are accepted, with no sign or decimals.
+                    // Thousands separators of the current culture or commas are accepted, with no sign or decimals.
                     // Invalid text is ignored, and the previous value stays in place.
-                    if (int.TryParse(strValue, NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out iValue))
+                    if (int.TryParse(strValue, NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out iValue) ||
+                        int.TryParse(strValue, NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out iValue))
                     {
                         // The numeric comparison means the same value typed with different
                         // formatting is not reformatted or saved again.
                         if (_iCompilationScale != iValue)
                         {
-                            // The display uses the current culture's group separator, but parsing
-                            // expects commas. On a culture whose separator differs, the displayed
-                            // text will not parse back.
+                            // The display uses the current culture's group separator, which the
+                            // parse above accepts.
                             strValue = string.Format("{0:n0}", iValue);
                             SetProperty(ref _compilationScaleString, strValue, () => CompilationScaleString);
                             _iCompilationScale = iValue;
                             // A newly typed scale becomes a permanent entry in the list for this
                             // view, placed in ascending order.
-                            if (!_compilationScales.Contains(iValue))
+                            if (_compilationScales != null && !_compilationScales.Contains(iValue))
                             {
                                 var inserted = false;
                                 for (var i = 0; i < _compilationScales.Count; i++)
@@ -122,7 +123,8 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                     _compilationScales.Add(iValue);
                                 }
                             }
-                            _s57CompilationScale.CompilationScale = iValue;
+                            if (_s57CompilationScale != null)
+                                _s57CompilationScale.CompilationScale = iValue;
                             Settings.Default.S57CompilationScale = iValue;
                             Settings.Default.Save();
                         }
