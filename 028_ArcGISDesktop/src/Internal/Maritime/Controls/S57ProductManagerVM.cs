@@ -467,9 +467,12 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                             // disposed source.
                             if (SelectedProductsDataSource == _productsDataSourceCollection[i])
                                 SelectedProductsDataSource = null;
-                            // This removal is outside the collection lock, unlike the add above.
+                            // This removal takes the collection lock, like the add above.
                             _productsDataSourceCollection[i].Dispose();
-                            _productsDataSourceCollection.RemoveAt(i);
+                            lock (_collectionLock)
+                            {
+                                _productsDataSourceCollection.RemoveAt(i);
+                            }
                         }
                     }
                     ShowProgressBar = false;
@@ -869,8 +872,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
         }
         public void Export(S57ProductNodeVM productNode)
         {
-            // The order must match the exporter's parameter order. out_file is not in the list, so
-            // each value after sample_export lands one parameter earlier than its name.
+            // The order must match the exporter's parameter order.
             List<string> parameterValuesList = new()
             {
                 productNode.ProductsDataSource.WorkspaceLocalPath,
@@ -880,6 +882,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                 ExporterGPParameters.in_product_config,
                 ExporterGPParameters.clip_data_option,
                 ExporterGPParameters.sample_export,
+                ExporterGPParameters.out_file,
                 ExporterGPParameters.in_scamin_file,
                 ExporterGPParameters.in_feature_catalogue
             };
