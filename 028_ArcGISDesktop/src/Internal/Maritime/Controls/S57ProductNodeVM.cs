@@ -174,7 +174,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls {
 					return false;
 				}
 				if (ProductsDataSource.SelectedPMTreeNode is S57ProductNodeVM selectedProduct) {
-					return selectedProduct.SeriesPath == SeriesPath;
+					return HasSameSeriesPath(selectedProduct);
 				}
 
 				return false;
