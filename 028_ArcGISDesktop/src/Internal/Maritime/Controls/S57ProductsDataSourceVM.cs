@@ -274,6 +274,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                 _qualifiedProdDefnProdExpName = sqlSyntax.QualifyTableName(_dbName, _owner, prodDefnProdExpTableName);
                 _qualifiedProdCovFeatClassName = sqlSyntax.QualifyTableName(_dbName, _owner, prodCoverageTableName);
 
+                _prodDefnTable?.Dispose();
                 _prodDefnTable = _gdb.OpenDataset<Table>(_qualifiedProdDefnTableName);
                 if (_prodDefnTable == null)
                     throw new Exception("Unable to open " + _qualifiedProdDefnTableName + " table! Invalid S-57 or dual-fuel workspace.");
@@ -283,10 +284,12 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                 if (_prodDefnTable.GetDefinition().FindField("Published") >= 0)
                     this.HasPublishedField = true;
 
+                _prodExportsTable?.Dispose();
                 _prodExportsTable = _gdb.OpenDataset<Table>(_qualifiedProdExportsTableName);
                 if (_prodExportsTable == null)
                     throw new Exception("Unable to open " + _qualifiedProdExportsTableName + " table! Invalid S-57 or dual-fuel workspace.");
 
+                ProductCoverageFeatureClass?.Dispose();
                 ProductCoverageFeatureClass = _gdb.OpenDataset<FeatureClass>(_qualifiedProdCovFeatClassName);
                 if (ProductCoverageFeatureClass == null)
                     throw new Exception("Unable to open " + _qualifiedProdCovFeatClassName + " feature class! Invalid S-57 or dual-fuel workspace.");
@@ -363,7 +366,10 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 
                 if (parent == null)
                 {
-                    _pmTreeNodes.Add(series);
+                    lock (_collectionLock)
+                    {
+                        _pmTreeNodes.Add(series);
+                    }
                 }
                 else
                 {
@@ -378,21 +384,22 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
         }
 
         /// <summary>
-        /// Same walk as FindOrCreateSeries but creates nothing and does not trim segments. It
+        /// Same walk as FindOrCreateSeries but creates nothing. It
         /// returns null as soon as a segment is missing.
         /// </summary>
         public S57SeriesVM FindSeries(S57SeriesVM parent, string seriesPath)
         {
             if (seriesPath == null || seriesPath.Trim().Length == 0)
                 seriesPath = "DEFAULT";
+            seriesPath = seriesPath.Trim();
 
             string seriesName = seriesPath;
             string childPath = "";
             int idx = seriesPath.IndexOf('/');
             if (idx > -1)
             {
-                seriesName = seriesPath.Substring(0, idx);
-                childPath = seriesPath.Substring(idx + 1);
+                seriesName = seriesPath.Substring(0, idx).Trim();
+                childPath = seriesPath.Substring(idx + 1).Trim();
             }
 
             var collection = parent?.PMTreeNodes.ToList() ?? _pmTreeNodes.ToList();
@@ -485,7 +492,10 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                 {
                     if (cursor.MoveNext())
                     {
-                        return CreateProductNode(cursor.Current);
+                        using (var row = cursor.Current)
+                        {
+                            return CreateProductNode(row);
+                        }
                     }
                 }
 
@@ -552,7 +562,10 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
             {
                 if (cursor.MoveNext())
                 {
-                    return AddOrReplaceProductNode(cursor.Current);
+                    using (var row = cursor.Current)
+                    {
+                        return AddOrReplaceProductNode(row);
+                    }
                 }
             }
             return null;
@@ -569,9 +582,12 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
             {
                 while (cursor.MoveNext())
                 {
-                    var prodDefn = AddOrReplaceProductNode(cursor.Current);
-                    if (prodDefn != null)
-                        productList.Add(prodDefn);
+                    using (var row = cursor.Current)
+                    {
+                        var prodDefn = AddOrReplaceProductNode(row);
+                        if (prodDefn != null)
+                            productList.Add(prodDefn);
+                    }
                 }
             }
 
@@ -745,6 +761,8 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                 }
 
                 var rowCol = _prodDefnProdExportRelnClass.GetRowsRelatedToOriginRows(productOids);
+                try
+                {
 
                 foreach (var row in rowCol)
                 {
@@ -791,11 +809,15 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                     };
                     prodExports.Add(prodExport);
                 }
+                }
+                finally
+                {
 
                 // dispose
                 foreach (var row in rowCol)
                 {
                     row.Dispose();
+                }
                 }
 
                 return prodExports;
@@ -960,7 +982,10 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
         {
             Clear();
             _prodDefnTable?.Dispose();
+            _prodExportsTable?.Dispose();
+            ProductCoverageFeatureClass?.Dispose();
             _prodDefnProdCovrRelnClass?.Dispose();
+            _prodDefnProdExportRelnClass?.Dispose();
             _gdb?.Dispose();
         }
 
