@@ -52,11 +52,18 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls {
 		}
 
 		public void RemoveProduct(long objectID) {
-			var node = FindProduct(objectID);
-			if (node != null) {
-				// Unlike AddProduct this removes without the lock and does not raise
-				// CountProducts.
-				_pmTreeNodes.Remove(node);
+			bool removed = false;
+			lock (_collectionLock) {
+				var node = FindProduct(objectID);
+				if (node != null) {
+					// Like AddProduct this changes the collection under the lock and raises
+					// CountProducts.
+					removed = _pmTreeNodes.Remove(node);
+				}
+			}
+			if (removed) {
+				NotifyPropertyChanged("CountProducts");
+				NotifyPropertyChanged("HasProducts");
 			}
 		}
 
