@@ -170,7 +170,10 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
     {
       get
       {
-        return ErrorNodes.Any(x => x.HasPrimitiveGeometry || x.ChildrenHavePrimitiveGeometry);
+        lock (_collectionLock)
+        {
+          return ErrorNodes.Any(x => x.HasPrimitiveGeometry || x.ChildrenHavePrimitiveGeometry);
+        }
       }
     }
 
@@ -178,7 +181,10 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
     {
       get
       {
-        return ErrorNodes.Any(x => x.HasErrorGeometry || x.ChildrenHaveErrorGeometry);
+        lock (_collectionLock)
+        {
+          return ErrorNodes.Any(x => x.HasErrorGeometry || x.ChildrenHaveErrorGeometry);
+        }
       }
     }
 
@@ -193,7 +199,12 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
       {
         // Only errors with geometry of their own are toggled, but the value is always passed down
         // so nested children are toggled too.
-        foreach (var error in ErrorNodes)
+        ErrorNode[] errors;
+        lock (_collectionLock)
+        {
+          errors = ErrorNodes.ToArray();
+        }
+        foreach (var error in errors)
         {
           if (error.HasPrimitiveGeometry)
           {
@@ -219,7 +230,12 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
       }
       set
       {
-        foreach (var error in ErrorNodes)
+        ErrorNode[] errors;
+        lock (_collectionLock)
+        {
+          errors = ErrorNodes.ToArray();
+        }
+        foreach (var error in errors)
         {
           if (error.HasErrorGeometry)
           {
@@ -240,7 +256,12 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
     {
       // True when any child, or any of its descendants, has primitive geometry on; with no errors
       // it is false.
-      if (ErrorNodes.Any(x => x.PrimitiveGeometryToggledOn || x.ChildrenPrimitiveGeometryToggledOn))
+      bool anyPrimitiveOn;
+      lock (_collectionLock)
+      {
+        anyPrimitiveOn = ErrorNodes.Any(x => x.PrimitiveGeometryToggledOn || x.ChildrenPrimitiveGeometryToggledOn);
+      }
+      if (anyPrimitiveOn)
         SetProperty(ref _childrenPrimitiveGeometryToggledOn, true, "ChildrenPrimitiveGeometryToggledOn");
       else
         SetProperty(ref _childrenPrimitiveGeometryToggledOn, false, "ChildrenPrimitiveGeometryToggledOn");
@@ -251,7 +272,12 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 
     public void EvaluateChildrenErrorGeometryToggleState()
     {
-      if (ErrorNodes.Any(x => x.ErrorGeometryToggledOn || x.ChildrenErrorGeometryToggledOn))
+      bool anyErrorOn;
+      lock (_collectionLock)
+      {
+        anyErrorOn = ErrorNodes.Any(x => x.ErrorGeometryToggledOn || x.ChildrenErrorGeometryToggledOn);
+      }
+      if (anyErrorOn)
         SetProperty(ref _childrenErrorGeometryToggledOn, true, "ChildrenErrorGeometryToggledOn");
       else
         SetProperty(ref _childrenErrorGeometryToggledOn, false, "ChildrenErrorGeometryToggledOn");
