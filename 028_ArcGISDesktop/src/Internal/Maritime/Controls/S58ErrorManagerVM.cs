@@ -267,6 +267,8 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                         // and this keeps the pane to one entry per connection.
                         if (_productsSourceCollectionRO.FirstOrDefault(p => p.ConnectionString == connectionString) != null)
                         {
+                            datastore.Dispose();
+                            table.Dispose();
                             continue;
                         }
                         var gdb = (Geodatabase)datastore;
@@ -282,6 +284,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                         // Database and NIS qualifiers come from the table name as parsed by the
                         // workspace's SQL syntax. For file-based workspaces they may be empty.
                         var (database, nis, _) = datastore.GetSQLSyntax().ParseTableName(table.GetName());
+                        table.Dispose();
                         var productsSourceVM = new ProductsSourceVM(gdb, database, nis);
                         var allFeatureClassesNamesAndOids = await productsSourceVM.GetProductsFromDB();
                         productsSourceVM.PopulateSeriesCollection(allFeatureClassesNamesAndOids);
@@ -304,8 +307,11 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                             {
                                 SelectedProductsSource = null;
                             }
-                            _productsSourceCollection[i].Dispose();
-                            _productsSourceCollection.RemoveAt(i);
+                            lock (_collectionLock)
+                            {
+                                _productsSourceCollection[i].Dispose();
+                                _productsSourceCollection.RemoveAt(i);
+                            }
                         }
                     }
 
@@ -436,7 +442,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                 {
                     // The toggle parameter is read as a nullable bool. Null or false selects
                     // full-product mode, true selects current-extent mode.
-                    if (!(bool?)mode ?? false)
+                    if (!((bool?)mode ?? false))
                     {
                         CurrentValidationMode = ValidationModeEnum.FullProductExtent;
                         ValidateBtnTooltip = Resources.S58ErrorManagerRes.ValidateFullProductExtent;
@@ -633,6 +639,10 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
             if (intersection.IsEmpty)
             {
                 MessageBox.Show(Resources.S58ErrorManagerRes.ProductDoesNotOverlapWithExtent, Resources.VerifiedRes.Error, MessageBoxButton.OK, MessageBoxImage.Error);
+                ValidationFailed = true;
+                ValidationProcessCompleted = true;
+                ProgressText = "";
+                ShowProgressBar = false;
                 return;
             }
             var polygon = (Polygon)intersection;
@@ -774,7 +784,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                     ShowProgressBar = false;
                     // _progressorSource can already be null here once ValidateCmd's finally block
                     // has run.
-                    if (_progressorSource.CancellationTokenSource.IsCancellationRequested)
+                    if (_progressorSource?.CancellationTokenSource?.IsCancellationRequested == true)
                     {
                         LastLogMessage = Resources.S58ErrorManagerRes.OperationCanceledByUser;
                     }
