@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -240,8 +241,8 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                             double x, y;
                             // Points whose coordinates fail to parse are skipped, so a ring or
                             // path may end up shorter than written or empty.
-                            if (double.TryParse(coordinateNode.Attributes["XCOO"].Value, out x) &&
-                                double.TryParse(coordinateNode.Attributes["YCOO"].Value, out y))
+                            if (double.TryParse(coordinateNode.Attributes["XCOO"].Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out x) &&
+                                double.TryParse(coordinateNode.Attributes["YCOO"].Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out y))
                             {
                                 coorOfRing.Add(new Coordinate2D(x, y));
                             }
@@ -261,8 +262,8 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                         foreach (XmlNode coordinateNode in coordinateNodes)
                         {
                             double x, y;
-                            if (double.TryParse(coordinateNode.Attributes["XCOO"].Value, out x) &&
-                                double.TryParse(coordinateNode.Attributes["YCOO"].Value, out y))
+                            if (double.TryParse(coordinateNode.Attributes["XCOO"].Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out x) &&
+                                double.TryParse(coordinateNode.Attributes["YCOO"].Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out y))
                             {
                                 coorOfSegment.Add(new Coordinate2D(x, y));
                             }
@@ -279,8 +280,8 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                     foreach (XmlNode coordinateNode in coordinateNodes)
                     {
                         double x, y;
-                        if (double.TryParse(coordinateNode.Attributes["XCOO"].Value, out x) &&
-                            double.TryParse(coordinateNode.Attributes["YCOO"].Value, out y))
+                        if (double.TryParse(coordinateNode.Attributes["XCOO"].Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out x) &&
+                            double.TryParse(coordinateNode.Attributes["YCOO"].Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out y))
                         {
                             coordinates.Add(new Coordinate2D(x, y));
                         }
@@ -294,8 +295,8 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                     // yields a null geometry.
                     double x, y;
                     if (point != null &&
-                        double.TryParse(point.Attributes["XCOO"].Value, out x) &&
-                        double.TryParse(point.Attributes["YCOO"].Value, out y))
+                        double.TryParse(point.Attributes["XCOO"].Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out x) &&
+                        double.TryParse(point.Attributes["YCOO"].Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out y))
                     {
                         errGeometry = await CreateMapPoint(new Coordinate2D(x, y));
                     }
@@ -361,8 +362,9 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                     string viNameOfSoundingFe;
                     if (_soundingFeNameToViName.TryGetValue(name, out viNameOfSoundingFe))
                     {
-                        // Only non-sounding features get the VI added here; for sounding features
-                        // the VI is added later from the RelatedObject entries of the log.
+                        // The new node has no children yet, so this always adds the VI; a VI that
+                        // holds soundings then makes the node a sounding feature, and the
+                        // RelatedObject loop skips that VI for it.
                         if (!feNode.IsSoundingFeature)
                         {
                             // This recursion ends because a VI name does not start with FE; a VI
@@ -499,9 +501,8 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                     }
                     string RecordName = node.SelectSingleNode("RecordName")?.InnerText;
                     string featLNAM = node.SelectSingleNode("FeatureLNAM")?.InnerText;
-                    // RecordName may be null; CreateErrorNode then returns a plain ErrorNode, but
-                    // the sounding lookup at the related-object loop would throw on a null key if
-                    // any RelatedObject exists.
+                    // RecordName may be null; CreateErrorNode then returns a plain ErrorNode, and
+                    // the sounding lookup at the related-object loop is skipped.
                     var errNode = CreateErrorNode(RecordName, s58CheckNode, false, featLNAM);
 
                     var relatedObjectNodes = node.SelectNodes("RelatedObject");
@@ -514,7 +515,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                         // VI, the related node is skipped for sounding features, because
                         // CreateErrorNode already attached that VI with its sounding children; a
                         // non-sounding feature still gets it here.
-                        if (_soundingFeNameToViName.TryGetValue(RecordName, out viNameofSoundingFe) && recordName == viNameofSoundingFe)
+                        if (RecordName != null && _soundingFeNameToViName.TryGetValue(RecordName, out viNameofSoundingFe) && recordName == viNameofSoundingFe)
                         {
                             var feNode = errNode as FENode;
                             if (feNode != null && feNode.IsSoundingFeature)
@@ -559,7 +560,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                             // sounding map input, was written in exactly this form; positions
                             // written with a different number of decimals or a different separator
                             // are never marked as error soundings.
-                            string soundingPos = errorMapPoint.X.ToString("0.0000000") + "," + errorMapPoint.Y.ToString("0.0000000");
+                            string soundingPos = errorMapPoint.X.ToString("0.0000000", CultureInfo.InvariantCulture) + "," + errorMapPoint.Y.ToString("0.0000000", CultureInfo.InvariantCulture);
                             var errSoundings = viNodeOfSoundings.ChildrenNodes.Where(x =>
                             {
                                 var sn = ((x as SoundingNode));
@@ -764,7 +765,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                 string soundingPos = x + "," + y;
 
                 double X, Y;
-                if (double.TryParse(x, out X) && double.TryParse(y, out Y))
+                if (double.TryParse(x, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out X) && double.TryParse(y, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out Y))
                 {
                     // Unlike the VI, VC and VE links, these coordinates are not divided by a COMF
                     // value, so the input is expected to hold positions already in map units.
