@@ -35,7 +35,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 			Enabled = true;
 		}
 
-		protected override void OnClick()
+		protected override async void OnClick()
 		{
 			using (ProgressDialog oProgressDlg = new ProgressDialog(VerifiedRes.SelectingUnverified, VerifiedRes.Canceled, 100, false))
 			{
@@ -193,6 +193,8 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 
 									bHasProductDefinitions = true;
 									sVerifiedField = MaritimeUtilities.GetVerifiedField(oModelNameTable);
+									oModelNameTable.Dispose();
+									oModelNameTable = null;
 									if (sVerifiedField.Length == 0)
 										break;
 								}
@@ -227,6 +229,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 										// With a recycling cursor the row object is reused, so
 										// only the object ID is copied out before the next
 										// MoveNext.
+										using (oTable)
 										using (RowCursor oCursor = oTable.Search(oQF, true))
 										{
 											List<long> oids = new List<long>();
@@ -248,7 +251,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 													// A class with matches but no map member is added to
 													// the active map. If creation fails, that class is
 													// skipped.
-													var layer = LayerFactory.Instance.CreateLayer<Layer>(new LayerCreationParams(uri), MapView.Active.Map);
+													var layer = LayerFactory.Instance.CreateLayer<Layer>(new LayerCreationParams(uri), oMap);
 														if (layer == null) continue;
 													mapMemberLookup[key] = layer;
 
@@ -263,7 +266,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 
 													SelectionSetBuilder oSetBuilder = new SelectionSetBuilder();
 													oSetBuilder.Add(mapMemberLookup[key], oids);
-													MapView.Active.Map.SetSelection(oSetBuilder.ToPublicSelectionSet(), SelectionCombinationMethod.Add);
+													oMap.SetSelection(oSetBuilder.ToPublicSelectionSet(), SelectionCombinationMethod.Add);
 												}
 											}
 										}
@@ -298,6 +301,8 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 											break;
 
 										sVerifiedField = MaritimeUtilities.GetVerifiedField(oModelNameTable);
+										oModelNameTable.Dispose();
+										oModelNameTable = null;
 										if (sVerifiedField.Length == 0)
 											break;
 									}
@@ -328,6 +333,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 											QueryFilter oQF = new QueryFilter();
 											oQF.SubFields = tdDef.GetObjectIDField() + "," + sVerifiedField;
 											oQF.WhereClause = sVerifiedField + " = 0 OR " + sVerifiedField + " IS NULL";
+											using (oTable)
 											using (RowCursor oCursor = oTable.Search(oQF, true))
 											{
 												List<long> oids = new List<long>();
@@ -345,7 +351,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 													{
 														Uri uri = oTable.GetPath();
 
-														var soloTable = StandaloneTableFactory.Instance.CreateStandaloneTable(uri, MapView.Active.Map);
+														var soloTable = StandaloneTableFactory.Instance.CreateStandaloneTable(uri, oMap);
 														if (soloTable == null) continue;
 
 														mapMemberLookup[key] = soloTable;
@@ -357,7 +363,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 													{
 														SelectionSetBuilder oSetBuilder = new SelectionSetBuilder();
 														oSetBuilder.Add(mapMemberLookup[key], oids);
-														MapView.Active.Map.SetSelection(oSetBuilder.ToPublicSelectionSet(), SelectionCombinationMethod.Add);
+														oMap.SetSelection(oSetBuilder.ToPublicSelectionSet(), SelectionCombinationMethod.Add);
 													}
 												}
 											}
@@ -371,7 +377,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 						fcDefs.Clear();
 						tblDefs.Clear();
 
-						var selectionSet = MapView.Active.Map.GetSelection();
+						var selectionSet = oMap.GetSelection();
 						if (selectionSet == null || selectionSet.Count == 0)
                         {
 							// Cancellation also lands here when nothing was selected yet. The
@@ -395,6 +401,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 						geodatabases.Clear();
 					}
 				}, oSource.Progressor);
+				await task;
 			}
 		}
 		/// <summary>
