@@ -107,7 +107,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
       }
       catch (System.Exception) { }
 
-      bool isVisible = ((Visibility)value == Visibility.Collapsed);
+      bool isVisible = ((Visibility)value == Visibility.Visible);
 
       //If reverse then invert the result
       if (reverse == true)
