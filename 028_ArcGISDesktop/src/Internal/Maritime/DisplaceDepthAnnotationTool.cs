@@ -118,6 +118,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
                     currentSelection = Enumerable.Empty<KeyValuePair<MapMember, List<long>>>();
                 if (currentSelection == null || currentSelection.Count() == 0)
                 {
+                    m_objectsSelected = new Dictionary<AnnotationLayer, List<long>>();
                     SetSketchToolMode();
                     return;
                 }
@@ -409,9 +410,11 @@ namespace ArcGIS.Desktop.Internal.Maritime
         {
             clickPoint = GeometryEngine.Instance.Buffer(clickPoint, 5);
             var getFeatures = MapView.Active?.GetFeatures(clickPoint, true, false);
-            // Clicked ids from every layer are compared with selected ids from every layer. Only
-            // the ids are checked, not which layer they come from.
-            List<long> oIDsClicked = getFeatures.ToDictionary().Values.SelectMany(list => list).ToList();
+            // Clicked ids are kept only from annotation layers where they match that same layer's
+            // selected ids.
+            List<long> oIDsClicked = getFeatures.ToDictionary()
+                .Where(kvp => kvp.Key is AnnotationLayer al && m_objectsSelected.TryGetValue(al, out var ids) && kvp.Value.Any(ids.Contains))
+                .SelectMany(kvp => kvp.Value).ToList();
             List<long> selectedObjectIDs = m_objectsSelected.Values.SelectMany(list => list).ToList();
             if (selectedObjectIDs.Count > 0 && oIDsClicked.Count > 0)
             {
@@ -558,8 +561,8 @@ namespace ArcGIS.Desktop.Internal.Maritime
 
                     AnnotationProperties annoProperties = anno_insp.GetAnnotationProperties();
 
-                    // Brackets are applied through anno_insp before SetAnnotationProperties. The
-                    // annotation properties read above still hold the old text string.
+                    // Brackets are applied through anno_insp before SetAnnotationProperties, and
+                    // the new text is copied into the annotation properties read above.
                     if (m_bracketsNeeded)
                     {
                         AddBrackets(m_annoSet[i], anno_insp);
@@ -568,6 +571,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
                     {
                         RemoveBrackets(m_annoSet[i], anno_insp);
                     }
+                    annoProperties.TextString = anno_insp[TEXT_STRING] as string;
 
                     //this is our original cimGraphic in this iteration
                     CIMTextGraphic cimGraphicAnno = annoProperties.TextGraphic;
@@ -595,8 +599,9 @@ namespace ArcGIS.Desktop.Internal.Maritime
 
 
                     // NewGeometry is set only by mouse-move updates. If no eighth move fired, it
-                    // is still null.
-                    annoProperties.Shape = m_annoSet[i].NewGeometry;
+                    // is still null and the existing shape is kept.
+                    if (m_annoSet[i].NewGeometry != null)
+                        annoProperties.Shape = m_annoSet[i].NewGeometry;
                     anno_insp.SetAnnotationProperties(annoProperties);
 
                     editOperation.Modify(anno_insp);
@@ -709,7 +714,11 @@ namespace ArcGIS.Desktop.Internal.Maritime
                 // collected.
                 FeatureClass featureClass = m_linkedFeatureClassCache[annotation.Layer];
                 string linkedID = annotation.LinkedID;
-                MapPoint linkedFeatPoint = GetLinkedFeature(featureClass, linkedID, annotation).GetShape() as MapPoint;
+                MapPoint linkedFeatPoint;
+                using (Feature linkedFeature = GetLinkedFeature(featureClass, linkedID, annotation))
+                {
+                    linkedFeatPoint = linkedFeature.GetShape() as MapPoint;
+                }
                 CIMLeaderPoint leaderPoint = new CIMLeaderPoint();
                 leaderPoint.Point = linkedFeatPoint;
                 List<CIMLeader> leaders = new List<CIMLeader>();
@@ -762,7 +771,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
             if (!int.TryParse(annotation.LinkedID, out _))
             {
                 //the id is not an objectid but instead a guid
-                GetLinkedFeature(linkedFeatClass, annotation.LinkedID, annotation);
+                GetLinkedFeature(linkedFeatClass, annotation.LinkedID, annotation)?.Dispose();
             }
 
             // Loads the linked feature into the separate inspector, which SaveEdits adds to the
@@ -797,7 +806,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
             if (!int.TryParse(annotation.LinkedID, out _))
             {
                 //the id is not an objectid but instead a guid
-                GetLinkedFeature(linkedFeatClass, annotation.LinkedID, annotation);
+                GetLinkedFeature(linkedFeatClass, annotation.LinkedID, annotation)?.Dispose();
             }
 
             inspector.Load(linkedFeatClass, long.Parse(annotation.LinkedID));
