@@ -155,9 +155,9 @@ namespace ArcGIS.Desktop.Internal.Maritime
 
         protected Task OnEditCompleteAsync(EditCompletedEventArgs args)
         {
-            // After an undo, the cached shapes are stale, so the sectors are reloaded from the
-            // table.
-            if (args.CompletedType == EditCompletedType.Undo)
+            // After an undo or a redo, the cached shapes are stale, so the sectors are reloaded
+            // from the table.
+            if (args.CompletedType == EditCompletedType.Undo || args.CompletedType == EditCompletedType.Redo)
             {
                 return SetSelectedLightSectors();
             }
@@ -170,9 +170,9 @@ namespace ArcGIS.Desktop.Internal.Maritime
             {
                 await UpdateSelectionCache();
 
-                // A null argument is taken to mean that no map view is active. The tool then hands
+                // A missing incoming view means that no map view is active. The tool then hands
                 // over to rectangle selection.
-                if (activeMapViewChangedEventArgs == null)
+                if (activeMapViewChangedEventArgs.IncomingView == null)
                 {
                     _ = FrameworkApplication.SetCurrentToolAsync("esri_mapping_selectByRectangleTool");
                 }
@@ -280,7 +280,14 @@ namespace ArcGIS.Desktop.Internal.Maritime
                     m_lightSectorSelection = new Dictionary<MapMember, List<long>>();
                 }
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                lock (_lock)
+                {
+                    m_oLightSectors.Clear();
+                }
+                MessageBox.Show(ex.Message, @"Error", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+            }
         }
 
         protected override async Task OnToolActivateAsync(bool bMapViewChanged)
@@ -512,7 +519,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
                                             // it.
                                             var gObjectID = Convert.ToInt32(row["G_OBJECTID"]);
 
-                                            var table2 = (layer.Key as FeatureLayer)?.GetTable();
+                                            using var table2 = (layer.Key as FeatureLayer)?.GetTable();
                                             if (table2 != null)
                                             {
 
@@ -529,7 +536,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
                                                         if (connectedArcPolyline.Count > 2) break;
                                                         if (cursor.Current != null)
                                                         {
-                                                            var connectedRow = cursor.Current;
+                                                            using var connectedRow = cursor.Current;
 
                                                             var tmpGObjectIDs = Array.ConvertAll((connectedRow["G_OBJECTID"].ToString()).Split(','), int.Parse);
                                                             if (tmpGObjectIDs.Contains(gObjectID))
@@ -622,12 +629,11 @@ namespace ArcGIS.Desktop.Internal.Maritime
 
                     foreach (var lightSector in m_oLightSectors)
                     {
-                        // A sector whose first two vertices have not moved stops the loop, and
-                        // returns from the whole save.
+                        // A sector whose first two vertices have not moved is skipped.
                         if (lightSector.OriginalPolyline.Points[0] == lightSector.NewPolyline.Points[0] &&
                             lightSector.OriginalPolyline.Points[1] == lightSector.NewPolyline.Points[1])
                         {
-                            return;
+                            continue;
                         }
 
                         Inspector inspector = new Inspector();
