@@ -27,6 +27,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
 		MapMember _currentMapMember;
 		bool _currentMMHighlighted;
 		private IEnumerable<long> _currentOids = new List<long>();
+		bool _currentIsTemplate;
 
 		private IMaritimeEditor _maritimeEditor;
 		private S100AttributesEditor _s100Editor;
@@ -98,9 +99,9 @@ namespace ArcGIS.Desktop.Internal.Maritime
 			MapMember mm = Inspector.MapMember;
 			IReadOnlyList<long> oids = Inspector.OIDSet;
 			bool isMMHighlighted = IsMapMemberHighlighted;
-			// Reload is skipped for the same layer when it stays highlighted or the OID set has
-			// not changed.
-			if (_currentMapMember != null && _currentMapMember.Equals(mm))
+			// Reload is skipped for the same layer, loaded from features, when it stays
+			// highlighted or the OID set has not changed.
+			if (!_currentIsTemplate && _currentMapMember != null && _currentMapMember.Equals(mm))
 			{
 				if (isMMHighlighted && _currentMMHighlighted == isMMHighlighted)
 					return  Task.CompletedTask;
@@ -109,17 +110,17 @@ namespace ArcGIS.Desktop.Internal.Maritime
 					return Task.CompletedTask;
 			}
 
-			return QueuedTask.Run(() =>
+			return QueuedTask.Run(async () =>
 			{
 				_maritimeEditor = InitEditor(mm);
 				if (_maritimeEditor != null)
 				{
 					_maritimeEditor.Inspector = Inspector;
-					// The returned task is not awaited, so loading may still be running when this
-					// task completes.
-					_maritimeEditor?.LoadAttributesOrTemplateAsync(mm, oids, false);
-					// The handler is added again on every load, and each load reuses the cached
-					// editor, so notifications repeat.
+					// Loading completes before this task completes.
+					await _maritimeEditor.LoadAttributesOrTemplateAsync(mm, oids, false);
+					// Each load reuses the cached editor, so any earlier subscription is removed
+					// before the handler is added.
+					_maritimeEditor.PropertyChanged -= _maritimeEditor_PropertyChanged;
 					_maritimeEditor.PropertyChanged += _maritimeEditor_PropertyChanged;
 
 					NotifyPropertyChanged("S100AttributesEditor");
@@ -130,6 +131,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
 				_currentMapMember = mm;
 				_currentOids = oids;
 				_currentMMHighlighted = isMMHighlighted;
+				_currentIsTemplate = false;
 			});
 		}
 
@@ -145,18 +147,19 @@ namespace ArcGIS.Desktop.Internal.Maritime
 
 			MapMember mm = Inspector.MapMember;
 			IReadOnlyList<long> oids = Inspector.OIDSet;
-			// Any earlier load of the same layer makes the template load a no-op.
-			if (_currentMapMember != null && _currentMapMember.Equals(mm))
+			// An earlier template load of the same layer makes the template load a no-op.
+			if (_currentIsTemplate && _currentMapMember != null && _currentMapMember.Equals(mm))
 				return Task.CompletedTask;
 
-			return QueuedTask.Run(() =>
+			return QueuedTask.Run(async () =>
 			{
 				_maritimeEditor = InitEditor(mm);
 				if (_maritimeEditor != null)
 				{
 					_maritimeEditor.Inspector = Inspector;
-					_maritimeEditor?.LoadAttributesOrTemplateAsync(mm, oids, true);
+					await _maritimeEditor.LoadAttributesOrTemplateAsync(mm, oids, true);
 
+					_maritimeEditor.PropertyChanged -= _maritimeEditor_PropertyChanged;
 					_maritimeEditor.PropertyChanged += _maritimeEditor_PropertyChanged;
 
 					NotifyPropertyChanged("S100AttributesEditor");
@@ -167,6 +170,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
 				_currentMapMember = mm;
 				_currentOids = oids;
 				_currentMMHighlighted = false;
+				_currentIsTemplate = true;
 			});
 		}
 
