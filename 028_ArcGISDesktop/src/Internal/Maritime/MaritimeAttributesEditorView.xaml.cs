@@ -36,9 +36,9 @@ namespace ArcGIS.Desktop.Internal.Maritime
     {
       var r = e.Row;
 
-      // Row index as text. It overrides the style's Tag binding, and the XAML triggers compare it
-      // with "0", "1" and "2".
-      r.Tag = r.GetIndex().ToString();
+      // Row index modulo two as text. It overrides the style's Tag binding, and the value cell's
+      // triggers compare it with "0" and "1".
+      r.Tag = (r.GetIndex() % 2).ToString();
     }
 
     /// <summary>
