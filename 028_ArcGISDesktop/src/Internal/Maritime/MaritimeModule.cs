@@ -148,7 +148,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
         () =>
         {
           // Any link in the chain may be null, and then nothing is unsubscribed. Only top-level
-          // layers are checked, and their tokens stay in _mapSubscriptions.
+          // layers are checked, and their tokens are removed from _mapSubscriptions.
           var layers = obj.MapPane?.MapView?.Map?.Layers;
 
           foreach (var layer in layers ?? Enumerable.Empty<Layer>())
@@ -156,6 +156,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
             if (_mapSubscriptions.TryGetValue(layer, out SubscriptionToken token))
             {
               RowCreatedEvent.Unsubscribe(token);
+              _mapSubscriptions.Remove(layer);
             }
           }
         }
@@ -412,7 +413,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
       if (mapMember == null)
         return false;
 
-      var table = ((mapMember as StandaloneTable)?.GetTable() ?? (mapMember as BasicFeatureLayer)?.GetTable());
+      using var table = ((mapMember as StandaloneTable)?.GetTable() ?? (mapMember as BasicFeatureLayer)?.GetTable());
       if (table == null)
         return false;
 
@@ -456,7 +457,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
       if (mapMember == null)
         return false;
 
-      var table = ((mapMember as StandaloneTable)?.GetTable() ?? (mapMember as BasicFeatureLayer)?.GetTable());
+      using var table = ((mapMember as StandaloneTable)?.GetTable() ?? (mapMember as BasicFeatureLayer)?.GetTable());
       if (table == null)
         return false;
 
@@ -498,7 +499,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
       if (mapMember == null)
         return false;
 
-      var table = ((mapMember as StandaloneTable)?.GetTable() ?? (mapMember as BasicFeatureLayer)?.GetTable());
+      using var table = ((mapMember as StandaloneTable)?.GetTable() ?? (mapMember as BasicFeatureLayer)?.GetTable());
       if (table == null)
         return false;
 
@@ -540,7 +541,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
       if (_mapMember == null)
         return false;
 
-      var table = ((_mapMember as StandaloneTable)?.GetTable() ?? (_mapMember as BasicFeatureLayer)?.GetTable());
+      using var table = ((_mapMember as StandaloneTable)?.GetTable() ?? (_mapMember as BasicFeatureLayer)?.GetTable());
       if (table == null)
         return false;
 
@@ -579,7 +580,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
       if (_mapMember == null)
         return false;
 
-      var table = ((_mapMember as StandaloneTable)?.GetTable() ?? (_mapMember as BasicFeatureLayer)?.GetTable());
+      using var table = ((_mapMember as StandaloneTable)?.GetTable() ?? (_mapMember as BasicFeatureLayer)?.GetTable());
       if (table == null)
         return false;
 
@@ -647,7 +648,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
 
           // Only feature layers are subscribed here, not every kind of layer in args. The indexer
           // assignment replaces any earlier token for the layer without unsubscribing it.
-          var featureLayers = args.Layers.OfType<FeatureLayer>();
+          var featureLayers = args.Layers.Concat(args.Layers.OfType<ILayerContainer>().SelectMany(container => container.GetLayersAsFlattenedList())).OfType<FeatureLayer>().Distinct();
           foreach (var featureLayer in featureLayers)
           {
             var table = featureLayer.GetTable();
@@ -670,7 +671,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
 
           // The cache entries are dropped after the refresh above has already used them. A removed
           // layer is no longer in the map, so it does not affect the conditions.
-          foreach (Layer layer in args.Layers)
+          foreach (Layer layer in args.Layers.Concat(args.Layers.OfType<ILayerContainer>().SelectMany(container => container.GetLayersAsFlattenedList())).Distinct())
           {
             if (_mapSubscriptions.ContainsKey(layer))
             {
@@ -731,7 +732,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
     internal void OnMapMemberPropertiesChange(MapMemberPropertiesChangedEventArgs args)
     {
       // Only a data-source change can change what a member is, so other property changes are
-      // ignored. The URL tuple cache is not cleared here.
+      // ignored. The URL tuple cache and the row subscription are refreshed as well.
       if (args.EventHints.Contains(MapMemberEventHint.DataSource))
       {
         QueuedTask.Run(
@@ -745,6 +746,17 @@ namespace ArcGIS.Desktop.Internal.Maritime
             _mapLayerToIsVPF.Remove(mm);
             _mapLayerToIsMCS.Remove(mm);
             _mapLayerToIsChart.Remove(mm);
+            _mcsLayerToURLLayerTuple.Remove(mm);
+            if (_mapSubscriptions.TryGetValue(mm, out SubscriptionToken oldToken))
+            {
+              RowCreatedEvent.Unsubscribe(oldToken);
+              _mapSubscriptions.Remove(mm);
+              var newTable = (mm as StandaloneTable)?.GetTable() ?? (mm as FeatureLayer)?.GetTable();
+              if (newTable != null)
+              {
+                _mapSubscriptions[mm] = RowCreatedEvent.Subscribe(OnRowCreatedAsync, newTable);
+              }
+            }
           }
           RefreshMaritimeDataPresentCondition();
         }
@@ -777,6 +789,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
         return;
       }
 
+      Tuple<string, Layer> selectedTuple = null;
       await QueuedTask.Run(
         () =>
         {
@@ -790,6 +803,10 @@ namespace ArcGIS.Desktop.Internal.Maritime
               _mcsLayerToURLLayerTuple[selectedLayers[0]] = urlLayerTuple;
             }
           }
+          if (selectedLayers.Count == 1)
+          {
+            _mcsLayerToURLLayerTuple.TryGetValue(selectedLayers[0], out selectedTuple);
+          }
         });
 
       if(FrameworkApplication.DockPaneManager.Find("esri_maritime_mcsDisplayProperties") is DockPane dockPane)
@@ -797,7 +814,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
         Tuple<string, Layer> urlLayerTuple;
         // Broken layers are treated as unselected, so the pane is cleared instead of loading from
         // an unreachable service.
-        if (selectedLayers.Count == 1 && selectedLayers[0].ConnectionStatus != ConnectionStatus.Broken && _mcsLayerToURLLayerTuple.TryGetValue(selectedLayers[0], out urlLayerTuple))
+        if (selectedLayers.Count == 1 && selectedLayers[0].ConnectionStatus != ConnectionStatus.Broken && (urlLayerTuple = selectedTuple) != null)
         {
           string mcsURL = urlLayerTuple.Item1;
           Layer mcsLayer = urlLayerTuple.Item2;
