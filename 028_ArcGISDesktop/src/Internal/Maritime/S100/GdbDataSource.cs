@@ -942,7 +942,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.S100
                 //Use the table name to figure out the attribute bindings for the selected feature's row
                 string tableName = "";
 
-                Table table = (layer as FeatureLayer)?.GetTable() ?? (layer as StandaloneTable)?.GetTable();
+                using Table table = (layer as FeatureLayer)?.GetTable() ?? (layer as StandaloneTable)?.GetTable();
                 if (table == null)
                 {
                     return new FlatAttributesModel();
@@ -1292,7 +1292,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.S100
 
                 attributesModel.Attributes.Sort();
 
-                // The table is disposed only on this path. The earlier returns do not dispose it.
+                // The table is disposed here, and the using declaration also releases it on every other path.
                 table.Dispose();
 
                 return attributesModel;
@@ -1564,10 +1564,11 @@ namespace ArcGIS.Desktop.Internal.Maritime.S100
                     string gdbPath = ds.GetPath()?.LocalPath;
 
                     string productName = "";
-                    // Without a PRSP field, productName is null, and the _productConfigs lookup
-                    // throws ArgumentNullException. The catch then shows the error.
+                    // Without a PRSP field, productName stays empty and the config is read
+                    // under the empty product name.
                     if (!_gdbPathToProductType.TryGetValue(gdbPath, out productName))
                     {
+                        productName = "";
                         Geodatabase gdb = (Geodatabase)ds;
                         var parts = gdb.GetSQLSyntax().ParseTableName(table.GetName());
                         var productDefinitionsName = gdb.GetSQLSyntax().QualifyTableName(parts.Item1, parts.Item2, "ProductDefinitions");
