@@ -239,7 +239,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
                         {
 							// Changes are matched by table name plus oid, because the same table
 							// can appear under more than one map member.
-							var changedTableName = ((change.Key as StandaloneTable)?.GetTable() ?? (change.Key as FeatureLayer)?.GetTable()).GetName();
+							var changedTableName = ((change.Key as StandaloneTable)?.GetTable() ?? (change.Key as FeatureLayer)?.GetTable())?.GetName();
 							var currentTableName = (_currentMapMember as StandaloneTable)?.GetTable()?.GetName();
 							// An empty name is used when the current member is neither a table nor
 							// a layer, so a real table name never matches it.
@@ -278,18 +278,29 @@ namespace ArcGIS.Desktop.Internal.Maritime
         {
 			await QueuedTask.Run(async () =>
 			{
-				lock (_applyChangesLock)
-				{
-					// Set before the write, so the edit-completed event that the write raises does
-					// not reload the grid over the values just applied.
-					_applyingChangesFromUI = true;
-				}
 				if (_attributesGridVM.IsDirty)
 				{
+					lock (_applyChangesLock)
+					{
+						// Set before the write, so the edit-completed event that the write raises does
+						// not reload the grid over the values just applied.
+						_applyingChangesFromUI = true;
+					}
 					// Empty rows are removed before saving so they are not written as attribute
 					// values.
 					_attributesGridVM.CleanupNullRows();
-					await GdbDataSource.UpdateMaritimeAttributes(_attributesGridVM.FeatureModel.Inspector);
+					try
+					{
+						await GdbDataSource.UpdateMaritimeAttributes(_attributesGridVM.FeatureModel.Inspector);
+					}
+					catch
+					{
+						lock (_applyChangesLock)
+						{
+							_applyingChangesFromUI = false;
+						}
+						throw;
+					}
 					// After a successful write the cached values are refreshed, so the grid is no
 					// longer dirty.
 					_attributesGridVM.UpdateCachedValues();
