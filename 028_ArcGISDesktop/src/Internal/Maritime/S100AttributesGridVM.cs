@@ -209,6 +209,12 @@ namespace ArcGIS.Desktop.Internal.Maritime
 
             // A missing or empty array still gives one placeholder instance, and its sub-attribute
             // rows are built below with null values.
+            if (jToken != null && !(jToken is JArray))
+            {
+                _attributeRows.Add(new S100InstanceRowVM(jToken.ToString(), complexAttrBindingDefn, parentRow, this) { HasJsonParsingError = true });
+                return;
+            }
+
             if (jToken == null || ((JArray)jToken).Count == 0)
                 listJTokens.Add(null);
             else
