@@ -215,7 +215,9 @@ namespace ArcGIS.Desktop.Internal.Maritime
                     codeLabelList.Add(new KeyValuePair<object, object>(GdbDataSource.Unknown, new UnknownValue()));
                 }
 
+                // Booleans list the catalog's False/True codes 0 and 1, the form their values are held in.
                 if (simpleAttr.ValueType == AttrValueTypes.Enumeration ||
+                    simpleAttr.ValueType == AttrValueTypes.Boolean ||
                     simpleAttr.ValueType == AttrValueTypes.None ||
                     simpleAttr.ValueType == AttrValueTypes.S100_CodeList)
                 {
@@ -332,9 +334,9 @@ namespace ArcGIS.Desktop.Internal.Maritime
                 case AttrValueTypes.Integer:
                     {
                         int i;
-                        // Only thousands separators of the current culture are allowed, so "1,000"
-                        // is accepted in en-US while a sign or a decimal point is rejected.
-                        if (!int.TryParse(value.ToString(), System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.CurrentCulture, out i))
+                        // A sign and the thousands separators of the current culture are allowed, so
+                        // "1,000" is accepted in en-US while a decimal point is rejected.
+                        if (!int.TryParse(value.ToString(), System.Globalization.NumberStyles.Integer | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.CurrentCulture, out i))
                         {
                             message = "Not a valid integer value!";
                         }
