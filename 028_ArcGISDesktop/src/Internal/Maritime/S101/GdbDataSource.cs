@@ -163,7 +163,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.S101
                 if (mapMember == null)
                     return null;
                 var tableName = "";
-                var table = (mapMember as FeatureLayer)?.GetTable() ?? (mapMember as StandaloneTable)?.GetTable();
+                using var table = (mapMember as FeatureLayer)?.GetTable() ?? (mapMember as StandaloneTable)?.GetTable();
                 if (table == null)
                     return new FlatAttributesModel();
                 config = _instance.GetS57Config(table);
@@ -434,8 +434,8 @@ namespace ArcGIS.Desktop.Internal.Maritime.S101
                 // clones are added so they fall into place.
                 model.Attributes.Sort();
 
-                // This method disposes the table explicitly, because the table is not held in a
-                // using here. An early return before this line skips the disposal.
+                // The table is disposed explicitly here, and its using declaration also disposes
+                // it on every early return or exception.
                 table.Dispose();
                 return model;
             });
@@ -664,8 +664,8 @@ namespace ArcGIS.Desktop.Internal.Maritime.S101
 
             /// <summary>
             /// Each item is newline-separated "Key:Value" lines. Sub-fields are split by ',', lists
-            /// by '|', and enumeration parts by '#'. Values that contain ':' are cut at the first
-            /// ':'. A malformed number or a duplicate code throws.
+            /// by '|', and enumeration parts by '#'. Only the first ':' separates key and value,
+            /// so values may contain ':'. A malformed number or a duplicate code throws.
             /// </summary>
             private void ParseFeatureCatalog(string[] featureTypes, string[] complexAttributes, string[] simpleAttributes, string[] featureAssociations, string[] informationTypes, string[] informationAssociations, string[] roles, string[] messages)
             {
@@ -676,7 +676,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.S101
                         SimpleAttributeDefinition simpleAttributeDefinition = new SimpleAttributeDefinition();
                         foreach (var attribute in item.Split('\n'))
                         {
-                            var cols = attribute.Split(':');
+                            var cols = attribute.Split(':', 2);
                             switch (cols[0])
                             {
                                 case "Code":
@@ -723,7 +723,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.S101
                         ComplexAttributeDefinition complexAttributeDefinition = new ComplexAttributeDefinition();
                         foreach (var attribute in item.Split('\n'))
                         {
-                            var cols = attribute.Split(':');
+                            var cols = attribute.Split(':', 2);
                             switch (cols[0])
                             {
                                 case "Code":
@@ -766,7 +766,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.S101
                         FeatureDefinition featureDefinition = new FeatureDefinition();
                         foreach (var attribute in item.Split('\n'))
                         {
-                            var cols = attribute.Split(':');
+                            var cols = attribute.Split(':', 2);
                             switch (cols[0])
                             {
                                 case "Code":
@@ -846,7 +846,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.S101
                         FeatureAssociationDefinition featureAssociationDefinition = new FeatureAssociationDefinition();
                         foreach (var attribute in item.Split('\n'))
                         {
-                            var cols = attribute.Split(':');
+                            var cols = attribute.Split(':', 2);
                             switch (cols[0])
                             {
                                 case "Code":
@@ -875,7 +875,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.S101
                         InformationAssociationDefinition informationAssociationDefinition = new InformationAssociationDefinition();
                         foreach (var attribute in item.Split('\n'))
                         {
-                            var cols = attribute.Split(':');
+                            var cols = attribute.Split(':', 2);
                             switch (cols[0])
                             {
                                 case "Code":
@@ -904,7 +904,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.S101
                         InformationDefinition informationDefinition = new InformationDefinition();
                         foreach (var attribute in item.Split('\n'))
                         {
-                            var cols = attribute.Split(':');
+                            var cols = attribute.Split(':', 2);
                             switch (cols[0])
                             {
                                 case "Code":
@@ -953,7 +953,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.S101
                         Role role = new Role();
                         foreach (var attribute in item.Split('\n'))
                         {
-                            var cols = attribute.Split(':');
+                            var cols = attribute.Split(':', 2);
                             switch (cols[0])
                             {
                                 case "Code":
@@ -1101,6 +1101,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.S101
                     // stays empty. The config is then keyed and read under the empty product type.
                     if (!_gdbPathToProductType.TryGetValue(gdbPath, out productType))
                     {
+                        productType = "";
                         Geodatabase localGDB = datastore as Geodatabase;
                         localGDB.GetSQLSyntax().ParseTableName(table.GetName()).Deconstruct(out string catalog, out string schema, out string _);
                         var tableName = localGDB.GetSQLSyntax().QualifyTableName(catalog, schema, "ProductDefinitions");
