@@ -53,7 +53,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
                     var groupName = values[0];
                     var expanded = true;
                     // A value that does not parse leaves expanded false, not true.
-                    Boolean.TryParse(values[1], out expanded);
+                    Boolean.TryParse(values.Length > 1 ? values[1] : null, out expanded);
                     // Entries without exactly one "@" are skipped.
                     if (values.Length == 2)
                     {
