@@ -135,7 +135,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
 
           try
           {
-            var MMSTbl = gdb.OpenDataset<ArcGIS.Core.Data.Table>(sql.QualifyTableName(Schema, Table, "PLTS_MASTER_SLAVES"));
+            using (var MMSTbl = gdb.OpenDataset<ArcGIS.Core.Data.Table>(sql.QualifyTableName(Schema, Table, "PLTS_MASTER_SLAVES")))
             if (MMSTbl != null)
             {
               using (var rc = MMSTbl.Search())
@@ -158,7 +158,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
             }
           }
           catch
-          { }
+          { m_MasterSlaveMap.Clear(); }
         }
       }
       catch
