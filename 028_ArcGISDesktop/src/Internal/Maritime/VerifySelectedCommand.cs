@@ -37,13 +37,13 @@ namespace ArcGIS.Desktop.Internal.Maritime
       return MapView.Active?.Map?.SelectionCount > 0;
     }
 
-    protected override void OnClick()
+    protected override async void OnClick()
     {
       CancelableProgressorSource status = null;
       using (var progress = new ProgressDialog(VerifiedRes.VerifyingSelected, VerifiedRes.Canceled, false))
       {
         status = new CancelableProgressorSource(progress);
-        QueuedTask.Run(() =>
+        await QueuedTask.Run(() =>
         {
           try
           {
@@ -66,7 +66,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
             foreach (KeyValuePair<MapMember, List<long>> kvp in modList)
             {
               if (status.Progressor.CancellationToken.IsCancellationRequested)
-                break;
+                return;
 
               MapMember member = kvp.Key;
               if (kvp.Value.Count == 0) // maybe the member is not in the selection?
@@ -80,6 +80,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
 
               if (table == null) // not a mapmember we can handle?
                 continue;
+              using Table ownedTable = table;
 
               // The datastore is disposed once its connection string is read. Matching connection
               // strings is how the single-workspace rule is enforced.
@@ -111,6 +112,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
               mapMem[c++] = new MapMemberSelection { layerID = id, oids = kvp.Value.ConvertAll(i => (int)i).ToArray() };
             }
 
+            Array.Resize(ref mapMem, c);
             if (changeTypes == null)
               throw new Exception("Failed to determine Verified fields!");
             try
