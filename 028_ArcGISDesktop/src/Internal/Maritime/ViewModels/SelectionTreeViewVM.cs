@@ -194,7 +194,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.ViewModels
         {
             foreach (var layer in args.Layers)
             {
-                var items = Items.Where(item => layer.Equals(item.Item as Layer)).ToList();
+                var items = Items?.Where(item => layer.Equals(item.Item as Layer)).ToList() ?? new List<SelectionTreeViewObjectViewModel>();
                 foreach (var item in items)
                 {
                     Items.Remove(item);
@@ -266,7 +266,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.ViewModels
             // and feature layers must match the shape type exactly.
             if (GeometryFilter != GMx.mitaDorAny && GeometryFilter != GMx.mitaDorNull)
             {
-                selection = selection.Where(a => (a.Key is FeatureLayer) && (a.Key as FeatureLayer)?.ShapeType == GeometryFilter).ToDictionary(a => a.Key, a => a.Value);
+                selection = selection?.Where(a => (a.Key is FeatureLayer) && (a.Key as FeatureLayer)?.ShapeType == GeometryFilter).ToDictionary(a => a.Key, a => a.Value);
             }
 
             // Both a null result (no active map) and an empty selection end with HasSelection
