@@ -89,6 +89,7 @@ namespace ArcGIS.Desktop.Maritime.Controls
 
 		public AssociationManagerVM() : base()
 		{
+			_gdbRelationships = new ObservableCollection<GdbRelationships>();
 			_collectionBindingHelper.EnableCollectionSynchronization(_gdbRelationships, _lockObj);
 
 			// Register event handler
@@ -493,7 +494,7 @@ namespace ArcGIS.Desktop.Maritime.Controls
 
 						if (param is FeatureRelationship feature)
 						{
-							Layer foundLayer = MapView.Active.Map.GetLayersAsFlattenedList().Where(layer => layer == feature.SourceFeatureMapMember).FirstOrDefault();
+							Layer foundLayer = MapView.Active?.Map?.GetLayersAsFlattenedList().Where(layer => layer == feature.SourceFeatureMapMember).FirstOrDefault();
 							if (foundLayer == null)
 							{
 								return false;
@@ -503,7 +504,7 @@ namespace ArcGIS.Desktop.Maritime.Controls
 						}
 						else if (param is AssociationBase association)
 						{
-							Layer foundLayer = MapView.Active.Map.GetLayersAsFlattenedList().Where(layer => layer == association.DestinationMapMember).FirstOrDefault();
+							Layer foundLayer = MapView.Active?.Map?.GetLayersAsFlattenedList().Where(layer => layer == association.DestinationMapMember).FirstOrDefault();
 							if (foundLayer == null)
 							{
 								return false;
@@ -578,7 +579,7 @@ namespace ArcGIS.Desktop.Maritime.Controls
 
 						if (param is FeatureRelationship feature)
 						{
-							Layer foundLayer = MapView.Active.Map.GetLayersAsFlattenedList().Where(layer => layer == feature.SourceFeatureMapMember).FirstOrDefault();
+							Layer foundLayer = MapView.Active?.Map?.GetLayersAsFlattenedList().Where(layer => layer == feature.SourceFeatureMapMember).FirstOrDefault();
 							if (foundLayer == null)
 							{
 								return false;
@@ -588,7 +589,7 @@ namespace ArcGIS.Desktop.Maritime.Controls
 						}
 						else if (param is AssociationBase association)
 						{
-							Layer foundLayer = MapView.Active.Map.GetLayersAsFlattenedList().Where(layer => layer == association.DestinationMapMember).FirstOrDefault();
+							Layer foundLayer = MapView.Active?.Map?.GetLayersAsFlattenedList().Where(layer => layer == association.DestinationMapMember).FirstOrDefault();
 							if (foundLayer == null)
 							{
 								return false;
@@ -619,7 +620,7 @@ namespace ArcGIS.Desktop.Maritime.Controls
 
 							foreach (var item in associationCollection.Items)
 							{
-								if (item is AssociationBase association)
+								if (item is AssociationBase association && association.DestinationMapMember != null)
 								{
 									MapView.Active.Map.SetSelection(new Dictionary<MapMember, List<long>>()
 									{
@@ -636,13 +637,13 @@ namespace ArcGIS.Desktop.Maritime.Controls
 						if (associationCollection != null)
 						{
 							// Enabled as soon as one destination layer is present and visible. The
-							// execute path still adds every item, including ones whose layer is
-							// absent or hidden.
+							// execute path adds every item whose layer is still known, including
+							// hidden ones.
 							foreach (var item in associationCollection.Items)
 							{
 								if (item is AssociationBase association)
 								{
-									Layer foundLayer = MapView.Active.Map.GetLayersAsFlattenedList().Where(layer => layer == association.DestinationMapMember).FirstOrDefault();
+									Layer foundLayer = MapView.Active?.Map?.GetLayersAsFlattenedList().Where(layer => layer == association.DestinationMapMember).FirstOrDefault();
 									if (foundLayer != null)
 									{
 										if (foundLayer.IsVisible)
@@ -729,7 +730,7 @@ namespace ArcGIS.Desktop.Maritime.Controls
 
 						if (param is FeatureRelationship feature)
 						{
-							Layer foundLayer = MapView.Active.Map.GetLayersAsFlattenedList().Where(layer => layer == feature.SourceFeatureMapMember).FirstOrDefault();
+							Layer foundLayer = MapView.Active?.Map?.GetLayersAsFlattenedList().Where(layer => layer == feature.SourceFeatureMapMember).FirstOrDefault();
 							if (foundLayer == null)
 							{
 								return false;
@@ -739,7 +740,7 @@ namespace ArcGIS.Desktop.Maritime.Controls
 						}
 						else if (param is AssociationBase association)
 						{
-							Layer foundLayer = MapView.Active.Map.GetLayersAsFlattenedList().Where(layer => layer == association.DestinationMapMember).FirstOrDefault();
+							Layer foundLayer = MapView.Active?.Map?.GetLayersAsFlattenedList().Where(layer => layer == association.DestinationMapMember).FirstOrDefault();
 							if (foundLayer == null)
 							{
 								return false;
@@ -820,7 +821,7 @@ namespace ArcGIS.Desktop.Maritime.Controls
 
 						if (param is FeatureRelationship feature)
 						{
-							Layer foundLayer = MapView.Active.Map.GetLayersAsFlattenedList().Where(layer => layer == feature.SourceFeatureMapMember).FirstOrDefault();
+							Layer foundLayer = MapView.Active?.Map?.GetLayersAsFlattenedList().Where(layer => layer == feature.SourceFeatureMapMember).FirstOrDefault();
 							if (foundLayer == null)
 							{
 								return false;
@@ -830,7 +831,7 @@ namespace ArcGIS.Desktop.Maritime.Controls
 						}
 						else if (param is AssociationBase association)
 						{
-							Layer foundLayer = MapView.Active.Map.GetLayersAsFlattenedList().Where(layer => layer == association.DestinationMapMember).FirstOrDefault();
+							Layer foundLayer = MapView.Active?.Map?.GetLayersAsFlattenedList().Where(layer => layer == association.DestinationMapMember).FirstOrDefault();
 							if (foundLayer == null)
 							{
 								return false;
@@ -1438,8 +1439,15 @@ namespace ArcGIS.Desktop.Maritime.Controls
 
 		private async Task RefreshAssociationsAsync()
 		{
+			lock (_lockObj)
+			{
+				if (IsRefreshing)
+				{
+					return;
+				}
+				IsRefreshing = true;
+			}
 			SetBusy(true);
-			IsRefreshing = true;
 			try
 			{
 				// Reset the cache
@@ -2012,6 +2020,7 @@ namespace ArcGIS.Desktop.Maritime.Controls
 					// The collection is replaced rather than edited, so the bound view gets a
 					// single property change instead of one notification per item.
 					GdbRelationships = new ObservableCollection<GdbRelationships>(dicGdbRelationships.Values.ToList());
+					_collectionBindingHelper?.EnableCollectionSynchronization(GdbRelationships, _lockObj);
 				}
 			}
 			finally
@@ -2156,8 +2165,10 @@ namespace ArcGIS.Desktop.Maritime.Controls
 						if (rowCursor != null && rowCursor.MoveNext())
 						{
 							bDeletedReverseDirection = true;
-							Row row = rowCursor.Current;
-							deleteFeatureOps.Delete(featureAssociationFC, row.GetObjectID());
+							using (Row row = rowCursor.Current)
+							{
+								deleteFeatureOps.Delete(featureAssociationFC, row.GetObjectID());
+							}
 						}
 					}
 				});
@@ -2412,11 +2423,11 @@ namespace ArcGIS.Desktop.Maritime.Controls
 
 		public void Dispose()
 		{
-			m_mapSelection.Clear();
+			m_mapSelection?.Clear();
 			m_setFeatureAssociationTables.Clear();
 			m_setInfoAssociationTables.Clear();
 			m_mapFeaturesToDisplay.Clear();
-			_gdbRelationships.Clear();
+			_gdbRelationships?.Clear();
 			m_mapGuidToOID.Clear();
 			_collectionBindingHelper = null;
 
