@@ -110,6 +110,55 @@ namespace ArcGIS.Desktop.Maritime.Controls
             ObservableCollection<FeatureClassGroup> featureClassGroups = new ObservableCollection<FeatureClassGroup>();
 
             var itemRepresentationHash = new System.Collections.Generic.Dictionary<string, FeatureClassGroup>();
+
+            // One handler is attached per group, and each one reacts only to items of its
+            // own feature class. Handlers are never detached, so calling Convert again on
+            // the same source adds another set.
+            Action<FeatureClassGroup> attachGroupHandler = featureClassGroup =>
+            {
+                featureRelationship.CollectionChanged += (sender, e) =>
+                {
+                    // Removal of feature relationship
+                    if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Remove)
+                    {
+                        foreach (FeatureRelationship item in e.OldItems)
+                        {
+                            if (featureClassGroup.FeatureClass == item.FeatureClassName)
+                            {
+                                // Matched by SourceGUID, not by reference, because the group
+                                // may hold a rebuilt collection.
+                                var fc = featureClassGroup.FeatureRelationships.Where(r => r.SourceGUID == item.SourceGUID).FirstOrDefault();
+                                featureClassGroup.FeatureRelationships.Remove(fc);
+
+                                // If that FRel was the last relationship with the feature class, remove the feature class group
+                                if (featureClassGroup.FeatureRelationships.Count == 0)
+                                {
+                                    featureClassGroups.Remove(featureClassGroup);
+                                    // The break stops after the group empties, so later old
+                                    // items of this class in the same event are skipped.
+                                    break;
+                                }
+                            }
+                        }
+                    }
+                    else if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Add)
+                    {
+                        foreach (FeatureRelationship item in e.NewItems)
+                        {
+                            if (featureClassGroup.FeatureClass == item.FeatureClassName)
+                            {
+                                // Expands the group so a newly added relationship is visible.
+                                featureClassGroup.IsExpanded = true;
+                                featureClassGroup.FeatureRelationships.Add(item);
+                                // Replaces the collection with a SourceOID-sorted copy, so the
+                                // setter raises a change and the view rebinds in order.
+                                featureClassGroup.FeatureRelationships = new ObservableCollection<FeatureRelationship>(featureClassGroup.FeatureRelationships.OrderBy(fr => fr.SourceOID));
+                            }
+                        }
+                    }
+                };
+            };
+
             foreach (var relationship in featureRelationship)
             {
                 if (!itemRepresentationHash.TryGetValue(relationship.FeatureClassName, out FeatureClassGroup featureClassGroup))
@@ -120,51 +169,7 @@ namespace ArcGIS.Desktop.Maritime.Controls
 
                     featureClassGroup = itemRepresentationHash[relationship.FeatureClassName];
                     featureClassGroups.Add(featureClassGroup);
-
-                    // One handler is attached per group, and each one reacts only to items of its
-                    // own feature class. Handlers are never detached, so calling Convert again on
-                    // the same source adds another set.
-                    featureRelationship.CollectionChanged += (sender, e) =>
-                    {
-                        // Removal of feature relationship
-                        if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Remove)
-                        {
-                            foreach (FeatureRelationship item in e.OldItems)
-                            {
-                                if (featureClassGroup.FeatureClass == item.FeatureClassName)
-                                {
-                                    // Matched by SourceGUID, not by reference, because the group
-                                    // may hold a rebuilt collection.
-                                    var fc = featureClassGroup.FeatureRelationships.Where(r => r.SourceGUID == item.SourceGUID).FirstOrDefault();
-                                    featureClassGroup.FeatureRelationships.Remove(fc);
-
-                                    // If that FRel was the last relationship with the feature class, remove the feature class group
-                                    if (featureClassGroup.FeatureRelationships.Count == 0)
-                                    {
-                                        featureClassGroups.Remove(featureClassGroup);
-                                        // The break stops after the group empties, so later old
-                                        // items of this class in the same event are skipped.
-                                        break;
-                                    }
-                                }
-                            }
-                        }
-                        else if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Add)
-                        {
-                            foreach (FeatureRelationship item in e.NewItems)
-                            {
-                                if (featureClassGroup.FeatureClass == item.FeatureClassName)
-                                {
-                                    // Expands the group so a newly added relationship is visible.
-                                    featureClassGroup.IsExpanded = true;
-                                    featureClassGroup.FeatureRelationships.Add(item);
-                                    // Replaces the collection with a SourceOID-sorted copy, so the
-                                    // setter raises a change and the view rebinds in order.
-                                    featureClassGroup.FeatureRelationships = new ObservableCollection<FeatureRelationship>(featureClassGroup.FeatureRelationships.OrderBy(fr => fr.SourceOID));
-                                }
-                            }
-                        }
-                    };
+                    attachGroupHandler(featureClassGroup);
                 }
 
                 // A group is expanded if any of its initial relationships is expanded.
@@ -175,6 +180,33 @@ namespace ArcGIS.Desktop.Maritime.Controls
 
                 featureClassGroup.FeatureRelationships.Add(relationship);
             }
+
+            // Creates a group for an added relationship whose feature class has no group in the list.
+            featureRelationship.CollectionChanged += (sender, e) =>
+            {
+                if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Add)
+                {
+                    var created = new System.Collections.Generic.HashSet<FeatureClassGroup>();
+                    foreach (FeatureRelationship item in e.NewItems)
+                    {
+                        if (!itemRepresentationHash.TryGetValue(item.FeatureClassName, out FeatureClassGroup group) || !featureClassGroups.Contains(group))
+                        {
+                            group = new FeatureClassGroup { FeatureClass = item.FeatureClassName, FeatureRelationships = new ObservableCollection<FeatureRelationship>(), IsExpanded = true };
+                            itemRepresentationHash[item.FeatureClassName] = group;
+                            featureClassGroups.Add(group);
+                            created.Add(group);
+                            attachGroupHandler(group);
+                        }
+                        else if (!created.Contains(group))
+                        {
+                            continue;
+                        }
+
+                        group.FeatureRelationships.Add(item);
+                        group.FeatureRelationships = new ObservableCollection<FeatureRelationship>(group.FeatureRelationships.OrderBy(fr => fr.SourceOID));
+                    }
+                }
+            };
 
             return featureClassGroups;
         }
