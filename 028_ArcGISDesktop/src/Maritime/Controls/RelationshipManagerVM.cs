@@ -90,6 +90,16 @@ namespace ArcGIS.Desktop.Maritime.Controls
 			m_mapFeaturesToDisplay.Clear();
 			_s57GdbRelationships.Clear();
 			m_mapGuidToOID.Clear();
+			foreach(Table table in m_mapFRELTables.Values)
+			{
+				table?.Dispose();
+			}
+			m_mapFRELTables.Clear();
+			foreach(Table table in m_mapCollectionTables.Values)
+			{
+				table?.Dispose();
+			}
+			m_mapCollectionTables.Clear();
 
 			_collectionBindingHelper = null;
 
@@ -454,12 +464,18 @@ namespace ArcGIS.Desktop.Maritime.Controls
 				{
 					foreach(StandaloneTable standaloneTable in obj.Tables)
 					{
-						// Here the raw layer name is compared, not the parsed table name. The
-						// break at the end means only the first geodatabase entry gets unlinked.
+						// Here the raw layer name is compared, not the parsed table name. Only the
+						// geodatabase entry whose collection nodes use this table gets unlinked.
 						if(standaloneTable.Name.ToUpper() == "PLTS_COLLECTIONS")
 						{
 							foreach(S57GdbRelationships rel in S57GdbRelationships)
 							{
+								if(!rel.RelationshipGroups.Any(group => group.MemberType == RelationshipGroup.GroupType.eCollectionsGroup &&
+									group.Relationships.Any(s57 => s57.FeatureMapMember == standaloneTable)))
+								{
+									continue;
+								}
+
 								foreach(RelationshipGroup relGroup in rel.RelationshipGroups)
 								{
 									if(relGroup.MemberType == RelationshipGroup.GroupType.eCollectionsGroup)
@@ -579,14 +595,14 @@ namespace ArcGIS.Desktop.Maritime.Controls
 								   catch(Exception err)
 								   {
 									   MessageBox.Show(err.Message, @"Error", MessageBoxButton.OK, MessageBoxImage.Error);
+									   return;
 								   }
 								   finally
 								   {
 									   SetBusy(false);
 								   }
 
-								   // The local tree is updated even when ExecuteAsync reported an
-								   // exception, because the catch above does not return.
+								   // The local tree is updated only after the operation has executed.
 								   lock(_lockObj)
 								   {
 									   List<S57RelationshipChild> orphanedSlaves = master.Slaves.ToList();
@@ -607,7 +623,7 @@ namespace ArcGIS.Desktop.Maritime.Controls
 										   }
 										   if(master2.IsExpanded)
 										   {
-											   master2.FilterCandidateSlavesAsync();
+											   master2.FilterCandidateSlavesAsync().ContinueWith(t => System.Diagnostics.Debug.WriteLine(t.Exception), TaskContinuationOptions.OnlyOnFaulted);
 										   }
 									   }
 								   }
@@ -741,6 +757,7 @@ namespace ArcGIS.Desktop.Maritime.Controls
 									   token = addCollectionOp.CreateEx(collectionTable, attrs);
 									   if(!addCollectionOp.Execute())
 									   {
+										   token = null;
 										   DialogManager.ShowMessageBox(RelationshipManagerRes.ErrorCreateCollection, RelationshipManagerRes.Error, MessageBoxButton.OK, MessageBoxImage.Error);
 										   return;
 									   }
@@ -895,6 +912,7 @@ namespace ArcGIS.Desktop.Maritime.Controls
 								   catch(Exception err)
 								   {
 									   MessageBox.Show(err.Message, @"Error", MessageBoxButton.OK, MessageBoxImage.Error);
+									   return;
 								   }
 								   finally
 								   {
@@ -961,6 +979,7 @@ namespace ArcGIS.Desktop.Maritime.Controls
 							   List<S57RelationshipChild> listSelectedCandidateSlaves = new List<S57RelationshipChild>();
 							   List<Tuple<S57Master, S57RelationshipChild, RowToken>> listNewRelationshipsToCreate = new List<Tuple<S57Master, S57RelationshipChild, RowToken>>();
 							   List<S57RelationshipChild> listAmbiguousSlaves = new List<S57RelationshipChild>();
+							   bool bInsertFailed = false;
 
 							   // Reads the selection. Every layer has to come from one
 							   // geodatabase, and that geodatabase has to match the target group's
@@ -1251,9 +1270,10 @@ namespace ArcGIS.Desktop.Maritime.Controls
 									   {
 										   DialogManager.ShowMessageBox(RelationshipManagerRes.ErrorAddEquipment, RelationshipManagerRes.Error, MessageBoxButton.OK, MessageBoxImage.Error);
 										   // Returning inside the lambda does not stop the
-										   // command. The code after the await still runs, and on
-										   // a failed execute it would read ObjectIDs from tokens
-										   // that were never executed.
+										   // command, so the flag tells the code after the await
+										   // not to read ObjectIDs from tokens that were never
+										   // executed.
+										   bInsertFailed = true;
 										   return;
 									   }
 								   }
@@ -1272,6 +1292,11 @@ namespace ArcGIS.Desktop.Maritime.Controls
 									   strMsg += "\n" + slave.LNAM + " (" + slave.Subtype + ")";
 								   }
 								   MessageBox.Show(strMsg, @"", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+							   }
+
+							   if(bInsertFailed)
+							   {
+								   return;
 							   }
 
 							   lock(_lockObj)
@@ -1376,12 +1401,14 @@ namespace ArcGIS.Desktop.Maritime.Controls
 
 											   if(!addSlaveOp.Execute())
 											   {
+												   token = null;
 												   DialogManager.ShowMessageBox(RelationshipManagerRes.ErrorAddEquipment, RelationshipManagerRes.Error, MessageBoxButton.OK, MessageBoxImage.Error);
 												   return;
 											   }
 										   }
 										   catch(Exception err)
 										   {
+											   token = null;
 											   MessageBox.Show(err.Message, @"Error", MessageBoxButton.OK, MessageBoxImage.Error);
 										   }
 										   finally
@@ -2415,10 +2442,13 @@ namespace ArcGIS.Desktop.Maritime.Controls
 												Geometry = feature.GetShape()
 											};
 
-											// Dictionary.Add throws on a duplicate GlobalID. The
-											// layerKey dedupe above only prevents this when the
-											// second layer has the same definition query.
-											m_relationshipObjectLookup.Add(featureGuid, newMaster);
+											// A feature already read through another layer over the
+											// same class keeps its first node, since Dictionary.Add
+											// throws on a duplicate GlobalID.
+											if(!m_relationshipObjectLookup.TryAdd(featureGuid, newMaster))
+											{
+												newMaster = (S57Master)m_relationshipObjectLookup[featureGuid];
+											}
 
 											if(bDisplayFeature)
 											{
@@ -2444,7 +2474,7 @@ namespace ArcGIS.Desktop.Maritime.Controls
 												Geometry = feature.GetShape()
 											};
 
-											m_relationshipObjectLookup.Add(featureGuid, newSlave);
+											m_relationshipObjectLookup.TryAdd(featureGuid, newSlave);
 										}
 									}
 								}
@@ -2510,7 +2540,10 @@ namespace ArcGIS.Desktop.Maritime.Controls
 														Geometry = feature.GetShape()
 													};
 
-													m_relationshipObjectLookup.Add(featureGuid, newMaster);
+													if(!m_relationshipObjectLookup.TryAdd(featureGuid, newMaster))
+													{
+														newMaster = (S57Master)m_relationshipObjectLookup[featureGuid];
+													}
 													relationship.AddMaster(newMaster);
 												}
 												else
@@ -2532,7 +2565,7 @@ namespace ArcGIS.Desktop.Maritime.Controls
 														Geometry = feature.GetShape()
 													};
 
-													m_relationshipObjectLookup.Add(featureGuid, newSlave);
+													m_relationshipObjectLookup.TryAdd(featureGuid, newSlave);
 												}
 											}
 										}
@@ -2771,8 +2804,12 @@ namespace ArcGIS.Desktop.Maritime.Controls
 												{
 													// The destination is cast to a child. If the
 													// destination resolved to a master or a collection,
-													// rSlave is null here.
+													// rSlave is null and the row is skipped.
 													S57RelationshipChild rSlave = slave as S57RelationshipChild;
+													if(rSlave == null)
+													{
+														continue;
+													}
 													master.AddSlave(rSlave);
 													rSlave.Parent = master;
 													rSlave.ParentS57GdbRelationships = master.ParentS57GdbRelationships;
@@ -3018,14 +3055,14 @@ namespace ArcGIS.Desktop.Maritime.Controls
 				catch(Exception err)
 				{
 					MessageBox.Show(err.Message, @"Error", MessageBoxButton.OK, MessageBoxImage.Error);
+					return;
 				}
 				finally
 				{
 					SetBusy(false);
 				}
 
-				// Like the other removals, this updates the tree even after an exception in the
-				// execute block, because the catch above does not return.
+				// The tree is updated only after the operation has executed.
 				lock(_lockObj)
 				{
 					if(bDeleteParentCollection)
@@ -3053,7 +3090,7 @@ namespace ArcGIS.Desktop.Maritime.Controls
 								master.AddCandidateSlave(childNode);
 								if(master.IsExpanded)
 								{
-									master.FilterCandidateSlavesAsync();
+									master.FilterCandidateSlavesAsync().ContinueWith(t => System.Diagnostics.Debug.WriteLine(t.Exception), TaskContinuationOptions.OnlyOnFaulted);
 								}
 							}
 						}
@@ -3102,6 +3139,7 @@ namespace ArcGIS.Desktop.Maritime.Controls
 				catch(Exception err)
 				{
 					MessageBox.Show(err.Message, @"Error", MessageBoxButton.OK, MessageBoxImage.Error);
+					return;
 				}
 				finally
 				{
@@ -3155,6 +3193,7 @@ namespace ArcGIS.Desktop.Maritime.Controls
 				catch(Exception err)
 				{
 					MessageBox.Show(err.Message, @"Error", MessageBoxButton.OK, MessageBoxImage.Error);
+					return;
 				}
 				finally
 				{
@@ -3375,7 +3414,7 @@ namespace ArcGIS.Desktop.Maritime.Controls
 											FeatureMapMember = pair.Key,
 											GUID = Guid.Parse((string)row[targetFeatureTableDefn.GetGlobalIDField()]),
 											LNAM = oidLNAM,
-											OID = (int)row[targetFeatureTableDefn.GetObjectIDField()],
+											OID = Convert.ToInt64(row[targetFeatureTableDefn.GetObjectIDField()]),
 											Subtype = strSubtype,
 											TableName = strDestTableNoSchema
 										};
@@ -3401,11 +3440,13 @@ namespace ArcGIS.Desktop.Maritime.Controls
 
 							if(!insertOp.Execute())
 							{
+								iRelationshipCreationCount = 0;
 								DialogManager.ShowMessageBox(RelationshipManagerRes.ErrorAddMember, RelationshipManagerRes.Error, MessageBoxButton.OK, MessageBoxImage.Error);
 							}
 						}
 						catch(Exception err)
 						{
+							iRelationshipCreationCount = 0;
 							MessageBox.Show(err.Message, @"Error", MessageBoxButton.OK, MessageBoxImage.Error);
 						}
 						finally
@@ -3425,8 +3466,8 @@ namespace ArcGIS.Desktop.Maritime.Controls
 					{
 						foreach(Tuple<RowToken, S57RelationshipChild> pair in newMemberList)
 						{
-							// Members are added to the tree only when the count is positive. That
-							// does not check whether Execute succeeded above.
+							// Members are added to the tree only when the count is positive. The
+							// count is reset above when the insert fails.
 							pair.Item2.RelationshipRowOID = pair.Item1.ObjectID.Value;
 							collection.Members.Add(pair.Item2);
 						}
