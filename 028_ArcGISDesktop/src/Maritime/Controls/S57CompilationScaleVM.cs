@@ -34,7 +34,7 @@ namespace ArcGIS.Desktop.Maritime.Controls
 		/// </summary>
 		public S57CompilationScaleVM()
 		{
-			_s57CompilationScale = S57CompilationScale.GetInstance().Result;
+			_s57CompilationScale = System.Threading.Tasks.Task.Run(() => S57CompilationScale.GetInstance()).Result;
 
 			_compilationScales = new ObservableCollection<int>(_s57CompilationScale.DefaultCompilationScales);
 
@@ -66,10 +66,11 @@ namespace ArcGIS.Desktop.Maritime.Controls
 					// remove whitespace
 					string text = new string(value.Where(c => !Char.IsWhiteSpace(c)).ToArray());
 
-					// Whitespace is stripped and invariant thousands separators allowed, so "1
-					// 000,000" and "1,000,000" both parse as 1000000; an unchanged value does
-					// nothing.
-					if(int.TryParse(text, System.Globalization.NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out int iScale)
+					// Whitespace is stripped and thousands separators of the current culture or
+					// commas allowed, so "1 000,000" and "1,000,000" both parse as 1000000; an
+					// unchanged value does nothing.
+					if((int.TryParse(text, System.Globalization.NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out int iScale) ||
+						int.TryParse(text, System.Globalization.NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out iScale))
 						&& _iCompilationScale != iScale)
 					{
 						// Redisplayed with the current culture's group separator, for example
