@@ -46,6 +46,7 @@ namespace ArcGIS.Desktop.Maritime.Controls
 		public S57RelationshipChild(S57RelationshipChild other) : base(other)
 		{
 			this._relationshipRowOID = other._relationshipRowOID;
+			this._hasRelationship = other._hasRelationship;
 			this._parent = other._parent;
 		}
 
