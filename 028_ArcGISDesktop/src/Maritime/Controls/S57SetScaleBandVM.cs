@@ -187,7 +187,7 @@ namespace ArcGIS.Desktop.Maritime.Controls
                                 // 12000, 22000} and high list {12000, 22000, null}. Picking a low
                                 // of 12000 (index 1) gives a high of 22000.
                                 int index = _lowCompilationScales.IndexOf(newIntVal);
-                                HighCompScaleString = _highCompilationScales[index].ToString();
+                                HighCompScaleString = index >= 0 ? _highCompilationScales[index].ToString() : null;
                             }
 
 
@@ -272,7 +272,7 @@ namespace ArcGIS.Desktop.Maritime.Controls
                                 // gives the next low scale down. Example: a high of 22000 (index
                                 // 1) gives a low of 12000.
                                 int index = _highCompilationScales.IndexOf(newIntVal);
-                                LowCompScaleString = _lowCompilationScales[index].ToString();
+                                LowCompScaleString = (index >= 0 ? _lowCompilationScales[index] : _lowCompilationScales[_lowCompilationScales.Count - 1]).ToString();
                             }
                         }
                     }
@@ -455,9 +455,12 @@ namespace ArcGIS.Desktop.Maritime.Controls
 
             await QueuedTask.Run(() =>
             {
-                var table = featureLayer.GetTable();
-                if (table != null && table.GetDefinition().FindField("PLTS_COMP_SCALE") >= 0)
-                    bResult = true;
+                using (var table = featureLayer.GetTable())
+                using (var tableDef = table?.GetDefinition())
+                {
+                    if (table != null && tableDef.FindField("PLTS_COMP_SCALE") >= 0)
+                        bResult = true;
+                }
             });
 
             return bResult;
@@ -469,7 +472,7 @@ namespace ArcGIS.Desktop.Maritime.Controls
 
             await QueuedTask.Run(() =>
             {
-                var table = standaloneTable.GetTable();
+                using var table = standaloneTable.GetTable();
                 if (table != null && table.GetDefinition().FindField("PLTS_COMP_SCALE") >= 0)
                     bResult = true;
             });
@@ -488,7 +491,7 @@ namespace ArcGIS.Desktop.Maritime.Controls
 
             await QueuedTask.Run(() =>
             {
-                var table = featureLayer.GetTable();
+                using var table = featureLayer.GetTable();
                 if (table != null && table.GetDefinition().FindField("NIS_PRODUCTS") >= 0)
                 {
                     var queryFilters = new QueryFilter();
@@ -511,7 +514,7 @@ namespace ArcGIS.Desktop.Maritime.Controls
 
             await QueuedTask.Run(() =>
             {
-                var table = standaloneTable.GetTable();
+                using var table = standaloneTable.GetTable();
                 if (table != null && table.GetDefinition().FindField("NIS_PRODUCTS") >= 0)
                 {
                     var queryFilters = new QueryFilter();
@@ -538,17 +541,19 @@ namespace ArcGIS.Desktop.Maritime.Controls
 
             await QueuedTask.Run(() =>
             {
-                var table = featureLayer.GetTable();
-                if (table != null && table.GetDefinition().FindField("IS_CONFLATE") >= 0)
+                using (var table = featureLayer.GetTable())
                 {
-                    var queryFilters = new QueryFilter();
-                    queryFilters.SubFields = "IS_CONFLATE";
-                    queryFilters.WhereClause = "IS_CONFLATE = 1";
+                    if (table != null && table.GetDefinition().FindField("IS_CONFLATE") >= 0)
+                    {
+                        var queryFilters = new QueryFilter();
+                        queryFilters.SubFields = "IS_CONFLATE";
+                        queryFilters.WhereClause = "IS_CONFLATE = 1";
 
-                    int nCount = table.GetCount(queryFilters);
+                        int nCount = table.GetCount(queryFilters);
 
-                    if (nCount > 0)
-                        bResult = true;
+                        if (nCount > 0)
+                            bResult = true;
+                    }
                 }
             });
 
@@ -561,7 +566,7 @@ namespace ArcGIS.Desktop.Maritime.Controls
 
             await QueuedTask.Run(() =>
             {
-                var table = standaloneTable.GetTable();
+                using var table = standaloneTable.GetTable();
                 if (table != null && table.GetDefinition().FindField("IS_CONFLATE") >= 0)
                 {
                     var queryFilters = new QueryFilter();
