@@ -38,7 +38,7 @@ namespace ArcGIS.Desktop.Maritime
             {
                 NotifyPropertyChanged("InstanceValue");
             }
-            if (e.PropertyName == "InstanceValue")
+            if (e.PropertyName == "CurrentValue")
             {
                 NotifyPropertyChanged("IsNull");
                 NotifyPropertyChanged("HasMultipleValues");
