@@ -36,6 +36,8 @@ namespace ArcGIS.Desktop.Maritime
 
 		private IEnumerable<long> _currentOids = new List<long>();
 
+		private object _subscribedEditor;
+
 		public MaritimeAttributesEditor(XElement options, bool canChangeOptions) : base(options, canChangeOptions) { }
 
 		public bool IsDirty => _maritimeEditor.IsDirty;
@@ -77,7 +79,11 @@ namespace ArcGIS.Desktop.Maritime
 				if (_s100Editor is null)
 				{
 					_s100Editor = new S100AttributesEditor();
+				}
+				if (_subscribedEditor != _s100Editor)
+				{
 					_s100Editor.SubscribeEvents();
+					_subscribedEditor = _s100Editor;
 				}
 				if (_s57Editor is not null)
 				{
@@ -90,7 +96,11 @@ namespace ArcGIS.Desktop.Maritime
 				if (_s57Editor is null)
 				{
 					_s57Editor = new S57AttributesEditor();
+				}
+				if (_subscribedEditor != _s57Editor)
+				{
 					_s57Editor.SubscribeEvents();
+					_subscribedEditor = _s57Editor;
 				}
 				if (_s100Editor is not null)
 				{
@@ -132,18 +142,19 @@ namespace ArcGIS.Desktop.Maritime
 			{
 
 				_maritimeEditor = InitEditor(mapMember);
+				Task loadTask = Task.CompletedTask;
 
 				if (_maritimeEditor is not null)
 				{
 					_maritimeEditor.Inspector = _inspector;
-					// The task returned by LoadAsync is not awaited, so this method can finish
-					// before the editor's load does.
-					if (_maritimeEditor?.LoadAsync(mapMember, oids) is not Task task)
+					// The task returned by LoadAsync is passed on, so this method finishes
+					// when the editor's load does.
+					if (_maritimeEditor?.LoadAsync(mapMember, oids) is Task task)
 					{
-						_ = Task.CompletedTask;
+						loadTask = task;
 					}
-					// The handler is added on every load and never removed here, so switching back
-					// and forth between editors attaches it more than once.
+					// The handler is removed before it is added, so it is attached only once.
+					_maritimeEditor.PropertyChanged -= _maritimeEditor_PropertyChanged;
 					_maritimeEditor.PropertyChanged += _maritimeEditor_PropertyChanged;
 					NotifyPropertyChanged("S100AttributesEditor");
 					NotifyPropertyChanged("S57AttributesEditor");
@@ -155,6 +166,7 @@ namespace ArcGIS.Desktop.Maritime
 				_currentMapMember = mapMember;
 				_currentOids = oids;
 
+				return loadTask;
 			});
 		}
 
