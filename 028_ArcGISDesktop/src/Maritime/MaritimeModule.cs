@@ -132,6 +132,15 @@ namespace ArcGIS.Desktop.Maritime
           if (_mapSubscriptions.TryGetValue(lyr, out var subscription))
           {
             RowCreatedEvent.Unsubscribe(subscription);
+            _mapSubscriptions.Remove(lyr);
+          }
+        }
+        foreach (var sTbl in obj.MapPane?.MapView?.Map?.StandaloneTables ?? Enumerable.Empty<StandaloneTable>())
+        {
+          if (_mapSubscriptions.TryGetValue(sTbl, out var subscription))
+          {
+            RowCreatedEvent.Unsubscribe(subscription);
+            _mapSubscriptions.Remove(sTbl);
           }
         }
       });
