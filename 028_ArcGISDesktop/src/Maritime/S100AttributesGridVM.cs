@@ -55,6 +55,7 @@ namespace ArcGIS.Desktop.Maritime
 
 			lock (_collectionLock)
 			{
+				UnsubscribeAllRowsChanges();
 				_attributeRows.Clear();
 				// Flatten also inserts a null placeholder instance into any attribute that has
 				// none, so this call changes the model as well as building rows.
@@ -126,9 +127,9 @@ namespace ArcGIS.Desktop.Maritime
 		{
 			UnsubscribeAllRowsChanges();
 			DeleteRowAtImpl(rowIndex);
-			// The row that now sits at the deleted position gets focus; this indexer throws if the
+			// The row that now sits at the deleted position gets focus; nothing is focused if the
 			// last row was deleted.
-			if (_attributeRows[rowIndex] is S100InstanceRowVM instRow)
+			if (rowIndex < _attributeRows.Count && _attributeRows[rowIndex] is S100InstanceRowVM instRow)
 			{
 				instRow.HasFocus = true; //try to focus on the row at the position of the deleted row
 				instRow.RefreshProperties();//Focus will not allow this row's row style to update.
