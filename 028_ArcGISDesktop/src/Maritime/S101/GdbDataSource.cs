@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
@@ -82,8 +83,8 @@ namespace ArcGIS.Desktop.Maritime.S101
 
 			/// <summary>
 			/// Turns one element of a comma-separated multi-value column back into the CLR type of
-			/// its value type. Parse throws on malformed text, and parsing follows the current
-			/// culture.
+			/// its value type. Parse throws on malformed text. Real values are parsed with the
+			/// invariant culture, and other types follow the current culture.
 			/// </summary>
 			public static object ParseValue(string value, AttrValueTypes valueType)
 			{
@@ -95,7 +96,7 @@ namespace ArcGIS.Desktop.Maritime.S101
 					case AttrValueTypes.Integer:
 						return Int32.Parse(value);
 					case AttrValueTypes.Real:
-						return Double.Parse(value);
+						return Double.Parse(value, CultureInfo.InvariantCulture);
 					case AttrValueTypes.Time:
 						// Time elements are written and read as tick counts, for example "0"
 						// becomes DateTime.MinValue.
@@ -137,8 +138,16 @@ namespace ArcGIS.Desktop.Maritime.S101
 				_gdb = (Geodatabase)(table).GetDatastore();
 				// Database and owner are taken from the table's qualified name, so the mapping
 				// tables are looked up in the same schema as the table.
-				var (databaseName, ownerName, _) = _gdb.GetSQLSyntax().ParseTableName((table.GetName()));
-				Initialize(_gdb, databaseName, ownerName, maritimeService);
+				try
+				{
+					var (databaseName, ownerName, _) = _gdb.GetSQLSyntax().ParseTableName((table.GetName()));
+					Initialize(_gdb, databaseName, ownerName, maritimeService);
+				}
+				catch
+				{
+					_gdb.Dispose();
+					throw;
+				}
 			}
 
 			public string GetUnqualifiedName(string name)
@@ -232,8 +241,8 @@ namespace ArcGIS.Desktop.Maritime.S101
 			}
 
 			/// <summary>
-			/// Each definition arrives as "Key:Value" lines separated by '\n'. Only tokens[1] is
-			/// kept, so any text after a second ':' in a value is dropped. A line with no ':'
+			/// Each definition arrives as "Key:Value" lines separated by '\n'. Only the first ':'
+			/// separates key and value, so values may contain ':'. A line with no ':'
 			/// throws on tokens[1] only when its key matches a case. Unknown keys are ignored. The
 			/// order matters: simple attributes are parsed before complex ones and features, and
 			/// bindings are resolved last.
@@ -249,7 +258,7 @@ namespace ArcGIS.Desktop.Maritime.S101
 						SimpleAttributeDefinition attributeDefn = new SimpleAttributeDefinition();
 						foreach (string att in sa.Split('\n'))
 						{
-							string[] tokens = att.Split(':');
+							string[] tokens = att.Split(':', 2);
 							switch ((tokens[0]))
 							{
 								case "Code":
@@ -315,7 +324,7 @@ namespace ArcGIS.Desktop.Maritime.S101
 						ComplexAttributeDefinition attributeDefn = new ComplexAttributeDefinition();
 						foreach (string ct in ca.Split('\n'))
 						{
-							string[] tokens = ct.Split(':');
+							string[] tokens = ct.Split(':', 2);
 
 							switch ((tokens[0]))
 							{
@@ -362,7 +371,7 @@ namespace ArcGIS.Desktop.Maritime.S101
 						FeatureDefinition featureDefn = new FeatureDefinition();
 						foreach (string feature in ft.Split('\n'))
 						{
-							string[] tokens = feature.Split(':');
+							string[] tokens = feature.Split(':', 2);
 
 							switch ((tokens[0]))
 							{
@@ -448,7 +457,7 @@ namespace ArcGIS.Desktop.Maritime.S101
 						FeatureAssociationDefinition featureAssocDefn = new FeatureAssociationDefinition();
 						foreach (string featureAssoc in fa.Split('\n'))
 						{
-							string[] tokens = featureAssoc.Split(':');
+							string[] tokens = featureAssoc.Split(':', 2);
 
 							switch ((tokens[0]))
 							{
@@ -479,7 +488,7 @@ namespace ArcGIS.Desktop.Maritime.S101
 
 						foreach (string informationAssoc in ia.Split('\n'))
 						{
-							string[] tokens = informationAssoc.Split(':');
+							string[] tokens = informationAssoc.Split(':', 2);
 
 							switch ((tokens[0]))
 							{
@@ -510,7 +519,7 @@ namespace ArcGIS.Desktop.Maritime.S101
 
 						foreach (string information in it.Split('\n'))
 						{
-							string[] tokens = information.Split(':');
+							string[] tokens = information.Split(':', 2);
 
 							switch ((tokens[0]))
 							{
@@ -571,7 +580,7 @@ namespace ArcGIS.Desktop.Maritime.S101
 
 						foreach (string rl in r.Split('\n'))
 						{
-							string[] tokens = rl.Split(':');
+							string[] tokens = rl.Split(':', 2);
 
 							switch ((tokens[0]))
 							{
@@ -640,6 +649,10 @@ namespace ArcGIS.Desktop.Maritime.S101
 
 			public void Dispose()
 			{
+				foreach (var ds in _datasetCache.Values)
+				{
+					ds.Dispose();
+				}
 				_gdb.Dispose();
 			}
 		}
@@ -755,9 +768,9 @@ namespace ArcGIS.Desktop.Maritime.S101
 				List<AttributeBindingDefinition> attrDefn = (await GetFeatureDefinitionAsync(mapMember))?.AttributeBindings;
 				if (attrDefn == null)
 				{
-					// Throws NullReferenceException when the layer has neither a feature nor an
-					// information definition.
-					attrDefn = (await GetInformationDefinitionAsync(mapMember)).AttributeBindings;
+					// Stays null when the layer has neither a feature nor an information
+					// definition.
+					attrDefn = (await GetInformationDefinitionAsync(mapMember))?.AttributeBindings;
 				}
 				List<AttributeBindingDefinition> attrBindingDefn = attrDefn;
 
@@ -826,8 +839,7 @@ namespace ArcGIS.Desktop.Maritime.S101
 				S57Config s57Config = null;
 				var mapMember = inspector.MapMember;
 				string featureAcronym;
-				// This table is disposed manually at the end. An early return or an exception
-				// leaves it undisposed.
+				// This table is disposed in the finally block at the end.
 				var table = (mapMember as FeatureLayer)?.GetTable() ??
 						(mapMember as StandaloneTable).GetTable();
 				if (table == null)
@@ -835,6 +847,8 @@ namespace ArcGIS.Desktop.Maritime.S101
 					return new FlatAttributesModel();
 				}
 
+				try
+				{
 				s57Config = _instance.GetS57Config(table);
 				using (var gdb = table.GetDatastore() as Geodatabase)
 				{
@@ -970,9 +984,12 @@ namespace ArcGIS.Desktop.Maritime.S101
 				// Relies on FlatAttribute's own comparison for group and field ordering.
 				resultModel.Attributes.Sort();//better ordering  over simple ordering by OrderBy
 
-				table.Dispose();
-
 				return resultModel;
+				}
+				finally
+				{
+					table.Dispose();
+				}
 			});
 		}
 
@@ -1126,6 +1143,7 @@ namespace ArcGIS.Desktop.Maritime.S101
 				string productName = "";
 				if (!this._gdbPathToProductType.TryGetValue(directory, out productName))
 				{
+					productName = "";
 					var gdb = datastore as Geodatabase;
 
 					var (databaseName, ownerName, _) = gdb.GetSQLSyntax().ParseTableName(table.GetName());
@@ -1318,6 +1336,7 @@ namespace ArcGIS.Desktop.Maritime.S101
 						{
 							string column1 = gdbFC.S101AttributeCodeToGDBName[iaAttr.AttributeBindingDefinition.RefAttributeCode];
 							row[column1] = null;
+							row.Store();
 						}
 						else
 						{
@@ -1349,14 +1368,17 @@ namespace ArcGIS.Desktop.Maritime.S101
 									// values are joined with ',' and unknowns are written as the
 									// sentinel. A value that itself contains ',' will split on the
 									// next read. The trailing comma is removed below.
-									sb.Append(val.ToString() + ",");
+									if (val is DateTime dt)
+									{
+										val = dt.Ticks;
+									}
+									sb.Append(Convert.ToString(val, CultureInfo.InvariantCulture) + ",");
 								}
 								sb.Remove(sb.Length - 1, 1);
 								row[column] = sb.ToString();
 							}
 
-							// The row is stored only on a non-empty write, so a column cleared to
-							// null is not stored here.
+							// The row is stored after the new values are written.
 							row.Store();
 							context.Invalidate(row);
 
