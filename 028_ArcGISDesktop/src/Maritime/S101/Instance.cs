@@ -127,9 +127,10 @@ namespace ArcGIS.Desktop.Maritime.S101
                 // counts as a change; only valid input is replaced by its converted type.
                 _value = value;
 
-                // Null and unknown values skip validation and leave earlier errors in place.
+                // Null and unknown values skip validation and clear earlier errors.
                 if (value == null || value is UnknownValue)
                 {
+                    _errors.Clear();
                     UpdateEditState();
                     return;
                 }
@@ -261,9 +262,8 @@ namespace ArcGIS.Desktop.Maritime.S101
             if (double.IsInfinity(value1) | double.IsNaN(value1)) return value1.Equals(value2);
             if (double.IsInfinity(value2) | double.IsNaN(value2)) return value1.Equals(value2);
 
-            // If the larger value is 0, the smaller, negative one is used. The result is then a
-            // negative ratio, which is always at most epsilon, so that pair counts as equal.
-            double largerValue = Math.Max(value1, value2);
+            // The larger magnitude is used, so the ratio is never negative.
+            double largerValue = Math.Max(Math.Abs(value1), Math.Abs(value2));
             if (largerValue.Equals(0)) largerValue = Math.Min(value1, value2);
             // epsilon of 0.01, for example means a difference of 1% (larger - smaller)/larger is allowed
             return Math.Abs(value1 - value2) / largerValue <= epsilon;
@@ -610,18 +610,20 @@ namespace ArcGIS.Desktop.Maritime.S101
             {
                 if (attr.AttributeBindingDefinition.MultiplicityLower == 0) continue;
 
-                // Runs only when fewer live instances exist than the lower bound. It appends one
-                // unknown value per existing instance, so an attribute with none gets nothing.
+                // Runs only when fewer live instances exist than the lower bound. It appends
+                // unknown values until the lower bound is met.
                 if (attr.CountInstancesInclNulls < attr.AttributeBindingDefinition.MultiplicityLower)
                 {
-                    for (int i = 0; i < attr.CountInstancesInclNulls; i++)
+                    int existingCount = attr.CountInstancesInclNulls;
+                    for (int i = 0; i < attr.AttributeBindingDefinition.MultiplicityLower; i++)
                     {
                         Attribute<SimpleInstance> simpleAttr = attr as Attribute<SimpleInstance>;
                         if (simpleAttr != null)
                         {
-                            simpleAttr.AddInstance(new SimpleInstance(simpleAttr, new UnknownValue()));
+                            if (i >= existingCount)
+                                simpleAttr.AddInstance(new SimpleInstance(simpleAttr, new UnknownValue()));
                         }
-                        else
+                        else if (i < existingCount)
                         {
                             PopulateMandatoryAttributesRec(((Attribute<ComplexInstance>)attr).Instances[i].SubAttributes);
                         }
