@@ -113,9 +113,8 @@ internal class S57Config
             {
                 int code = int.Parse(xItem.Element("S57ATTRIBUTE").Attribute("code").Value);
                 string s57Name = xItem.Element("S57ATTRIBUTE").Attribute("name").Value;
-                // Throws when the "set" attribute is missing, because Value is read before the
-                // null fallback is reached.
-                string setName = xItem.Element("S57ATTRIBUTE").Attribute("set").Value.Trim() ?? "";
+                // A missing "set" attribute gives an empty string.
+                string setName = xItem.Element("S57ATTRIBUTE").Attribute("set")?.Value?.Trim() ?? "";
                 bool mandatory = xItem.Element("S57ATTRIBUTE").Attribute("mandatory")?.Value == "true";
                 // Unknown values are allowed unless the attribute says "false" exactly; mandatory
                 // is off unless it says "true" exactly.
