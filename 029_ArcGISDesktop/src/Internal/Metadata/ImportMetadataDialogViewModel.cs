@@ -64,7 +64,7 @@ namespace ArcGIS.Desktop.Internal.Metadata
 				// include the entered path.
 				this.OKEnabled = !String.IsNullOrEmpty(value);
 				if (String.IsNullOrEmpty(value))
-					this.TypeToolTip = Internal.Metadata.Views.MetadataViews.ImportTypeHintText;
+					this.TypeToolTip = String.Format(Internal.Metadata.Views.MetadataViews.ImportTypeHintText, _profileName);
 				else
 					this.TypeToolTip = String.Format(Internal.Metadata.Views.MetadataViews.ImportTypePathExistsHintText, value);
 				// Any assignment clears the flag, including the one made from the browse dialog.
