@@ -25,7 +25,7 @@ namespace ArcGIS.Desktop.Metadata.Editors.ClassicEditor.Controls
     /// <summary>
     /// This keeps the lower thumb strictly below the upper one. With the upper thumb at 0.6,
     /// dragging the lower from 0.4 to 0.7 sets it back to 0.4. If the old value was not below
-    /// either, both thumbs reset to 0 and 1, whatever Minimum and Maximum are.
+    /// either, both thumbs reset to Minimum and Maximum.
     /// </summary>
     private void LowerSlider_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
     {
@@ -42,8 +42,8 @@ namespace ArcGIS.Desktop.Metadata.Editors.ClassicEditor.Controls
         }
         else
         {
-          UpperValue = 1.0;
-          LowerValue = 0.0;
+          UpperValue = Maximum;
+          LowerValue = Minimum;
         }
       }
       e.Handled = true;
@@ -66,8 +66,8 @@ namespace ArcGIS.Desktop.Metadata.Editors.ClassicEditor.Controls
         }
         else
         {
-          UpperValue = 1.0;
-          LowerValue = 0.0;
+          UpperValue = Maximum;
+          LowerValue = Minimum;
         }
       }
       e.Handled = true;
