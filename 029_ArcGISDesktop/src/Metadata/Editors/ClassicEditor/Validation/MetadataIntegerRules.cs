@@ -47,21 +47,19 @@ namespace ArcGIS.Desktop.Metadata.Editors.ClassicEditor.Validation
         {
           if (point != Math.Truncate(point))
             invalid = true;
-          int i;
-          // Bounds are checked only when the text also parses as an int; "5.0" or values beyond
-          // the int range skip Min and Max.
-          if (int.TryParse(val, NumberStyles.Integer, enCulture, out i))
+          // Bounds are checked against the parsed value, so "5.0" and values beyond
+          // the int range are also checked against Min and Max.
           {
             if (Min.HasValue)
             {
               var min = Min.Value;
-              if (i < min)
+              if (point < min)
                 invalid = true;
             }
 
             if (Max.HasValue)
             {
-              if (Max.Value < i)
+              if (Max.Value < point)
                 invalid = true;
             }
           }
