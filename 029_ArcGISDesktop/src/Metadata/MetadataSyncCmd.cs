@@ -75,6 +75,7 @@ namespace ArcGIS.Desktop.Metadata
         }
         catch
         {
+          throw;
         }
       });
       //only raise the metadata edit event if syncing a single item
@@ -83,6 +84,8 @@ namespace ArcGIS.Desktop.Metadata
         //Raise Metadata edit event on UI thread
         task.ContinueWith((r) =>
         {
+          if (r.IsFaulted)
+            return;
           Application.Current.Dispatcher.BeginInvoke(new Action(() =>
           {
             MetadataEditEventArgs args = new MetadataEditEventArgs(items.FirstOrDefault(), MetadataEditEventAction.Update);
@@ -131,8 +134,8 @@ namespace ArcGIS.Desktop.Metadata
       //Sync
       try
       {
-        // Any exception inside the queued work is swallowed there, so this catch sees only
-        // failures outside that loop.
+        // Any exception inside the queued work faults the returned task, so this catch sees
+        // failures from that loop as well.
         await SyncMetadataAsync(arrItems.ToArray());
       }
       catch (Exception ex)
