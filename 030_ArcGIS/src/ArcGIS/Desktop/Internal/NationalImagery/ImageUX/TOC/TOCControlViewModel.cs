@@ -60,9 +60,7 @@ namespace ArcGIS.Desktop.Internal.NationalImagery.ImageUX.TOC
 		public TOCControlViewModel()
 			: this(null)
 		{
-			// Only this constructor creates the commands. Built through the other constructor, the
-			// command properties and TOCSearchCmd stay null.
-			InitializeCommands();
+			// The commands are created by the image-view constructor.
 		}
 
 		/// <summary>
@@ -72,6 +70,7 @@ namespace ArcGIS.Desktop.Internal.NationalImagery.ImageUX.TOC
 		public TOCControlViewModel(ImageViewInternal imageView)
 		{
 			_imageViewInternal = imageView;
+			InitializeCommands();
 			AddViews(imageView);
 			_selectedViewType = ImageViewType.DrawingOrder;
 		}
@@ -201,9 +200,9 @@ namespace ArcGIS.Desktop.Internal.NationalImagery.ImageUX.TOC
 			if (_imageViewerItemVM?.IgnoreSelection ?? false)
 				return;
 
-			// All returns true on an empty selection. Clearing the selection, or selecting only
-			// items that are not TOCItemViewModelBase, raises no FirstSelectedItem change.
-			if (ItemSelection.SelectedItems.All(item => !(item is TOCItemViewModelBase)))
+			// Selecting only items that are not TOCItemViewModelBase raises no FirstSelectedItem
+			// change. Clearing the selection does raise it.
+			if (ItemSelection.SelectedItems.Count > 0 && ItemSelection.SelectedItems.All(item => !(item is TOCItemViewModelBase)))
 			{
 				return;
 			}
