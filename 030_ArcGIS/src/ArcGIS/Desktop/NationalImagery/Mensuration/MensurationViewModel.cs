@@ -158,10 +158,10 @@ namespace ArcGIS.Desktop.NationalImagery.Mensuration
             // its own row. For example, two observations with 2 and 1 coordinates give rows 1, 2
             // and 3.
             int observationNumber = 1;
-            foreach (JsonElement observation in json?.GetProperty("observations").EnumerateArray() ?? default)
+            foreach (JsonElement observation in TryGetArray(json, "observations"))
             {
                 string observationType = TryGetString(observation, "observation_type");
-                foreach (JsonElement coordinate in observation.GetProperty("image_coordinates").EnumerateArray())
+                foreach (JsonElement coordinate in TryGetArray(observation, "image_coordinates"))
                 {
                     string line = TryGetString(coordinate, "line");
                     string sample = TryGetString(coordinate, "sample");
@@ -181,6 +181,20 @@ namespace ArcGIS.Desktop.NationalImagery.Mensuration
             // This must stay in step with the RaiseCanExecuteChanged call in the SelectedResult
             // setter.
             return SelectedResult != null;
+        }
+
+        private static JsonElement.ArrayEnumerator TryGetArray(JsonElement? json, string propertyName)
+        {
+            // A missing element, a missing property or a non-array value gives an empty sequence.
+            if (json is JsonElement element &&
+                element.ValueKind == JsonValueKind.Object &&
+                element.TryGetProperty(propertyName, out JsonElement property) &&
+                property.ValueKind == JsonValueKind.Array)
+            {
+                return property.EnumerateArray();
+            }
+
+            return default;
         }
 
         private static string TryGetString(JsonElement? json, string propertyName)
