@@ -380,7 +380,7 @@ namespace ArcGIS.Desktop.NeighborhoodExplorer
       if(this.SelectedBarrier != null)
       {
         var index_selectedBarr = this.ListPossibleBarriers.IndexOf(this.SelectedBarrier);
-        sbarr.SelectedBarrier = sbarr.ListPossibleBarriers.ElementAt(index_selectedBarr);
+        sbarr.SelectedBarrier = index_selectedBarr >= 0 ? sbarr.ListPossibleBarriers.ElementAt(index_selectedBarr) : this.SelectedBarrier.GetDeepCopy();
       }
       return sbarr;
     }
