@@ -759,9 +759,9 @@ namespace ArcGIS.Desktop.NeighborhoodExplorer
                 var provider = _neighborhoodService.SetNeighborhoodInformation(Layer.URI, id, updateValues.ToArray());
 
                 EditsHaveBeenCached = true;
-                // This count is greater than zero whenever the list has any neighbor, so the flag
-                // becomes true for any non-empty save.
-                NonBinaryEditsCached = NonBinaryEditsCached || newNeighbors.Select(x => x.Weight).Distinct().Count() > 0;
+                // This count is greater than one only when the list holds more than one distinct
+                // weight, so the flag becomes true once non-constant weights are saved.
+                NonBinaryEditsCached = NonBinaryEditsCached || newNeighbors.Select(x => x.Weight).Distinct().Count() > 1;
 
                 return Task.Run(() => provider);
             });
