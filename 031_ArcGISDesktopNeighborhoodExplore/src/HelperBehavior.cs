@@ -36,11 +36,15 @@ namespace ArcGIS.Desktop.NeighborhoodExplorer
 
                 object commandParameter = d.GetValue(CmdParProperty);
 
-                // The sender element itself is passed to CanExecute and Execute, not the
-                // CommandParameter value read above.
-                if (command != null && command.CanExecute(d))
+                // The CommandParameter value read above is passed to CanExecute and Execute; when
+                // it is not set, the sender element itself is passed.
+                if (commandParameter == null)
                 {
-                    command.Execute(d);
+                    commandParameter = d;
+                }
+                if (command != null && command.CanExecute(commandParameter))
+                {
+                    command.Execute(commandParameter);
                 }
             }
         }
