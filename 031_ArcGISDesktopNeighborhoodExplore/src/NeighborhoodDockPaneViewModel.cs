@@ -91,7 +91,7 @@ namespace ArcGIS.Desktop.NeighborhoodExplorer
         {
             get
             {
-                return LocalResources.NeighborhoodResources.NeighborhoodExplorer;
+                return _tabText;
             }
             set
             {
@@ -197,7 +197,7 @@ namespace ArcGIS.Desktop.NeighborhoodExplorer
         {
             List<string> keysToDeleteFromCache = new List<string>();
             bool flag = false;
-            foreach (KeyValuePair<string, ILayerWithNeighborhoodInfo> keyValue in _cacheLayers)
+            foreach (KeyValuePair<string, ILayerWithNeighborhoodInfo> keyValue in _cacheLayers.ToList())
             {
                 if (keyValue.Value?.Layer?.URI != null && keyValue.Value.Layer.URI == uriLayer)
                 {
@@ -989,8 +989,11 @@ namespace ArcGIS.Desktop.NeighborhoodExplorer
                             // AssignDerivedToCache adds. The value collected is the feature
                             // layer's URI, which is what the per-URI removal below matches
                             // against.
-                            var urilayerWithInfo = _cacheLayers[mapGr[item][0].URI].Layer.URI;
-                            uriDelete.Add(urilayerWithInfo);
+                            foreach (var groupLayer in mapGr[item])
+                            {
+                                var urilayerWithInfo = _cacheLayers[groupLayer.URI].Layer.URI;
+                                uriDelete.Add(urilayerWithInfo);
+                            }
                           
                             
                             
