@@ -127,6 +127,9 @@ namespace ArcGIS.Desktop.NeighborhoodExplorer
       StandaloneTableFieldDescriptionChangedEvents.Unsubscribe(OnTableFieldDescriptionChanged);
       LayersRemovedEvent.Unsubscribe(OnRemoveLayers);
 
+      if (_service is IDesktopServiceRegisterSync registered)
+        registered.Unadvise();
+
       // Clearing both fields lets a later Initialize look up the service and register again from
       // scratch.
       _service = null;
