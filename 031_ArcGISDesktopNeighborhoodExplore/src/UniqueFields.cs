@@ -69,7 +69,9 @@ namespace ArcGIS.Desktop.NeighborhoodExplorer
                     }
                     foreach (var item in itemList)
                     {
-                        Add(new ComboBoxItem(item));
+                        var comboItem = new ComboBoxItem(item);
+                        Add(comboItem);
+                        if (selected != "" && item == selected) { SelectedItem = comboItem; }
                     }                    
                 }
                 else { return false; }
