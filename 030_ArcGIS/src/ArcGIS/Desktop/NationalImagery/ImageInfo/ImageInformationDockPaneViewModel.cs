@@ -947,6 +947,8 @@ namespace ArcGIS.Desktop.NationalImagery.ImageInfo
             catch (Exception e)
             {
                 var msg = e.Message;
+                NationalImageryUtilities.ProcessException("ImageInformationDockPaneViewModel", "RefreshAsync", e);
+                return;
             }
 
             if (selectedLayer is IInternalBasicRasterLayer)
@@ -1302,17 +1304,17 @@ namespace ArcGIS.Desktop.NationalImagery.ImageInfo
         {
             var resultCode = await ImageSupportDataViewModel.Search(key);
 
-            // Returns null when the search succeeds with no matches, or when the first match is
+            // Returns null when the search gives no matches, or when the first match is
             // not a string. A string such as "11" gives 11. A non-numeric string makes
             // Convert.ToInt32 throw.
-            if (resultCode == 0 && ImageSupportDataViewModel.Children.Count == 0)
+            if (ImageSupportDataViewModel.Children == null || ImageSupportDataViewModel.Children.Count == 0)
             {
                 return null;
             }
 
             var value = ImageSupportDataViewModel.Children[0].Value;
 
-            if (value.GetType().Name == "String")
+            if (value?.GetType().Name == "String")
             {
                 int numValue = Convert.ToInt32((string)value);
                 return numValue;
