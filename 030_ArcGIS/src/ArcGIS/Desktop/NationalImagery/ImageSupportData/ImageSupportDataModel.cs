@@ -449,22 +449,27 @@ namespace ArcGIS.Desktop.NationalImagery.ImageSupportData
                 // split counts path segments, so a value is returned only when the match happens
                 // on the last segment.
                 split += 1;
-                // The lookup restarts from the root if a segment has no match, because child stays
-                // as it was; it does not fail early on a bad path.
+                // The lookup fails early with the empty string if a segment has no match.
+                bool found = false;
                 foreach (ImageSupportDataNodeViewModel node in GetChildren(child))
                 {
                     // Match on the name or the short name
                     if (node.Name == nodeName || node.ShortName == nodeName)
                     {
                         child = node;
+                        found = true;
 
                         if (split == nodes.Length)
                         {
                             // Value is only set for nodes with a text first child; a matched
-                            // branch node has a null Value and this call throws.
-                            return child.Value.ToString();
+                            // branch node has a null Value and yields the empty string.
+                            return child.Value?.ToString() ?? "";
                         }
                     }
+                }
+                if (!found)
+                {
+                    return "";
                 }
             }
             // The empty string means no node matched the full path.
