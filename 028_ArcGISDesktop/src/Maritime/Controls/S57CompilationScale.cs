@@ -13,6 +13,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 
@@ -26,6 +27,8 @@ namespace ArcGIS.Desktop.Maritime.Controls
 	{
 		private static S57CompilationScale _instance = null;
 
+		private bool _loaded;
+
 		private int _compilationScale = 1;
 
 		private List<int> _scaleBands;
@@ -36,32 +39,35 @@ namespace ArcGIS.Desktop.Maritime.Controls
 		}
 
 		/// <summary>
-		/// The instance is stored before the bands load, so a second caller arriving during the
-		/// await receives it with an empty band list.
+		/// The instance is stored once the first load has finished; while its bands failed to load,
+		/// later calls try again.
 		/// </summary>
 		public static async Task<S57CompilationScale> GetInstance()
 		{
-			if(_instance == null)
+			if(_instance == null || !_instance._loaded)
 			{
-				_instance = new S57CompilationScale();
+				var newInstance = _instance ?? new S57CompilationScale();
 				await QueuedTask.Run(() =>
 				{
 					IMaritimeService maritimeService = ServiceManager.Find<IMaritimeService>();
 					try
 					{
 						maritimeService.GetScaleBands(out int[] scaleBands);
-						_instance._scaleBands = scaleBands.ToList();
+						newInstance._scaleBands = scaleBands.ToList();
 						// Runs only if the bands were read; after an error the scale keeps its
 						// starting value of 1 and the band list stays empty.
-						_instance.CompilationScale = Settings.Default.S57CompilationScale;
+						newInstance.CompilationScale = Settings.Default.S57CompilationScale;
+						newInstance._loaded = true;
 					}
 					catch
 					{
 						// The failure is shown but not rethrown, so callers always get an
 						// instance.
-						ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(S57CompilationScaleRes.ErrorRetrievingScaleBands, S57CompilationScaleRes.Error, MessageBoxButton.OK, MessageBoxImage.Error);
+						if(newInstance != _instance)
+							ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(S57CompilationScaleRes.ErrorRetrievingScaleBands, S57CompilationScaleRes.Error, MessageBoxButton.OK, MessageBoxImage.Error);
 					}
 				});
+				Interlocked.CompareExchange(ref _instance, newInstance, null);
 			}
 
 			return _instance;

@@ -114,7 +114,7 @@ namespace ArcGIS.Desktop.Maritime.Controls
 				if(value)
 				{
 					// Started without awaiting, so the node expands at once while filtering runs.
-					FilterCandidateSlavesAsync();
+					FilterCandidateSlavesAsync().ContinueWith(t => System.Diagnostics.Debug.WriteLine(t.Exception), TaskContinuationOptions.OnlyOnFaulted);
 				}
 				SetProperty(ref _isExpanded, value);
 			}
@@ -125,9 +125,10 @@ namespace ArcGIS.Desktop.Maritime.Controls
 			List<S57RelationshipChild> listNonCoLocatedSlaves = new List<S57RelationshipChild>();
 			// Geometry tests run on the ArcGIS worker thread; the collection is changed only after
 			// it returns.
+			var candidateSlaves = this.CandidateSlaves.ToList();
 			await QueuedTask.Run(() =>
 			{
-				foreach(var candidateSlave in this.CandidateSlaves)
+				foreach(var candidateSlave in candidateSlaves)
 				{
 					// Candidates with no geometry or none touching this structure are dropped.
 					if(candidateSlave.Geometry is null ||
