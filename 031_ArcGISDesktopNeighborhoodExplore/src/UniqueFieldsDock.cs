@@ -58,7 +58,9 @@ namespace ArcGIS.Desktop.NeighborhoodExplorer
                 Clear();
                 foreach (var item in itemList)
                 {
-                    Add(new ComboBoxItem(item));
+                    var comboItem = new ComboBoxItem(item);
+                    Add(comboItem);
+                    if (item == par.FieldName) { SelectedItem = comboItem; }
                 }
                 // Reapplies the layer's current field after the list is rebuilt, so the display
                 // matches the stored field rather than the last selection.
