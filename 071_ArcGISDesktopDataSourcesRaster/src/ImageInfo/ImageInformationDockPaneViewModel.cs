@@ -1131,11 +1131,12 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageInfo
     {
       // When the search finds nothing the result is null. Only a string value is converted, and a
       // non-numeric string throws FormatException.
-      if (await ImageSupportDataViewModel.Search(key) == 0 && ImageSupportDataViewModel.Children.Count == 0)
+      await ImageSupportDataViewModel.Search(key);
+      if (ImageSupportDataViewModel.Children == null || ImageSupportDataViewModel.Children.Count == 0)
         return null;
 
       object val = ImageSupportDataViewModel.Children[0].Value;
-      if (val.GetType().Name == "String")
+      if (val?.GetType().Name == "String")
       {
         int returned = Convert.ToInt32((string)val);
         return returned;

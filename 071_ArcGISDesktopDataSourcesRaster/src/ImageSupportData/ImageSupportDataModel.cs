@@ -473,21 +473,25 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageSupportData
       {
         ++depth;
         // Each segment is searched among the children of the node matched so far; if a segment
-        // does not match, the next segment is searched under the same node.
+        // does not match, an empty string is returned.
+        bool found = false;
         foreach (ImageSupportDataNodeViewModel child in this.GetChildren(node))
         {
           if (child.Name == nodeName)
           {
             node = child;
+            found = true;
 
             if (depth == nodeNames.Length)
             {
               // The last segment must be at full depth; if no path matches, an empty string is
-              // returned.
-              return node.Value.ToString();
+              // returned, as it is for a matched branch node with no value.
+              return node.Value?.ToString() ?? "";
             }
           }
         }
+        if (!found)
+          return "";
       }
       return "";
     }
