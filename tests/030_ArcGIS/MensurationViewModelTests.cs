@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.Json;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.NationalImagery.Mensuration;
 using Xunit;
@@ -37,6 +38,18 @@ namespace Tests.NationalImagery
       Assert.Equal("12.5", vm.SelectedResultDetails.Single(d => d.Name == "Latitude").Value);
       Assert.Equal(new[] { "base (1,2)", "base (3,4)" }, vm.SelectedResultObservations.Select(o => o.Name));
       Assert.True(vm.OpenResultDetailsPanelCommand.CanExecute(null));
+    }
+
+    [Fact]
+    public void A_report_without_observations_is_selected_with_its_details_and_no_observations()
+    {
+      var vm = new MensurationViewModel(new Service());
+
+      vm.AddResult("r1", "Height", JsonDocument.Parse("{\"id\":\"r1\",\"height\":7}").RootElement);
+
+      Assert.Same(vm.Results[0], vm.SelectedResult);
+      Assert.Equal("7", vm.SelectedResultDetails.Single(d => d.Name == "Height").Value);
+      Assert.Empty(vm.SelectedResultObservations);
     }
 
     [Fact]
