@@ -12,7 +12,7 @@ using ArcGIS.Desktop.Mapping;
 using FieldDescription = ArcGIS.Desktop.Mapping.FieldDescription;
 
 // Written for this repo from its callers (the first commit lacks it): the bar chart's data page beyond its fields
-// and the methods of BarChartDataViewModel.2: its construction, its lists (the category fields, the numeric fields
+// and the methods of BarChartDataViewModel.CategorySort: its construction, its lists (the category fields, the numeric fields
 // with their checks, the categories' custom order, the series rows) and the writing of the page into the chart's
 // bar series, one series for each checked numeric field, as the scatter plot's and combination chart's pages do.
 namespace ArcGIS.Desktop.Charts
