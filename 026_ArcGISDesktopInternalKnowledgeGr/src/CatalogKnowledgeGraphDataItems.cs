@@ -3,7 +3,7 @@ using ArcGIS.Core.CIM;
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {
     // The catalog's items under a knowledge graph connection, as its context menus hand them to the module: each
-    // reaches its connection through its parents. Written from the module's callers (KnowledgeGraphModule.2);
+    // reaches its connection through its parents. Written from the module's callers (KnowledgeGraphModule.NamedObjectSelection);
     // nothing in this version's catalog makes them yet.
 
     internal class CatalogCIMKnowledgeGraphDataConnectionItemDataItem

@@ -530,7 +530,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
   }
 
   /// <summary>
-  /// The data model sync as .30 calls it: for a project, by the service's name.
+  /// The data model sync as KnowledgeGraphModule.DataModelSync.cs calls it: for a project, by the service's name.
   /// </summary>
   internal static class KnowledgeGraphServiceSyncExtensions
   {

@@ -106,7 +106,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
     private EntityInfoModel _selectedEntity;
     private ImportProgressInfoModel _importProgress;
-    // The running import's progressor: its cancellation stops the import (LoadTableViewModel.3).
+    // The running import's progressor: its cancellation stops the import (LoadTableViewModel.Commands).
     private ArcGIS.Core.Threading.Tasks.BackgroundProgressorSource _importProgressor;
     private string _newPropertyName;
     private RelationshipInfoModel _selectedRelationship;

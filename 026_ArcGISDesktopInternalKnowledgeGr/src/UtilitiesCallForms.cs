@@ -14,7 +14,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     internal static quaraRel.esriGraphSearchTarget Map_KnowledgeGraphSearchFilterScope_To_esriGraphSearchTarget(this KnowledgeGraphSearchFilterScope scope)
       => Utilities.Map_KnowledgeGraphSearchFilterScope_To_esriGraphSearchTarget(scope);
 
-    /// <summary>Utilities.4's changeMarkerToValue on the template, as the provenance page view calls it.</summary>
+    /// <summary>Utilities.ValueComparison's changeMarkerToValue on the template, as the provenance page view calls it.</summary>
     internal static System.Windows.DataTemplate changeMarkerToValue(this System.Windows.DataTemplate templateWithMarker, string marker, string markerValue)
       => Utilities.changeMarkerToValue(templateWithMarker, marker, markerValue);
   }

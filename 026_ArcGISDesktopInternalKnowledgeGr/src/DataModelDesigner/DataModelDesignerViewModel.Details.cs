@@ -5,7 +5,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelDesigner
 {
   /// <summary>
   /// The details panel's upkeep: the indexes' change notification (as the properties' one in
-  /// piece .5), the revalidation of the shown properties and indexes, and the emptying of the
+  /// piece DataModelDesignerViewModel.CommandStates.cs), the revalidation of the shown properties and indexes, and the emptying of the
   /// panel before the data model is read again.
   /// </summary>
   public partial class DataModelDesignerViewModel

@@ -97,7 +97,7 @@ namespace quaraRel {
       , esriGraphPropertyRoleEditorTrackingCreateUser = esriGraphPropertyRoleEditorTrackingCreator
       , esriGraphPropertyRoleEditorTrackingUpdateUser = esriGraphPropertyRoleEditorTrackingEditor
       , esriGraphPropertyRoleEditorTrackingUpdateDate = esriGraphPropertyRoleEditorTrackingEditDate
-      // Roles that Utilities.7's role tests name and that no value above stands for: appended, so the
+      // Roles that Utilities.PropertyValues's role tests name and that no value above stands for: appended, so the
       // tests compile; no property of this engine reports them.
       , esriGraphPropertyRoleDocumentDate = 22
       , esriGraphPropertyRoleDocumentExtent = 23

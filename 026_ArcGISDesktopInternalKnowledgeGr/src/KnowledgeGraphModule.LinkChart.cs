@@ -84,7 +84,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 			UnexpectedError,
 			Success,
 			// The schema was read again: the same value as Success, which the sync's retry
-			// (KnowledgeGraphModule.30) compares with; the refresh command tests it as a flag.
+			// (KnowledgeGraphModule.DataModelSync) compares with; the refresh command tests it as a flag.
 			RefreshSucceded = Success,
 			// A flag beside the result: the pending edits were saved or discarded first.
 			SaveOrDiscardSucceeded = 4
