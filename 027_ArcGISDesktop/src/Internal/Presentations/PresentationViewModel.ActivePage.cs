@@ -20,8 +20,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using CIMPresentationPage = ArcGIS.Core.CIM.CIMPresentationPage;
 
-// The view state's keys and the active page shown in the view, as PresentationViewModel.10.cs has them: that
-// piece stays out (another version's: it repeats .3's InitializePresentationView and InternalSetPageNavigationMode),
+// The view state's keys and the active page shown in the view, as PresentationViewModel.PageNavigationMode.cs has them: that
+// piece stays out (another version's: it repeats PresentationViewModel.Presenting.cs's InitializePresentationView and InternalSetPageNavigationMode),
 // and these two, which the other pieces call, are built from here.
 namespace ArcGIS.Desktop.Internal.Presentations
 {
