@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.SpaceTimeCube
     /// <summary>
     /// Builds the cube layer's display for a theme: the null filter, elevation, point symbol,
     /// unique-value / graduated / manual-break renderers and the layer's time. Written from its
-    /// callers in SpaceTimeCubeViewModel.3 (RenderThematicMap, SetTimeProperties).
+    /// callers in SpaceTimeCubeViewModel.ThematicRendering (RenderThematicMap, SetTimeProperties).
     /// </summary>
     internal class GenerateTheme
     {
