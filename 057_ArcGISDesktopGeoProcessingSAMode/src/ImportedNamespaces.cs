@@ -20,7 +20,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Help { }
 namespace ArcGIS.Desktop.Internal.GeoProcessing.Utilities { }
 namespace ArcGIS.Desktop.Internal.Sharing.Utilities { }
 namespace WpfColorFontDialog { }
-// Imported by SACompareUtil.2.cs, which uses no type of them.
+// Imported by SACompareUtil.SaveComparisonResult.cs, which uses no type of them.
 namespace ArcGIS.Desktop.GeoProcessing.ToolParameters { }
 namespace ArcGIS.Desktop.Internal.Geoprocessing.Hosting { }
 namespace ArcGIS.Desktop.GeoProcessing.SAModels.FieldManager { }
