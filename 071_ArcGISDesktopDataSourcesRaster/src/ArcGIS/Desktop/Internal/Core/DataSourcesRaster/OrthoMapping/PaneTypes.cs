@@ -1,6 +1,6 @@
 namespace ArcGIS.Desktop.Internal.Core.DataSourcesRaster.OrthoMapping
 {
-  // The types that DroneImageCollectionViewModel.15.cs's alias lines name; no file gives or uses their members.
+  // The types that DroneImageCollectionViewModel.SettingsChanged.cs's alias lines name; no file gives or uses their members.
   internal class CatalogPane
   {
   }

@@ -1,6 +1,0 @@
-namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
-{
-    internal partial class DroneImageCollectionViewModel : ImageCollectionViewModelBase
-    {
-    }
-}
