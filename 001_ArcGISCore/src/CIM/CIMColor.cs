@@ -139,9 +139,9 @@ namespace ArcGIS.Core.CIM
           // The spot color space operator compares name, book ID, reference flag and both colors
           // by value. A color space that is not a CIMSpotColorSpace becomes null here, so two
           // non-spot spaces compare equal.
-          CIMSpotColorSpace spotColorSpace = spotColor1.ColorSpace as CIMSpotColorSpace;
+          CIMSpotColorSpace spotColorSpace1 = spotColor1.ColorSpace as CIMSpotColorSpace;
           CIMSpotColorSpace spotColorSpace2 = spotColor2.ColorSpace as CIMSpotColorSpace;
-          return spotColorSpace == spotColorSpace2;
+          return spotColorSpace1 == spotColorSpace2;
         }
       }
 

@@ -403,10 +403,10 @@ namespace ArcGIS.Core.CIM
 
 					// Any element type not matched above leaves serializeValue null, which is
 					// reported as failure.
-					if (!(serializeValue is Array temp1))
+					if (!(serializeValue is Array serializeArray))
 						return (false);
 					// An empty array is treated as no value, so it is written as a null element.
-					if (temp1.GetLength(0) == 0)
+					if (serializeArray.GetLength(0) == 0)
 						serializeValue = null;
 				}
 				else//Solo Value
@@ -417,26 +417,26 @@ namespace ArcGIS.Core.CIM
 						case XMLVariantType.Short:
 							if (value is int)
 								value = (short)((int)value);
-							if (value is short temp12)
-								solo = temp12;
+							if (value is short shortSolo)
+								solo = shortSolo;
 							break;
 						case XMLVariantType.Long:
 							if (value is short valueShort)
 								value = (int)valueShort;
-							if (value is int val)
-								solo = val;
+							if (value is int intSolo)
+								solo = intSolo;
 							break;
 						case XMLVariantType.Float:
-							if (value is double val1)
-								value = (float)val1;
-							if (value is float temp)
-								solo = temp;
+							if (value is double doubleForFloat)
+								value = (float)doubleForFloat;
+							if (value is float floatSolo)
+								solo = floatSolo;
 							break;
 						case XMLVariantType.Double:
 							if (value is float valueFloat)
 								value = (double)valueFloat;
-							if (value is double temp2)
-								solo = temp2;
+							if (value is double doubleSolo)
+								solo = doubleSolo;
 							break;
 						case XMLVariantType.Date:
 							if (value is double valueDouble)
@@ -452,8 +452,8 @@ namespace ArcGIS.Core.CIM
 								solo = sValue;
 							break;
 						case XMLVariantType.Bool:
-							if (value is short valueShort1)
-								value = (int)valueShort1;
+							if (value is short shortForBool)
+								value = (int)shortForBool;
 							if (value is int valueInt)
 								value = valueInt != 0;
 							if (value is bool)
@@ -545,10 +545,10 @@ namespace ArcGIS.Core.CIM
 							propertyValue = null;
 							break;
 					}
-					if (!(propertyValue is Array temp1))
+					if (!(propertyValue is Array propertyArray))
 						return (false);
 					// An empty array read from XML becomes null, the same as on the write path.
-					if (temp1.GetLength(0) == 0)
+					if (propertyArray.GetLength(0) == 0)
 						propertyValue = null;
 				}
 				else if (!ConvertToSerializeValue(value, varType, out propertyValue))

@@ -441,19 +441,19 @@ namespace ArcGIS.Core.CIM
 			{
 				return xml;
 			}
-			int num = xml.IndexOf(' ');
-			// For a non-self-closing root, the closing tag "</Foo>" is num + 2 characters long. So
+			int firstSpaceIndex = xml.IndexOf(' ');
+			// For a non-self-closing root, the closing tag "</Foo>" is firstSpaceIndex + 2 characters long. So
 			// the cut runs from the space and drops that many trailing characters: "<Foo
 			// a='1'>x</Foo>" (18 chars) keeps 18 - 8 - 2 = 8 chars, " a='1'>x", and yields "<Bar
 			// a='1'>x</Bar>".
 			if (!xml.EndsWith("/>"))
 			{
-				string text = xml.Substring(num, xml.Length - num * 2 - 2);
-				return string.Format("<{0}{1}</{2}>", name, text, name);
+				string attributesAndContent = xml.Substring(firstSpaceIndex, xml.Length - firstSpaceIndex * 2 - 2);
+				return string.Format("<{0}{1}</{2}>", name, attributesAndContent, name);
 			}
 			// A self-closing root has no closing tag, so everything from the space on, including
 			// "/>", is kept as is.
-			return string.Format("<{0}{1}", name, xml.Substring(num));
+			return string.Format("<{0}{1}", name, xml.Substring(firstSpaceIndex));
 		}
 	}
 }

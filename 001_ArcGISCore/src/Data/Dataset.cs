@@ -141,16 +141,16 @@ namespace ArcGIS.Core.Data
 
       try
       {
-        bool flag;
+        bool isVersioned;
         bool rtb;
-        Internal.Interop.Dataset.Dataset_GetRegistrationType(Handle, out flag, out rtb);
+        Internal.Interop.Dataset.Dataset_GetRegistrationType(Handle, out isVersioned, out rtb);
         // The second flag only counts when the first is set. So (false, true) still maps to
         // Nonversioned.
-        if (!flag)
+        if (!isVersioned)
         {
           return RegistrationType.Nonversioned;
         }
-        if (flag && rtb)
+        if (isVersioned && rtb)
         {
           return RegistrationType.VersionedWithMoveToBase;
         }

@@ -49,11 +49,11 @@ namespace ArcGIS.Core.Data
         // is reached.
         long objectID = -1;
         System.IntPtr handle = Internal.Interop.DifferenceCursor.DifferenceCursor_Next(Handle, out objectID);
-        bool flag = objectID != -1L;
+        bool hasDifference = objectID != -1L;
         ObjectID = objectID;
         // A difference can have an ObjectID but no row, for example a deleted row. Current is then
         // null while MoveNext still returns true.
-        if (flag && handle != System.IntPtr.Zero)
+        if (hasDifference && handle != System.IntPtr.Zero)
         {
           _currentRow = _createWrapperForRowHandle.Invoke(handle);
         }
@@ -61,7 +61,7 @@ namespace ArcGIS.Core.Data
         {
           _currentRow = null;
         }
-        return flag;
+        return hasDifference;
       }
       catch (System.Runtime.InteropServices.COMException comException)
       {

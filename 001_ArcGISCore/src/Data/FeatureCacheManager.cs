@@ -37,8 +37,8 @@ namespace ArcGIS.Core.Data
         bool isEmpty;
         IntPtr shape = Internal.Interop.FeatureCacheManager.FeatureCacheManager_GetState(Handle, out isOpen, out isSuspended, out isEmpty);
         // A zero extent handle means no cached shape, which is represented as null.
-        Geometry.Geometry shape2 = shape == System.IntPtr.Zero ? null : Internal.Interop.CreateGeometryWrapperOnHandle(shape, false);
-        return new FeatureCacheState(isOpen, isSuspended, isEmpty, shape2);
+        Geometry.Geometry cachedShape = shape == System.IntPtr.Zero ? null : Internal.Interop.CreateGeometryWrapperOnHandle(shape, false);
+        return new FeatureCacheState(isOpen, isSuspended, isEmpty, cachedShape);
       }
       catch (System.Runtime.InteropServices.COMException comException)
       {

@@ -47,14 +47,14 @@ namespace ArcGIS.Core.Events
       EventSubscription<TPayload> eventSubscription = new EventSubscription<TPayload>(action, keepSubscriberAlive);
       // Records whether the set was empty under the lock, so OnFirstRegister runs after the lock
       // is released and can take locks of its own.
-      bool flag = false;
+      bool wasEmpty = false;
       lock (this._subscriptions)
       {
         if (this._subscriptions.Count == 0)
-          flag = true;
+          wasEmpty = true;
         this._subscriptions.Add(eventSubscription);
       }
-      if (flag)
+      if (wasEmpty)
         OnFirstRegister();
       // Each call creates a new subscription, so registering the same delegate twice gives two
       // entries and two tokens.
@@ -131,18 +131,18 @@ namespace ArcGIS.Core.Events
             {
               return;
             }
-      bool flag = false;
+      bool becameEmpty = false;
       lock (this._subscriptions)
       {
         // OnLastUnregister fires only when this call is the one that removed the final entry,
         // never for a token already removed.
         if (this._subscriptions.Remove(strongSubscriptionToken.EventSubscription) && this._subscriptions.Count == 0)
-          flag = true;
+          becameEmpty = true;
       }
       // Clearing the token runs even when nothing was removed, so a second Unregister with it is
       // harmless.
       strongSubscriptionToken.Clear();
-      if (!flag)
+      if (!becameEmpty)
         return;
       OnLastUnregister();
     }
@@ -154,15 +154,15 @@ namespace ArcGIS.Core.Events
     /// <remarks>This method removes this delegate from the event</remarks>
     public void Unregister(Func<TPayload, Task> subscriber)
     {
-      bool flag = false;
+      bool becameEmpty = false;
       lock (this._subscriptions)
       {
         // Only the first matching entry is removed; a delegate registered twice needs two calls.
         EventSubscription<TPayload> eventSubscription = this._subscriptions.FirstOrDefault<EventSubscription<TPayload>>((Func<EventSubscription<TPayload>, bool>) (evt => (Delegate) evt.Function == (Delegate) subscriber));
         if (eventSubscription != null && this._subscriptions.Remove(eventSubscription) && this._subscriptions.Count == 0)
-          flag = true;
+          becameEmpty = true;
       }
-      if (!flag)
+      if (!becameEmpty)
         return;
       OnLastUnregister();
     }
@@ -175,11 +175,11 @@ namespace ArcGIS.Core.Events
     {
       // The delegates are copied under the lock and called outside it, so a subscriber may
       // register or unregister during the broadcast without deadlock.
-      List<Func<TPayload, Task>> value;
-      bool flag = false;
+      List<Func<TPayload, Task>> liveFunctions;
+      bool becameEmpty = false;
       lock (this._subscriptions)
       {
-        value = new List<Func<TPayload, Task>>(this._subscriptions.Count);
+        liveFunctions = new List<Func<TPayload, Task>>(this._subscriptions.Count);
         List<EventSubscription<TPayload>> eventSubscriptionList = new List<EventSubscription<TPayload>>();
         foreach (EventSubscription<TPayload> subscription in this._subscriptions)
         {
@@ -189,21 +189,21 @@ namespace ArcGIS.Core.Events
           if (function == null)
             eventSubscriptionList.Add(subscription);
           else
-            value.Add(function);
+            liveFunctions.Add(function);
         }
         // Dead entries are removed after the loop because the set cannot change while it is being
         // enumerated.
         foreach (EventSubscription<TPayload> subscription in eventSubscriptionList)
           this._subscriptions.Remove(subscription);
         if (eventSubscriptionList.Count > 0 && this._subscriptions.Count == 0)
-          flag = true;
+          becameEmpty = true;
       }
-      if (flag)
+      if (becameEmpty)
         OnLastUnregister();
       // All subscribers start at once and the task completes when every one does; with no
       // subscribers it completes at once. A subscriber that throws before returning a task throws
       // out of this call.
-      return Task.WhenAll(((IEnumerable<Func<TPayload, Task>>) value).Select<Func<TPayload, Task>, Task>((Func<Func<TPayload, Task>, Task>) (f =>
+      return Task.WhenAll(((IEnumerable<Func<TPayload, Task>>) liveFunctions).Select<Func<TPayload, Task>, Task>((Func<Func<TPayload, Task>, Task>) (f =>
       {
         // A subscriber that returns a null task is left out, since Task.WhenAll does not accept a
         // null task.

@@ -32,14 +32,14 @@ namespace ArcGIS.Core.Events
               throw new ArgumentNullException("action");
             }
       EventSubscription<TPayload> eventSubscription = new EventSubscription<TPayload>(action, keepSubscriberAlive);
-      bool flag = false;
+      bool wasEmpty = false;
       lock (this._subscriptions)
       {
         if (this._subscriptions.Count == 0)
-          flag = true;
+          wasEmpty = true;
         this._subscriptions.Add(eventSubscription);
       }
-      if (flag)
+      if (wasEmpty)
         OnFirstRegister();
       return new StrongSubscriptionToken<TPayload>(eventSubscription);
     }
@@ -87,30 +87,30 @@ namespace ArcGIS.Core.Events
             {
               return;
             }
-      bool flag = false;
+      bool becameEmpty = false;
       lock (this._subscriptions)
       {
         if (this._subscriptions.Remove(strongSubscriptionToken.EventSubscription) && this._subscriptions.Count == 0)
-          flag = true;
+          becameEmpty = true;
       }
       // The token is cleared even when its subscription was already gone.
       strongSubscriptionToken.Clear();
-      if (!flag)
+      if (!becameEmpty)
         return;
       OnLastUnregister();
     }
 
     protected internal void Unregister(Action<TPayload> subscriber)
     {
-      bool flag = false;
+      bool becameEmpty = false;
       lock (this._subscriptions)
       {
         // Only the first match by delegate equality is removed.
         EventSubscription<TPayload> eventSubscription = this._subscriptions.FirstOrDefault<EventSubscription<TPayload>>((Func<EventSubscription<TPayload>, bool>) (evt => (Delegate) evt.Action == (Delegate) subscriber));
         if (eventSubscription != null && this._subscriptions.Remove(eventSubscription) && this._subscriptions.Count == 0)
-          flag = true;
+          becameEmpty = true;
       }
-      if (!flag)
+      if (!becameEmpty)
         return;
       OnLastUnregister();
     }
@@ -120,7 +120,7 @@ namespace ArcGIS.Core.Events
       // Reads Count without the lock, but this is only a capacity hint; the list is filled under
       // the lock below.
       List<Action<TPayload>> actionList = new List<Action<TPayload>>(this._subscriptions.Count);
-      bool flag = false;
+      bool becameEmpty = false;
       lock (this._subscriptions)
       {
         // Created only when a dead subscription is found, so a broadcast with no dead entries
@@ -145,7 +145,7 @@ namespace ArcGIS.Core.Events
             // Purging dead entries can empty the set; that case also counts as the last
             // unregister.
             if (this._subscriptions.Remove(subscription) && this._subscriptions.Count == 0)
-              flag = true;
+              becameEmpty = true;
           }
         }
       }
@@ -153,7 +153,7 @@ namespace ArcGIS.Core.Events
       // stops the remaining calls and skips OnLastUnregister.
       foreach (Action<TPayload> action in actionList)
         action(payload);
-      if (!flag)
+      if (!becameEmpty)
         return;
       OnLastUnregister();
     }

@@ -187,12 +187,12 @@ namespace ArcGIS.Core.Geometry
                 _rotationAngle = 0.0;
                 startIndex += 4;
                 double angleOrParam1 = Internal.Geometry.ShapeBufferHelper.TranslateFromAVNaN(Internal.ByteBuffer.ReadDouble(_buffer, startIndex, Internal.ByteBuffer.ByteOrder.LittleEndian));
-                int num1 = startIndex + 8;
-                double angleOrParam2 = Internal.Geometry.ShapeBufferHelper.TranslateFromAVNaN(Internal.ByteBuffer.ReadDouble(_buffer, num1, Internal.ByteBuffer.ByteOrder.LittleEndian));
-                int num2 = num1 + 8;
-                int num3 = Internal.ByteBuffer.ReadInt32(_buffer, num2, Internal.ByteBuffer.ByteOrder.LittleEndian);
+                int param2Offset = startIndex + 8;
+                double angleOrParam2 = Internal.Geometry.ShapeBufferHelper.TranslateFromAVNaN(Internal.ByteBuffer.ReadDouble(_buffer, param2Offset, Internal.ByteBuffer.ByteOrder.LittleEndian));
+                int flagsOffset = param2Offset + 8;
+                int arcFlags = Internal.ByteBuffer.ReadInt32(_buffer, flagsOffset, Internal.ByteBuffer.ByteOrder.LittleEndian);
                 // Bit 1 marks the arc empty. Decoding stops there, so these zeroed fields are kept.
-                if ((num3 & 1) != 0)
+                if ((arcFlags & 1) != 0)
                 {
                     _semiMajorAxis = 0.0;
                     _minorMajorRatio = 0.0;
@@ -203,11 +203,11 @@ namespace ArcGIS.Core.Geometry
                     _isMinor = true;
                     return;
                 }
-                _isCCW = ((uint)num3 & 8U) > 0U;
-                _isMinor = ((uint)num3 & 16U) > 0U;
-                _isLine = ((uint)num3 & 32U) > 0U;
-                IsPoint = ((uint)num3 & 64U) > 0U;
-                bool flag = ((uint)num3 & 128U) > 0U;
+                _isCCW = ((uint)arcFlags & 8U) > 0U;
+                _isMinor = ((uint)arcFlags & 16U) > 0U;
+                _isLine = ((uint)arcFlags & 32U) > 0U;
+                IsPoint = ((uint)arcFlags & 64U) > 0U;
+                bool hasInteriorPoint = ((uint)arcFlags & 128U) > 0U;
                 // The point and line flags are reconciled against the actual endpoints. A "point"
                 // with distinct ends becomes a line, and a "line" with equal ends becomes a point.
                 if (IsPoint && start != end)
@@ -244,7 +244,7 @@ namespace ArcGIS.Core.Geometry
                 }
                 // Bit 128 means the two doubles hold an interior point on the arc rather than the
                 // center.
-                if (flag)
+                if (hasInteriorPoint)
                 {
                     if (_isLine)
                     {
@@ -276,32 +276,32 @@ namespace ArcGIS.Core.Geometry
                     throw new ArgumentException(GeometryResources.GeometryWrongType);
                 startIndex += 4;
                 double angleOrParam1 = Internal.Geometry.ShapeBufferHelper.TranslateFromAVNaN(Internal.ByteBuffer.ReadDouble(_buffer, startIndex, Internal.ByteBuffer.ByteOrder.LittleEndian));
-                int num4 = startIndex + 8;
-                double angleOrParam2 = Internal.Geometry.ShapeBufferHelper.TranslateFromAVNaN(Internal.ByteBuffer.ReadDouble(_buffer, num4, Internal.ByteBuffer.ByteOrder.LittleEndian));
-                int num5 = num4 + 8;
-                _rotationAngle = Internal.Geometry.ShapeBufferHelper.TranslateFromAVNaN(Internal.ByteBuffer.ReadDouble(_buffer, num5, Internal.ByteBuffer.ByteOrder.LittleEndian));
-                int num6 = num5 + 8;
-                _semiMajorAxis = Internal.Geometry.ShapeBufferHelper.TranslateFromAVNaN(Internal.ByteBuffer.ReadDouble(_buffer, num6, Internal.ByteBuffer.ByteOrder.LittleEndian));
-                int num7 = num6 + 8;
-                _minorMajorRatio = Internal.Geometry.ShapeBufferHelper.TranslateFromAVNaN(Internal.ByteBuffer.ReadDouble(_buffer, num7, Internal.ByteBuffer.ByteOrder.LittleEndian));
-                int num8 = num7 + 8;
-                int num9 = Internal.ByteBuffer.ReadInt32(_buffer, num8, Internal.ByteBuffer.ByteOrder.LittleEndian);
+                int param2Offset = startIndex + 8;
+                double angleOrParam2 = Internal.Geometry.ShapeBufferHelper.TranslateFromAVNaN(Internal.ByteBuffer.ReadDouble(_buffer, param2Offset, Internal.ByteBuffer.ByteOrder.LittleEndian));
+                int rotationOffset = param2Offset + 8;
+                _rotationAngle = Internal.Geometry.ShapeBufferHelper.TranslateFromAVNaN(Internal.ByteBuffer.ReadDouble(_buffer, rotationOffset, Internal.ByteBuffer.ByteOrder.LittleEndian));
+                int semiMajorAxisOffset = rotationOffset + 8;
+                _semiMajorAxis = Internal.Geometry.ShapeBufferHelper.TranslateFromAVNaN(Internal.ByteBuffer.ReadDouble(_buffer, semiMajorAxisOffset, Internal.ByteBuffer.ByteOrder.LittleEndian));
+                int ratioOffset = semiMajorAxisOffset + 8;
+                _minorMajorRatio = Internal.Geometry.ShapeBufferHelper.TranslateFromAVNaN(Internal.ByteBuffer.ReadDouble(_buffer, ratioOffset, Internal.ByteBuffer.ByteOrder.LittleEndian));
+                int flagsOffset = ratioOffset + 8;
+                int arcFlags = Internal.ByteBuffer.ReadInt32(_buffer, flagsOffset, Internal.ByteBuffer.ByteOrder.LittleEndian);
                 // An empty elliptic arc returns here with the flag-derived fields left at their
                 // defaults, while the axis and rotation values just read are kept.
-                if ((num9 & 1) != 0)
+                if ((arcFlags & 1) != 0)
                     return;
-                _isLine = ((uint)num9 & 64U) > 0U;
-                IsPoint = ((uint)num9 & 128U) > 0U;
+                _isLine = ((uint)arcFlags & 64U) > 0U;
+                IsPoint = ((uint)arcFlags & 128U) > 0U;
                 // A point keeps the circular flag passed to the constructor. Otherwise the
                 // buffer's own bit 256 decides.
                 if (!IsPoint)
-                    _isCircular = ((uint)num9 & 256U) > 0U;
-                bool flag1 = ((uint)num9 & 512U) > 0U;
-                bool flag2 = ((uint)num9 & 1024U) > 0U;
-                _isCCW = ((uint)num9 & 2048U) > 0U;
-                _isMinor = ((uint)num9 & 4096U) > 0U;
+                    _isCircular = ((uint)arcFlags & 256U) > 0U;
+                bool centerAtEnd = ((uint)arcFlags & 512U) > 0U;
+                bool centerAtStart = ((uint)arcFlags & 1024U) > 0U;
+                _isCCW = ((uint)arcFlags & 2048U) > 0U;
+                _isMinor = ((uint)arcFlags & 4096U) > 0U;
                 // Bits 512 and 1024 both force a line unless the arc is a point.
-                if ((flag1 || flag2) && !IsPoint)
+                if ((centerAtEnd || centerAtStart) && !IsPoint)
                     _isLine = true;
                 if (IsPoint && start != end)
                 {
@@ -400,10 +400,10 @@ namespace ArcGIS.Core.Geometry
                         double completeE = CompleteEllipticE();
                         double unitCircleStartAngle = GetUnitCircleStartAngle();
                         double circleCentralAngle = GetUnitCircleCentralAngle();
-                        double num = unitCircleStartAngle + circleCentralAngle;
-                        double num1 = EllipticE(unitCircleStartAngle + Math.PI / 2.0, completeE);
-                        double num2 = EllipticE(num + Math.PI / 2.0, completeE);
-                        _length = Math.Abs(_semiMajorAxis * (num2 - num1));
+                        double unitCircleEndAngle = unitCircleStartAngle + circleCentralAngle;
+                        double startEllipticE = EllipticE(unitCircleStartAngle + Math.PI / 2.0, completeE);
+                        double endEllipticE = EllipticE(unitCircleEndAngle + Math.PI / 2.0, completeE);
+                        _length = Math.Abs(_semiMajorAxis * (endEllipticE - startEllipticE));
                     }
                 }
             }
@@ -413,9 +413,9 @@ namespace ArcGIS.Core.Geometry
 
         private double GetUnitCircleStartAngle()
         {
-            Coordinate2D coordinate2D1 = new Coordinate2D(1.0, 0.0);
-            Coordinate2D coordinate2D2 = ProjectToUnitCircle(_startPoint.Coordinate2D);
-            return Coordinate2D.AngleBetween(coordinate2D1, coordinate2D2);
+            Coordinate2D unitXAxis = new Coordinate2D(1.0, 0.0);
+            Coordinate2D projectedStart = ProjectToUnitCircle(_startPoint.Coordinate2D);
+            return Coordinate2D.AngleBetween(unitXAxis, projectedStart);
         }
 
         /// <summary>
@@ -424,11 +424,11 @@ namespace ArcGIS.Core.Geometry
         /// </summary>
         private double GetUnitCircleCentralAngle()
         {
-            double num = Math.PI * 2.0;
+            double fullTurn = Math.PI * 2.0;
             double angle;
             if (IsClosed)
             {
-                angle = _isCCW ? num : -num;
+                angle = _isCCW ? fullTurn : -fullTurn;
             }
             else
             {
@@ -437,12 +437,12 @@ namespace ArcGIS.Core.Geometry
                 {
                     if (angle < 0.0)
                     {
-                        angle = angle + num;
+                        angle = angle + fullTurn;
                     }
                 }
                 else if (angle > 0.0)
                 {
-                    angle = angle - num;
+                    angle = angle - fullTurn;
                 }
             }
 
@@ -480,8 +480,8 @@ namespace ArcGIS.Core.Geometry
         {
             double angle = CalculateEllipticArcParametricAngleFromLength(distance);
             double x = _semiMajorAxis * Math.Cos(angle);
-            double num1 = SemiMinorAxis * Math.Sin(angle);
-            Coordinate2D coordinate2D = new Coordinate2D(x, num1);
+            double y = SemiMinorAxis * Math.Sin(angle);
+            Coordinate2D coordinate2D = new Coordinate2D(x, y);
             coordinate2D.Rotate(_rotationAngle);
             Coordinate2D end = coordinate2D + _center;
             MapPoint middlePoint = Internal.Utilities.CreatePointInterpolateAttributes(_startPoint, _endPoint, end.X, end.Y, Internal.Utilities.GetSegmentRatio(this, distance));
@@ -495,13 +495,13 @@ namespace ArcGIS.Core.Geometry
             }
             else
             {
-                Coordinate2D other1 = StartCoordinate - _center;
-                other1.Rotate(-_rotationAngle);
-                Coordinate2D other2 = end - _center;
-                other2.Rotate(-_rotationAngle);
-                double num2 = Coordinate2D.AngleBetween(other1, other2);
-                isMinor1 = Math.Abs(num2) < Math.PI ? MinorOrMajor.Minor : MinorOrMajor.Major;
-                isMinor2 = Math.Abs(_centralAngle) - Math.Abs(num2) < Math.PI ? MinorOrMajor.Minor : MinorOrMajor.Major;
+                Coordinate2D startOffset = StartCoordinate - _center;
+                startOffset.Rotate(-_rotationAngle);
+                Coordinate2D splitOffset = end - _center;
+                splitOffset.Rotate(-_rotationAngle);
+                double firstHalfSweep = Coordinate2D.AngleBetween(startOffset, splitOffset);
+                isMinor1 = Math.Abs(firstHalfSweep) < Math.PI ? MinorOrMajor.Minor : MinorOrMajor.Major;
+                isMinor2 = Math.Abs(_centralAngle) - Math.Abs(firstHalfSweep) < Math.PI ? MinorOrMajor.Minor : MinorOrMajor.Major;
             }
             ArcOrientation direction = IsCounterClockwise ? ArcOrientation.ArcCounterClockwise : ArcOrientation.ArcClockwise;
             segment1 = EllipticArcBuilderEx.CreateEllipticArcSegment(_startPoint, middlePoint, _semiMajorAxis, _minorMajorRatio, _rotationAngle, isMinor1, direction, null);
@@ -522,15 +522,15 @@ namespace ArcGIS.Core.Geometry
                 return 0.5;
             double unitCircleStartAngle = GetUnitCircleStartAngle();
             double completeE = CompleteEllipticE();
-            double num1 = EllipticE(unitCircleStartAngle + Math.PI / 2.0, completeE);
+            double startEllipticE = EllipticE(unitCircleStartAngle + Math.PI / 2.0, completeE);
             if (unitCircleCentralAngle < 0.0)
                 length = -length;
-            double num2 = length / SemiMajorAxis + num1;
-            double num3 = InverseEllipticE(num2, completeE);
-            // Here num4 is the fraction of the sweep covered. The return value expands back to the
-            // same angle, num3 - pi/2.
-            double num4 = (num3 - Math.PI / 2.0 - unitCircleStartAngle) / unitCircleCentralAngle;
-            return unitCircleStartAngle + num4 * unitCircleCentralAngle;
+            double targetEllipticE = length / SemiMajorAxis + startEllipticE;
+            double targetAngle = InverseEllipticE(targetEllipticE, completeE);
+            // Here sweepFraction is the fraction of the sweep covered. The return value expands back to the
+            // same angle, targetAngle - pi/2.
+            double sweepFraction = (targetAngle - Math.PI / 2.0 - unitCircleStartAngle) / unitCircleCentralAngle;
+            return unitCircleStartAngle + sweepFraction * unitCircleCentralAngle;
         }
 
         /// <summary>
@@ -559,11 +559,11 @@ namespace ArcGIS.Core.Geometry
         /// </summary>
         private double CompleteEllipticE()
         {
-            double num1 = GetE2();
-            double num2 = _minorMajorRatio * _minorMajorRatio;
-            if (num2 == 0.0)
+            double eccentricitySquared = GetE2();
+            double ratioSquared = _minorMajorRatio * _minorMajorRatio;
+            if (ratioSquared == 0.0)
                 return 1.0;
-            return Internal.Utilities.Clamp(Rf(0.0, num2, 1.0) - num1 * Rd(0.0, num2, 1.0) / 3.0, 1.0, Math.PI / 2.0);
+            return Internal.Utilities.Clamp(Rf(0.0, ratioSquared, 1.0) - eccentricitySquared * Rd(0.0, ratioSquared, 1.0) / 3.0, 1.0, Math.PI / 2.0);
         }
 
         /// <summary>
@@ -651,76 +651,76 @@ namespace ArcGIS.Core.Geometry
         /// </summary>
         private double EllipticE(double angle, double completeE)
         {
-            double num1 = GetE2();
-            if (num1 == 0.0)
+            double eccentricitySquared = GetE2();
+            if (eccentricitySquared == 0.0)
             {
                 return angle;
             }
-            int num2 = 1;
-            double num3 = angle;
-            if (num3 < 0.0)
+            int sign = 1;
+            double reducedAngle = angle;
+            if (reducedAngle < 0.0)
             {
-                num3 = -num3;
-                num2 = -1;
+                reducedAngle = -reducedAngle;
+                sign = -1;
             }
 
-            double num4;
-            int num5;
-            double num6;
-            double num7;
-            if (num1 == 1.0)
+            double sinAngle;
+            int quarterTurns;
+            double fullE;
+            double integral;
+            if (eccentricitySquared == 1.0)
             {
-                double num8 = Math.Round(num3 / 3.1415926535897931);
-                double num9 = num3 - num8 * 3.1415926535897931;
-                double a = 2.0 * num8 + Math.Sin(num9);
-                return num2 * a;
+                double halfTurns = Math.Round(reducedAngle / 3.1415926535897931);
+                double remainder = reducedAngle - halfTurns * 3.1415926535897931;
+                double a = 2.0 * halfTurns + Math.Sin(remainder);
+                return sign * a;
             }
 
-            num5 = (int)Math.Floor(num3 / (Math.PI / 2.0));
-            if ((num5 & 1) != 0)
+            quarterTurns = (int)Math.Floor(reducedAngle / (Math.PI / 2.0));
+            if ((quarterTurns & 1) != 0)
             {
-                num3 = (num5 + 1) * (Math.PI / 2.0) - num3;
+                reducedAngle = (quarterTurns + 1) * (Math.PI / 2.0) - reducedAngle;
             }
             else
             {
-                num3 -= num5 * (Math.PI / 2.0);
+                reducedAngle -= quarterTurns * (Math.PI / 2.0);
             }
 
-            num4 = Math.Sin(num3);
-            num6 = double.IsNaN(completeE) ? CompleteEllipticE() : completeE;
-            if (num4 == 1.0)
+            sinAngle = Math.Sin(reducedAngle);
+            fullE = double.IsNaN(completeE) ? CompleteEllipticE() : completeE;
+            if (sinAngle == 1.0)
             {
-                num7 = num6 + Math.Sqrt(1.0 - num1) * (num3 - Math.PI / 2.0);
+                integral = fullE + Math.Sqrt(1.0 - eccentricitySquared) * (reducedAngle - Math.PI / 2.0);
             }
             else
             {
-                double num9 = num3 * num3;
+                double angleSquared = reducedAngle * reducedAngle;
                 // Below this size the Taylor series is within double precision, so the Carlson
                 // evaluation is skipped.
-                if (0.01424 * Math.Pow(num9, 4.0) <= 4.4409E-16)
+                if (0.01424 * Math.Pow(angleSquared, 4.0) <= 4.4409E-16)
                 {
-                    num7 = num3 * (1.0 + num9 * num1 * (-0.16666666666666666 + num9 * ((4.0 - 3.0 * num1) / 120.0 - (16.0 + (-60.0 + 45.0 * num1) * num1) / 5040.0 * num9)));
+                    integral = reducedAngle * (1.0 + angleSquared * eccentricitySquared * (-0.16666666666666666 + angleSquared * ((4.0 - 3.0 * eccentricitySquared) / 120.0 - (16.0 + (-60.0 + 45.0 * eccentricitySquared) * eccentricitySquared) / 5040.0 * angleSquared)));
                 }
                 else
                 {
-                    double num10 = num4 * num4;
-                    double num11 = Math.Cos(num3);
-                    double num12 = 1.0 / (num4 * num4);
-                    double num13 = num11 * num11 / num10;
-                    num7 = (1.0 - num1) * Rf(num13, num12 - num1, num12) + num1 * (1.0 - num1) * Rd(num13, num12, num12 - num1) / 3.0 + num1 * Math.Sqrt(num13 / (num12 * (num12 - num1)));
+                    double sinSquared = sinAngle * sinAngle;
+                    double cosAngle = Math.Cos(reducedAngle);
+                    double inverseSinSquared = 1.0 / (sinAngle * sinAngle);
+                    double cotSquared = cosAngle * cosAngle / sinSquared;
+                    integral = (1.0 - eccentricitySquared) * Rf(cotSquared, inverseSinSquared - eccentricitySquared, inverseSinSquared) + eccentricitySquared * (1.0 - eccentricitySquared) * Rd(cotSquared, inverseSinSquared, inverseSinSquared - eccentricitySquared) / 3.0 + eccentricitySquared * Math.Sqrt(cotSquared / (inverseSinSquared * (inverseSinSquared - eccentricitySquared)));
                 }
             }
 
-            if ((num5 & 1) != 0)
+            if ((quarterTurns & 1) != 0)
             {
-                num7 = num6 * (num5 + 1) - num7;
+                integral = fullE * (quarterTurns + 1) - integral;
             }
             else
             {
-                num7 += num6 * num5;
+                integral += fullE * quarterTurns;
             }
 
-            return num2 * num7;
+            return sign * integral;
         }
 
         /// <summary>
@@ -733,36 +733,36 @@ namespace ArcGIS.Core.Geometry
             {
                 return 0.0;
             }
-            int num1 = 1;
-            double num2 = elliptic;
+            int sign = 1;
+            double reducedValue = elliptic;
             if (elliptic < 0.0)
             {
-                num2 = -num2;
-                num1 = -1;
+                reducedValue = -reducedValue;
+                sign = -1;
             }
 
-            double num3 = double.IsNaN(completeE) ? CompleteEllipticE() : completeE;
-            int num4 = (int)Math.Floor(num2 / num3);
-            if ((num4 & 1) != 0)
+            double fullE = double.IsNaN(completeE) ? CompleteEllipticE() : completeE;
+            int quarterCount = (int)Math.Floor(reducedValue / fullE);
+            if ((quarterCount & 1) != 0)
             {
-                num2 = (num4 + 1) * num3 - num2;
+                reducedValue = (quarterCount + 1) * fullE - reducedValue;
             }
             else
             {
-                num2 -= num4 * num3;
+                reducedValue -= quarterCount * fullE;
             }
 
-            double num5 = num2 <= 0.0 ? 0.0 : (num2 >= num3 ? Math.PI / 2.0 : InverseEllipticE2(num2, num3));
-            if ((num4 & 1) != 0)
+            double reducedAngle = reducedValue <= 0.0 ? 0.0 : (reducedValue >= fullE ? Math.PI / 2.0 : InverseEllipticE2(reducedValue, fullE));
+            if ((quarterCount & 1) != 0)
             {
-                num5 = (Math.PI / 2.0) * (num4 + 1) - num5;
+                reducedAngle = (Math.PI / 2.0) * (quarterCount + 1) - reducedAngle;
             }
             else
             {
-                num5 += (Math.PI / 2.0) * num4;
+                reducedAngle += (Math.PI / 2.0) * quarterCount;
             }
 
-            return num1 * num5;
+            return sign * reducedAngle;
         }
 
         /// <summary>
@@ -773,41 +773,41 @@ namespace ArcGIS.Core.Geometry
         /// </summary>
         private double InverseEllipticE2(double elliptic, double completeE)
         {
-            double num1 = GetE2();
-            double num2 = 0.0;
-            bool flag1 = true;
+            double eccentricitySquared = GetE2();
+            double angle = 0.0;
+            bool useClosedFormGuess = true;
             if (elliptic < 0.2)
             {
-                double num3 = elliptic * elliptic;
-                double num4 = elliptic * (1.0 + num3 * num1 * (0.16666666666666666 + num3 * ((13.0 * num1 - 4.0) / 120.0 + (16.0 - 284.0 * num1 + 493.0 * num1 * num1) / 5040.0 * num3)));
-                double num5 = 0.20283 * Math.Pow(elliptic, 9.0);
-                if (num5 < num4 * epsilon)
+                double ellipticSquared = elliptic * elliptic;
+                double seriesAngle = elliptic * (1.0 + ellipticSquared * eccentricitySquared * (0.16666666666666666 + ellipticSquared * ((13.0 * eccentricitySquared - 4.0) / 120.0 + (16.0 - 284.0 * eccentricitySquared + 493.0 * eccentricitySquared * eccentricitySquared) / 5040.0 * ellipticSquared)));
+                double seriesError = 0.20283 * Math.Pow(elliptic, 9.0);
+                if (seriesError < seriesAngle * epsilon)
                 {
-                    return num4;
+                    return seriesAngle;
                 }
-                num2 = num4;
-                flag1 = num5 > num4 * 0.1;
+                angle = seriesAngle;
+                useClosedFormGuess = seriesError > seriesAngle * 0.1;
             }
-            if (flag1)
+            if (useClosedFormGuess)
             {
-                double num6 = 1.0 - num1;
+                double num6 = 1.0 - eccentricitySquared;
                 double num7 = 1.0 - elliptic / completeE;
                 double num8 = Math.Sqrt(num7 * num7 + num6 * num6);
                 double num9 = Math.Atan2(num6, elliptic + epsilon);
-                num2 = Math.PI / 2.0 + Math.Sqrt(num8) * (num9 - Math.PI / 2.0);
+                angle = Math.PI / 2.0 + Math.Sqrt(num8) * (num9 - Math.PI / 2.0);
             }
-            double num10 = 0.0;
-            for (int num11 = 0; num11 < 10; num11++)
+            double currentE = 0.0;
+            for (int iteration = 0; iteration < 10; iteration++)
             {
-                num10 = EllipticE(num2, completeE);
-                double denom = Math.Sqrt(1.0 - num1 * Math.Sin(num2) * Math.Sin(num2));
-                num2 -= (num10 - elliptic) / denom;
-                if (num11 > 0 && Math.Abs(num10 - elliptic) <= 8.8818E-16 * elliptic)
+                currentE = EllipticE(angle, completeE);
+                double denom = Math.Sqrt(1.0 - eccentricitySquared * Math.Sin(angle) * Math.Sin(angle));
+                angle -= (currentE - elliptic) / denom;
+                if (iteration > 0 && Math.Abs(currentE - elliptic) <= 8.8818E-16 * elliptic)
                 {
                     break;
                 }
             }
-            return num2;
+            return angle;
         }
 
         /// <summary>
@@ -820,51 +820,51 @@ namespace ArcGIS.Core.Geometry
         {
             if (IsClosed)
                 return Get2DEllipseEnvelope();
-            EnvelopeBuilderEx envelopeBuilderEx1 = new EnvelopeBuilderEx(this.StartCoordinate, this.EndCoordinate, null);
-            Coordinate2D coordinate2D1 = new Coordinate2D(_semiMajorAxis, 0.0);
-            Coordinate2D coordinate2D2 = new Coordinate2D(0.0, this.SemiMinorAxis);
-            double num1 = Math.Cos(_rotationAngle);
-            double num2 = Math.Sin(_rotationAngle);
-            double num3 = 3.7252903036660845E-09;
-            if (Math.Abs(num1 * _semiMajorAxis) <= num3)
+            EnvelopeBuilderEx envelopeBuilder = new EnvelopeBuilderEx(this.StartCoordinate, this.EndCoordinate, null);
+            Coordinate2D extreme1 = new Coordinate2D(_semiMajorAxis, 0.0);
+            Coordinate2D extreme2 = new Coordinate2D(0.0, this.SemiMinorAxis);
+            double cosRotation = Math.Cos(_rotationAngle);
+            double sinRotation = Math.Sin(_rotationAngle);
+            double tolerance = 3.7252903036660845E-09;
+            if (Math.Abs(cosRotation * _semiMajorAxis) <= tolerance)
             {
-                coordinate2D1 = new Coordinate2D(0.0, this.SemiMinorAxis);
-                coordinate2D2 = new Coordinate2D(_semiMajorAxis, 0.0);
+                extreme1 = new Coordinate2D(0.0, this.SemiMinorAxis);
+                extreme2 = new Coordinate2D(_semiMajorAxis, 0.0);
             }
-            else if (Math.Abs(num2 * _semiMajorAxis) > num3)
+            else if (Math.Abs(sinRotation * _semiMajorAxis) > tolerance)
             {
-                double x1 = -num1 / num2;
-                double num4 = _semiMajorAxis * _semiMajorAxis;
-                double num5 = SemiMinorAxis * SemiMinorAxis;
-                coordinate2D1.X = x1 * num4 / Math.Sqrt(num5 + x1 * x1 * num4);
-                coordinate2D1.Y = _minorMajorRatio * Math.Sqrt(num4 - coordinate2D1.X * coordinate2D1.X);
+                double x1 = -cosRotation / sinRotation;
+                double aSquared = _semiMajorAxis * _semiMajorAxis;
+                double bSquared = SemiMinorAxis * SemiMinorAxis;
+                extreme1.X = x1 * aSquared / Math.Sqrt(bSquared + x1 * x1 * aSquared);
+                extreme1.Y = _minorMajorRatio * Math.Sqrt(aSquared - extreme1.X * extreme1.X);
                 double x2 = -1.0 / x1;
-                coordinate2D2.X = x2 * num4 / Math.Sqrt(num5 + x2 * x2 * num4);
-                coordinate2D2.Y = _minorMajorRatio * Math.Sqrt(num4 - coordinate2D2.X * coordinate2D2.X);
+                extreme2.X = x2 * aSquared / Math.Sqrt(bSquared + x2 * x2 * aSquared);
+                extreme2.Y = _minorMajorRatio * Math.Sqrt(aSquared - extreme2.X * extreme2.X);
             }
-            if (AngleIsInArc(Math.Atan2(coordinate2D1.Y, coordinate2D1.X)))
+            if (AngleIsInArc(Math.Atan2(extreme1.Y, extreme1.X)))
             {
-                envelopeBuilderEx1.AddPoint(this.TransformFromEllipseStd(coordinate2D1));
+                envelopeBuilder.AddPoint(this.TransformFromEllipseStd(extreme1));
             }
 
-            Coordinate2D coordinate2D3 = -1.0 * coordinate2D1;
-            if (AngleIsInArc(Math.Atan2(coordinate2D3.Y, coordinate2D3.X)))
+            Coordinate2D oppositeExtreme1 = -1.0 * extreme1;
+            if (AngleIsInArc(Math.Atan2(oppositeExtreme1.Y, oppositeExtreme1.X)))
             {
-                envelopeBuilderEx1.AddPoint(this.TransformFromEllipseStd(coordinate2D3));
+                envelopeBuilder.AddPoint(this.TransformFromEllipseStd(oppositeExtreme1));
             }
 
-            if (AngleIsInArc(Math.Atan2(coordinate2D2.Y, coordinate2D2.X)))
+            if (AngleIsInArc(Math.Atan2(extreme2.Y, extreme2.X)))
             {
-                envelopeBuilderEx1.AddPoint(this.TransformFromEllipseStd(coordinate2D2));
+                envelopeBuilder.AddPoint(this.TransformFromEllipseStd(extreme2));
             }
 
-            Coordinate2D coordinate2D4 = -1.0 * coordinate2D2;
-            if (AngleIsInArc(Math.Atan2(coordinate2D4.Y, coordinate2D4.X)))
+            Coordinate2D oppositeExtreme2 = -1.0 * extreme2;
+            if (AngleIsInArc(Math.Atan2(oppositeExtreme2.Y, oppositeExtreme2.X)))
             {
-                envelopeBuilderEx1.AddPoint(this.TransformFromEllipseStd(coordinate2D4));
+                envelopeBuilder.AddPoint(this.TransformFromEllipseStd(oppositeExtreme2));
             }
 
-            return envelopeBuilderEx1.ToGeometry();
+            return envelopeBuilder.ToGeometry();
         }
 
         /// <summary>
@@ -875,18 +875,18 @@ namespace ArcGIS.Core.Geometry
         {
             Coordinate2D coordinate2D = this.CenterPoint;
             double rotationAngle = this.RotationAngle;
-            double num1 = this.SemiMajorAxis;
-            double num2 = this.SemiMinorAxis;
-            double a = num1 * Math.Cos(rotationAngle);
-            double num3 = num1 * Math.Sin(rotationAngle);
-            double b = num2 * Math.Sin(rotationAngle);
-            double num4 = num2 * Math.Cos(rotationAngle);
-            double num5 = Math.Sqrt(b * b + a * a);
-            double num6 = Math.Sqrt(num4 * num4 + num3 * num3);
-            double xmin = coordinate2D.X - num5;
-            double ymin = coordinate2D.Y - num6;
-            double xmax = coordinate2D.X + num5;
-            double ymax = coordinate2D.Y + num6;
+            double semiMajorAxis = this.SemiMajorAxis;
+            double semiMinorAxis = this.SemiMinorAxis;
+            double a = semiMajorAxis * Math.Cos(rotationAngle);
+            double num3 = semiMajorAxis * Math.Sin(rotationAngle);
+            double b = semiMinorAxis * Math.Sin(rotationAngle);
+            double num4 = semiMinorAxis * Math.Cos(rotationAngle);
+            double halfWidth = Math.Sqrt(b * b + a * a);
+            double halfHeight = Math.Sqrt(num4 * num4 + num3 * num3);
+            double xmin = coordinate2D.X - halfWidth;
+            double ymin = coordinate2D.Y - halfHeight;
+            double xmax = coordinate2D.X + halfWidth;
+            double ymax = coordinate2D.Y + halfHeight;
             return EnvelopeBuilderEx.CreateEnvelope(xmin, ymin, xmax, ymax, null);
         }
 
@@ -1020,80 +1020,80 @@ namespace ArcGIS.Core.Geometry
             }
 
             byte[] shapeBuffer = ShapeBuffer;
-            byte[] shapeBuffer2 = other.ShapeBuffer;
-            if (shapeBuffer.Length != shapeBuffer2.Length)
+            byte[] otherShapeBuffer = other.ShapeBuffer;
+            if (shapeBuffer.Length != otherShapeBuffer.Length)
             {
                 return false;
             }
-            if (shapeBuffer.AsSpan().SequenceEqual(shapeBuffer2))
+            if (shapeBuffer.AsSpan().SequenceEqual(otherShapeBuffer))
             {
                 return true;
             }
             int startIndex = isCircular ? 20 : 44;
-            int num = Internal.ByteBuffer.ReadInt32(shapeBuffer, startIndex, Internal.ByteBuffer.ByteOrder.LittleEndian);
-            int other2 = Internal.ByteBuffer.ReadInt32(shapeBuffer2, startIndex, Internal.ByteBuffer.ByteOrder.LittleEndian);
-            if (num == other2)
+            int flags = Internal.ByteBuffer.ReadInt32(shapeBuffer, startIndex, Internal.ByteBuffer.ByteOrder.LittleEndian);
+            int otherFlags = Internal.ByteBuffer.ReadInt32(otherShapeBuffer, startIndex, Internal.ByteBuffer.ByteOrder.LittleEndian);
+            if (flags == otherFlags)
             {
                 return false;
             }
-            if ((num & 1) != (other2 & 1))
+            if ((flags & 1) != (otherFlags & 1))
             {
                 return false;
             }
             if (isCircular)
             {
-                if ((num & 8) != (other2 & 8))
+                if ((flags & 8) != (otherFlags & 8))
                 {
                     return false;
                 }
-                if ((num & 0x10) != (other2 & 0x10))
+                if ((flags & 0x10) != (otherFlags & 0x10))
                 {
                     return false;
                 }
-                if ((num & 0x20) != (other2 & 0x20))
+                if ((flags & 0x20) != (otherFlags & 0x20))
                 {
                     return false;
                 }
-                if ((num & 0x40) != (other2 & 0x40))
+                if ((flags & 0x40) != (otherFlags & 0x40))
                 {
                     return false;
                 }
-                if ((num & 0x80) != (other2 & 0x80) && CenterPoint != ellipticArcSegment.CenterPoint)
+                if ((flags & 0x80) != (otherFlags & 0x80) && CenterPoint != ellipticArcSegment.CenterPoint)
                 {
                     return false;
                 }
             }
             else
             {
-                if ((num & 0x40) != (other2 & 0x40))
+                if ((flags & 0x40) != (otherFlags & 0x40))
                 {
                     return false;
                 }
-                if ((num & 0x80) != (other2 & 0x80))
+                if ((flags & 0x80) != (otherFlags & 0x80))
                 {
                     return false;
                 }
-                if ((num & 0x100) != (other2 & 0x100))
+                if ((flags & 0x100) != (otherFlags & 0x100))
                 {
                     return false;
                 }
-                if ((num & 0x200) != (other2 & 0x200))
+                if ((flags & 0x200) != (otherFlags & 0x200))
                 {
                     return false;
                 }
-                if ((num & 0x400) != (other2 & 0x400))
+                if ((flags & 0x400) != (otherFlags & 0x400))
                 {
                     return false;
                 }
-                if ((num & 0x800) != (other2 & 0x800))
+                if ((flags & 0x800) != (otherFlags & 0x800))
                 {
                     return false;
                 }
-                if ((num & 0x1000) != (other2 & 0x1000))
+                if ((flags & 0x1000) != (otherFlags & 0x1000))
                 {
                     return false;
                 }
-                if ((num & 0x800) != (other2 & 0x800))
+                if ((flags & 0x800) != (otherFlags & 0x800))
                 {
                     return false;
                 }

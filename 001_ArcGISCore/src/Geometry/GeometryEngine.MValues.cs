@@ -702,13 +702,13 @@ namespace ArcGIS.Core.Geometry
 			if (e == null)
 				return true;
 			IEnumerator enumerator = e.GetEnumerator();
-			int num = 0;
-			while (enumerator.MoveNext() && num == 0)
+			int itemCount = 0;
+			while (enumerator.MoveNext() && itemCount == 0)
 			{
-				num++;
+				itemCount++;
 			}
 
-			return num == 0;
+			return itemCount == 0;
 		}
 
 		private static bool IsNullOrEmpty(Geometry geometry)
@@ -918,18 +918,18 @@ namespace ArcGIS.Core.Geometry
 				return multipart;
 
 			bool isPolygon = false;
-			Multipart multipart2 = multipart;
+			Multipart lineMultipart = multipart;
 			var polygon = multipart as Polygon;
 			if (polygon != null)
 			{
 				isPolygon = true;
-				multipart2 = PolylineBuilderEx.CreatePolyline(polygon, null);
+				lineMultipart = PolylineBuilderEx.CreatePolyline(polygon, null);
 			}
 
 			Multipart result;
 			try
 			{
-				using (var handle1 = NE.GeometryHandle.CreateWithUnknownSR(multipart2))
+				using (var handle1 = NE.GeometryHandle.CreateWithUnknownSR(lineMultipart))
 				{
 					// The points are wrapped in a multipoint with no spatial reference, which
 					// matches the unknown-SR handle made for the multipart. Both handles are

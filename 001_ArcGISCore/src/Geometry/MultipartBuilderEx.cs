@@ -102,24 +102,20 @@ namespace ArcGIS.Core.Geometry
             // The ring runs lower-left, upper-left, upper-right, lower-right and back, which is
             // clockwise in XY. The last segment ends on the first segment's start point, so the
             // ring is closed without a closing check.
-            LineSegment lineSegment = LineBuilderEx.CreateLineSegment(pLH, pUL);
-            lineSegments.Add(lineSegment);
+            lineSegments.Add(LineBuilderEx.CreateLineSegment(pLH, pUL));
 
             // UR along top
             MapPoint pUR = maxCoordinate.ToMapPoint();
            
-            LineSegment lineSegment2 = LineBuilderEx.CreateLineSegment(pUL, pUR);
-            lineSegments.Add(lineSegment2);
+            lineSegments.Add(LineBuilderEx.CreateLineSegment(pUL, pUR));
 
             // LR along right
             var pLR = MapPointBuilderEx.CreateMapPoint(maxCoordinate.X, minCoordinate.Y, z, m, id);
             
-            LineSegment lineSegment3 = LineBuilderEx.CreateLineSegment(pUR, pLR);
-            lineSegments.Add(lineSegment3);
+            lineSegments.Add(LineBuilderEx.CreateLineSegment(pUR, pLR));
 
             // LH along bottom
-            LineSegment lineSegment4 = LineBuilderEx.CreateLineSegment(pLR, pLH);
-            lineSegments.Add(lineSegment4);
+            lineSegments.Add(LineBuilderEx.CreateLineSegment(pLR, pLH));
 
             // Added directly, not through InsertPart, so the polygon ring-closing check is
             // skipped; the four segments already close.
@@ -402,22 +398,22 @@ namespace ArcGIS.Core.Geometry
             CheckPartIndexForInsert(ref beforePartIndex);
             
             List<Coordinate2D> listCoords = coordinates.ToList();
-            int num = listCoords.Count();
-            List<Segment> currPartList = new List<Segment>(num);
+            int coordinateCount = listCoords.Count();
+            List<Segment> currPartList = new List<Segment>(coordinateCount);
 
-            if (num > 0)
+            if (coordinateCount > 0)
             {
                 var prevPt = listCoords[0];
 
                 // A single coordinate becomes one zero-length segment so the part keeps its point.
                 // No closing segment is added, even for polygons.
-                if (num == 1)
+                if (coordinateCount == 1)
                 {
                     currPartList.Add(LineBuilderEx.CreateLineSegment(prevPt, prevPt));
                 }
                 else
                 {
-                    for (int k = 1; k < num; k++)
+                    for (int k = 1; k < coordinateCount; k++)
                     {
                         var pt = listCoords[k];
                         currPartList.Add(LineBuilderEx.CreateLineSegment(prevPt, pt));
@@ -451,20 +447,20 @@ namespace ArcGIS.Core.Geometry
             CheckPartIndexForInsert(ref beforePartIndex);
 
             List<Coordinate3D> listCoords = coordinates.ToList();
-            int num = listCoords.Count();
-            List<Segment> currPartList = new List<Segment>(num);
+            int coordinateCount = listCoords.Count();
+            List<Segment> currPartList = new List<Segment>(coordinateCount);
 
-            if (num > 0)
+            if (coordinateCount > 0)
             {
                 Coordinate3D prevPt = listCoords[0];
 
-                if (num == 1)
+                if (coordinateCount == 1)
                 {
                     currPartList.Add(LineBuilderEx.CreateLineSegment(prevPt, prevPt));
                 }
                 else
                 {
-                    for (int k = 1; k < num; k++)
+                    for (int k = 1; k < coordinateCount; k++)
                     {
                         var pt = listCoords[k];
                         currPartList.Add(LineBuilderEx.CreateLineSegment(prevPt, pt));
@@ -498,20 +494,20 @@ namespace ArcGIS.Core.Geometry
             CheckPartIndexForInsert(ref beforePartIndex);
            
             List<MapPoint> pointList = points.ToList();
-            int num = pointList.Count();
-            List<Segment> currPartList = new List<Segment>(num);
+            int pointCount = pointList.Count();
+            List<Segment> currPartList = new List<Segment>(pointCount);
 
-            if (num > 0)
+            if (pointCount > 0)
             {
                 var prevPt = pointList[0];
 
-                if (num == 1)
+                if (pointCount == 1)
                 {
                     currPartList.Add(LineBuilderEx.CreateLineSegment(prevPt, prevPt));
                 }
                 else
                 {
-                    for (int k = 1; k < num; k++)
+                    for (int k = 1; k < pointCount; k++)
                     {
                         var pt = pointList[k];
                         var lineBuilder = new LineBuilderEx(prevPt, pt);
@@ -561,15 +557,15 @@ namespace ArcGIS.Core.Geometry
             CheckPartIndexForInsert(ref beforePartIndex);
             // Count() and ToList() each enumerate parts, so a lazily generated sequence is walked
             // twice and must return the same items both times.
-            int num = parts.Count();
+            int partCount = parts.Count();
 
-            parts_.Capacity += num;
+            parts_.Capacity += partCount;
             List<IEnumerable<Segment>> partsList = parts.ToList();
 
             // Inserting in reverse at the same index leaves the parts in their original order. For
             // example, inserting A, B, C before index 2 puts C, then B, then A at 2, so the final
             // order is A, B, C.
-            for (int i = num - 1; i >= 0; i--)
+            for (int i = partCount - 1; i >= 0; i--)
                 InsertPart(beforePartIndex, partsList[i]);
         }
 
@@ -882,8 +878,8 @@ namespace ArcGIS.Core.Geometry
             {
                 part.Reverse();
 
-                int num = part.Count();
-                for (int i = 0; i < num; i++)
+                int segmentCount = part.Count();
+                for (int i = 0; i < segmentCount; i++)
                 {
                     Segment seg = part[i];
 
@@ -1282,14 +1278,14 @@ namespace ArcGIS.Core.Geometry
             if (otherMultipartBuilder == null)
                 return false;
 
-            int num = PartCount;
-            if (otherMultipartBuilder.PartCount != num)
+            int partCount = PartCount;
+            if (otherMultipartBuilder.PartCount != partCount)
                 return false;
 
             var leftParts = Parts;
             var rightParts = otherMultipartBuilder.Parts;
 
-            for (int partIdx = 0; partIdx < num; partIdx++)
+            for (int partIdx = 0; partIdx < partCount; partIdx++)
             {
                 var leftPart = leftParts[partIdx];
                 var rightPart = rightParts[partIdx];

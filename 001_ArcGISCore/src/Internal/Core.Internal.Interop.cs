@@ -1149,9 +1149,9 @@ namespace ArcGIS.Core.Internal
       // A null geometry maps to an empty point builder attached to a zero handle, not to null.
       if (geometry == null)
       {
-        var mp2 = new ArcGIS.Core.Geometry.MapPointBuilder((SpatialReference)null);
-        mp2.Attach(IntPtr.Zero);
-        return mp2;
+        var emptyPointBuilder = new ArcGIS.Core.Geometry.MapPointBuilder((SpatialReference)null);
+        emptyPointBuilder.Attach(IntPtr.Zero);
+        return emptyPointBuilder;
       }
 
       return geometry.ToCoreObjectsBase();

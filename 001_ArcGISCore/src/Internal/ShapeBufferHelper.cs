@@ -519,10 +519,10 @@ namespace ArcGIS.Core.Internal
       int result = curve_start_offset;
 
       // read number of different curves
-      int num = ByteBuffer.ReadInt32(buffer, result);
+      int curveCount = ByteBuffer.ReadInt32(buffer, result);
       result += 4; // go to beginning of curve data
 
-      for (int iCrv = 0; iCrv < num; ++iCrv)
+      for (int iCrv = 0; iCrv < curveCount; ++iCrv)
       {
         result += 4; // skip current index
         int crvType = ByteBuffer.ReadInt32(buffer, result);

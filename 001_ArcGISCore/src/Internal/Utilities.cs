@@ -523,118 +523,118 @@ namespace ArcGIS.Core.Internal
 						// One builder per type is created from the first handle and re-attached to
 						// each later handle. ToGeometry(sr) takes a geometry for each handle
 						// before the next Attach.
-						EnvelopeBuilder builder1 = null;
+						EnvelopeBuilder envelopeBuilder = null;
 						foreach (var handle in handles)
 						{
-							if (builder1 == null)
+							if (envelopeBuilder == null)
 							{
-								builder1 = new EnvelopeBuilder(handle);
-								disp = builder1;
+								envelopeBuilder = new EnvelopeBuilder(handle);
+								disp = envelopeBuilder;
 							}
 							else
 							{
-								builder1.Attach(handle);
+								envelopeBuilder.Attach(handle);
 							}
-							geomsRet.Add(builder1.ToGeometry(sr));
+							geomsRet.Add(envelopeBuilder.ToGeometry(sr));
 						}
 						break;
 					case MitaDorType.esriPoint:
-						MapPointBuilder builder2 = null;
+						MapPointBuilder mapPointBuilder = null;
 						foreach (var handle in handles)
 						{
-							if (builder2 == null)
+							if (mapPointBuilder == null)
 							{
-								builder2 = new MapPointBuilder(handle);
-								disp = builder2;
+								mapPointBuilder = new MapPointBuilder(handle);
+								disp = mapPointBuilder;
 							}
 							else
 							{
-								builder2.Attach(handle);
+								mapPointBuilder.Attach(handle);
 							}
-							geomsRet.Add(builder2.ToGeometry(sr));
+							geomsRet.Add(mapPointBuilder.ToGeometry(sr));
 						}
 						break;
 					case MitaDorType.esriPolyline:
-						PolylineBuilder builder3 = null;
+						PolylineBuilder polylineBuilder = null;
 						foreach (var handle in handles)
 						{
-							if (builder3 == null)
+							if (polylineBuilder == null)
 							{
-								builder3 = new PolylineBuilder(handle);
-								disp = builder3;
+								polylineBuilder = new PolylineBuilder(handle);
+								disp = polylineBuilder;
 							}
 							else
 							{
-								builder3.Attach(handle);
+								polylineBuilder.Attach(handle);
 							}
-							geomsRet.Add(builder3.ToGeometry(sr));
+							geomsRet.Add(polylineBuilder.ToGeometry(sr));
 						}
 						break;
 					case MitaDorType.esriPolygon:
-						PolygonBuilder builder4 = null;
+						PolygonBuilder polygonBuilder = null;
 						foreach (var handle in handles)
 						{
-							if (builder4 == null)
+							if (polygonBuilder == null)
 							{
-								builder4 = new PolygonBuilder(handle);
-								disp = builder4;
+								polygonBuilder = new PolygonBuilder(handle);
+								disp = polygonBuilder;
 							}
 							else
 							{
-								builder4.Attach(handle);
+								polygonBuilder.Attach(handle);
 							}
-							geomsRet.Add(builder4.ToGeometry(sr));
+							geomsRet.Add(polygonBuilder.ToGeometry(sr));
 						}
 						break;
 					case MitaDorType.esriMultipoint:
-						MultipointBuilder builder5 = null;
+						MultipointBuilder multipointBuilder = null;
 
 						foreach (var handle in handles)
 						{
-							if (builder5 == null)
+							if (multipointBuilder == null)
 							{
-								builder5 = new MultipointBuilder(handle);
-								disp = builder5;
+								multipointBuilder = new MultipointBuilder(handle);
+								disp = multipointBuilder;
 							}
 							else
 							{
-								builder5.Attach(handle);
+								multipointBuilder.Attach(handle);
 							}
-							geomsRet.Add(builder5.ToGeometry(sr));
+							geomsRet.Add(multipointBuilder.ToGeometry(sr));
 						}
 						break;
 					case MitaDorType.esriMultipatch:
-						MultipatchBuilder builder6 = null;
+						MultipatchBuilder multipatchBuilder = null;
 
 						foreach (var handle in handles)
 						{
-							if (builder6 == null)
+							if (multipatchBuilder == null)
 							{
-								builder6 = new MultipatchBuilder(handle);
-								disp = builder6;
+								multipatchBuilder = new MultipatchBuilder(handle);
+								disp = multipatchBuilder;
 							}
 							else
 							{
-								builder6.Attach(handle);
+								multipatchBuilder.Attach(handle);
 							}
-							geomsRet.Add(builder6.ToGeometry(sr));
+							geomsRet.Add(multipatchBuilder.ToGeometry(sr));
 						}
 						break;
 					case MitaDorType.mitaDorBag:
-						GeometryBagBuilder builder7 = null;
+						GeometryBagBuilder geometryBagBuilder = null;
 
 						foreach (var handle in handles)
 						{
-							if (builder7 == null)
+							if (geometryBagBuilder == null)
 							{
-								builder7 = new GeometryBagBuilder(handle);
-								disp = builder7;
+								geometryBagBuilder = new GeometryBagBuilder(handle);
+								disp = geometryBagBuilder;
 							}
 							else
 							{
-								builder7.Attach(handle);
+								geometryBagBuilder.Attach(handle);
 							}
-							geomsRet.Add(builder7.ToGeometry(sr));
+							geomsRet.Add(geometryBagBuilder.ToGeometry(sr));
 						}
 						break;
 					case MitaDorType.esriNull:

@@ -162,16 +162,16 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
         networkDiagram = null;
         throw GeodatabaseExceptionUtil.TranslateException(ex);
       }
-      catch (Exception ex2)
+      catch (Exception ex)
       {
         if (networkDiagram != null)
         {
           networkDiagram.Dispose();
         }
         networkDiagram = null;
-        // Rethrowing with throw ex2 resets the stack trace. The diagram is disposed first so that
+        // Rethrowing with throw ex resets the stack trace. The diagram is disposed first so that
         // no half-returned wrapper is left behind.
-        throw ex2;
+        throw ex;
       }
       finally
       {

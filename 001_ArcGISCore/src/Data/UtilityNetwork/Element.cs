@@ -200,9 +200,9 @@ namespace ArcGIS.Core.Data.UtilityNetwork
         return false;
       }
 
-      var num1 = AssetType != null ? AssetType.Code : -1;
-      var num2 = other.AssetType != null ? other.AssetType.Code : -1;
-      if (num1 != num2)
+      var assetTypeCode1 = AssetType != null ? AssetType.Code : -1;
+      var assetTypeCode2 = other.AssetType != null ? other.AssetType.Code : -1;
+      if (assetTypeCode1 != assetTypeCode2)
       {
         return false;
       }

@@ -1788,10 +1788,10 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 				_nameToDomainLookupTable = new Dictionary<string, Domain>(domains.Count, StringComparer.OrdinalIgnoreCase);
 				foreach (var domain in domains)
 				{
-					var domainName2 = domain.GetName();
-					if (!_nameToDomainLookupTable.ContainsKey(domainName2))
+					var currentDomainName = domain.GetName();
+					if (!_nameToDomainLookupTable.ContainsKey(currentDomainName))
 					{
-						_nameToDomainLookupTable.Add(domainName2, domain);
+						_nameToDomainLookupTable.Add(currentDomainName, domain);
 					}
 				}
 			}

@@ -588,8 +588,8 @@ namespace ArcGIS.Core.Internal.CIM
         throw new Exception("Unexpected version value in binary stream for Fields.");
 
       // read the # of fields.
-      int num = reader.ReadInt32();
-      Field[] array = new Field[num];
+      int fieldCount = reader.ReadInt32();
+      Field[] array = new Field[fieldCount];
 
       CIMStream cimStream = reader.BaseStream as CIMStream;
       if (cimStream == null)
@@ -609,8 +609,8 @@ namespace ArcGIS.Core.Internal.CIM
       }
 
       // read the buffers
-      if (num > 0)
-        reader.ReadBytes(num * 4);
+      if (fieldCount > 0)
+        reader.ReadBytes(fieldCount * 4);
 
       return new Fields() { FieldArray = array };
     }

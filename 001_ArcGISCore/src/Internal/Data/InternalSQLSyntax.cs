@@ -65,16 +65,16 @@ namespace ArcGIS.Core.Internal.Data
 			ValidateCall();
 			// Null or whitespace-only parts become empty strings. Only the table name is required;
 			// the database and owner may be empty.
-			string text = ((databaseName != null) ? databaseName.Trim() : string.Empty);
-			string text2 = ((ownerName != null) ? ownerName.Trim() : string.Empty);
-			string text3 = ((tableName != null) ? tableName.Trim() : string.Empty);
-			if (text3 == string.Empty)
+			string trimmedDatabaseName = ((databaseName != null) ? databaseName.Trim() : string.Empty);
+			string trimmedOwnerName = ((ownerName != null) ? ownerName.Trim() : string.Empty);
+			string trimmedTableName = ((tableName != null) ? tableName.Trim() : string.Empty);
+			if (trimmedTableName == string.Empty)
 			{
 				throw new ArgumentException("The tableName cannot be null or an empty string.");
 			}
 			try
 			{
-				return Interop.Geodatabase.Geodatabase_QualifyTableName(Handle, text, text2, text3);
+				return Interop.Geodatabase.Geodatabase_QualifyTableName(Handle, trimmedDatabaseName, trimmedOwnerName, trimmedTableName);
 			}
 			catch (COMException ex)
 			{
@@ -86,15 +86,15 @@ namespace ArcGIS.Core.Internal.Data
 		{
 			ValidateCall();
 			// The table part may be empty, leaving the column unqualified by table.
-			string text = ((tableName != null) ? tableName.Trim() : string.Empty);
-			string text2 = ((columnName != null) ? columnName.Trim() : string.Empty);
-			if (text2 == string.Empty)
+			string trimmedTableName = ((tableName != null) ? tableName.Trim() : string.Empty);
+			string trimmedColumnName = ((columnName != null) ? columnName.Trim() : string.Empty);
+			if (trimmedColumnName == string.Empty)
 			{
 				throw new ArgumentException("The columnName cannot be null or an empty string.");
 			}
 			try
 			{
-				return Interop.Geodatabase.Geodatabase_QualifyColumnName(Handle, text, text2);
+				return Interop.Geodatabase.Geodatabase_QualifyColumnName(Handle, trimmedTableName, trimmedColumnName);
 			}
 			catch (COMException ex)
 			{
@@ -105,19 +105,19 @@ namespace ArcGIS.Core.Internal.Data
 		internal Tuple<string, string, string> ParseTableName(string tableFullName)
 		{
 			ValidateCall();
-			string text = ((tableFullName != null) ? tableFullName.Trim() : string.Empty);
-			if (text == string.Empty)
+			string trimmedFullName = ((tableFullName != null) ? tableFullName.Trim() : string.Empty);
+			if (trimmedFullName == string.Empty)
 			{
 				throw new ArgumentException("The tableFullName cannot be null or an empty string.");
 			}
 			try
 			{
 				// Null out values become empty strings, so the returned tuple never holds nulls.
-				Interop.Geodatabase.Geodatabase_ParseTableName(Handle, text, out var databaseName, out var ownerName, out var tableName);
-				string item = ((databaseName != null) ? databaseName : string.Empty);
-				string item2 = ((ownerName != null) ? ownerName : string.Empty);
-				string item3 = ((tableName != null) ? tableName : string.Empty);
-				return Tuple.Create(item, item2, item3);
+				Interop.Geodatabase.Geodatabase_ParseTableName(Handle, trimmedFullName, out var databaseName, out var ownerName, out var tableName);
+				string database = ((databaseName != null) ? databaseName : string.Empty);
+				string owner = ((ownerName != null) ? ownerName : string.Empty);
+				string table = ((tableName != null) ? tableName : string.Empty);
+				return Tuple.Create(database, owner, table);
 			}
 			catch (COMException ex)
 			{
@@ -128,19 +128,19 @@ namespace ArcGIS.Core.Internal.Data
 		internal Tuple<string, string, string, string> ParseColumnName(string columnFullName)
 		{
 			ValidateCall();
-			string text = ((columnFullName != null) ? columnFullName.Trim() : string.Empty);
-			if (text == string.Empty)
+			string trimmedFullName = ((columnFullName != null) ? columnFullName.Trim() : string.Empty);
+			if (trimmedFullName == string.Empty)
 			{
 				throw new ArgumentException("The columnFullName cannot be null or an empty string.");
 			}
 			try
 			{
-				Interop.Geodatabase.Geodatabase_ParseColumnName(Handle, text, out var databaseName, out var ownerName, out var tableName, out var columnName);
-				string item = ((databaseName != null) ? databaseName : string.Empty);
-				string item2 = ((ownerName != null) ? ownerName : string.Empty);
-				string item3 = ((tableName != null) ? tableName : string.Empty);
-				string item4 = ((columnName != null) ? columnName : string.Empty);
-				return Tuple.Create(item, item2, item3, item4);
+				Interop.Geodatabase.Geodatabase_ParseColumnName(Handle, trimmedFullName, out var databaseName, out var ownerName, out var tableName, out var columnName);
+				string database = ((databaseName != null) ? databaseName : string.Empty);
+				string owner = ((ownerName != null) ? ownerName : string.Empty);
+				string table = ((tableName != null) ? tableName : string.Empty);
+				string column = ((columnName != null) ? columnName : string.Empty);
+				return Tuple.Create(database, owner, table, column);
 			}
 			catch (COMException ex)
 			{

@@ -265,8 +265,8 @@ namespace ArcGIS.Core.Internal.Geometry
     {
       // The closing point is already in m_numPoints, so only the original points are read from the
       // list.
-      int num = addEndPoint ? m_numPoints - 1 : m_numPoints;
-      for (int i = 0; i < num; i++)
+      int originalPointCount = addEndPoint ? m_numPoints - 1 : m_numPoints;
+      for (int i = 0; i < originalPointCount; i++)
         WritePointToBuffer(QueryCoordinate(i));
 
       // write a copy of the first point as the last point

@@ -150,39 +150,39 @@ namespace ArcGIS.Core.Internal.Geometry
       internal static int GetPatchTextureVertexCount(this byte[] buffer, int patchIndex)
       {
         int numTexturesOffset = ShapeBufferHelper.GetNumTexturesOffset(buffer);
-        int num = ByteBuffer.ReadInt32(buffer, numTexturesOffset);
+        int textureVertexCount = ByteBuffer.ReadInt32(buffer, numTexturesOffset);
         int patchIndexOffset = numTexturesOffset + 4;
         ByteBuffer.ReadInt32(buffer, patchIndexOffset); // the dimension
-        int patchIndex2 = patchIndexOffset + 4;
-        patchIndex2 += patchIndex * 4;
-        int num2 = ByteBuffer.ReadInt32(buffer, patchIndex2);
+        int patchStartOffset = patchIndexOffset + 4;
+        patchStartOffset += patchIndex * 4;
+        int patchFirstTextureVertex = ByteBuffer.ReadInt32(buffer, patchStartOffset);
         int numOfTxVts = 0;
         int count = GetCountOfParts(buffer);
         if (patchIndex < count - 1)
         {
-          patchIndex2 += 4;
-          numOfTxVts = ByteBuffer.ReadInt32(buffer, patchIndex2);
-          return numOfTxVts - num2;
+          patchStartOffset += 4;
+          numOfTxVts = ByteBuffer.ReadInt32(buffer, patchStartOffset);
+          return numOfTxVts - patchFirstTextureVertex;
         }
-        return num - num2;
+        return textureVertexCount - patchFirstTextureVertex;
       }
 
       internal static int GetPatchPointCount(this byte[] buffer, int patchIndex)
       {
-        int patchIndex1 = 44 + patchIndex * 4;
-        int num1 = ByteBuffer.ReadInt32(buffer, patchIndex1);
+        int patchStartOffset = 44 + patchIndex * 4;
+        int patchFirstPoint = ByteBuffer.ReadInt32(buffer, patchStartOffset);
         int count = GetCountOfParts(buffer);
         int pointCount;
         if (patchIndex < count - 1)
         {
-          patchIndex1 += 4;
-          int num2 = ByteBuffer.ReadInt32(buffer, patchIndex1);
-          pointCount = num2 - num1;
+          patchStartOffset += 4;
+          int nextPatchFirstPoint = ByteBuffer.ReadInt32(buffer, patchStartOffset);
+          pointCount = nextPatchFirstPoint - patchFirstPoint;
         }
         else
         {
           int pointCnt = ShapeBufferHelper.GetCountOfPoints(buffer);
-          pointCount = pointCnt - num1;
+          pointCount = pointCnt - patchFirstPoint;
         }
         return pointCount;
       }
@@ -265,16 +265,16 @@ namespace ArcGIS.Core.Internal.Geometry
         ShapeType shapeType;
         if (isIDAware || hasCurves)
         {
-          int num = isPolygon ? 51 : 50;
+          int shapeTypeBits = isPolygon ? 51 : 50;
           if (isZAware)
-            num |= int.MinValue;
+            shapeTypeBits |= int.MinValue;
           if (isMAware)
-            num |= 1073741824;
+            shapeTypeBits |= 1073741824;
           if (isIDAware)
-            num |= 268435456;
+            shapeTypeBits |= 268435456;
           if (hasCurves)
-            num |= 536870912;
-          shapeType = (ShapeType)num;
+            shapeTypeBits |= 536870912;
+          shapeType = (ShapeType)shapeTypeBits;
         }
         else
         {
@@ -401,14 +401,14 @@ namespace ArcGIS.Core.Internal.Geometry
         offset += 8;
         double y = ShapeBufferHelper.TranslateFromAVNaN(ByteBuffer.ReadDouble(buffer, offset));
         offset += 8;
-        int num = double.IsNaN(x) || double.IsNaN(y) ? 1 : 0;
+        int isEmpty = double.IsNaN(x) || double.IsNaN(y) ? 1 : 0;
         hasz = ShapeBufferHelper.GetIsZAware(buffer);
         hasm = ShapeBufferHelper.GetIsMAware(buffer);
         hasId = ShapeBufferHelper.GetIsIDAware(buffer);
         double z = 0.0;
         double m = double.NaN;
         int id = 0;
-        if (num == 0)
+        if (isEmpty == 0)
         {
           if (hasz)
           {
@@ -2119,17 +2119,17 @@ namespace ArcGIS.Core.Internal.Geometry
             offset += 8;
           }
 
-          int flag = 0;
+          int arcFlags = 0;
           if (builderEx.Orientation == ArcOrientation.ArcCounterClockwise)
-            flag |= 1 << 3;
+            arcFlags |= 1 << 3;
           if (builderEx.IsMinor)
-            flag |= 1 << 4;
+            arcFlags |= 1 << 4;
           if (!isZeroRadius && builderEx.CentralAngle == 0d)
-            flag |= 1 << 5;
+            arcFlags |= 1 << 5;
           if (isZeroRadius)
-            flag |= 1 << 6;
-          flag |= 1 << 7;
-          ByteBuffer.WriteInt32(EllipticArcSegmentBuffer, offset, flag);
+            arcFlags |= 1 << 6;
+          arcFlags |= 1 << 7;
+          ByteBuffer.WriteInt32(EllipticArcSegmentBuffer, offset, arcFlags);
         }
         else
         {
@@ -2150,33 +2150,33 @@ namespace ArcGIS.Core.Internal.Geometry
           ByteBuffer.WriteDouble(EllipticArcSegmentBuffer, offset, builderEx.MinorMajorRatio);
           offset += 8;
 
-          int flag = 0;
+          int arcFlags = 0;
           if (builderEx.MinorMajorRatio == 0d)
-            flag |= 1 << 6;
+            arcFlags |= 1 << 6;
 
           if (builderEx.SemiMajorAxis == 0d)
-            flag |= 1 << 7;
+            arcFlags |= 1 << 7;
 
           var cp = builderEx.CenterPoint;
           var spLocal = builderEx.StartPoint.Coordinate2D;
           var epLocal = builderEx.EndPoint.Coordinate2D;
 
           if (cp.X == epLocal.X && cp.Y == epLocal.Y)
-            flag |= 1 << 9;
+            arcFlags |= 1 << 9;
 
           if (cp.X == spLocal.X && cp.Y == spLocal.Y)
-            flag |= 1 << 10;
+            arcFlags |= 1 << 10;
 
           if (builderEx.Orientation == ArcOrientation.ArcCounterClockwise)
-            flag |= 1 << 11;
+            arcFlags |= 1 << 11;
 
           if (builderEx.IsMinor)
-            flag |= 1 << 12;
+            arcFlags |= 1 << 12;
 
           if (spLocal.X == epLocal.X && spLocal.Y == epLocal.Y)
-            flag |= 1 << 13;
+            arcFlags |= 1 << 13;
 
-          ByteBuffer.WriteInt32(EllipticArcSegmentBuffer, offset, flag);
+          ByteBuffer.WriteInt32(EllipticArcSegmentBuffer, offset, arcFlags);
         }
 
         return EllipticArcSegmentBuffer;

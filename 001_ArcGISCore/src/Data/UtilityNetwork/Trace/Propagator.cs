@@ -95,8 +95,8 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Trace
 			}
 			if (!(value is string))
 			{
-				double num = Convert.ToDouble(value);
-				if (double.IsNaN(num) || double.IsInfinity(num))
+				double numericValue = Convert.ToDouble(value);
+				if (double.IsNaN(numericValue) || double.IsInfinity(numericValue))
 				{
 					throw new ArgumentException("The 'value' argument is invalid.");
 				}

@@ -18,9 +18,9 @@ namespace ArcGIS.Core.Internal.Data.DDL
       string name = tableDefinition.GetName();
       // A qualified name keeps only the part after its last dot, so "db.owner.Parcels" becomes
       // "Parcels"; a name without a dot is used whole.
-      int num = name.LastIndexOf('.');
-      if (num != -1)
-        name = name.Substring(num + 1);
+      int lastDotIndex = name.LastIndexOf('.');
+      if (lastDotIndex != -1)
+        name = name.Substring(lastDotIndex + 1);
       Name = name;
       AliasName = tableDefinition.GetAliasName();
       FieldDescriptions = GetFieldDescriptionsFromDefinition(tableDefinition);
@@ -86,19 +86,19 @@ namespace ArcGIS.Core.Internal.Data.DDL
     private IReadOnlyList<FieldDescription> GetFieldDescriptionsFromList(
       IReadOnlyList<FieldDescription> fieldDescriptions)
     {
-      int num1 = 0;
-      int num2 = 0;
+      int oidFieldCount = 0;
+      int globalIdFieldCount = 0;
       // The capacity leaves room for the OID field that may be appended below.
       List<FieldDescription> fieldDescriptionList = new List<FieldDescription>(fieldDescriptions.Count + 1);
       HashSet<string> stringSet = new HashSet<string>();
       foreach (FieldDescription fieldDescription in fieldDescriptions)
       {
         // The post-increment tests the count before this field is added, so the first OID passes
-        // (0 > 0 is false) and the second throws; num1 still ends as the number of OID fields
+        // (0 > 0 is false) and the second throws; oidFieldCount still ends as the number of OID fields
         // seen.
-        if (fieldDescription.FieldType == FieldType.OID && num1++ > 0)
+        if (fieldDescription.FieldType == FieldType.OID && oidFieldCount++ > 0)
           throw new ArgumentException("The Fields collection contained multiple OID fields.");
-        if (fieldDescription.FieldType == FieldType.GlobalID && num2++ > 0)
+        if (fieldDescription.FieldType == FieldType.GlobalID && globalIdFieldCount++ > 0)
           throw new ArgumentException("The Fields collection contained multiple GlobalID fields.");
         stringSet.Add(fieldDescription.Name);
         fieldDescriptionList.Add(fieldDescription);
@@ -109,7 +109,7 @@ namespace ArcGIS.Core.Internal.Data.DDL
         throw new ArgumentException("The table contains multiple fields with the same name.");
       // When no OID field was supplied, one is appended at the end, which is why the list was
       // sized Count + 1.
-      if (num1 == 0)
+      if (oidFieldCount == 0)
       {
         FieldDescription objectIdField = FieldDescription.CreateObjectIDField();
         fieldDescriptionList.Add(objectIdField);

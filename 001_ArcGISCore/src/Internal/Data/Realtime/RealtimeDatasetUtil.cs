@@ -32,9 +32,9 @@ namespace ArcGIS.Core.Internal.Data.Realtime
 
 		TimeSpan IInternalRealtimeDataset.GetExpirationMaxAge()
 		{
-			ulong num = ServiceCall(() => Interop.RealtimeDataset.RealtimeDataset_GetExpirationMaxAge(_table.Handle));
+			ulong maxAgeSeconds = ServiceCall(() => Interop.RealtimeDataset.RealtimeDataset_GetExpirationMaxAge(_table.Handle));
 			// The native age is in whole seconds; 90 becomes 1 minute 30 seconds.
-			return System.TimeSpan.FromSeconds((double)num);
+			return System.TimeSpan.FromSeconds((double)maxAgeSeconds);
 		}
 
 		ulong IInternalRealtimeDataset.GetExpirationMaxCount()
