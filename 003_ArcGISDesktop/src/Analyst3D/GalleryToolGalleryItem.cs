@@ -71,7 +71,7 @@ namespace ArcGIS.Desktop.Analyst3D
 
     protected override void OnClick(object item)
     {
-      GeoprocessingToolGalleryItem item2 = item as GeoprocessingToolGalleryItem;
+      GeoprocessingToolGalleryItem toolItem = item as GeoprocessingToolGalleryItem;
 
       List<string> gpToolParams = new List<string>();
 
@@ -79,7 +79,7 @@ namespace ArcGIS.Desktop.Analyst3D
       string optionalVariable = string.Empty;
       // The padding is added even when no layer is found, so the list can then hold only empty
       // strings.
-      for (long i = 0; i < item2.SurfaceParameterIndex; i++)
+      for (long i = 0; i < toolItem.SurfaceParameterIndex; i++)
         gpToolParams.Add(optionalVariable);
 
       // get the current selected layer and add it
@@ -89,7 +89,7 @@ namespace ArcGIS.Desktop.Analyst3D
 
       // This is the synchronous overload, with no execution flags, unlike
       // RunGpToolOnSelectedLayers.
-      Geoprocessing.OpenToolDialog(item2.ToolName, gpToolParams.ToArray());
+      Geoprocessing.OpenToolDialog(toolItem.ToolName, gpToolParams.ToArray());
     }
   }
 }

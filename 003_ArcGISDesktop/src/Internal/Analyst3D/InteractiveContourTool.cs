@@ -44,12 +44,12 @@ namespace ArcGIS.Desktop.Internal.Analyst3D
             this.Cursor = GetCursor("/ArcGIS.Desktop.Analyst3D;component/Cursors/crosshair.cur");
         }
 
-        protected override async System.Threading.Tasks.Task<bool> OnSketchCompleteAsync(Geometry geometry1)
+        protected override async System.Threading.Tasks.Task<bool> OnSketchCompleteAsync(Geometry geometry)
         {
-            if (geometry1 == null || geometry1.IsEmpty)
+            if (geometry == null || geometry.IsEmpty)
                 return false;
 
-            MapPoint geom = geometry1 as MapPoint;
+            MapPoint geom = geometry as MapPoint;
             if (geom == null)
                 return false;
 

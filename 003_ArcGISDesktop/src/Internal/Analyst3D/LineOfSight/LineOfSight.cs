@@ -112,8 +112,8 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.LineOfSight
       // advise the service
       _service = ServiceManager.Find<ILineOfSightService>();
       // Registers this instance for update callbacks; Dispose must run to stop them.
-      IDesktopServiceRegisterSync obj = _service as IDesktopServiceRegisterSync;
-      obj.Advise(this);
+      IDesktopServiceRegisterSync registerSync = _service as IDesktopServiceRegisterSync;
+      registerSync.Advise(this);
     }
 
     /// <summary>
@@ -122,9 +122,9 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.LineOfSight
     public void Dispose()
     {
       // Tolerates a service that was not found or does not support registration.
-      IDesktopServiceRegisterSync obj = _service as IDesktopServiceRegisterSync;
-      if (obj != null)
-        obj.Unadvise();
+      IDesktopServiceRegisterSync registerSync = _service as IDesktopServiceRegisterSync;
+      if (registerSync != null)
+        registerSync.Unadvise();
     }
 
     #endregion 3D View Line of Sight Coordinate Data

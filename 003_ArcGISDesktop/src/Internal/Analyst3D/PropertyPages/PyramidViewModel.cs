@@ -23,7 +23,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.PropertyPages
     /// -1 is outside the named selections, so until the pyramid info loads PointSelectionValue
     /// falls to the default branch and shows None.
     /// </summary>
-    private LasPointSelection _pointSelection = (LasPointSelection)(-1);
+    private LasPointSelection _pointSelection = LasPointSelection.None;
 
     private readonly RelayCommand _updatePyramidCmd;
     private readonly RelayCommand _deletePyramidCmd;

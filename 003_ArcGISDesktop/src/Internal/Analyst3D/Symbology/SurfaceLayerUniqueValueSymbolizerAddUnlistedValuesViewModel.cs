@@ -721,9 +721,8 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology
 					throw new Exception("InitializeAsync : SelectedLayer is not a surface layer");
 				}
 
-				var (item1, item2) = await SurfaceLayerSymbolizerHelper.GetFirstRendererAndIndexOfType<T>(sl);
-				var uniqueValueSymbolizer = item1 as CIMTinUniqueValueRenderer;
-				int symbolizerIdx = item2;
+				var (renderer, symbolizerIdx) = await SurfaceLayerSymbolizerHelper.GetFirstRendererAndIndexOfType<T>(sl);
+				var uniqueValueSymbolizer = renderer as CIMTinUniqueValueRenderer;
 				if (uniqueValueSymbolizer == null)
 				{
 					throw new Exception("InitializeAsync : Unique value symbolizer is null");
