@@ -405,9 +405,9 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
                         ComparisonWKSConnection = String.Empty;
 
 
-                    string result2 = String.Empty;
-                    AviationModule.AviationChartingService.GetCIMConnectionForVersion(XmlUtil.ToXml(_paneParent._cimDataConnection), _paneParent.ChangesTableFound, baseVersion, ref result2);
-                    var cimDataConnection2 = string.IsNullOrWhiteSpace(result2) ? null : Util.DeserializeCIMObject<CIMDataConnection>(result2);
+                    string baseConnectionXml = String.Empty;
+                    AviationModule.AviationChartingService.GetCIMConnectionForVersion(XmlUtil.ToXml(_paneParent._cimDataConnection), _paneParent.ChangesTableFound, baseVersion, ref baseConnectionXml);
+                    var cimDataConnection2 = string.IsNullOrWhiteSpace(baseConnectionXml) ? null : Util.DeserializeCIMObject<CIMDataConnection>(baseConnectionXml);
 
                     if (cimDataConnection2 != null)
                     {

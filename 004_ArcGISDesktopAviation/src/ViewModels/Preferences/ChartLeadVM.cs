@@ -462,12 +462,12 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.Preferences
       (this._TextSymbol.Symbol as CIMTextSymbol).FontStyleName = fontStyle;
       (this._TextSymbol.Symbol as CIMTextSymbol).FontType = fontType;
       (this._TextSymbol.Symbol as CIMTextSymbol).FontVariationSettings = fontVariation;
-      System.Collections.Generic.List<CIMTextSymbol> obj = new System.Collections.Generic.List<CIMTextSymbol>();
-      obj.Add(this._TextSymbol.Symbol as CIMTextSymbol);
+      System.Collections.Generic.List<CIMTextSymbol> textSymbols = new System.Collections.Generic.List<CIMTextSymbol>();
+      textSymbols.Add(this._TextSymbol.Symbol as CIMTextSymbol);
       this._model.Symbol = this._TextSymbol.ToXml();
       this.Modified = this._model.IsEdited;
       this.Complete = this._model.IsComplete;
-      await this.FontVM.Initialize(obj);
+      await this.FontVM.Initialize(textSymbols);
     }
 
     public Task ApplyAsync(System.Collections.Generic.IList<string> fontNames, System.Collections.Generic.IList<string> fontStyles, System.Collections.Generic.IList<FontType> fontTypes, System.Collections.Generic.IList<CIMFontVariation[]> fontVariations)
