@@ -222,11 +222,11 @@ namespace QuaneniaSoftware.Windows.Controls.Bars {
 				if ((invocationFocusBehavior == InvocationFocusBehavior.FocusAndRestore) && (!this.IsInMainFocusScope())) {
 					// The anchor is read before focus is restored, and its popup is closed
 					// afterwards only if it is still open.
-					var targetElement2 = PopupManager.TopmostPopupAnchor as BarComboBoxDropDownButton;
+					var anchorComboBoxButton = PopupManager.TopmostPopupAnchor as BarComboBoxDropDownButton;
 
 					BarsFocusManager.RestoreFocusToMainFocusScope(false);
-					if ((targetElement2 != null) && (targetElement2.IsPopupOpen))
-						targetElement2.IsPopupOpen = false;
+					if ((anchorComboBoxButton != null) && (anchorComboBoxButton.IsPopupOpen))
+						anchorComboBoxButton.IsPopupOpen = false;
 				}
 				else {
 					// Focus returns to the root anchor before all popups close, so focus is not

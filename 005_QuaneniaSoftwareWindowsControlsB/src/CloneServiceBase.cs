@@ -411,19 +411,19 @@ public abstract class CloneServiceBase : ICloneService {
 				}
 				else if (localValue is Expression && localValue.GetType().FullName == CloneServiceBase.ResourceReferenceExpressionTypeFullName) {
 					// Try MarkupExtension route
-					MarkupExtension? markupExtension2 = null;
+					MarkupExtension? convertedMarkupExtension = null;
 
 					try {
 						// A failed conversion is swallowed and the property is left unset on the
 						// target.
-						markupExtension2 = (_resourceReferenceExpressionConverter ??= new()).ConvertTo(localValue, typeof(MarkupExtension)) as MarkupExtension;
+						convertedMarkupExtension = (_resourceReferenceExpressionConverter ??= new()).ConvertTo(localValue, typeof(MarkupExtension)) as MarkupExtension;
 					}
 					catch {
 						// Ignore
 					}
 
-					if (markupExtension2 is not null) {
-						target.SetValue(targetDependencyProperty, markupExtension2.ProvideValue(null!));
+					if (convertedMarkupExtension is not null) {
+						target.SetValue(targetDependencyProperty, convertedMarkupExtension.ProvideValue(null!));
 						return;
 					}
 				}

@@ -69,10 +69,10 @@ protected override List<AutomationPeer> GetChildrenCore() {
 				// A control group that has no children is simply removed.
 				var childChildren = childPeer.GetChildren();
 				if (childChildren != null) {
-					for (var index2 = childChildren.Count - 1; index2 >= 0; index2--) {
+					for (var childIndex = childChildren.Count - 1; childIndex >= 0; childIndex--) {
 						// Inserting in reverse order at the same index keeps the original child
 						// order.
-						children.Insert(index, childChildren[index2]);
+						children.Insert(index, childChildren[childIndex]);
 					}
 				}
 			}
