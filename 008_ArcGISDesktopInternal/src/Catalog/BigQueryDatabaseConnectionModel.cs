@@ -420,16 +420,16 @@ namespace ArcGIS.Desktop.Internal.Catalog
               string[] kvPairs = val.Split(';');
               foreach (string kvPair in kvPairs)
               {
-                int index2 = kvPair.IndexOf('=');
+                int separatorIndex = kvPair.IndexOf('=');
                 // Inner pairs need a key separator and a non-empty value, so "Dataset=" never
                 // matches and the method falls through to an empty string.
-                if (index2 >= 0 && index2 < kvPair.Length - 1)
+                if (separatorIndex >= 0 && separatorIndex < kvPair.Length - 1)
                 {
-                  string key2 = kvPair.Substring(0, index2);
-                  string val2  = kvPair.Substring(index2 + 1, kvPair.Length - (index2 + 1));
-                  if (string.Equals(key2, _defaultDatasetString, StringComparison.OrdinalIgnoreCase))
+                  string pairKey = kvPair.Substring(0, separatorIndex);
+                  string pairValue  = kvPair.Substring(separatorIndex + 1, kvPair.Length - (separatorIndex + 1));
+                  if (string.Equals(pairKey, _defaultDatasetString, StringComparison.OrdinalIgnoreCase))
                   {
-                    return val2;
+                    return pairValue;
                   }
                 }
               }
@@ -575,14 +575,14 @@ namespace ArcGIS.Desktop.Internal.Catalog
               string[] kvPairs = val.Split(';');
               foreach (string kvPair in kvPairs)
               {
-                int index2 = kvPair.IndexOf('=');
-                if (index2 >= 0 && index2 < kvPair.Length - 1)
+                int separatorIndex = kvPair.IndexOf('=');
+                if (separatorIndex >= 0 && separatorIndex < kvPair.Length - 1)
                 {
-                  string key2 = kvPair.Substring(0, index2);
-                  string val2 = kvPair.Substring(index2 + 1, kvPair.Length - (index2 + 1));
+                  string pairKey = kvPair.Substring(0, separatorIndex);
+                  string pairValue = kvPair.Substring(separatorIndex + 1, kvPair.Length - (separatorIndex + 1));
                   // A non-numeric value, or any mechanism other than 0 or 1, is ignored, and the
                   // search carries on through the other pairs.
-                  if (string.Equals(key2, _oAuthMechanismString, StringComparison.OrdinalIgnoreCase) && int.TryParse(val2, out int bqAuthenticationType))
+                  if (string.Equals(pairKey, _oAuthMechanismString, StringComparison.OrdinalIgnoreCase) && int.TryParse(pairValue, out int bqAuthenticationType))
                   {
                     switch (bqAuthenticationType)
                     {

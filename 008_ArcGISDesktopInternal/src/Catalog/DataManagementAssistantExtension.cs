@@ -322,7 +322,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
 
         var workspaceName = currentWorkspace.Name;
         var featureClassName = aiItemInfo.Name;
-        AIFunctionResult result1 = null;
+        AIFunctionResult functionResult = null;
 
         await Application.Current.Dispatcher.BeginInvoke(async () =>
         {
@@ -339,11 +339,11 @@ namespace ArcGIS.Desktop.Internal.Catalog
           await wizardPane.Initialize(currentWorkspace, existingFeatureClassName: featureClassName);
           wizardPane.Hide();
           wizardPane.Activate();
-          result1 = new AIFunctionResult($"{"Opening 'Create Feature Class Wizard' for:"} " +
+          functionResult = new AIFunctionResult($"{"Opening 'Create Feature Class Wizard' for:"} " +
             $"'{workspaceName}', '{featureClassName}'.");
         });
 
-        return result1;
+        return functionResult;
       }
       catch
       {

@@ -38,18 +38,18 @@ namespace ArcGIS.Desktop.Internal.Catalog
             // process subLayerIDs
             foreach (OnlineItemDeserializeSubLayerItem item in sublayers)
             {
-                int num;
+                int groupID;
                 // A layer counts as a group only if it has at least one sublayer ID and its own ID
                 // parses as an integer.
-                if (item.SubLayerIDs != null && item.SubLayerIDs.Count > 0 && int.TryParse(item.ID, out num))
+                if (item.SubLayerIDs != null && item.SubLayerIDs.Count > 0 && int.TryParse(item.ID, out groupID))
                 {
                     foreach (int id in item.SubLayerIDs)
                     {
                         // Map each child to its direct parent only; GetRootLevelParent walks these
                         // links to reach the top of the chain.
-                        childToParentIDMap[id] = num;
+                        childToParentIDMap[id] = groupID;
                     }
-                    subLayerIDs.Add(num);
+                    subLayerIDs.Add(groupID);
                 }
             }
 
@@ -198,7 +198,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
                 {
                     // Every item is treated as either a sub group layer or a sub layer; each must
                     // expose a LayerID.
-                    string inputID = (item is OnlineSubGroupLayerItem item1) ? item1.LayerID : (item as OnlineSubLayerItem).LayerID;
+                    string inputID = (item is OnlineSubGroupLayerItem groupLayerItem) ? groupLayerItem.LayerID : (item as OnlineSubLayerItem).LayerID;
                     if (!allUsedChildrenIDs.Contains(inputID))
                     {
                         topLevelItems.Add(item);

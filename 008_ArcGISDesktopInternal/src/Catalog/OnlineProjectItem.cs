@@ -244,12 +244,12 @@ namespace ArcGIS.Desktop.Internal.Catalog
 						{
 							// Project file types are imported through their own cached item, which
 							// passes the caller's import parameters on when it supports them.
-							Item item2 = ItemCacheFactory.Current.CreateCachedProjectItem(iiv, false);
+							Item projectItem = ItemCacheFactory.Current.CreateCachedProjectItem(iiv, false);
 
-							IProjectMultiItem multiItem = item2 as IProjectMultiItem;
-							IProjectMultiItemEx item3 = item2 as IProjectMultiItemEx;
-							if (item3 != null)
-								item3.Import(parameters);
+							IProjectMultiItem multiItem = projectItem as IProjectMultiItem;
+							IProjectMultiItemEx multiItemEx = projectItem as IProjectMultiItemEx;
+							if (multiItemEx != null)
+								multiItemEx.Import(parameters);
 							else if (multiItem != null)
 								multiItem.Import();
 						}

@@ -32,14 +32,14 @@ namespace ArcGIS.Desktop.Internal.Catalog.Geodatabase.ParcelDataset
                         // edit flag.
                         if ((_originalValue is int) && !string.IsNullOrEmpty(value))
                         {
-                            int num;
-                            if (!int.TryParse(value, out num))
+                            int parsedValue;
+                            if (!int.TryParse(value, out parsedValue))
                             {
                                 // Text that is not an integer is dropped, so the displayed value
                                 // keeps its last valid number.
                                 return;
                             }
-                            this.HasEdits = num != (int)_originalValue;
+                            this.HasEdits = parsedValue != (int)_originalValue;
                         }
                         else if (!this.HasEdits)
                         {

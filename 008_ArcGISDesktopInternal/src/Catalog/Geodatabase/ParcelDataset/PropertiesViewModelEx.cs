@@ -60,11 +60,11 @@ namespace ArcGIS.Desktop.Internal.Catalog.Geodatabase.ParcelDataset
                         Properties.Resources.MaxParcelCountForRecordShapePropertyTooltip : name;
                     if (value is double)
                     {
-                        double num = System.Convert.ToDouble(value);
+                        double number = System.Convert.ToDouble(value);
                         // Doubles are displayed with the "N" format, for example 1234.5 becomes
                         // "1,234.50" under en-US. The raw double is still passed as the original
                         // value.
-                        displayProperties.Add(new NameValuePairViewModelEx(name, num.ToString("N"), tooltip, value, valueEditable));
+                        displayProperties.Add(new NameValuePairViewModelEx(name, number.ToString("N"), tooltip, value, valueEditable));
                     }
                     else
                     {

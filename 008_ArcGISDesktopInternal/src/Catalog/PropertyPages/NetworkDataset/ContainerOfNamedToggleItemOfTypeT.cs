@@ -90,10 +90,10 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset {
     }
 
     private void ResetContainerIsActiveFromChildren(bool useEditState = false) {
-      bool? flag = QueryChildrenAreActive(useEditState);
+      bool? childrenAreActive = QueryChildrenAreActive(useEditState);
       // Keeps the recomputed group state from being written back to the children.
       IgnoreContainerIsActiveChanges = true;
-      UpdateContainerIsActive(useEditState, flag);
+      UpdateContainerIsActive(useEditState, childrenAreActive);
       IgnoreContainerIsActiveChanges = false;
     }
 

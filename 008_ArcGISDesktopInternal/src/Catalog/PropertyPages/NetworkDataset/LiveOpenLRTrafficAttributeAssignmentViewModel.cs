@@ -100,9 +100,9 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
           return false;
       }
 
-      // Attributes without a units descriptor get (UnitsDomain)(-1). When a domain is required,
+      // Attributes without a units descriptor get UnitsDomain.Undefined. When a domain is required,
       // they pass only if that domain's value is -1.
-      var unitsDomain = wrapper.NetworkAttributeUnitsDescriptor?.DomainEnumValue ?? (UnitsDomain)(-1);
+      var unitsDomain = wrapper.NetworkAttributeUnitsDescriptor?.DomainEnumValue ?? ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.UnitsDomain.Undefined;
       if (UnitsDomain != null)
       {
         if (unitsDomain != UnitsDomain.GetValueOrDefault())

@@ -349,9 +349,9 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 					return Array.Empty<ScriptEvaluatorCodeInserter>();
 			}
 
-			var result1 = new List<ScriptEvaluatorCodeInserter>();
+			var inserters = new List<ScriptEvaluatorCodeInserter>();
 			foreach (var (displayName, insertText) in pySnippets)
-				result1.Add(new ScriptEvaluatorCodeInserter(catFilter, displayName, displayName, null, null, insertText, ScriptingLanguageType.Python, ScriptUpdateAction.InsertAtPosIntoCodeBlock));
+				inserters.Add(new ScriptEvaluatorCodeInserter(catFilter, displayName, displayName, null, null, insertText, ScriptingLanguageType.Python, ScriptUpdateAction.InsertAtPosIntoCodeBlock));
 
 			// Built-in names get an empty module name and operators a null one. QueryQualifiedName
 			// decides how each is shown. Built-ins, math members and operators are all turned
@@ -360,9 +360,9 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 			var allMathFns = pyMathModFnNames.Select(n => new PyMemberInfo("math", n, true)).ToList();
 			var allConsts = pyMathModConstNames.Select(n => new PyMemberInfo("math", n, false)).ToList();
 			var allOperators = pyOperatorNames.Select(n => new PyMemberInfo(null, n, false)).ToList();
-			List<PyMemberInfo> result2 = [.. allFns, .. allMathFns, .. allConsts, .. allOperators];
+			List<PyMemberInfo> memberInfos = [.. allFns, .. allMathFns, .. allConsts, .. allOperators];
 
-			foreach (var inserterInfo in result2)
+			foreach (var inserterInfo in memberInfos)
 			{
 				var memberName = ScriptEvaluatorBuilderUtility.QueryQualifiedName(inserterInfo.memberName, inserterInfo.moduleName, true);
 				var text = memberName;
@@ -372,10 +372,10 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 					text = ScriptEvaluatorBuilderUtility.AdornFunctionNameWithCallOperatorAndArgs(text, inserterInfo.args);
 				// The Key is the qualified name and the display text includes the call operator.
 				// Both are inserted into either the expression or the block.
-				result1.Add(new ScriptEvaluatorCodeInserter(catFilter, memberName, text, null, text, null, ScriptingLanguageType.Python, ScriptUpdateAction.InsertAtPosIntoEither));
+				inserters.Add(new ScriptEvaluatorCodeInserter(catFilter, memberName, text, null, text, null, ScriptingLanguageType.Python, ScriptUpdateAction.InsertAtPosIntoEither));
 			}
 
-			return result1.ToArray();
+			return inserters.ToArray();
 
 		}
 
