@@ -133,18 +133,18 @@ namespace ArcGIS.Desktop.Charts
                         // If no point matched yValue, dictionary is null and nothing is changed.
                         if (dictionary == null || !dictionary.TryGetValue("x", out var x))
                             return;
-                        var result1 = (JsonElement)x;
-                        if (JsonUtils.IsNull(result1))
+                        var jsonValue = (JsonElement)x;
+                        if (JsonUtils.IsNull(jsonValue))
                             return;
                         // A numeric x is a non-time dimension value. It becomes a single-value
                         // range, for example Min = Max = 250.0, on the dimension named by the
                         // series' "xAxis". Only the range-valued extra dimensions of the current
                         // slice are carried over.
-                        if (result1.ValueKind == JsonValueKind.Number)
+                        if (jsonValue.ValueKind == JsonValueKind.Number)
                         {
                             dictionaryMetadata.TryGetValue("xAxis", out var xAxis);
                             mdDefitnition.RangeDimensionName = xAxis.ToString();
-                            mdDefitnition.RangeDimensionValue = new CIMRange() { Min = result1.GetDouble(), Max = result1.GetDouble() };
+                            mdDefitnition.RangeDimensionValue = new CIMRange() { Min = jsonValue.GetDouble(), Max = jsonValue.GetDouble() };
                             mdDefitnition.HasRangeDimension = true;
                             var sliceInfoOrg = await basicRasterLayer.GetActiveSliceAsync();
                             mdDefitnition.AdditionalDimensionValues = sliceInfoOrg?.AdditionalDimensionValues?.Where(r => r.IsRange == true).ToArray();
@@ -154,7 +154,7 @@ namespace ArcGIS.Desktop.Charts
                             // A non-numeric x is a date object whose "$t" is milliseconds since
                             // 1970-01-01. For example, 86400000 gives 1970-01-02.
                             DateTime date = new DateTime(1970, 1, 1);
-                            var ticks = result1.GetProperty("$t");
+                            var ticks = jsonValue.GetProperty("$t");
                             var timeVariable = date.AddMilliseconds(ticks.GetInt64());
                             var oids = await ChartUtils.GetTimeDimension(SelectedMapMember);
                             var tfd = DataSourceRasterHelper.GetDimensionInfo(basicRasterLayer.MultidimensionalInfo, oids, true);
@@ -173,13 +173,13 @@ namespace ArcGIS.Desktop.Charts
                             {
                                 foreach (var value in vals)
                                 {
-                                    using var doc1 = System.Text.Json.JsonDocument.Parse(value.ToString());
-                                    result1 = doc1.RootElement;
-                                    result1 = result1.EnumerateArray().ElementAtOrDefault(0);
-                                    string minimum = result1.ToString();
-                                    result1 = doc1.RootElement;
-                                    result1 = result1.EnumerateArray().ElementAtOrDefault(1);
-                                    string maximum = result1.ToString();
+                                    using var rangeDoc = System.Text.Json.JsonDocument.Parse(value.ToString());
+                                    jsonValue = rangeDoc.RootElement;
+                                    jsonValue = jsonValue.EnumerateArray().ElementAtOrDefault(0);
+                                    string minimum = jsonValue.ToString();
+                                    jsonValue = rangeDoc.RootElement;
+                                    jsonValue = jsonValue.EnumerateArray().ElementAtOrDefault(1);
+                                    string maximum = jsonValue.ToString();
                                     if (timeVariable.Ticks >= DateTime.Parse(minimum).Ticks && timeVariable.Ticks <= DateTime.Parse(maximum).Ticks)
                                     {
                                         first = DateTime.Parse(minimum.ToString());
@@ -228,14 +228,14 @@ namespace ArcGIS.Desktop.Charts
                         mdDefitnition.VariableName = seriesIdMetadata[1];
                         if (dictionary == null || !dictionary.TryGetValue("x", out var x))
                             return;
-                        var result1 = (JsonElement)x;
-                        if (JsonUtils.IsNull(result1))
+                        var jsonValue = (JsonElement)x;
+                        if (JsonUtils.IsNull(jsonValue))
                             return;
-                        if (result1.ValueKind == JsonValueKind.Number)
+                        if (jsonValue.ValueKind == JsonValueKind.Number)
                         {
                             dictionaryMetadata.TryGetValue("xAxis", out var xAxis);
                             mdDefitnition.RangeDimensionName = xAxis.ToString();
-                            mdDefitnition.RangeDimensionValue = new CIMRange() { Min = result1.GetDouble(), Max = result1.GetDouble() };
+                            mdDefitnition.RangeDimensionValue = new CIMRange() { Min = jsonValue.GetDouble(), Max = jsonValue.GetDouble() };
                             mdDefitnition.HasRangeDimension = true;
                             var sliceInfoOrg = await basicRasterLayer.GetActiveSliceAsync();
                             mdDefitnition.AdditionalDimensionValues = sliceInfoOrg?.AdditionalDimensionValues?.Where(r => r.IsRange == true).ToArray();
@@ -260,7 +260,7 @@ namespace ArcGIS.Desktop.Charts
                             var sliceInfoOrg = await basicRasterLayer.GetActiveSliceAsync();
                             mdDefitnition.AdditionalDimensionValues = sliceInfoOrg?.AdditionalDimensionValues?.Where(r => r.IsRange == true).ToArray();
                             DateTime date = new DateTime(1970, 1, 1);
-                            var ticks = result1.GetProperty("$t");
+                            var ticks = jsonValue.GetProperty("$t");
                             var timeVariable = date.AddMilliseconds(ticks.GetInt64());
                             var oids = await ChartUtils.GetTimeDimension(SelectedMapMember);
                             var tfd = DataSourceRasterHelper.GetDimensionInfo(basicRasterLayer.MultidimensionalInfo, oids, true);
@@ -276,13 +276,13 @@ namespace ArcGIS.Desktop.Charts
                             {
                                 foreach (var value in vals)
                                 {
-                                    using var doc1 = System.Text.Json.JsonDocument.Parse(value.ToString());
-                                    result1 = doc1.RootElement;
-                                    result1 = result1.EnumerateArray().ElementAtOrDefault(0);
-                                    string minimum = result1.ToString();
-                                    result1 = doc1.RootElement;
-                                    result1 = result1.EnumerateArray().ElementAtOrDefault(1);
-                                    string maximum = result1.ToString();
+                                    using var rangeDoc = System.Text.Json.JsonDocument.Parse(value.ToString());
+                                    jsonValue = rangeDoc.RootElement;
+                                    jsonValue = jsonValue.EnumerateArray().ElementAtOrDefault(0);
+                                    string minimum = jsonValue.ToString();
+                                    jsonValue = rangeDoc.RootElement;
+                                    jsonValue = jsonValue.EnumerateArray().ElementAtOrDefault(1);
+                                    string maximum = jsonValue.ToString();
                                     if (timeVariable.Ticks >= DateTime.Parse(minimum).Ticks && timeVariable.Ticks <= DateTime.Parse(maximum).Ticks)
                                     {
                                         first = DateTime.Parse(minimum.ToString());

@@ -83,7 +83,7 @@ namespace ArcGIS.Desktop.Charts
 				}
 				if (this._multidimensionalInfo != null)
 				{
-					bool flag = false;
+					bool hasDimensions = false;
 					for (int i = 0; i < this._multidimensionalInfo.Count(); i++)
 					{
 						string key;
@@ -91,17 +91,17 @@ namespace ArcGIS.Desktop.Charts
 						this._multidimensionalInfo.GetKeyValue(i, out key, out value);
 						// Keys have the form "name;description". When the name part is "*", the
 						// description becomes the display name, so "*;NDVI" is shown as "NDVI".
-						string[] array = key.Split(new char[]
+						string[] keyParts = key.Split(new char[]
 						{
 							';'
 						});
-						string text = (array[0] == "*") ? array[1] : array[0];
-						this._variables.Add(new VariableInfo(text, array[0], array[1]));
+						string displayName = (keyParts[0] == "*") ? keyParts[1] : keyParts[0];
+						this._variables.Add(new VariableInfo(displayName, keyParts[0], keyParts[1]));
 						// The flag records whether any variable has at least one dimension. Only
 						// then is the "by dimension values" plot type offered.
-						if (!flag && this.QueryDimensions(array[0]).Count > 0)
+						if (!hasDimensions && this.QueryDimensions(keyParts[0]).Count > 0)
 						{
-							flag = true;
+							hasDimensions = true;
 						}
 					}
 					// For location-and-variable plots, the x-axis candidates are the dimension
@@ -109,19 +109,19 @@ namespace ArcGIS.Desktop.Charts
 					// StdTime.
 					if (cIMChartDimensionalProfileSeries.PlotType == ChartDimensionalProfilePlotType.ByLocationsAndVariable)
 					{
-						List<string> list = new List<string>();
-						foreach (string current in from it in this._variables
+						List<string> dimensionNames = new List<string>();
+						foreach (string variableName in from it in this._variables
 						select it.DisplayName)
 						{
-							foreach (KeyValuePair<string, string> current2 in this.QueryDimensions(current))
+							foreach (KeyValuePair<string, string> dimension in this.QueryDimensions(variableName))
 							{
-								list.Add(current2.Key);
+								dimensionNames.Add(dimension.Key);
 							}
 						}
-						list = list.Distinct<string>().ToList<string>();
-						foreach (string current3 in list)
+						dimensionNames = dimensionNames.Distinct<string>().ToList<string>();
+						foreach (string dimensionName in dimensionNames)
 						{
-							this.XAxisList.Add(new FieldInfo(current3, current3, ArcGIS.Core.Data.FieldType.String, null));
+							this.XAxisList.Add(new FieldInfo(dimensionName, dimensionName, ArcGIS.Core.Data.FieldType.String, null));
 						}
 					}
 					else
@@ -132,8 +132,8 @@ namespace ArcGIS.Desktop.Charts
 					{
 						// Find can return null when the saved field is no longer listed. IndexOf
 						// then gives -1, so the selection becomes empty rather than failing.
-						FieldInfo value2 = this.XAxisList.Find((FieldInfo x) => string.Equals(x.FieldName, cIMChartDimensionalProfileSeries.Fields[0], StringComparison.OrdinalIgnoreCase));
-						this.XAxisSelectedIndex = this.XAxisList.IndexOf(value2);
+						FieldInfo xAxisField = this.XAxisList.Find((FieldInfo x) => string.Equals(x.FieldName, cIMChartDimensionalProfileSeries.Fields[0], StringComparison.OrdinalIgnoreCase));
+						this.XAxisSelectedIndex = this.XAxisList.IndexOf(xAxisField);
 					}
 					else
 					{
@@ -167,18 +167,18 @@ namespace ArcGIS.Desktop.Charts
 							this.UpdateBands();
 							CIMChartDimensionalProfileCCDCArguments cCDCArguments = cIMChartDimensionalProfileSeries.CCDCArguments;
 							int[] temporalMaskBandIDs = cCDCArguments.TemporalMaskBandIDs;
-							foreach (dynamic current4 in this.CCDCOptions.TemporalBands)
+							foreach (dynamic temporalBand in this.CCDCOptions.TemporalBands)
 							{
 								// _bands has a placeholder at index 0, so the stored band IDs are
 								// zero-based, one lower than their list position. For example, a
 								// band at position 3 has ID 2.
-								int bandIndex = this._bands.IndexOf(current4.Value2) - 1;
-								IEnumerable<int> enumerable = from it in temporalMaskBandIDs
+								int bandIndex = this._bands.IndexOf(temporalBand.Value2) - 1;
+								IEnumerable<int> maskedBandIDs = from it in temporalMaskBandIDs
 								where it == bandIndex
 								select it;
-								if (enumerable != null && enumerable.Count<int>() > 0)
+								if (maskedBandIDs != null && maskedBandIDs.Count<int>() > 0)
 								{
-									current4.Value1 = true;
+									temporalBand.Value1 = true;
 								}
 							}
 							// The value goes through a string round trip because the source type
@@ -219,7 +219,7 @@ namespace ArcGIS.Desktop.Charts
 						{
 							this.PlotType = ChartDimensionalProfilePlotType.ByBands;
 						}
-						if (flag)
+						if (hasDimensions)
 						{
 							// The dimensions entry is added third so that it sits at index 2,
 							// which is what the index mapping below relies on.
@@ -238,7 +238,7 @@ namespace ArcGIS.Desktop.Charts
 						{
 							this.PlotType = ChartDimensionalProfilePlotType.ByVariables;
 						}
-						if (flag)
+						if (hasDimensions)
 						{
 							this._plotTypes.Add(ChartPaneRes.DimensionalProfilePlotTypeDimensions, ChartDimensionalProfilePlotType.ByDimensionValues);
 						}
@@ -285,20 +285,20 @@ namespace ArcGIS.Desktop.Charts
 						throw new Exception();
 					}
 					this.XAxisList.AddRange(source);
-					IEnumerable<Field> enumerable2 = from it in this._fields
+					IEnumerable<Field> variableFields = from it in this._fields
 					where it.FieldType == ArcGIS.Core.Data.FieldType.String || it.FieldType == ArcGIS.Core.Data.FieldType.Integer || it.FieldType == ArcGIS.Core.Data.FieldType.Double
 					select it;
-					if (enumerable2.Count<Field>() > 0)
+					if (variableFields.Count<Field>() > 0)
 					{
-						foreach (Field current5 in enumerable2)
+						foreach (Field field in variableFields)
 						{
 							// String, integer and double catalog fields become variables, with
 							// duplicates by name skipped. This switches the panel to
 							// non-multidimensional mode.
 							if (!(from it in this._variables
-							select it.DisplayName).Contains(current5.Name))
+							select it.DisplayName).Contains(field.Name))
 							{
-								this._variables.Add(new VariableInfo(current5.Name, current5.Name, current5.Name));
+								this._variables.Add(new VariableInfo(field.Name, field.Name, field.Name));
 							}
 						}
 						this.Mode = esriDimensionalProfileMode.esriDimensionalProfileModeNonMultidimensional;
@@ -310,8 +310,8 @@ namespace ArcGIS.Desktop.Charts
 					this.PlotType = ChartDimensionalProfilePlotType.ByBands;
 					if (cIMChartDimensionalProfileSeries.Fields.Length != 0)
 					{
-						FieldInfo value3 = this.XAxisList.Find((FieldInfo x) => string.Equals(x.FieldName, cIMChartDimensionalProfileSeries.Fields[0], StringComparison.OrdinalIgnoreCase));
-						this.XAxisSelectedIndex = this.XAxisList.IndexOf(value3);
+						FieldInfo xAxisField = this.XAxisList.Find((FieldInfo x) => string.Equals(x.FieldName, cIMChartDimensionalProfileSeries.Fields[0], StringComparison.OrdinalIgnoreCase));
+						this.XAxisSelectedIndex = this.XAxisList.IndexOf(xAxisField);
 					}
 					else
 					{
@@ -335,8 +335,7 @@ namespace ArcGIS.Desktop.Charts
 				{
 					this.PlotTypeSelectedIndex = 0;
 					// In non-multidimensional mode the first plot type is always selected.
-					KeyValuePair<string, ChartDimensionalProfilePlotType> keyValuePair = this._plotTypes.ElementAt(this.PlotTypeSelectedIndex);
-					this.PlotType = keyValuePair.Value;
+					this.PlotType = this._plotTypes.ElementAt(this.PlotTypeSelectedIndex).Value;
 				}
 				else if (this.IsChangeDetection)
 				{
@@ -512,29 +511,28 @@ namespace ArcGIS.Desktop.Charts
 					string columnName = this._variables.FirstOrDefault((VariableInfo it) => it.Name == bands.Variable).DisplayName;
 					this.VariableSelectedIndex = this.Variables.IndexOf(columnName);
 					await this.InitializeVariable(this.VariableSelectedIndex);
-					CIMChartDimensionalProfileBand[] array = bands.Bands;
+					CIMChartDimensionalProfileBand[] profileBands = bands.Bands;
 					ObservableCollection<Series> series = new ObservableCollection<Series>();
 					series.CollectionChanged += new NotifyCollectionChangedEventHandler(this.OnSeriesCollectionChanged);
-					CIMChartDimensionalProfileBand[] array2 = array;
-					for (int i = 0; i < array2.Length; i++)
+					for (int i = 0; i < profileBands.Length; i++)
 					{
-						CIMChartDimensionalProfileBand cIMChartDimensionalProfileBand = array2[i];
+						CIMChartDimensionalProfileBand profileBand = profileBands[i];
 						// BandID is shifted by one to skip the placeholder at index 0 of _bands.
 						// An out-of-range ID yields null instead of throwing.
-						this.AddNewSeries(series, this._bands.ElementAtOrDefault(cIMChartDimensionalProfileBand.BandID + 1), cIMChartDimensionalProfileBand.Label, cIMChartDimensionalProfileBand.Symbol);
-						if (!string.IsNullOrEmpty(cIMChartDimensionalProfileBand.Dimension) && cIMChartDimensionalProfileBand.DimensionValues != null)
+						this.AddNewSeries(series, this._bands.ElementAtOrDefault(profileBand.BandID + 1), profileBand.Label, profileBand.Symbol);
+						if (!string.IsNullOrEmpty(profileBand.Dimension) && profileBand.DimensionValues != null)
 						{
-							double[] dimensionValues2 = cIMChartDimensionalProfileBand.DimensionValues;
-							for (int j = 0; j < dimensionValues2.Length; j++)
+							double[] bandDimensionValues = profileBand.DimensionValues;
+							for (int j = 0; j < bandDimensionValues.Length; j++)
 							{
-								double item = dimensionValues2[j];
+								double item = bandDimensionValues[j];
 								this.AddNewSeries1(this.SeriesCollection1, item.ToString(), item.ToString(), null);
 							}
 							if (this.SeriesCollection1.Count > 0)
 							{
 								this.AddNewSeries1(this.SeriesCollection1, string.Empty, string.Empty, null);
 							}
-							this.DimensionSelectedIndex = this.Dimensions.IndexOf(cIMChartDimensionalProfileBand.Dimension);
+							this.DimensionSelectedIndex = this.Dimensions.IndexOf(profileBand.Dimension);
 						}
 					}
 					this.SeriesCollection.Add(series);
@@ -547,21 +545,21 @@ namespace ArcGIS.Desktop.Charts
 					// which is assumed to be the position in LocationCollection.
 					for (int i = 0; i < this.LocationCollection.Count; i++)
 					{
-						IEnumerable<CIMChartDimensionalProfileDimensionValue> enumerable3 = from it in dimensions.Values
+						IEnumerable<CIMChartDimensionalProfileDimensionValue> locationValues = from it in dimensions.Values
 						where it.LocationID == i
 						select it;
-						ObservableCollection<Series> observableCollection = new ObservableCollection<Series>();
-						observableCollection.CollectionChanged += new NotifyCollectionChangedEventHandler(this.OnSeriesCollectionChanged);
-						foreach (CIMChartDimensionalProfileDimensionValue current6 in enumerable3)
+						ObservableCollection<Series> locationSeries = new ObservableCollection<Series>();
+						locationSeries.CollectionChanged += new NotifyCollectionChangedEventHandler(this.OnSeriesCollectionChanged);
+						foreach (CIMChartDimensionalProfileDimensionValue dimensionValue in locationValues)
 						{
-							double value = current6.Value;
-							this.AddNewSeries(observableCollection, value.ToString(), current6.Label, current6.Symbol);
+							double value = dimensionValue.Value;
+							this.AddNewSeries(locationSeries, value.ToString(), dimensionValue.Label, dimensionValue.Symbol);
 						}
-						if (observableCollection.Count > 0)
+						if (locationSeries.Count > 0)
 						{
-							this.AddNewSeries(observableCollection, string.Empty, string.Empty, null);
+							this.AddNewSeries(locationSeries, string.Empty, string.Empty, null);
 						}
-						this.SeriesCollection.Add(observableCollection);
+						this.SeriesCollection.Add(locationSeries);
 					}
 					string columnName = this._variables.FirstOrDefault((VariableInfo it) => it.Name == dimensions.Variable).DisplayName;
 					this.VariableSelectedIndex = this.Variables.IndexOf(columnName);
@@ -574,10 +572,10 @@ namespace ArcGIS.Desktop.Charts
 				{
 					if (this.PlotType == ChartDimensionalProfilePlotType.ByVariables || this.PlotType == ChartDimensionalProfilePlotType.ByLocationsAndVariable)
 					{
-						ObservableCollection<Series> observableCollection2 = new ObservableCollection<Series>();
-						observableCollection2.CollectionChanged += new NotifyCollectionChangedEventHandler(this.OnSeriesCollectionChanged);
-						this.AddNewSeries(observableCollection2, varName, varDesc, null);
-						this.SeriesCollection.Add(observableCollection2);
+						ObservableCollection<Series> defaultSeries = new ObservableCollection<Series>();
+						defaultSeries.CollectionChanged += new NotifyCollectionChangedEventHandler(this.OnSeriesCollectionChanged);
+						this.AddNewSeries(defaultSeries, varName, varDesc, null);
+						this.SeriesCollection.Add(defaultSeries);
 					}
 					else if (this.PlotType == ChartDimensionalProfilePlotType.ByBands || this.PlotType == ChartDimensionalProfilePlotType.ChangeBandTrendYear || this.PlotType == ChartDimensionalProfilePlotType.ChangeDateTrendYear)
 					{
@@ -585,11 +583,11 @@ namespace ArcGIS.Desktop.Charts
 						{
 							this.UpdateBands();
 						}
-						ObservableCollection<Series> observableCollection3 = new ObservableCollection<Series>();
-						observableCollection3.CollectionChanged += new NotifyCollectionChangedEventHandler(this.OnSeriesCollectionChanged);
+						ObservableCollection<Series> defaultSeries = new ObservableCollection<Series>();
+						defaultSeries.CollectionChanged += new NotifyCollectionChangedEventHandler(this.OnSeriesCollectionChanged);
 						this.GetDefaultBand(out varName, out varDesc);
-						this.AddNewSeries(observableCollection3, varName, varDesc, null);
-						this.SeriesCollection.Add(observableCollection3);
+						this.AddNewSeries(defaultSeries, varName, varDesc, null);
+						this.SeriesCollection.Add(defaultSeries);
 					}
 				}
 				// A default dimension value is seeded. Index 1 views also get a trailing empty
@@ -604,18 +602,18 @@ namespace ArcGIS.Desktop.Charts
 					}
 					base.NotifyPropertyChanged("SeriesCollection1");
 				}
-				foreach (ObservableCollection<Series> current7 in this.SeriesCollection)
+				foreach (ObservableCollection<Series> seriesList in this.SeriesCollection)
 				{
 					if (this.PlotTypeSelectedIndex == 0)
 					{
 						// A trailing empty slot is appended only when every entry already has a
 						// value. For dimension profiles this happens only while the list holds
 						// fewer than 2 entries.
-						if (!this.IsDimensionProfile || (this.IsDimensionProfile && current7.Count<Series>() < 2))
+						if (!this.IsDimensionProfile || (this.IsDimensionProfile && seriesList.Count<Series>() < 2))
 						{
-							if (current7.All((Series it) => !string.IsNullOrEmpty(it.Value)))
+							if (seriesList.All((Series it) => !string.IsNullOrEmpty(it.Value)))
 							{
-								this.AddNewSeries(current7, string.Empty, string.Empty, null);
+								this.AddNewSeries(seriesList, string.Empty, string.Empty, null);
 							}
 						}
 					}

@@ -47,14 +47,14 @@ namespace ArcGIS.Desktop.Charts
             if (observableCollection.Contains(series))
             {
               int newIndex = tuple.Item2.Value;
-              int num = observableCollection.IndexOf(series);
+              int oldIndex = observableCollection.IndexOf(series);
               // A target on the last row or past the end is clamped to Count - 2, so the item lands
               // above the last row; with 5 rows, a drop at index 5 moves it to index 3.
               if (newIndex >= observableCollection.Count - 1)
               {
                 newIndex = observableCollection.Count - 2;
               }
-              observableCollection.Move(num, newIndex);
+              observableCollection.Move(oldIndex, newIndex);
             }
           }
         }
@@ -480,14 +480,14 @@ namespace ArcGIS.Desktop.Charts
       {
         return;
       }
-      string text = variableInfo.Name;
+      string variableKey = variableInfo.Name;
       if (!string.IsNullOrEmpty(variableInfo.Description))
       {
         // Multidimensional info is keyed as "name;description" when a description exists,
         // otherwise by the name alone.
-        text = text + ";" + variableInfo.Description;
+        variableKey = variableKey + ";" + variableInfo.Description;
       }
-      INativePropertySet nativePropertySet = _multidimensionalInfo.GetValue(text) as INativePropertySet;
+      INativePropertySet nativePropertySet = _multidimensionalInfo.GetValue(variableKey) as INativePropertySet;
       if (nativePropertySet == null)
       {
         return;
@@ -499,8 +499,8 @@ namespace ArcGIS.Desktop.Charts
       {
         nativePropertySet.GetKeyValue(i, out string key, out object _);
         // Each key is split at ';' into the dimension name and its description.
-        string[] strArray = key.Split(';');
-        _dimensions.Add(strArray[0], (strArray.Length > 1 ? strArray[1] : string.Empty));
+        string[] keyParts = key.Split(';');
+        _dimensions.Add(keyParts[0], (keyParts.Length > 1 ? keyParts[1] : string.Empty));
       }
       NotifyPropertyChanged(() => Dimensions);
       if ((Dimensions.Count > 1) && (DimensionSelectedIndex < 1))
@@ -540,8 +540,8 @@ namespace ArcGIS.Desktop.Charts
         for (int i = 0; i < nativePropertySet.Count(); i++)
         {
           nativePropertySet.GetKeyValue(i, out string key, out object _);
-          string[] strArray = key.Split(';');
-          dictionary.Add(strArray[0], strArray.Length > 1 ? strArray[1] : string.Empty);
+          string[] keyParts = key.Split(';');
+          dictionary.Add(keyParts[0], keyParts.Length > 1 ? keyParts[1] : string.Empty);
         }
         return dictionary;
 
@@ -562,29 +562,29 @@ namespace ArcGIS.Desktop.Charts
       {
         return;
       }
-      string text = variableInfo.Name;
+      string variableKey = variableInfo.Name;
       if (!string.IsNullOrEmpty(variableInfo.Description))
       {
-        text = text + ";" + variableInfo.Description;
+        variableKey = variableKey + ";" + variableInfo.Description;
       }
-      INativePropertySet nativePropertySet = _multidimensionalInfo.GetValue(text) as INativePropertySet;
+      INativePropertySet nativePropertySet = _multidimensionalInfo.GetValue(variableKey) as INativePropertySet;
       if (nativePropertySet == null)
       {
         return;
       }
       // The key and the description at the same index are read separately and joined back into the
       // "name;description" lookup key.
-      string text2 = _dimensions.Keys.ToList().ElementAtOrDefault(DimensionSelectedIndex);
-      if (text2 == null)
+      string dimensionKey = _dimensions.Keys.ToList().ElementAtOrDefault(DimensionSelectedIndex);
+      if (dimensionKey == null)
       {
         return;
       }
       string value = _dimensions.Values.ToList().ElementAtOrDefault(DimensionSelectedIndex);
       if (!string.IsNullOrEmpty(value))
       {
-        text2 = text2 + ";" + value;
+        dimensionKey = dimensionKey + ";" + value;
       }
-      double[] values = (double[])nativePropertySet.GetValue(text2);
+      double[] values = (double[])nativePropertySet.GetValue(dimensionKey);
       if (values == null)
       {
         return;
@@ -716,7 +716,7 @@ namespace ArcGIS.Desktop.Charts
         }
         // This query is deferred. It runs inside Except while SeriesCollection1 still refers to
         // the old list.
-        IEnumerable<Series> enumerable = from it in series
+        IEnumerable<Series> selectedSeries = from it in series
                                          where it.IsSelected
                                          select it;
         // Handlers come off the old list and its items before it is replaced, so discarded series
@@ -726,7 +726,7 @@ namespace ArcGIS.Desktop.Charts
         {
           s.PropertyChanged -= OnSeriesItemChanged1;
         }
-        SeriesCollection1 = new ObservableCollection<Series>(SeriesCollection1.Except(enumerable));
+        SeriesCollection1 = new ObservableCollection<Series>(SeriesCollection1.Except(selectedSeries));
         // When everything is deleted, the list is reseeded with a default dimension value row and
         // a blank row, so it is never left empty.
         if (SeriesCollection1.Count == 0)
@@ -742,15 +742,15 @@ namespace ArcGIS.Desktop.Charts
         }
         // If no row has a value, a full update runs unless in change detection. Otherwise the
         // update passes false as the first argument.
-        bool flag = true;
+        bool noValues = true;
         if ((from it in SeriesCollection1
              where !string.IsNullOrEmpty(it.Value)
              select it).Count() > 0)
         {
-          flag = false;
+          noValues = false;
         }
         NotifyPropertyChanged(() => SeriesCollection1);
-        if (flag)
+        if (noValues)
         {
           if (!IsChangeDetection)
           {
@@ -784,17 +784,17 @@ namespace ArcGIS.Desktop.Charts
           return;
         }
         // A snapshot is taken before Move changes the list being queried.
-        List<Series> list = (from si in seriesList
+        List<Series> selectedSeries = (from si in seriesList
                              where si.IsSelected
                              select si).ToList();
-        if (list.Count() == 0)
+        if (selectedSeries.Count() == 0)
         {
           return;
         }
         // Items move top to bottom, so adjacent selected items keep their order. Rows at 2 and 3
         // go to 1 and 2. A selected item at index 0 makes Move throw. The catch logs it, and later
         // items are not moved.
-        foreach (Series series in list)
+        foreach (Series series in selectedSeries)
         {
           int oldIndex = seriesList.IndexOf(series);
           seriesList.Move(oldIndex, oldIndex - 1);
@@ -824,17 +824,17 @@ namespace ArcGIS.Desktop.Charts
         {
           return;
         }
-        IEnumerable<Series> enumerable = from si in seriesList
+        IEnumerable<Series> selectedSeries = from si in seriesList
                                          where si.IsSelected
                                          select si;
-        if (enumerable.Count() == 0)
+        if (selectedSeries.Count() == 0)
         {
           return;
         }
         // Reverse buffers the query before any Move and processes rows bottom-up. Top-down, rows
         // at 2 and 3 would swap twice and end where they began. A selected last row makes Move
         // throw, which is logged.
-        foreach (Series series in enumerable.Reverse())
+        foreach (Series series in selectedSeries.Reverse())
         {
           int oldIndex = seriesList.IndexOf(series);
           seriesList.Move(oldIndex, oldIndex + 1);

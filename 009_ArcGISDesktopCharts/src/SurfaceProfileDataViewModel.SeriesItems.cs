@@ -94,12 +94,12 @@ namespace ArcGIS.Desktop.Charts
                         }
                         if (stdTimeVaues != null)
                         {
-                            var result2 = new ObservableCollection<string>(stdTimeVaues.Take(range));
-                            result2.Insert(0, string.Empty);
+                            var stdTimeList = new ObservableCollection<string>(stdTimeVaues.Take(range));
+                            stdTimeList.Insert(0, string.Empty);
                             series.ValueIndex2 = _pageSize;
                             if (series.ValueIndex2 < stdTimeVaues.Count())
-                                result2.Add(LocalResources.ChartPaneRes.DimensionalProfileLoadMore);
-                            series.ValueList2 = result2;
+                                stdTimeList.Add(LocalResources.ChartPaneRes.DimensionalProfileLoadMore);
+                            series.ValueList2 = stdTimeList;
                         }
                     }
                     else if (bandValues != null)
@@ -468,39 +468,39 @@ namespace ArcGIS.Desktop.Charts
                     ClearSeriesCollection();
                     if (_variables.TryGetValue(SelectedMapMember.URI, out var vars))
                     {
-                        var result = QueryDimensionValues(SelectedMapMember.URI, vars.FirstOrDefault(it => it.DisplayName == VariableList.ElementAtOrDefault(VariableSelectedIndex)).Name, DimensionList.ElementAtOrDefault(DimensionSelectedIndex));
-                        var result2 = QueryDimensionValues(SelectedMapMember.URI, vars.FirstOrDefault(it => it.DisplayName == VariableList.ElementAtOrDefault(VariableSelectedIndex)).Name, "StdTime");
+                        var dimensionValues = QueryDimensionValues(SelectedMapMember.URI, vars.FirstOrDefault(it => it.DisplayName == VariableList.ElementAtOrDefault(VariableSelectedIndex)).Name, DimensionList.ElementAtOrDefault(DimensionSelectedIndex));
+                        var timeValues = QueryDimensionValues(SelectedMapMember.URI, vars.FirstOrDefault(it => it.DisplayName == VariableList.ElementAtOrDefault(VariableSelectedIndex)).Name, "StdTime");
                         // Values are cached only for source type 0. In that case the member gets
                         // one row with the default values filled in, followed by an empty row.
                         if (SourceTypeSelectedIndex == 0)
                         {
-                            if (result != null)
+                            if (dimensionValues != null)
                             {
                                 if (_stdDimensionValues.ContainsKey(SelectedMapMember.URI))
                                     _stdDimensionValues.Remove(SelectedMapMember.URI);
-                                _stdDimensionValues.TryAdd(SelectedMapMember.URI, result);
+                                _stdDimensionValues.TryAdd(SelectedMapMember.URI, dimensionValues);
                             }
-                            if (result2 != null)
+                            if (timeValues != null)
                             {
                                 if (_stdTimeValues.ContainsKey(SelectedMapMember.URI))
                                     _stdTimeValues.Remove(SelectedMapMember.URI);
-                                _stdTimeValues.TryAdd(SelectedMapMember.URI, result2);
+                                _stdTimeValues.TryAdd(SelectedMapMember.URI, timeValues);
                             }
 
                             var defaultValue1 = GetDefaultDimensionValue(SelectedMapMember.URI, DimensionList.ElementAtOrDefault(_dimensionSelectedIndex));
                             var defaultValue2 = GetDefaultDimensionValue(SelectedMapMember.URI, "StdTime");
-                            if (result != null && result2 != null)
+                            if (dimensionValues != null && timeValues != null)
                             {
                                 // With both dimension and time values the row gets a numbered
                                 // label. With only one, the label is that default value.
                                 AddNewSeries(SeriesCollection, string.Empty, defaultValue1, defaultValue2, $"{LocalResources.ChartPaneRes.SurfaceProfileLabel} {_profileIndex}");
                                 _profileIndex++;
                             }
-                            else if (result != null)
+                            else if (dimensionValues != null)
                             {
                                 AddNewSeries(SeriesCollection, string.Empty, defaultValue1, defaultValue2, defaultValue1);
                             }
-                            else if (result2 != null)
+                            else if (timeValues != null)
                             {
                                 AddNewSeries(SeriesCollection, string.Empty, defaultValue1, defaultValue2, defaultValue2);
                             }
