@@ -31,8 +31,8 @@ namespace ArcGIS.Desktop.Core
 
 		protected internal override void OnUpdate()
 		{
-			bool flag = this.IsContextCorrect();
-			if (flag)
+			bool enabled = this.IsContextCorrect();
+			if (enabled)
 			{
 				switch (GetItemTypeID())
 				{
@@ -42,11 +42,11 @@ namespace ArcGIS.Desktop.Core
 					case "BimCloudContainer":
 						break;
 					default:
-						flag = false;
+						enabled = false;
 						break;
 				}
 			}
-			this.Enabled = flag;
+			this.Enabled = enabled;
 		}
 
 		private void AddServerConnections()

@@ -171,10 +171,10 @@ namespace ArcGIS.Desktop.Core {
             Item[] items = ItemCacheFactory.Current.SystemFavoritesGraphItem.CacheItem.GetChildren();
             // An exact reference match is tried first. Only items implementing IDesktopItem2 fall
             // back to a case-insensitive path match.
-            Item item1 = items.FirstOrDefault((Item x) => x == item);
-            if (item1 == null && item is IDesktopItem2) 
-                item1 = items.FirstOrDefault((Item x) => string.Equals(x.Path, item.Path, StringComparison.OrdinalIgnoreCase));
-            return item1;
+            Item favorite = items.FirstOrDefault((Item x) => x == item);
+            if (favorite == null && item is IDesktopItem2) 
+                favorite = items.FirstOrDefault((Item x) => string.Equals(x.Path, item.Path, StringComparison.OrdinalIgnoreCase));
+            return favorite;
         }
         internal bool IsSystemFavoriteItem(Item item) {
             if (item == null)
@@ -193,8 +193,8 @@ namespace ArcGIS.Desktop.Core {
                 SaveLocation = true,
                 IsMultipleSelect = false
             };
-            bool? nullable = BrowseDialog.ShowDialog(browseEnvironment);
-            if (nullable.HasValue && nullable.GetValueOrDefault()) {
+            bool? dialogResult = BrowseDialog.ShowDialog(browseEnvironment);
+            if (dialogResult.HasValue && dialogResult.GetValueOrDefault()) {
                 string selectedText = browseEnvironment.SelectedText;
                 ExportSystemFavorites(selectedText);
             }
@@ -252,11 +252,11 @@ namespace ArcGIS.Desktop.Core {
                     List<Item> items = new List<Item>();
                     // Items are created in file order, which is the order the children appear in.
                     for (int i = 0; i < response.Items.Count; ++i) {
-                        ItemInfoValue? nullable = ItemInfoHelper.GetItemInfoValue(response.Items[i].Path, response.Items[i].TypeId);
+                        ItemInfoValue? foundIiv = ItemInfoHelper.GetItemInfoValue(response.Items[i].Path, response.Items[i].TypeId);
                         Item item;
                         // Entries that the catalog cannot resolve are still listed, built from the
                         // file's own name, path, type and url, and marked invalid.
-                        if (nullable.HasValue == false) {
+                        if (foundIiv.HasValue == false) {
                             ItemInfoValue tmpIiv = new ItemInfoValue() {
                                 name = response.Items[i].name,
                                 catalogPath = response.Items[i].Path,
@@ -267,7 +267,7 @@ namespace ArcGIS.Desktop.Core {
                             item.IsInvalid = true;
                         }
                         else {
-                            ItemInfoValue iiv = nullable.Value;
+                            ItemInfoValue iiv = foundIiv.Value;
                             iiv.name = response.Items[i].name;
                             // A general folder at a drive root is retyped as a well-known child,
                             // with its catalog path used as its guid.
@@ -361,8 +361,8 @@ namespace ArcGIS.Desktop.Core {
                             ItemCacheFactory.Current.RemoveItem(checkItem, false, false, true, false);
                         }
                         Item item;
-                        ItemInfoValue? nullable = ItemInfoHelper.GetItemInfoValue(response.Items[i].Path, response.Items[i].TypeId);
-                        if (nullable.HasValue == false) {
+                        ItemInfoValue? foundIiv = ItemInfoHelper.GetItemInfoValue(response.Items[i].Path, response.Items[i].TypeId);
+                        if (foundIiv.HasValue == false) {
                             ItemInfoValue tmpIiv = new ItemInfoValue() {
                                 name = response.Items[i].name,
                                 catalogPath = response.Items[i].Path,
@@ -373,7 +373,7 @@ namespace ArcGIS.Desktop.Core {
                             item.IsInvalid = true;
                         }
                         else {
-                            ItemInfoValue iiv = nullable.Value;
+                            ItemInfoValue iiv = foundIiv.Value;
                             iiv.name = response.Items[i].name;
                             if (iiv.typeID == "folder_general") {
                                 string catalogPath = iiv.catalogPath;

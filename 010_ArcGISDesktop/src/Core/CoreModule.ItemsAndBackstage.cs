@@ -377,11 +377,11 @@ namespace ArcGIS.Desktop.Core
 			if (vm == null &&
 				activeCatalog is ProjectPaneVM.ProjectTOCVM)
 			{
-				var vm2 = activeCatalog as ProjectPaneVM.ProjectTOCVM;
-				var vm3 = vm2.projectPaneVM;
-				if (vm3 != null)
+				var tocVM = activeCatalog as ProjectPaneVM.ProjectTOCVM;
+				var projectPaneVM = tocVM.projectPaneVM;
+				if (projectPaneVM != null)
 				{
-					return vm3.CurrentRoot;
+					return projectPaneVM.CurrentRoot;
 				}
 				return null;
 			}

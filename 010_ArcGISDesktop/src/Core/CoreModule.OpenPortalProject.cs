@@ -99,8 +99,8 @@ public sealed partial class CoreModule : Module, IProjectServiceSync, IBackStage
 				{
 					// A portal entry that cannot be opened offers removal from the pinned or the
 					// recent list, whichever holds it.
-					string text = (recentProject.IsPinned ? ArcGIS.Desktop.Internal.Core.Properties.Resources.warningMsg_pinnedProjects : ArcGIS.Desktop.Internal.Core.Properties.Resources.warningMsg_recentProjects);
-					if (MessageBox.Show(string.Format(ArcGIS.Desktop.Internal.Core.Properties.Resources.MissingProject, text), ArcGIS.Desktop.Internal.Core.Properties.Resources.MissingProjectCaption, MessageBoxButton.YesNo) == MessageBoxResult.Yes)
+					string listName = (recentProject.IsPinned ? ArcGIS.Desktop.Internal.Core.Properties.Resources.warningMsg_pinnedProjects : ArcGIS.Desktop.Internal.Core.Properties.Resources.warningMsg_recentProjects);
+					if (MessageBox.Show(string.Format(ArcGIS.Desktop.Internal.Core.Properties.Resources.MissingProject, listName), ArcGIS.Desktop.Internal.Core.Properties.Resources.MissingProjectCaption, MessageBoxButton.YesNo) == MessageBoxResult.Yes)
 					{
 						Current.RemoveProjectFromList(recentProject, false, recentProject.IsPinned);
 					}
@@ -120,8 +120,8 @@ public sealed partial class CoreModule : Module, IProjectServiceSync, IBackStage
 			}
 			if (!projectExists)
 			{
-				string text2 = (recentProject.IsPinned ? ArcGIS.Desktop.Internal.Core.Properties.Resources.warningMsg_pinnedProjects : ArcGIS.Desktop.Internal.Core.Properties.Resources.warningMsg_recentProjects);
-				if (MessageBox.Show(string.Format(ArcGIS.Desktop.Internal.Core.Properties.Resources.MissingProject, text2), ArcGIS.Desktop.Internal.Core.Properties.Resources.MissingProjectCaption, MessageBoxButton.YesNo) == MessageBoxResult.Yes)
+				string listName = (recentProject.IsPinned ? ArcGIS.Desktop.Internal.Core.Properties.Resources.warningMsg_pinnedProjects : ArcGIS.Desktop.Internal.Core.Properties.Resources.warningMsg_recentProjects);
+				if (MessageBox.Show(string.Format(ArcGIS.Desktop.Internal.Core.Properties.Resources.MissingProject, listName), ArcGIS.Desktop.Internal.Core.Properties.Resources.MissingProjectCaption, MessageBoxButton.YesNo) == MessageBoxResult.Yes)
 				{
 					Current.RemoveProjectFromList(recentProject, false, recentProject.IsPinned);
 				}

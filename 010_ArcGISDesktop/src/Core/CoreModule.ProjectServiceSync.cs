@@ -564,7 +564,7 @@ namespace ArcGIS.Desktop.Core
           if (ProjectService.IsProjectOutOfSync(project.ID))
           {
             syncPortalProject localAction = CallSyncPortalProject;
-            syncPortalProject updateAction2 = CallOpenPortalItem;
+            syncPortalProject viewAction = CallOpenPortalItem;
 
             var subText = string.Format(Properties.Resources.PortalPPKXUpdateMsg, project.Internal.Name);
             var contentText = string.Format(Properties.Resources.PortalPPKXUpdateDetailMsg, project.Internal.Name);
@@ -586,7 +586,7 @@ namespace ArcGIS.Desktop.Core
                     timeStamp: System.DateTime.Now,
                     timeSpan: "",
                     viewActionText: Properties.Resources.OpenPortalItem,
-                    viewAction: updateAction2,
+                    viewAction: viewAction,
                     viewActionArgs: new object[] { sourceUri, sourceUri })
                     );
           }

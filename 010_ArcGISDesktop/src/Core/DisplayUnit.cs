@@ -238,9 +238,9 @@ namespace ArcGIS.Desktop.Core
       // gives Foot.
       var delimiters = new char[] { '"' };
       int index = wkt.IndexOf(delimiters[0]);
-      int index2 = wkt.IndexOfAny(delimiters, index + 1);
+      int closingQuoteIndex = wkt.IndexOfAny(delimiters, index + 1);
       // Math.Max keeps the length non-negative when no closing quote follows.
-      string unitName = wkt.Substring(index + 1, Math.Max(0, index2 - index - 1));
+      string unitName = wkt.Substring(index + 1, Math.Max(0, closingQuoteIndex - index - 1));
       // The WKT name is used for both singular and plural, with no abbreviation.
       Define(unitName, unitName, "", linearUnit.WKID);
       LinearUnit = linearUnit;
@@ -364,8 +364,8 @@ namespace ArcGIS.Desktop.Core
       var wkt = angularUnit.WKT;
       var delimiters = new char[] { '"' };
       int index = wkt.IndexOf(delimiters[0]);
-      int index2 = wkt.IndexOfAny(delimiters, index + 1);
-      string unitName = wkt.Substring(index + 1, Math.Max(0, index2 - index - 1));
+      int closingQuoteIndex = wkt.IndexOfAny(delimiters, index + 1);
+      string unitName = wkt.Substring(index + 1, Math.Max(0, closingQuoteIndex - index - 1));
       Define(unitName, unitName, "", angularUnit.WKID);
       AngularUnit = angularUnit;
     }

@@ -398,16 +398,16 @@ namespace ArcGIS.Desktop.Core
                 // This can result in the item being replaced if 
                 // it is cached already by a different type.
                 // But with all its other properties intact.
-                var item1 = ItemCacheFactory.Current.NotifyItemsTypeIDChanged(item);
+                var cachedItem = ItemCacheFactory.Current.NotifyItemsTypeIDChanged(item);
                 // The cache may return a different object for the new type ID. That object
                 // replaces the old one among the parent's children.
-                if ((item1 != null) && (item1 != item))
+                if ((cachedItem != null) && (cachedItem != item))
                 {
                     // If the return item was replaced, the file size will
                     // not be the same. We need to copy it just
                     // so that filter searches don't get messed up.
-                    item1.FileSize = item.FileSize;
-                    _item.ReplaceChild(item, item1);
+                    cachedItem.FileSize = item.FileSize;
+                    _item.ReplaceChild(item, cachedItem);
                 }
             }
         }
@@ -439,9 +439,9 @@ namespace ArcGIS.Desktop.Core
 
                         // Super Hidden Files and Folders : Show/Don't Show
                         var superHiddenFileValue = HiddenFileKey.GetValue("ShowSuperHidden");
-                        if (superHiddenFileValue != null && int.TryParse(superHiddenFileValue.ToString(), out int result1))
+                        if (superHiddenFileValue != null && int.TryParse(superHiddenFileValue.ToString(), out int superHiddenSetting))
                         {
-                            isSuperHiddenFileEnabled = (result1 == 1) ? true : false;
+                            isSuperHiddenFileEnabled = (superHiddenSetting == 1) ? true : false;
                         }
                     }
                 }

@@ -265,8 +265,8 @@ namespace ArcGIS.Desktop.Core
 			// The types listed here decide whether the menu is enabled, while CreateMenuItems
 			// decides what it contains. When a type is added to one switch, the other needs
 			// checking too.
-			bool flag = this.IsContextCorrect();
-			if (flag)
+			bool enabled = this.IsContextCorrect();
+			if (enabled)
 			{
 				ItemBaseVM selectedItem = CoreModule.Current.GetSelectedItem(true, true);
 				// This uses the same fallback to the project root as CreateMenuItems, so the
@@ -282,8 +282,7 @@ namespace ArcGIS.Desktop.Core
 				if (selectedItem != null)
 				{
 					string itemTypeID = selectedItem.ItemTypeID;
-					string text = itemTypeID;
-					switch (text)
+					switch (itemTypeID)
 					{
 						case "project_browse_place_project":
 						case "esri_browsePlaces_Favorites":
@@ -322,19 +321,19 @@ namespace ArcGIS.Desktop.Core
 						case "folder_wellknownchild":
 						case "BimCloudContainer":
 						case "LocatorsConnection":
-							flag = true;
+							enabled = true;
 							break;
 						default:
-							flag = false;
+							enabled = false;
 							break;
 					}
 				}
 				else
 				{
-					flag = false;
+					enabled = false;
 				}
 			}
-			this.Enabled = flag;
+			this.Enabled = enabled;
 		}
 	}
 	/// <summary>
@@ -357,14 +356,14 @@ namespace ArcGIS.Desktop.Core
 		}
 		protected internal override void OnUpdate()
 		{
-			bool flag = this.IsContextCorrect();
+			bool enabled = this.IsContextCorrect();
 			// Without a project dock pane there is no root item to fall back on, since the
 			// selection is cleared on popup. In that case the menu stays disabled.
-			if (flag && GetCurrentRootProjectDockPaneVM() == null)
+			if (enabled && GetCurrentRootProjectDockPaneVM() == null)
 			{
-				flag = false;
+				enabled = false;
 			}
-			this.Enabled = flag;
+			this.Enabled = enabled;
 		}
 	}
 	/// <summary>
@@ -455,8 +454,8 @@ namespace ArcGIS.Desktop.Core
 		}
 		protected internal override void OnUpdate()
 		{
-			bool flag = this.IsContextCorrect();
-			if (flag)
+			bool enabled = this.IsContextCorrect();
+			if (enabled)
 			{
 				ItemBaseVM selectedItem = CoreModule.Current.GetSelectedItem(true, true);
 				if (selectedItem == null)
@@ -470,10 +469,9 @@ namespace ArcGIS.Desktop.Core
 				if (selectedItem != null)
 				{
 					string itemTypeID = selectedItem.ItemTypeID;
-					string text = itemTypeID;
 					// This list of enabled types is kept separately from the cases in
 					// CreateMenuItems above.
-					switch (text)
+					switch (itemTypeID)
 					{
 						case "project_browse_place_project":
 						case "Map":
@@ -489,19 +487,19 @@ namespace ArcGIS.Desktop.Core
 						case "dataset_fgdb":
 						case "dataset_egdb":
 						case "dataset_mgdb":
-							flag = true;
+							enabled = true;
 							break;
 						default:
-							flag = false;
+							enabled = false;
 							break;
 					}
 				}
 				else
 				{
-					flag = false;
+					enabled = false;
 				}
 			}
-			this.Enabled = flag;
+			this.Enabled = enabled;
 		}
 	}
 	/// <summary>
@@ -521,19 +519,19 @@ namespace ArcGIS.Desktop.Core
 		}
 		protected internal override void OnUpdate()
 		{
-			bool flag = this.IsContextCorrect();
-			if (flag && GetCurrentRootProjectDockPaneVM() == null)
+			bool enabled = this.IsContextCorrect();
+			if (enabled && GetCurrentRootProjectDockPaneVM() == null)
 			{
-				flag = false;
+				enabled = false;
 			}
-			this.Enabled = flag;
+			this.Enabled = enabled;
 		}
 	}
 	internal class RenameCmd : BaseCmd
 	{
 		protected internal override void OnUpdate()
 		{
-			bool flag = false;
+			bool enabled = false;
 			if (CoreModule.Current.IsSingleItemSelected())
 			{
 				ItemBaseVM selectedItem = base.GetSelectedItem();
@@ -545,19 +543,19 @@ namespace ArcGIS.Desktop.Core
 					// renamed, whatever CanRenameItem would say.
 					if (cacheItem.IsFetching || cacheItem is ItemPlace || cacheItem is IProjectItemContainer)
 					{
-						flag = false;
+						enabled = false;
 					}
 					else if (!(activeCatalogWindow is ProjectPaneVM) && !(activeCatalogWindow is BrowseDialogVM) && !string.IsNullOrEmpty(cacheItem.Alias))
 					{
-						flag = false;
+						enabled = false;
 					}
 					else
 					{
-						flag = CoreModule.Current.CanRenameItem(selectedItem);
+						enabled = CoreModule.Current.CanRenameItem(selectedItem);
 					}
 				}
 			}
-			this.Enabled = flag;
+			this.Enabled = enabled;
 		}
 		protected internal override void OnClick()
 		{
@@ -575,7 +573,7 @@ namespace ArcGIS.Desktop.Core
 	{
 		protected internal override void OnUpdate()
 		{
-			bool flag = false;
+			bool enabled = false;
 			if (CoreModule.Current.IsSingleItemSelected())
 			{
 				ItemBaseVM selectedItem = base.GetSelectedItem();
@@ -586,11 +584,11 @@ namespace ArcGIS.Desktop.Core
 					// container or the favorites place.
 					if (!cacheItem.IsFetching && !(cacheItem is ItemPlace) && !(cacheItem is IProjectItemContainer) && cacheItem.TypeID == "folder_general" && (selectedItem.GraphItem.IsParentProjectItemContainer || selectedItem.GraphItem.IsParentFavoritesPlace))
 					{
-						flag = true;
+						enabled = true;
 					}
 				}
 			}
-			this.Enabled = flag;
+			this.Enabled = enabled;
 		}
 		protected internal override void OnClick()
 		{
@@ -606,7 +604,7 @@ namespace ArcGIS.Desktop.Core
 	{
 		protected internal override void OnUpdate()
 		{
-			bool flag = false;
+			bool enabled = false;
 			if (CoreModule.Current.IsSingleItemSelected())
 			{
 				ItemBaseVM selectedItem = base.GetSelectedItem();
@@ -618,11 +616,11 @@ namespace ArcGIS.Desktop.Core
 					// something to remove.
 					if (!cacheItem.IsFetching && !(cacheItem is ItemPlace) && !(cacheItem is IProjectItemContainer) && cacheItem.TypeID == "folder_general" && selectedItem.GraphItem.IsParentProjectItemContainer && !string.IsNullOrEmpty(cacheItem.Alias))
 					{
-						flag = true;
+						enabled = true;
 					}
 				}
 			}
-			this.Enabled = flag;
+			this.Enabled = enabled;
 		}
 		protected internal override void OnClick()
 		{
@@ -644,7 +642,7 @@ namespace ArcGIS.Desktop.Core
 		}
 		protected internal override void OnUpdate()
 		{
-			bool flag = false;
+			bool enabled = false;
 			ItemBaseVM contextItem = base.GetContextItem();
 			if (contextItem != null && contextItem.GraphItem != null && !contextItem.IsInvalid)
 			{
@@ -652,15 +650,15 @@ namespace ArcGIS.Desktop.Core
 				// The item's type ID is mapped to a container type, and that container is looked
 				// up in the project. Types with no project container leave the command disabled.
 				string containerType = ItemCacheFactory.Current.GetContainerType(contextItem.ItemTypeID);
-				IProjectItemContainer projectItemContainer2 = ItemCacheFactory.Current.GetProjectItemContainer2(containerType);
-				if (projectItemContainer2 != null)
+				IProjectItemContainer projectItemContainer = ItemCacheFactory.Current.GetProjectItemContainer2(containerType);
+				if (projectItemContainer != null)
 				{
-					Item item = projectItemContainer2 as Item;
+					Item item = projectItemContainer as Item;
 					// The command is disabled when the item already exists in its container, so
 					// the same item cannot be added twice from the menu.
 					if (!CoreModule.Current.ProjectItemExists(item, cacheItem))
 					{
-						flag = CoreModule.Current.CanAddItemToProject(contextItem.GraphItem.CacheItem);
+						enabled = CoreModule.Current.CanAddItemToProject(contextItem.GraphItem.CacheItem);
 					}
 				}
 			}
@@ -668,9 +666,9 @@ namespace ArcGIS.Desktop.Core
 			{
 				// With no usable context item, for example when several items are selected, the
 				// module-wide CanAddToProject flag decides instead.
-				flag = CoreModule.Current.CanAddToProject;
+				enabled = CoreModule.Current.CanAddToProject;
 			}
-			this.Enabled = flag;
+			this.Enabled = enabled;
 		}
 		internal async Task AddProjectItems()
 		{
@@ -722,17 +720,17 @@ namespace ArcGIS.Desktop.Core
 		}
 		protected internal override void OnUpdate()
 		{
-			bool flag = false;
+			bool enabled = false;
 			ItemBaseVM contextItem = base.GetContextItem();
 			if (contextItem != null && contextItem.GraphItem != null && !contextItem.IsInvalid)
 			{
-				flag = CoreModule.Current.CanAddFavorite(contextItem.GraphItem.CacheItem);
+				enabled = CoreModule.Current.CanAddFavorite(contextItem.GraphItem.CacheItem);
 			}
 			else
 			{
-				flag = CoreModule.Current.CanAddToFavorites;
+				enabled = CoreModule.Current.CanAddToFavorites;
 			}
-			this.Enabled = flag;
+			this.Enabled = enabled;
 		}
 		private void AddItems()
 		{
@@ -785,67 +783,67 @@ namespace ArcGIS.Desktop.Core
 				{
 					itemBaseVM.IsBusy = true;
 				}
-				string text = null;
+				string path = null;
 				try
 				{
-					text = itemVM.Hyperlink;
+					path = itemVM.Hyperlink;
 					// An item whose hyperlink is an absolute, well-formed URI is opened through
 					// the shell, and no path checks are made.
-					if (!string.IsNullOrEmpty(text) && Uri.IsWellFormedUriString(text, UriKind.Absolute))
+					if (!string.IsNullOrEmpty(path) && Uri.IsWellFormedUriString(path, UriKind.Absolute))
 					{
 						Process.Start(new ProcessStartInfo
 						{
-							FileName = text,
+							FileName = path,
 							UseShellExecute = true
 						});
 					}
 					else
 					{
-						text = itemVM.BreadcrumbPath;
+						path = itemVM.BreadcrumbPath;
 						if (itemVM.ItemTypeID == "folder_lnk")
 						{
 							// For folder shortcuts, the breadcrumb path is replaced by the catalog
 							// path stored on the cached item.
-							text = itemVM?.GraphItem?.CacheItem.ItemInfoValue.catalogPath;
+							path = itemVM?.GraphItem?.CacheItem.ItemInfoValue.catalogPath;
 						}
-						if (!string.IsNullOrEmpty(text))
+						if (!string.IsNullOrEmpty(path))
 						{
-							// flag opens the item's hyperlink through the shell. flag2 shows the
+							// openHyperlink opens the item's hyperlink through the shell. showInFileBrowser shows the
 							// path in the system file browser. When neither is set, nothing opens.
-							bool flag = false;
-							bool flag2 = false;
-							if ((itemVM.ItemTypeID == "folder_general" || itemVM.ItemTypeID == "folder_wellknown" || itemVM.ItemTypeID == "folder_wellknownchild" || itemVM.ItemTypeID == "folder_lnk") && Directory.Exists(text))
+							bool openHyperlink = false;
+							bool showInFileBrowser = false;
+							if ((itemVM.ItemTypeID == "folder_general" || itemVM.ItemTypeID == "folder_wellknown" || itemVM.ItemTypeID == "folder_wellknownchild" || itemVM.ItemTypeID == "folder_lnk") && Directory.Exists(path))
 							{
-								flag = true;
+								openHyperlink = true;
 							}
 							else if (itemVM.ItemTypeID.StartsWith("bimCloud") && itemVM.ItemTypeID != "bimCloud_connection")
 							{
-								if (!File.Exists(text))
+								if (!File.Exists(path))
 								{
-									flag = true;
+									openHyperlink = true;
 								}
 							}
 							else if (itemVM.ItemTypeID == "database_fgdb" || itemVM.ItemTypeID == "shapefile_network" || itemVM.ItemTypeID == "tin_dataset")
 							{
-								if (Directory.Exists(text))
+								if (Directory.Exists(path))
 								{
-									flag2 = true;
+									showInFileBrowser = true;
 								}
 							}
 							else if (itemVM.ItemTypeID == "raster_file_general")
 							{
 								// A general raster can be either a folder or a single file, so
 								// either kind of path is accepted.
-								if (Directory.Exists(text) || File.Exists(text))
+								if (Directory.Exists(path) || File.Exists(path))
 								{
-									flag2 = true;
+									showInFileBrowser = true;
 								}
 							}
-							else if (File.Exists(text))
+							else if (File.Exists(path))
 							{
-								flag2 = true;
+								showInFileBrowser = true;
 							}
-							if (flag)
+							if (openHyperlink)
 							{
 								string hyperlink = itemVM.Hyperlink;
 								if (!string.IsNullOrEmpty(hyperlink))
@@ -857,16 +855,16 @@ namespace ArcGIS.Desktop.Core
 									});
 								}
 							}
-							else if (flag2)
+							else if (showInFileBrowser)
 							{
-								CoreUtil.ShowFileInBrowser(text);
+								CoreUtil.ShowFileInBrowser(path);
 							}
 						}
 					}
 				}
 				catch
 				{
-					string message = string.Format("Error opening folder for : {0}.", text);
+					string message = string.Format("Error opening folder for : {0}.", path);
 					ArcGIS.Desktop.Framework.Utilities.EventLog.Write(ArcGIS.Desktop.Framework.Utilities.EventLog.EventType.Error, message, false);
 				}
 				if (itemBaseVM != null)
@@ -881,29 +879,29 @@ namespace ArcGIS.Desktop.Core
 		/// </summary>
 		internal static void UpdateCanOpenFileLocation(ItemBaseVM itemVM)
 		{
-			bool flag = false;
+			bool enabled = false;
 			if (itemVM != null && itemVM.GraphItem != null && !itemVM.IsInvalid)
 			{
 				if (itemVM.ItemTypeID == "raster_file_general")
 				{
-					flag = true;
+					enabled = true;
 					// The loop walks up through all ancestors. A general raster inside a cloud
 					// storage connection has no local location, so the command is disabled for it.
 					for (ItemBaseVM itemBaseVM = itemVM.Parent as ItemBaseVM; itemBaseVM != null; itemBaseVM = (itemBaseVM.Parent as ItemBaseVM))
 					{
 						if (itemBaseVM.ItemTypeID == "cloudStorageConnection_acs")
 						{
-							flag = false;
+							enabled = false;
 							break;
 						}
 					}
 				}
 				else
 				{
-					flag = true;
+					enabled = true;
 				}
 			}
-			OpenFileLocationCmd._isEnabled = flag;
+			OpenFileLocationCmd._isEnabled = enabled;
 		}
 		protected internal override void OnUpdate()
 		{
@@ -918,7 +916,7 @@ namespace ArcGIS.Desktop.Core
 		}
 		protected internal override void OnUpdate()
 		{
-			bool flag = false;
+			bool enabled = false;
 			ItemBaseVM contextItem = base.GetContextItem();
 			// Items directly under the system favorites cannot be marked for new projects. This
 			// check comes before any other.
@@ -929,13 +927,13 @@ namespace ArcGIS.Desktop.Core
 			}
 			if (contextItem != null && contextItem.GraphItem != null && !contextItem.IsInvalid)
 			{
-				flag = CoreModule.Current.CanAddItemToProjectFavorites(contextItem.GraphItem.CacheItem);
+				enabled = CoreModule.Current.CanAddItemToProjectFavorites(contextItem.GraphItem.CacheItem);
 			}
 			else
 			{
-				flag = CoreModule.Current.CanAddProjectItemToNewProjects;
+				enabled = CoreModule.Current.CanAddProjectItemToNewProjects;
 			}
-			this.Enabled = flag;
+			this.Enabled = enabled;
 		}
 	}
 	internal class RemoveProjectItemCmd : BaseCmd

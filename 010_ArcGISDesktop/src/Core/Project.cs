@@ -4906,16 +4906,16 @@ namespace ArcGIS.Desktop.Core
           }
         }
 
-        ProjectSaveAsResult result2 = project.ShowSavePrompt(true, false);
-        if (result2.Status != ProjectSaveAsResultStatus.Save)
+        ProjectSaveAsResult saveAsResult = project.ShowSavePrompt(true, false);
+        if (saveAsResult.Status != ProjectSaveAsResultStatus.Save)
         {
           return;
         }
-        string savePath = result2.Path;
-        bool saveRecent = !result2.IsTemplate;
+        string savePath = saveAsResult.Path;
+        bool saveRecent = !saveAsResult.IsTemplate;
 
         // check if this save as is create portal project.
-        if (Util.EnableProProjects() && result2.IsProProject)
+        if (Util.EnableProProjects() && saveAsResult.IsProProject)
         {
           // check resource count limit (textures)
           if (await QueuedTask.Run(() => { return CoreModule.ProjectService.ResourceCountExceedsLimit(project.ID); }))
@@ -4931,7 +4931,7 @@ namespace ArcGIS.Desktop.Core
           // run the wizard to create a portal project
           bool wizardWasAvailable = !ArcGIS.Desktop.Internal.Core.Properties.Settings.Default.HideNewPortalProjectWizard &&
              !Util.PortalProjectDisableWizard();
-          var portalProjInfoVM = new PortalProjectInfoViewModel(result2.ProProjectName, result2.FolderID, true, wizardWasAvailable);
+          var portalProjInfoVM = new PortalProjectInfoViewModel(saveAsResult.ProProjectName, saveAsResult.FolderID, true, wizardWasAvailable);
           Util.NonAwaitCall(() => portalProjInfoVM.InitializeAsync());
           bool? wizardResult = false;
           if (wizardWasAvailable)
@@ -4949,7 +4949,7 @@ namespace ArcGIS.Desktop.Core
           {
             string proProjectCacheLocation = string.Empty;
             string proProjectUrl = string.Empty;
-            int result3 = 0;
+            int saveFailed = 0;
             Exception e = null;
             try
             {
@@ -5039,9 +5039,9 @@ namespace ArcGIS.Desktop.Core
             catch (Exception e_)
             {
               e = e_;
-              result3 = 1;
+              saveFailed = 1;
             }
-            if (result3 == 1)
+            if (saveFailed == 1)
             {
               Exception ex = e;
               string caption = ArcGIS.Desktop.Internal.Core.Properties.Resources.ProjectSaveCmdErrorTitle;

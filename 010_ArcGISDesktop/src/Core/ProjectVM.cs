@@ -138,11 +138,11 @@ namespace ArcGIS.Desktop.Core
       // order.
       var orderedList = newChildren.OrderBy(key => (key as ItemBaseVM).SortOrder);
 
-      var lock2 = _vmLock;
-      bool lockTaken2 = false;
+      var childrenLock = _vmLock;
+      bool childrenLockTaken = false;
       try
       {
-        System.Threading.Monitor.Enter(lock2, ref lockTaken2);
+        System.Threading.Monitor.Enter(childrenLock, ref childrenLockTaken);
         // Clear and refill happen under one lock hold, so a bound view never sees a half-rebuilt
         // list.
         _children.Clear();
@@ -152,8 +152,8 @@ namespace ArcGIS.Desktop.Core
       }
       finally
       {
-        if (lockTaken2)
-          System.Threading.Monitor.Exit(lock2);
+        if (childrenLockTaken)
+          System.Threading.Monitor.Exit(childrenLock);
       }
 
       var crootVM = RootVM as ContentRootVM;

@@ -452,12 +452,12 @@ namespace ArcGIS.Desktop.Internal.Core
             // A connection that is added but fails to sign in is removed again. The empty message
             // tells the caller there is nothing more to show, because the mismatch case has
             // already shown its own box.
-            Tuple<bool, string> result2 = await Current.SignInInternalAsync(oneDriveItem.DisplayName);
-            if (!result2.Item1)
+            Tuple<bool, string> signInResult = await Current.SignInInternalAsync(oneDriveItem.DisplayName);
+            if (!signInResult.Item1)
             {
-                if(result2.Item2 == OAuthConnectionsRes.InvalidOneDriveAccoutMessage)
+                if(signInResult.Item2 == OAuthConnectionsRes.InvalidOneDriveAccoutMessage)
                 {
-                    MessageBox.Show(result2.Item2, ArcGIS.Desktop.Core.SignOnRes.PortalManagerMessageBoxCaption, MessageBoxButton.OK, MessageBoxImage.Error);
+                    MessageBox.Show(signInResult.Item2, ArcGIS.Desktop.Core.SignOnRes.PortalManagerMessageBoxCaption, MessageBoxButton.OK, MessageBoxImage.Error);
                 }
                 await BackgroundTask.Run(TaskPriority.high, () =>
                 {

@@ -511,9 +511,9 @@ namespace ArcGIS.Desktop.Internal.Core
 		public static bool GetCanEditMetadata(ItemInfoValue iiv)
 		{
 			// The out values are discarded. Only the editability result is returned.
-			bool flag = default(bool);
 			bool bHasMD = default(bool);
-			return GetCanEditMetadata(iiv, out flag, out bHasMD);
+			bool bNeedsUpgrade = default(bool);
+			return GetCanEditMetadata(iiv, out bHasMD, out bNeedsUpgrade);
 		}
 
 		public static Task<bool> GetCanEditMetadataAsync(ItemInfoValue iiv)
@@ -596,17 +596,17 @@ namespace ArcGIS.Desktop.Internal.Core
 							path = Path.TrimEndingDirectorySeparator(path);
 						}
 						DirectoryInfo directoryInfo = new DirectoryInfo(path);
-						string text = directoryInfo.Name;
+						string folderName = directoryInfo.Name;
 						char directorySeparatorChar = Path.DirectorySeparatorChar;
 						// If the reported name still contains a separator, only the part after the
 						// last separator is kept.
-						if (text.Contains(directorySeparatorChar))
+						if (folderName.Contains(directorySeparatorChar))
 						{
-							int num = directoryInfo.Name.LastIndexOf(directorySeparatorChar);
-							text = directoryInfo.Name.Substring(num + 1);
+							int separatorIndex = directoryInfo.Name.LastIndexOf(directorySeparatorChar);
+							folderName = directoryInfo.Name.Substring(separatorIndex + 1);
 						}
 						value.catalogPath = path;
-						value.name = text;
+						value.name = folderName;
 						value.typeID = "folder_general";
 						value.type = "Folder";
 						value.isContainer = "true";
@@ -747,16 +747,16 @@ namespace ArcGIS.Desktop.Internal.Core
 			Bitmap bitmap = null;
 			try
 			{
-				Bitmap bitmap2 = new Bitmap(imageUri);
+				Bitmap original = new Bitmap(imageUri);
 				// Images exactly 200 pixels wide are used as they are, whatever their height. All
 				// others are resized to 200×133, which can change the aspect ratio.
-				if (bitmap2.Width == 200)
+				if (original.Width == 200)
 				{
 					bConvert = false;
-					return bitmap2;
+					return original;
 				}
-				bitmap = new Bitmap(bitmap2, new System.Drawing.Size(200, 133));
-				((System.Drawing.Image)bitmap2).Dispose();
+				bitmap = new Bitmap(original, new System.Drawing.Size(200, 133));
+				((System.Drawing.Image)original).Dispose();
 			}
 			catch (Exception)
 			{
@@ -791,8 +791,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			string filePath = string.Empty;
 			// The dialog runs on the caller's thread before any work is queued, so this method
 			// must be called where UI can be shown.
-			bool? flag = ShowThumbnailDialog(out browseEnvironment);
-			if (flag.HasValue && flag == true)
+			bool? dialogResult = ShowThumbnailDialog(out browseEnvironment);
+			if (dialogResult.HasValue && dialogResult == true)
 			{
 				if (!string.IsNullOrEmpty(browseEnvironment.CurrentRootPath))
 				{
@@ -811,13 +811,13 @@ namespace ArcGIS.Desktop.Internal.Core
 			}
 			bool bConvert = false;
 			Bitmap image = GetImage(filePath, out bConvert);
-			string text = filePath;
+			string importPath = filePath;
 			if (bConvert)
 			{
 				// A resized image is written to a uniquely named temp JPEG, and that file is the
 				// one imported.
-				text = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + ".jpeg";
-				image?.Save(text, ImageFormat.Jpeg);
+				importPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + ".jpeg";
+				image?.Save(importPath, ImageFormat.Jpeg);
 			}
 			((System.Drawing.Image)image)?.Dispose();
 			return QueuedTask.Run(delegate
@@ -825,12 +825,12 @@ namespace ArcGIS.Desktop.Internal.Core
 				try
 				{
 					AdviseItemInfoService();
-					ItemInfoService.ImportThumbnail(CoreModule.CurrentProject?.ID ?? 0, path, typeID, text, true);
+					ItemInfoService.ImportThumbnail(CoreModule.CurrentProject?.ID ?? 0, path, typeID, importPath, true);
 					// Only the temp file is deleted. A user file imported directly is never
 					// removed.
-					if (text != filePath)
+					if (importPath != filePath)
 					{
-						File.Delete(text);
+						File.Delete(importPath);
 					}
 					((DispatcherObject)Application.Current).Dispatcher.Invoke(delegate
 					{
@@ -887,8 +887,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			try
 			{
 				string value = "";
-				ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-				ItemInfoService.GetDataConnectionFromItemInfo(ref itemInfoValue2, ref value);
+				ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+				ItemInfoService.GetDataConnectionFromItemInfo(ref itemInfoCopy, ref value);
 				// A failed call yields an empty string. Null is returned only when no value was
 				// supplied.
 				return value;
@@ -924,8 +924,8 @@ namespace ArcGIS.Desktop.Internal.Core
 				string[] Reasons;
 				string[] ProVersions;
 				string[] EnterpriseVersions;
-				ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-				ItemInfoService.GetVersionReasonsFromItemInfo(ref itemInfoValue2, ref reason, out Reasons, out ProVersions, out EnterpriseVersions);
+				ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+				ItemInfoService.GetVersionReasonsFromItemInfo(ref itemInfoCopy, ref reason, out Reasons, out ProVersions, out EnterpriseVersions);
 				// Each list is null when the service returned no array.
 				return new VersionReasons(Reasons?.ToList(), ProVersions?.ToList(), EnterpriseVersions?.ToList());
 			}
@@ -971,8 +971,8 @@ namespace ArcGIS.Desktop.Internal.Core
 				try
 				{
 					string value = "";
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					ItemInfoService.GetStandardDataConnectionFromItemInfoForQueryTable(ref itemInfoValue2, ref value);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					ItemInfoService.GetStandardDataConnectionFromItemInfoForQueryTable(ref itemInfoCopy, ref value);
 					return value;
 				}
 				catch
@@ -992,8 +992,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			try
 			{
 				string value = "";
-				ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-				ItemInfoService.GetDataConnectionOrStandardDataConnectionForQueryTableFromItemInfo(ref itemInfoValue2, ref value);
+				ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+				ItemInfoService.GetDataConnectionOrStandardDataConnectionForQueryTableFromItemInfo(ref itemInfoCopy, ref value);
 				return value;
 			}
 			catch
@@ -1056,8 +1056,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				try
 				{
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					return ItemInfoService.GetDataSourceDisplayPropertiesFromItemInfo(ref itemInfoValue2);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					return ItemInfoService.GetDataSourceDisplayPropertiesFromItemInfo(ref itemInfoCopy);
 				}
 				catch
 				{
@@ -1074,8 +1074,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			}
 			return QueuedTask.Run(delegate
 			{
-				ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-				return ItemInfoService.GetObjectIDBitValue(ref itemInfoValue2);
+				ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+				return ItemInfoService.GetObjectIDBitValue(ref itemInfoCopy);
 			});
 		}
 
@@ -1091,8 +1091,8 @@ namespace ArcGIS.Desktop.Internal.Core
 				try
 				{
 					CadLayerVisibility[] value;
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					ItemInfoService.GetCadLayersVisibility(ref itemInfoValue2, out value);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					ItemInfoService.GetCadLayersVisibility(ref itemInfoCopy, out value);
 					return value;
 				}
 				catch
@@ -1113,8 +1113,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				try
 				{
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					ItemInfoService.SetCadLayersVisibility(ref itemInfoValue2, cadLayers);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					ItemInfoService.SetCadLayersVisibility(ref itemInfoCopy, cadLayers);
 				}
 				catch
 				{
@@ -1133,8 +1133,8 @@ namespace ArcGIS.Desktop.Internal.Core
 				try
 				{
 					BuildingLevel[] value;
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					ItemInfoService.GetBuildingLevelProperties(ref itemInfoValue2, out value);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					ItemInfoService.GetBuildingLevelProperties(ref itemInfoCopy, out value);
 					return value;
 				}
 				catch
@@ -1155,8 +1155,8 @@ namespace ArcGIS.Desktop.Internal.Core
 				try
 				{
 					BuildingPhase[] value;
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					ItemInfoService.GetBuildingPhaseProperties(ref itemInfoValue2, out value);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					ItemInfoService.GetBuildingPhaseProperties(ref itemInfoCopy, out value);
 					return value;
 				}
 				catch
@@ -1177,8 +1177,8 @@ namespace ArcGIS.Desktop.Internal.Core
 				try
 				{
 					BuildingDesignOption[] value;
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					ItemInfoService.GetBuildingDesignOptionProperties(ref itemInfoValue2, out value);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					ItemInfoService.GetBuildingDesignOptionProperties(ref itemInfoCopy, out value);
 					return value;
 				}
 				catch
@@ -1198,8 +1198,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				try
 				{
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					return ItemInfoService.GetDataSourcesFileExternalReferencesFromItemInfo(ref itemInfoValue2);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					return ItemInfoService.GetDataSourcesFileExternalReferencesFromItemInfo(ref itemInfoCopy);
 				}
 				catch
 				{
@@ -1219,8 +1219,8 @@ namespace ArcGIS.Desktop.Internal.Core
 				try
 				{
 					CadColor[] value;
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					ItemInfoService.GetCadColorProperties(ref itemInfoValue2, out value);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					ItemInfoService.GetCadColorProperties(ref itemInfoCopy, out value);
 					return value;
 				}
 				catch
@@ -1241,8 +1241,8 @@ namespace ArcGIS.Desktop.Internal.Core
 				try
 				{
 					CadExternalLayer[] value;
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					ItemInfoService.GetCadExternalLayerProperties(ref itemInfoValue2, out value);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					ItemInfoService.GetCadExternalLayerProperties(ref itemInfoCopy, out value);
 					return value;
 				}
 				catch
@@ -1262,44 +1262,44 @@ namespace ArcGIS.Desktop.Internal.Core
 			}
 			return QueuedTask.Run(delegate
 			{
-				List<Domain> list = new List<Domain>();
+				List<Domain> domainList = new List<Domain>();
 				try
 				{
 					string[] DomainsXmlString;
 					string[] ConfigKeywords;
 					try
 					{
-						ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-						ItemInfoService.GetWorkspacePropertiesFromItemInfo(ref itemInfoValue2, out DomainsXmlString, out ConfigKeywords);
+						ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+						ItemInfoService.GetWorkspacePropertiesFromItemInfo(ref itemInfoCopy, out DomainsXmlString, out ConfigKeywords);
 					}
 					catch
 					{
 						// If the service call fails, the result is empty domains and empty
 						// keywords rather than an exception.
-						return (domains: list.ToArray(), configKeywords: Array.Empty<string>());
+						return (domains: domainList.ToArray(), configKeywords: Array.Empty<string>());
 					}
 					if (DomainsXmlString != null)
 					{
-						foreach (string text in DomainsXmlString)
+						foreach (string domainXml in DomainsXmlString)
 						{
 							// Domain XML is classified by substring, with "CodedValueDomain"
 							// tested first. Entries that match neither type are dropped.
-							if (text.Contains("CodedValueDomain"))
+							if (domainXml.Contains("CodedValueDomain"))
 							{
-								CodedValueDomain codedValueDomain = XmlUtil.DeserializeXMLEx<CodedValueDomain>(text, bThrow: false);
-								list.Add(codedValueDomain);
+								CodedValueDomain codedValueDomain = XmlUtil.DeserializeXMLEx<CodedValueDomain>(domainXml, bThrow: false);
+								domainList.Add(codedValueDomain);
 							}
-							else if (text.Contains("RangeDomain"))
+							else if (domainXml.Contains("RangeDomain"))
 							{
-								RangeDomain rangeDomain = XmlUtil.DeserializeXMLEx<RangeDomain>(text, bThrow: false);
-								list.Add(rangeDomain);
+								RangeDomain rangeDomain = XmlUtil.DeserializeXMLEx<RangeDomain>(domainXml, bThrow: false);
+								domainList.Add(rangeDomain);
 							}
 						}
 					}
 					// Domains are returned ordered by name.
-					list = list.OrderBy((Domain x) => x.DomainName).ToList();
+					domainList = domainList.OrderBy((Domain x) => x.DomainName).ToList();
 					// ConfigKeywords is returned as the service gave it and may be null.
-					return (domains: list.ToArray(), configKeywords: ConfigKeywords);
+					return (domains: domainList.ToArray(), configKeywords: ConfigKeywords);
 				}
 				catch (Exception)
 				{
@@ -1318,8 +1318,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				try
 				{
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					return ItemInfoService.GetIndexPropertiesFromItemInfo(ref itemInfoValue2);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					return ItemInfoService.GetIndexPropertiesFromItemInfo(ref itemInfoCopy);
 				}
 				catch
 				{
@@ -1338,8 +1338,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				try
 				{
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					return ItemInfoService.GetDefinitionPropertiesFromItemInfo(ref itemInfoValue2);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					return ItemInfoService.GetDefinitionPropertiesFromItemInfo(ref itemInfoCopy);
 				}
 				catch
 				{
@@ -1358,8 +1358,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				try
 				{
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					return ItemInfoService.GetRelationshipDisplayPropertiesFromItemInfo(ref itemInfoValue2);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					return ItemInfoService.GetRelationshipDisplayPropertiesFromItemInfo(ref itemInfoCopy);
 				}
 				catch
 				{
@@ -1377,8 +1377,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			}
 			try
 			{
-				ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-				return ItemInfoService.GetRelationshipsDisplayPropertiesCollectionFromItemInfo(ref itemInfoValue2);
+				ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+				return ItemInfoService.GetRelationshipsDisplayPropertiesCollectionFromItemInfo(ref itemInfoCopy);
 			}
 			catch
 			{
@@ -1424,8 +1424,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				try
 				{
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					return ItemInfoService.GetRelationshipRulesPropertiesFromItemInfo(ref itemInfoValue2);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					return ItemInfoService.GetRelationshipRulesPropertiesFromItemInfo(ref itemInfoCopy);
 				}
 				catch
 				{
@@ -1444,8 +1444,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				try
 				{
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					return ItemInfoService.GetTopologyDisplayPropertiesFromItemInfo(ref itemInfoValue2);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					return ItemInfoService.GetTopologyDisplayPropertiesFromItemInfo(ref itemInfoCopy);
 				}
 				catch
 				{
@@ -1464,8 +1464,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				try
 				{
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					return ItemInfoService.GetTopologyFeatureClassPropertiesFromItemInfo(ref itemInfoValue2);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					return ItemInfoService.GetTopologyFeatureClassPropertiesFromItemInfo(ref itemInfoCopy);
 				}
 				catch
 				{
@@ -1484,8 +1484,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				try
 				{
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					return ItemInfoService.GetTopologyRulesPropertiesFromItemInfo(ref itemInfoValue2);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					return ItemInfoService.GetTopologyRulesPropertiesFromItemInfo(ref itemInfoCopy);
 				}
 				catch
 				{
@@ -1533,8 +1533,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				try
 				{
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					return ItemInfoService.GetTopologyErrorsPropertiesFromItemInfo(ref itemInfoValue2);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					return ItemInfoService.GetTopologyErrorsPropertiesFromItemInfo(ref itemInfoCopy);
 				}
 				catch
 				{
@@ -1554,10 +1554,10 @@ namespace ArcGIS.Desktop.Internal.Core
 				try
 				{
 					string errorMessage;
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
 					// The tuple carries the service's success flag and its error message. Null
 					// means the call itself threw.
-					return new Tuple<bool, string>(ItemInfoService.ModifyTopologyFeatureClassRank(ref itemInfoValue2, featureClassName, xyRank, zRank, out errorMessage), errorMessage);
+					return new Tuple<bool, string>(ItemInfoService.ModifyTopologyFeatureClassRank(ref itemInfoCopy, featureClassName, xyRank, zRank, out errorMessage), errorMessage);
 				}
 				catch
 				{
@@ -1576,8 +1576,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				try
 				{
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					return ItemInfoService.GetFeatureDatasetDisplayPropertiesFromItemInfo(ref itemInfoValue2);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					return ItemInfoService.GetFeatureDatasetDisplayPropertiesFromItemInfo(ref itemInfoCopy);
 				}
 				catch
 				{
@@ -1596,8 +1596,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				try
 				{
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					return ItemInfoService.GetFeatureDatasetPropertiesFromItemInfo(ref itemInfoValue2);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					return ItemInfoService.GetFeatureDatasetPropertiesFromItemInfo(ref itemInfoCopy);
 				}
 				catch
 				{
@@ -1616,8 +1616,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				try
 				{
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					return ItemInfoService.GetFeatureDatasetEnvelopFromItemInfo(ref itemInfoValue2);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					return ItemInfoService.GetFeatureDatasetEnvelopFromItemInfo(ref itemInfoCopy);
 				}
 				catch
 				{
@@ -1636,8 +1636,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				try
 				{
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					return ItemInfoService.GetManageDatasetPropertiesFromItemInfo(ref itemInfoValue2);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					return ItemInfoService.GetManageDatasetPropertiesFromItemInfo(ref itemInfoCopy);
 				}
 				catch
 				{
@@ -1656,8 +1656,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				try
 				{
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					return ItemInfoService.GetManageFeatureDatasetProperties(ref itemInfoValue2);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					return ItemInfoService.GetManageFeatureDatasetProperties(ref itemInfoCopy);
 				}
 				catch
 				{
@@ -1676,8 +1676,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				try
 				{
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					return ItemInfoService.GetManageFileGDBProperties(ref itemInfoValue2);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					return ItemInfoService.GetManageFileGDBProperties(ref itemInfoCopy);
 				}
 				catch
 				{
@@ -1698,8 +1698,8 @@ namespace ArcGIS.Desktop.Internal.Core
 				try
 				{
 					esriSQLiteType SQLiteType;
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					ItemInfoService.GetSqliteType(ref itemInfoValue2, out SQLiteType);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					ItemInfoService.GetSqliteType(ref itemInfoCopy, out SQLiteType);
 					return SQLiteType;
 				}
 				catch
@@ -1722,8 +1722,8 @@ namespace ArcGIS.Desktop.Internal.Core
 				{
 					// Unlike the read wrappers, update failures propagate to the awaiting caller.
 					AdviseItemInfoService();
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					ItemInfoService.UpdateItemInfoProperties(ref itemInfoValue2, modifiedProps);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					ItemInfoService.UpdateItemInfoProperties(ref itemInfoCopy, modifiedProps);
 				}
 				catch (Exception ex)
 				{
@@ -1743,8 +1743,8 @@ namespace ArcGIS.Desktop.Internal.Core
 				try
 				{
 					AdviseItemInfoService();
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					ItemInfoService.UpdateItemInfoExtentProperties(ref itemInfoValue2, modifiedProps);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					ItemInfoService.UpdateItemInfoExtentProperties(ref itemInfoCopy, modifiedProps);
 				}
 				catch (Exception ex)
 				{
@@ -1763,8 +1763,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				try
 				{
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					return ItemInfoService.GetUserHasSelectPriviledge(ref itemInfoValue2);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					return ItemInfoService.GetUserHasSelectPriviledge(ref itemInfoCopy);
 				}
 				catch (Exception)
 				{
@@ -1783,8 +1783,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				try
 				{
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					return ItemInfoService.GetConnectionPropertiesFromItemInfo(ref itemInfoValue2);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					return ItemInfoService.GetConnectionPropertiesFromItemInfo(ref itemInfoCopy);
 				}
 				catch
 				{
@@ -1815,27 +1815,27 @@ namespace ArcGIS.Desktop.Internal.Core
 			}
 			try
 			{
-				string text = ItemInfoService.GetTableFromDataConnection(dataConnectionXml);
-				if (string.IsNullOrEmpty(text))
+				string tableXml = ItemInfoService.GetTableFromDataConnection(dataConnectionXml);
+				if (string.IsNullOrEmpty(tableXml))
 				{
 					return null;
 				}
 				// The ControllerMemberships element is taken out of the XML before it is
 				// deserialized into DETable. If the element is absent, the text is passed through
 				// unchanged.
-				if (text.Contains("<ControllerMemberships"))
+				if (tableXml.Contains("<ControllerMemberships"))
 				{
-					int num = text.IndexOf("<ControllerMemberships");
+					int startIndex = tableXml.IndexOf("<ControllerMemberships");
 					// 22 is the length of "ControllerMemberships>", so the removed span runs from
 					// the first "<ControllerMemberships" to the end of the first match of that
 					// closing text after the opening tag's name. For example, with the opening
 					// tag at index 10 and the match at
 					// index 200, count is 22 + 200 - 10 = 212, and characters 10 through 221 are
 					// cut before the XML is deserialized.
-					int count = 22 + text.IndexOf("ControllerMemberships>", num + 2) - num;
-					text = text.Remove(num, count);
+					int count = 22 + tableXml.IndexOf("ControllerMemberships>", startIndex + 2) - startIndex;
+					tableXml = tableXml.Remove(startIndex, count);
 				}
-				return XmlUtil.DeserializeXMLEx<DETable>(text, bThrow: false);
+				return XmlUtil.DeserializeXMLEx<DETable>(tableXml, bThrow: false);
 			}
 			catch (COMException)
 			{
@@ -1950,9 +1950,9 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				// Only an empty path or an ".aprx" path counts as the project itself. Any other
 				// path returns false without touching iiv.
-				bool? flag = Project.Current?.IsPortalProject;
+				bool? isPortalProject = Project.Current?.IsPortalProject;
 				// A missing current project counts as not being a portal project.
-				if (flag.HasValue && flag.Value == true)
+				if (isPortalProject.HasValue && isPortalProject.Value == true)
 				{
 					if (string.IsNullOrEmpty(iiv.url))
 					{
@@ -1964,11 +1964,11 @@ namespace ArcGIS.Desktop.Internal.Core
 						// The guid is the remainder of the URL after the items segment. For
 						// example, ".../sharing/rest/content/items/abc123" gives "abc123". A match
 						// at index 0, or no match, leaves guid unchanged.
-						string text = "/sharing/rest/content/items/";
-						int num = iiv.url.IndexOf(text, StringComparison.InvariantCultureIgnoreCase);
-						if (num > 0)
+						string itemsSegment = "/sharing/rest/content/items/";
+						int segmentIndex = iiv.url.IndexOf(itemsSegment, StringComparison.InvariantCultureIgnoreCase);
+						if (segmentIndex > 0)
 						{
-							iiv.guid = iiv.url.Substring(num + text.Length);
+							iiv.guid = iiv.url.Substring(segmentIndex + itemsSegment.Length);
 						}
 					}
 					// This returns true for any portal project, even when no URL could be found
@@ -1991,9 +1991,9 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				// A copy is adjusted for portal projects, so the caller's iiv is not modified
 				// apart from the advise side effect.
-				ItemInfoValue iiv2 = iiv;
-				UpdateItemInfoValueIfPortalProject(ref iiv2);
-				return ItemInfoService.GetMetadata2(CoreModule.CurrentProject?.ID ?? 0, ref iiv2).xml;
+				ItemInfoValue iivCopy = iiv;
+				UpdateItemInfoValueIfPortalProject(ref iivCopy);
+				return ItemInfoService.GetMetadata2(CoreModule.CurrentProject?.ID ?? 0, ref iivCopy).xml;
 			}
 			catch
 			{
@@ -2044,16 +2044,16 @@ namespace ArcGIS.Desktop.Internal.Core
 					return result;
 				}
 				string updatedPath = GetUpdatedPath(ref iiv);
-				ItemInfoValue iiv2 = iiv;
-				iiv2.catalogPath = updatedPath;
-				string text = string.Empty;
-				string text2 = string.Empty;
+				ItemInfoValue iivCopy = iiv;
+				iivCopy.catalogPath = updatedPath;
+				string savedThumbnailPath = string.Empty;
+				string savedTitle = string.Empty;
 				// A non-short-circuit | is used so that UpdateItemInfoValueIfPortalProject always
-				// runs and fills iiv2.url and iiv2.guid. It runs even for "portal_" types, where
+				// runs and fills iivCopy.url and iivCopy.guid. It runs even for "portal_" types, where
 				// its result alone would not change the branch.
-				if (UpdateItemInfoValueIfPortalProject(ref iiv2) | iiv.typeID.StartsWith("portal_", StringComparison.InvariantCultureIgnoreCase))
+				if (UpdateItemInfoValueIfPortalProject(ref iivCopy) | iiv.typeID.StartsWith("portal_", StringComparison.InvariantCultureIgnoreCase))
 				{
-					if (!string.IsNullOrEmpty(iiv2.thumbnailPath))
+					if (!string.IsNullOrEmpty(iivCopy.thumbnailPath))
 					{
 						// The sign-on object is fetched once and reused for all later calls.
 						if (_signOn == null)
@@ -2062,36 +2062,36 @@ namespace ArcGIS.Desktop.Internal.Core
 						}
 						// This blocks on the token request. An empty or whitespace token leaves
 						// the thumbnail path without a query string.
-						string text3 = _signOn.GetTokenAsync("").Result;
-						if (!string.IsNullOrWhiteSpace(text3))
+						string token = _signOn.GetTokenAsync("").Result;
+						if (!string.IsNullOrWhiteSpace(token))
 						{
 							// The token is added only to the copy that is sent to the service. The
 							// caller's iiv keeps the bare thumbnail path.
-							iiv2.thumbnailPath += "?token=" + text3;
+							iivCopy.thumbnailPath += "?token=" + token;
 						}
 						// The original thumbnail path and title are saved here because
 						// UpdateItemInfoByMetadata below rewrites iiv from the metadata XML. They
 						// are restored afterwards so the cached item keeps its portal values.
-						text = iiv.thumbnailPath;
+						savedThumbnailPath = iiv.thumbnailPath;
 					}
-					text2 = iiv.title;
+					savedTitle = iiv.title;
 				}
-				result = ItemInfoService.GetMetadata2(CoreModule.CurrentProject?.ID ?? 0, ref iiv2);
+				result = ItemInfoService.GetMetadata2(CoreModule.CurrentProject?.ID ?? 0, ref iivCopy);
 				if (result.xml != null)
 				{
 					// This rewrites the caller's iiv from the returned XML. It is skipped when no
 					// XML came back.
 					ItemInfoService.UpdateItemInfoByMetadata(ref iiv, result.xml, bSync: true);
 				}
-				if (!string.IsNullOrWhiteSpace(text))
+				if (!string.IsNullOrWhiteSpace(savedThumbnailPath))
 				{
-					iiv.thumbnailPath = text;
+					iiv.thumbnailPath = savedThumbnailPath;
 				}
-				if (!string.IsNullOrWhiteSpace(text2))
+				if (!string.IsNullOrWhiteSpace(savedTitle))
 				{
-					iiv.title = text2;
+					iiv.title = savedTitle;
 				}
-				// The cache is refreshed with the caller's iiv, not with iiv2, so the
+				// The cache is refreshed with the caller's iiv, not with iivCopy, so the
 				// token-bearing thumbnail URL never enters the cache.
 				ItemCacheFactory.Current.UpdateItemInfo(iiv);
 			}
@@ -2449,9 +2449,9 @@ namespace ArcGIS.Desktop.Internal.Core
 			}
 			try
 			{
-				ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
+				ItemInfoValue itemInfoCopy = itemInfoValue.Value;
 				// Any failure, including an unsupported T, yields null.
-				return WrapDatasetHandle<T>(ItemInfoService.GetDatasetFromItemInfo(ref itemInfoValue2));
+				return WrapDatasetHandle<T>(ItemInfoService.GetDatasetFromItemInfo(ref itemInfoCopy));
 			}
 			catch
 			{
@@ -2480,8 +2480,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			}
 			try
 			{
-				ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-				return WrapKGNamedObjectHandle<T>(ItemInfoService.GetKGNamedObjectTypeFromItemInfo(ref itemInfoValue2));
+				ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+				return WrapKGNamedObjectHandle<T>(ItemInfoService.GetKGNamedObjectTypeFromItemInfo(ref itemInfoCopy));
 			}
 			catch
 			{
@@ -2499,8 +2499,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				try
 				{
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					return ItemInfoService.GetDiagramPropertiesFromItemInfo(ref itemInfoValue2);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					return ItemInfoService.GetDiagramPropertiesFromItemInfo(ref itemInfoCopy);
 				}
 				catch
 				{
@@ -2568,8 +2568,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				try
 				{
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					return ItemInfoService.GetFieldSetFromItemInfo(ref itemInfoValue2);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					return ItemInfoService.GetFieldSetFromItemInfo(ref itemInfoCopy);
 				}
 				catch
 				{
@@ -2623,8 +2623,8 @@ namespace ArcGIS.Desktop.Internal.Core
 					string[] DomainsXmlString;
 					string[] DataConnectionString;
 					string[] WorkspaceConnectionString;
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					ItemInfoService.GetParcelDatasetDisplayPropertiesFromItemInfo(ref itemInfoValue2, out outProps, out DomainsXmlString, out DataConnectionString, out WorkspaceConnectionString);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					ItemInfoService.GetParcelDatasetDisplayPropertiesFromItemInfo(ref itemInfoCopy, out outProps, out DomainsXmlString, out DataConnectionString, out WorkspaceConnectionString);
 					return new Tuple<INativePropertySet, List<string>, List<string>, List<string>>(outProps, DomainsXmlString?.ToList(), DataConnectionString?.ToList(), WorkspaceConnectionString?.ToList());
 				}
 				catch
@@ -2644,8 +2644,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				try
 				{
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					return ItemInfoService.GetParcelFeatureClassesPropertiesFromItemInfo(ref itemInfoValue2);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					return ItemInfoService.GetParcelFeatureClassesPropertiesFromItemInfo(ref itemInfoCopy);
 				}
 				catch
 				{
@@ -2665,8 +2665,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				try
 				{
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					return ItemInfoService.UpdateParcelDatasetSchemaFromItemInfo(ref itemInfoValue2, projectID, schemaProps);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					return ItemInfoService.UpdateParcelDatasetSchemaFromItemInfo(ref itemInfoCopy, projectID, schemaProps);
 				}
 				catch (Exception)
 				{
@@ -2685,8 +2685,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				try
 				{
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					return ItemInfoService.GetDataSourcesFileDisplayPropertiesFromItemInfo(ref itemInfoValue2);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					return ItemInfoService.GetDataSourcesFileDisplayPropertiesFromItemInfo(ref itemInfoCopy);
 				}
 				catch (Exception)
 				{
@@ -2705,8 +2705,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				try
 				{
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					return ItemInfoService.GetDataSourcesGeolocationPropertiesFromItemInfo(ref itemInfoValue2);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					return ItemInfoService.GetDataSourcesGeolocationPropertiesFromItemInfo(ref itemInfoCopy);
 				}
 				catch (Exception)
 				{
@@ -2747,8 +2747,8 @@ namespace ArcGIS.Desktop.Internal.Core
 				{
 					INativePropertySet OutProps;
 					CadModel[] CadModels;
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					ItemInfoService.GetDataSourcesFileModelPropertiesFromItemInfo(ref itemInfoValue2, out OutProps, out CadModels);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					ItemInfoService.GetDataSourcesFileModelPropertiesFromItemInfo(ref itemInfoCopy, out OutProps, out CadModels);
 					return (OutProps, CadModels);
 				}
 				catch (Exception)
@@ -2776,8 +2776,8 @@ namespace ArcGIS.Desktop.Internal.Core
 					IntPtr LocationPointHandle;
 					double CoordSystemScale;
 					string GCSDatumDBGUID;
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					ItemInfoService.GetDataSourcesFileValidatePositionPropertiesFromItemInfo(ref itemInfoValue2, out Handle, out ExpectedLocation, out ExpectedUnitSystem, out LocationPointHandle, out CoordSystemScale, out GCSDatumDBGUID);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					ItemInfoService.GetDataSourcesFileValidatePositionPropertiesFromItemInfo(ref itemInfoCopy, out Handle, out ExpectedLocation, out ExpectedUnitSystem, out LocationPointHandle, out CoordSystemScale, out GCSDatumDBGUID);
 					// Only the spatial reference of the returned geometry is kept. A zero handle
 					// gives null.
 					SpatialReference item = ((Handle != IntPtr.Zero) ? Interop.CreateGeometryWrapperOnHandle(Handle).SpatialReference : null);
@@ -2807,8 +2807,8 @@ namespace ArcGIS.Desktop.Internal.Core
 					// valid only for the duration of the service call.
 					using (CoreObjectsBase coreObjectsBase = Interop.CreateCoreObjectsBaseFromGeometry((Geometry)expectedLocationPoint))
 					{
-						ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-						ItemInfoService.SetDataSourcesFileValidatePositionPropertiesOnItemInfo(ref itemInfoValue2, expectedLocation, expectedUnitSystem, Interop.GetHandle(coreObjectsBase));
+						ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+						ItemInfoService.SetDataSourcesFileValidatePositionPropertiesOnItemInfo(ref itemInfoCopy, expectedLocation, expectedUnitSystem, Interop.GetHandle(coreObjectsBase));
 					}
 				}
 				catch (Exception)
@@ -2980,9 +2980,8 @@ namespace ArcGIS.Desktop.Internal.Core
 				{
 					IItemInfoService itemInfoService = ItemInfoService;
 					ItemInfoValue itemInfoValue = replicaItemInfoValue;
-					string replicaGuid2 = replicaGuid;
-					ItemInfoValue itemInfoValue2 = connectionItemInfoValue;
-					itemInfoService.SetRelativeReplicaConnection(ref itemInfoValue, replicaGuid2, ref itemInfoValue2, connectionPath, persistNamePassword);
+					ItemInfoValue connectionCopy = connectionItemInfoValue;
+					itemInfoService.SetRelativeReplicaConnection(ref itemInfoValue, replicaGuid, ref connectionCopy, connectionPath, persistNamePassword);
 				}
 				catch (Exception)
 				{
@@ -3013,8 +3012,8 @@ namespace ArcGIS.Desktop.Internal.Core
 				try
 				{
 					IItemInfoService itemInfoService = ItemInfoService;
-					ItemInfoValue itemInfoValue2 = itemInfoValue;
-					itemInfoService.UnregisterReplicaFromItemInfo(ref itemInfoValue2, replicaGUID);
+					ItemInfoValue itemInfoCopy = itemInfoValue;
+					itemInfoService.UnregisterReplicaFromItemInfo(ref itemInfoCopy, replicaGUID);
 					// Success is reported as true once the call returns. Failures propagate as
 					// exceptions, never as false.
 					return true;
@@ -3065,8 +3064,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				try
 				{
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					return ItemInfoService.GetFeatureServiceReplicasFromItemInfo(ref itemInfoValue2);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					return ItemInfoService.GetFeatureServiceReplicasFromItemInfo(ref itemInfoCopy);
 				}
 				catch
 				{
@@ -3081,8 +3080,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				try
 				{
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					return ItemInfoService.RenameReplicaFromItemInfo(ref itemInfoValue2, replicaGUID, newName);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					return ItemInfoService.RenameReplicaFromItemInfo(ref itemInfoCopy, replicaGUID, newName);
 				}
 				catch (Exception)
 				{
@@ -3187,8 +3186,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				try
 				{
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					return ItemInfoService.GetOrientedImageryPropertiesFromItemInfo(ref itemInfoValue2);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					return ItemInfoService.GetOrientedImageryPropertiesFromItemInfo(ref itemInfoCopy);
 				}
 				catch
 				{
@@ -3203,9 +3202,9 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				string[] esriFieldsXml;
 				string[] aliasFieldsXml;
-				ItemInfoValue itemInfoValue2 = iiv;
+				ItemInfoValue itemInfoCopy = iiv;
 				// Exceptions are not caught here and propagate to the awaiting caller.
-				ItemInfoService.GetNameMappings(ref itemInfoValue2, xmlPath, out esriFieldsXml, out aliasFieldsXml);
+				ItemInfoService.GetNameMappings(ref itemInfoCopy, xmlPath, out esriFieldsXml, out aliasFieldsXml);
 				return (esriFieldsXml, aliasFieldsXml);
 			});
 		}
@@ -3214,8 +3213,8 @@ namespace ArcGIS.Desktop.Internal.Core
 		{
 			return QueuedTask.Run(delegate
 			{
-				ItemInfoValue itemInfoValue2 = iiv;
-				ItemInfoService.ImportWorkspaceXMLDocument(ref itemInfoValue2, xmlPath, importSchemaOnly, targetNames, configKeywords);
+				ItemInfoValue itemInfoCopy = iiv;
+				ItemInfoService.ImportWorkspaceXMLDocument(ref itemInfoCopy, xmlPath, importSchemaOnly, targetNames, configKeywords);
 			});
 		}
 
@@ -3260,8 +3259,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				try
 				{
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					ItemInfoService.UpdateNetworkDatasetSchemaFromItemInfo(ref itemInfoValue2, projectID, schemaProps);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					ItemInfoService.UpdateNetworkDatasetSchemaFromItemInfo(ref itemInfoCopy, projectID, schemaProps);
 				}
 				catch (COMException ex)
 				{
@@ -3310,8 +3309,8 @@ namespace ArcGIS.Desktop.Internal.Core
 			{
 				try
 				{
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
-					return ItemInfoService.GetNetworkDatasetDisplayPropertiesFromItemInfo(ref itemInfoValue2);
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
+					return ItemInfoService.GetNetworkDatasetDisplayPropertiesFromItemInfo(ref itemInfoCopy);
 				}
 				catch
 				{
@@ -3332,10 +3331,10 @@ namespace ArcGIS.Desktop.Internal.Core
 				{
 					INativePropertySet OutProps;
 					INDSchemaSourceInterop[] OutSchemaSources;
-					ItemInfoValue itemInfoValue2 = itemInfoValue.Value;
+					ItemInfoValue itemInfoCopy = itemInfoValue.Value;
 					// The network dataset XML is deserialized without throwing, so the first tuple
 					// item may be null while the properties and sources are still returned.
-					return new Tuple<DENetworkDataset, INativePropertySet, INDSchemaSourceInterop[]>(XmlUtil.DeserializeXML<DENetworkDataset>(ItemInfoService.GetDENetworkDatasetFromItemInfo(ref itemInfoValue2, projectID, out OutProps, out OutSchemaSources), bThrow: false), OutProps, OutSchemaSources);
+					return new Tuple<DENetworkDataset, INativePropertySet, INDSchemaSourceInterop[]>(XmlUtil.DeserializeXML<DENetworkDataset>(ItemInfoService.GetDENetworkDatasetFromItemInfo(ref itemInfoCopy, projectID, out OutProps, out OutSchemaSources), bThrow: false), OutProps, OutSchemaSources);
 				}
 				catch (COMException ex)
 				{

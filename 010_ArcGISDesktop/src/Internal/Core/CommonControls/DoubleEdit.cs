@@ -279,8 +279,8 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 			{
 				return;
 			}
-			DoubleEditAttributes doubleEditAttributes2 = e.OldValue as DoubleEditAttributes;
-			if (doubleEditAttributes == doubleEditAttributes2)
+			DoubleEditAttributes oldAttributes = e.OldValue as DoubleEditAttributes;
+			if (doubleEditAttributes == oldAttributes)
 			{
 				return;
 			}
@@ -391,16 +391,15 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 				return;
 			}
 			doubleEdit.ValueEditBox.IsPopupOpen = false;
-			double? num = e.NewValue as double?;
+			double? newValue = e.NewValue as double?;
 			// Null or NaN clears the display without any conversion.
-			if (!num.HasValue || double.IsNaN(num.Value))
+			if (!newValue.HasValue || double.IsNaN(newValue.Value))
 			{
 				doubleEdit.Number = null;
 				return;
 			}
-			double? num2 = num;
-			double? num3 = e.OldValue as double?;
-			if (num2.GetValueOrDefault() == num3.GetValueOrDefault() && num2.HasValue == num3.HasValue)
+			double? oldValue = e.OldValue as double?;
+			if (newValue.GetValueOrDefault() == oldValue.GetValueOrDefault() && newValue.HasValue == oldValue.HasValue)
 			{
 				return;
 			}
@@ -419,13 +418,13 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 					case DoubleEditType.AngularUnits:
 						if (doubleEdit.Attributes.Units is AngularDisplayUnit && doubleEdit.Attributes.DisplayUnits is AngularDisplayUnit)
 						{
-							num = GeodesyService.ConvertAngle(num.Value, doubleEdit.Attributes.Units.PECode, doubleEdit.Attributes.DisplayUnits.PECode);
+							newValue = GeodesyService.ConvertAngle(newValue.Value, doubleEdit.Attributes.Units.PECode, doubleEdit.Attributes.DisplayUnits.PECode);
 						}
 						break;
 					case DoubleEditType.AreaUnits:
 						if (doubleEdit.Attributes.Units is AreaDisplayUnit && doubleEdit.Attributes.DisplayUnits is AreaDisplayUnit)
 						{
-							num = GeodesyService.ConvertArea(num.Value, doubleEdit.Attributes.Units.PECode, doubleEdit.Attributes.DisplayUnits.PECode);
+							newValue = GeodesyService.ConvertArea(newValue.Value, doubleEdit.Attributes.Units.PECode, doubleEdit.Attributes.DisplayUnits.PECode);
 						}
 						break;
 					case DoubleEditType.LinearUnits:
@@ -434,30 +433,29 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 					case DoubleEditType.Symbol3DUnits:
 						if (doubleEdit.Attributes.Units is LinearDisplayUnit && doubleEdit.Attributes.DisplayUnits is LinearDisplayUnit)
 						{
-							num = GeodesyService.ConvertDistance(num.Value, doubleEdit.Attributes.Units.PECode, doubleEdit.Attributes.DisplayUnits.PECode);
+							newValue = GeodesyService.ConvertDistance(newValue.Value, doubleEdit.Attributes.Units.PECode, doubleEdit.Attributes.DisplayUnits.PECode);
 						}
 						break;
 					}
 				}
 				catch (Exception)
 				{
-					num = null;
+					newValue = null;
 				}
-				if (!num.HasValue)
+				if (!newValue.HasValue)
 				{
 					return;
 				}
 			}
-			num2 = num;
 			// Turns -0.0 into 0.0 so a converted negative zero is not displayed with a sign.
-			if (num2.GetValueOrDefault() == 0.0 && num2.HasValue)
+			if (newValue.GetValueOrDefault() == 0.0 && newValue.HasValue)
 			{
-				num = 0.0;
+				newValue = 0.0;
 			}
 			// Stops OnNumberChanged from converting back and rewriting Value. A round trip could
 			// drift the stored value by rounding.
 			doubleEdit._syncing = true;
-			doubleEdit.Number = num;
+			doubleEdit.Number = newValue;
 			doubleEdit._syncing = false;
 		}
 
@@ -467,12 +465,11 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 			{
 				return;
 			}
-			double? num = e.NewValue as double?;
-			double? num2 = num;
-			double? num3 = e.OldValue as double?;
-			if (num2.GetValueOrDefault() != num3.GetValueOrDefault() || num2.HasValue != num3.HasValue)
+			double? newNumber = e.NewValue as double?;
+			double? oldNumber = e.OldValue as double?;
+			if (newNumber.GetValueOrDefault() != oldNumber.GetValueOrDefault() || newNumber.HasValue != oldNumber.HasValue)
 			{
-				if (!num.HasValue || double.IsNaN(num.Value))
+				if (!newNumber.HasValue || double.IsNaN(newNumber.Value))
 				{
 					doubleEdit.Value = null;
 					return;
@@ -488,18 +485,14 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 				{
 					minimum = Math.Max(minimum, Math.Pow(10.0, -doubleEdit._roundingValue));
 				}
-				num3 = num;
-				double? num4 = minimum;
-				if (num3.GetValueOrDefault() < num4.GetValueOrDefault() && num3.HasValue)
+				if (newNumber.GetValueOrDefault() < minimum && newNumber.HasValue)
 				{
 					// Writing the clamped value re-enters this handler, and that call carries it
 					// through to Value.
 					doubleEdit.Number = minimum;
 					return;
 				}
-				double num5 = doubleEdit.Maximum;
-				num3 = num;
-				if (num5 < num3.GetValueOrDefault() && num3.HasValue)
+				if (doubleEdit.Maximum < newNumber.GetValueOrDefault() && newNumber.HasValue)
 				{
 					doubleEdit.Number = doubleEdit.Maximum;
 				}
@@ -594,7 +587,7 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 			{
 				cIMNumericFormat = (displayUnit as AreaDisplayUnit).NumericFormat;
 			}
-			string text = "0.";
+			string format = "0.";
 			if (cIMNumericFormat != null)
 			{
 				// Without a numeric format the rounding from the previous call, or 8, stays in
@@ -602,12 +595,12 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 				_roundingValue = cIMNumericFormat.RoundingValue;
 				if (cIMNumericFormat.UseSeparator)
 				{
-					text = "#,0.";
+					format = "#,0.";
 				}
 			}
 			for (int i = 0; i < _roundingValue; i++)
 			{
-				text += "#";
+				format += "#";
 			}
 			// The edit box rounds to the same number of decimals the format shows.
 			ValueEditBox.RoundingDecimalPlace = _roundingValue;
@@ -628,22 +621,22 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 						switch (CultureInfo.CurrentCulture.NumberFormat.PercentPositivePattern)
 						{
 						case 0:
-							text = text + "' " + UnitLabel + "'";
+							format = format + "' " + UnitLabel + "'";
 							break;
 						case 1:
-							text = text + "'" + UnitLabel + "'";
+							format = format + "'" + UnitLabel + "'";
 							break;
 						case 2:
-							text = "'" + UnitLabel + "'" + text;
+							format = "'" + UnitLabel + "'" + format;
 							break;
 						case 3:
-							text = "'" + UnitLabel + " '" + text;
+							format = "'" + UnitLabel + " '" + format;
 							break;
 						}
 					}
 					else
 					{
-						text = text + "' " + UnitLabel + "'";
+						format = format + "' " + UnitLabel + "'";
 					}
 				}
 			}
@@ -651,7 +644,7 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 			{
 				UnitLabel = "";
 			}
-			Format = text;
+			Format = format;
 		}
 	}
 }

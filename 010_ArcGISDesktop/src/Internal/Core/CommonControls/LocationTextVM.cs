@@ -187,17 +187,17 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 
 			// On a parse exception the current location is returned, so invalid text leaves the
 			// stored point as it was.
-			WKSPoint location2 = _location;
+			WKSPoint parsedLocation = _location;
 			try
 			{
-				location2 = GeodesyUtilities.GeodesyService.ParseLocation(locString, _spatialRefXml, _unitInterop);
+				parsedLocation = GeodesyUtilities.GeodesyService.ParseLocation(locString, _spatialRefXml, _unitInterop);
 			}
 			catch (Exception)
 			{
 				return _location;
 			}
 
-			return location2;
+			return parsedLocation;
 		}
 
 		private string FormatLocation(WKSPoint location)

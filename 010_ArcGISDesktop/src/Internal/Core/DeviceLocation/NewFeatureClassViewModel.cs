@@ -70,10 +70,10 @@ namespace ArcGIS.Desktop.Internal.Core.DeviceLocation
 			browseEnvironment.IsSaveMode = false;
 			browseEnvironment.SaveLocation = true;
 			browseEnvironment.IsMultipleSelect = false;
-			bool? flag = BrowseDialog.ShowDialog(browseEnvironment);
+			bool? dialogResult = BrowseDialog.ShowDialog(browseEnvironment);
 			// Accept only an OK result with exactly one item. On cancel, the previous database is
 			// kept.
-			if (flag.HasValue && flag.Value && browseEnvironment.SelectedItems.Count() == 1)
+			if (dialogResult.HasValue && dialogResult.Value && browseEnvironment.SelectedItems.Count() == 1)
 			{
 				_outputDatabase = ((IItemInternal)browseEnvironment.SelectedItems.FirstOrDefault()).ItemInfoValue;
 				ValidateContent();

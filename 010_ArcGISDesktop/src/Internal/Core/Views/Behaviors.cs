@@ -17,9 +17,9 @@ internal class HideProjectPathIfCIM : BehaviorContext<FrameworkElement, ItemBase
 	{
 		if (DataContext != null)
 		{
-			string text = DataContext?.GraphItem?.CacheItem?.Path;
+			string cachePath = DataContext?.GraphItem?.CacheItem?.Path;
 			// The element is made visible again when a later DataContext passes this check.
-			if (string.IsNullOrEmpty(DataContext.Path) || DataContext.Path.Contains("CIMPATH=") || (text != null && text.Contains("CIMPATH=")) || string.IsNullOrEmpty(DataContext.Hyperlink) || (((object)DataContext?.GraphItem?.CacheItem as IDesktopItem)?.IsVirtualShellObject == true))
+			if (string.IsNullOrEmpty(DataContext.Path) || DataContext.Path.Contains("CIMPATH=") || (cachePath != null && cachePath.Contains("CIMPATH=")) || string.IsNullOrEmpty(DataContext.Hyperlink) || (((object)DataContext?.GraphItem?.CacheItem as IDesktopItem)?.IsVirtualShellObject == true))
 			{
 				base.AssociatedObject.Visibility = Visibility.Collapsed;
 			}
@@ -38,10 +38,10 @@ internal class CollapseTextBlockIfNameEqualToTitle : BehaviorContext<TextBlock, 
 {
 	protected override void Update()
 	{
-		string text = DataContext?.GraphItem?.CacheItem?.Name?.Trim();
-		string text2 = DataContext?.DisplayName?.Trim();
+		string cacheName = DataContext?.GraphItem?.CacheItem?.Name?.Trim();
+		string displayName = DataContext?.DisplayName?.Trim();
 		Visibility visibility = Visibility.Visible;
-		if (string.IsNullOrEmpty(text) || string.Compare(text, text2, StringComparison.InvariantCultureIgnoreCase) == 0)
+		if (string.IsNullOrEmpty(cacheName) || string.Compare(cacheName, displayName, StringComparison.InvariantCultureIgnoreCase) == 0)
 		{
 			visibility = Visibility.Collapsed;
 		}
@@ -57,7 +57,7 @@ internal class CollapseTextBlockIfEmpty : BehaviorContext<TextBlock, ItemBaseVM>
 	{
 		try
 		{
-			string text = "";
+			string boundText = "";
 			System.Windows.Data.BindingExpression bindingExpression = base.AssociatedObject.GetBindingExpression(TextBlock.TextProperty);
 			// When the binding's source is not the DataContext, the TextBlock text may not be
 			// resolved yet, so the value is read by reflection from the ItemBaseVM property of the
@@ -68,18 +68,18 @@ internal class CollapseTextBlockIfEmpty : BehaviorContext<TextBlock, ItemBaseVM>
 				if (!string.IsNullOrEmpty(resolvedSourcePropertyName))
 				{
 					ItemBaseVM itemBaseVM = base.AssociatedObject.DataContext as ItemBaseVM;
-					text = itemBaseVM.GetType().GetProperty(resolvedSourcePropertyName).GetValue(itemBaseVM) as string;
+					boundText = itemBaseVM.GetType().GetProperty(resolvedSourcePropertyName).GetValue(itemBaseVM) as string;
 				}
 			}
 			else
 			{
-				text = base.AssociatedObject.Text;
+				boundText = base.AssociatedObject.Text;
 			}
-			if (!string.IsNullOrEmpty(text))
+			if (!string.IsNullOrEmpty(boundText))
 			{
-				text = text.Trim();
+				boundText = boundText.Trim();
 			}
-			base.AssociatedObject.Visibility = (string.IsNullOrEmpty(text) ? Visibility.Collapsed : Visibility.Visible);
+			base.AssociatedObject.Visibility = (string.IsNullOrEmpty(boundText) ? Visibility.Collapsed : Visibility.Visible);
 		}
 		catch
 		{
@@ -180,9 +180,9 @@ internal class ProjectBehaviors
 		treeView.SelectedItemChanged += OnTreeViewSelectedItemChanged;
 	}
 
-	private static void OnTreeViewSelectedItemChanged(object sender2, RoutedPropertyChangedEventArgs<object> e2)
+	private static void OnTreeViewSelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
 	{
-		((sender2 as DependencyObject)?.GetValue(SelectedItemChangedProperty) as System.Windows.Input.ICommand)?.Execute(e2.NewValue);
+		((sender as DependencyObject)?.GetValue(SelectedItemChangedProperty) as System.Windows.Input.ICommand)?.Execute(e.NewValue);
 	}
 
 	public static void SetOnVisibleCommand(UIElement element, object value)
@@ -204,13 +204,13 @@ internal class ProjectBehaviors
 		}
 	}
 
-	private static void OnElementIsVisibleChanged(object sender2, DependencyPropertyChangedEventArgs e2)
+	private static void OnElementIsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
 	{
 		// The command runs only when the element becomes visible and CanExecute(null) is
 		// true.
-		if (true.Equals(e2.NewValue))
+		if (true.Equals(e.NewValue))
 		{
-			if ((sender2 as DependencyObject)?.GetValue(DetectVisibleProperty) is System.Windows.Input.ICommand command && command.CanExecute(null))
+			if ((sender as DependencyObject)?.GetValue(DetectVisibleProperty) is System.Windows.Input.ICommand command && command.CanExecute(null))
 			{
 				command.Execute(null);
 			}
@@ -236,14 +236,14 @@ internal class ProjectBehaviors
 		}
 	}
 
-	private static void OnElementSearch(object sender2, RoutedEventArgs e2)
+	private static void OnElementSearch(object sender, RoutedEventArgs e)
 	{
-		if ((sender2 as DependencyObject)?.GetValue(SearchCommandProperty) is System.Windows.Input.ICommand command)
+		if ((sender as DependencyObject)?.GetValue(SearchCommandProperty) is System.Windows.Input.ICommand command)
 		{
 			// The search event is marked handled whenever a command is set, even if
 			// CanExecute rejects the text.
-			e2.Handled = true;
-			if (e2.OriginalSource is TextBox { Text: var text } && command.CanExecute(text))
+			e.Handled = true;
+			if (e.OriginalSource is TextBox { Text: var text } && command.CanExecute(text))
 			{
 				command.Execute(text);
 			}
