@@ -28,12 +28,12 @@ internal class MapToolMediator
         {
             // Duplicates are judged by delegate equality (same method on the same target), so a
             // callback from a distinct target is kept.
-            bool flag = false;
+            bool alreadyRegistered = false;
             foreach (var item in Dict[token])
             {
-                if (item.Equals(callback)) { flag = true; }
+                if (item.Equals(callback)) { alreadyRegistered = true; }
             }
-            if (!flag) { Dict[token].Add(callback); }
+            if (!alreadyRegistered) { Dict[token].Add(callback); }
         }
     }
 
