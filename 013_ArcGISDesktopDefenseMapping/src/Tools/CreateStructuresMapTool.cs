@@ -1112,9 +1112,9 @@ namespace ArcGIS.Desktop.DefenseMapping.Tools
             // A horizontal lineSegment2 gives slope 0, and -1/0 is infinity. A vertical segment
             // gives NaN from GetSlope, and any comparison with NaN is false.
             double slope3 = -1 / slope2;
-            double value1 = slope1 - slope2;
-            double value2 = slope1 - slope3;
-            return Math.Abs(value1) > Math.Abs(value2);
+            double slopeDifference = slope1 - slope2;
+            double perpendicularSlopeDifference = slope1 - slope3;
+            return Math.Abs(slopeDifference) > Math.Abs(perpendicularSlopeDifference);
         }
         private double GetSlope(LineSegment lineSegment)
         {

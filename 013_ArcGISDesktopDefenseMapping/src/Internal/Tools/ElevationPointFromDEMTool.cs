@@ -191,14 +191,14 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.Tools
                 double result = -1.0;
                 for (int bandId = 0; bandId < bandCount; bandId++)
                 {
-                    Object obj = raster.GetPixelValue(bandId, locationValues.Item1, locationValues.Item2);
+                    Object pixelValue = raster.GetPixelValue(bandId, locationValues.Item1, locationValues.Item2);
                     // A null pixel in any band, such as NoData, rejects the whole location rather
                     // than skipping the band, and surfaces as the no elevation value message.
-                    if (obj == null)
+                    if (pixelValue == null)
                     {
                         return double.NaN;
                     }
-                    double value = Convert.ToDouble(obj);
+                    double value = Convert.ToDouble(pixelValue);
                     if (value > result)
                     {
                         result = value;

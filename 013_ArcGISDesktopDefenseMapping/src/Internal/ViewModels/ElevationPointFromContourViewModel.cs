@@ -143,12 +143,12 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.ViewModels
 			{
 				return;
 			}
-			string text = MapView.Active?.Map?.URI;
-			if (string.Equals(_mapUri, text))
+			string activeMapUri = MapView.Active?.Map?.URI;
+			if (string.Equals(_mapUri, activeMapUri))
 			{
 				return;
 			}
-			MapURI = text;
+			MapURI = activeMapUri;
 			if (_fieldList != null)
 			{
 				_fieldList.Clear();
@@ -228,16 +228,15 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.ViewModels
 			}
 			TreeViewModel.Items = null;
 			// Keeps only polyline feature layers. Any other selected layer cannot hold contours.
-			Dictionary<MapMember, List<long>> dictionary2 = dictionary?.Where(delegate(KeyValuePair<MapMember, List<long>> a)
+			dictionary = dictionary?.Where(delegate(KeyValuePair<MapMember, List<long>> a)
 			{
 				if (a.Key is FeatureLayer)
 				{
-					FeatureLayer obj = a.Key as FeatureLayer;
-					return obj != null && obj.ShapeType == mitaDorType.mitaDorPolyline;
+					FeatureLayer featureLayer = a.Key as FeatureLayer;
+					return featureLayer != null && featureLayer.ShapeType == mitaDorType.mitaDorPolyline;
 				}
 				return false;
 			}).ToDictionary((KeyValuePair<MapMember, List<long>> a) => a.Key, (KeyValuePair<MapMember, List<long>> a) => a.Value);
-			dictionary = dictionary2;
 			if (dictionary != null && dictionary.Count > 0)
 			{
 				TreeViewModel?.ItemSelection?.ClearSelection();
@@ -250,11 +249,11 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.ViewModels
 				});
 				SelectionQueryManager selectionQueryManager = new SelectionQueryManager(TreeViewModel);
 				Dictionary<MapMember, List<long>> selection = selectionQueryManager.GetSelection(esri: false);
-				int num = dictionary.Values.Sum((List<long> list) => list.Count);
-				int num2 = selection.Values.Sum((List<long> list) => list.Count);
+				int mapSelectionCount = dictionary.Values.Sum((List<long> list) => list.Count);
+				int treeSelectionCount = selection.Values.Sum((List<long> list) => list.Count);
 				// A count mismatch between the map selection and the tree marks the selection as
 				// not valid for the view.
-				if (num != num2)
+				if (mapSelectionCount != treeSelectionCount)
 				{
 					_hasValidSelection = false;
 				}
@@ -358,9 +357,9 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.ViewModels
 			}
 			if (layer is GroupLayer)
 			{
-				foreach (Layer layer2 in (layer as GroupLayer).Layers)
+				foreach (Layer childLayer in (layer as GroupLayer).Layers)
 				{
-					if (MapMemberFilterFunc(layer2))
+					if (MapMemberFilterFunc(childLayer))
 					{
 						return true;
 					}
@@ -637,9 +636,9 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.ViewModels
 						{
 							continue;
 						}
-						foreach (long num in ids)
+						foreach (long id in ids)
 						{
-							TreeViewObjectViewModel treeViewObjectViewModel = new TreeViewObjectViewModel(TreeViewModel, num, item, isParent: false);
+							TreeViewObjectViewModel treeViewObjectViewModel = new TreeViewObjectViewModel(TreeViewModel, id, item, isParent: false);
 							item.Children.Add(treeViewObjectViewModel);
 						}
 						SelectionQueryManager selectionQueryManager = new SelectionQueryManager(TreeViewModel);
@@ -651,16 +650,16 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.ViewModels
 			{
 				// When the tree has no node for this layer, one is built from this layer's ids
 				// with its nodes expanded.
-				Dictionary<MapMember, List<long>> dictionary = new Dictionary<MapMember, List<long>>();
-				MapMember mapMember2 = DefenseMappingModule.MappingInternal.GetMapMember(layerPath);
-				dictionary[mapMember2] = ids.OfType<long>().ToList();
-				if (!Utils.IsEmpty(dictionary))
+				Dictionary<MapMember, List<long>> layerIds = new Dictionary<MapMember, List<long>>();
+				MapMember layerMember = DefenseMappingModule.MappingInternal.GetMapMember(layerPath);
+				layerIds[layerMember] = ids.OfType<long>().ToList();
+				if (!Utils.IsEmpty(layerIds))
 				{
-					SelectionQueryManager selectionQueryManager2 = new SelectionQueryManager(TreeViewModel);
-					ObservableCollection<TreeViewObjectViewModel> items = selectionQueryManager2.GetItems(dictionary);
-					foreach (TreeViewObjectViewModel item2 in items)
+					SelectionQueryManager selectionQueryManager = new SelectionQueryManager(TreeViewModel);
+					ObservableCollection<TreeViewObjectViewModel> items = selectionQueryManager.GetItems(layerIds);
+					foreach (TreeViewObjectViewModel newItem in items)
 					{
-						item2.IsExpanded = true;
+						newItem.IsExpanded = true;
 					}
 					if (TreeViewModel.Items != null)
 					{
