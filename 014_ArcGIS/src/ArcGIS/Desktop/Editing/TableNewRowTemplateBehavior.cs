@@ -66,16 +66,16 @@ namespace ArcGIS.Desktop.Editing
 
 		private static void OnDataGridRowEditEnding(object sender, DataGridRowEditEndingEventArgs e)
 		{
-			if (!(sender is DataGrid obj))
+			if (!(sender is DataGrid dataGrid))
 			{
 				return;
 			}
-			VirtualItem<TableGridRow> newRowItem = GetNewRowItem(obj as TableDataGrid);
+			VirtualItem<TableGridRow> newRowItem = GetNewRowItem(dataGrid as TableDataGrid);
 			if (newRowItem != null && newRowItem.IsEditing)
 			{
 				// Resetting at idle priority lets the edit finish committing before the
 				// placeholder goes back on.
-				obj.Dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, new DispatcherOperationCallback(ResetNewItemTemplate), obj);
+				dataGrid.Dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, new DispatcherOperationCallback(ResetNewItemTemplate), dataGrid);
 			}
 		}
 
@@ -209,10 +209,10 @@ namespace ArcGIS.Desktop.Editing
 			if (newRowItem == null)
 				return null;
 			// The new row is expected to be the last item, for example index 9 of 10 items.
-			int num = ((tableDataGrid.Items != null) ? (tableDataGrid.Items.Count - 1) : (-1));
-			if (num < 0)
+			int newRowIndex = ((tableDataGrid.Items != null) ? (tableDataGrid.Items.Count - 1) : (-1));
+			if (newRowIndex < 0)
 				return null;
-			DataGridRow dataGridRow = GetSafeRow(tableDataGrid, num);
+			DataGridRow dataGridRow = GetSafeRow(tableDataGrid, newRowIndex);
 			if (dataGridRow?.Item != newRowItem)
 				return null;
 			ControlTemplate controlTemplate = GetTemplate(tableDataGrid);

@@ -88,10 +88,10 @@ namespace ArcGIS.Desktop.LocationReferencing
                     if (recurse)
                     {
                         // Children that are not UIElements end the recursion for that branch.
-                        T item1 = FindVisualChild<T>(VisualTreeHelper.GetChild(element, i) as UIElement, true);
-                        if (item1 != null)
+                        T found = FindVisualChild<T>(VisualTreeHelper.GetChild(element, i) as UIElement, true);
+                        if (found != null)
                         {
-                            return item1;
+                            return found;
                         }
                     }
                 }
@@ -129,10 +129,10 @@ namespace ArcGIS.Desktop.LocationReferencing
 
                     if (recurse)
                     {
-                        T item1 = FindVisualChild<T>(visual as UIElement, name, recurse);
-                        if (item1 != null)
+                        T found = FindVisualChild<T>(visual as UIElement, name, recurse);
+                        if (found != null)
                         {
-                            return item1;
+                            return found;
                         }
                     }
                 }

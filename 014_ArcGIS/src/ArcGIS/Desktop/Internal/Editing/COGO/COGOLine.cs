@@ -25,11 +25,11 @@ namespace ArcGIS.Desktop.Internal.Editing.COGO
 
     // Constructor suitable for internal usage
     // ===============================
-    internal COGOLine(double value1, double distance, bool isDirection)
+    internal COGOLine(double angle, double distance, bool isDirection)
     {
-      // Direction and deflection angle share value1; isDirection picks which field stores it and
+      // Direction and deflection angle share the angle parameter; isDirection picks which field stores it and
       // which error message is used.
-      if (Double.IsNaN(value1))
+      if (Double.IsNaN(angle))
       {
 				if (isDirection)
 					throw new ArgumentException("Direction cannot be double.NaN");
@@ -49,9 +49,9 @@ namespace ArcGIS.Desktop.Internal.Editing.COGO
       _lineGeometryType = COGOLineGeometryType.Straight;
 
       if (isDirection)
-        _direction = value1;
+        _direction = angle;
       else
-        _deflectionAngle = value1;
+        _deflectionAngle = angle;
 
       _distance = distance;
       // Straight lines still get default bearing and curve parameter values, so
