@@ -196,8 +196,8 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives
       }
 
       // Two-part text is read as a size: "10, 20" gives X=0, Y=0, Width=10, Height=20.
-      Regex regex2 = new Regex(string.Format(CultureInfo.InvariantCulture, @"^\s*(.*?)\s*{0}\s*(.*?)\s*$", partSeparator), RegexOptions.Singleline);
-      match = regex2.Match(text);
+      Regex twoPartRegex = new Regex(string.Format(CultureInfo.InvariantCulture, @"^\s*(.*?)\s*{0}\s*(.*?)\s*$", partSeparator), RegexOptions.Singleline);
+      match = twoPartRegex.Match(text);
       if (match.Success && !match.Groups[2].Value.Contains(partSeparator)) {
         int? w = null;
         int? h = null;

@@ -308,10 +308,10 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives
 			}
 
 			// Attempt parse
-			if (float.TryParse(parts[0], NumberStyles.Integer, CultureInfo.CurrentCulture, out float singleValue2) || float.TryParse(parts[0], NumberStyles.Any, CultureInfo.CurrentCulture, out singleValue2))
+			if (float.TryParse(parts[0], NumberStyles.Integer, CultureInfo.CurrentCulture, out float plainSingleValue) || float.TryParse(parts[0], NumberStyles.Any, CultureInfo.CurrentCulture, out plainSingleValue))
 			{
 				// Percent input is scaled back to a fraction, as in the negative branch.
-				value = (singleValue2 / (isPercentageFormat ? 100f : 1f));
+				value = (plainSingleValue / (isPercentageFormat ? 100f : 1f));
 				return true;
 			}
 

@@ -234,37 +234,37 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives {
 						builder.Append(CultureInfo.CurrentCulture.NumberFormat.NegativeSign);
 				}
 				else {
-					TimeSpanDaysPart part2 = part as TimeSpanDaysPart;
-					if (part2 != null) {
+					TimeSpanDaysPart daysPart = part as TimeSpanDaysPart;
+					if (daysPart != null) {
 						// An optional days part with zero days writes nothing and also skips the
 						// next part. This relies on the delimiter directly following it, as
 						// GenerateParts orders them.
-						if (part2.IsOptional && (value.Days == 0))
+						if (daysPart.IsOptional && (value.Days == 0))
 							partIndex++; // Skip the delimiter
 						else
-							builder.Append(Math.Abs(value.Days).ToString(part2.NumberFormat, CultureInfo.CurrentCulture));
+							builder.Append(Math.Abs(value.Days).ToString(daysPart.NumberFormat, CultureInfo.CurrentCulture));
 					}
 					else {
-						TimeSpanHoursPart part3 = part as TimeSpanHoursPart;
-						if (part3 != null)
-							builder.Append(Math.Abs(value.Hours).ToString(part3.NumberFormat, CultureInfo.CurrentCulture));
+						TimeSpanHoursPart hoursPart = part as TimeSpanHoursPart;
+						if (hoursPart != null)
+							builder.Append(Math.Abs(value.Hours).ToString(hoursPart.NumberFormat, CultureInfo.CurrentCulture));
 						else {
-							TimeSpanMinutesPart part4 = part as TimeSpanMinutesPart;
-							if (part4 != null)
-								builder.Append(Math.Abs(value.Minutes).ToString(part4.NumberFormat, CultureInfo.CurrentCulture));
+							TimeSpanMinutesPart minutesPart = part as TimeSpanMinutesPart;
+							if (minutesPart != null)
+								builder.Append(Math.Abs(value.Minutes).ToString(minutesPart.NumberFormat, CultureInfo.CurrentCulture));
 							else {
-								TimeSpanSecondsPart part5 = part as TimeSpanSecondsPart;
-								if (part5 != null)
-									builder.Append(Math.Abs(value.Seconds).ToString(part5.NumberFormat, CultureInfo.CurrentCulture));
+								TimeSpanSecondsPart secondsPart = part as TimeSpanSecondsPart;
+								if (secondsPart != null)
+									builder.Append(Math.Abs(value.Seconds).ToString(secondsPart.NumberFormat, CultureInfo.CurrentCulture));
 								else {
-									TimeSpanMillisecondsPart part6 = part as TimeSpanMillisecondsPart;
-									if (part6 != null) {
-										if ((value.Milliseconds != 0) || (!part6.IsOptional)) {
-											string retVal = Math.Abs(value.Milliseconds).ToString(part6.NumberFormat, CultureInfo.CurrentCulture);
+									TimeSpanMillisecondsPart millisecondsPart = part as TimeSpanMillisecondsPart;
+									if (millisecondsPart != null) {
+										if ((value.Milliseconds != 0) || (!millisecondsPart.IsOptional)) {
+											string retVal = Math.Abs(value.Milliseconds).ToString(millisecondsPart.NumberFormat, CultureInfo.CurrentCulture);
 											// F formats drop trailing zeros, so "120" becomes
 											// "12". An all-zero string such as "000" has no
 											// nonzero digit and is kept as is.
-											if (part6.CanTrimZeros && !string.IsNullOrEmpty(retVal) && retVal[retVal.Length - 1] == '0') {
+											if (millisecondsPart.CanTrimZeros && !string.IsNullOrEmpty(retVal) && retVal[retVal.Length - 1] == '0') {
 												// The format is F, which removes trailing zeros. We don't support F as Fraction (just plain F), so we need to remove the trailing zeros.
 												int lastNonZeroDigit = retVal.LastIndexOfAny(new char[] { '1', '2', '3', '4', '5', '6', '7', '8', '9' });
 												if (lastNonZeroDigit != -1)
@@ -280,8 +280,8 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives {
 											// part is dropped when milliseconds are zero, so
 											// "[.FFFFFFF]" leaves no dangling separator.
 											if (partIndex < parts.Count - 1) {
-												part6 = parts[partIndex + 1] as TimeSpanMillisecondsPart;
-												if ((part6 != null) && (value.Milliseconds == 0) && (part6.IsOptional))
+												millisecondsPart = parts[partIndex + 1] as TimeSpanMillisecondsPart;
+												if ((millisecondsPart != null) && (value.Milliseconds == 0) && (millisecondsPart.IsOptional))
 													continue;
 											}
 											builder.Append(literalPart.Text);
