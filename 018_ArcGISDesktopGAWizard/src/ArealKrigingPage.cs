@@ -222,12 +222,12 @@ namespace ArcGIS.Desktop.GAWizard
                                             this._confidenceLevel.ValueT);
         }
 
-        private void onChartUpdated(string cmd, XElement arg2)
+        private void onChartUpdated(string cmd, XElement reply)
         {
             switch (cmd)
             {
                 case "chart_type":
-                    bool iscov = (bool)arg2.Attribute("is_covariance");
+                    bool iscov = (bool)reply.Attribute("is_covariance");
                     string title = ga_res.items[iscov ? "VARIOGRAM_VARIABLE_C" : "VARIOGRAM_VARIABLE_S"].name;
                     SetProperty(ref _chartType, title, () => ChartTitle);
                     break;
@@ -245,10 +245,10 @@ namespace ArcGIS.Desktop.GAWizard
                         });
 
         }
-        bool _bbb = false;
+        bool _loading = false;
         private void Parameter_Changed(object sender, PropertyChangedEventArgs e)
         {
-            if (_bbb) return;
+            if (_loading) return;
             paramBase param = sender as paramBase;
             switch (e.PropertyName)
             {
@@ -265,10 +265,10 @@ namespace ArcGIS.Desktop.GAWizard
             // pair list is first built.
             if(!_ready) return;
             // Keeps the menu single-choice by unchecking whichever other pair was checked before.
-            var zzz = _betweenItems.SingleOrDefault(e => e!=it && e.IsChecked);
-            if (zzz != null)
+            var previousChecked = _betweenItems.SingleOrDefault(e => e!=it && e.IsChecked);
+            if (previousChecked != null)
             {
-                zzz.set_check(false);
+                previousChecked.set_check(false);
             }
             _betweenItems_sel = it;
             NotifyPropertyChanged("BetweenSelectedItem");
@@ -341,7 +341,7 @@ namespace ArcGIS.Desktop.GAWizard
             // Guards Parameter_Changed while the engine's values are written back into the
             // parameters, so loading a refresh does not send each value back as a new "set-param"
             // and loop.
-            _bbb = true;
+            _loading = true;
             has_auto.update_value = true;
             var model = root.Element("model");
             // Enums and values are merged into one map keyed by their "name" attribute; a
@@ -392,7 +392,7 @@ namespace ArcGIS.Desktop.GAWizard
             // The engine flags the lag count as "auto" until it has fixed it; readiness follows
             // that flag, so an error reply or a still-automatic lag count keeps CanGo false.
             _ready = !(bool)nlag_.Attribute("auto");
-            _bbb = false;
+            _loading = false;
 
         }
 

@@ -423,17 +423,17 @@ namespace ArcGIS.Desktop.GAWizard
 			CurSel = _methods[Properties.Settings.Default.selected_method];
 			#endregion
 		}
-		private void OnMapChanged(ActiveMapViewChangedEventArgs obj)
+		private void OnMapChanged(ActiveMapViewChangedEventArgs args)
 		{
 			// Clears every method's inputs before the lists are refilled, because picks from the
 			// previous map may point at layers that are gone.
 			foreach (var it in _methods)
-				foreach (var it2 in it._data_collection)
-					it2.clean();
+				foreach (var dataItem in it._data_collection)
+					dataItem.clean();
 
 			lock (_locks)
 			{
-				update_layers_list(_path_list, obj.IncomingView?.Map);
+				update_layers_list(_path_list, args.IncomingView?.Map);
 			}
 		}
 

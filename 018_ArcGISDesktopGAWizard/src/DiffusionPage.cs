@@ -54,7 +54,7 @@ namespace ArcGIS.Desktop.GAWizard
 		void Parameter_Changed(object sender, System.ComponentModel.PropertyChangedEventArgs e)
 		{
 			// Suppresses echoing values back to the engine while they are being loaded from it.
-			if (_bbb) return;
+			if (_loading) return;
 
 			paramBase param = sender as paramBase;
 			switch (e.PropertyName)
@@ -68,13 +68,13 @@ namespace ArcGIS.Desktop.GAWizard
 
 		protected override void OnParamsRefresh(XElement root)
 		{
-			_bbb = true;
+			_loading = true;
 
 			// Single throws if the XML lacks exactly one value with the matching name.
 			_bandwidth.setFromXML(root.Elements("value").Single(it => it.Attribute("name").Value == _bandwidth.Key).Value);
 			_iterations.setFromXML(root.Elements("value").Single(it => it.Attribute("name").Value == _iterations.Key).Value);
 
-			_bbb = false;
+			_loading = false;
 		}
 
 		public override string ID { get { return sID; } }

@@ -77,15 +77,15 @@ namespace ArcGIS.Desktop.GAWizard
 			get { return _list; }
 		}
 
-		internal void set_stats(double data1, double data2, double data3)
+		internal void set_stats(double midRange, double median, double mean)
 		{
 			// The collection is bound to the UI, so it is changed on the dispatcher thread even
 			// though stats arrive from a background task.
 			Application.Current.Dispatcher.Invoke(() =>
 			{
-				_list[0] = new KeyValuePair<string, string>(data1.ToString(), string.Format("{0} (mid-range)", data1));
-				_list.Add(new KeyValuePair<string, string>(data2.ToString(), string.Format("{0} (median)", data2)));
-				_list.Add(new KeyValuePair<string, string>(data3.ToString(), string.Format("{0} (mean)", data3)));
+				_list[0] = new KeyValuePair<string, string>(midRange.ToString(), string.Format("{0} (mid-range)", midRange));
+				_list.Add(new KeyValuePair<string, string>(median.ToString(), string.Format("{0} (median)", median)));
+				_list.Add(new KeyValuePair<string, string>(mean.ToString(), string.Format("{0} (mean)", mean)));
 			});
 		}
 
@@ -292,7 +292,7 @@ namespace ArcGIS.Desktop.GAWizard
 
 		protected void Parameter_Changed(object sender, System.ComponentModel.PropertyChangedEventArgs e)
 		{
-			if (_bbb) return;
+			if (_loading) return;
 
 			paramBase param = sender as paramBase;
 			switch (e.PropertyName)
@@ -305,9 +305,9 @@ namespace ArcGIS.Desktop.GAWizard
 					{
 						// The semivariogram list switch would fire its own change; the flag
 						// suppresses that send so both values go together in one message.
-						_bbb = true;
+						_loading = true;
 						_semivariogram_type.switch_list(_transformation_type._value != "EBKTransformation_None");
-						_bbb = false;
+						_loading = false;
 						send_new_param(_transformation_type.ToXML(), _semivariogram_type.ToXML());
 					}
 					else send_new_param(param.ToXML());
@@ -315,13 +315,13 @@ namespace ArcGIS.Desktop.GAWizard
 			}
 		}
 
-		void updateStats(XElement obj)
+		void updateStats(XElement stats)
 		{
-			var min = (double)obj.Attribute("min");
-			var max = (double)obj.Attribute("max");
+			var min = (double)stats.Attribute("min");
+			var max = (double)stats.Attribute("max");
 
 			// The first threshold suggestion is the mid-range: min 2 and max 10 give 6.
-			_threashold.set_stats((min + max) / 2, (double)obj.Attribute("median"), (double)obj.Attribute("mean"));
+			_threashold.set_stats((min + max) / 2, (double)stats.Attribute("median"), (double)stats.Attribute("mean"));
 		}
 
 		private static KeyValuePair<string, string>[] output_list = new KeyValuePair<string, string>[]
@@ -389,7 +389,7 @@ namespace ArcGIS.Desktop.GAWizard
 
 		protected override void OnParamsRefresh(XElement root)
 		{
-			_bbb = true;
+			_loading = true;
 
 			var elements = root.Elements("enum").Concat(root.Elements("value")).Concat(root.Elements("bool"));
 			// Only parameters the engine reports are shown, in the order of _all; names the engine
@@ -414,7 +414,7 @@ namespace ArcGIS.Desktop.GAWizard
 					_nb.update(model);
 				}
 			}
-			_bbb = false;
+			_loading = false;
 		}
 	}
 	#endregion

@@ -138,7 +138,7 @@ namespace ArcGIS.Desktop.GAWizard
         protected override void OnParamsRefresh(XElement root)
         {
             base.OnParamsRefresh(root);
-            _bbb = true;
+            _loading = true;
             // Any transformation other than None switches to the shorter semivariogram list.
             _semivariogram_type.switch_list(_transformation_type._value != transformation_list_3d[0].Key);
             // For an is-me dataset, the Linear, Power and ThinPlateSpline models hide the trend
@@ -155,7 +155,7 @@ namespace ArcGIS.Desktop.GAWizard
                 }
             }
 
-            _bbb = false;
+            _loading = false;
             NotifyPropertyChanged("Params");
         }
         public paramBase ElevationCtrl { get { return _elevation_ctrl; } }

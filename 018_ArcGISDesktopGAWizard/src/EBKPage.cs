@@ -43,12 +43,12 @@ namespace ArcGIS.Desktop.GAWizard
             // This runs before _transformation_type._value is read for the list switch below.
             base.OnParamsRefresh(root);
 
-            // _bbb is true only while switch_list runs and is cleared before Params is announced.
-            _bbb = true;
+            // _loading is true only while switch_list runs and is cleared before Params is announced.
+            _loading = true;
             // The argument is true for any transformation other than transformation_list[0], so
             // the "None" entry must stay first or the list switch inverts.
             _semivariogram_type.switch_list(_transformation_type._value != transformation_list[0].Key);
-            _bbb = false;
+            _loading = false;
             NotifyPropertyChanged("Params");
         }
 

@@ -65,7 +65,7 @@ namespace ArcGIS.Desktop.GAWizard
         protected override void OnParamsRefresh(XElement root)
         {
             base.OnParamsRefresh(root);
-            _bbb = true;
+            _loading = true;
             // The reply carries the value as a fraction, while the field shows a percentage: 0.95
             // from the engine is shown as 95, inside the 0 to 99.9 range.
             _cumulativeVariance._value = (_cumulativeVariance.ValueT * 100).ToString();
@@ -77,7 +77,7 @@ namespace ArcGIS.Desktop.GAWizard
                 _params.Remove(_subset);
             }
 
-            _bbb = false;
+            _loading = false;
             NotifyPropertyChanged("Params");
         }
 

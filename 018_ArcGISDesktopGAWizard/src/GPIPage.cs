@@ -45,12 +45,12 @@ namespace ArcGIS.Desktop.GAWizard
             _params = new List<object> { _genaral, _polynomial };
         }
         /// <summary>
-        /// Changes made while _bbb is set come from the engine's own reply, so they are not sent
+        /// Changes made while _loading is set come from the engine's own reply, so they are not sent
         /// back, which would otherwise cause a loop.
         /// </summary>
         private void Parameter_Changed(object sender, PropertyChangedEventArgs e)
         {
-            if (_bbb) return;
+            if (_loading) return;
 
             var p = sender as paramBase;
             switch (e.PropertyName)
@@ -63,10 +63,10 @@ namespace ArcGIS.Desktop.GAWizard
         }
         protected override void OnParamsRefresh(XElement root)
         {
-            _bbb = true;
+            _loading = true;
             // Single throws unless the reply has exactly one value element named Power.
             _polynomial.setFromXML(root.Elements("value").Single(it=>it.Attribute("name").Value == _polynomial.Key).Value);
-            _bbb = false;
+            _loading = false;
         }
         public override string ID { get { return sID; } }
         public override string Title { get { return ga_res.items["METHOD_GPI"].name; } }

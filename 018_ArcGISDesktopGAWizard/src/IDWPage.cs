@@ -34,7 +34,7 @@ namespace ArcGIS.Desktop.GAWizard
         }
         private void Parameter_Changed(object sender, PropertyChangedEventArgs e)
         {
-            if (_bbb) return;
+            if (_loading) return;
 
             var p = sender as paramBase;
             switch (e.PropertyName)
@@ -50,12 +50,12 @@ namespace ArcGIS.Desktop.GAWizard
         }
         protected override void OnParamsRefresh(XElement root)
         {
-            _bbb = true;
+            _loading = true;
             // Single throws unless the reply has exactly one Power value and exactly one
             // NeighbourSearch model.
             _power.setFromXML(root.Elements("value").Single(it=>it.Attribute("name").Value == _power.Key).Value);
             _nb.update(root.Elements("model").Single(it => it.Attribute("name").Value == "NeighbourSearch"), null);
-            _bbb = false;
+            _loading = false;
         }
         public override string ID { get { return sID; } }
         public override string Title { get { return ga_res.items["METHOD_IDW"].name; } }

@@ -63,7 +63,7 @@ namespace ArcGIS.Desktop.GAWizard
 
         private void Parameter_Changed(object sender, PropertyChangedEventArgs e)
         {
-            if (_bbb) return;
+            if (_loading) return;
 
             var p = sender as paramBase;
             switch (e.PropertyName)
@@ -87,7 +87,7 @@ namespace ArcGIS.Desktop.GAWizard
                 return;
             }
 
-            _bbb = true;
+            _loading = true;
 
             // Only settings named in the reply's enum and value elements are shown, in the order
             // of the reply.
@@ -114,7 +114,7 @@ namespace ArcGIS.Desktop.GAWizard
             // and marked auto="true".
             _ready = ls.SingleOrDefault(it => it.p == _bandwidth)?.e.Attribute("auto")?.Value != "true";
 
-            _bbb = false;
+            _loading = false;
         }
         public override string ID { get { return sID; } }
         public override string Title { get { return ga_res.items["METHOD_LI"].name; } }

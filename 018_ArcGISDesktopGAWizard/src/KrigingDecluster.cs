@@ -203,7 +203,7 @@ namespace ArcGIS.Desktop.GAWizard
             base.Dispose(p);
         }
 
-        void  chart_handle_complete(string arg1, XElement arg2) { }
+        void  chart_handle_complete(string cmd, XElement reply) { }
         public IReadOnlyList<dataset_helper.dataset> Datasets => _datasets._items;
 
         /// <summary>
@@ -379,11 +379,11 @@ namespace ArcGIS.Desktop.GAWizard
         /// Set while OnParamsRefresh writes values coming from the service, so those writes are not
         /// sent back as user edits.
         /// </summary>
-        bool _bbb = false;
+        bool _loading = false;
 
         private void Clip_Changed(object sender, PropertyChangedEventArgs e)
         {
-            if (_bbb) { return; }
+            if (_loading) { return; }
             var it = (sender as paramBase);
             XElement param_xml;
             switch (e.PropertyName)
@@ -405,7 +405,7 @@ namespace ArcGIS.Desktop.GAWizard
 
         private void Parameter_Changed(object sender, PropertyChangedEventArgs e)
         {
-            if (_bbb) { return; }
+            if (_loading) { return; }
             var it = (sender as paramBase);
             switch (e.PropertyName)
             {
@@ -442,7 +442,7 @@ namespace ArcGIS.Desktop.GAWizard
                 NotifyPropertyChanged(nameof(Diagnostics));
                 return;
             }
-            _bbb = true;
+            _loading = true;
 
             XElement model = root.Element("model");
             // The method type is applied first because it decides below which parameters and the
@@ -472,7 +472,7 @@ namespace ArcGIS.Desktop.GAWizard
                 _genaral,
                 _method_type,
             };
-            // Values are applied while the list is built; this happens with _bbb set, so no change
+            // Values are applied while the list is built; this happens with _loading set, so no change
             // is echoed to the service.
             _params.AddRange(join.Select(it => { it.p.setFromXML(it.Value); return it.p; }));
             if (!isCellDecluster)
@@ -506,7 +506,7 @@ namespace ArcGIS.Desktop.GAWizard
             NotifyPropertyChanged(nameof(Params));
             NotifyPropertyChanged(nameof(Diagnostics));
 
-            _bbb = false;
+            _loading = false;
         }
 
         public XElement Diagnostics => _diag;

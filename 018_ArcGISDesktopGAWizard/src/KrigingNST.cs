@@ -120,7 +120,7 @@ namespace ArcGIS.Desktop.GAWizard
 
         void Parameter_Changed(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            if (_bbb)
+            if (_loading)
                 return;
             paramBase p = sender as paramBase;
             switch (e.PropertyName)
@@ -136,7 +136,7 @@ namespace ArcGIS.Desktop.GAWizard
         private dataset_helper _datasets;
         public IReadOnlyList<dataset_helper.dataset> Datasets { get { return _datasets._items; } }
         private int _active_dm;
-        private bool _bbb = false;
+        private bool _loading = false;
 
         private int _active;
         public int active 
@@ -171,7 +171,7 @@ namespace ArcGIS.Desktop.GAWizard
         void OnParamsRefresh(XElement root)
         {
             // On an engine error the diagnostics table is cleared, but the parameters keep their
-            // last values and _bbb is never set.
+            // last values and _loading is never set.
             XElement err = root.Element("err");
             if (err != null)
             {
@@ -183,25 +183,25 @@ namespace ArcGIS.Desktop.GAWizard
             // While set, Parameter_Changed ignores events, so writing engine values back with
             // setFromXML does not echo each one as a new "nst-set-param" command and start a
             // refresh loop; it must be cleared on every path that sets it.
-            _bbb = true;
+            _loading = true;
             XElement m = root.Element("model");
             // Only parameters whose Key matches a "name" attribute of an enum or value element
             // under "model" are kept, so _params lists just the settings the engine reports for
             // the current method; the rest stay out of the view.
             var enum_value = from p in _all
                              join e in m.Elements("enum").Concat(m.Elements("value")) on p.Key equals e.Attribute("name").Value
-                             select new u<paramBase,string>(p, e.Value);
+                             select new ParamValue<paramBase,string>(p, e.Value);
             _params = new List<object>();
             _params.AddRange(enum_value.Select(it =>
                              {
-                                 it.p.setFromXML(it.Value);
-                                 return (object)it.p;
+                                 it.Param.setFromXML(it.Value);
+                                 return (object)it.Param;
                              }) );
             
             _diag = root.Element("diag");
             NotifyPropertyChanged("Params");                                                            
             NotifyPropertyChanged("Diagnostics");
-            _bbb = false;                            
+            _loading = false;                            
         }
 
         public override string ID
@@ -494,7 +494,7 @@ namespace ArcGIS.Desktop.GAWizard
         }
     }
 
-    class xc : IMultiValueConverter
+    class ItemInListConverter : IMultiValueConverter
     {
         public object Convert(object[] value, Type targetType, object parameter, CultureInfo culture)
         {

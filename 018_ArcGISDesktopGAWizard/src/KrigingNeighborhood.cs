@@ -95,7 +95,7 @@ namespace ArcGIS.Desktop.GAWizard
         /// </summary>
         private void Parameter_Changed(object sender, PropertyChangedEventArgs e)
         {
-            if (_bbb) { return; }
+            if (_loading) { return; }
             var it = (sender as paramBase);
             switch (e.PropertyName)
             {
@@ -124,18 +124,18 @@ namespace ArcGIS.Desktop.GAWizard
 
         /// <summary>
         /// Only the first child element of the reply is read as the model; update errors are
-        /// swallowed so _bbb is still reset.
+        /// swallowed so _loading is still reset.
         /// </summary>
         protected override void OnParamsRefresh(XElement root)
         {
-            _bbb = true;
+            _loading = true;
             try
             {
                 XElement model = root.Elements().FirstOrDefault();
                 _nb.update(model, root.Attribute("CopyFromVariogram"));
             }
             catch { }
-            _bbb = false;
+            _loading = false;
         }
 
     }

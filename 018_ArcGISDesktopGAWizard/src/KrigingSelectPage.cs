@@ -23,7 +23,7 @@ namespace ArcGIS.Desktop.GAWizard
         private fixedList _threshold_param = new threshold_param();
         private paramResNumeric<double> _threshold_value_param = new paramResNumeric<double>("KRIGING_THRESHOLD_VALUE") { Key = "PrimaryThreshold", Value = double.NaN.ToString() };
         private kmethod[] _all;
-        private bool _bbb;
+        private bool _loading;
         private bool _isCoKriging;
         public KrigingSelectPage()
         {
@@ -50,27 +50,27 @@ namespace ArcGIS.Desktop.GAWizard
             _items = _all.SelectMany(it => it.olist.Select(o => new kmethod_grp { _output= o,_method= it })).ToList();
         }
 
-        private void update_thresholdValue(System.Xml.Linq.XElement obj)
+        private void update_thresholdValue(System.Xml.Linq.XElement reply)
         {
             // The flag stops param_PropertyChanged from sending the server value straight back as
             // a new parameter set.
-            _bbb = true;
-            _threshold_value_param.setFromXML(obj.Attribute("threshold_value").Value);
+            _loading = true;
+            _threshold_value_param.setFromXML(reply.Attribute("threshold_value").Value);
             _threshold_value_param.IsEnabled = true;
-            _bbb = false;
+            _loading = false;
         }
 
-        private void update_meanValue(XElement obj)
+        private void update_meanValue(XElement reply)
         {
-            _bbb = true;
-            _cur.method.on_mean_value(obj);
-            _bbb = false;
+            _loading = true;
+            _cur.method.on_mean_value(reply);
+            _loading = false;
         }
 
         private void param_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             // Changes made while loading values from XML are not echoed back to the wizard.
-            if (_bbb)
+            if (_loading)
             {
                 return;
             }
@@ -91,7 +91,7 @@ namespace ArcGIS.Desktop.GAWizard
         }
         private void initUI(XElement root)
         {
-            _bbb = true;
+            _loading = true;
             // If any dataset element cannot be converted, ds_info stays null and the methods get
             // no dataset information.
             List<XElement> ds_info = null;
@@ -120,7 +120,7 @@ namespace ArcGIS.Desktop.GAWizard
                 }
             });
             // The flag is cleared before fromXML because fromXML sets and clears it itself.
-            _bbb = false;
+            _loading = false;
             fromXML(root);
         }
 
@@ -131,7 +131,7 @@ namespace ArcGIS.Desktop.GAWizard
 
         private void fromXML(System.Xml.Linq.XElement elm)
         {
-            _bbb = true;
+            _loading = true;
             var model = elm.Element("model");
             var dt = model.Elements("enum").ToDictionary(it => it.Attribute("name").Value, it => it);
             // Enum.Parse throws if the model holds a name not defined in ktype or otype, and the
@@ -143,17 +143,17 @@ namespace ArcGIS.Desktop.GAWizard
             if (at.ContainsKey(_threshold_param.Key))
             {
                 _threshold_param.setFromXML(at[_threshold_param.Key].Value);
-                var v2 = at[_threshold_value_param.Key];
+                var thresholdValueElement = at[_threshold_value_param.Key];
                 // An "auto" threshold is computed by the wizard; its value arrives later through
                 // update_thresholdValue.
-                if (v2.Attribute("auto").Value == "true")
+                if (thresholdValueElement.Attribute("auto").Value == "true")
                 {
                     _threshold_value_param.IsEnabled = true;
                     _wizard.Command(wizard_vm.make_command("select-kriging-calc-threshold", "select-kriging-hreshold_value"));
                 }
                 else
                 {
-                    _threshold_value_param.setFromXML(v2.Value);
+                    _threshold_value_param.setFromXML(thresholdValueElement.Value);
                 }
             }
             if (ot == otype.Quantile && at.Keys.Contains(_quantile_param.Key))
@@ -169,7 +169,7 @@ namespace ArcGIS.Desktop.GAWizard
                 _cur.method.select_output(method._output);
             }
             method.method.fromXML(model);
-            _bbb = false;
+            _loading = false;
         }
         public override void Activate(IGAWizard wizard)
         {

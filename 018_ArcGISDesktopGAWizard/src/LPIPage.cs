@@ -112,7 +112,7 @@ namespace ArcGIS.Desktop.GAWizard
     /// </summary>
     void advanced_Changed(object sender, PropertyChangedEventArgs e)
     {
-      if (_bbb)
+      if (_loading)
         return;
       if (e.PropertyName == "Value")
       {
@@ -127,11 +127,11 @@ namespace ArcGIS.Desktop.GAWizard
     }
     /// <summary>
     /// Every user edit is pushed to the engine; changes made during a refresh are ignored through
-    /// _bbb.
+    /// _loading.
     /// </summary>
     void Parameter_Changed(object sender, PropertyChangedEventArgs e)
     {
-      if (_bbb)
+      if (_loading)
         return;
       paramBase param_base = sender as paramBase;
       switch (e.PropertyName)
@@ -148,19 +148,19 @@ namespace ArcGIS.Desktop.GAWizard
       send_new_param(_optimize_param.ToXML());
     }
     /// <summary>
-    /// Rebuilds the visible list from the engine model. _bbb stays true throughout so that setting
+    /// Rebuilds the visible list from the engine model. _loading stays true throughout so that setting
     /// values here sends nothing back.
     /// </summary>
     protected override void OnParamsRefresh(XElement root)
     {
-      _bbb = true;
+      _loading = true;
       // Only parameters that the model reports as an enum or value element are shown, in the order
       // of _all.
       var query = from p in _all
                   join xml in root.Elements("enum").Concat(root.Elements("value")) on p.Key equals xml.Attribute("name").Value
-                  select new g<paramBase, XElement>(p, xml);
+                  select new ParamElement<paramBase, XElement>(p, xml);
       _params = new List<object> { _genaral, _optimize_param };
-      _params.AddRange(query.Select(it => { it.p.setFromXML(it.e.Value); return (object)it.p; }));
+      _params.AddRange(query.Select(it => { it.Param.setFromXML(it.Element.Value); return (object)it.Param; }));
       // The kernel is always shown, placed before the order field; IndexOf returns -1 if the order
       // field is missing, and Insert then throws.
       if (_params.IndexOf(_kernel_function) < 0)
@@ -173,10 +173,10 @@ namespace ArcGIS.Desktop.GAWizard
       {
         _simple_settings.clenV();
         NotifyPropertyChanged("Params");
-        _bbb = false;
+        _loading = false;
         return;
       }
-      var xtable = query.ToDictionary(it => it.p.Key, it => it.e);
+      var xtable = query.ToDictionary(it => it.Param.Key, it => it.Element);
       // A disabled slider in the model means advanced mode; the indexer throws if the model has no
       // SimpleSettings entry.
       bool advanced = !(bool)xtable[_simple_settings.Key].Attribute("enable");
@@ -228,7 +228,7 @@ namespace ArcGIS.Desktop.GAWizard
       }
       _params.Add(_goodness);
       NotifyPropertyChanged("Params");
-      _bbb = false;
+      _loading = false;
     }
     public override string ID
     {

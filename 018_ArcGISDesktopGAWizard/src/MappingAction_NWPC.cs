@@ -99,9 +99,9 @@ namespace ArcGIS.Desktop.GAWizard
                     // swallowed and leave the previous picks in place.
                     try
                     {
-                        string au1;
-                        history_pick_fieldsZ.TryGetValue(real_path, out au1);
-                        _dataset._fieldZ = pick_default_field(_cache.field_list[real_path], au1, scored_Z_fields);
+                        string historyFieldZ;
+                        history_pick_fieldsZ.TryGetValue(real_path, out historyFieldZ);
+                        _dataset._fieldZ = pick_default_field(_cache.field_list[real_path], historyFieldZ, scored_Z_fields);
                         _default_unit = _cache.default_unit[real_path];
                         if (_dataset._fieldZ == "SHAPE&Z" && _default_unit != 0)
                             unitsZ = _default_unit;
@@ -207,11 +207,11 @@ namespace ArcGIS.Desktop.GAWizard
                             {
                                 if (_default_unit > 0)
                                     unitsZ = _default_unit;
-                                string au1;
-                                history_pick_fieldsZ.TryGetValue(path, out au1);
+                                string historyFieldZ;
+                                history_pick_fieldsZ.TryGetValue(path, out historyFieldZ);
                                 // The Z field is picked before the value field, because the value
                                 // pick below needs to know which field is already taken as Z.
-                                _dataset._fieldZ = pick_default_field(flist, au1, scored_Z_fields);
+                                _dataset._fieldZ = pick_default_field(flist, historyFieldZ, scored_Z_fields);
                                 if (_dataset._fieldZ == "SHAPE&Z" && _default_unit != 0)
                                     unitsZ = _default_unit;
                                 NotifyPropertyChanged("fieldZ");

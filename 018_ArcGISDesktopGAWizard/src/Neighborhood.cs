@@ -7,27 +7,27 @@ using System.Xml.Linq;
 namespace ArcGIS.Desktop.GAWizard
 {
     /// <summary>A pair: a parameter and the value found for it.</summary>
-    internal sealed class u<P, V>
+    internal sealed class ParamValue<P, V>
     {
-        public u(P p, V value)
+        public ParamValue(P param, V value)
         {
-            this.p = p;
+            Param = param;
             Value = value;
         }
-        public P p { get; }
+        public P Param { get; }
         public V Value { get; }
     }
 
     /// <summary>A parameter and the element found for it.</summary>
-    internal sealed class g<P, E>
+    internal sealed class ParamElement<P, E>
     {
-        public g(P p, E e)
+        public ParamElement(P param, E element)
         {
-            this.p = p;
-            this.e = e;
+            Param = param;
+            Element = element;
         }
-        public P p { get; }
-        public E e { get; }
+        public P Param { get; }
+        public E Element { get; }
     }
 
     /// <summary>
@@ -129,10 +129,10 @@ namespace ArcGIS.Desktop.GAWizard
                     }).ToList();
                     NotifyPropertyChanged("Values");
                 }
-                foreach (var pair in values.Zip(_values, (e, p) => new u<paramBase, XElement>(p, e)))
+                foreach (var pair in values.Zip(_values, (e, p) => new ParamValue<paramBase, XElement>(p, e)))
                 {
-                    pair.p.setFromXML(pair.Value);
-                    pair.p.auto_flag = (bool?)pair.Value.Attribute("auto") == true;
+                    pair.Param.setFromXML(pair.Value);
+                    pair.Param.auto_flag = (bool?)pair.Value.Attribute("auto") == true;
                 }
                 _copy_from_variogram = (bool?)copy_from_variogram == true;
                 NotifyPropertyChanged("CopyFromVariogram");

@@ -46,7 +46,7 @@ namespace ArcGIS.Desktop.GAWizard
     }
     void Parameter_Changed(object sender, PropertyChangedEventArgs e)
     {
-      if (_bbb)
+      if (_loading)
         return;
       paramBase param_base = sender as paramBase;
       switch (e.PropertyName)
@@ -58,7 +58,7 @@ namespace ArcGIS.Desktop.GAWizard
           // engine in one set-param call, avoiding a calculation with a mismatched pair.
           if (param_base==_kernel_type)
           {
-            _bbb = true;
+            _loading = true;
             string val;
             XElement kernel_val_xml = null;
             if (_kernel_val_saved.TryGetValue(_kernel_type.Value, out val))
@@ -71,7 +71,7 @@ namespace ArcGIS.Desktop.GAWizard
               _kernel_val.auto_flag = true;
             }
             kernel_val_xml = _kernel_val.ToXML();
-            _bbb = false;
+            _loading = false;
             send_new_param(param_base.ToXML(), kernel_val_xml);
           }
           else
@@ -81,11 +81,11 @@ namespace ArcGIS.Desktop.GAWizard
     }
     /// <summary>
     /// Single throws when an element is missing or repeated; the base class catches it, leaving
-    /// _bbb true.
+    /// _loading true.
     /// </summary>
     protected override void OnParamsRefresh(XElement root)
     {
-      _bbb = true;
+      _loading = true;
       _kernel_type.setFromXML(root.Elements("enum").Single(it => it.Attribute("name").Value == _kernel_type.Key).Value);
       var el = root.Elements("value").Single(it => it.Attribute("name").Value == _kernel_val.Key);
       _kernel_val.setFromXML(el);
@@ -97,7 +97,7 @@ namespace ArcGIS.Desktop.GAWizard
       // Neighbourhood type can be chosen only for the inverse multiquadric kernel.
       _nb.NSType.IsEnabled = _kernel_type.Value == "InverseMultiquadric";
       _nb.update(root.Elements("model").Single(it => it.Attribute("name").Value == "NeighbourSearch"));
-      _bbb = false;
+      _loading = false;
     }
     public override string ID
     {

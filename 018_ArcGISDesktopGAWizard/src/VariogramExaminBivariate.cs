@@ -45,10 +45,10 @@ namespace ArcGIS.Desktop.GAWizard
 
         private static separator _genaral = new separator("VARIOGRAM_GENERAL_SECTION") { Key = "-//-", _name = WPageBaseInW.general_section_label };
 
-        protected override void initUI(XElement obj)
+        protected override void initUI(XElement reply)
         {
-            base.initUI(obj);
-            var model = obj.Element("model");
+            base.initUI(reply);
+            var model = reply.Element("model");
 
             _betweenItems = new List<menuItem>();
             // between data<[i,j]> -> from [nrow dataset] to [nrow dataset]
@@ -81,11 +81,11 @@ namespace ArcGIS.Desktop.GAWizard
             handle_params(model);
         }
 
-        private bool _bbb;
+        private bool _loading;
 
         protected override void handle_params(XElement modelK)
         {
-            _bbb = true;
+            _loading = true;
             // Set while loading, so values read from XML are not taken as user-chosen automatic
             // settings.
             has_auto.update_value = true;
@@ -96,7 +96,7 @@ namespace ArcGIS.Desktop.GAWizard
             // throws.
             var dict = model.Elements("enum").Concat(model.Elements("value")).Concat(model.Elements("bool")).ToDictionary(e => e.Attribute("name").Value, e => e);
 
-            var model1 = model.Element("model");
+            var innerModel = model.Element("model");
             _quantiles.setFromXML(dict[_quantiles.Key]);
 
             _params = new List<object> { _genaral, _quantiles };
@@ -134,13 +134,13 @@ namespace ArcGIS.Desktop.GAWizard
             }
 
             has_auto.update_value = false;
-            _bbb = false;
+            _loading = false;
             NotifyPropertyChanged(nameof(Params));
         }
 
         private void Parameter_Changed(object sender, PropertyChangedEventArgs e)
         {
-            if (_bbb) return;
+            if (_loading) return;
 
             var p = sender as paramBase;
             // Parameters not currently shown are ignored, except for _ebd.

@@ -133,11 +133,11 @@ namespace ArcGIS.Desktop.GAWizard
             });
         }
 
-        protected override void initUI(XElement obj)
+        protected override void initUI(XElement reply)
         {
-            base.initUI(obj);
+            base.initUI(reply);
             //--
-            var modelK = obj.Element("model");
+            var modelK = reply.Element("model");
             var modelP = modelK.Elements("enum").ToDictionary(it => it.Attribute("name").Value, it => it);
             //--
             var r = new List<int[]>();
@@ -206,9 +206,9 @@ namespace ArcGIS.Desktop.GAWizard
 
         protected override void handle_params(XElement modelK)
         {
-            // _bbb suppresses Parameter_Changed while the XML loads, so filling in values does not
+            // _loading suppresses Parameter_Changed while the XML loads, so filling in values does not
             // send them back as edits.
-            _bbb = true;
+            _loading = true;
             //--
             _ebd.IsEnabled = _yes_ebd;
             //--
@@ -250,13 +250,13 @@ namespace ArcGIS.Desktop.GAWizard
             }
 
             has_auto.update_value = false;
-            _bbb = false;
+            _loading = false;
             NotifyPropertyChanged("Params");
         }
 
         private void Parameter_Changed(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            if (_bbb) return;
+            if (_loading) return;
             //--
             paramBase pb = sender as paramBase;
             // Only parameters currently on the page, or the EBD parameter, send changes.
@@ -282,6 +282,6 @@ namespace ArcGIS.Desktop.GAWizard
 
         string _export_location;
         Lazy<ICommand> _onExport;
-        bool _yes_ebd, _bbb;
+        bool _yes_ebd, _loading;
     }
 }

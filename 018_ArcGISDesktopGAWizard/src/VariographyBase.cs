@@ -145,14 +145,14 @@ namespace ArcGIS.Desktop.GAWizard
             ThreadPool.QueueUserWorkItem(o => _wizard?.Command(o as string),
                 wizard_vm.make_command(cookie_prefix + "-set-param", refresh_cookie, p.ToXML()));
         }
-        private void onHitTest(string cmd, XElement arg2)
+        private void onHitTest(string cmd, XElement reply)
         {
             switch (cmd)
             {
                 case "map_type":
                     {
                         // Both the map title and the chart title follow the is_covariance flag.
-                        var is_typeC = (bool)arg2.Attribute("is_covariance");
+                        var is_typeC = (bool)reply.Attribute("is_covariance");
                         _mapType = ga_res.items[is_typeC ? "VARIOGRAM_SURFACE_TITLE_C" : "VARIOGRAM_SURFACE_TITLE_S"].name;
                         _chartType = ga_res.items[is_typeC ? "VARIOGRAM_VARIABLE_C" : "VARIOGRAM_VARIABLE_S"].name;
                         NotifyPropertyChanged(nameof(MapTitle));
@@ -161,13 +161,13 @@ namespace ArcGIS.Desktop.GAWizard
                     break;
                 case "tooltip_info":
                     var hitted = false;
-                    if ((bool)arg2.Attribute("result"))
+                    if ((bool)reply.Attribute("result"))
                     {
                         hitted = true;
                         try
                         {
-                            _mapTooltip = new[] { arg2.Attribute("z").Value, arg2.Attribute("w").Value };
-                            _mapTooltipColor = (Wm.Color)Wm.ColorConverter.ConvertFromString(arg2.Attribute("rgb").Value);
+                            _mapTooltip = new[] { reply.Attribute("z").Value, reply.Attribute("w").Value };
+                            _mapTooltipColor = (Wm.Color)Wm.ColorConverter.ConvertFromString(reply.Attribute("rgb").Value);
                             NotifyPropertyChanged(nameof(MapTooltipBrush));
                             NotifyPropertyChanged(nameof(MapTooltip));
                         }
@@ -178,9 +178,9 @@ namespace ArcGIS.Desktop.GAWizard
             }
         }
 
-        protected virtual void initUI(XElement obj)
+        protected virtual void initUI(XElement reply)
         {
-            var model = obj.Element("model");
+            var model = reply.Element("model");
             try
             {
                 // A missing element, or zero or several DatalayerCount values, leaves the counts

@@ -16,7 +16,7 @@ namespace ArcGIS.Desktop.GAWizard
   abstract class WPageBaseInW : WPageBase
   {
     protected preview _preview_iw;
-    protected bool _bbb;
+    protected bool _loading;
     protected abstract void OnParamsRefresh(XElement model_node);
     protected WPageBaseInW(string view_id = "InW")
     {
@@ -24,7 +24,7 @@ namespace ArcGIS.Desktop.GAWizard
       _promis_map.Add("params-refresh", paramsRefresh);
     }
     /// <summary>
-    /// Any failure during refresh is swallowed, leaving the page as it was; a throw after _bbb is
+    /// Any failure during refresh is swallowed, leaving the page as it was; a throw after _loading is
     /// set leaves edits unsent.
     /// </summary>
     void paramsRefresh(XElement root)

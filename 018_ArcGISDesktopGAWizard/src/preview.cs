@@ -55,7 +55,7 @@ namespace ArcGIS.Desktop.GAWizard
         /// Set while coordinates are loaded from a server response, so the change handler does not
         /// send a new hit-test back.
         /// </summary>
-        volatile bool _bbb;
+        volatile bool _loading;
 
         /// <summary>
         /// Get list of strings to show it in the preview item
@@ -93,7 +93,7 @@ namespace ArcGIS.Desktop.GAWizard
 		{
 			if (e.PropertyName != "Value")
 				return;
-            if (_bbb)
+            if (_loading)
                 return; // updated from WizardVM
 			try {
                 // x and y are copied into locals before queueing, so the worker uses the values
@@ -165,11 +165,11 @@ namespace ArcGIS.Desktop.GAWizard
 			if (cmd == "predicted") {
 				return;
 			} else if (cmd == "neighborhood") {
-				_bbb = true;
+				_loading = true;
 				_pos_x.setFromXML(e.Attribute("x").Value);
 				_pos_y.setFromXML(e.Attribute("y").Value);
 				NotifyPropertyChanged("posXY");
-				_bbb = false;
+				_loading = false;
                 ((System.Windows.Threading.DispatcherObject)Application.Current).Dispatcher.InvokeAsync(() =>
 				{
 					// UI-bound collections are rebuilt on the dispatcher at background priority,
