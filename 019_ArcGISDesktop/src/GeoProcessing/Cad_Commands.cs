@@ -28,11 +28,11 @@ namespace ArcGIS.Desktop.GeoProcessing
         {
             // A null or empty argument falls back to the selected feature layer in the contents
             // pane.
-            var input3 = string.IsNullOrEmpty(inputLayer) ? GeoprocessingModule.GetTOCSelectedFeatureLayerURI() : inputLayer;
+            var layerUri = string.IsNullOrEmpty(inputLayer) ? GeoprocessingModule.GetTOCSelectedFeatureLayerURI() : inputLayer;
 
             // Opens the tool dialog with the layer as its only input; nothing happens when no
             // module instance exists.
-            GeoprocessingModule.Current?.openToolDialogLocal("management.DefineProjection", null, new string[] { input3 }, null);
+            GeoprocessingModule.Current?.openToolDialogLocal("management.DefineProjection", null, new string[] { layerUri }, null);
         }
     }
 }

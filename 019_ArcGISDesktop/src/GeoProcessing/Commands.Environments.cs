@@ -12,8 +12,8 @@ namespace ArcGIS.Desktop.GeoProcessing
 		/// <summary>The toolbox or tool the context menu was opened on (a toolbox project item gives its tool information); null otherwise.</summary>
 		static ToolInfo get_from_context()
 		{
-			var obj = FrameworkApplication.ContextMenuDataContext;
-			return obj as ToolInfo ?? (obj as GeoprocessingProjectItem)?.ToolInfo;
+			var contextItem = FrameworkApplication.ContextMenuDataContext;
+			return contextItem as ToolInfo ?? (contextItem as GeoprocessingProjectItem)?.ToolInfo;
 		}
 	}
 }

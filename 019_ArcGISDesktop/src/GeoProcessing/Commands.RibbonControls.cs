@@ -423,11 +423,11 @@ namespace ArcGIS.Desktop.GeoProcessing
 		{
 			if (FrameworkApplication.State.Contains("esri_geoprocessing_toolbox_InvalidCondition")) //only provide the repair option on applicable toolboxes (.atbx)
 			{
-				var obj = FrameworkApplication.ContextMenuDataContext;
-				ToolInfo toolInfo = obj as ToolInfo;
+				var contextItem = FrameworkApplication.ContextMenuDataContext;
+				ToolInfo toolInfo = contextItem as ToolInfo;
 				if (toolInfo == null)
 				{
-					var gpProjItem = obj as GeoprocessingProjectItem;
+					var gpProjItem = contextItem as GeoprocessingProjectItem;
 					if (gpProjItem != null)
 						toolInfo = gpProjItem.ToolInfo;
 				}
@@ -733,10 +733,10 @@ namespace ArcGIS.Desktop.GeoProcessing
 			return Task.FromResult<bool?>(activePane.Mode == MindFusion.Diagramming.Wpf.Behavior.Pan);
 		}
 
-		public override Task ApplyAsync(bool flag)
+		public override Task ApplyAsync(bool isChecked)
 		{
 			var activePane = FrameworkApplication.Panes.ActivePane as ModelBuilderPaneViewModel;
-			activePane.Mode = flag ? MindFusion.Diagramming.Wpf.Behavior.Pan : MindFusion.Diagramming.Wpf.Behavior.Interact;
+			activePane.Mode = isChecked ? MindFusion.Diagramming.Wpf.Behavior.Pan : MindFusion.Diagramming.Wpf.Behavior.Interact;
 			return Task.FromResult(0);
 		}
 
@@ -777,10 +777,10 @@ namespace ArcGIS.Desktop.GeoProcessing
 			return Task.FromResult<bool?>(activePane.Mode == MindFusion.Diagramming.Wpf.Behavior.RubberBandSelect);
 		}
 
-		public override Task ApplyAsync(bool flag)
+		public override Task ApplyAsync(bool isChecked)
 		{
 			var activePane = FrameworkApplication.Panes.ActivePane as ModelBuilderPaneViewModel;
-			activePane.Mode = flag ? MindFusion.Diagramming.Wpf.Behavior.RubberBandSelect : MindFusion.Diagramming.Wpf.Behavior.Interact;
+			activePane.Mode = isChecked ? MindFusion.Diagramming.Wpf.Behavior.RubberBandSelect : MindFusion.Diagramming.Wpf.Behavior.Interact;
 			return Task.FromResult(0);
 		}
 
@@ -823,10 +823,10 @@ namespace ArcGIS.Desktop.GeoProcessing
 			return activePane.AllElementsLockStateAsync(_lockAction);
 		}
 
-		public override Task ApplyAsync(bool flag)
+		public override Task ApplyAsync(bool isChecked)
 		{
 			var activePane = FrameworkApplication.Panes.ActivePane as ModelBuilderPaneViewModel;
-			return activePane?.SetElementLockStateAsync(flag ? _lockAction : !_lockAction) ?? Task.FromResult(0);
+			return activePane?.SetElementLockStateAsync(isChecked ? _lockAction : !_lockAction) ?? Task.FromResult(0);
 
 		}
 

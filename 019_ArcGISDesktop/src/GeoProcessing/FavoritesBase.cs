@@ -88,17 +88,17 @@ namespace ArcGIS.Desktop.GeoProcessing
 				return Categories.GetComponentElements(category_name)
 						  .Select(it => it.GetContent().Elements())
 						  .SelectMany(it => it)
-						  .Select(t => new ae<ToolInfo, XElement>(SearchTools.getToolInfo(t.Attribute("name").Value), t))
-						  .Where(it => it.r != null)
+						  .Select(t => new FoundItem<ToolInfo, XElement>(SearchTools.getToolInfo(t.Attribute("name").Value), t))
+						  .Where(it => it.Found != null)
 						  .Select(it =>
 						  {
-							  XElement node = it.r.Node;
-							  if (it.t.Attribute("group") != null)   // has gallery group
+							  XElement node = it.Found.Node;
+							  if (it.Source.Attribute("group") != null)   // has gallery group
 							  {
 								  // The shared registry node is copied before the group attribute
 								  // is added, so the original is not changed.
-								  node = new XElement(it.r.Node);
-								  node.SetAttributeValue("gallery_group", it.t.Attribute("group").Value);
+								  node = new XElement(it.Found.Node);
+								  node.SetAttributeValue("gallery_group", it.Source.Attribute("group").Value);
 							  }
 							  return fn(node);
 						  })

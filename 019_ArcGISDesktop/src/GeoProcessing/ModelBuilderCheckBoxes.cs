@@ -133,7 +133,7 @@ namespace ArcGIS.Desktop.GeoProcessing
 
         }
 
-        public override Task ApplyAsync(bool flag)
+        public override Task ApplyAsync(bool isChecked)
         {
             return Task.FromResult(0);
         }
@@ -195,7 +195,7 @@ namespace ArcGIS.Desktop.GeoProcessing
         /// <summary>
         /// A completed no-op task, since the click handler does the actual change.
         /// </summary>
-        public override Task ApplyAsync(bool flag)
+        public override Task ApplyAsync(bool isChecked)
         {
             return Task.FromResult(0);
         }
@@ -229,7 +229,7 @@ namespace ArcGIS.Desktop.GeoProcessing
             return Task.FromResult<bool?>(vm.diagram.LinkShape == MindFusion.Diagramming.Wpf.LinkShape.Cascading);
         }
 
-        public override Task ApplyAsync(bool flag)
+        public override Task ApplyAsync(bool isChecked)
         {
             return Task.FromResult(0);
         }
@@ -263,7 +263,7 @@ namespace ArcGIS.Desktop.GeoProcessing
             return Task.FromResult<bool?>(vm.diagram.LinkShape == MindFusion.Diagramming.Wpf.LinkShape.Spline);
         }
 
-        public override Task ApplyAsync(bool flag)
+        public override Task ApplyAsync(bool isChecked)
         {
             return Task.FromResult(0);
         }
@@ -293,7 +293,7 @@ namespace ArcGIS.Desktop.GeoProcessing
             return Task.FromResult<bool?>(vm.diagram.LinkShape == MindFusion.Diagramming.Wpf.LinkShape.Polyline);
         }
 
-        public override Task ApplyAsync(bool flag)
+        public override Task ApplyAsync(bool isChecked)
         {
             return Task.FromResult(0);
         }

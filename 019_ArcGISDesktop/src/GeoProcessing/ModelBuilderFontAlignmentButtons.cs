@@ -33,9 +33,9 @@ namespace ArcGIS.Desktop.GeoProcessing
         /// Unlike the other methods, this casts without checking the pane, so it needs a model pane
         /// to be active.
         /// </summary>
-        public override async Task ApplyAsync(bool flag)
+        public override async Task ApplyAsync(bool isChecked)
         {
-            await (FrameworkApplication.Panes.ActivePane as ModelBuilderPaneViewModel).SetElementAlignmentStateAsync(_alignAction, flag);
+            await (FrameworkApplication.Panes.ActivePane as ModelBuilderPaneViewModel).SetElementAlignmentStateAsync(_alignAction, isChecked);
         }
 
         protected internal override void OnUpdate()

@@ -33,11 +33,11 @@ namespace ArcGIS.Desktop.GeoProcessing
             return view.AllElementsStyleStateAsync(_styleAction);
         }
 
-        public override async Task ApplyAsync(bool flag)
+        public override async Task ApplyAsync(bool isChecked)
         {
             if (!(FrameworkApplication.Panes.ActivePane is ModelBuilderPaneViewModel view))
                 return;
-            await view.SetElementStyleStateAsync(_styleAction, flag);
+            await view.SetElementStyleStateAsync(_styleAction, isChecked);
         }
         #endregion "methods"
 

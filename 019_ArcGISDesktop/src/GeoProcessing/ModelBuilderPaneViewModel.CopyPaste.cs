@@ -227,9 +227,9 @@ namespace ArcGIS.Desktop.GeoProcessing
                                 {
                                     if (((DiagramItem)box)?.Id != null)
                                     {
-                                        var visElement2 = new MBClipBoardVisualElement(box as ShapeNode);
-                                        ElementList.Add(visElement2);
-                                        copyBounds.Union(visElement2.Bounds);
+                                        var attachedElement = new MBClipBoardVisualElement(box as ShapeNode);
+                                        ElementList.Add(attachedElement);
+                                        copyBounds.Union(attachedElement.Bounds);
                                         VisualElementDictionary.TryAdd(((DiagramItem)box).Id as string, box);
                                     }
                                 }

@@ -108,12 +108,12 @@ namespace ArcGIS.Desktop.GeoProcessing
 		}
 
 		/// <summary>Sets the element style state(async)</summary>
-		internal async Task SetElementStyleStateAsync(FontStyleCommand action, bool flag)
+		internal async Task SetElementStyleStateAsync(FontStyleCommand action, bool isChecked)
 		{
-			await this.SetElemenStyleStateAsync(action, flag);
+			await this.SetElemenStyleStateAsync(action, isChecked);
 		}
 
-		internal async Task SetElemenStyleStateAsync(FontStyleCommand action, bool flag)
+		internal async Task SetElemenStyleStateAsync(FontStyleCommand action, bool isChecked)
 		{
 			// The operation is built before the fonts change; with no selection it still runs with
 			// a count of zero while only the diagram default changes.
@@ -122,13 +122,13 @@ namespace ArcGIS.Desktop.GeoProcessing
 			switch (action)
 			{
 				case FontStyleCommand.Bold:
-					FontBoldButton(flag);
+					FontBoldButton(isChecked);
 					break;
 				case FontStyleCommand.Italic:
-					FontItalicButton(flag);
+					FontItalicButton(isChecked);
 					break;
 				case FontStyleCommand.Underline:
-					FontUnderlineButton(flag);
+					FontUnderlineButton(isChecked);
 					break;
 			}
 
@@ -146,7 +146,7 @@ namespace ArcGIS.Desktop.GeoProcessing
 				return this.diagram.nodeTextAlignment == alignment;
 			}
 
-			bool flag = false;
+			bool allMatch = false;
 
 			if (count > 0)
 			{
@@ -154,13 +154,13 @@ namespace ArcGIS.Desktop.GeoProcessing
 				{
 					if (s.TextAlignment == alignment)
 					{
-						flag = true;
+						allMatch = true;
 						continue;
 					}
 					return false;
 				}
 			}
-			return flag;
+			return allMatch;
 		}
 
 		/// <summary>Sets the Font alignment(async).</summary>
@@ -210,7 +210,7 @@ namespace ArcGIS.Desktop.GeoProcessing
 		}
 
 		/// <summary>Sets the element alignment state(async).</summary>
-		internal async Task SetElementAlignmentStateAsync(FontAlignemt action, bool flag)
+		internal async Task SetElementAlignmentStateAsync(FontAlignemt action, bool isChecked)
 		{
 			TextAlignment alignment = TextAlignment.Left;
 			switch (action)
@@ -227,14 +227,14 @@ namespace ArcGIS.Desktop.GeoProcessing
 			}
 			// A false flag changes nothing; an unmatched action would fall back to Left only when
 			// the flag is true.
-			if (flag)
+			if (isChecked)
 			{
 				await this.SetFontAlignmentAsync(alignment);
 			}
 		}
 
 		// Recursively collect linked elements starting from the given node.
-		internal static void beb(in MBNode n, in HashSet<MBNode> hs, in List<MBNode> elements)
+		internal static void CollectLinkedElements(in MBNode n, in HashSet<MBNode> hs, in List<MBNode> elements)
 		{
 			// The visited set stops cycles and duplicates; elements may be null, in which case
 			// only hs is filled.
@@ -258,7 +258,7 @@ namespace ArcGIS.Desktop.GeoProcessing
 						// chain.
 						if (mbLink.LinkType == LinkTypeEnum.Parameter || mbLink.LinkType == LinkTypeEnum.PreCondition || mbLink.LinkType == LinkTypeEnum.Environment)
 						{
-							beb(prevMbNode, hs, elements);
+							CollectLinkedElements(prevMbNode, hs, elements);
 						}
 					}
 				}

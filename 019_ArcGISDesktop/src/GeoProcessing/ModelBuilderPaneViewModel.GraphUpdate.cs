@@ -314,14 +314,14 @@ namespace ArcGIS.Desktop.GeoProcessing
 
             ArrangeNewElements(sourceNode);
 
-            var ev1 = Task.CompletedTask;
+            var completedTask = Task.CompletedTask;
             // Refreshes the source node's group so its bounds cover the added nodes.
             if (ContainerNode.GetContainer(sourceNode) is MBGroupNode source)
                 source.UpdateBounds(true);
 
             // The iterator check runs on the worker thread and ignores any failure, so the edit
             // status is still returned.
-            var ev2 = QueuedTask.Run(() =>
+            var iteratorCheckTask = QueuedTask.Run(() =>
             {
                 try
                 {
@@ -336,8 +336,8 @@ namespace ArcGIS.Desktop.GeoProcessing
                 return ReturnStatus;
             }, TaskCreationOptions.None);
 
-            // ev1 has already completed, so the result is the status from the queued task.
-            var ev=Task.WhenAll(ev1,ev2).ContinueWith(_=> ev2.Result);
+            // completedTask has already completed, so the result is the status from the queued task.
+            var ev=Task.WhenAll(completedTask,iteratorCheckTask).ContinueWith(_=> iteratorCheckTask.Result);
             // The root is only needed for the layout that ran synchronously above, so it is
             // cleared without waiting for the queued task.
             _layout.Root = null;

@@ -554,13 +554,13 @@ namespace ArcGIS.Desktop.GeoProcessing
                 {
                     // The master is looked up again by Id, so the node currently in the diagram
                     // with that Id receives the attachment.
-                    DiagramNode obj = diagram.FindNodeById(pair.Value.Id);
-                    if (obj is not null)
+                    DiagramNode master = diagram.FindNodeById(pair.Value.Id);
+                    if (master is not null)
                     {
-                        pair.Key.AttachTo(obj, AttachToNode.Bounds);
+                        pair.Key.AttachTo(master, AttachToNode.Bounds);
                         // This lets the label follow its master when the master is moved into or
                         // out of a container.
-                        obj.SubordinateGroup.FollowMasterContainment = true;
+                        master.SubordinateGroup.FollowMasterContainment = true;
                     }
                 }
             }

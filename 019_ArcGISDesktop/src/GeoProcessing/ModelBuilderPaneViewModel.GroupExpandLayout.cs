@@ -269,13 +269,13 @@ namespace ArcGIS.Desktop.GeoProcessing
 
         List<DiagramNode> overlaps = FindOverlaps(group, overlappedNodes, node, minDist);
 
-        foreach (DiagramNode node1 in overlaps)
+        foreach (DiagramNode overlapNode in overlaps)
         {
-          ShapeNode sNode = node1 as ShapeNode;
-          Point center1 = node1.GetCenter();
-          Rect bounds1 = node1.Bounds;
-          double dx = center1.X - center.X;
-          double dy = center1.Y - center.Y;
+          ShapeNode sNode = overlapNode as ShapeNode;
+          Point overlapCenter = overlapNode.GetCenter();
+          Rect overlapBounds = overlapNode.Bounds;
+          double dx = overlapCenter.X - center.X;
+          double dy = overlapCenter.Y - center.Y;
 
           // Separation runs along the axis with the larger centre offset, so a node mostly to one
           // side moves sideways and a node mostly above or below moves vertically. When |dx|
@@ -289,29 +289,29 @@ namespace ArcGIS.Desktop.GeoProcessing
               // the current node.
               if (sNode != null && sNode.Shape == Shapes.RoundRect)
               {
-                bounds1.X = node.Bounds.Left - bounds1.Width - minDist;
+                overlapBounds.X = node.Bounds.Left - overlapBounds.Width - minDist;
               }
               else if (sNode != null)
               {
-                bounds1.X = node.Bounds.Right + minDist;
+                overlapBounds.X = node.Bounds.Right + minDist;
               }
               else
               {
-                bounds1.X = node.Bounds.Left - bounds1.Width - minDist;
+                overlapBounds.X = node.Bounds.Left - overlapBounds.Width - minDist;
               }
             }
             else
-              bounds1.X = node.Bounds.Right + minDist;
+              overlapBounds.X = node.Bounds.Right + minDist;
           }
           else if (dy < 0)
-            bounds1.Y = node.Bounds.Top - bounds1.Height - minDist;
+            overlapBounds.Y = node.Bounds.Top - overlapBounds.Height - minDist;
           else
-            bounds1.Y = node.Bounds.Bottom + minDist;
+            overlapBounds.Y = node.Bounds.Bottom + minDist;
 
           // Bounds is a struct copy, so the new position only takes effect when it is assigned
           // back to the node.
-          node1.Bounds = bounds1;
-          nodes.Enqueue(node1);
+          overlapNode.Bounds = overlapBounds;
+          nodes.Enqueue(overlapNode);
         }
       }
     }

@@ -62,8 +62,8 @@ namespace ArcGIS.Desktop.GeoProcessing
           // move subordinate nodes too
           foreach (DiagramNode node in group.AttachedNodes)
           {
-            Rect nodeRect2 = node.Bounds;
-            nodeRect2.X = nodeRect2.X + nXIncrement;
+            Rect attachedRect = node.Bounds;
+            attachedRect.X = attachedRect.X + nXIncrement;
           }
         }
 
@@ -602,7 +602,7 @@ namespace ArcGIS.Desktop.GeoProcessing
         if (string.IsNullOrEmpty(path))
           return Task.CompletedTask;
 
-        System.Threading.Tasks.Task task1;
+        System.Threading.Tasks.Task refreshTask;
         var ext = Path.GetExtension(path).ToLower();
 
         // Containers of these kinds are refreshed directly. Items whose parent is a geodatabase
@@ -610,24 +610,24 @@ namespace ArcGIS.Desktop.GeoProcessing
         // GetDirectoryName yields an empty or null path.
         if (ext == @".tbx" || ext == @".atbx" || ext == @".gdb" || ext == @".sde")
         {
-          task1 = Project.Current?.GetInternal()?.RefreshProjectItemsAsync(path);
+          refreshTask = Project.Current?.GetInternal()?.RefreshProjectItemsAsync(path);
         }
         else
         {
           string parentPath = Path.GetDirectoryName(path);
           ext = Path.GetExtension(parentPath).ToLower();
-          if (ext == @".gdb" || ext == @".sde") task1 = Project.Current?.GetInternal()?.RefreshProjectItemsAsync(path);
+          if (ext == @".gdb" || ext == @".sde") refreshTask = Project.Current?.GetInternal()?.RefreshProjectItemsAsync(path);
           else
           {
             // Selection is only attempted for the original path, never for its parents.
-            task1 = RefreshCatalogAsync(parentPath, try_select: false);
+            refreshTask = RefreshCatalogAsync(parentPath, try_select: false);
           }
         }
 
         // The selection waits until the refresh task finishes.
         if (try_select)
-          return task1.ContinueWith(t => GeoprocessingProjectItem.make_selected(path, false));
-        return task1 ?? Task.CompletedTask;
+          return refreshTask.ContinueWith(t => GeoprocessingProjectItem.make_selected(path, false));
+        return refreshTask ?? Task.CompletedTask;
       }
       catch
       {

@@ -307,9 +307,9 @@ namespace ArcGIS.Desktop.GeoProcessing
                             // A "<<" + paramName key carries an id for the same parameter. The id
                             // fills an empty value, and it replaces a non-empty value only when
                             // the id is a key in aiToolCache.
-                            if (values.TryGetValue("<<" + paramName, out object valueObj1))
+                            if (values.TryGetValue("<<" + paramName, out object idValueObj))
                             {
-                                valueId = paramObjectToString(valueObj1, it);
+                                valueId = paramObjectToString(idValueObj, it);
                                 if (String.IsNullOrEmpty(newValue) && !String.IsNullOrEmpty(valueId))
                                 {
                                     newValue = valueId;
@@ -341,10 +341,10 @@ namespace ArcGIS.Desktop.GeoProcessing
                                 // Outputs are always set directly.
                                 if (!String.IsNullOrEmpty(valueId) && !isOutput)   //update current tool parameter name
                                 {
-                                    if (ModelBuilderAssistantExtension.aiToolCache.TryGetValue(valueId, out var cacheItem1)
-                                        || ModelBuilderAssistantExtension.aiToolCache.TryGetValue(newValue, out cacheItem1))
+                                    if (ModelBuilderAssistantExtension.aiToolCache.TryGetValue(valueId, out var cacheItem)
+                                        || ModelBuilderAssistantExtension.aiToolCache.TryGetValue(newValue, out cacheItem))
                                     {
-                                        cacheItem1.ToolParameterName = paramName;
+                                        cacheItem.ToolParameterName = paramName;
                                         continue;
                                     }
                                 }

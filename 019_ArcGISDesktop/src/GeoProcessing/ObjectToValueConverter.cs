@@ -98,13 +98,13 @@ namespace ArcGIS.Desktop.GeoProcessing
 		/// </summary>
 		static private string to_string(IEnumerable<object> list, out object /*?*/ oref) {
 			List<object> refs = new List<object>();
-			var array = list.Select(it => {
+			var itemTexts = list.Select(it => {
 				string str = ToString(it, out object/*?*/ oref);
 				if (oref != null) { refs.Add(oref); }
 				return str;
 			});
 			// The Select is lazy, so refs is filled only here; it must be read after the Join.
-			var str = string.Join(";", array);
+			var str = string.Join(";", itemTexts);
 			oref = (refs.Count > 0) ? refs : null;
 			return str;
 		}

@@ -68,10 +68,10 @@ namespace ArcGIS.Desktop.GeoProcessing {
           int cost = (t[j] == s[i]) ? 0 : 1;
 
           // Step 6
-          int min1 = LevDistance[i + 0, j + 1] + 1; // deletion cost
-          int min2 = LevDistance[i + 1, j + 0] + 1; // insertion cost
-          int min3 = LevDistance[i + 0, j + 0] + cost; // substitution cost
-          int val = ((min1 < min2) ? ((min1 < min3) ? min1 : min3) : ((min2 < min3) ? min2 : min3));
+          int deletion = LevDistance[i + 0, j + 1] + 1; // deletion cost
+          int insertion = LevDistance[i + 1, j + 0] + 1; // insertion cost
+          int substitution = LevDistance[i + 0, j + 0] + cost; // substitution cost
+          int val = ((deletion < insertion) ? ((deletion < substitution) ? deletion : substitution) : ((insertion < substitution) ? insertion : substitution));
           LevDistance[i + 1, j + 1] = val;
         }
       }
@@ -152,11 +152,11 @@ namespace ArcGIS.Desktop.GeoProcessing {
           int val = System.Math.Min(System.Math.Min(LevDistance[i, j + 1] + 1, LevDistance[i + 1, j] + 1), LevDistance[i, j] + cost);
           if (0 < i && 0 < j) {
             // Custom code added for Damerau-Levenshtein distance
-            int val1 = LevDistance[i - 1, j - 1] + 1;
+            int transposition = LevDistance[i - 1, j - 1] + 1;
             // Two adjacent characters appear swapped, so one transposition from two cells back can
             // beat the three-step result.
-            if (s[i - 1] == t[j] && s[i] == t[j - 1] && val1 < val) { // Step 7
-              val = val1;
+            if (s[i - 1] == t[j] && s[i] == t[j - 1] && transposition < val) { // Step 7
+              val = transposition;
             }
           }
 

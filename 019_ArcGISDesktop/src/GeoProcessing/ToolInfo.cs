@@ -18,8 +18,7 @@ namespace ArcGIS.Desktop.GeoProcessing
         {
           get
           {
-            string str = toolInfoExt.getDisplayName(in this._node);
-            return str;
+            return toolInfoExt.getDisplayName(in this._node);
           }
         }
 
@@ -54,9 +53,9 @@ namespace ArcGIS.Desktop.GeoProcessing
           {
             // Null means not looked up yet. An empty result is kept too, so HasImage stays false
             // without a second lookup.
-            string str = this._imageSource;
-            if (str != null)
-              return str;
+            string cached = this._imageSource;
+            if (cached != null)
+              return cached;
             string image = toolInfoExt.get_image(this);
             this._imageSource = image;
             return image;
@@ -81,17 +80,17 @@ namespace ArcGIS.Desktop.GeoProcessing
             if (!this.IsValid)
               return false;
             System.Xml.Linq.XElement node = this._node;
-            string str;
+            string localName;
             if (node == null)
             {
-              str = null;
+              localName = null;
             }
             else
             {
               System.Xml.Linq.XName name = node.Name;
-              str = name.LocalName;
+              localName = name.LocalName;
             }
-            return str == "tool";
+            return localName == "tool";
           }
         }
 
@@ -165,15 +164,15 @@ namespace ArcGIS.Desktop.GeoProcessing
           {
             // Worked out once and cached, so a "failed" attribute added to the node later is not
             // seen.
-            bool? isValid1 = this._isValid;
-            bool flag1 = isValid1.GetValueOrDefault();
-            if (!isValid1.HasValue)
+            bool? cached = this._isValid;
+            bool isValid = cached.GetValueOrDefault();
+            if (!cached.HasValue)
             {
               // An entry is valid only when it has a node and that node has no "failed" attribute.
-              flag1 = this._node != null && this._node.Attribute((System.Xml.Linq.XName) "failed") == null;
-              this._isValid = new bool?(flag1);
+              isValid = this._node != null && this._node.Attribute((System.Xml.Linq.XName) "failed") == null;
+              this._isValid = new bool?(isValid);
             }
-            return flag1;
+            return isValid;
           }
         }
 
@@ -269,8 +268,8 @@ namespace ArcGIS.Desktop.GeoProcessing
         {
           get
           {
-            string str = this._node?.Attribute((System.Xml.Linq.XName) "toolboxalias")?.Value;
-            return str ?? string.Empty;
+            string alias = this._node?.Attribute((System.Xml.Linq.XName) "toolboxalias")?.Value;
+            return alias ?? string.Empty;
           }
         }
 

@@ -439,36 +439,36 @@ internal sealed class ToolProperties : IDisposable
             if (element != null)
                 _summary.init(element.Value);
 
-            var element1 = xdoc.Root.Element("illustration_path");
-            if (element1 != null)
-                _illustrationPath.init(element1.Value);
+            var illustrationPathElement = xdoc.Root.Element("illustration_path");
+            if (illustrationPathElement != null)
+                _illustrationPath.init(illustrationPathElement.Value);
 
-            var element2 = xdoc.Root.Element("relativePath");
-            if (element2 != null)
-                _useRelativePath.init(element2.Value == "true");
+            var relativePathElement = xdoc.Root.Element("relativePath");
+            if (relativePathElement != null)
+                _useRelativePath.init(relativePathElement.Value == "true");
 
-            var element3 = xdoc.Root.Element("codeBlock");
-            if (element3 != null)
-                _codeBlock.init(element3.Value);
+            var codeBlockElement = xdoc.Root.Element("codeBlock");
+            if (codeBlockElement != null)
+                _codeBlock.init(codeBlockElement.Value);
 
-            var element4 = xdoc.Root.Element("hasEmbeddedScript");
-            if (element4 != null)
-                _hasEmbeddedScript.init(element4.Value == "true");
+            var hasEmbeddedScriptElement = xdoc.Root.Element("hasEmbeddedScript");
+            if (hasEmbeddedScriptElement != null)
+                _hasEmbeddedScript.init(hasEmbeddedScriptElement.Value == "true");
 
             // The script file path is read only for tools whose script lives outside the toolbox.
             if (!HasEmbeddedScript)
             {
-                var element5 = xdoc.Root.Element("scriptFilePath");
-                if (element5 != null)
-                    _scriptFile.init(element5.Value);
+                var scriptFilePathElement = xdoc.Root.Element("scriptFilePath");
+                if (scriptFilePathElement != null)
+                    _scriptFile.init(scriptFilePathElement.Value);
             }
 
-            var element6 = xdoc.Root.Element("hasPassword");
-            if (element6 != null)
-                _hasPassword.init(element6.Value == "true");
+            var hasPasswordElement = xdoc.Root.Element("hasPassword");
+            if (hasPasswordElement != null)
+                _hasPassword.init(hasPasswordElement.Value == "true");
 
-            var element7 = xdoc.Root.Element("canAlterTool");
-            CanAlter = element7?.Value == "true";
+            var canAlterToolElement = xdoc.Root.Element("canAlterTool");
+            CanAlter = canAlterToolElement?.Value == "true";
         }
         catch (Exception ex)
         {
@@ -494,17 +494,17 @@ internal sealed class ToolProperties : IDisposable
         _displayName.init(string.Empty);
         _name.init(string.Empty);
         // padding tool name and display name
-        var nstr1 = "Script";
+        var defaultName = "Script";
         var padding = 0;
         // Names in the set are lowercase, so the test is case-insensitive. If "script" and
         // "script1" are taken, the new name is "Script2".
-        while (cached_name.Contains(nstr1.ToLower()))
+        while (cached_name.Contains(defaultName.ToLower()))
         {
-            nstr1 = $"{"Script"}{++padding}";
+            defaultName = $"{"Script"}{++padding}";
         }
 
-        DisplayName = nstr1;
-        Name = nstr1;
+        DisplayName = defaultName;
+        Name = defaultName;
         // Category must not be null here. It defaults to empty, which Path.Combine accepts.
         _tool_path = Path.Combine(ToolboxPath, Category, Name);
 

@@ -82,7 +82,7 @@ internal static class ToolPropertiesExt
                 var envisors = envinfo_xdoc.Root
                     .Elements()
                     .Select(it =>
-                        new ar<string, string>(it.Attribute("name").Value,
+                        new NameLabel<string, string>(it.Attribute("name").Value,
                             it.Element("displayname").Value))
                     .ToList();
                 // Adds an empty-name entry, giving callers a blank choice.
@@ -158,7 +158,7 @@ internal static class ToolPropertiesExt
                 var rr = XDocument.Parse(GeoprocessingModule.getIGPService().QueryTools(toolbox_path))
                     .Root.Descendants("tool")
                     .Select(it =>
-                        new ar<string, string>(it.Attribute("name").Value.ToLower(),
+                        new NameLabel<string, string>(it.Attribute("name").Value.ToLower(),
                             it.Element("displayname").Value.ToLower()))
                     .Where(pair => pair.name != skip_name);
 

@@ -27,10 +27,10 @@ namespace ArcGIS.Desktop.GeoProcessing
             if (pane == null) return Task.FromResult<bool?>(default);
             return Task.FromResult(pane.ZoomToSelection);
         }
-        public override Task ApplyAsync(bool flag)
+        public override Task ApplyAsync(bool isChecked)
         {
             var pane = FrameworkApplication.Panes.ActivePane as ModelBuilderPaneViewModel;
-            pane.ZoomToSelection = flag;
+            pane.ZoomToSelection = isChecked;
             return Task.FromResult(0);
         }
 
@@ -76,10 +76,10 @@ namespace ArcGIS.Desktop.GeoProcessing
             if (pane == null) return Task.FromResult<bool?>(default);
             return Task.FromResult(!pane.ZoomToSelection);
         }
-        public override Task ApplyAsync(bool flag)
+        public override Task ApplyAsync(bool isChecked)
         {
             var pane = FrameworkApplication.Panes.ActivePane as ModelBuilderPaneViewModel;
-            pane.ZoomToSelection = !flag;
+            pane.ZoomToSelection = !isChecked;
             return Task.FromResult(0);
         }
 

@@ -212,14 +212,14 @@ namespace ArcGIS.Desktop.GeoProcessing
     {
       try
       {
-        var result2 = result == null ? _result : result;
-        XElement xelt = System.Xml.Linq.XDocument.Parse(result2._return_xml).Root;
+        var appliedResult = result == null ? _result : result;
+        XElement xelt = System.Xml.Linq.XDocument.Parse(appliedResult._return_xml).Root;
         xelt.SetAttributeValue("ticks2", DateTime.UtcNow.Ticks);
         // A result whose start ticks is "0" inherits the start time of the record it replaces, so
         // the header keeps the real start time.
         if (xelt.Attribute("ticks").Value == "0")
           xelt.SetAttributeValue("ticks", _dataXML.Attribute("ticks").Value);
-        result2._return_xml = xelt.ToString();
+        appliedResult._return_xml = xelt.ToString();
         _dataXML = xelt;
         // Clearing the cached times makes the getters read them again from the new XML.
         _timestamp = null;
@@ -227,9 +227,9 @@ namespace ArcGIS.Desktop.GeoProcessing
         NotifyPropertyChanged("timestamp");
         NotifyPropertyChanged("timestamp2");
         NotifyPropertyChanged("HeaderName");
-        Progress.stop(((IGPResult)result2).IsFailed);
+        Progress.stop(((IGPResult)appliedResult).IsFailed);
 
-        if(((IGPResult)result2).Parameters != null)
+        if(((IGPResult)appliedResult).Parameters != null)
         {
           _params = null;
           params_refresh = true;
@@ -245,7 +245,7 @@ namespace ArcGIS.Desktop.GeoProcessing
         var known_unparseable_expr = new List<int>() { 539, 2717, 3741, 160195, 160142, 2536 };
         // Takes the error code of the second message; fewer than two messages throws here and the
         // outer catch skips the expression log.
-        int currErrorCode = (((IGPResult)result2).Messages?.ToList()[1].ErrorCode).Value;
+        int currErrorCode = (((IGPResult)appliedResult).Messages?.ToList()[1].ErrorCode).Value;
 
         // The codes in the list signal that the expression could not be parsed, so only
         // expressions that parsed are recorded.
@@ -318,11 +318,11 @@ namespace ArcGIS.Desktop.GeoProcessing
 
     internal string jobID => _dataXML?.Attribute("jobID")?.Value;
 
-    internal void set_FavoritePin(bool flag)
+    internal void set_FavoritePin(bool pinned)
     {
       // Passing null removes the attribute, so an unpinned record stores nothing and favoritePin
       // reads false.
-      _dataXML.SetAttributeValue("favoritePin", flag ? flag : null);
+      _dataXML.SetAttributeValue("favoritePin", pinned ? pinned : null);
       save_project_item(this);
     }
 

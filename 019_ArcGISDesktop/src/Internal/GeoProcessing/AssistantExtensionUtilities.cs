@@ -445,9 +445,9 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
 					// Earlier fixes are appended to the request, so each later clause sees the
 					// ones already chosen.
 					var (fr, _) = await Internal.Mapping.AIUtilities.GenerateWhereClauseAsync(context, $"{lastAsk}{logBuilder}", null, false);
-					if (fr is not AIFunctionError && fr.Result is Dictionary<string, string> val2)
+					if (fr is not AIFunctionError && fr.Result is Dictionary<string, string> clauseResult)
 					{
-						if (val2.TryGetValue("where", out var where))
+						if (clauseResult.TryGetValue("where", out var where))
 						{
 							logBuilder.Append($"<queryFixed>{where}</queryFixed>");
 							try

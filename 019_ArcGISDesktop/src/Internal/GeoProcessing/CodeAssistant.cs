@@ -298,18 +298,18 @@ internal class CodeAssistantExtension : IAICodeChatExtension
             }
 
             // remove PII infromation from the calidation state too
-            if (_codeValidationState["userAsk"] is string userAsk1)
+            if (_codeValidationState["userAsk"] is string storedUserAsk)
             {
-                _codeValidationState["userAsk"] = CodeAssistantUtil.RemovePII(userAsk1);
+                _codeValidationState["userAsk"] = CodeAssistantUtil.RemovePII(storedUserAsk);
             }
-            if (_codeValidationState["original_responce"] is string original_responce1)
+            if (_codeValidationState["original_responce"] is string storedResponse)
             {
-                _codeValidationState["original_responce"] = CodeAssistantUtil.RemovePII(original_responce1);
+                _codeValidationState["original_responce"] = CodeAssistantUtil.RemovePII(storedResponse);
             }
-            if (_codeValidationState["validation_response"] is valid_struct valid1)
+            if (_codeValidationState["validation_response"] is valid_struct validation)
             {
-                valid1 = new valid_struct(valid1.ok, CodeAssistantUtil.RemovePII(valid1.text), valid1.error, valid1.invalid_names, valid1.api_signatures);
-                _codeValidationState["validation_response"] = valid1;
+                validation = new valid_struct(validation.ok, CodeAssistantUtil.RemovePII(validation.text), validation.error, validation.invalid_names, validation.api_signatures);
+                _codeValidationState["validation_response"] = validation;
             }
             string json = JsonSerializer.Serialize(_codeValidationState);
             var msg = new ipc_message("ok", "generate-log", new string[] { "0", "ok", json });
@@ -447,19 +447,19 @@ internal class CodeAssistantExtension : IAICodeChatExtension
 
         sb.AppendLine("\nGeneral fix tasks:");
 
-        // num numbers only the tasks that apply: for example, with both names and signatures the
+        // taskNumber numbers only the tasks that apply: for example, with both names and signatures the
         // list runs 1 to 5, and with names only it runs 1 to 3.
-        int num = 0;
+        int taskNumber = 0;
         if (invalidNames != null)
-            sb.AppendLine($"{++num}. Replace invalid arcpy symbols with correct, stable APIs (no speculation).");
+            sb.AppendLine($"{++taskNumber}. Replace invalid arcpy symbols with correct, stable APIs (no speculation).");
         if (apiSigs != null)
         {
-            sb.AppendLine($"{++num}. Conform calls & parameter names to signatures above when provided.");
-            sb.AppendLine($"{++num}. Normalize parameter order: required first (positional if required), then keyword args.");
+            sb.AppendLine($"{++taskNumber}. Conform calls & parameter names to signatures above when provided.");
+            sb.AppendLine($"{++taskNumber}. Normalize parameter order: required first (positional if required), then keyword args.");
         }
 
-        sb.AppendLine($"{++num}. Remove unused imports; keep imports minimal.");
-        sb.AppendLine($"{++num}. Preserve comments and working logic; do not refactor unrelated parts");
+        sb.AppendLine($"{++taskNumber}. Remove unused imports; keep imports minimal.");
+        sb.AppendLine($"{++taskNumber}. Preserve comments and working logic; do not refactor unrelated parts");
 
         // fixprompt is built but never placed into args; only the builder text is sent as userAsk.
         var fixprompt = "";

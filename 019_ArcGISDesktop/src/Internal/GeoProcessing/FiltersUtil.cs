@@ -133,21 +133,21 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
 								var filter = new ArcGIS.Desktop.Core.BrowseProjectFilter();
 								foreach (var ff in x.Elements())
 								{
-									var filter1 = ArcGIS.Desktop.Core.BrowseProjectFilter.GetFilter(ff.Attribute(name: "id").Value);
+									var childFilter = ArcGIS.Desktop.Core.BrowseProjectFilter.GetFilter(ff.Attribute(name: "id").Value);
 									if (ff.HasElements)
 									{
 										var nameAttr = ff.Attribute("Name");
 										if (nameAttr != null)
-											filter1.Name = nameAttr.Value;
+											childFilter.Name = nameAttr.Value;
 										foreach (var f1 in ff.Elements())
 										{
 											if (f1.Attribute(name:"action").Value == "allow")
-												filter1.AddCanBeTypeId(f1.Attribute(name:"id").Value);
+												childFilter.AddCanBeTypeId(f1.Attribute(name:"id").Value);
 											else
-												filter1.AddDontBrowseIntoTypeId(f1.Attribute(name: "id").Value);
+												childFilter.AddDontBrowseIntoTypeId(f1.Attribute(name: "id").Value);
 										}
 									}
-									filter.Filters.Add(filter1);
+									filter.Filters.Add(childFilter);
 								}
 								// A single child is stored on its own rather than wrapped, so
 								// callers get a flat filter.

@@ -735,7 +735,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
                 // Try to match wanted value string wirh AI values by matching IDs to add additional links to the model.
                 if (item.Value.ToolParameterName != null)
                 {
-                    string xmlcontent2 = await QueuedTask.Run(() =>
+                    string linkedXml = await QueuedTask.Run(() =>
                     {
                         return _mbViewModel._processor?.ConnectElements(item.Value.ElementTag, elementName, item.Value.ToolParameterName, 101);
                     });
@@ -747,7 +747,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
                     {
                         await Application.Current.Dispatcher.Invoke(async () =>
                         {
-                            await _mbViewModel.UpdateGraphAsync(xmlcontent2, _mbViewModel.ElementInsertPos.X, _mbViewModel.ElementInsertPos.Y, false);
+                            await _mbViewModel.UpdateGraphAsync(linkedXml, _mbViewModel.ElementInsertPos.X, _mbViewModel.ElementInsertPos.Y, false);
                         });
                     }
                     // The parameter name is cleared after connecting, so the same link is not made

@@ -821,10 +821,10 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing {
             // "**in case there are no sinks** sa.Sink > sa.FlowDirection". A null or empty reason
             // leaves the bare chain. workflows must not be null, because Select would throw; every
             // skill passes an array.
-            string[] workflows1 = workflows.Select(it => string.IsNullOrEmpty(it.reason) ? it.wrkflw : $"**{it.reason}** {it.wrkflw}").ToArray();
+            string[] workflowTexts = workflows.Select(it => string.IsNullOrEmpty(it.reason) ? it.wrkflw : $"**{it.reason}** {it.wrkflw}").ToArray();
 
             // The workflow list is numbered from 1, independently of the tips numbering.
-            string workFlows = $"**Workflow**: {enumerateStringArray(workflows1)}";
+            string workFlows = $"**Workflow**: {enumerateStringArray(workflowTexts)}";
             string importantIds = $"**Important tool id**: {enumerateStringArray(importantToolIds)}";
             string badWorkFlows = string.Empty;
             if (badWorkflows != null) {

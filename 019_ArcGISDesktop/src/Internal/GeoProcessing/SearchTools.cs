@@ -27,7 +27,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing {
   using Path = System.IO.Path;
 
   public static partial class SearchTools {
-    private sealed record jsC(string inputText, int max_len);
+    private sealed record InputTextRequest(string inputText, int max_len);
     private record struct embd_item(string key, float[] embd);
     private static Dictionary<string, cache_item> _cache = null;
     private static Dictionary<string, cache_item> _cacheMB = null;

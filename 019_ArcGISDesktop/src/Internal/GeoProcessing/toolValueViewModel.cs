@@ -100,7 +100,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
 	/// the row item. The parameter "edit" makes that binding two-way. Strings pass through
 	/// unchanged.
 	/// </summary>
-	internal class c2t : IValueConverter
+	internal class CellValueConverter : IValueConverter
 	{
 		public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
 		{

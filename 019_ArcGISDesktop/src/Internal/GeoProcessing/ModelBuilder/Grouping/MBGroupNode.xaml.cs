@@ -219,11 +219,11 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.Grouping
 		{
 			get
 			{
-				int count0 = 0, count1 = 0;
+				int subGroupCount = 0, processCount = 0;
 				foreach (DiagramNode node in this.Children)
 				{
 					if (node is MBGroupNode)
-						++count0;
+						++subGroupCount;
 					else
 					{
 						MBNode mbnode = node as MBNode;
@@ -231,16 +231,16 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.Grouping
                         // excluded from the tooltip count.
                         if (mbnode != null)
 						    if (mbnode.ElementType == MdElementTypeEnum.mdETProcess)
-							    ++count1;
+							    ++processCount;
 					}
 				}
 				string output =
 					Resx.ModelBuilder_GroupToolTipName +
 						string.Format("\n {0}\n\n", this.Caption) +
 					Resx.ModelBuilder_GroupToolTipSubGroups +
-						string.Format("\n {0}\n\n", count0) +
+						string.Format("\n {0}\n\n", subGroupCount) +
 					Resx.ModelBuilder_GroupToolTipProcessCount +
-						string.Format("\n {0}\n\n", count1) +
+						string.Format("\n {0}\n\n", processCount) +
 						"ErrorCount : "
 						+ ErrorCount.ToString();
 				return output;
@@ -688,21 +688,21 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.Grouping
 						{
 							foreach (DiagramNode subItem in item.SubordinateGroup?.AttachedNodes)
 							{
-								ShapeNode newNode2 = new ShapeNode(subItem as ShapeNode);
-								newDiagram.Nodes.Add(newNode2);
-								newNode2.Visible = true;
+								ShapeNode newAttachedNode = new ShapeNode(subItem as ShapeNode);
+								newDiagram.Nodes.Add(newAttachedNode);
+								newAttachedNode.Visible = true;
 								// Attachments without an Id are centred on their node. Attachments
 								// with an Id keep their own place and can be looked up later.
 								if (subItem.Id == null)
 								{
-									newNode2.AttachTo(newNode, AttachToNode.Center);
+									newAttachedNode.AttachTo(newNode, AttachToNode.Center);
 								}
 								else
 								{
-									newNode2.AttachTo(newNode, AttachToNode.SelfAdjust);
-									if (!groupBasedIdDictionary.ContainsKey(newNode2.Id as string))
+									newAttachedNode.AttachTo(newNode, AttachToNode.SelfAdjust);
+									if (!groupBasedIdDictionary.ContainsKey(newAttachedNode.Id as string))
 									{
-										groupBasedIdDictionary.Add(newNode2.Id as string, newNode2);
+										groupBasedIdDictionary.Add(newAttachedNode.Id as string, newAttachedNode);
 									}
 								}
 							}

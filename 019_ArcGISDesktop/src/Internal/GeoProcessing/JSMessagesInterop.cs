@@ -39,11 +39,11 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
 		/// <summary>
 		/// Any failure, including malformed Base64, yields (null, false) rather than an exception.
 		/// </summary>
-		public static ValueTuple<object, bool> Deserialize(string str, Type t)
+		public static ValueTuple<object, bool> Deserialize(string base64, Type t)
 		{
 			try
 			{
-				return NRBFDeserializer.Deserialize(new MemoryStream(Convert.FromBase64String(str), false), t);
+				return NRBFDeserializer.Deserialize(new MemoryStream(Convert.FromBase64String(base64), false), t);
 			}
 			catch (Exception)
 			{
@@ -59,8 +59,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
 		{
 			try
 			{
-				bool flag = NrbfDecoder.StartsWithPayloadHeader(strm);
-				if (flag)
+				if (NrbfDecoder.StartsWithPayloadHeader(strm))
 				{
 					return new ValueTuple<object, bool>(NRBFDeserializer.ReconstructInstance(NrbfDecoder.DecodeClassRecord(strm, null, false), t), true);
 				}
@@ -77,7 +76,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
 		/// </summary>
 		private static object ReconstructInstance(ClassRecord record, Type targetType)
 		{
-			object obj = Activator.CreateInstance(targetType);
+			object instance = Activator.CreateInstance(targetType);
 			foreach (FieldInfo fieldInfo in targetType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 			{
 				string name = fieldInfo.Name;
@@ -91,59 +90,59 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
 				}
 				else
 				{
-					object obj2;
+					object simpleValue;
 					if (fieldType == null || !fieldType.IsClass || !(fieldType == typeof(string)))
 					{
 						// Non-primitive types reaching here, such as arrays, are left null.
 						if (fieldType == null || !fieldType.IsPrimitive)
 						{
-							obj2 = null;
+							simpleValue = null;
 						}
 						else
 						{
 							Type type = fieldType;
-							object value2;
+							object primitiveValue;
 							if (type == typeof(int))
 							{
-								value2 = record.GetInt32(name);
+								primitiveValue = record.GetInt32(name);
 							}
 							else if (type == typeof(string))
 							{
-								value2 = record.GetString(name);
+								primitiveValue = record.GetString(name);
 							}
 							else if (type == typeof(byte[]))
 							{
-								value2 = ((SZArrayRecord<byte>)record.GetArrayRecord(name)).GetArray(true);
+								primitiveValue = ((SZArrayRecord<byte>)record.GetArrayRecord(name)).GetArray(true);
 							}
 							else if (type == typeof(double))
 							{
-								value2 = record.GetDouble(name);
+								primitiveValue = record.GetDouble(name);
 							}
 							else if (type == typeof(bool))
 							{
-								value2 = record.GetBoolean(name);
+								primitiveValue = record.GetBoolean(name);
 							}
 							else if (type == typeof(byte))
 							{
-								value2 = record.GetByte(name);
+								primitiveValue = record.GetByte(name);
 							}
 							else
 							{
 								// Primitive types without a branch above are set to null.
-								value2 = null;
+								primitiveValue = null;
 							}
-							obj2 = value2;
+							simpleValue = primitiveValue;
 						}
 					}
 					else
 					{
-						obj2 = record.GetString(name);
+						simpleValue = record.GetString(name);
 					}
-					value = obj2;
+					value = simpleValue;
 				}
-				fieldInfo.SetValue(obj, value);
+				fieldInfo.SetValue(instance, value);
 			}
-			return obj;
+			return instance;
 		}
 	}
 
@@ -297,31 +296,30 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
 			}
 			try
 			{
-				object obj = this.data;
-				toolHistoryData toolHistoryData = obj as toolHistoryData;
+				toolHistoryData toolHistoryData = this.data as toolHistoryData;
 				if (toolHistoryData != null)
 				{
-					int num = toolHistoryDataExt.MessagesCountSafe(toolHistoryData);
-					int num2;
+					int messageCount = toolHistoryDataExt.MessagesCountSafe(toolHistoryData);
+					int omittedTypeCount;
 					if (toolHistoryData.omit_MessageTypes == null)
 					{
-						num2 = 0;
+						omittedTypeCount = 0;
 					}
 					else
 					{
-						num2 = toolHistoryData.omit_MessageTypes.Count<GPMessageType>();
+						omittedTypeCount = toolHistoryData.omit_MessageTypes.Count<GPMessageType>();
 					}
 					// A key of 0 means no filtering, and the raw count is used.
-					int num3 = (num2 > 0) ? computeHashCode(toolHistoryData.omit_MessageTypes.Cast<int>(), num) : 0;
-					if (num3 != 0)
+					int filterKey = (omittedTypeCount > 0) ? computeHashCode(toolHistoryData.omit_MessageTypes.Cast<int>(), messageCount) : 0;
+					if (filterKey != 0)
 					{
-						if (num3 != this._state)
+						if (filterKey != this._state)
 						{
 							this._filtered = (from i in toolHistoryDataExt.MessagesSafe(toolHistoryData)
 							where !toolHistoryData.omit_MessageTypes.Contains(i.Type)
 							select i).ToList<IGPMessage>();
 						}
-						num = this._filtered.Count<IGPMessage>();
+						messageCount = this._filtered.Count<IGPMessage>();
 					}
 					else
 					{
@@ -329,7 +327,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
 						this._state = 0;
 						this._filtered = null;
 					}
-					return num;
+					return messageCount;
 				}
 			}
 			catch
