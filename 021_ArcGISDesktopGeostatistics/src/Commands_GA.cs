@@ -36,8 +36,7 @@ namespace ArcGIS.Desktop.Geostatistics
   {
     protected override async void update(GALayer gaLayer)
     {
-      bool flag = await gaLayer.getIsoQualityAsync();
-      IsChecked = flag;
+      IsChecked = await gaLayer.getIsoQualityAsync();
     }
     /// <summary>
     /// The click toggles IsChecked, and the new state is applied to every selected GALayer,

@@ -686,7 +686,7 @@ namespace ArcGIS.Desktop.Geostatistics.Symbology
             if (curRamp != null)
             {
                 // The ramp read back after the commit is shown without being committed again.
-                Boolean flag = _canUpdateRenderer;
+                Boolean savedCanUpdate = _canUpdateRenderer;
                 _canUpdateRenderer = false;
                 try
                 {
@@ -695,7 +695,7 @@ namespace ArcGIS.Desktop.Geostatistics.Symbology
                 catch
                 {
                 }
-                _canUpdateRenderer = flag;
+                _canUpdateRenderer = savedCanUpdate;
             }
         }
 
@@ -775,10 +775,10 @@ namespace ArcGIS.Desktop.Geostatistics.Symbology
 
                 // The combo shows Manual without its setter committing, because the method is
                 // written to the layer directly below.
-                Boolean flag = _canUpdateRenderer;
+                Boolean savedCanUpdate = _canUpdateRenderer;
                 _canUpdateRenderer = false;
                 SelectedClassificationMethod = 3;
-                _canUpdateRenderer = flag;
+                _canUpdateRenderer = savedCanUpdate;
             }
 
             // Any edit to a bound or label turns the layer to Manual, even when only labels
@@ -853,9 +853,9 @@ namespace ArcGIS.Desktop.Geostatistics.Symbology
         #endregion UpdateClassBreaks
 
         #region Legend events
-        private async void OnLegendClassChanged(LegendClassChangedEventArgs obj)
+        private async void OnLegendClassChanged(LegendClassChangedEventArgs args)
         {
-            if (obj?.ParentLayer == null)
+            if (args?.ParentLayer == null)
                 return;
 
             GALayer gaLayer;
@@ -863,7 +863,7 @@ namespace ArcGIS.Desktop.Geostatistics.Symbology
                 return;
 
             // Legend changes on other layers are ignored.
-            if (obj.ParentLayer != gaLayer)
+            if (args.ParentLayer != gaLayer)
                 return;
 
             //update nodata symbol button to display correct color
@@ -880,19 +880,19 @@ namespace ArcGIS.Desktop.Geostatistics.Symbology
 
         #region GALayerChanged
 
-        private void OnMapMemberPropertyChanged(MapMemberPropertiesChangedEventArgs obj)
+        private void OnMapMemberPropertyChanged(MapMemberPropertiesChangedEventArgs args)
         {
-            if (obj == null) return;
+            if (args == null) return;
 
             // Only rename hints matter here.
-            if (!obj.EventHints.Contains(MapMemberEventHint.Name)) return;
+            if (!args.EventHints.Contains(MapMemberEventHint.Name)) return;
 
             // We are only interested in renames of the selected layer
             Layer selectedLayer = GAModule.MappingInternal.ActiveTOC.MostRecentlySelectedLayer;
             if (selectedLayer == null) return;
 
             // SingleOrDefault throws if more than one member has the same URI.
-            var mapMember = obj.MapMembers.SingleOrDefault(val => val.URI == selectedLayer.URI);
+            var mapMember = args.MapMembers.SingleOrDefault(val => val.URI == selectedLayer.URI);
             if (mapMember == null) return;
 
             LayerName = mapMember.Name;
@@ -970,7 +970,7 @@ namespace ArcGIS.Desktop.Geostatistics.Symbology
                     CIMGALayer cim = await GAUtil.getCIMAsync(gaLayer);
                     // Every control is filled from the layer's CIM without committing. The flag is
                     // restored before the class breaks rebuild.
-                    var flag = _canUpdateRenderer;
+                    var savedCanUpdate = _canUpdateRenderer;
                     _canUpdateRenderer = false;
 
                     // Update Layer Name
@@ -1011,7 +1011,7 @@ namespace ArcGIS.Desktop.Geostatistics.Symbology
                     //
                     update_DisplayType(cim);
 
-                    _canUpdateRenderer = flag;
+                    _canUpdateRenderer = savedCanUpdate;
 
                     //update break classes
                     await UpdateClassBreaksAsync(cim);
@@ -1064,10 +1064,10 @@ namespace ArcGIS.Desktop.Geostatistics.Symbology
             if (nodataColor != null)
             {
                 // The swatch shows the layer's colour without writing it back to the layer.
-                Boolean flag = _canUpdateRenderer;
+                Boolean savedCanUpdate = _canUpdateRenderer;
                 _canUpdateRenderer = false;
                 SelectedNodataColor = nodataColor;
-                _canUpdateRenderer = flag;
+                _canUpdateRenderer = savedCanUpdate;
             }
         }
 
