@@ -49,7 +49,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
       // Selecting in the tree resets the disconnected list's index to -1. Together with the check
       // in DisconnectedCategories_SelectionChanged, only one of the two controls holds a selection
       // at a time.
-      if (sourceTreeView.SelectedItem is TreeViewItemViewModel item1)
+      if (sourceTreeView.SelectedItem is TreeViewItemViewModel selectedItem)
       {
         // reset index in disconnected categories listbox
         viewModel.SelectedIndexDisconnectedCategories = -1;
