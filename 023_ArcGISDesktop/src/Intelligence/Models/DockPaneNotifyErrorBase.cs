@@ -34,11 +34,11 @@ namespace ArcGIS.Desktop.Intelligence.Models
 		{
 			{
 				CreateNodeSetViewRes.NodeField,
-				(MessageType)1
+				MessageType.Warning
 			},
 			{
 				LinkChartPropertiesViewRes.ValidateKeyNodeSetDataSource,
-				(MessageType)0
+				MessageType.Error
 			}
 		};
 
@@ -76,13 +76,13 @@ namespace ArcGIS.Desktop.Intelligence.Models
 				List<ErrorMessageNotifyItem> list = new List<ErrorMessageNotifyItem>();
 				foreach (KeyValuePair<string, ICollection<string>> aggregateError in GetAggregateErrors())
 				{
-					MessageType messageType = (_errorMessageTypes.ContainsKey(aggregateError.Key) ? _errorMessageTypes[aggregateError.Key] : (MessageType)1);
+					MessageType messageType = (_errorMessageTypes.ContainsKey(aggregateError.Key) ? _errorMessageTypes[aggregateError.Key] : MessageType.Warning);
 					foreach (string item in aggregateError.Value)
 					{
 						list.Add(new ErrorMessageNotifyItem
 						{
 							MessageType = messageType,
-							Severity = (Severity)0,
+							Severity = Severity.High,
 							Message = aggregateError.Key + ": " + item,
 							CanClose = true
 						});

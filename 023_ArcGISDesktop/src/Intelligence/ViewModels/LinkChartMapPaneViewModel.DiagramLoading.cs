@@ -35,10 +35,10 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
 			// If the key is missing or its value is blank, LinkChartUri keeps its current value.
 			if (((CIMGenericView)_cimView).ViewProperties.ContainsKey("LinkChartUriKey"))
 			{
-				string text = ((CIMGenericView)_cimView).ViewProperties["LinkChartUriKey"].ToString();
-				if (!string.IsNullOrWhiteSpace(text))
+				string linkChartUri = ((CIMGenericView)_cimView).ViewProperties["LinkChartUriKey"].ToString();
+				if (!string.IsNullOrWhiteSpace(linkChartUri))
 				{
-					LinkChartUri = text;
+					LinkChartUri = linkChartUri;
 				}
 			}
 			LinkChart linkChartMapping = LinkChartMapping;

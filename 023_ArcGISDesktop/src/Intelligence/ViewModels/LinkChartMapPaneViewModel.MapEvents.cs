@@ -62,7 +62,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
             var mapMembers = obj.MapMembers.ToList();
             var eventHints = obj.EventHints.ToList();
 
-            if (Configuration.Helpers.ExtensionsForMapMemberPropertiesChangedEventArgs.GetMapMemberWithHint(obj, LinkChartUri, (MapMemberEventHint)3) is LinkChart linkChart)
+            if (Configuration.Helpers.ExtensionsForMapMemberPropertiesChangedEventArgs.GetMapMemberWithHint(obj, LinkChartUri, MapMemberEventHint.Name) is LinkChart linkChart)
             {
                 // A blank or whitespace name is ignored, so the caption keeps its previous value.
                 if (!string.IsNullOrWhiteSpace(linkChart.Name))
@@ -80,12 +80,12 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
             {
                 switch (eventHints[0])
                 {
-                    case (MapMemberEventHint)3:
-                    case (MapMemberEventHint)19:
-                    case (MapMemberEventHint)41:
-                    case (MapMemberEventHint)42:
-                    case (MapMemberEventHint)48:
-                    case (MapMemberEventHint)57:
+                    case MapMemberEventHint.Name:
+                    case MapMemberEventHint.Expansion:
+                    case MapMemberEventHint.Editability:
+                    case MapMemberEventHint.ShowPopups:
+                    case MapMemberEventHint.LabelVisibility:
+                    case MapMemberEventHint.LabelClasses:
                         return;
                 }
             }
@@ -100,7 +100,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
             // Links on the map are recomputed only when a layer belonging to this link chart
             // changed with hint 39 or 20. Any other change just refreshes the status bar.
             if (mapMembers.Where(x => x is Layer && linkChartMapMemberUris.Contains(x.URI)).ToList().Count > 0
-                && eventHints.Any(p => p == (MapMemberEventHint)39 || p == (MapMemberEventHint)20))
+                && eventHints.Any(p => p == MapMemberEventHint.DefinitionQuery || p == MapMemberEventHint.Visibility))
             {
                 await UpdateShowLinksOnMapAsync();
                 TriggerNotifyPropertyChangedForStatusBar();

@@ -152,8 +152,8 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Behaviors
 
                 // A pan is raised only when the sender is a TimelineBorder, but the previous point
                 // still advances.
-                var obj = senderAsUIElement as ArcGIS.Desktop.Internal.Intelligence.Timelines.Controls.TimelineBorder;
-                obj?.RaiseEvent(new Controls.TimelinePanRoutedEventArgs(Intelligence.Timelines.Controls.TimelineBorder.OnPanEvent, new Point(deltaX, deltaY), obj.ActualWidth, obj.ActualHeight));
+                var timelineBorder = senderAsUIElement as ArcGIS.Desktop.Internal.Intelligence.Timelines.Controls.TimelineBorder;
+                timelineBorder?.RaiseEvent(new Controls.TimelinePanRoutedEventArgs(Intelligence.Timelines.Controls.TimelineBorder.OnPanEvent, new Point(deltaX, deltaY), timelineBorder.ActualWidth, timelineBorder.ActualHeight));
 
                 myPreviousDragPoint = currentMouseDragPoint;
             }

@@ -16,22 +16,22 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Controls
 			MapTOC activeTOC = Modules.InternalMappingModule?.ActiveTOC;
 			// Distinct drops duplicate selections of the same lane; a missing TOC yields an empty
 			// list, not null.
-			List<TimelineSwimlane> obj = ((activeTOC != null) ? activeTOC.SelectedTimelineSwimlanes : null)?.Distinct().ToList() ?? new List<TimelineSwimlane>();
-			if (obj.Count != 0)
+			List<TimelineSwimlane> selectedSwimlanes = ((activeTOC != null) ? activeTOC.SelectedTimelineSwimlanes : null)?.Distinct().ToList() ?? new List<TimelineSwimlane>();
+			if (selectedSwimlanes.Count != 0)
 			{
 				// One timeline per lane, so two lanes of one timeline pass that timeline twice.
-				Modules.InternalMappingModule?.ShowTimelineSwimlaneProperties(obj.Select((TimelineSwimlane x) => x.Timeline).ToList(), obj, null, "esri_mapping_categoryDefinitionTimelineSwimlanePropertyPage");
+				Modules.InternalMappingModule?.ShowTimelineSwimlaneProperties(selectedSwimlanes.Select((TimelineSwimlane x) => x.Timeline).ToList(), selectedSwimlanes, null, "esri_mapping_categoryDefinitionTimelineSwimlanePropertyPage");
 				return;
 			}
-			MapTOC activeTOC2 = Modules.InternalMappingModule?.ActiveTOC;
-			List<TimelineLayer> obj2 = ((activeTOC2 != null) ? activeTOC2.SelectedTimelineLayers : null)?.Distinct().ToList() ?? new List<TimelineLayer>();
-			if (obj2.Count == 0)
+			MapTOC layersTOC = Modules.InternalMappingModule?.ActiveTOC;
+			List<TimelineLayer> selectedLayers = ((layersTOC != null) ? layersTOC.SelectedTimelineLayers : null)?.Distinct().ToList() ?? new List<TimelineLayer>();
+			if (selectedLayers.Count == 0)
 			{
 				return;
 			}
 			// Only the first selected layer's lane is opened; the other selected layers are
 			// ignored.
-			TimelineSwimlane swimlane = obj2.FirstOrDefault()?.Swimlane;
+			TimelineSwimlane swimlane = selectedLayers.FirstOrDefault()?.Swimlane;
 			if (swimlane != null)
 			{
 				Modules.InternalMappingModule?.ShowTimelineSwimlaneProperties(new List<Timeline> { swimlane.Timeline }, new List<TimelineSwimlane> { swimlane }, null, "esri_mapping_categoryDefinitionTimelineSwimlanePropertyPage");

@@ -58,7 +58,7 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Controls
 		/// </summary>
 		private void UnCheckCheckedTool()
 		{
-			string text = "";
+			string checkedToolId = "";
 			if (base.CurrentTimelinePane == null)
 			{
 				return;
@@ -66,19 +66,19 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Controls
 			// Pan is tested before zoom and select, so only the first enabled tool is unchecked.
 			if (base.CurrentTimelinePane.PanToolEnabled)
 			{
-				text = "esri_intel_timeline_panButton";
+				checkedToolId = "esri_intel_timeline_panButton";
 			}
 			else if (base.CurrentTimelinePane.ZoomToolEnabled)
 			{
-				text = "esri_intel_timeline_zoomToolButton";
+				checkedToolId = "esri_intel_timeline_zoomToolButton";
 			}
 			else if (base.CurrentTimelinePane.SelectToolEnabled)
 			{
-				text = "esri_intel_timeline_selectToolButton";
+				checkedToolId = "esri_intel_timeline_selectToolButton";
 			}
-			if (!string.IsNullOrWhiteSpace(text))
+			if (!string.IsNullOrWhiteSpace(checkedToolId))
 			{
-				ConfigService.SetCheckStateByDamlId(text, state: false);
+				ConfigService.SetCheckStateByDamlId(checkedToolId, state: false);
 			}
 		}
 	}

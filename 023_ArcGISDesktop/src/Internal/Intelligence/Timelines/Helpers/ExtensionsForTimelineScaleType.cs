@@ -13,9 +13,9 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Helpers
 		{
 			// The offset shifts the scale by that many enum steps before lookup, so a shift past
 			// Decade or below Minute throws.
-			int num = (int)((offset != 0) ? (scaleType + offset) : scaleType);
-			TimelineScaleType timelineScaleType = (TimelineScaleType)num;
-			switch (timelineScaleType)
+			int scaleIndex = (int)((offset != 0) ? (scaleType + offset) : scaleType);
+			TimelineScaleType scaleAdjusted = (TimelineScaleType)scaleIndex;
+			switch (scaleAdjusted)
 			{
 			case TimelineScaleType.Minute:
 				return TimeSpan.FromSeconds(15.0).Ticks;
@@ -34,7 +34,7 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Helpers
 			case TimelineScaleType.Decade:
 				return TimeSpan.FromDays(365.0).Ticks;
 			default:
-				throw new ArgumentOutOfRangeException("scaleAdjusted", timelineScaleType, null);
+				throw new ArgumentOutOfRangeException("scaleAdjusted", scaleAdjusted, null);
 			}
 		}
 

@@ -9,14 +9,14 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Helpers
 		/// </summary>
 		internal static DateTime SubtractHourWithErrorHandling(DateTime startDate)
 		{
-			var num = startDate.Hour - 1;
-			// Guards against going below tick zero. At hour 0, num is -1, and on the first day the
+			var previousHour = startDate.Hour - 1;
+			// Guards against going below tick zero. At hour 0, previousHour is -1, and on the first day the
 			// sum is negative, so MinValue is returned instead of AddHours throwing.
-			if (startDate.Date.Ticks + TimeSpan.FromHours(num).Ticks < 0L)
+			if (startDate.Date.Ticks + TimeSpan.FromHours(previousHour).Ticks < 0L)
 			{
 				return DateTime.MinValue;
 			}
-			return startDate.Date.AddHours(num);
+			return startDate.Date.AddHours(previousHour);
 		}
 
 		/// <summary>
@@ -24,13 +24,13 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Helpers
 		/// </summary>
 		internal static DateTime SubtractMinuteWithErrorHandling(DateTime startDate)
 		{
-			var num = startDate.Minute - 1;
+			var previousMinute = startDate.Minute - 1;
 			var hourStart = startDate.Date.AddHours(startDate.Hour);
-			if (hourStart.Ticks + TimeSpan.FromMinutes(num).Ticks < 0L)
+			if (hourStart.Ticks + TimeSpan.FromMinutes(previousMinute).Ticks < 0L)
 			{
 				return DateTime.MinValue;
 			}
-			return hourStart.AddMinutes(num);
+			return hourStart.AddMinutes(previousMinute);
 		}
 	}
 }
