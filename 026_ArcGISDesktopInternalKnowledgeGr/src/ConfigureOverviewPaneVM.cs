@@ -294,8 +294,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 					// Access is re-checked only when the changed sign-on belongs to a portal that
 					// hosts this graph's knowledge service. Any failure is swallowed so a sign-on
 					// event can't crash the app through async void.
-					bool flag = await Utilities.IsConnectedToPortalWithKGS(XmlUtil.ToXml<CIMWorkspaceConnection>(this._associatedInvestigationView.DataConnection), obj?.Portal?.PortalUri);
-					if (flag)
+					if (await Utilities.IsConnectedToPortalWithKGS(XmlUtil.ToXml<CIMWorkspaceConnection>(this._associatedInvestigationView.DataConnection), obj?.Portal?.PortalUri))
 					{
 						await QueuedTask.Run<bool>(() => this.BlockConfigureOverviewPane(), TaskCreationOptions.None);
 					}
@@ -391,11 +390,11 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
 		private async Task<OverviewOptionsPropertiesSource> GetSelectedTypeOptions()
 		{
-			ValueTuple<string, string, CIMWorkspaceConnection, bool?> valueTuple = this.GetTypeNameInvestigationUriDataConnection();
-			string typeName = valueTuple.Item1;
-			string investigationUri = valueTuple.Item2;
-			CIMWorkspaceConnection dataConnection = valueTuple.Item3;
-			bool? isEntity = valueTuple.Item4;
+			ValueTuple<string, string, CIMWorkspaceConnection, bool?> typeSelection = this.GetTypeNameInvestigationUriDataConnection();
+			string typeName = typeSelection.Item1;
+			string investigationUri = typeSelection.Item2;
+			CIMWorkspaceConnection dataConnection = typeSelection.Item3;
+			bool? isEntity = typeSelection.Item4;
 			OverviewOptionsPropertiesSource result;
 			// Any missing part means no single entity or relationship type is selected. The
 			// message is already set by GetTypeNameInvestigationUriDataConnection.
@@ -409,39 +408,39 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 				// The sample query is started and not awaited. Its rows arrive through the
 				// callbacks while properties and the display field are loading.
 				this.QueryForFirstInstance(typeName, isEntity.Value, dataConnection);
-				List<PopupOptionsPropertiesSourcePropertyInfo> list = await this.GetProperties(typeName, isEntity.Value, dataConnection);
+				List<PopupOptionsPropertiesSourcePropertyInfo> properties = await this.GetProperties(typeName, isEntity.Value, dataConnection);
 				// A null list means the type has no properties. An empty list, which follows a
 				// thrown exception, still goes on.
-				if (list == null)
+				if (properties == null)
 				{
 					result = null;
 				}
 				else
 				{
-					string text = await this.GetDisplayField(typeName, isEntity.Value, dataConnection);
-					if (string.IsNullOrEmpty(text))
+					string displayField = await this.GetDisplayField(typeName, isEntity.Value, dataConnection);
+					if (string.IsNullOrEmpty(displayField))
 					{
 						result = null;
 					}
 					else
 					{
-						int? num = (ArcGIS.Desktop.Core.Project.Current != null) ? new int?(ArcGIS.Desktop.Core.Project.Current.ID) : null;
+						int? projectId = (ArcGIS.Desktop.Core.Project.Current != null) ? new int?(ArcGIS.Desktop.Core.Project.Current.ID) : null;
 						// With no open project, project ID 0 is passed.
-						CIMPopupInfo popupInfo = await this.GetSavedCIMPopupInfoFromInvestigation(num ?? 0,typeName, investigationUri);
+						CIMPopupInfo popupInfo = await this.GetSavedCIMPopupInfoFromInvestigation(projectId ?? 0,typeName, investigationUri);
 						// A null result comes only from an exception or a missing name. A missing
 						// or unparsable stored definition yields an empty CIMPopupInfo, which is
 						// kept as is.
 						if (popupInfo == null)
 						{
-							popupInfo = Utilities.GetDefaultPopupInfo((from x in list
+							popupInfo = Utilities.GetDefaultPopupInfo((from x in properties
 								select x.Name).ToArray());
 						}
 						// A second, separate default is built from the same property names, to
 						// serve as the reset baseline apart from the edited popup.
-						CIMPopupInfo cimpopupDefault = Utilities.GetDefaultPopupInfo((from x in list
+						CIMPopupInfo cimpopupDefault = Utilities.GetDefaultPopupInfo((from x in properties
 								select x.Name).ToArray());
 
-						result = new OverviewOptionsPropertiesSource(typeName, popupInfo, list, cimpopupDefault, text, investigationUri)
+						result = new OverviewOptionsPropertiesSource(typeName, popupInfo, properties, cimpopupDefault, displayField, investigationUri)
 						{
 							SampleArcadeValues = Utilities.GetArcadePropertyObject(dataConnection)
 						};
@@ -511,23 +510,23 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 			{
 				result = await QueuedTask.Run<string>(delegate()
 				{
-					string text = string.Empty;
+					string displayProperty = string.Empty;
 					try
 					{
 						if (isEntity)
 						{
-							text = DataModelHelper.GetEntityDisplayProperty(dataConnection, name);
+							displayProperty = DataModelHelper.GetEntityDisplayProperty(dataConnection, name);
 						}
 						else
 						{
-							text = DataModelHelper.GetRelationshipDisplayProperty(dataConnection, name);
+							displayProperty = DataModelHelper.GetRelationshipDisplayProperty(dataConnection, name);
 						}
 					}
 					catch (Exception ex)
 					{
 						Trace.TraceError(ex.Message);
 					}
-					return text;
+					return displayProperty;
 				}, TaskCreationOptions.None);
 			}
 			return result;
@@ -698,23 +697,23 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 				{
 					string name = allAttributeNames.GetValue(i).ToString();
 					ValueTuple<object, esriFieldType?> valueFromValueFieldType = Utilities.Get_Value_FieldType_FromValue(name, allValues.GetValue(i), (esriGraphDataValueType)allValueTypes.GetValue(i), propsWithGDBType);
-					object item = valueFromValueFieldType.Item1;
-					esriFieldType? item2 = valueFromValueFieldType.Item2;
+					object value = valueFromValueFieldType.Item1;
+					esriFieldType? fieldType = valueFromValueFieldType.Item2;
 					OverviewOptionsPropertiesSource options = this._options;
-					CIMPopupFieldDescription[] array;
+					CIMPopupFieldDescription[] fieldDescriptions;
 					if (options == null)
 					{
-						array = null;
+						fieldDescriptions = null;
 					}
 					else
 					{
 						CIMPopupInfo popupDefinition = options.PopupDefinition;
-						array = ((popupDefinition != null) ? popupDefinition.FieldDescriptions : null);
+						fieldDescriptions = ((popupDefinition != null) ? popupDefinition.FieldDescriptions : null);
 					}
 					// The saved field description, if any, shapes the sample string. With none,
 					// null is passed.
-					CIMPopupFieldDescription cimpopupFieldDescription = array?.FirstOrDefault(x => x.FieldName == name);
-					string sampleValueStringByValue = Utilities.GetSampleValueStringByValue(item, cimpopupFieldDescription, Utilities.ConvertGeodatabaseTypeToCimType(item2.Value));
+					CIMPopupFieldDescription cimpopupFieldDescription = fieldDescriptions?.FirstOrDefault(x => x.FieldName == name);
+					string sampleValueStringByValue = Utilities.GetSampleValueStringByValue(value, cimpopupFieldDescription, Utilities.ConvertGeodatabaseTypeToCimType(fieldType.Value));
 					// A repeated name overwrites the earlier value, so each field keeps one
 					// sample.
 					this._sampleValues[name] = sampleValueStringByValue;

@@ -338,16 +338,16 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 				// A TreeViewItem passed in is counted itself. Any other element starts from its
 				// parent, so a row inside an item counts that item. A top-level item gives 0, and
 				// anything outside a TreeViewItem stays at -1.
-				DependencyObject obj = targetControl as TreeViewItem ?? System.Windows.Media.VisualTreeHelper.GetParent(targetControl);
+				DependencyObject element = targetControl as TreeViewItem ?? System.Windows.Media.VisualTreeHelper.GetParent(targetControl);
 				// The walk stops at the owning TreeView, so items in an outer tree holding this
 				// TreeView are not counted.
-				while (obj is not TreeView && obj != null)
+				while (element is not TreeView && element != null)
 				{
-					if (obj is TreeViewItem)
+					if (element is TreeViewItem)
 					{
 						level++;
 					}
-					obj = System.Windows.Media.VisualTreeHelper.GetParent(obj);
+					element = System.Windows.Media.VisualTreeHelper.GetParent(element);
 				}
 			}
 

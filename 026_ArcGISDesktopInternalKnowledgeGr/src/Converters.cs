@@ -239,10 +239,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 					// The property is read from the first item only, which assumes every item in
 					// the group shares that value. In nested grouping, that item may itself be a
 					// subgroup.
-					object obj = cvg.Items[0];
-					PropertyInfo propInfo = obj.GetType().GetProperty(TargetProperty);
+					object firstItem = cvg.Items[0];
+					PropertyInfo propInfo = firstItem.GetType().GetProperty(TargetProperty);
 					if (propInfo != null)
-						res = propInfo.GetValue(obj);
+						res = propInfo.GetValue(firstItem);
 				}
 			}
 

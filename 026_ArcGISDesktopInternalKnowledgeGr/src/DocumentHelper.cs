@@ -40,10 +40,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 							// Each entry is accepted or rejected by CanAddFileExtension against
 							// the set built so far, with wildcards considered; only the value it
 							// returns is added, not the raw entry.
-							var (item1, item2) = CanAddFileExtension(extensions, extension);
-							if (item1)
+							var (canAdd, extensionToAdd) = CanAddFileExtension(extensions, extension);
+							if (canAdd)
 							{
-								extensions.Add(item2);
+								extensions.Add(extensionToAdd);
 							}
 						});
 

@@ -267,24 +267,24 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
       // The sort is set only when the default view is a ListCollectionView. For any other view
       // type, that list keeps the order items were added in.
-      if (CollectionViewSource.GetDefaultView(_minPathCostItems) is ListCollectionView collectionViewSource)
+      if (CollectionViewSource.GetDefaultView(_minPathCostItems) is ListCollectionView minPathCostItemsListCol)
       {
-        collectionViewSource.CustomSort = sorter;
+        minPathCostItemsListCol.CustomSort = sorter;
       }
 
-      if (CollectionViewSource.GetDefaultView(_maxPathCostItems) is ListCollectionView collectionViewSource1)
+      if (CollectionViewSource.GetDefaultView(_maxPathCostItems) is ListCollectionView maxPathCostItemsListCol)
       {
-        collectionViewSource1.CustomSort = sorter;
+        maxPathCostItemsListCol.CustomSort = sorter;
       }
 
-      if (CollectionViewSource.GetDefaultView(_minEventDurationItems) is ListCollectionView listCollectionView)
+      if (CollectionViewSource.GetDefaultView(_minEventDurationItems) is ListCollectionView minEventDurationItemsListCol)
       {
-        listCollectionView.CustomSort = sorter;
+        minEventDurationItemsListCol.CustomSort = sorter;
       }
 
-      if (CollectionViewSource.GetDefaultView(_maxEventDurationItems) is ListCollectionView listCollectionView1)
+      if (CollectionViewSource.GetDefaultView(_maxEventDurationItems) is ListCollectionView maxEventDurationItemsListCol)
       {
-        listCollectionView1.CustomSort = sorter;
+        maxEventDurationItemsListCol.CustomSort = sorter;
       }
 
       // overlap & gap items

@@ -760,7 +760,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         /// <summary>
         /// Updates the definition of a property of a type
         /// </summary>
-        private static bool KGEditService_UpdateProperty(int repoID, CIMWorkspaceConnection workspaceConnection, string typeName, string propertyName, NewProp newProperty, esriGraphPropertyUpdateMask newDefinitionMask = (esriGraphPropertyUpdateMask)99)
+        private static bool KGEditService_UpdateProperty(int repoID, CIMWorkspaceConnection workspaceConnection, string typeName, string propertyName, NewProp newProperty, esriGraphPropertyUpdateMask newDefinitionMask = esriGraphPropertyUpdateMask.esriGraphPropertyUpdateMask_Alias | esriGraphPropertyUpdateMask.esriGraphPropertyUpdateMask_DefaultValue | esriGraphPropertyUpdateMask.esriGraphPropertyUpdateMask_Editable | esriGraphPropertyUpdateMask.esriGraphPropertyUpdateMask_DefaultVisibility)
         {
             ThrowOnWrongThread();
 

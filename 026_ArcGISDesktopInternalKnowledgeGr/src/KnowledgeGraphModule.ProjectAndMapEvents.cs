@@ -529,14 +529,14 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
       // Track new LWCs
       else if (eventArgs?.Action == NotifyCollectionChangedAction.Add
-               && eventArgs?.ProjectItem is MapProjectItem item2
-               && item2.MapType == MapType.LinkChart )
+               && eventArgs?.ProjectItem is MapProjectItem addedItem
+               && addedItem.MapType == MapType.LinkChart )
       {
         await QueuedTask.Run(() =>
         {
           try
           {
-            var addedLc = LinkChart.FromLinkChartStruct(MkLCRef(KnowledgeLinkChartService, Project.Current.ID, item2));
+            var addedLc = LinkChart.FromLinkChartStruct(MkLCRef(KnowledgeLinkChartService, Project.Current.ID, addedItem));
 
             var addedPath = addedLc.URI;
 
@@ -550,7 +550,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
           {
             try
             {
-              EventLog.Write(EventLog.EventType.Warning, $"Failed to update _linkCharts '{item2.Path}' : {e.ToString()}", "KnowledgeLinkChartModule", "OnProjectItemChanged", colorizeEntry: false);
+              EventLog.Write(EventLog.EventType.Warning, $"Failed to update _linkCharts '{addedItem.Path}' : {e.ToString()}", "KnowledgeLinkChartModule", "OnProjectItemChanged", colorizeEntry: false);
             }
             catch (Exception) { }
           }

@@ -686,10 +686,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         case InvestigationEventAction.SymbologyUpdated:
           // EventValue is a (type name, instance id) tuple. Only the pane whose InstanceID matches
           // updates its symbology.
-          var val2 = arg.EventValue as Tuple<string/*rdrendererName*/, uint?/*investigationId*/>;
-          if (val2 == null)
+          var symbologyArgs = arg.EventValue as Tuple<string/*rdrendererName*/, uint?/*investigationId*/>;
+          if (symbologyArgs == null)
             break;
-          (string rendererValueUpdatedTypeName, uint? investigationId) = val2;
+          (string rendererValueUpdatedTypeName, uint? investigationId) = symbologyArgs;
           if (investigationId != null && investigationId == InstanceID && this.TocContent is {} tocContent)
           {
             tocContent.UpdateSymbology(rendererValueUpdatedTypeName);

@@ -336,26 +336,26 @@ public partial class LoadTableViewModel : Pane, IContentsProvider, IDisposable
             // selected-entity path below does create the list.
             if (!string.IsNullOrEmpty(name) && _entityTypeModels.ContainsKey(name))
             {
-                GraphPropertyInfoModel? graphPropertyInfoModel = _entityTypeModels[name].FirstOrDefault((GraphPropertyInfoModel et) => et.Name == propertyName);
-                if (graphPropertyInfoModel != null)
+                GraphPropertyInfoModel? existingProperty = _entityTypeModels[name].FirstOrDefault((GraphPropertyInfoModel et) => et.Name == propertyName);
+                if (existingProperty != null)
                 {
                     // Only entries marked as new properties are removed, and only when the flag is
                     // set. Schema properties always stay. The flag does not stop an add when the
                     // name is absent.
-                    if (graphPropertyInfoModel.IsNewProperty & removeWhenExistingProperty)
+                    if (existingProperty.IsNewProperty & removeWhenExistingProperty)
                     {
-                        _entityTypeModels[name].Remove(graphPropertyInfoModel);
+                        _entityTypeModels[name].Remove(existingProperty);
                     }
                 }
                 else
                 {
-                    GraphPropertyInfoModel item = new GraphPropertyInfoModel
+                    GraphPropertyInfoModel newProperty = new GraphPropertyInfoModel
                     {
                         Name = propertyName,
                         Type = (SupportedEsriFieldType)fieldType,
                         IsNewProperty = true
                     };
-                    _entityTypeModels[name].Add(item);
+                    _entityTypeModels[name].Add(newProperty);
                 }
             }
         }
@@ -374,36 +374,36 @@ public partial class LoadTableViewModel : Pane, IContentsProvider, IDisposable
             {
                 if (_entityTypeModels.ContainsKey(name))
                 {
-                    GraphPropertyInfoModel? graphPropertyInfoModel2 = _entityTypeModels[name].FirstOrDefault((GraphPropertyInfoModel et) => et.Name == propertyName);
-                    if (graphPropertyInfoModel2 != null)
+                    GraphPropertyInfoModel? existingProperty = _entityTypeModels[name].FirstOrDefault((GraphPropertyInfoModel et) => et.Name == propertyName);
+                    if (existingProperty != null)
                     {
-                        if (graphPropertyInfoModel2.IsNewProperty & removeWhenExistingProperty)
+                        if (existingProperty.IsNewProperty & removeWhenExistingProperty)
                         {
-                            _entityTypeModels[name].Remove(graphPropertyInfoModel2);
+                            _entityTypeModels[name].Remove(existingProperty);
                         }
                     }
                     else
                     {
-                        GraphPropertyInfoModel item2 = new GraphPropertyInfoModel
+                        GraphPropertyInfoModel newProperty = new GraphPropertyInfoModel
                         {
                             Name = propertyName,
                             Type = (SupportedEsriFieldType)fieldType,
                             IsNewProperty = true
                         };
-                        _entityTypeModels[name].Add(item2);
+                        _entityTypeModels[name].Add(newProperty);
                     }
                 }
                 else
                 {
                     // The first property of an uncached type creates the type's list.
                     _entityTypeModels.Add(name, new List<GraphPropertyInfoModel>());
-                    GraphPropertyInfoModel item3 = new GraphPropertyInfoModel
+                    GraphPropertyInfoModel newProperty = new GraphPropertyInfoModel
                     {
                         Name = propertyName,
                         Type = (SupportedEsriFieldType)fieldType,
                         IsNewProperty = true
                     };
-                    _entityTypeModels[name].Add(item3);
+                    _entityTypeModels[name].Add(newProperty);
                 }
             }
         }
@@ -412,23 +412,23 @@ public partial class LoadTableViewModel : Pane, IContentsProvider, IDisposable
             // For relationships only a value type name is used. There is no lookup fallback.
             if (relationship.Type.NameIsValue && _relationshipTypeModels.ContainsKey(relationship.Type.Name))
             {
-                GraphPropertyInfoModel? graphPropertyInfoModel3 = _relationshipTypeModels[relationship.Type.Name].FirstOrDefault((GraphPropertyInfoModel et) => et.Name == propertyName);
-                if (graphPropertyInfoModel3 != null)
+                GraphPropertyInfoModel? existingProperty = _relationshipTypeModels[relationship.Type.Name].FirstOrDefault((GraphPropertyInfoModel et) => et.Name == propertyName);
+                if (existingProperty != null)
                 {
-                    if (graphPropertyInfoModel3.IsNewProperty & removeWhenExistingProperty)
+                    if (existingProperty.IsNewProperty & removeWhenExistingProperty)
                     {
-                        _relationshipTypeModels[relationship.Type.Name].Remove(graphPropertyInfoModel3);
+                        _relationshipTypeModels[relationship.Type.Name].Remove(existingProperty);
                     }
                 }
                 else
                 {
-                    GraphPropertyInfoModel item4 = new GraphPropertyInfoModel
+                    GraphPropertyInfoModel newProperty = new GraphPropertyInfoModel
                     {
                         Name = propertyName,
                         Type = (SupportedEsriFieldType)fieldType,
                         IsNewProperty = true
                     };
-                    _relationshipTypeModels[relationship.Type.Name].Add(item4);
+                    _relationshipTypeModels[relationship.Type.Name].Add(newProperty);
                 }
             }
         }
@@ -436,35 +436,35 @@ public partial class LoadTableViewModel : Pane, IContentsProvider, IDisposable
         {
             if (_relationshipTypeModels.ContainsKey(_selectedRelationship.Type.Name))
             {
-                GraphPropertyInfoModel? graphPropertyInfoModel4 = _relationshipTypeModels[_selectedRelationship.Type.Name].FirstOrDefault((GraphPropertyInfoModel et) => et.Name == propertyName);
-                if (graphPropertyInfoModel4 != null)
+                GraphPropertyInfoModel? existingProperty = _relationshipTypeModels[_selectedRelationship.Type.Name].FirstOrDefault((GraphPropertyInfoModel et) => et.Name == propertyName);
+                if (existingProperty != null)
                 {
-                    if (graphPropertyInfoModel4.IsNewProperty & removeWhenExistingProperty)
+                    if (existingProperty.IsNewProperty & removeWhenExistingProperty)
                     {
-                        _relationshipTypeModels[_selectedRelationship.Type.Name].Remove(graphPropertyInfoModel4);
+                        _relationshipTypeModels[_selectedRelationship.Type.Name].Remove(existingProperty);
                     }
                 }
                 else
                 {
-                    GraphPropertyInfoModel item5 = new GraphPropertyInfoModel
+                    GraphPropertyInfoModel newProperty = new GraphPropertyInfoModel
                     {
                         Name = propertyName,
                         Type = (SupportedEsriFieldType)fieldType,
                         IsNewProperty = true
                     };
-                    _relationshipTypeModels[_selectedRelationship.Type.Name].Add(item5);
+                    _relationshipTypeModels[_selectedRelationship.Type.Name].Add(newProperty);
                 }
             }
             else
             {
                 _relationshipTypeModels.Add(_selectedRelationship.Type.Name, new List<GraphPropertyInfoModel>());
-                GraphPropertyInfoModel item6 = new GraphPropertyInfoModel
+                GraphPropertyInfoModel newProperty = new GraphPropertyInfoModel
                 {
                     Name = propertyName,
                     Type = (SupportedEsriFieldType)fieldType,
                     IsNewProperty = true
                 };
-                _relationshipTypeModels[_selectedRelationship.Type.Name].Add(item6);
+                _relationshipTypeModels[_selectedRelationship.Type.Name].Add(newProperty);
             }
         }
     }
@@ -488,12 +488,12 @@ public partial class LoadTableViewModel : Pane, IContentsProvider, IDisposable
             {
                 name = entity.Type.MultipleTypeLookup.DefaultTypeName;
             }
-            if (!string.IsNullOrEmpty(name) && _entityTypeModels.TryGetValue(name, out var value))
+            if (!string.IsNullOrEmpty(name) && _entityTypeModels.TryGetValue(name, out var typeProperties))
             {
-                GraphPropertyInfoModel? graphPropertyInfoModel = value.FirstOrDefault((GraphPropertyInfoModel et) => string.Equals(et.Name, propertyName, StringComparison.CurrentCultureIgnoreCase));
-                if (graphPropertyInfoModel != null && !graphPropertyInfoModel.IsNewProperty)
+                GraphPropertyInfoModel? property = typeProperties.FirstOrDefault((GraphPropertyInfoModel et) => string.Equals(et.Name, propertyName, StringComparison.CurrentCultureIgnoreCase));
+                if (property != null && !property.IsNewProperty)
                 {
-                    result = graphPropertyInfoModel;
+                    result = property;
                 }
             }
         }
@@ -508,12 +508,12 @@ public partial class LoadTableViewModel : Pane, IContentsProvider, IDisposable
             {
                 name = _selectedEntity.Type.MultipleTypeLookup.DefaultTypeName;
             }
-            if (!string.IsNullOrEmpty(name) && _entityTypeModels.TryGetValue(name, out var value2))
+            if (!string.IsNullOrEmpty(name) && _entityTypeModels.TryGetValue(name, out var typeProperties))
             {
-                GraphPropertyInfoModel? graphPropertyInfoModel2 = value2.FirstOrDefault((GraphPropertyInfoModel et) => string.Equals(et.Name, propertyName, StringComparison.CurrentCultureIgnoreCase));
-                if (graphPropertyInfoModel2 != null && !graphPropertyInfoModel2.IsNewProperty)
+                GraphPropertyInfoModel? property = typeProperties.FirstOrDefault((GraphPropertyInfoModel et) => string.Equals(et.Name, propertyName, StringComparison.CurrentCultureIgnoreCase));
+                if (property != null && !property.IsNewProperty)
                 {
-                    result = graphPropertyInfoModel2;
+                    result = property;
                 }
             }
         }
@@ -521,21 +521,21 @@ public partial class LoadTableViewModel : Pane, IContentsProvider, IDisposable
         // when both are found.
         if (relationship != null)
         {
-            if (relationship.Type.NameIsValue && _relationshipTypeModels.TryGetValue(relationship.Type.Name, out var value3))
+            if (relationship.Type.NameIsValue && _relationshipTypeModels.TryGetValue(relationship.Type.Name, out var typeProperties))
             {
-                GraphPropertyInfoModel? graphPropertyInfoModel3 = value3.FirstOrDefault((GraphPropertyInfoModel et) => string.Equals(et.Name, propertyName, StringComparison.CurrentCultureIgnoreCase));
-                if (graphPropertyInfoModel3 != null && !graphPropertyInfoModel3.IsNewProperty)
+                GraphPropertyInfoModel? property = typeProperties.FirstOrDefault((GraphPropertyInfoModel et) => string.Equals(et.Name, propertyName, StringComparison.CurrentCultureIgnoreCase));
+                if (property != null && !property.IsNewProperty)
                 {
-                    result = graphPropertyInfoModel3;
+                    result = property;
                 }
             }
         }
-        else if (_selectedRelationship != null && _selectedRelationship.Type.NameIsValue && _relationshipTypeModels.TryGetValue(_selectedRelationship.Type.Name, out var value4))
+        else if (_selectedRelationship != null && _selectedRelationship.Type.NameIsValue && _relationshipTypeModels.TryGetValue(_selectedRelationship.Type.Name, out var typeProperties))
         {
-            GraphPropertyInfoModel? graphPropertyInfoModel4 = value4.FirstOrDefault((GraphPropertyInfoModel et) => string.Equals(et.Name, propertyName, StringComparison.CurrentCultureIgnoreCase));
-            if (graphPropertyInfoModel4 != null && !graphPropertyInfoModel4.IsNewProperty)
+            GraphPropertyInfoModel? property = typeProperties.FirstOrDefault((GraphPropertyInfoModel et) => string.Equals(et.Name, propertyName, StringComparison.CurrentCultureIgnoreCase));
+            if (property != null && !property.IsNewProperty)
             {
-                result = graphPropertyInfoModel4;
+                result = property;
             }
         }
         return result;

@@ -349,13 +349,13 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 {
                     if (refObj is null || refObj.Count < 2)
                         return;
-                    IGraphObjectValue obj = pGraphRow[0];// First variable is always the entity or relationship
+                    IGraphObjectValue graphObject = pGraphRow[0];// First variable is always the entity or relationship
 
                     List<InstanceProperty> properties = new List<InstanceProperty>();
 
                     var label = string.Empty;
 
-                    IGraphEntityValue entityValue = obj as IGraphEntityValue;
+                    IGraphEntityValue entityValue = graphObject as IGraphEntityValue;
                     if (entityValue != null)
                     {
                         Utilities.TEMP_GET_ID((IGraphEntityValue)entityValue);

@@ -96,8 +96,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 					}
 
 					// KNOWLEDGEGRAPHSDK-5210: When changing a combo box the source must be preserved
-					int index2 = ppv.Values.FindIndex(p => p.Name.Equals(ppv.DetailsVM.GetProvenancePropertyName(ProvenancePropertyNameEnum.Source)));
-					if (index2 != -1)
+					int sourceIndex = ppv.Values.FindIndex(p => p.Name.Equals(ppv.DetailsVM.GetProvenancePropertyName(ProvenancePropertyNameEnum.Source)));
+					if (sourceIndex != -1)
 					{
 						if (changed)
 						{
@@ -106,10 +106,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 							if (!ppv.HasSourceBackUpValue)
 							{
 								ppv.HasSourceBackUpValue = true;
-								ppv.SourceBackupValue = ppv.Values[index2].Value;
+								ppv.SourceBackupValue = ppv.Values[sourceIndex].Value;
 							}
 
-							ppv.Values[index2].Value = null;
+							ppv.Values[sourceIndex].Value = null;
 							ppv.SourceDisplayExpression = null;
 							ppv.RefreshSourceExpressionRelatedValues();
 						}

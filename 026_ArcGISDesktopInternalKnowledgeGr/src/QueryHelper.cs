@@ -1810,13 +1810,13 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
           {
             try
             {
-              double num;
+              double parsedNumber;
               if (list != null && 2 == list.Length)
               {
                 // The search text must parse as a double; otherwise break leaves the query empty
                 // and the empty-query error is reported. The text goes into the query as given,
                 // not as the parsed number.
-                if (list[0] is string searchStr && double.TryParse(searchStr, out num))
+                if (list[0] is string searchStr && double.TryParse(searchStr, out parsedNumber))
                 {
                   // Proceed
                 }
@@ -1933,10 +1933,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
           {
             try
             {
-              double num;
+              double parsedNumber;
               if (list != null && 2 == list.Length)
               {
-                if (list[0] is string searchStr && double.TryParse(searchStr, out num))
+                if (list[0] is string searchStr && double.TryParse(searchStr, out parsedNumber))
                 {
                   // Proceed
                 }

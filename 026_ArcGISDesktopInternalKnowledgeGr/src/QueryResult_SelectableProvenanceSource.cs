@@ -180,10 +180,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
         UpdateDisplayExpressionBasedOnDomain(provenanceDomain, showDomainCodeDescription);
 
-        gr.QueryValueAndDataType(0, out object value1, out esriDataSourcesGDB.esriGraphDataValueType dType);
+        gr.QueryValueAndDataType(0, out object countValue, out esriDataSourcesGDB.esriGraphDataValueType dType);
         // Assumes the count column is boxed as a long. Any other type throws here and is
         // swallowed.
-        this.Count = (long)value1;
+        this.Count = (long)countValue;
 
         var listOfPairs = DataModelHelper.GetProvenanceSourceTypeValueBehaviourPairs(this.DataConnection);
 

@@ -1436,17 +1436,17 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                instanceID);
         }
 
-        internal void UpdateSymbology(string item2)
+        internal void UpdateSymbology(string typeName)
         {
             // Only entity and relationship types carry symbology. Each child is assumed to be a
             // type node.
             Utilities.ForEach(EntityVM.Children, t =>
             {
-                (t as KnowledgeGraphTreeTypeViewModel).UpdateSymbology(item2);
+                (t as KnowledgeGraphTreeTypeViewModel).UpdateSymbology(typeName);
             });
             Utilities.ForEach(RelationshipVM.Children, t =>
             {
-                (t as KnowledgeGraphTreeTypeViewModel).UpdateSymbology(item2);
+                (t as KnowledgeGraphTreeTypeViewModel).UpdateSymbology(typeName);
             });
         }
 

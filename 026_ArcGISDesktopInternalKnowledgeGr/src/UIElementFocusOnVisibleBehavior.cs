@@ -24,8 +24,7 @@ internal static class UIElementFocusOnVisibleBehavior
 		{
 			object newValue = e.NewValue;
 			// A null or non-bool value counts as false, so the handler is removed.
-			bool flag = (((newValue is bool) ? new bool?((bool)newValue) : ((bool?)null)) ?? false) == true;
-			if (flag)
+			if ((((newValue is bool) ? new bool?((bool)newValue) : ((bool?)null)) ?? false) == true)
 			{
 				uIElement.IsVisibleChanged += UiElement_IsVisibleChanged;
 				return;

@@ -41,48 +41,46 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       // is keyed by type in the control's own resources, so it acts as the implicit style of this
       // combo box.
       Style style = new Style(typeof(PreviewComboBox), (Style)Application.Current.FindResource(typeof(ComboBox)));
-      Trigger trigger1 = new Trigger();
-      trigger1.Property = UIElement.IsKeyboardFocusWithinProperty;
-      trigger1.Value = true;
-      Trigger trigger2 = trigger1;
+      Trigger focusTrigger = new Trigger();
+      focusTrigger.Property = UIElement.IsKeyboardFocusWithinProperty;
+      focusTrigger.Value = true;
       // The drop-down opens as soon as keyboard focus enters the control, so tabbing into the cell
       // shows the coded values at once.
-      trigger2.Setters.Add(new Setter(ComboBox.IsDropDownOpenProperty, true));
-      style.Triggers.Add(trigger2);
+      focusTrigger.Setters.Add(new Setter(ComboBox.IsDropDownOpenProperty, true));
+      style.Triggers.Add(focusTrigger);
       comboBox.Resources.Add(typeof(PreviewComboBox), style);
       // The data context must expose CurrentCodedValue and DomainDataHolder.CodedValues. The items
       // must expose Description and Value for the item template.
       comboBox.SetBinding(Selector.SelectedItemProperty, "CurrentCodedValue");
       comboBox.SetBinding(ItemsControl.ItemsSourceProperty, "DomainDataHolder.CodedValues");
       DataTemplate dataTemplate = new DataTemplate();
-      FrameworkElementFactory frameworkElementFactory1 = new FrameworkElementFactory(typeof(TextBlock));
-      frameworkElementFactory1.SetValue(FrameworkElement.VerticalAlignmentProperty, VerticalAlignment.Center);
-      frameworkElementFactory1.SetValue(FrameworkElement.MarginProperty, new Thickness(1.0));
-      frameworkElementFactory1.SetValue(AutomationProperties.AutomationIdProperty, "DomainValueEditorTemplate_TextBlock");
-      Style style1 = new Style(typeof(TextBlock), (Style) Application.Current.FindResource("RegularText"));
+      FrameworkElementFactory textBlockFactory = new FrameworkElementFactory(typeof(TextBlock));
+      textBlockFactory.SetValue(FrameworkElement.VerticalAlignmentProperty, VerticalAlignment.Center);
+      textBlockFactory.SetValue(FrameworkElement.MarginProperty, new Thickness(1.0));
+      textBlockFactory.SetValue(AutomationProperties.AutomationIdProperty, "DomainValueEditorTemplate_TextBlock");
+      Style textBlockStyle = new Style(typeof(TextBlock), (Style) Application.Current.FindResource("RegularText"));
       // Each item shows its Description by default. The trigger below switches it to the raw
       // Value.
       Binding binding = new Binding("Description");
-      style1.Setters.Add(new Setter(TextBlock.TextProperty, binding));
+      textBlockStyle.Setters.Add(new Setter(TextBlock.TextProperty, binding));
       // The binding walks up to the nearest PreviewComboBox so the flag is read from the combo
       // box's data context, not from the item's.
       RelativeSource relativeSource = new RelativeSource(RelativeSourceMode.FindAncestor);
       relativeSource.AncestorType = typeof (PreviewComboBox);
       relativeSource.AncestorLevel = 1;
-      DataTrigger dataTrigger1 = new DataTrigger();
-      Binding binding1 = new Binding();
-      binding1.UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged;
-      binding1.Path = new PropertyPath("DataContext.ShowDomainCodeDescription");
-      binding1.RelativeSource = relativeSource;
-      dataTrigger1.Binding = (BindingBase) binding1;
+      DataTrigger showValueTrigger = new DataTrigger();
+      Binding showDescriptionBinding = new Binding();
+      showDescriptionBinding.UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged;
+      showDescriptionBinding.Path = new PropertyPath("DataContext.ShowDomainCodeDescription");
+      showDescriptionBinding.RelativeSource = relativeSource;
+      showValueTrigger.Binding = (BindingBase) showDescriptionBinding;
       // The trigger fires only on an exact false. Null or a missing property leaves the
       // Description showing.
-      dataTrigger1.Value = false;
-      DataTrigger dataTrigger2 = dataTrigger1;
-      dataTrigger2.Setters.Add(new Setter(TextBlock.TextProperty, new Binding("Value")));
-      style1.Triggers.Add(dataTrigger2);
-      frameworkElementFactory1.SetValue(FrameworkElement.StyleProperty, style1);
-      dataTemplate.VisualTree = frameworkElementFactory1;
+      showValueTrigger.Value = false;
+      showValueTrigger.Setters.Add(new Setter(TextBlock.TextProperty, new Binding("Value")));
+      textBlockStyle.Triggers.Add(showValueTrigger);
+      textBlockFactory.SetValue(FrameworkElement.StyleProperty, textBlockStyle);
+      dataTemplate.VisualTree = textBlockFactory;
       comboBox.ItemTemplate = dataTemplate;
       return comboBox;
     }
