@@ -254,10 +254,10 @@ namespace ArcGIS.Desktop.Layouts
 			//set the other properties if requested
 			if (result?.Count() > 0 && elementInfos != null && elementInfos?.Count() > 0)
 			{
-				int i2 = 0;
+				int elementIndex = 0;
 				foreach (var elementInfo in elementInfos)
 				{
-					ApplyElementInfo(result[i2++], elementInfo);
+					ApplyElementInfo(result[elementIndex++], elementInfo);
 				}
 			}
 
@@ -502,12 +502,12 @@ namespace ArcGIS.Desktop.Layouts
 				return null;
 			// ApplyElementInfo returns its input unchanged when elementInfo is null, so this cast
 			// keeps the same element.
-			var result2 = ApplyElementInfo(result, elementInfo) as GraphicElement;
+			var graphicElement = ApplyElementInfo(result, elementInfo) as GraphicElement;
 
 			if (!select)
-				elementContainer.UnselectElements(new[] { result2.Name }, true, true);//quick
+				elementContainer.UnselectElements(new[] { graphicElement.Name }, true, true);//quick
 
-			return result2;
+			return graphicElement;
 		}
 
 		///<summary>
@@ -558,12 +558,12 @@ namespace ArcGIS.Desktop.Layouts
 			GraphicElement? result = ElementFactoryInternal.CreateGraphicElement(elementContainer, graphic, elementName);
 			if (result == null)
 				return null;
-			var result2 = ApplyElementInfo(result, elementInfo) as GraphicElement;
+			var graphicElement = ApplyElementInfo(result, elementInfo) as GraphicElement;
 
 			if (!select)
-				elementContainer.UnselectElements(new[] { result2.Name }, true, true);//quick
+				elementContainer.UnselectElements(new[] { graphicElement.Name }, true, true);//quick
 
-			return result2;
+			return graphicElement;
 		}
 
 		#endregion
@@ -618,12 +618,12 @@ namespace ArcGIS.Desktop.Layouts
 			GraphicElement? result = ElementFactoryInternal.CreateGraphicElement(elementContainer, graphic, elementName);
 			if (result == null)
 				return null;
-			var result2 = ApplyElementInfo(result, elementInfo) as GraphicElement;
+			var graphicElement = ApplyElementInfo(result, elementInfo) as GraphicElement;
 
 			if (!select)
-				elementContainer.UnselectElements(new[] { result2.Name }, true, true);//quick
+				elementContainer.UnselectElements(new[] { graphicElement.Name }, true, true);//quick
 
-			return result2;
+			return graphicElement;
 		}
 
 		#endregion
@@ -702,12 +702,12 @@ namespace ArcGIS.Desktop.Layouts
 			if (result == null)
 				return null;
 
-			var result2 = ApplyElementInfo(result, elementInfo) as GraphicElement;
+			var graphicElement = ApplyElementInfo(result, elementInfo) as GraphicElement;
 
 			if (!select)
-				elementContainer.UnselectElements(new[] { result2.Name }, true, true);
+				elementContainer.UnselectElements(new[] { graphicElement.Name }, true, true);
 
-			return result2;
+			return graphicElement;
 		}
 
 		#endregion

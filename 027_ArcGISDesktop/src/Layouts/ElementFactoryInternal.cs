@@ -1142,8 +1142,8 @@ namespace ArcGIS.Desktop.Layouts
       EnvelopeN envelope = new EnvelopeN();
       // Every map frame counts, including those nested in groups, because the flattened element
       // list is used.
-      int num = layout.GetFlattenedElements().Count(element => element is MapFrame);
-      if (num < 1)
+      int mapFrameCount = layout.GetFlattenedElements().Count(element => element is MapFrame);
+      if (mapFrameCount < 1)
       {
         envelope.XMin = envelope.YMin = margin;
         envelope.XMax = layout.Page.Width - margin;
@@ -1156,7 +1156,7 @@ namespace ArcGIS.Desktop.Layouts
         // The count of existing map frames picks the quadrant: remainder 1 is bottom-left, 2
         // bottom-right, 3 top-left, 0 top-right. For example, on a 11 x 8.5 page with margin 1 and
         // two existing frames, XMin = 5.5, YMin = 1, XMax = 10, YMax = 4.25.
-        code = num % 4;
+        code = mapFrameCount % 4;
         switch (code)
         {
           default:

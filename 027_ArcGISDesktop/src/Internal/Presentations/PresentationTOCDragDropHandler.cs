@@ -549,12 +549,12 @@ namespace ArcGIS.Desktop.Internal.Presentations
         if (sourceElementContainer == targetElementContainer)
         {
           var elements = targetElementContainer.GetElements().ToArray();
-          var index1 = Array.FindIndex(elements, e => e == draggedItem.Element);
+          var draggedIndex = Array.FindIndex(elements, e => e == draggedItem.Element);
 
           // Dragged elements in the same container that sit below the target are removed before
           // insertion, which pulls the target down by one each. With newZOrder 3 and a dragged
           // element at index 0, newZOrder becomes 2.
-          if (index1 < newZOrder)
+          if (draggedIndex < newZOrder)
           {
             newZOrder--;
           }

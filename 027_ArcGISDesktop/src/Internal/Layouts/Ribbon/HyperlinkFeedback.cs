@@ -54,7 +54,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 			Layout layout = elementSource as Layout;
 			if (layout != null)
 			{
-				bool flag = FrameworkApplication.CurrentTool == "esri_layouts_selectByRectangleTool";
+				bool isSelectTool = FrameworkApplication.CurrentTool == "esri_layouts_selectByRectangleTool";
 			}
 		}
 		public Cursor Cursor
@@ -95,9 +95,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 			_tippy.Placement = System.Windows.Controls.Primitives.PlacementMode.Mouse;
 			double x = activeView.CursorX;
 			double y = activeView.CursorY;
-			double num = 0.0;
-			double num1 = 0.0;
-			activeView.ClientToWorld((int)x, (int)y, ref num, ref num1);
+			double worldX = 0.0;
+			double worldY = 0.0;
+			activeView.ClientToWorld((int)x, (int)y, ref worldX, ref worldY);
 			_tippyText.MinHeight = 30;
 			_tippyText.MinWidth = 20;
 			_tippyText.MaxWidth = 400;
@@ -299,22 +299,22 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 				Exception ex = null;
 				try
 				{
-					string str = this._url;
-					if (str.ToLower().StartsWith("file:///"))
-						str = str.Remove(0, 8);
-					if (str.ToLower().StartsWith("www."))
-						str = "https://" + this._url;
-					Uri uri2;
-					// If parsing fails, uri2 stays null and is passed to IsSafeUri as null.
-					Uri.TryCreate(str, UriKind.Absolute, out uri2);
-					if (!TableHyperlinkHelper.IsSafeUri(uri2, true))
+					string address = this._url;
+					if (address.ToLower().StartsWith("file:///"))
+						address = address.Remove(0, 8);
+					if (address.ToLower().StartsWith("www."))
+						address = "https://" + this._url;
+					Uri uri;
+					// If parsing fails, uri stays null and is passed to IsSafeUri as null.
+					Uri.TryCreate(address, UriKind.Absolute, out uri);
+					if (!TableHyperlinkHelper.IsSafeUri(uri, true))
 					{
 						ShowHLinkError("", this._url);
 						return;
 					}
 					// UseShellExecute lets the operating system open the address with its
 					// associated handler.
-					System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo { FileName = str, UseShellExecute = true, WorkingDirectory = System.Environment.CurrentDirectory });
+					System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo { FileName = address, UseShellExecute = true, WorkingDirectory = System.Environment.CurrentDirectory });
 				}
 				catch (Exception exception)
 				{

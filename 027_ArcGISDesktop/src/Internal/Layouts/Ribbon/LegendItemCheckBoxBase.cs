@@ -57,9 +57,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
         return false;
 
       bool? toggle = null;
-      foreach (object obj in selParts)
+      foreach (object part in selParts)
       {
-        CIMLegendItem legendItem = obj as CIMLegendItem;
+        CIMLegendItem legendItem = part as CIMLegendItem;
         if (legendItem != null)
         {
           bool newToggle = false;
@@ -106,8 +106,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
       await QueuedTask.Run(() =>
       {
         var selIdxAry = new System.Collections.Generic.List<int>();
-        foreach (object obj in selParts)
-          selIdxAry.Add(System.Array.IndexOf(cimLegend.Items, obj));
+        foreach (object part in selParts)
+          selIdxAry.Add(System.Array.IndexOf(cimLegend.Items, part));
 
         // Changes are made on a clone and applied through an operation so they can be undone.
         CIMLegend cloneCimLegend = Util.Clone(cimLegend);

@@ -55,12 +55,12 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
       {
         _view.BeginEditSketchProperty(SketchProperty.RADIUS);
 
-        object obj = _view.GetEditSketchProperty(SketchProperty.RADIUS);
+        object radiusValue = _view.GetEditSketchProperty(SketchProperty.RADIUS);
         // No radius yet, or a zero radius, means nothing has been drawn, so no dialog is shown.
-        if (obj == null)
+        if (radiusValue == null)
           return;
 
-        double d = (double)obj;
+        double d = (double)radiusValue;
         if (d == 0)
           return;
 

@@ -40,7 +40,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 
 		private string _unitAbbr = "";
 
-		private Anchor _anchor = (Anchor)7;
+		private Anchor _anchor = Anchor.CenterPoint;
 
 		private bool? _aspectRatioChecked;
 
@@ -126,9 +126,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 				_aspectRatio = -1.0;
 				if (_aspectRatioChecked.HasValue && _aspectRatioChecked.Value && Height.HasValue && Width.HasValue && !Util.IsAboutEqual(Height.Value.Value, 0.0))
 				{
-					double? value2 = Width.Value;
-					double num = Height.Value.Value;
-					_aspectRatio = value2.Value / num;
+					_aspectRatio = Width.Value.Value / Height.Value.Value;
 				}
 			}
 		}
@@ -174,7 +172,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 		private SizeAndPositionControlViewModel()
 		{
 			int currentPageUnitID = PageUtil.CurrentPageUnitID;
-			DisplayUnit displayUnit = DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(currentPageUnitID, (DisplayUnitType)0);
+			DisplayUnit displayUnit = DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(currentPageUnitID, DisplayUnitType.Any);
 			X = new DoubleTextVM(this, "X", displayUnit);
 			Y = new DoubleTextVM(this, "Y", displayUnit);
 			Width = new DoubleTextVM(this, "Width", displayUnit);
@@ -206,7 +204,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 				// call when no units are set yet.
 				if (_units?.PECode != currentPageUnitID)
 				{
-					_units = DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(currentPageUnitID, (DisplayUnitType)0);
+					_units = DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(currentPageUnitID, DisplayUnitType.Any);
 					X.SetUnits(_units);
 					Y.SetUnits(_units);
 					Width.SetUnits(_units);
@@ -249,9 +247,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 					// overrides the measured ratio with exactly 1.0.
 					_aspectRatioChecked = true;
 					_aspectRatioEnabled = false;
-					double? value = Width.Value;
-					double num = Height.Value.Value;
-					_aspectRatio = value.Value / num;
+					_aspectRatio = Width.Value.Value / Height.Value.Value;
 					if (selectedElements.Any((Element item) => item.IsUnitAspectRatio))
 					{
 						_aspectRatio = 1.0;
@@ -265,9 +261,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 					// elements it keeps its earlier value.
 					if (selectedElements.Count() == 1 && _aspectRatioChecked.HasValue && _aspectRatioChecked.Value)
 					{
-						double? value = Width.Value;
-						double num = Height.Value.Value;
-						_aspectRatio = value.Value / num;
+						_aspectRatio = Width.Value.Value / Height.Value.Value;
 					}
 				}
 				// A text element that sizes its own width (or height below) makes that dimension
@@ -316,7 +310,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 				ElementEventHint valueOrDefault = hint.GetValueOrDefault();
 				// Besides property changes, hints 4 and 5 also trigger a full re-read of the
 				// fields.
-				if (valueOrDefault == ElementEventHint.PropertyChanged || valueOrDefault == (ElementEventHint)4 || valueOrDefault == (ElementEventHint)5)
+				if (valueOrDefault == ElementEventHint.PropertyChanged || valueOrDefault == ElementEventHint.StyleChanged || valueOrDefault == ElementEventHint.PlacementChanged)
 				{
 					OnElementSelectionChanged(null);
 				}
@@ -378,47 +372,43 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 			_isHeightEnabled = (_isWidthEnabled = !selectedElements.All((Element e) => e.HasFixedFrame));
 			// Placements are re-queried, so each element gets the absolute values from the fields
 			// while its left and bottom edges move by the same offset as x and y.
-			Placement[] array = await Element.QueryPlacementsAsync(selectedElements);
+			Placement[] placements = await Element.QueryPlacementsAsync(selectedElements);
 			for (int i = 0; i < selectedElements.Length; i++)
 			{
 				if (X.HasValue)
 				{
-					double? value = X.Value;
-					double num = value.Value - array[i].x;
-					array[i].x += num;
-					array[i].left += num;
+					double deltaX = X.Value.Value - placements[i].x;
+					placements[i].x += deltaX;
+					placements[i].left += deltaX;
 				}
 				if (Y.HasValue)
 				{
-					double? value = Y.Value;
-					double num = value.Value - array[i].y;
-					array[i].y += num;
-					array[i].bottom += num;
+					double deltaY = Y.Value.Value - placements[i].y;
+					placements[i].y += deltaY;
+					placements[i].bottom += deltaY;
 				}
 				// Compared before the widths and heights are overwritten below. A missing field
 				// value (null) counts as a change.
-				array[i].sizeChanged = ((array[i].width != Width?.Value || array[i].height != Height?.Value) ? true : false);
+				placements[i].sizeChanged = ((placements[i].width != Width?.Value || placements[i].height != Height?.Value) ? true : false);
 				if (Width.HasValue)
 				{
-					double? value2 = Width.Value;
-					array[i].width = value2.Value;
+					placements[i].width = Width.Value.Value;
 				}
 				if (Height.HasValue)
 				{
-					double? value = Height.Value;
-					array[i].height = value.Value;
+					placements[i].height = Height.Value.Value;
 				}
 				// Anchor value 0 is never written to the elements.
-				if (array[i].anchor != _anchor && _anchor != 0)
+				if (placements[i].anchor != _anchor && _anchor != 0)
 				{
-					array[i].anchorChanged = true;
-					array[i].anchor = _anchor;
+					placements[i].anchorChanged = true;
+					placements[i].anchor = _anchor;
 				}
 				// A null (mixed) lock leaves each element's own lock setting untouched.
-				if (_aspectRatioChecked.HasValue && array[i].lockedAspect != _aspectRatioChecked.Value)
+				if (_aspectRatioChecked.HasValue && placements[i].lockedAspect != _aspectRatioChecked.Value)
 				{
-					array[i].lockedAspectChanged = true;
-					array[i].lockedAspect = _aspectRatioChecked.Value;
+					placements[i].lockedAspectChanged = true;
+					placements[i].lockedAspect = _aspectRatioChecked.Value;
 				}
 			}
 			NotifyPropertyChanged("IsWidthEnabled");
@@ -427,7 +417,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 			{
 				// Report layouts use the report variant of the placement operation. Without an
 				// open project nothing is applied.
-				Operation op = ((LayoutsModule.ReportHook != null) ? ((Operation)new ReportApplyPlacementOperation(InternalProjectExtensions.GetID(ArcGIS.Desktop.Core.Project.Current), (container as IElementContainerInternal)?.URI, selectedElements.Select((Element e) => e.Name).ToArray(), array, -1)) : ((Operation)new ApplyPlacementOperation(InternalProjectExtensions.GetID(ArcGIS.Desktop.Core.Project.Current), (container as IElementContainerInternal)?.URI, selectedElements.Select((Element e) => e.Name).ToArray(), array, -1, 0.0)));
+				Operation op = ((LayoutsModule.ReportHook != null) ? ((Operation)new ReportApplyPlacementOperation(InternalProjectExtensions.GetID(ArcGIS.Desktop.Core.Project.Current), (container as IElementContainerInternal)?.URI, selectedElements.Select((Element e) => e.Name).ToArray(), placements, -1)) : ((Operation)new ApplyPlacementOperation(InternalProjectExtensions.GetID(ArcGIS.Desktop.Core.Project.Current), (container as IElementContainerInternal)?.URI, selectedElements.Select((Element e) => e.Name).ToArray(), placements, -1, 0.0)));
 				await (container as IElementContainerInternal).OperationManager.DoAsync(op);
 			}
 		}
@@ -526,7 +516,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 				View mapView = LayoutsModule.ActiveLayoutView.GetMapView(element as MapFrame);
 				// A map frame whose view carries locking flag 8 is treated as having a fixed
 				// aspect ratio.
-				if (mapView != null && mapView.Locking.HasFlag((ViewLocking)8))
+				if (mapView != null && mapView.Locking.HasFlag(ViewLocking.LockAspect))
 				{
 					return true;
 				}

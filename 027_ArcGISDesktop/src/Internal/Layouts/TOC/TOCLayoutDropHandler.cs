@@ -1592,20 +1592,20 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
       {
         int insertIndex = dropInfo.InsertIndex;
         object targetItem = dropInfo.TargetItem;
-        bool flag = false;
+        bool cacheItemsInMapHandler = false;
         // A cached index above -1 means OnDragOver moved a drop below the last row. That adjusted
         // target replaces the raw drop info, and the flag tells the map handler to use the cache.
         if (_cachedInsertIndex > -1)
         {
           insertIndex = _cachedInsertIndex;
           targetItem = _cachedTargetItem;
-          flag = true;
+          cacheItemsInMapHandler = true;
           ClearCache();
         }
 
         // Handlers are tried in order, and the first one that returns true ends the drop. Map
         // items go first, because they are passed on to the map's own drop handler.
-        if (await OnDropMapAsync(dropInfo, targetItem, insertIndex, flag))
+        if (await OnDropMapAsync(dropInfo, targetItem, insertIndex, cacheItemsInMapHandler))
           return;
 
         if (await OnDropElementAsync(dropInfo, targetItem, insertIndex))

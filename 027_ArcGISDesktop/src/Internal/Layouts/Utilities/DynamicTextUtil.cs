@@ -187,25 +187,25 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
       do
       {
         // The search for "<dyn" is case-sensitive, so upper-case tags are returned as static text.
-        int index = text.IndexOf("<dyn", idx);
-        if (index < 0)
+        int tagStart = text.IndexOf("<dyn", idx);
+        if (tagStart < 0)
         {
           if (0 < text.Length - idx)
             result.Add(text.Substring(idx, (text.Length - idx)));
           break;
         }
 
-        if (0 < index - idx)
-          result.Add(text.Substring(idx, (index - idx)));
+        if (0 < tagStart - idx)
+          result.Add(text.Substring(idx, (tagStart - idx)));
         // A tag ends at the first "/>" after "<dyn"; a ">" alone does not close it. When no "/>"
         // is found, the tag and all text after it are dropped.
-        int index2 = text.IndexOf("/>", index);
-        if (index2 < 0)
+        int tagEnd = text.IndexOf("/>", tagStart);
+        if (tagEnd < 0)
           break; // we have a badly formed token so discard
 
-        index2 += 2;
-        result.Add(text.Substring(index, (index2 - index)));
-        idx = index2;
+        tagEnd += 2;
+        result.Add(text.Substring(tagStart, (tagEnd - tagStart)));
+        idx = tagEnd;
       }
       while ((0 <= idx) && (idx < text.Length));
 

@@ -27,9 +27,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
             // Quotes are unescaped before splitting on ';' so quoted font names become plain text.
             String[] pairs = this.CleanHtml(this._attr.Value).Split(';');
             this._props = new Dictionary<string, string>();
-            foreach(string str in pairs)
+            foreach(string declaration in pairs)
             {
-                string[] items = str.Split(':');
+                string[] items = declaration.Split(':');
                 // A declaration whose value holds another ':' splits into more than two parts and
                 // is dropped, as are empty pieces. A repeated name keeps its last value, as in
                 // CSS.

@@ -161,8 +161,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
           // When both tag forms occur, whichever appears earlier in the line is handled first.
           if (openIndexBase >= 0 && (openIndex < 0 || openIndexBase < openIndex))
           {
-            string str = line.Substring(curIndex, openIndexBase - curIndex);
-            paragraph.Inlines.Add(str);
+            string leadingText = line.Substring(curIndex, openIndexBase - curIndex);
+            paragraph.Inlines.Add(leadingText);
 
             linkEnd = uLine.IndexOf(@"</LINK>", openIndexBase);
             if (linkEnd < 0)
@@ -216,8 +216,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
           }
           else if (openIndex >= 0)
           {
-            string str = line.Substring(curIndex, openIndex - curIndex);
-            paragraph.Inlines.Add(new System.Windows.Documents.Run(str));
+            string leadingText = line.Substring(curIndex, openIndex - curIndex);
+            paragraph.Inlines.Add(new System.Windows.Documents.Run(leadingText));
 
             linkEnd = uLine.IndexOf(@"</LINK>", openIndex);
             if (linkEnd < 0)
@@ -295,8 +295,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
             lineLen = openIndexBase;
           else if (openIndex > linkEnd)
             lineLen = openIndex;
-          string str = line.Substring(endIndex, lineLen - endIndex);
-          paragraph.Inlines.Add(new System.Windows.Documents.Run(str));
+          string trailingText = line.Substring(endIndex, lineLen - endIndex);
+          paragraph.Inlines.Add(new System.Windows.Documents.Run(trailingText));
         }
         curIndex = endIndex;
       }

@@ -87,8 +87,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
     public virtual PaperDescriptor Clone()
     {
       // The shallow copy shares Units and the thumbnail image with the original.
-      var obj = base.MemberwiseClone();
-      return obj as PaperDescriptor;
+      return base.MemberwiseClone() as PaperDescriptor;
     }
 
 

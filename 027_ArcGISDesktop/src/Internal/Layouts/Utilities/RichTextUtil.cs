@@ -110,26 +110,26 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
 			// For the Latin alphabets digits run without a zero, so each longer width adds a full
 			// block of codes: with 26 letters, one letter covers counters 1 to 26 and two letters
 			// cover 27 to 702.
-			int num = (oneBased ? 1 : 0);
-			int num2 = 1;
-			long num3 = length;
-			long num4 = length;
-			// Sums the number of values each width can hold until it passes the number, so num2
+			int zerolessOffset = (oneBased ? 1 : 0);
+			int symbolCount = 1;
+			long valuesCovered = length;
+			long blockSize = length;
+			// Sums the number of values each width can hold until it passes the number, so symbolCount
 			// ends as the count of symbols to write; the long type keeps the running totals from
 			// overflowing int before the loop stops.
-			while (number >= num3)
+			while (number >= valuesCovered)
 			{
-				num4 *= length;
-				num3 = num4 + num3 * num;
-				num2++;
+				blockSize *= length;
+				valuesCovered = blockSize + valuesCovered * zerolessOffset;
+				symbolCount++;
 			}
 			result += ".";
-			for (int num5 = num2 - 1; num5 >= 0; num5--)
+			for (int position = symbolCount - 1; position >= 0; position--)
 			{
 				result = result.Insert(0, char.ToString(numericSymbols[number % length]));
-				// Subtracting num after each division shifts to the next symbol position with no
+				// Subtracting zerolessOffset after each division shifts to the next symbol position with no
 				// zero symbol; for Latin, counter 27 becomes 26, giving "a" then "a", so "aa.".
-				number = number / length - num;
+				number = number / length - zerolessOffset;
 			}
 			return result;
 		}
@@ -160,7 +160,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
 			}
 			// Adds the ones after any five. The upper bound stops a 4 from adding more ones, since
 			// its leading one was already written.
-			for (int num = number % 5; num > 0 && num < 4; num--)
+			for (int ones = number % 5; ones > 0 && ones < 4; ones--)
 			{
 				builder.Append(oneFiveTen[0]);
 			}
@@ -360,7 +360,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
 				if (_value.HasValue)
 				{
 					LinkTagInfo value = _value.Value;
-					LinkTagInfo value2 = _defaultValue.Value;
+					LinkTagInfo defaultInfo = _defaultValue.Value;
 					if (string.IsNullOrEmpty(value.text))
 					{
 						_startTag = "<" + _tag + "\">";
@@ -896,11 +896,11 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
 				_listLevel++;
 				if (RichTextUtil.IsKnownIndexMarkerStyle(list.MarkerStyle))
 				{
-					int num = 1;
+					int counter = 1;
 					foreach (ListItem listItem in list.ListItems)
 					{
 						AppendText(new string(' ', _listLevel * 4));
-						AppendText(RichTextUtil.NumberMarkerToString(list.MarkerStyle, num++));
+						AppendText(RichTextUtil.NumberMarkerToString(list.MarkerStyle, counter++));
 						AppendText(" ");
 						ConvertBlocks(listItem.Blocks);
 					}
@@ -911,26 +911,26 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
 					// Nesting comes from the left margin of each item. A wider margin on the next
 					// item opens a sub-list, a narrower one closes one, and the last item closes
 					// every level still open.
-					double num2 = list?.ListItems?.FirstOrDefault()?.Margin.Left ?? (-1.0);
+					double currentMargin = list?.ListItems?.FirstOrDefault()?.Margin.Left ?? (-1.0);
 					Stack<int> stack = new Stack<int>();
-					foreach (ListItem listItem2 in list.ListItems)
+					foreach (ListItem listItem in list.ListItems)
 					{
 						StartItem();
-						ConvertBlocks(listItem2.Blocks);
+						ConvertBlocks(listItem.Blocks);
 						Update(null, null);
-						if (listItem2.NextListItem != null && num2 < listItem2.NextListItem.Margin.Left)
+						if (listItem.NextListItem != null && currentMargin < listItem.NextListItem.Margin.Left)
 						{
 							stack.Push(_listLevel);
 							StartIndent();
-							num2 = listItem2.NextListItem.Margin.Left;
+							currentMargin = listItem.NextListItem.Margin.Left;
 						}
-						else if (listItem2.NextListItem != null && listItem2.NextListItem.Margin.Left < num2)
+						else if (listItem.NextListItem != null && listItem.NextListItem.Margin.Left < currentMargin)
 						{
 							stack.Pop();
 							EndIndent();
-							num2 = listItem2.NextListItem.Margin.Left;
+							currentMargin = listItem.NextListItem.Margin.Left;
 						}
-						else if (listItem2.NextListItem == null && 0 < stack.Count)
+						else if (listItem.NextListItem == null && 0 < stack.Count)
 						{
 							foreach (int item in stack)
 							{
@@ -1005,10 +1005,10 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
 				try
 				{
 					// Anything after the last closing brace is cut off before the RTF is loaded.
-					int num = rtf.LastIndexOf('}');
-					if (num != -1)
+					int lastBrace = rtf.LastIndexOf('}');
+					if (lastBrace != -1)
 					{
-						rtf = rtf.Substring(0, num + 1);
+						rtf = rtf.Substring(0, lastBrace + 1);
 					}
 					Initialize();
 					FlowDocument blocks = new FlowDocument();

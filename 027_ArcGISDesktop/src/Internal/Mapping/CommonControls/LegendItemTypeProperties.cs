@@ -309,16 +309,16 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
     /// </summary>
     private static string RemoveProperty(string xml, string prop)
     {
-      string prop1 = "<" + prop + ">";
-      string prop2 = "</" + prop + ">";
-      int num1 = xml.IndexOf(prop1);
-      if (num1 < 0)
+      string openTag = "<" + prop + ">";
+      string closeTag = "</" + prop + ">";
+      int startIndex = xml.IndexOf(openTag);
+      if (startIndex < 0)
         return xml;
-      int num2 = xml.IndexOf(prop2);
-      if (num2 < 0)
+      int endTagIndex = xml.IndexOf(closeTag);
+      if (endTagIndex < 0)
         return xml;
-      int num3 = num2 + prop2.Length;
-      return xml.Substring(0, num1) + xml.Substring(num3, xml.Length - num3);
+      int endIndex = endTagIndex + closeTag.Length;
+      return xml.Substring(0, startIndex) + xml.Substring(endIndex, xml.Length - endIndex);
     }
 
     /// <summary>
@@ -407,10 +407,10 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
 
               // The index is looked up in the original legend, which matches the clone position by
               // position. An index out of range is not written, but applied is still set to true.
-              int num = ElementPart.GetIndex(_legend, item);
-              if (num >= 0 && num < clonedLegend.Items.Count())
+              int itemIndex = ElementPart.GetIndex(_legend, item);
+              if (itemIndex >= 0 && itemIndex < clonedLegend.Items.Count())
               {
-                clonedLegend.Items[num] = newLegendItem;
+                clonedLegend.Items[itemIndex] = newLegendItem;
               }
               applied = true;
             }

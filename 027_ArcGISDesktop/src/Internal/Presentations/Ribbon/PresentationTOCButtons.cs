@@ -308,8 +308,8 @@ namespace ArcGIS.Desktop.Internal.Presentations.Ribbon
             // Items are built only once; later openings only refresh the selection.
             if (ItemCollection.Count < 1)
             {
-                foreach (var obj in await InitItemsAsync())
-                    Add(obj);
+                foreach (var item in await InitItemsAsync())
+                    Add(item);
             }
             InitSelection();
         }

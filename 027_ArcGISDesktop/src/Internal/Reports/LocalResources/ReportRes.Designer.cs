@@ -27,18 +27,18 @@ namespace ArcGIS.Desktop.Internal.Reports.LocalResources {
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
         private static string GetResourceString(string key, params string[] tokens) {
             global::System.Globalization.CultureInfo resourceCulture = global::System.Threading.Thread.CurrentThread.CurrentUICulture;
-            string str1 = ResourceManager.GetString(key, resourceCulture);
+            string resourceText = ResourceManager.GetString(key, resourceCulture);
             for (int index = 0; index < tokens.Length; index += 2)
             {
-                str1 = str1.Replace(tokens[index], tokens[index + 1]);
+                resourceText = resourceText.Replace(tokens[index], tokens[index + 1]);
             }
 
             if (ArcGIS.Desktop.Internal.Framework.FrameworkApplication.AppName != "ArcGIS Pro")
             {
                 try
                 {
-                    str1 = System.Text.RegularExpressions.Regex.Replace(
-                        str1, @"\bArcGIS Pro\b",
+                    resourceText = System.Text.RegularExpressions.Regex.Replace(
+                        resourceText, @"\bArcGIS Pro\b",
                         ArcGIS.Desktop.Internal.Framework.FrameworkApplication.AppName);
                 }
                 catch
@@ -46,7 +46,7 @@ namespace ArcGIS.Desktop.Internal.Reports.LocalResources {
                 }
             }
 
-            return str1;
+            return resourceText;
         }
         
         public static string AlternateBackgroundColorCheckBoxLabel {

@@ -74,9 +74,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			{
 				// Text that does not parse as a number is ignored and the stored value stays as it
 				// was.
-				var num = System.Convert.ToDouble(this.DivisionValueText);
-				if (num != DivisionValue)
-					DivisionValue = num;
+				var divisionValue = System.Convert.ToDouble(this.DivisionValueText);
+				if (divisionValue != DivisionValue)
+					DivisionValue = divisionValue;
 			}
 			catch { }
 		}
@@ -86,8 +86,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 		{
 			// Trailing and leading spaces are removed before the label is written; a null label
 			// commits null.
-			string str = this._labelText?.Trim();
-			Commit("UnitLabel", str);
+			Commit("UnitLabel", this._labelText?.Trim());
 		}
 
 		#endregion Commands

@@ -23,15 +23,15 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
     {
       if (this.SelectedParts == null)
         return (ContextMenu) null;
-      bool flag = true;
+      bool canSaveAsStyle = true;
       // The menu is offered only when every selected part can be saved as a style; one part that
       // cannot hides it.
       foreach (object selectedPart in this.SelectedParts)
       {
         if (!ElementPart.CanSaveAsStyle(selectedPart))
-          flag = false;
+          canSaveAsStyle = false;
       }
-      if (!flag)
+      if (!canSaveAsStyle)
         return (ContextMenu) null;
       // The menu is built once and reused for later selections.
       if (this._contextMenu == null)
@@ -84,10 +84,10 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         {
           (object) CatalogStyleManager.ActiveStylePlugIn?.Style
         };
-      T obj = defaultVal;
+      T sharedValue = defaultVal;
       try
       {
-        obj = LayoutUtil.GetValue<T>(((IEnumerable<object>) this._parts).FirstOrDefault<object>(), propertyName);
+        sharedValue = LayoutUtil.GetValue<T>(((IEnumerable<object>) this._parts).FirstOrDefault<object>(), propertyName);
         // Start at 1 because the first part's value was read above; any later part that differs
         // makes the panel show the default instead of a shared value.
         for (int index = 1; index < ((IEnumerable<object>) this._parts).Count<object>(); ++index)
@@ -95,11 +95,11 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
           T other = LayoutUtil.GetValue<T>(((IEnumerable<object>) this._parts).ElementAt<object>(index), propertyName);
           // Two nulls count as agreement, so parts that all lack a value keep null as the shared
           // result.
-          if ((object) obj != null || (object) other != null)
+          if ((object) sharedValue != null || (object) other != null)
           {
             // A null first value with a non-null other means the parts disagree, and checking null
             // first keeps Equals from being called on null.
-            if ((object) obj == null || !obj.Equals((object) other))
+            if ((object) sharedValue == null || !sharedValue.Equals((object) other))
               return defaultVal;
           }
         }
@@ -108,7 +108,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       {
         return defaultVal;
       }
-      return obj;
+      return sharedValue;
     }
 
     internal override T InitialValue<T>(string propertyName, T defaultVal, Func<T, T, bool> compFunc)
@@ -122,18 +122,18 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         {
           (object) CatalogStyleManager.ActiveStylePlugIn?.Style
         };
-      T obj = defaultVal;
+      T sharedValue = defaultVal;
       try
       {
-        obj = LayoutUtil.GetValue<T>(((IEnumerable<object>) this._parts).FirstOrDefault<object>(), propertyName);
+        sharedValue = LayoutUtil.GetValue<T>(((IEnumerable<object>) this._parts).FirstOrDefault<object>(), propertyName);
         for (int index = 1; index < ((IEnumerable<object>) this._parts).Count<object>(); ++index)
         {
           T other = LayoutUtil.GetValue<T>(((IEnumerable<object>) this._parts).ElementAt<object>(index), propertyName);
-          if ((object) obj != null || (object) other != null)
+          if ((object) sharedValue != null || (object) other != null)
           {
             // Same agreement rule as the overload above, but equality is decided by compFunc,
             // which is only called with a non-null first value.
-            if ((object) obj == null || !compFunc(obj, other))
+            if ((object) sharedValue == null || !compFunc(sharedValue, other))
               return defaultVal;
           }
         }
@@ -142,28 +142,28 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       {
         return defaultVal;
       }
-      return obj;
+      return sharedValue;
     }
 
     internal override void WriteValue<T>(string propertyName, T value)
     {
       if (!this.IsStyle && (this._elements == null || ((IEnumerable<Element>) (object) this._elements).Count<Element>() < 1))
         return;
-      object[] objArray = this._parts;
+      object[] parts = this._parts;
       // Style mode writes to the active style even when _parts is null or holds old parts.
       if (this.IsStyle)
-        objArray = new object[1]
+        parts = new object[1]
         {
           (object) CatalogStyleManager.ActiveStylePlugIn?.Style
         };
       try
       {
-        if (objArray == null || ((IEnumerable<object>) objArray).Count<object>() < 1)
+        if (parts == null || ((IEnumerable<object>) parts).Count<object>() < 1)
           return;
         // Writes are not rolled back, so if one part throws, the parts before it keep the new
         // value and the rest are skipped.
-        foreach (object obj in objArray)
-          LayoutUtil.SetValue<T>(obj, propertyName, value);
+        foreach (object part in parts)
+          LayoutUtil.SetValue<T>(part, propertyName, value);
       }
       catch (Exception ex)
       {

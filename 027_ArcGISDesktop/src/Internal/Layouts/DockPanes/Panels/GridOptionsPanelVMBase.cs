@@ -953,14 +953,14 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       {
         // When the visual has no presentation source yet, a temporary window source supplies the
         // device-to-DIP transform and is disposed right after.
-        using (var source2 = new HwndSource(new HwndSourceParameters()))
+        using (var windowSource = new HwndSource(new HwndSourceParameters()))
         {
-          matrix = source2.CompositionTarget.TransformFromDevice;
+          matrix = windowSource.CompositionTarget.TransformFromDevice;
         }
       }
-      var num = matrix.M11 * unitX;
-      var num2 = matrix.M22 * unitY;
-      return new System.Windows.Point(num, num2);
+      var x = matrix.M11 * unitX;
+      var y = matrix.M22 * unitY;
+      return new System.Windows.Point(x, y);
     }
 
     public double? MinDistance

@@ -74,14 +74,14 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 
 					// The sub-element name is the part token with the element part's token
 					// appended.
-					var obj = await Element.QueryStyleAsObjectAsync(_view, _elements, ServiceContracts.SubStyle.All, false, SubElement("oissymbol"));
+					var queriedStyle = await Element.QueryStyleAsObjectAsync(_view, _elements, ServiceContracts.SubStyle.All, false, SubElement("oissymbol"));
 
-					OISSymbol = obj as CIMSymbolReference;
+					OISSymbol = queriedStyle as CIMSymbolReference;
 					NotifyPropertyChanged("OISSymbol");
 
-					obj = await Element.QueryStyleAsObjectAsync(_view, _elements, ServiceContracts.SubStyle.All, false, SubElement("oistextsymbol"));
+					queriedStyle = await Element.QueryStyleAsObjectAsync(_view, _elements, ServiceContracts.SubStyle.All, false, SubElement("oistextsymbol"));
 
-					OISTextSymbol = obj as CIMSymbolReference;
+					OISTextSymbol = queriedStyle as CIMSymbolReference;
 					NotifyPropertyChanged("OISTextSymbol");
 
 					// The base query runs only when a view is available.

@@ -137,10 +137,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			// With zero or one tab there is nothing to hide.
 			if (panel.Tabs != null && panel.Tabs.Count > 1)
 			{
-				var num = panel.Tabs.Count - 1;
 				// Walks from the last tab down to index 1; index 0 is never touched. With 4 tabs,
 				// indexes 3, 2 and 1 change.
-				for (int i = num; i > 0; i--)
+				for (int i = panel.Tabs.Count - 1; i > 0; i--)
 				{
 					var uiElement = panel.Tabs[i] as UIElement;
 					var panelElement = panel.Tabs[i] as ElementTabPanelItem;

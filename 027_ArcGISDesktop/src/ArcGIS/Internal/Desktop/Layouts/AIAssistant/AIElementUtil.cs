@@ -113,75 +113,75 @@ namespace ArcGIS.Internal.Desktop.Layouts.AIAssistant
       switch (aiType)
       {
         case "PointElement":
-          ArcGIS.Desktop.Layouts.Element[] array1 = flattenedElements.OfType<GraphicElement>()?.Where<GraphicElement>((Func<GraphicElement, bool>) (ge => ge?.Graphic is CIMPointGraphic))?.ToArray<GraphicElement>();
-          if (array1 != null)
-            return array1;
+          ArcGIS.Desktop.Layouts.Element[] pointElements = flattenedElements.OfType<GraphicElement>()?.Where<GraphicElement>((Func<GraphicElement, bool>) (ge => ge?.Graphic is CIMPointGraphic))?.ToArray<GraphicElement>();
+          if (pointElements != null)
+            return pointElements;
           break;
         case "LineElement":
-          ArcGIS.Desktop.Layouts.Element[] array2 = flattenedElements.OfType<GraphicElement>()?.Where<GraphicElement>((Func<GraphicElement, bool>) (ge => ge?.Graphic is CIMLineGraphic))?.ToArray<GraphicElement>();
-          if (array2 != null)
-            return array2;
+          ArcGIS.Desktop.Layouts.Element[] lineElements = flattenedElements.OfType<GraphicElement>()?.Where<GraphicElement>((Func<GraphicElement, bool>) (ge => ge?.Graphic is CIMLineGraphic))?.ToArray<GraphicElement>();
+          if (lineElements != null)
+            return lineElements;
           break;
         case "PolygonElement":
-          ArcGIS.Desktop.Layouts.Element[] array3 = flattenedElements.OfType<GraphicElement>()?.Where<GraphicElement>((Func<GraphicElement, bool>) (ge => ge?.Graphic is CIMPolygonGraphic))?.ToArray<GraphicElement>();
-          if (array3 != null)
-            return array3;
+          ArcGIS.Desktop.Layouts.Element[] polygonElements = flattenedElements.OfType<GraphicElement>()?.Where<GraphicElement>((Func<GraphicElement, bool>) (ge => ge?.Graphic is CIMPolygonGraphic))?.ToArray<GraphicElement>();
+          if (polygonElements != null)
+            return polygonElements;
           break;
         case "TextElement":
-          ArcGIS.Desktop.Layouts.Element[] array4 = flattenedElements.OfType<GraphicElement>()?.Where<GraphicElement>((Func<GraphicElement, bool>) (ge => ge?.Graphic is CIMTextGraphic))?.ToArray<GraphicElement>();
-          if (array4 != null)
-            return array4;
+          ArcGIS.Desktop.Layouts.Element[] textElements = flattenedElements.OfType<GraphicElement>()?.Where<GraphicElement>((Func<GraphicElement, bool>) (ge => ge?.Graphic is CIMTextGraphic))?.ToArray<GraphicElement>();
+          if (textElements != null)
+            return textElements;
           break;
         case "ParagraphTextElement":
-          ArcGIS.Desktop.Layouts.Element[] array5 = flattenedElements.OfType<GraphicElement>()?.Where<GraphicElement>((Func<GraphicElement, bool>) (ge => ge?.Graphic is CIMParagraphTextGraphic))?.ToArray<GraphicElement>();
-          if (array5 != null)
-            return array5;
+          ArcGIS.Desktop.Layouts.Element[] paragraphElements = flattenedElements.OfType<GraphicElement>()?.Where<GraphicElement>((Func<GraphicElement, bool>) (ge => ge?.Graphic is CIMParagraphTextGraphic))?.ToArray<GraphicElement>();
+          if (paragraphElements != null)
+            return paragraphElements;
           break;
         case "PictureElement":
-          ArcGIS.Desktop.Layouts.Element[] array6 = flattenedElements.OfType<GraphicElement>()?.Where<GraphicElement>((Func<GraphicElement, bool>) (ge => ge?.Graphic is CIMPictureGraphic))?.ToArray<GraphicElement>();
-          if (array6 != null)
-            return array6;
+          ArcGIS.Desktop.Layouts.Element[] pictureElements = flattenedElements.OfType<GraphicElement>()?.Where<GraphicElement>((Func<GraphicElement, bool>) (ge => ge?.Graphic is CIMPictureGraphic))?.ToArray<GraphicElement>();
+          if (pictureElements != null)
+            return pictureElements;
           break;
         case "GroupElement":
-          ArcGIS.Desktop.Layouts.Element[] array7 = flattenedElements.OfType<GroupElement>()?.ToArray<GroupElement>();
-          if (array7 != null)
-            return array7;
+          ArcGIS.Desktop.Layouts.Element[] groupElements = flattenedElements.OfType<GroupElement>()?.ToArray<GroupElement>();
+          if (groupElements != null)
+            return groupElements;
           break;
         case "MapFrame":
-          ArcGIS.Desktop.Layouts.Element[] array8 = flattenedElements.OfType<MapFrame>()?.ToArray<MapFrame>();
-          if (array8 != null)
-            return array8;
+          ArcGIS.Desktop.Layouts.Element[] mapFrames = flattenedElements.OfType<MapFrame>()?.ToArray<MapFrame>();
+          if (mapFrames != null)
+            return mapFrames;
           break;
         case "Legend":
-          ArcGIS.Desktop.Layouts.Element[] array9 = flattenedElements.OfType<Legend>()?.ToArray<Legend>();
-          if (array9 != null)
-            return array9;
+          ArcGIS.Desktop.Layouts.Element[] legends = flattenedElements.OfType<Legend>()?.ToArray<Legend>();
+          if (legends != null)
+            return legends;
           break;
         case "ScaleBar":
           // "ScaleBar" means every non-dual scale bar, including scale lines.
-          ArcGIS.Desktop.Layouts.Element[] array10 = flattenedElements.OfType<ScaleBar>()?.Where<ScaleBar>((Func<ScaleBar, bool>) (sb => sb.CIMDualScaleBar == null))?.ToArray<ScaleBar>();
-          if (array10 != null)
-            return array10;
+          ArcGIS.Desktop.Layouts.Element[] scaleBars = flattenedElements.OfType<ScaleBar>()?.Where<ScaleBar>((Func<ScaleBar, bool>) (sb => sb.CIMDualScaleBar == null))?.ToArray<ScaleBar>();
+          if (scaleBars != null)
+            return scaleBars;
           break;
         case "DualScaleBar":
-          ArcGIS.Desktop.Layouts.Element[] array11 = flattenedElements.OfType<ScaleBar>()?.Where<ScaleBar>((Func<ScaleBar, bool>) (sb => sb.CIMDualScaleBar != null))?.ToArray<ScaleBar>();
-          if (array11 != null)
-            return array11;
+          ArcGIS.Desktop.Layouts.Element[] dualScaleBars = flattenedElements.OfType<ScaleBar>()?.Where<ScaleBar>((Func<ScaleBar, bool>) (sb => sb.CIMDualScaleBar != null))?.ToArray<ScaleBar>();
+          if (dualScaleBars != null)
+            return dualScaleBars;
           break;
         case "NorthArrow":
-          ArcGIS.Desktop.Layouts.Element[] array12 = flattenedElements.OfType<NorthArrow>()?.ToArray<NorthArrow>();
-          if (array12 != null)
-            return array12;
+          ArcGIS.Desktop.Layouts.Element[] northArrows = flattenedElements.OfType<NorthArrow>()?.ToArray<NorthArrow>();
+          if (northArrows != null)
+            return northArrows;
           break;
         case "TableFrame":
-          ArcGIS.Desktop.Layouts.Element[] array13 = flattenedElements.OfType<TableFrame>()?.ToArray<TableFrame>();
-          if (array13 != null)
-            return array13;
+          ArcGIS.Desktop.Layouts.Element[] tableFrames = flattenedElements.OfType<TableFrame>()?.ToArray<TableFrame>();
+          if (tableFrames != null)
+            return tableFrames;
           break;
         case "ChartFrame":
-          ArcGIS.Desktop.Layouts.Element[] array14 = flattenedElements.OfType<ChartFrame>()?.ToArray<ChartFrame>();
-          if (array14 != null)
-            return array14;
+          ArcGIS.Desktop.Layouts.Element[] chartFrames = flattenedElements.OfType<ChartFrame>()?.ToArray<ChartFrame>();
+          if (chartFrames != null)
+            return chartFrames;
           break;
       }
       return (ArcGIS.Desktop.Layouts.Element[]) null;
@@ -195,8 +195,8 @@ namespace ArcGIS.Internal.Desktop.Layouts.AIAssistant
     {
       if (e.GetTypeString().ToLower().Contains(filter) || e.Category.ToLower().Contains(filter))
         return true;
-      string str = e.ElementType.ToString();
-      return str != null && str.ToLower().Contains(filter);
+      string elementTypeName = e.ElementType.ToString();
+      return elementTypeName != null && elementTypeName.ToLower().Contains(filter);
     }
 
     /// <summary>
@@ -229,41 +229,41 @@ namespace ArcGIS.Internal.Desktop.Layouts.AIAssistant
           envelopeArray[row, column] = index < elements.Length ? elements[index].GetGraphicExtent() : (Envelope) null;
         }
       }
-      double[] numArray1 = new double[cols];
-      for (int index1 = 0; index1 < cols; ++index1)
+      double[] columnWidths = new double[cols];
+      for (int column = 0; column < cols; ++column)
       {
-        for (int index2 = 0; index2 < rows; ++index2)
+        for (int row = 0; row < rows; ++row)
         {
-          if (envelopeArray[index2, index1] != null && numArray1[index1] < envelopeArray[index2, index1].Width)
-            numArray1[index1] = envelopeArray[index2, index1].Width;
+          if (envelopeArray[row, column] != null && columnWidths[column] < envelopeArray[row, column].Width)
+            columnWidths[column] = envelopeArray[row, column].Width;
         }
       }
-      double[] numArray2 = new double[rows];
-      for (int index3 = 0; index3 < rows; ++index3)
+      double[] rowHeights = new double[rows];
+      for (int row = 0; row < rows; ++row)
       {
-        for (int index4 = 0; index4 < cols; ++index4)
+        for (int column = 0; column < cols; ++column)
         {
-          if (envelopeArray[index3, index4] != null && numArray2[index3] < envelopeArray[index3, index4].Height)
-            numArray2[index3] = envelopeArray[index3, index4].Height;
+          if (envelopeArray[row, column] != null && rowHeights[row] < envelopeArray[row, column].Height)
+            rowHeights[row] = envelopeArray[row, column].Height;
         }
       }
       double y = layout.Page.Height - 1.0;
       if (byRows)
       {
         double x = 1.0;
-        for (int index5 = 0; index5 < cols; ++index5)
+        for (int column = 0; column < cols; ++column)
         {
-          for (int index6 = 0; index6 < rows; ++index6)
+          for (int row = 0; row < rows; ++row)
           {
-            int index7 = index5 * rows + index6;
-            if (index7 < elements.Length)
+            int elementIndex = column * rows + row;
+            if (elementIndex < elements.Length)
             {
-              elements[index7].SetLeft(x);
-              elements[index7].SetTop(y);
-              y -= numArray2[index6] + gap;
+              elements[elementIndex].SetLeft(x);
+              elements[elementIndex].SetTop(y);
+              y -= rowHeights[row] + gap;
             }
           }
-          x += numArray1[index5] + gap;
+          x += columnWidths[column] + gap;
           // Each column restarts at the top row.
           y = layout.Page.Height - 1.0;
         }
@@ -271,23 +271,23 @@ namespace ArcGIS.Internal.Desktop.Layouts.AIAssistant
       else
       {
         double x = 1.0;
-        for (int index8 = 0; index8 < rows; ++index8)
+        for (int row = 0; row < rows; ++row)
         {
-          for (int index9 = 0; index9 < cols; ++index9)
+          for (int column = 0; column < cols; ++column)
           {
             // Index stays column-major in the fixed-column branch too, so reading order still runs
             // down the columns.
-            int index10 = index9 * rows + index8;
-            if (index10 < elements.Length)
+            int elementIndex = column * rows + row;
+            if (elementIndex < elements.Length)
             {
-              elements[index10].SetLeft(x);
-              elements[index10].SetTop(y);
+              elements[elementIndex].SetLeft(x);
+              elements[elementIndex].SetTop(y);
               // x only advances past cells that hold an element, so a short last column does not
               // shift later cells.
-              x += numArray1[index9] + gap;
+              x += columnWidths[column] + gap;
             }
           }
-          y -= numArray2[index8] + gap;
+          y -= rowHeights[row] + gap;
           x = 1.0;
         }
       }
@@ -440,24 +440,23 @@ namespace ArcGIS.Internal.Desktop.Layouts.AIAssistant
       // page unit code. Unlisted codes use an inset of 1.
       if (shape == null)
       {
-        double num1 = 1.0;
+        double inset = 1.0;
         switch ((int) ((Unit) layout.Page.Units).FactoryCode)
         {
           case 1025:
-            num1 = 30.0;
+            inset = 30.0;
             break;
           case 1033:
-            num1 = 3.0;
+            inset = 3.0;
             break;
           case 109008:
-            num1 = 1.0;
+            inset = 1.0;
             break;
           case 109016:
-            num1 = 72.0;
+            inset = 72.0;
             break;
         }
-        double num2 = num1;
-        shape = (Geometry) EnvelopeBuilderEx.CreateEnvelope(num2, num2, layout.Page.Width - num2, layout.Page.Height - num2, (SpatialReference) null);
+        shape = (Geometry) EnvelopeBuilderEx.CreateEnvelope(inset, inset, layout.Page.Width - inset, layout.Page.Height - inset, (SpatialReference) null);
       }
       return elementFactory.CreateMapFrameElement(layout, shape, (string) null, elementName, true, (ElementInfo) null);
     }
@@ -630,8 +629,8 @@ namespace ArcGIS.Internal.Desktop.Layouts.AIAssistant
       if (cimElement == null || string.IsNullOrWhiteSpace(symbolAsk))
         return false;
       bool anyChanges = false;
-      CIMTextSymbol[] array = ElementUtil.GetSymbols(cimElement)?.OfType<CIMTextSymbol>()?.ToArray<CIMTextSymbol>();
-      if (array != null && array.Any<CIMTextSymbol>() && await AISymbolUtil.ParseAndApplyFontProperties(symbolAsk, array))
+      CIMTextSymbol[] textSymbols = ElementUtil.GetSymbols(cimElement)?.OfType<CIMTextSymbol>()?.ToArray<CIMTextSymbol>();
+      if (textSymbols != null && textSymbols.Any<CIMTextSymbol>() && await AISymbolUtil.ParseAndApplyFontProperties(symbolAsk, textSymbols))
         anyChanges = true;
       CIMSymbol[] cimSymbolArray = ElementUtil.GetSymbols(cimElement)?.Where<CIMSymbol>((Func<CIMSymbol, bool>) (s => !(s is CIMTextSymbol)))?.ToArray<CIMSymbol>();
       if (cimSymbolArray != null && cimSymbolArray.Any<CIMSymbol>() && await AISymbolUtil.ParseAndApplyGraphicProperties(symbolAsk, cimSymbolArray))
@@ -660,12 +659,12 @@ namespace ArcGIS.Internal.Desktop.Layouts.AIAssistant
       List<ArcGIS.Desktop.Layouts.Element> typeMatchedElements = new List<ArcGIS.Desktop.Layouts.Element>();
       // "type:" must be followed by at least one character. Duplicate types are folded
       // case-insensitively, so the same elements are not added twice for one type.
-      IEnumerable<string> stringSet = ((IEnumerable<string>) elementIDs).Where<string>((Func<string, bool>) (id => id.StartsWith("type:", StringComparison.OrdinalIgnoreCase) && 5 < id.Length)).Select<string, string>((Func<string, string>) (id => id.Substring(5).Trim())).ToHashSet<string>((IEqualityComparer<string>) StringComparer.OrdinalIgnoreCase);
-      if (stringSet != null && ((IEnumerable<string>) stringSet).Any<string>())
+      IEnumerable<string> requestedTypes = ((IEnumerable<string>) elementIDs).Where<string>((Func<string, bool>) (id => id.StartsWith("type:", StringComparison.OrdinalIgnoreCase) && 5 < id.Length)).Select<string, string>((Func<string, string>) (id => id.Substring(5).Trim())).ToHashSet<string>((IEqualityComparer<string>) StringComparer.OrdinalIgnoreCase);
+      if (requestedTypes != null && ((IEnumerable<string>) requestedTypes).Any<string>())
       {
-        foreach (string str in stringSet)
+        foreach (string typeName in requestedTypes)
         {
-          ArcGIS.Desktop.Layouts.Element[] elementsOfType = GetElementsOfType(layout, str);
+          ArcGIS.Desktop.Layouts.Element[] elementsOfType = GetElementsOfType(layout, typeName);
           if (elementsOfType != null && ((IEnumerable<ArcGIS.Desktop.Layouts.Element>) elementsOfType).Any<ArcGIS.Desktop.Layouts.Element>())
             typeMatchedElements.AddRange((IEnumerable<ArcGIS.Desktop.Layouts.Element>) elementsOfType);
         }
@@ -673,8 +672,7 @@ namespace ArcGIS.Internal.Desktop.Layouts.AIAssistant
       }
       // Empty IDs are dropped before the name lookup, and no match gives an empty array rather
       // than null.
-      ArcGIS.Desktop.Layouts.Element[] array = ElementUtil.FindElements(layout, ((IEnumerable<string>) elementIDs).Where<string>((Func<string, bool>) (s => !string.IsNullOrEmpty(s)))?.ToArray<string>(), false)?.ToArray<ArcGIS.Desktop.Layouts.Element>() ?? Array.Empty<ArcGIS.Desktop.Layouts.Element>();
-      return array;
+      return ElementUtil.FindElements(layout, ((IEnumerable<string>) elementIDs).Where<string>((Func<string, bool>) (s => !string.IsNullOrEmpty(s)))?.ToArray<string>(), false)?.ToArray<ArcGIS.Desktop.Layouts.Element>() ?? Array.Empty<ArcGIS.Desktop.Layouts.Element>();
     }
 
     private static bool MatchesAnyType(ArcGIS.Desktop.Layouts.Element element, HashSet<string> typeNames)
@@ -750,9 +748,9 @@ namespace ArcGIS.Internal.Desktop.Layouts.AIAssistant
       {
         if (center.HasValue)
         {
-          double num = dim.GetValueOrDefault(curDim);
-          outLo = center.Value - num / 2.0;
-          outHi = center.Value + num / 2.0;
+          double size = dim.GetValueOrDefault(curDim);
+          outLo = center.Value - size / 2.0;
+          outHi = center.Value + size / 2.0;
         }
         else if (lo.HasValue && hi.HasValue)
         {
@@ -761,15 +759,15 @@ namespace ArcGIS.Internal.Desktop.Layouts.AIAssistant
         }
         else if (lo.HasValue)
         {
-          double num = dim.GetValueOrDefault(curDim);
+          double size = dim.GetValueOrDefault(curDim);
           outLo = lo.Value;
-          outHi = lo.Value + num;
+          outHi = lo.Value + size;
         }
         else if (hi.HasValue)
         {
-          double num = dim.GetValueOrDefault(curDim);
+          double size = dim.GetValueOrDefault(curDim);
           outHi = hi.Value;
-          outLo = hi.Value - num;
+          outLo = hi.Value - size;
         }
         else if (dim.HasValue)
         {
@@ -793,36 +791,36 @@ namespace ArcGIS.Internal.Desktop.Layouts.AIAssistant
       {
         if (position == null)
           return new double?();
-        ValueTuple<bool, Dictionary<string, object>> obj1 = JsonParser.GetValue<Dictionary<string, object>>(position, property);
-        bool flag = obj1.Item1;
-        Dictionary<string, object> dictionary = obj1.Item2;
-        if (!flag)
+        ValueTuple<bool, Dictionary<string, object>> edgeEntry = JsonParser.GetValue<Dictionary<string, object>>(position, property);
+        bool hasEntry = edgeEntry.Item1;
+        Dictionary<string, object> dictionary = edgeEntry.Item2;
+        if (!hasEntry)
           return new double?();
-        string text = JsonParser.GetValue<string>(dictionary, "AlignTo").Item2;
+        string alignTo = JsonParser.GetValue<string>(dictionary, "AlignTo").Item2;
         // An entry without AlignTo is ignored, even if it has an AlignValue.
-        if (string.IsNullOrEmpty(text))
+        if (string.IsNullOrEmpty(alignTo))
           return new double?();
-        if (string.Equals(text, "absolute", StringComparison.OrdinalIgnoreCase))
+        if (string.Equals(alignTo, "absolute", StringComparison.OrdinalIgnoreCase))
         {
-          ValueTuple<bool, double> obj2 = JsonParser.GetValue<double>(dictionary, "AlignValue");
-          bool hasValue = obj2.Item1;
-          double alignValue = obj2.Item2;
+          ValueTuple<bool, double> alignValueEntry = JsonParser.GetValue<double>(dictionary, "AlignValue");
+          bool hasValue = alignValueEntry.Item1;
+          double alignValue = alignValueEntry.Item2;
           return !hasValue ? new double?() : new double?(alignValue);
         }
-        Envelope referenceBounds = AIElementUtil.PlacementResolver.GetReferenceBounds(text, layout);
+        Envelope referenceBounds = AIElementUtil.PlacementResolver.GetReferenceBounds(alignTo, layout);
         if (referenceBounds == null)
           return new double?();
-        double num1 = AIElementUtil.PlacementResolver.ResolveAlignValue(dictionary, referenceBounds, isHorizontal);
-        ValueTuple<bool, double> obj = JsonParser.GetValue<double>(dictionary, "Gap");
-        bool item1 = obj.Item1;
-        double num2 = obj.Item2;
+        double referenceValue = AIElementUtil.PlacementResolver.ResolveAlignValue(dictionary, referenceBounds, isHorizontal);
+        ValueTuple<bool, double> gapEntry = JsonParser.GetValue<double>(dictionary, "Gap");
+        bool hasGap = gapEntry.Item1;
+        double gap = gapEntry.Item2;
         // Gap is in points and scaled to page units. For example, on an inch page with no Gap the
         // offset is 12 × 1/72 ≈ 0.167 in.
-        double num3 = (item1 ? num2 : DefaultGapPt) * ptScale;
+        double offset = (hasGap ? gap : DefaultGapPt) * ptScale;
         // gapSign pushes the edge away from the reference toward the inside. Left and Bottom add
         // the gap, Right and Top subtract it. So Right aligned to an 11 in page's right edge with
         // the default gap gives 11 − 0.167 ≈ 10.833.
-        return new double?(num1 + (double) gapSign * num3);
+        return new double?(referenceValue + (double) gapSign * offset);
       }
 
       /// <summary>
@@ -837,22 +835,22 @@ namespace ArcGIS.Internal.Desktop.Layouts.AIAssistant
       {
         if (position == null)
           return new double?();
-        ValueTuple<bool, Dictionary<string, object>> obj1 = JsonParser.GetValue<Dictionary<string, object>>(position, property);
-        bool flag = obj1.Item1;
-        Dictionary<string, object> dictionary = obj1.Item2;
-        if (!flag)
+        ValueTuple<bool, Dictionary<string, object>> centerEntry = JsonParser.GetValue<Dictionary<string, object>>(position, property);
+        bool hasEntry = centerEntry.Item1;
+        Dictionary<string, object> dictionary = centerEntry.Item2;
+        if (!hasEntry)
           return new double?();
-        string text = JsonParser.GetValue<string>(dictionary, "AlignTo").Item2;
-        if (string.IsNullOrEmpty(text))
+        string alignTo = JsonParser.GetValue<string>(dictionary, "AlignTo").Item2;
+        if (string.IsNullOrEmpty(alignTo))
           return new double?();
-        if (string.Equals(text, "absolute", StringComparison.OrdinalIgnoreCase))
+        if (string.Equals(alignTo, "absolute", StringComparison.OrdinalIgnoreCase))
         {
-          ValueTuple<bool, double> obj2 = JsonParser.GetValue<double>(dictionary, "AlignValue");
-          bool hasValue = obj2.Item1;
-          double alignValue = obj2.Item2;
+          ValueTuple<bool, double> alignValueEntry = JsonParser.GetValue<double>(dictionary, "AlignValue");
+          bool hasValue = alignValueEntry.Item1;
+          double alignValue = alignValueEntry.Item2;
           return !hasValue ? new double?() : new double?(alignValue);
         }
-        Envelope referenceBounds = AIElementUtil.PlacementResolver.GetReferenceBounds(text, layout);
+        Envelope referenceBounds = AIElementUtil.PlacementResolver.GetReferenceBounds(alignTo, layout);
         return referenceBounds == null ? new double?() : new double?(AIElementUtil.PlacementResolver.ResolveAlignValue(dictionary, referenceBounds, isHorizontal, "center"));
       }
 
@@ -869,25 +867,25 @@ namespace ArcGIS.Internal.Desktop.Layouts.AIAssistant
       {
         if (size == null)
           return new double?();
-        ValueTuple<bool, Dictionary<string, object>> obj1 = JsonParser.GetValue<Dictionary<string, object>>(size, property);
-        bool flag = obj1.Item1;
-        Dictionary<string, object> dictionary = obj1.Item2;
-        if (!flag)
+        ValueTuple<bool, Dictionary<string, object>> dimensionEntry = JsonParser.GetValue<Dictionary<string, object>>(size, property);
+        bool hasEntry = dimensionEntry.Item1;
+        Dictionary<string, object> dictionary = dimensionEntry.Item2;
+        if (!hasEntry)
           return new double?();
-        string text = JsonParser.GetValue<string>(dictionary, "RelativeTo").Item2;
-        ValueTuple<bool, double> obj2 = JsonParser.GetValue<double>(dictionary, "RelativeValue");
-        bool flag2 = obj2.Item1;
-        double num = obj2.Item2;
-        if (!flag2)
+        string relativeTo = JsonParser.GetValue<string>(dictionary, "RelativeTo").Item2;
+        ValueTuple<bool, double> relativeValueEntry = JsonParser.GetValue<double>(dictionary, "RelativeValue");
+        bool hasRelativeValue = relativeValueEntry.Item1;
+        double relativeValue = relativeValueEntry.Item2;
+        if (!hasRelativeValue)
           return new double?();
-        if (string.Equals(text, "absolute", StringComparison.OrdinalIgnoreCase))
-          return new double?(num);
-        if (string.Equals(text, "page", StringComparison.OrdinalIgnoreCase))
-          return new double?((isWidth ? layout.Page.Width : layout.Page.Height) * num / 100.0);
+        if (string.Equals(relativeTo, "absolute", StringComparison.OrdinalIgnoreCase))
+          return new double?(relativeValue);
+        if (string.Equals(relativeTo, "page", StringComparison.OrdinalIgnoreCase))
+          return new double?((isWidth ? layout.Page.Width : layout.Page.Height) * relativeValue / 100.0);
         // Any RelativeTo that is neither "absolute" nor "page", including a missing one, is
         // treated as an element name.
-        Envelope graphicExtent = layout.FindElement(text)?.GetGraphicExtent();
-        return graphicExtent == null ? new double?() : new double?((isWidth ? graphicExtent.XMax - graphicExtent.XMin : graphicExtent.YMax - graphicExtent.YMin) * num / 100.0);
+        Envelope graphicExtent = layout.FindElement(relativeTo)?.GetGraphicExtent();
+        return graphicExtent == null ? new double?() : new double?((isWidth ? graphicExtent.XMax - graphicExtent.XMin : graphicExtent.YMax - graphicExtent.YMin) * relativeValue / 100.0);
       }
 
       /// <summary>
@@ -914,17 +912,17 @@ namespace ArcGIS.Internal.Desktop.Layouts.AIAssistant
         bool isHorizontal,
         string defaultValue = null)
       {
-        ValueTuple<bool, double> obj = JsonParser.GetValue<double>(dict, "AlignValue");
-        bool flag1 = obj.Item1;
-        double num = obj.Item2;
-        if (flag1)
-          return num;
+        ValueTuple<bool, double> numericEntry = JsonParser.GetValue<double>(dict, "AlignValue");
+        bool isNumeric = numericEntry.Item1;
+        double numericValue = numericEntry.Item2;
+        if (isNumeric)
+          return numericValue;
         // Read again as a string only when the numeric read failed, so "left" and the like still
         // resolve.
-        ValueTuple<bool, string> valueTuple = JsonParser.GetValue<string>(dict, "AlignValue");
-        bool flag2 = valueTuple.Item1;
-        string str1 = valueTuple.Item2;
-        string alignValue = (flag2 ? str1 : defaultValue)?.ToLowerInvariant();
+        ValueTuple<bool, string> textEntry = JsonParser.GetValue<string>(dict, "AlignValue");
+        bool isText = textEntry.Item1;
+        string textValue = textEntry.Item2;
+        string alignValue = (isText ? textValue : defaultValue)?.ToLowerInvariant();
         switch (alignValue)
         {
           case "left":
