@@ -282,8 +282,8 @@ namespace ArcGIS.Desktop.Internal.Maritime
                                     // Elements are converted with the invariant culture, as in the
                                     // top-level parse.
                                     string strVal = ((JValue)val).ToString(System.Globalization.CultureInfo.InvariantCulture);
-                                    var val2 = StringToValueObject(strVal, (SimpleAttributeDefinition)subAttrBindingDefn.RefAttributeDefinition, out bool hasJsonParsingError);
-                                    _attributeRows.Add(new S100InstanceRowVM(val2, subAttrBindingDefn, complexRowInstance, this) { HasJsonParsingError = hasJsonParsingError });
+                                    var elementValue = StringToValueObject(strVal, (SimpleAttributeDefinition)subAttrBindingDefn.RefAttributeDefinition, out bool hasJsonParsingError);
+                                    _attributeRows.Add(new S100InstanceRowVM(elementValue, subAttrBindingDefn, complexRowInstance, this) { HasJsonParsingError = hasJsonParsingError });
                                 }
                             }
                         }

@@ -905,7 +905,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
         /// </summary>
         private string CreateJsonStringFromParameters(List<MCSParameter> parameters)
         {
-            List<string> list1 = new List<string>();
+            List<string> paramItems = new List<string>();
             foreach (var param in parameters)
             {
                 var paramName = "\"" + param.Name + "\"";
@@ -931,12 +931,10 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 
                 var item = $"{{\"name\": {paramName}, \"value\": {paramValue}}}";
 
-                list1.Add(item);
+                paramItems.Add(item);
             }
 
-            var paramList = "\"Parameter\": [" + String.Join(",", list1) + "]";
-
-            return paramList;
+            return "\"Parameter\": [" + String.Join(",", paramItems) + "]";
         }
 
         /// <summary>
@@ -948,7 +946,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
         {
             string paramList = CreateJsonStringFromParameters(_listParameters.ToList());
 
-            List<string> list2 = new List<string>();
+            List<string> groupItems = new List<string>();
 
             foreach (var paramGrp in _listParameterGroups)
             {
@@ -957,10 +955,10 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 
                 var item = $"{{\"name\": \"{grpName}\", {subParams}}}";
 
-                list2.Add(item);
+                groupItems.Add(item);
             }
 
-            var paramGrpList = "\"ParameterGroup\": [ " + String.Join(",", list2) + "]";
+            var paramGrpList = "\"ParameterGroup\": [ " + String.Join(",", groupItems) + "]";
 
             var dynParams = $"{{{paramList},{paramGrpList}}}";
 

@@ -645,15 +645,15 @@ namespace ArcGIS.Desktop.Internal.Maritime.S100
                     //fill in the Information fields
                     foreach (var kvp in findefFeatureBindingDict)
                     {
-                        var (k, abd) = kvp;
+                        var (k, featureBinding) = kvp;
                         InformationDefinition info = InformationDefinitions[k];
-                        foreach (var fc in abd.RefFeatureCodes)
+                        foreach (var fc in featureBinding.RefFeatureCodes)
                         {
                             if (!info.FeatureBindings.ContainsKey(fc))
                             {
                                 info.FeatureBindings.Add(fc, new List<FeatureBindingDefinition>());
                             }
-                            info.FeatureBindings[fc].Add(abd);
+                            info.FeatureBindings[fc].Add(featureBinding);
                         }
                     }
 
