@@ -1718,8 +1718,7 @@ namespace ArcGIS.Desktop.NationalImagery.ImageInfo
         /// </summary>
         private void LocationInformationView_Filter(object sender, FilterEventArgs e)
         {
-            var obj = e.Item;
-            dynamic converted = obj;
+            dynamic converted = e.Item;
 
             var isFavoriteViewFormat = GeoFormatSettingsVM.SelectedItems.Contains(converted.Name);
             if (!isFavoriteViewFormat)
