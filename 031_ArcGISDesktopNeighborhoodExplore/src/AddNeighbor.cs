@@ -31,9 +31,9 @@ namespace ArcGIS.Desktop.NeighborhoodExplorer
       return base.OnToolDeactivateAsync(hasMapViewChanged);
     }
 
-    protected override async Task<bool> OnSketchCompleteAsync(Geometry geometry1)
+    protected override async Task<bool> OnSketchCompleteAsync(Geometry geometry)
     {
-      var selectedNeigh = await NEUtilities.GetNeighborFromGeometry(geometry1);
+      var selectedNeigh = await NEUtilities.GetNeighborFromGeometry(geometry);
       if (selectedNeigh is null) return false;
       var neigh = NEUtilities.GetMainDockPanel();
       var panel = neigh?.Parameters;

@@ -29,9 +29,9 @@ namespace ArcGIS.Desktop.NeighborhoodExplorer
       return base.OnToolDeactivateAsync(hasMapViewChanged);
     }
 
-    protected async override Task<bool> OnSketchCompleteAsync(Geometry geometry1)
+    protected async override Task<bool> OnSketchCompleteAsync(Geometry geometry)
     {
-      var selectedNeigh = await NEUtilities.GetNeighborFromGeometry(geometry1);
+      var selectedNeigh = await NEUtilities.GetNeighborFromGeometry(geometry);
       if (selectedNeigh is null)
         return false;
       var neigh = NEUtilities.GetMainDockPanel();

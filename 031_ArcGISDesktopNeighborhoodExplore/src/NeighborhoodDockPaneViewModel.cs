@@ -196,7 +196,7 @@ namespace ArcGIS.Desktop.NeighborhoodExplorer
         private async void RemoveCachedInformation(string uriLayer)
         {
             List<string> keysToDeleteFromCache = new List<string>();
-            bool flag = false;
+            bool firstMatchHandled = false;
             foreach (KeyValuePair<string, ILayerWithNeighborhoodInfo> keyValue in _cacheLayers.ToList())
             {
                 if (keyValue.Value?.Layer?.URI != null && keyValue.Value.Layer.URI == uriLayer)
@@ -204,7 +204,7 @@ namespace ArcGIS.Desktop.NeighborhoodExplorer
                     // Several keys can point to the same info object, for example the layer URI
                     // and its group layer URI. The flag makes stopping, clearing editing and
                     // restoring editability run once, for the first match only.
-                    if (!flag)
+                    if (!firstMatchHandled)
                     {
                         keyValue.Value.StopProcessing("");
                         keyValue.Value.ClearEditingViewModel();
@@ -228,7 +228,7 @@ namespace ArcGIS.Desktop.NeighborhoodExplorer
                                 }
                             }
                         });
-                        flag = true;
+                        firstMatchHandled = true;
                     }
                     keysToDeleteFromCache.Add(keyValue.Key);
 

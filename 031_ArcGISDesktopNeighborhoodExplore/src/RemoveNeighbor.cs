@@ -25,9 +25,9 @@ namespace ArcGIS.Desktop.NeighborhoodExplorer
       return base.OnToolActivateAsync(active);
     }
 
-    protected override async Task<bool> OnSketchCompleteAsync(Geometry geometry1)
+    protected override async Task<bool> OnSketchCompleteAsync(Geometry geometry)
     {
-      var currNeigh = await NEUtilities.GetNeighborFromGeometry(geometry1);
+      var currNeigh = await NEUtilities.GetNeighborFromGeometry(geometry);
       if (currNeigh is null)
         return false;
       var mainDP = NEUtilities.GetMainDockPanel();

@@ -45,7 +45,7 @@ namespace ArcGIS.Desktop.NeighborhoodExplorer
             return base.OnToolActivateAsync(active);
         }
 
-        protected override async Task<bool> OnSketchCompleteAsync(Geometry geometry1)
+        protected override async Task<bool> OnSketchCompleteAsync(Geometry geometry)
         {
             if (MapView.Active == null || MapView.Active.Map?.MapType != ArcGIS.Core.CIM.MapType.Map)
                 return false;
@@ -62,7 +62,7 @@ namespace ArcGIS.Desktop.NeighborhoodExplorer
 
 
             MapMember toSelectInfo = null;
-            var selectedSetParam = await QueuedTask.Run(() => { return MapView.Active.GetFeatures(geometry1, true, false); });
+            var selectedSetParam = await QueuedTask.Run(() => { return MapView.Active.GetFeatures(geometry, true, false); });
             ILayerWithNeighborhoodInfo currentSelection = nei?.CurrentLayerWithNeighborhoodInfo;
             if (currentSelection == null) return false;
             if (nei != null && currentSelection != null)
