@@ -511,9 +511,9 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
       // thread, before queuing.
       return QueuedTask.Run<int>((Func<Task<int>>) (async () =>
       {
-        // The flag is true for file geodatabase and SQLite workspaces. It is passed to
+        // isFGDBOrMGDB is true for file geodatabase and SQLite workspaces. It is passed to
         // UpdateSubnetwork and also decides which refresh runs in the finally block.
-        bool flag = Singleton.CheckWorkspaceType(WorkspaceFactory.FileGDB) || Singleton.CheckWorkspaceType(WorkspaceFactory.SQLite);
+        bool isFGDBOrMGDB = Singleton.CheckWorkspaceType(WorkspaceFactory.FileGDB) || Singleton.CheckWorkspaceType(WorkspaceFactory.SQLite);
         try
         {
           // GetUNLayer is called with a null map here. FindUtilityNetworkLayer then falls back to
@@ -523,7 +523,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
             utilityNetworkLayer = FindUtilityNetworkLayer(map);
           if (utilityNetworkLayer == null)
             return status;
-          status = Singleton.FacilityNetworkAnalystService.UpdateSubnetwork(projectId, mapPath, utilityNetworkLayer.URI, flag, subnetwork);
+          status = Singleton.FacilityNetworkAnalystService.UpdateSubnetwork(projectId, mapPath, utilityNetworkLayer.URI, isFGDBOrMGDB, subnetwork);
         }
         catch (Exception ex)
         {
@@ -537,7 +537,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
           {
             // File geodatabase and SQLite workspaces refresh the map through the service. All
             // other workspaces refresh the layer's version instead.
-            if (flag)
+            if (isFGDBOrMGDB)
             {
               Singleton.FacilityNetworkAnalystService.RefreshMap(Project.Current.GetID(), NetworkAnalysisFacilityModule.MappingInternal.ActiveMapView.Map.URI, utilityNetworkLayer.URI);
             }

@@ -98,7 +98,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Tools
       if (active)
       {
         // The input mode is a bit flag combination of the first five mode flags, 1+2+4+8+16 = 31.
-        mapView.UserInputMode = (UserInputMode)(1 + 2 + 4 + 8 + 16);
+        mapView.UserInputMode = UserInputMode.CursorsEnabled | UserInputMode.TouchEnabled | UserInputMode.KeyboardEnabled | UserInputMode.MouseEnabled | UserInputMode.Connex3DDeviceEnabled;
         NetworkAnalysisFacilityModule.MappingInternal.ActiveMapView.Feedback = (IViewerFeedback)new CursorFeedback(this);
         mapView.SnapEnabled = true;
         // Read the user's snap settings before overwriting them, so deactivation can put them
