@@ -1405,12 +1405,12 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams
                 layer = null;
             }
 
-            ILayerContainerInternal map2 = map as ILayerContainerInternal;
-            if (map2 != null)
+            ILayerContainerInternal layerContainer = map as ILayerContainerInternal;
+            if (layerContainer != null)
             {
                 if (diagramLayer == null)
                 {
-                    var layers = map2.GetLayersAsFlattenedList();
+                    var layers = layerContainer.GetLayersAsFlattenedList();
                     diagramLayer = layers.FirstOrDefault(layer => NetworkDiagramsUtil.IsDiagramLayer(layer)) as DiagramLayer;
 
                     if (diagramLayer != null)
@@ -1427,7 +1427,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams
 
                 if (networkLayer == null)
                 {
-                    var layers = map2.GetLayersAsFlattenedList();
+                    var layers = layerContainer.GetLayersAsFlattenedList();
                     networkLayer = layers.FirstOrDefault(layer => NetworkDiagramsUtil.IsNetworkLayer(layer));
 
                     if (networkLayer != null && string.IsNullOrWhiteSpace(GetNetworkIdentifier(networkLayer.URI)))
