@@ -64,7 +64,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Convert
 
     internal static IEnumerable<T> Parse(string delimitedText)
     {
-      T[] collection1 = (T[]) null;
+      T[] parsedValues = (T[]) null;
       if (!string.IsNullOrEmpty(delimitedText))
       {
         char[] chArray = DelimitedNumericValuesConverter<T>.SplitTextListDelimiterChars;
@@ -73,19 +73,19 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Convert
         // list.
         if (Array.TrueForAll<string>(itemStrings, (Predicate<string>) (s =>
         {
-          T obj;
-          return DelimitedNumericValuesConverter<T>.TryParseItem(s, out obj);
+          T parsed;
+          return DelimitedNumericValuesConverter<T>.TryParseItem(s, out parsed);
         })))
         {
           // Text de-duplication misses "1" and "1.0", so values are de-duplicated again after
           // parsing, then sorted ascending.
-          T[] collection2 = ((IEnumerable<T>) Array.ConvertAll<string, T>(itemStrings, new Converter<string, T>(DelimitedNumericValuesConverter<T>.ParseItem))).ToArray<T>().Distinct<T>().ToArray<T>();
-          Array.Sort<T>(collection2);
-          collection1 = collection2;
+          T[] distinctValues = ((IEnumerable<T>) Array.ConvertAll<string, T>(itemStrings, new Converter<string, T>(DelimitedNumericValuesConverter<T>.ParseItem))).ToArray<T>().Distinct<T>().ToArray<T>();
+          Array.Sort<T>(distinctValues);
+          parsedValues = distinctValues;
         }
       }
       // Null, empty or invalid input all give an empty sequence, never null.
-      return (IEnumerable<T>) collection1 ?? (IEnumerable<T>) new T[0];
+      return (IEnumerable<T>) parsedValues ?? (IEnumerable<T>) new T[0];
     }
 
     internal static string Describe(IEnumerable<T> values, bool insertTrailingDelimiter = false)
@@ -94,11 +94,11 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Convert
       if (values != null)
       {
         string delimiterString = DelimitedNumericValuesConverter<T>.DisplayTextListDelimiterString;
-        foreach (T obj in values)
+        foreach (T value in values)
         {
           if (stringBuilder.Length > 0)
             stringBuilder.Append(delimiterString);
-          stringBuilder.Append(obj.ToString((IFormatProvider) CultureInfo.CurrentCulture));
+          stringBuilder.Append(value.ToString((IFormatProvider) CultureInfo.CurrentCulture));
         }
         // A trailing separator is only added when at least one value was written.
         if (stringBuilder.Length > 0 & insertTrailingDelimiter)
@@ -109,9 +109,9 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Convert
 
     private static T ParseItem(string itemText)
     {
-      T obj;
-      DelimitedNumericValuesConverter<T>.TryParseItem(itemText, out obj);
-      return obj;
+      T value;
+      DelimitedNumericValuesConverter<T>.TryParseItem(itemText, out value);
+      return value;
     }
 
     /// <summary>
@@ -128,10 +128,10 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Convert
           TypeConverter converter = TypeDescriptor.GetConverter(typeof (T));
           if (converter != null && converter.CanConvertFrom(typeof (string)))
           {
-            object obj = converter.ConvertFromString(itemText);
-            if (obj != null)
+            object converted = converter.ConvertFromString(itemText);
+            if (converted != null)
             {
-              value = (T) obj;
+              value = (T) converted;
               return true;
             }
           }

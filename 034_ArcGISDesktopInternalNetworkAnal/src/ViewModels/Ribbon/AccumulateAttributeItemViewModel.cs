@@ -47,12 +47,12 @@ public sealed class AccumulateAttributeItemViewModel : NamedToggleItemViewModelB
 		string name = cost.Name;
 		// The attribute's units value is shifted down by one to index the CIM units enum; values
 		// below 1 clamp to 0, e.g. 3 maps to 2 and 0 maps to 0.
-		int num = (int)(cost.Units - 1);
-		if (num < 0)
+		int unitsIndex = (int)(cost.Units - 1);
+		if (unitsIndex < 0)
 		{
-			num = 0;
+			unitsIndex = 0;
 		}
-		NetworkAttributeUnitsDescriptor unitsDescriptor = NetworkAttributeUnitsEnumManager.Find((ArcGIS.Core.CIM.esriNetworkAttributeUnits)num);
+		NetworkAttributeUnitsDescriptor unitsDescriptor = NetworkAttributeUnitsEnumManager.Find((ArcGIS.Core.CIM.esriNetworkAttributeUnits)unitsIndex);
 		return new AccumulateAttributeItemViewModel(name, unitsDescriptor, isActive, isReadOnly);
 	}
 }

@@ -37,27 +37,26 @@ public sealed class DropDownOfAccumulateAttributesViewModel : DropDownOfNamedTog
 	{
 		// Rebuilt from scratch each time, so repeated refills never duplicate entries.
 		Items.Clear();
-		NDXAttribute[] array = QueryCandidateAttributes();
-		List<AccumulateAttributeItemViewModel> list = new List<AccumulateAttributeItemViewModel>();
-		NDXAttribute[] array2 = array;
-		foreach (NDXAttribute cost in array2)
+		NDXAttribute[] candidates = QueryCandidateAttributes();
+		List<AccumulateAttributeItemViewModel> costItems = new List<AccumulateAttributeItemViewModel>();
+		foreach (NDXAttribute cost in candidates)
 		{
 			// The factory returns null for unnamed attributes; the candidates here are already
 			// filtered to Cost.
 			AccumulateAttributeItemViewModel item = AccumulateAttributeItemViewModel.AccumulateAttributeItemViewModelFactory(cost, null, isReadOnly: false);
 			if (item != null)
 			{
-				list.Add(item);
+				costItems.Add(item);
 			}
 		}
 		// Order by unit domain first, then by name ignoring case, so costs of one domain stay
 		// grouped.
-		list.Sort(delegate(AccumulateAttributeItemViewModel a, AccumulateAttributeItemViewModel b)
+		costItems.Sort(delegate(AccumulateAttributeItemViewModel a, AccumulateAttributeItemViewModel b)
 		{
-			int num = a.NetworkAttributeUnitsDescriptor.DomainSortOrder.CompareTo(b.NetworkAttributeUnitsDescriptor.DomainSortOrder);
-			return (num != 0) ? num : string.Compare(a.Name, b.Name, StringComparison.InvariantCultureIgnoreCase);
+			int domainOrder = a.NetworkAttributeUnitsDescriptor.DomainSortOrder.CompareTo(b.NetworkAttributeUnitsDescriptor.DomainSortOrder);
+			return (domainOrder != 0) ? domainOrder : string.Compare(a.Name, b.Name, StringComparison.InvariantCultureIgnoreCase);
 		});
-		Items.AddRange(list);
+		Items.AddRange(costItems);
 	}
 
 	protected override internal string[] QueryAnalysisEncodedNames()
@@ -84,14 +83,14 @@ public sealed class DropDownOfAccumulateAttributesViewModel : DropDownOfNamedTog
 	private static NDXAttribute[] QueryCandidateAttributes()
 	{
 		NDXAttribute[] attributes = NetworkAnalysisTransportationModule.AnalysisContext.ActiveNDXSchemaProperties.Attributes;
-		NDXAttribute[] obj = ((attributes != null) ? (from a in attributes
+		NDXAttribute[] costAttributes = ((attributes != null) ? (from a in attributes
 			where a.ItemType == NDAttributeItemType.Cost
 			select a).ToArray() : null);
 		// A null attribute array yields an empty array, so callers never check for null.
-		if (obj == null)
+		if (costAttributes == null)
 		{
-			obj = Array.Empty<NDXAttribute>();
+			costAttributes = Array.Empty<NDXAttribute>();
 		}
-		return obj;
+		return costAttributes;
 	}
 }

@@ -124,13 +124,13 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
         {
             // Uses the default comparer for T. Assigning an equal value leaves the field
             // untouched, raises no event and returns false.
-            var flag = !EqualityComparer<T>.Default.Equals(backingField, value);
-            if (flag)
+            var changed = !EqualityComparer<T>.Default.Equals(backingField, value);
+            if (changed)
             {
                 backingField = value;
                 NotifyPropertyChanged(name);
             }
-            return flag;
+            return changed;
         }
     }
 }

@@ -127,22 +127,22 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Views.NetworkDa
       System.Collections.ObjectModel.ObservableCollection<System.Windows.Controls.DataGridColumn> columns = this.travelAttributesDataGrid.Columns;
       if (columns == null)
         return;
-      int num1 = 0;
+      int visibleColumnCount = 0;
       foreach (System.Windows.Controls.DataGridColumn dataGridColumn in (System.Collections.Generic.IEnumerable<System.Windows.Controls.DataGridColumn>) columns)
       {
         dataGridColumn.Width = new System.Windows.Controls.DataGridLength(0.0);
         if (dataGridColumn.Visibility == System.Windows.Visibility.Visible)
-          ++num1;
+          ++visibleColumnCount;
       }
       this.travelAttributesDataGrid.UpdateLayout();
-      bool flag = true;
+      bool isFirstColumn = true;
       foreach (System.Windows.Controls.DataGridColumn dataGridColumn in (System.Collections.Generic.IEnumerable<System.Windows.Controls.DataGridColumn>) columns)
       {
-        double num2 = 1.0;
-        if (flag && num1 == 3)
-          num2 = 2.0;
-        dataGridColumn.Width = new System.Windows.Controls.DataGridLength(num2, System.Windows.Controls.DataGridLengthUnitType.Star);
-        flag = false;
+        double starWeight = 1.0;
+        if (isFirstColumn && visibleColumnCount == 3)
+          starWeight = 2.0;
+        dataGridColumn.Width = new System.Windows.Controls.DataGridLength(starWeight, System.Windows.Controls.DataGridLengthUnitType.Star);
+        isFirstColumn = false;
       }
     }
 

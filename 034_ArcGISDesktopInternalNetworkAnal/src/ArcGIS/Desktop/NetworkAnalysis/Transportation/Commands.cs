@@ -178,8 +178,8 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
 			// is left as it was.
 			if ((Keyboard.Modifiers & ModifierKeys.Shift) != ModifierKeys.Shift)
 			{
-				bool flag = StateManager.ToggleState("esri_networkanalysis_transportation_ArcRouting_ExpandLocationSelection");
-				if (!flag)
+				bool isOn = StateManager.ToggleState("esri_networkanalysis_transportation_ArcRouting_ExpandLocationSelection");
+				if (!isOn)
 				{
 					return;
 				}
