@@ -70,10 +70,10 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls {
 
 			// Unhook from the old ribbon before hooking the new one, so a replaced ribbon no
 			// longer redraws this button and does not keep it alive through its event.
-			if (e.OldValue is Ribbon ribbon)
-				ribbon.IsMinimizedChanged -= control.OnRibbonIsMinimizedChanged;
-			if (e.NewValue is Ribbon ribbon1)
-				ribbon1.IsMinimizedChanged += control.OnRibbonIsMinimizedChanged;
+			if (e.OldValue is Ribbon oldRibbon)
+				oldRibbon.IsMinimizedChanged -= control.OnRibbonIsMinimizedChanged;
+			if (e.NewValue is Ribbon newRibbon)
+				newRibbon.IsMinimizedChanged += control.OnRibbonIsMinimizedChanged;
 
 			// Redraw even when the new value is null, so the icon falls back to the expanded-state
 			// look.

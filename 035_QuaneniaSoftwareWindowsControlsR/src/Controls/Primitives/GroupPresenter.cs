@@ -254,23 +254,23 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls.Primitives
 
 					// Determine how big the table should be
 					int rowCount = maximumStepCount;
-					// j2 is a shared cursor into stepCounts. The fill loop below must visit size
+					// stepCountIndex is a shared cursor into stepCounts. The fill loop below must visit size
 					// and group in this same order, or the step counts will not line up with the
 					// rows.
-					int j2 = 0;
+					int stepCountIndex = 0;
 					for (VariantSize size = VariantSize.Large; size > 0; size--) {
 						for (int i = this.Items.Count - 1; i >= 0; i--) {
-							stepCounts[j2] = 1;
+							stepCounts[stepCountIndex] = 1;
 							for (int k = 0; k < this.Items.Count; k++) {
 								// Groups after index i are shown one size smaller. Decreasing i
 								// shrinks groups from the right first. Example: 3 groups at Large,
 								// i = 0 gives Large, Medium, Medium.
 								VariantSize totalVariantSize = size - ((k <= i) ? 0 : 1);
 								if ((totalVariantSize == VariantSize.Medium) && (indexJumps[k] == 3))
-									stepCounts[j2] = Math.Max(stepCounts[j2], ((Group)this.Items[k]).GetStepCountForVariant(totalVariantSize));
+									stepCounts[stepCountIndex] = Math.Max(stepCounts[stepCountIndex], ((Group)this.Items[k]).GetStepCountForVariant(totalVariantSize));
 								indexJumps[k] = (int)totalVariantSize;
 							}
-							rowCount += stepCounts[j2++];
+							rowCount += stepCounts[stepCountIndex++];
 						}
 					}
 
@@ -278,7 +278,7 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls.Primitives
 					this.groupVariantTable = new int[rowCount, GroupPresenter.GroupSizeBaseIndex + this.Items.Count];
 
 					// Add rows for the large sizes
-					j2 = 0;
+					stepCountIndex = 0;
 					// This loop stops before step 0. Unlike the priority path, rowCount here does
 					// not add one for it, and the final size cycle supplies the rows instead.
 					for (int j = maximumStepCount - 1; j >= 1; j--) {
@@ -291,7 +291,7 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls.Primitives
 					// Iterate through the size cycles to put the shrinking states into the table
 					for (VariantSize size = VariantSize.Large; size > 0; size--) {
 						for (int i = this.Items.Count - 1; i >= 0; i--) {
-							for (int j = stepCounts[j2++] - 1; j >= 0; j--) {
+							for (int j = stepCounts[stepCountIndex++] - 1; j >= 0; j--) {
 								this.groupVariantTable[groupVariantTableRowCount, GroupPresenter.StepIndex] = j;
 								for (int k = 0; k < this.Items.Count; k++) {
 									var group = (Group)this.Items[k];
