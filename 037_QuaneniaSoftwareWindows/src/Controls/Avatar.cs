@@ -195,37 +195,37 @@ namespace QuaneniaSoftware.Windows.Controls {
 				private static string GetInitials(string description) {
 						// A null or whitespace-only description yields null, which leaves Content
 						// null and the avatar empty.
-						var description2 = description?.Trim();
-						if (!string.IsNullOrEmpty(description2)) {
+						var trimmedDescription = description?.Trim();
+						if (!string.IsNullOrEmpty(trimmedDescription)) {
 								// Remove email domain info
-								var emailSeparatorIndex = description2.IndexOf('@');
+								var emailSeparatorIndex = trimmedDescription.IndexOf('@');
 								// The domain is cut only when '@' is not the first character, so
 								// "@team" keeps its full text.
 								if (emailSeparatorIndex > 0)
-										description2 = description2.Substring(0, emailSeparatorIndex);
+										trimmedDescription = trimmedDescription.Substring(0, emailSeparatorIndex);
 
 								// Locate first initial
-								var firstInitial = description2.FirstOrDefault(ch => char.IsLetterOrDigit(ch));
+								var firstInitial = trimmedDescription.FirstOrDefault(ch => char.IsLetterOrDigit(ch));
 								if (firstInitial != default) {
 										// Any earlier copy of this character would itself be a
 										// letter or digit, so this is exactly the position found
 										// above.
-										int firstInitialIndex = description2.IndexOf(firstInitial);
-										int lastSeparatorIndex = description2.LastIndexOfAny(InitialSeparatorChars);
+										int firstInitialIndex = trimmedDescription.IndexOf(firstInitial);
+										int lastSeparatorIndex = trimmedDescription.LastIndexOfAny(InitialSeparatorChars);
 										// Loop while a separator still lies after the first
 										// initial, walking back one separator at a time until one
 										// is followed by a letter or digit. For example, "Ann
 										// Lee," skips the trailing comma and gives "AL", and
 										// "john.smith" gives "JS".
 										while (firstInitialIndex < lastSeparatorIndex) {
-												var secondInitial = description2.Substring(lastSeparatorIndex + 1).FirstOrDefault(ch => char.IsLetterOrDigit(ch));
+												var secondInitial = trimmedDescription.Substring(lastSeparatorIndex + 1).FirstOrDefault(ch => char.IsLetterOrDigit(ch));
 												if (secondInitial != default)
 														return $"{firstInitial}{secondInitial}".ToUpperInvariant();
 												// lastSeparatorIndex is at least 1 here because of
 												// the loop condition, so the start index is never
 												// negative. When no earlier separator exists, -1
 												// ends the loop.
-												lastSeparatorIndex = description2.LastIndexOfAny(InitialSeparatorChars, lastSeparatorIndex - 1);
+												lastSeparatorIndex = trimmedDescription.LastIndexOfAny(InitialSeparatorChars, lastSeparatorIndex - 1);
 										}
 
 										return firstInitial.ToString().ToUpperInvariant();
@@ -233,7 +233,7 @@ namespace QuaneniaSoftware.Windows.Controls {
 
 								// With no letter or digit anywhere, the first character is used as
 								// is. For example, "--" gives "-".
-								return description2.First().ToString().ToUpperInvariant();
+								return trimmedDescription.First().ToString().ToUpperInvariant();
 						}
 						return null;
 				}

@@ -22,14 +22,14 @@ namespace QuaneniaSoftware.Windows.Themes.Generation
       // The window colour family comes from the theme definition, so this ramp is whatever accent
       // the definition names. It feeds the accent-coloured foregrounds and the selected tab border
       // in the non-high-contrast branch.
-      IColorRamp colorRamp1 = data.Palette.GetColorRamp(data.Definition.WindowColorFamilyName);
+      IColorRamp windowRamp = data.Palette.GetColorRamp(data.Definition.WindowColorFamilyName);
       // The warning footer always uses the yellow family, whatever accent the definition picks, so
       // a warning keeps the same hue across themes.
-      IColorRamp colorRamp2 = data.Palette.GetColorRamp(ColorFamilyName.Yellow);
+      IColorRamp yellowRamp = data.Palette.GetColorRamp(ColorFamilyName.Yellow);
       // True for both accent title-bar kinds, with or without dimming. Any other
       // WindowTitleBarBackgroundKind gives false, and a new accent-style kind would need adding
       // here to get the alternate backstage title bar.
-      bool flag = data.Definition.WindowTitleBarBackgroundKind == WindowTitleBarBackgroundKind.Accent || data.Definition.WindowTitleBarBackgroundKind == WindowTitleBarBackgroundKind.AccentWithDimming;
+      bool useAlternateBackstageTitleBar = data.Definition.WindowTitleBarBackgroundKind == WindowTitleBarBackgroundKind.Accent || data.Definition.WindowTitleBarBackgroundKind == WindowTitleBarBackgroundKind.AccentWithDimming;
       // A uniform 1 px border around the backstage tab control.
       ThemeGenerator.AddThicknessResource(data, AssetResourceKeys.BackstageTabControlBorderNormalThicknessKey, new Thickness(1.0));
       // No left margin, 1 px on the other three sides, so task tab items sit against the left edge
@@ -39,7 +39,7 @@ namespace QuaneniaSoftware.Windows.Themes.Generation
       ThemeGenerator.AddBooleanResource(data, AssetResourceKeys.BackstageWindowIsRibbonVisibleBooleanKey, false);
       // Backstage uses the alternate title-bar style only when the title bar is accent-coloured,
       // as worked out above.
-      ThemeGenerator.AddBooleanResource(data, AssetResourceKeys.BackstageWindowTitleBarUseAlternateStyleBooleanKey, flag);
+      ThemeGenerator.AddBooleanResource(data, AssetResourceKeys.BackstageWindowTitleBarUseAlternateStyleBooleanKey, useAlternateBackstageTitleBar);
       // Quick access toolbar buttons keep a 28 by 28 minimum even when their content is smaller;
       // height and width are kept equal so the buttons stay square.
       ThemeGenerator.AddDoubleResource(data, AssetResourceKeys.QuickAccessToolBarButtonMinHeightNormalDoubleKey, 28.0);
@@ -143,9 +143,9 @@ namespace QuaneniaSoftware.Windows.Themes.Generation
         // On hover the foreground is one shade off the accent, and on selection it is the plain
         // accent. These are the only cues for tab state, because the backgrounds above are
         // transparent.
-        ThemeGenerator.AddBrushResource(data, AssetResourceKeys.BackstageTabItemForegroundHoverBrushKey, ThemeGenerator.ColorFamily(data, colorRamp1, ThemeGenerator.ColorBaseKind.Window, ThemeGenerator.ColorModifiers.Shade1));
+        ThemeGenerator.AddBrushResource(data, AssetResourceKeys.BackstageTabItemForegroundHoverBrushKey, ThemeGenerator.ColorFamily(data, windowRamp, ThemeGenerator.ColorBaseKind.Window, ThemeGenerator.ColorModifiers.Shade1));
         ThemeGenerator.AddBrushResource(data, AssetResourceKeys.BackstageTabItemForegroundNormalBrushKey, ThemeGenerator.Grayscale(data, ThemeGenerator.ColorBaseKind.BackstageHeader, ThemeGenerator.ColorLocation.ForegroundMax, ThemeGenerator.ColorStates.Normal, ThemeGenerator.ColorModifiers.None));
-        ThemeGenerator.AddBrushResource(data, AssetResourceKeys.BackstageTabItemForegroundSelectedBrushKey, ThemeGenerator.ColorFamily(data, colorRamp1, ThemeGenerator.ColorBaseKind.Window, ThemeGenerator.ColorModifiers.None));
+        ThemeGenerator.AddBrushResource(data, AssetResourceKeys.BackstageTabItemForegroundSelectedBrushKey, ThemeGenerator.ColorFamily(data, windowRamp, ThemeGenerator.ColorBaseKind.Window, ThemeGenerator.ColorModifiers.None));
         ThemeGenerator.AddBrushResource(data, AssetResourceKeys.BackstageTabItemHighlightSelectedBrushKey, Colors.Transparent);
         ThemeGenerator.AddBrushResource(data, AssetResourceKeys.BackstageTabItemInnerBorderHoverBrushKey, Colors.Transparent);
         ThemeGenerator.AddBrushResource(data, AssetResourceKeys.BackstageTabItemInnerBorderSelectedBrushKey, Colors.Transparent);
@@ -157,10 +157,10 @@ namespace QuaneniaSoftware.Windows.Themes.Generation
         // The ribbon background is transparent, so whatever lies behind it shows through. The tab
         // control and toolbar tray set their own shades below.
         ThemeGenerator.AddBrushResource(data, AssetResourceKeys.RibbonBackgroundNormalBrushKey, Colors.Transparent);
-        ThemeGenerator.AddBrushResource(data, AssetResourceKeys.RibbonContextualTabItemForegroundHoverBrushKey, ThemeGenerator.ColorFamily(data, colorRamp1, ThemeGenerator.ColorBaseKind.Window, ThemeGenerator.ColorModifiers.None));
-        ThemeGenerator.AddBrushResource(data, AssetResourceKeys.RibbonContextualTabItemForegroundNormalBrushKey, ThemeGenerator.ColorFamily(data, colorRamp1, ThemeGenerator.ColorBaseKind.Window, ThemeGenerator.ColorModifiers.None));
+        ThemeGenerator.AddBrushResource(data, AssetResourceKeys.RibbonContextualTabItemForegroundHoverBrushKey, ThemeGenerator.ColorFamily(data, windowRamp, ThemeGenerator.ColorBaseKind.Window, ThemeGenerator.ColorModifiers.None));
+        ThemeGenerator.AddBrushResource(data, AssetResourceKeys.RibbonContextualTabItemForegroundNormalBrushKey, ThemeGenerator.ColorFamily(data, windowRamp, ThemeGenerator.ColorBaseKind.Window, ThemeGenerator.ColorModifiers.None));
         // RibbonFooter base kind on the yellow ramp gives the warning footer colour.
-        ThemeGenerator.AddBrushResource(data, AssetResourceKeys.RibbonFooterBackgroundWarningBrushKey, ThemeGenerator.ColorFamily(data, colorRamp2, ThemeGenerator.ColorBaseKind.RibbonFooter, ThemeGenerator.ColorModifiers.None));
+        ThemeGenerator.AddBrushResource(data, AssetResourceKeys.RibbonFooterBackgroundWarningBrushKey, ThemeGenerator.ColorFamily(data, yellowRamp, ThemeGenerator.ColorBaseKind.RibbonFooter, ThemeGenerator.ColorModifiers.None));
         ThemeGenerator.AddBrushResource(data, AssetResourceKeys.RibbonGroupBackgroundHoverBrushKey, Colors.Transparent);
         ThemeGenerator.AddBrushResource(data, AssetResourceKeys.RibbonGroupForegroundNormalBrushKey, ThemeGenerator.Grayscale(data, ThemeGenerator.ColorBaseKind.Ribbon, ThemeGenerator.ColorLocation.ForegroundMuted, ThemeGenerator.ColorStates.Normal, ThemeGenerator.ColorModifiers.None));
         ThemeGenerator.AddBrushResource(data, AssetResourceKeys.RibbonGroupPopupGlyphBackgroundNormalBrushKey, ThemeGenerator.Grayscale(data, ThemeGenerator.ColorBaseKind.Ribbon, ThemeGenerator.ColorLocation.ForegroundMuted, ThemeGenerator.ColorStates.Normal, ThemeGenerator.ColorModifiers.None));
@@ -173,7 +173,7 @@ namespace QuaneniaSoftware.Windows.Themes.Generation
         // The flags combine, so tab hover gets both Shade1 and Tint together.
         ThemeGenerator.AddBrushResource(data, AssetResourceKeys.RibbonTabItemBackgroundHoverBrushKey, ThemeGenerator.Grayscale(data, ThemeGenerator.ColorBaseKind.Ribbon, ThemeGenerator.ColorModifiers.Shade1 | ThemeGenerator.ColorModifiers.Tint));
         // The selected tab border carries the accent, matching the contextual tab foregrounds.
-        ThemeGenerator.AddBrushResource(data, AssetResourceKeys.RibbonTabItemBorderSelectedBrushKey, ThemeGenerator.ColorFamily(data, colorRamp1, ThemeGenerator.ColorBaseKind.Window, ThemeGenerator.ColorModifiers.None));
+        ThemeGenerator.AddBrushResource(data, AssetResourceKeys.RibbonTabItemBorderSelectedBrushKey, ThemeGenerator.ColorFamily(data, windowRamp, ThemeGenerator.ColorBaseKind.Window, ThemeGenerator.ColorModifiers.None));
         // Hover raises tab text from ForegroundNormal to ForegroundMax, and the hover background
         // above adds a faint shade.
         ThemeGenerator.AddBrushResource(data, AssetResourceKeys.RibbonTabItemForegroundHoverBrushKey, ThemeGenerator.Grayscale(data, ThemeGenerator.ColorBaseKind.Ribbon, ThemeGenerator.ColorLocation.ForegroundMax, ThemeGenerator.ColorStates.Normal, ThemeGenerator.ColorModifiers.None));
