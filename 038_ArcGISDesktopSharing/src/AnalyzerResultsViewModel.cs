@@ -571,8 +571,8 @@ namespace ArcGIS.Desktop.Sharing
                     }
                     if (resultItem.IsGroup)
                     {
-                        int num = resultItem.Children.Count;
-                        for (int i = 0; i < num; i++)
+                        int childCount = resultItem.Children.Count;
+                        for (int i = 0; i < childCount; i++)
                         {
                             if (resultItem.Children[i].ContainStrings(SearchText))
                             {

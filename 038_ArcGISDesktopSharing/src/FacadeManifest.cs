@@ -912,12 +912,12 @@ namespace ArcGIS.Desktop.Sharing
 		private LODInfo GetSelectedLODInfo(bool getMinScale)
 		{
 			//Get the ScaleKeyDouble value from the Config Properties
-			object obj = GetProperty(getMinScale?"minScale":"maxScale" , ePropertySet.ePropertySetConfigurationProperties);
-			if (obj == null || string.IsNullOrWhiteSpace(obj.ToString()))
+			object scaleValue = GetProperty(getMinScale?"minScale":"maxScale" , ePropertySet.ePropertySetConfigurationProperties);
+			if (scaleValue == null || string.IsNullOrWhiteSpace(scaleValue.ToString()))
 				return null;
 
 			//compare the scale values from the cache and return the matching index
-			double scaleKeyValue = Convert.ToDouble(obj, System.Globalization.CultureInfo.InvariantCulture);
+			double scaleKeyValue = Convert.ToDouble(scaleValue, System.Globalization.CultureInfo.InvariantCulture);
 
 			if (_SVCManifest.CacheSchema == null)
 				return null;

@@ -38,13 +38,13 @@ namespace ArcGIS.Desktop.Sharing
         if (_panelHeader == null || (_panelHeader != null && _panelHeader.Count() == 0))
         {
           _panelHeader = new ObservableCollection<PanelHeader>();
-          PanelHeader item1 = new PanelHeader();
-          item1.Text = Properties.Resources.General;
+          PanelHeader generalHeader = new PanelHeader();
+          generalHeader.Text = Properties.Resources.General;
 
-          PanelHeader item2 = new PanelHeader();
-          item2.Text = Properties.Resources.Content;
-          _panelHeader.Add(item1);
-          _panelHeader.Add(item2);
+          PanelHeader contentHeader = new PanelHeader();
+          contentHeader.Text = Properties.Resources.Content;
+          _panelHeader.Add(generalHeader);
+          _panelHeader.Add(contentHeader);
         }
         return _panelHeader;
       }

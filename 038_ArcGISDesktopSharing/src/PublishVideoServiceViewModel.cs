@@ -50,15 +50,15 @@ namespace ArcGIS.Desktop.Sharing
         if (_panelHeader == null || (_panelHeader != null && _panelHeader.Count() == 0))
         {
           _panelHeader = new ObservableCollection<PanelHeader>();
-          PanelHeader item1 = new PanelHeader();
-          item1.Text = Properties.Resources.General;
-          PanelHeader item2 = new PanelHeader();
-          item2.Text = Properties.Resources.Configuration;
-          PanelHeader item3 = new PanelHeader();
-          item3.Text = Properties.Resources.Content;
-          _panelHeader.Add(item1);
-          _panelHeader.Add(item2);
-          _panelHeader.Add(item3);
+          PanelHeader generalHeader = new PanelHeader();
+          generalHeader.Text = Properties.Resources.General;
+          PanelHeader configurationHeader = new PanelHeader();
+          configurationHeader.Text = Properties.Resources.Configuration;
+          PanelHeader contentHeader = new PanelHeader();
+          contentHeader.Text = Properties.Resources.Content;
+          _panelHeader.Add(generalHeader);
+          _panelHeader.Add(configurationHeader);
+          _panelHeader.Add(contentHeader);
         }
         return _panelHeader;
       }

@@ -37,11 +37,11 @@ namespace ArcGIS.Desktop.Sharing
             // throws.
             int index = description.IndexOf(' ');
             string shortDescription = description.Substring(index + 1, description.Length - index - 1);
-            int index1 = shortDescription.IndexOf(' ');
-            string toolParamStr = shortDescription.Substring(0, index1);
-            int index2 = toolParamStr.IndexOf('/');
-            string toolName = toolParamStr.Substring(0, index2);
-            string param = toolParamStr.Substring(index2 + 1);
+            int spaceIndex = shortDescription.IndexOf(' ');
+            string toolParamStr = shortDescription.Substring(0, spaceIndex);
+            int slashIndex = toolParamStr.IndexOf('/');
+            string toolName = toolParamStr.Substring(0, slashIndex);
+            string param = toolParamStr.Substring(slashIndex + 1);
 
             var pane = ArcGIS.Desktop.Framework.FrameworkApplication.DockPaneManager.Find("esri_sharing_sharingPane") as SharingPaneViewModel;
             if (pane == null)

@@ -43,22 +43,22 @@ namespace ArcGIS.Desktop.Sharing
       // "uriA|uriB". When nothing is selected, the lists stay empty.
       if (ConfigOnly || SelectionOnly)
       {
-        foreach (var item1 in LayerItems)
+        foreach (var layerItem in LayerItems)
         {
           if (layerList != "")
           {
             layerList += "|";
           }
-          layerList += item1.Layer.URI;
+          layerList += layerItem.Layer.URI;
         }
 
-        foreach (var item1 in TableItems)
+        foreach (var tableItem in TableItems)
         {
           if (tableList != "")
           {
             tableList += "|";
           }
-          tableList += item1.Table.URI;
+          tableList += tableItem.Table.URI;
         }
       }
       else if (ImageService || ElevationService || ExtractedCacheService || VideoService)
@@ -505,24 +505,24 @@ namespace ArcGIS.Desktop.Sharing
       if (ConfigOnly || SelectionOnly)
       {
         string layerList = "";
-        foreach (var item1 in LayerItems)
+        foreach (var layerItem in LayerItems)
         {
           if (layerList != "")
           {
             layerList += "|";
           }
-          layerList += item1.Layer.URI;
+          layerList += layerItem.Layer.URI;
         }
         facadeManifest.SetProperty("PackageLayerList", ePropertySet.ePropertySetStagingSettings, layerList, "");
 
         string tableList = "";
-        foreach (var item1 in TableItems)
+        foreach (var tableItem in TableItems)
         {
           if (tableList != "")
           {
             tableList += "|";
           }
-          tableList += item1.Table.URI;
+          tableList += tableItem.Table.URI;
         }
         facadeManifest.SetProperty("PackageTableList", ePropertySet.ePropertySetStagingSettings, tableList, "");
       }

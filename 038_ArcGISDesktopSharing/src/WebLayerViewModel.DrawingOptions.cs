@@ -195,13 +195,13 @@ namespace ArcGIS.Desktop.Sharing
                 if (webLayerManifest == null) return 0;
 
                 double val = 0;
-                object val1 = null;
+                object storedValue = null;
                 if (DynamicMapService || SceneServiceByRef || VectorTileServiceByRef)
-                    val1 =webLayerManifest.GetProperty("zDefaultValue", ePropertySet.ePropertySetProps, FeatureServerExtension);
+                    storedValue =webLayerManifest.GetProperty("zDefaultValue", ePropertySet.ePropertySetProps, FeatureServerExtension);
                 else if (FeatureService || SceneService || VectorTileService)
-                    val1 = webLayerManifest.GetProperty("zDefaultValue", ePropertySet.ePropertySetConfigurationProperties);
-                if (val1 != null )
-                    val = System.Convert.ToDouble(val1, System.Globalization.CultureInfo.InvariantCulture);
+                    storedValue = webLayerManifest.GetProperty("zDefaultValue", ePropertySet.ePropertySetConfigurationProperties);
+                if (storedValue != null )
+                    val = System.Convert.ToDouble(storedValue, System.Globalization.CultureInfo.InvariantCulture);
                 return val;
             }
 
@@ -834,8 +834,8 @@ namespace ArcGIS.Desktop.Sharing
                         CheckServerCacheDirectory();
                     if (val.ToString().ToLower() == "true")
                     {
-                        object val2 = webLayerManifest.GetProperty("useExistingCache", ePropertySet.ePropertySetConfigurationProperties);
-                        if (val2 != null && val2.ToString().ToLower() == "true")
+                        object useExistingCache = webLayerManifest.GetProperty("useExistingCache", ePropertySet.ePropertySetConfigurationProperties);
+                        if (useExistingCache != null && useExistingCache.ToString().ToLower() == "true")
                         {
                             return DrawingOption.UseExistingCache;
                         }

@@ -355,12 +355,12 @@ namespace ArcGIS.Desktop.Sharing
                 object property = currentManifest.GetProperty("MinInstances", ePropertySet.ePropertySetProps, string.Empty);
                 if (property == null)
                     return 1;
-                int num = Convert.ToInt32(property);
+                int minInstances = Convert.ToInt32(property);
                 // Reading has a side effect: a negative stored count is rewritten as "0" in the
                 // manifest. For example, "-3" is stored back as "0" and read as 0.
-                if (num < 0)
+                if (minInstances < 0)
                     currentManifest.SetProperty("MinInstances", ePropertySet.ePropertySetProps, "0");
-                return num < 0 ? 0 : num;
+                return minInstances < 0 ? 0 : minInstances;
             }
             set
             {
@@ -391,12 +391,12 @@ namespace ArcGIS.Desktop.Sharing
                 object property = currentManifest.GetProperty("MaxInstances", ePropertySet.ePropertySetProps, string.Empty);
                 if (property == null)
                     return 2;
-                int num = Convert.ToInt32(property);
+                int maxInstances = Convert.ToInt32(property);
                 // Reading has a side effect: a stored count of zero or less is replaced by "2" and
                 // read as 2.
-                if (num <= 0)
+                if (maxInstances <= 0)
                     currentManifest.SetProperty("MaxInstances", ePropertySet.ePropertySetProps, "2");
-                return num <= 0 ? 2 : num;
+                return maxInstances <= 0 ? 2 : maxInstances;
             }
             set
             {
@@ -477,15 +477,15 @@ namespace ArcGIS.Desktop.Sharing
             {
                 if (this._dynamicManifest == null && this._imageManifest == null)
                     return false;
-                object obj = (object)null;
+                object cacheOnDemand = null;
                 // If both manifests exist, the dynamic map manifest wins, for both reading and
                 // writing.
                 if (this._dynamicManifest != null)
-                    obj = this._dynamicManifest.GetProperty("cacheOnDemand", ePropertySet.ePropertySetConfigurationProperties, string.Empty);
+                    cacheOnDemand = this._dynamicManifest.GetProperty("cacheOnDemand", ePropertySet.ePropertySetConfigurationProperties, string.Empty);
                 else if (this._imageManifest != null)
-                    obj = this._imageManifest.GetProperty("cacheOnDemand", ePropertySet.ePropertySetConfigurationProperties, string.Empty);
+                    cacheOnDemand = this._imageManifest.GetProperty("cacheOnDemand", ePropertySet.ePropertySetConfigurationProperties, string.Empty);
                 // Only the text "true", in any case, counts as on. A missing value reads as off.
-                return obj != null && obj.ToString().ToLower() == "true";
+                return cacheOnDemand != null && cacheOnDemand.ToString().ToLower() == "true";
             }
             set
             {

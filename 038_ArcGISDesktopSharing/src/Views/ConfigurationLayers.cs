@@ -24,11 +24,11 @@ namespace ArcGIS.Desktop.Sharing.Views
 			{
 				return;
 			}
-			object obj = ((FrameworkElement)button).Tag;
-			string text = ((obj != null) ? obj.ToString() : null);
-			if (text == _previousBtnName)
+			object tag = button.Tag;
+			string buttonName = ((tag != null) ? tag.ToString() : null);
+			if (buttonName == _previousBtnName)
 			{
-				((UIElement)button).Focus();
+				button.Focus();
 				// Cleared so focus is restored only once.
 				_previousBtnName = "";
 			}
@@ -39,8 +39,8 @@ namespace ArcGIS.Desktop.Sharing.Views
 			Button button = sender as Button;
 			if (button != null)
 			{
-				object obj = ((FrameworkElement)button).Tag;
-				_previousBtnName = ((obj != null) ? obj.ToString() : null);
+				object tag = button.Tag;
+				_previousBtnName = ((tag != null) ? tag.ToString() : null);
 			}
 			else
 			{
