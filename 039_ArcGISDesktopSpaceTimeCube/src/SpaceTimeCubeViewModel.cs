@@ -641,9 +641,8 @@ namespace ArcGIS.Desktop.SpaceTimeCube
                         layerPath = Path.Join(standardConnection.WorkspaceConnectionString.Replace("DATABASE=", ""), standardConnection.Dataset);
                 }
                 IReadOnlyList<string> values = Geoprocessing.MakeValueArray(GetCubePath(), layerPath);
-                // The flag values are cast from raw integers.
                 Geoprocessing.OpenToolDialogAsync("stpm.MakeSpaceTimeCubeLayer", values, null, null,
-                    (GPExecuteToolFlags)32, (GPToolDialogFlags)4, Resources.ToolTitle_MakeSpaceTimeCubeLayer);
+                    GPExecuteToolFlags.InheritGPOptions, GPToolDialogFlags.Floating, Resources.ToolTitle_MakeSpaceTimeCubeLayer);
             });
         }
 
@@ -655,7 +654,7 @@ namespace ArcGIS.Desktop.SpaceTimeCube
                     return;
                 IReadOnlyList<string> values = Geoprocessing.MakeValueArray(GetCubePath(), SelectedVariable.Text);
                 Geoprocessing.OpenToolDialogAsync("stpm.VisualizeSpaceTimeCube2D", values, null, null,
-                    (GPExecuteToolFlags)32, (GPToolDialogFlags)1, Resources.ToolTitle_VisualizeSpaceTimeCube2D);
+                    GPExecuteToolFlags.InheritGPOptions, GPToolDialogFlags.GPPane, Resources.ToolTitle_VisualizeSpaceTimeCube2D);
             });
         }
     }
