@@ -48,8 +48,8 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant.Designer
 
                 // Rich text editors keep their own dirty flag rather than a Text binding, so they
                 // are flushed separately.
-                List<RichTextBoxEditor> list2 = TaskUtil.FindVisualChildren<RichTextBoxEditor>(ControlGrid);
-                foreach (RichTextBoxEditor rtbEditor in list2)
+                List<RichTextBoxEditor> richTextEditors = TaskUtil.FindVisualChildren<RichTextBoxEditor>(ControlGrid);
+                foreach (RichTextBoxEditor rtbEditor in richTextEditors)
                 {
                     if (rtbEditor.IsDirty)
                     {
