@@ -1053,18 +1053,18 @@ namespace ArcGIS.Desktop.Workflow
           manager.GetDictionary().TryGetValue(key, out workflowManager);
           if (workflowManager != null)
             return (T) workflowManager;
-          T obj = (T) Activator.CreateInstance(typeof (T), true);
-          obj.Path = key;
-          ((WorkflowManagerServiceDictionary<T>) manager).Add(key, obj);
-          return obj;
+          T createdManager = (T) Activator.CreateInstance(typeof (T), true);
+          createdManager.Path = key;
+          ((WorkflowManagerServiceDictionary<T>) manager).Add(key, createdManager);
+          return createdManager;
         }
       }
       WorkflowModule.WorkflowManagerServiceDictionary<T> dictionary = new WorkflowModule.WorkflowManagerServiceDictionary<T>();
-      T obj1 = (T) Activator.CreateInstance(typeof (T), true);
-      obj1.Path = key;
-      dictionary.Add(key, obj1);
+      T newManager = (T) Activator.CreateInstance(typeof (T), true);
+      newManager.Path = key;
+      dictionary.Add(key, newManager);
       this._managers.Add((IWorkflowManagerServiceDictionary) dictionary);
-      return obj1;
+      return newManager;
     }
 
     private void RemoveManagersInternal(string key)

@@ -295,7 +295,7 @@ namespace ArcGIS.Desktop.Workflow.Dialogs
 
 				// Matches on name and owner, so versions that share a name under different owners
 				// stay apart.
-				var item = jobVersions.FirstOrDefault(item2 => item2.Name == SelectedItem.Name && item2.Owner == SelectedItem.Owner);
+				var item = jobVersions.FirstOrDefault(version => version.Name == SelectedItem.Name && version.Owner == SelectedItem.Owner);
 
 				// Gives "owner.name", e.g. "sde.edit1".
 				JobVersion = $"{item.Owner}.{item.Name}";

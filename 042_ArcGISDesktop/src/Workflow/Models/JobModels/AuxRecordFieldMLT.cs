@@ -162,9 +162,9 @@ namespace ArcGIS.Desktop.Workflow.Models.JobModels
 
     protected override bool IsValueValid(string value)
     {
-      bool flag = base.IsValueValid(value);
-      UpdateErrorMsg(flag);
-      return flag;
+      bool isValid = base.IsValueValid(value);
+      UpdateErrorMsg(isValid);
+      return isValid;
     }
 
     /// <summary>

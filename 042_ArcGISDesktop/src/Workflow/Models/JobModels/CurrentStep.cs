@@ -74,21 +74,21 @@ namespace ArcGIS.Desktop.Workflow.Models.JobModels
         {
             // Only the fields that Equals compares feed the hash, which keeps equal steps at equal
             // hashes. Null strings are skipped instead of hashed.
-            int num = 41; //This is an arbitrary prime number
+            int hashCode = 41; //This is an arbitrary prime number
             if (AssignedTo != null)
             {
-                num = num * 59 + AssignedTo.GetHashCode();
+                hashCode = hashCode * 59 + AssignedTo.GetHashCode();
             }
-            num = num * 59 + AssignedType.GetHashCode();
+            hashCode = hashCode * 59 + AssignedType.GetHashCode();
             if (StepID != null)
             {
-                num = num * 59 + StepID.GetHashCode();
+                hashCode = hashCode * 59 + StepID.GetHashCode();
             }
             if (StepName != null)
             {
-                num = num * 59 + StepName.GetHashCode();
+                hashCode = hashCode * 59 + StepName.GetHashCode();
             }
-            return num;
+            return hashCode;
         }
     }
 }
