@@ -121,11 +121,11 @@ namespace ArcGIS.Desktop.Workflow.Client.Models
                 {
                     // double.Parse uses the current culture, so a comma-decimal locale changes how
                     // these values are read.
-                    List<int> list = (rectangleString.Contains(',') ? rectangleString.Split(",") : rectangleString.Split(" ")).Select((x => System.Convert.ToInt32(double.Parse(x)))).ToList();
-                    return new Rectangle(list[0], list[1], 150, 150);
+                    List<int> coordinates = (rectangleString.Contains(',') ? rectangleString.Split(",") : rectangleString.Split(" ")).Select((x => System.Convert.ToInt32(double.Parse(x)))).ToList();
+                    return new Rectangle(coordinates[0], coordinates[1], 150, 150);
                 }
-                List<int> list1 = rectangleString.Split(",").Select((x => System.Convert.ToInt32(double.Parse(x)))).ToList();
-                return new Rectangle(list1[0], list1[1], list1[2], list1[3]);
+                List<int> rectangleValues = rectangleString.Split(",").Select((x => System.Convert.ToInt32(double.Parse(x)))).ToList();
+                return new Rectangle(rectangleValues[0], rectangleValues[1], rectangleValues[2], rectangleValues[3]);
             }
             catch (System.Exception ex)
             {

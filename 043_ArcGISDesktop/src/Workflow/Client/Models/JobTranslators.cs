@@ -79,13 +79,13 @@ namespace ArcGIS.Desktop.Workflow.Client.Models
 
                             // Properties with no definition in the template are skipped.
                             // SingleOrDefault throws if two definitions differ only by case.
-                            var value2 = matchingDefinition.ExtendedPropertyDefinitions.SingleOrDefault(x =>
+                            var definition = matchingDefinition.ExtendedPropertyDefinitions.SingleOrDefault(x =>
                                 string.Compare(x.PropertyName, p.PropertyName, StringComparison.OrdinalIgnoreCase) == 0);
-                            if (null != value2)
+                            if (null != definition)
                             {
-                                if (null != value2.Domain)
+                                if (null != definition.Domain)
                                 {
-                                    var domain = value2.Domain as CodedValueDomain;
+                                    var domain = definition.Domain as CodedValueDomain;
                                     if (domain != null && domain.CodedValues != null)
                                     {
                                         // Codes are compared as strings, so a code of 5 matches a
@@ -96,13 +96,13 @@ namespace ArcGIS.Desktop.Workflow.Client.Models
                                             .FirstOrDefault();
                                         value = Convert.ToString(matching?.Code) ?? string.Empty;
                                         string displayValue = matching?.Name ?? string.Empty;
-                                        properties.Add(new JobProperty(value2.PropertyName, value2.PropertyAlias, value, true, value2.Visible, false, true, displayValue));
+                                        properties.Add(new JobProperty(definition.PropertyName, definition.PropertyAlias, value, true, definition.Visible, false, true, displayValue));
                                         continue;
                                     }
                                 }
                                 // This covers a definition without a coded-value domain: the value
                                 // is kept as text and there is no display label.
-                                properties.Add(new JobProperty(value2.PropertyName, value2.PropertyAlias, value, true, value2.Visible, false, false, ""));
+                                properties.Add(new JobProperty(definition.PropertyName, definition.PropertyAlias, value, true, definition.Visible, false, false, ""));
                             }
                         }
 
@@ -201,24 +201,24 @@ namespace ArcGIS.Desktop.Workflow.Client.Models
                                 // The same rules apply as for extended properties: undefined
                                 // properties are dropped, and coded values are replaced by the
                                 // matched code and its label.
-                                var value2 = matchingDefinition.ExtendedPropertyDefinitions.SingleOrDefault(x =>
+                                var definition = matchingDefinition.ExtendedPropertyDefinitions.SingleOrDefault(x =>
                                     string.Compare(x.PropertyName, p.PropertyName, StringComparison.OrdinalIgnoreCase) == 0);
-                                if (null != value2)
+                                if (null != definition)
                                 {
-                                    if (null != value2.Domain)
+                                    if (null != definition.Domain)
                                     {
-                                        var domain = value2.Domain as CodedValueDomain;
+                                        var domain = definition.Domain as CodedValueDomain;
                                         if (domain != null && domain.CodedValues != null)
                                         {
                                             var matching = domain.CodedValues.Where(x => Convert.ToString(x.Code) == value)
                                                 .FirstOrDefault();
                                             value = Convert.ToString(matching?.Code) ?? string.Empty;
                                             string displayValue = matching?.Name ?? string.Empty;
-                                            jobProperties.Add(new JobProperty(value2.PropertyName, value2.PropertyAlias, value, true, value2.Visible, false, true, displayValue));
+                                            jobProperties.Add(new JobProperty(definition.PropertyName, definition.PropertyAlias, value, true, definition.Visible, false, true, displayValue));
                                             continue;
                                         }
                                     }
-                                    jobProperties.Add(new JobProperty(value2.PropertyName, value2.PropertyAlias, value, true, value2.Visible, false, false, ""));
+                                    jobProperties.Add(new JobProperty(definition.PropertyName, definition.PropertyAlias, value, true, definition.Visible, false, false, ""));
                                 }
                             }
 

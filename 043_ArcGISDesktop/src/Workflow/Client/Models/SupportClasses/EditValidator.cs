@@ -393,8 +393,7 @@ namespace ArcGIS.Desktop.Workflow.Client.Models.SupportClasses
                     }
                     if (bufferDistance != 0d)
                     {
-                        var result2 = GeometryEngine.Instance.Buffer((Geometry)jobLocationGeometry, bufferDistance);
-                        jobLocationGeometry = result2;
+                        jobLocationGeometry = GeometryEngine.Instance.Buffer((Geometry)jobLocationGeometry, bufferDistance);
                     }
                     if (jobLocationGeometry == null)
                     {
