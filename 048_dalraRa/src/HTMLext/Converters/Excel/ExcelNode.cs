@@ -683,11 +683,11 @@ namespace HTMLext.Converters.Excel
             }
 
             var pos = Nodes.IndexOf(ch);
-            var num = 0;
+            var insertedCount = 0;
             foreach (ExcelNode b in ch)
             {
-                ++num;
-                InsertChild(pos + num, b);
+                ++insertedCount;
+                InsertChild(pos + insertedCount, b);
             }
             nodes.RemoveAt(pos);
             return true;

@@ -248,10 +248,10 @@ public class SimpleTag
 		if (index < 0) return SelectChildren(pattern);
 
 		var results = new List<SimpleTag>();
-		var value = pattern.Substring(0, index);
-		var value2 = pattern.Substring(index + 1);
-		var children = SelectChildren(value);
-		foreach (var child in children) results.AddRange(child.Select(value2));
+		var childPattern = pattern.Substring(0, index);
+		var restPattern = pattern.Substring(index + 1);
+		var children = SelectChildren(childPattern);
+		foreach (var child in children) results.AddRange(child.Select(restPattern));
 
 		return results;
 	}

@@ -170,19 +170,19 @@ public static class UParser
 
 	public static string GetStyleString(XPathNavigator data, XPathNavigator td)
 	{
-		var value = UtilitiesX.GetData(data, td.GetAttribute("conditionField", ""));
-		if (value == null) return "";
+		var firstValue = UtilitiesX.GetData(data, td.GetAttribute("conditionField", ""));
+		if (firstValue == null) return "";
 
-		var value2 = UtilitiesX.GetData(data, td.GetAttribute("conditionField2", ""));
+		var secondValue = UtilitiesX.GetData(data, td.GetAttribute("conditionField2", ""));
 		string styleName;
 		// The style name encodes both signs: the second letter is from conditionField (L, E or G)
 		// and the third from conditionField2, with a missing second value treated as zero (E).
-		if (value2 == null || value2.Value == 0.0)
-			styleName = (value < 0.0) ? "styleLE" : (value == 0.0 ? "styleEE" : "styleGE");
-		else if (value2.Value < 0.0)
-			styleName = (value < 0.0) ? "styleLL" : (value == 0.0 ? "styleEL" : "styleGL");
+		if (secondValue == null || secondValue.Value == 0.0)
+			styleName = (firstValue < 0.0) ? "styleLE" : (firstValue == 0.0 ? "styleEE" : "styleGE");
+		else if (secondValue.Value < 0.0)
+			styleName = (firstValue < 0.0) ? "styleLL" : (firstValue == 0.0 ? "styleEL" : "styleGL");
 		else
-			styleName = (value < 0.0) ? "styleLG" : (value == 0.0 ? "styleEG" : "styleGG");
+			styleName = (firstValue < 0.0) ? "styleLG" : (firstValue == 0.0 ? "styleEG" : "styleGG");
 		return td.GetAttribute(styleName, "");
 	}
 

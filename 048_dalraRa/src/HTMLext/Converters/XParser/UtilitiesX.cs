@@ -52,11 +52,11 @@ public static class UtilitiesX
 		while (nodes.MoveNext())
 		{
 			var temp = nodes.Current;
-			var name2 = temp.GetAttribute("name", "");
-			var text2 = temp.GetAttribute("text", "");
+			var variableName = temp.GetAttribute("name", "");
+			var variableText = temp.GetAttribute("text", "");
 			// Dictionary.Add throws on a duplicate name, including two entries both lacking a name
 			// attribute.
-			textObjects.Add(name2, text2);
+			textObjects.Add(variableName, variableText);
 		}
 	}
 

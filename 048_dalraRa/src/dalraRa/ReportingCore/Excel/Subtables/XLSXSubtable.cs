@@ -238,16 +238,16 @@ class MainSeq
 	/// </summary>
 	public void AddSequence(int c1, int c2, List<int> dels)
 	{
-		int num1 = MainMap[c1], num2 = MainMap[c2];
-		int val1 = BigDelimeters[num1], val2 = BigDelimeters[num2];
+		int startIndex = MainMap[c1], endIndex = MainMap[c2];
+		int startDelimiter = BigDelimeters[startIndex], endDelimiter = BigDelimeters[endIndex];
 
 		//preparation
-		int delta = dels[dels.Count-1] - (val2-val1);
+		int delta = dels[dels.Count-1] - (endDelimiter-startDelimiter);
 		// Example: c1 at 0, c2 at 10, last del 14 gives delta 4, so c2 and all later delimiters
 		// move by 4.
 		if (delta > 0)
 		{
-			for (int i = num2; i < BigDelimeters.Count; i++)
+			for (int i = endIndex; i < BigDelimeters.Count; i++)
 			{
 				BigDelimeters[i] += delta;
 			}
@@ -255,16 +255,16 @@ class MainSeq
 
 		var seq = new Sequence();
 
-		for (int i = num1; i <= num2; i++)
+		for (int i = startIndex; i <= endIndex; i++)
 			seq.AddMember(BigDelimeters[i]);
 		foreach(var val in dels)
-			seq.AddMember(val1+val);
+			seq.AddMember(startDelimiter+val);
 
 		// Number of new delimiters inserted; later columns shift by this many indices.
-		var omapCnt = seq.Count - (num2 - num1 + 1);
+		var omapCnt = seq.Count - (endIndex - startIndex + 1);
 		if (omapCnt == 0) return;
 
-		var oldMap = BigDelimeters.GetRange(num1, num2-num1+1);
+		var oldMap = BigDelimeters.GetRange(startIndex, endIndex-startIndex+1);
 		var newMap = seq.GetSequence();
 		for (int i = c1+1; i < c2; i++)
 		{
@@ -273,8 +273,8 @@ class MainSeq
 			var ind2 = newMap.IndexOf(val);
 			if (ind1 != ind2) MainMap[i] += ind2 - ind1;
 		}
-		BigDelimeters.RemoveRange(num1, num2-num1+1);
-		BigDelimeters.InsertRange(num1, newMap);
+		BigDelimeters.RemoveRange(startIndex, endIndex-startIndex+1);
+		BigDelimeters.InsertRange(startIndex, newMap);
 		for (int i = c2; i < MainMap.Count; i++)
 		{
 			MainMap[i] += omapCnt;
