@@ -424,14 +424,14 @@ namespace ArcGIS.Desktop.Framework.Utilities
 
 		public static void Write(EventType type, (string,string)[] customEventData, string func, string code, uint elapsed = 0, bool flush = false)
 		{
-			int num = customEventData.Length;
+			int count = customEventData.Length;
 			// An empty pair list writes nothing, and the native log is never called.
-			if (num == 0) return;
+			if (count == 0) return;
 			// Row 0 holds the names and row 1 the values, one column per pair. For example,
 			// [("a","1"),("b","2")] gives arr[0,0]="a", arr[0,1]="b", arr[1,0]="1", arr[1,1]="2".
 			// The array is marshalled as a two-dimensional SAFEARRAY.
-			var arr = new string[2, num];
-			for (int i = 0; i < num; ++i)
+			var arr = new string[2, count];
+			for (int i = 0; i < count; ++i)
 			{
 				arr[0, i] = customEventData[i].Item1;
 				arr[1, i] = customEventData[i].Item2;
@@ -441,11 +441,11 @@ namespace ArcGIS.Desktop.Framework.Utilities
 
 		public static void Write(EventType type, (string, string)[] customEventData, uint elapsed = 0, bool flush = false)
 		{
-			int num = customEventData.Length;
+			int count = customEventData.Length;
 			// Same layout as the overload above, but without func and code.
-			if (num == 0) return;
-			var arr = new string[2, num];
-			for (int i = 0; i < num; ++i)
+			if (count == 0) return;
+			var arr = new string[2, count];
+			for (int i = 0; i < count; ++i)
 			{
 				arr[0, i] = customEventData[i].Item1;
 				arr[1, i] = customEventData[i].Item2;
