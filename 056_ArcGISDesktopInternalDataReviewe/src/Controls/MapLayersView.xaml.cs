@@ -194,13 +194,13 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.Controls
 
       if (disableMapMembers != null)
       {
-        foreach (ReviewerMapMemberExtension mapMember2 in disableMapMembers)
+        foreach (ReviewerMapMemberExtension disabledMember in disableMapMembers)
         {
-          mapMember2.IsEnabled = false;
+          disabledMember.IsEnabled = false;
           if (isStandaloneTable)
-            mapMember2.DisableTooltip = ReviewerRulesRes.LayerDisableText;
+            disabledMember.DisableTooltip = ReviewerRulesRes.LayerDisableText;
           else
-            mapMember2.DisableTooltip = ReviewerRulesRes.TableDisableText;
+            disabledMember.DisableTooltip = ReviewerRulesRes.TableDisableText;
         }
       }
     }

@@ -395,7 +395,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
             //on the feature layer associated with the UI, not always the case from designer
             if (!string.IsNullOrEmpty((SelectedMapLayer as BasicFeatureLayer)?.DefinitionQuery) ||
                 !string.IsNullOrEmpty((SelectedMapLayer as StandaloneTable)?.DefinitionQuery) ||
-                 await QueuedTask.Run(adk))
+                 await QueuedTask.Run(IsTimeOrRangeFiltered))
             {
                 /*
                  * Most all these use cases can take time to get a full count. Do the count in another task
@@ -408,7 +408,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
                 if (string.IsNullOrEmpty(LayerMsg))
                     LayerMsg = string.Format(LocalResources.ReviewerRulesRes.Filtered_FilteredCount, "•••");
 
-                ArcGIS.Desktop.Internal.Framework.FrameworkApplication.QueueIdleAction(adl);
+                ArcGIS.Desktop.Internal.Framework.FrameworkApplication.QueueIdleAction(UpdateFilteredCountMessage);
             }
             else
             {
@@ -531,7 +531,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
         public BaseCheckViewModel CompositeParent { get; set; }
         #endregion
 
-        private bool adk()
+        private bool IsTimeOrRangeFiltered()
         {
             // && binds tighter than ||: the time filter counts only when the active view has a
             // time, while a range filter counts on its own.
@@ -542,7 +542,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
         /// <summary>
         /// async void, so all failures are caught here and only hide the selection option.
         /// </summary>
-        private async void adl()
+        private async void UpdateFilteredCountMessage()
         {
             try
             {

@@ -448,19 +448,18 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
           ?.ToArray()
           : null)
         ?? Array.Empty<ValidationError>();
-      List<object> list = new List<object>();
-      ValidationError[] array = validationErrors;
-      foreach (ValidationError item in array)
+      List<object> errorContents = new List<object>();
+      foreach (ValidationError item in validationErrors)
       {
         // Binding errors are matched by the name of the target property, for both single bindings
         // and multi-bindings.
         if (item.BindingInError is BindingExpression bindingExpression && bindingExpression.TargetProperty?.Name == propertyName)
         {
-          list.Add(item.ErrorContent);
+          errorContents.Add(item.ErrorContent);
         }
         else if (item.BindingInError is MultiBindingExpression multiBindingExpression && multiBindingExpression.TargetProperty?.Name == propertyName)
         {
-          list.Add(item.ErrorContent);
+          errorContents.Add(item.ErrorContent);
         }
       }
       // Each rule is gated on single/range mode and on IsInteger, so only the values the current
@@ -472,73 +471,73 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
           case "IntValue":
             if (IsSingle() && IsInteger && IsPositiveOnly && IntValue <= 0)
             {
-              list.Add(ReviewerRulesRes.EvaluateCheckParametersView_ZeroErrorTooltip);
+              errorContents.Add(ReviewerRulesRes.EvaluateCheckParametersView_ZeroErrorTooltip);
             }
             break;
           case "IntLowerValue":
             if (!IsSingle() && IsInteger && IsPositiveOnly && IntLowerValue <= 0)
             {
-              list.Add(ReviewerRulesRes.EvaluateCheckParametersView_ZeroErrorTooltip);
+              errorContents.Add(ReviewerRulesRes.EvaluateCheckParametersView_ZeroErrorTooltip);
             }
             break;
           case "IntUpperValue":
             if (!IsSingle() && IsInteger && IntUpperValue <= IntLowerValue)
             {
-              list.Add(ReviewerRulesRes.EvaluateCheckParametersView_UpperErrorTooltip);
+              errorContents.Add(ReviewerRulesRes.EvaluateCheckParametersView_UpperErrorTooltip);
             }
             if (!IsSingle() && IsInteger && IsPositiveOnly && IntUpperValue <= 0)
             {
-              list.Add(ReviewerRulesRes.EvaluateCheckParametersView_ZeroErrorTooltip);
+              errorContents.Add(ReviewerRulesRes.EvaluateCheckParametersView_ZeroErrorTooltip);
             }
             break;
           case "DoubleValue":
             if (IsSingle() && !IsInteger && IsPositiveOnly && DoubleValue <= 0.0)
             {
-              list.Add(ReviewerRulesRes.EvaluateCheckParametersView_ZeroErrorTooltip);
+              errorContents.Add(ReviewerRulesRes.EvaluateCheckParametersView_ZeroErrorTooltip);
             }
             break;
           case "DoubleLowerValue":
             if (!IsSingle() && !IsInteger && IsPositiveOnly && DoubleLowerValue <= 0.0)
             {
-              list.Add(ReviewerRulesRes.EvaluateCheckParametersView_ZeroErrorTooltip);
+              errorContents.Add(ReviewerRulesRes.EvaluateCheckParametersView_ZeroErrorTooltip);
             }
             break;
           case "DoubleUpperValue":
             if (!IsSingle() && !IsInteger && DoubleUpperValue <= DoubleLowerValue)
             {
-              list.Add(ReviewerRulesRes.EvaluateCheckParametersView_UpperErrorTooltip);
+              errorContents.Add(ReviewerRulesRes.EvaluateCheckParametersView_UpperErrorTooltip);
             }
             if (!IsSingle() && !IsInteger && IsPositiveOnly && DoubleUpperValue <= 0.0)
             {
-              list.Add(ReviewerRulesRes.EvaluateCheckParametersView_ZeroErrorTooltip);
+              errorContents.Add(ReviewerRulesRes.EvaluateCheckParametersView_ZeroErrorTooltip);
             }
             break;
         }
       }
       // Returns null rather than an empty list when there is nothing to report.
-      if (list.Count == 0)
+      if (errorContents.Count == 0)
       {
         return null;
       }
-      return list;
+      return errorContents;
     }
 
     public bool HasErrors
     {
       get
       {
-        bool flag = UseDefaultValidation;
-        if (flag)
+        bool hasErrors = UseDefaultValidation;
+        if (hasErrors)
         {
-          bool flag2 = IsSingle();
+          bool isSingle = IsSingle();
           bool isInteger = IsInteger;
           bool isPositiveOnly = IsPositiveOnly;
           // This repeats the conditions in GetErrors. A rule added or changed there must be
           // matched here, or HasValidationErrors and the tooltips disagree.
-          flag = ((flag2 && isInteger && isPositiveOnly && IntValue <= 0) || (flag2 && !isInteger && isPositiveOnly && DoubleValue <= 0.0) || (!flag2 && isInteger && ((isPositiveOnly && (IntLowerValue <= 0 || IntUpperValue <= 0)) || IntUpperValue <= IntLowerValue)) || (!flag2 && !isInteger && ((isPositiveOnly && (DoubleLowerValue <= 0.0 || DoubleUpperValue <= 0.0)) || DoubleUpperValue <= DoubleLowerValue))) ? true : false;
+          hasErrors = ((isSingle && isInteger && isPositiveOnly && IntValue <= 0) || (isSingle && !isInteger && isPositiveOnly && DoubleValue <= 0.0) || (!isSingle && isInteger && ((isPositiveOnly && (IntLowerValue <= 0 || IntUpperValue <= 0)) || IntUpperValue <= IntLowerValue)) || (!isSingle && !isInteger && ((isPositiveOnly && (DoubleLowerValue <= 0.0 || DoubleUpperValue <= 0.0)) || DoubleUpperValue <= DoubleLowerValue))) ? true : false;
         }
         // Binding errors on the view itself also count, even when default validation is off.
-        return flag
+        return hasErrors
           || (
             Validation.GetHasError(this)
             && Validation.GetErrors(this)?.Count > 0

@@ -99,13 +99,13 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 			PolygonSliverParametersView polygonSliverParametersView = d as PolygonSliverParametersView;
 			if (e.Property == SelectedAreaUnitProperty)
 			{
-				UnitVM unitVM = e.NewValue as UnitVM;
-				UnitVM unitVM2 = e.OldValue as UnitVM;
-				if (!object.Equals(unitVM?.Key, unitVM2?.Key))
+				UnitVM newUnit = e.NewValue as UnitVM;
+				UnitVM oldUnit = e.OldValue as UnitVM;
+				if (!object.Equals(newUnit?.Key, oldUnit?.Key))
 				{
-					if (unitVM2 != null && unitVM != null && polygonSliverParametersView != null && polygonSliverParametersView.ConvertOnChangeUnit)
+					if (oldUnit != null && newUnit != null && polygonSliverParametersView != null && polygonSliverParametersView.ConvertOnChangeUnit)
 					{
-						polygonSliverParametersView.MaximumArea = unitVM.ConvertFromBase(unitVM2.ConvertToBase(polygonSliverParametersView.MaximumArea));
+						polygonSliverParametersView.MaximumArea = newUnit.ConvertFromBase(oldUnit.ConvertToBase(polygonSliverParametersView.MaximumArea));
 					}
 					polygonSliverParametersView?.SetValue(SelectedAreaUnitProperty, e.NewValue);
 				}
@@ -150,17 +150,16 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 			{
 				source = Array.Empty<ValidationError>();
 			}
-			ValidationError[] array = source;
-			List<object> list = new List<object>();
-			foreach (ValidationError validationError in array)
+			List<object> errorContents = new List<object>();
+			foreach (ValidationError validationError in source)
 			{
 				if (validationError.BindingInError is BindingExpression bindingExpression && bindingExpression.TargetProperty?.Name == propertyName)
 				{
-					list.Add(validationError.ErrorContent);
+					errorContents.Add(validationError.ErrorContent);
 				}
 				else if (validationError.BindingInError is MultiBindingExpression multiBindingExpression && multiBindingExpression.TargetProperty?.Name == propertyName)
 				{
-					list.Add(validationError.ErrorContent);
+					errorContents.Add(validationError.ErrorContent);
 				}
 			}
 			switch (propertyName)
@@ -168,21 +167,21 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 			case "MaximumArea":
 				if (MaximumArea <= 0.0 && SelectedAreaUnit != null)
 				{
-					list.Add(ReviewerRulesRes.EvaluateCheckParametersView_ZeroErrorTooltip);
+					errorContents.Add(ReviewerRulesRes.EvaluateCheckParametersView_ZeroErrorTooltip);
 				}
 				break;
 			case "SelectedAreaUnit":
 				if (MaximumArea > 0.0 && SelectedAreaUnit == null)
 				{
-					list.Add(ReviewerRulesRes.PolygonGapIsSliverAreaMissingValue);
+					errorContents.Add(ReviewerRulesRes.PolygonGapIsSliverAreaMissingValue);
 				}
 				break;
 			}
-			if (list.Count == 0)
+			if (errorContents.Count == 0)
 			{
 				return null;
 			}
-			return list;
+			return errorContents;
 		}
 
 		public bool HasErrors

@@ -380,44 +380,44 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.VisualReview
                         var allSelectedOIDs = new List<long>();
                         var oidsByErrType = new Dictionary<ValidationErrorType, List<long>>();
 
-                        foreach (var item2 in selected)
+                        foreach (var featureItem in selected)
                         {
-                            allSelectedOIDs.Add(item2.ID);
+                            allSelectedOIDs.Add(featureItem.ID);
                             // Each feature is filed under at most one sketch type, in the order
                             // point, line, polygon. Its sketch flags are then cleared whether or
                             // not it had a sketch.
-                            if (item2.HasPointSketch)
+                            if (featureItem.HasPointSketch)
                             {
                                 if (oidsByErrType.TryGetValue(ValidationErrorType.Point, out var oids))
                                 {
-                                    oids.Add(item2.ID);
+                                    oids.Add(featureItem.ID);
                                 }
                                 else
-                                    oidsByErrType[ValidationErrorType.Point]  = new List<long>(1) { item2.ID};
+                                    oidsByErrType[ValidationErrorType.Point]  = new List<long>(1) { featureItem.ID};
 
                             }
-                            else if (item2.HasLineSketch)
+                            else if (featureItem.HasLineSketch)
                             {
                                 if (oidsByErrType.TryGetValue(ValidationErrorType.Polyline, out var oids))
                                 {
-                                    oids.Add(item2.ID);
+                                    oids.Add(featureItem.ID);
                                 }
                                 else
-                                    oidsByErrType[ValidationErrorType.Polyline]  = new List<long>(1) { item2.ID };
+                                    oidsByErrType[ValidationErrorType.Polyline]  = new List<long>(1) { featureItem.ID };
                             }
-                            else if (item2.HasPolygonSketch)
+                            else if (featureItem.HasPolygonSketch)
                             {
                                 if (oidsByErrType.TryGetValue(ValidationErrorType.Polygon, out var oids))
                                 {
-                                    oids.Add(item2.ID);
+                                    oids.Add(featureItem.ID);
                                 }
                                 else
-                                    oidsByErrType[ValidationErrorType.Polygon]  = new List<long>(1) { item2.ID };
+                                    oidsByErrType[ValidationErrorType.Polygon]  = new List<long>(1) { featureItem.ID };
                             }
 
-                            item2.HasPointSketch = false;
-                            item2.HasLineSketch = false;
-                            item2.HasPolygonSketch = false;
+                            featureItem.HasPointSketch = false;
+                            featureItem.HasLineSketch = false;
+                            featureItem.HasPolygonSketch = false;
                         }
 
                         listOIDs.AddRange(allSelectedOIDs);
@@ -1569,10 +1569,10 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.VisualReview
                 index = (index + 1) % oidsByLayers[layerIndex].Value.Count;
                 layerIndex = (layerIndex + (index == 0 ? 1 : 0)) % oidsByLayers.Count;
 
-                var (item2, value2) = oidsByLayers[layerIndex];
+                var (selectedLayer, layerOids) = oidsByLayers[layerIndex];
                 {
-                    layer = item2;
-                    featureID = value2[index];
+                    layer = selectedLayer;
+                    featureID = layerOids[index];
                     return true;
                 }
             }
@@ -1601,10 +1601,10 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.VisualReview
                 layerIndex = (layerIndex + (index < 1 ? oidsByLayers.Count - 1 : 0)) % oidsByLayers.Count;
                 index = index < 1 ? oidsByLayers[layerIndex].Value.Count - 1 : index - 1;
 
-                var (item2, value2) = oidsByLayers[layerIndex];
+                var (selectedLayer, layerOids) = oidsByLayers[layerIndex];
                 {
-                    layer = item2;
-                    featureID = value2[index];
+                    layer = selectedLayer;
+                    featureID = layerOids[index];
                     return true;
                 }
             }
