@@ -75,15 +75,15 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                 // reuse on later calls.
                 if (double.IsNaN(ovrow.Min) || double.IsNaN(ovrow.Max) || double.IsNaN(ovrow.Mean) || double.IsNaN(ovrow.Stdv)) // need to add stats
                 {
-                    var g2 = await util.GetPropertiesFromLayerOrPath(epvm.EvaluateOverview.LeftView.LayerView, "");
-                    if (g2 is not null)
+                    var layerStats = await util.GetPropertiesFromLayerOrPath(epvm.EvaluateOverview.LeftView.LayerView, "");
+                    if (layerStats is not null)
                     {
                         // Rounding to six decimals happens before caching, so the row keeps the
                         // rounded value; for example 12.3456789 is stored as 12.345679.
-                        ovrow.Min = _overviewExploreStatsMin = Math.Round(g2.Item1, 6);
-                        ovrow.Max = _overviewExploreStatsMax = Math.Round(g2.Item2, 6);
-                        ovrow.Mean = _overviewExploreStatsMean = Math.Round(g2.Item3, 6);
-                        ovrow.Stdv = _overviewExploreStatsStdv = Math.Round(g2.Item4, 6);
+                        ovrow.Min = _overviewExploreStatsMin = Math.Round(layerStats.Item1, 6);
+                        ovrow.Max = _overviewExploreStatsMax = Math.Round(layerStats.Item2, 6);
+                        ovrow.Mean = _overviewExploreStatsMean = Math.Round(layerStats.Item3, 6);
+                        ovrow.Stdv = _overviewExploreStatsStdv = Math.Round(layerStats.Item4, 6);
                     }
                 }
                 else

@@ -171,10 +171,10 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
             if (chart == null)
                 return string.Empty;
 
-            var obj = JsonConvert.DeserializeObject<dynamic>(JsonConvert.SerializeObject(chart));
-            obj.Axes[1].Minimum = min;
-            obj.Axes[1].Maximum = max;
-            return JsonConvert.SerializeObject(obj);
+            var chartCopy = JsonConvert.DeserializeObject<dynamic>(JsonConvert.SerializeObject(chart));
+            chartCopy.Axes[1].Minimum = min;
+            chartCopy.Axes[1].Maximum = max;
+            return JsonConvert.SerializeObject(chartCopy);
         }
 
         internal Dictionary<string, CIMColor> GetUniqueCategories(GroupedComparisonParameters.RunStatisticRow stat, int index)
@@ -1358,15 +1358,15 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                     //this is most likely 1 'series' in dataJArray with all categories
                     foreach (var datajj in dataJArray)
                     {
-                        int index0 = 0;
+                        int yChangeCount = 0;
                         string dataY0 = string.Empty;
                         foreach (var dataj in datajj)
                         {
                             string dataY = dataj["y"].ToString();
-                            // index0 counts changes in y between neighbouring items. It does not
+                            // yChangeCount counts changes in y between neighbouring items. It does not
                             // affect the output.
                             if (!string.IsNullOrEmpty(dataY0) && (dataY != dataY0))
-                                index0++;
+                                yChangeCount++;
 
                             string colorString = string.Empty;
                             string chartX = dataj["x"].ToString();

@@ -196,9 +196,9 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                 pProps.AddKeyValue("StatisticSaveWorkspace", ArcGIS.Desktop.Core.Project.Current.DefaultGeodatabasePath);
 
                 // The native save does geodatabase work and has to run on the QueuedTask thread.
-                var pValueArray1 = await QueuedTask.Run(() => GeoprocessingModule.SAService.SaveComparisonResults(pProps));
+                var savedResults = await QueuedTask.Run(() => GeoprocessingModule.SAService.SaveComparisonResults(pProps));
 
-                if (pValueArray1 == null)
+                if (savedResults == null)
                     return false;
                 else
                 {
@@ -208,7 +208,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                     if (!pPara.HasSavedNormalize)
                     {
                         pPara.HasSavedNormalize = true;
-                        var pNormalizedSavedDatapaths = (string[])pValueArray1.GetValue("NormalizedSavedConnects");
+                        var pNormalizedSavedDatapaths = (string[])savedResults.GetValue("NormalizedSavedConnects");
                         var pActiveModelRows = pPara.ComparisonModelRows.Where(x => x.IsActive).ToList();
                         for (int i = 0; i < pNormalizedSavedDatapaths.Length; i++)
                         {
@@ -233,28 +233,28 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                     if (!pPara.HasSavedMean)
                     {
                         pPara.HasSavedMean = true;
-                        pPara.ComparisonInfo.MeanConnectSaved = (string)pValueArray1.GetValue("SavedMeanConnect");
+                        pPara.ComparisonInfo.MeanConnectSaved = (string)savedResults.GetValue("SavedMeanConnect");
                     }
 
                     if (!pPara.HasSavedNormalizedMean)
                     {
                         pPara.HasSavedNormalizedMean = true;
-                        pPara.ComparisonInfo.NormalizedMeanConnectSaved = (string)pValueArray1.GetValue("SavedNormMeanConnect");
+                        pPara.ComparisonInfo.NormalizedMeanConnectSaved = (string)savedResults.GetValue("SavedNormMeanConnect");
                     }
 
                     if (!pPara.HasSavedPD)
                     {
                         pPara.HasSavedPD = true;
-                        pPara.ComparisonInfo.PercentDiffConnectSaved = (string)pValueArray1.GetValue("SavedPercentDiffConnect");
+                        pPara.ComparisonInfo.PercentDiffConnectSaved = (string)savedResults.GetValue("SavedPercentDiffConnect");
                     }
 
                     if (!pPara.HasSavedNormalizedPD)
                     {
                         pPara.HasSavedNormalizedPD = true;
-                        pPara.ComparisonInfo.NormalizedPercentDiffConnectSaved = (string)pValueArray1.GetValue("SavedNormalizedPercentDiffConnect");
+                        pPara.ComparisonInfo.NormalizedPercentDiffConnectSaved = (string)savedResults.GetValue("SavedNormalizedPercentDiffConnect");
                     }
 
-                    var pExploreSavedConnection = (string)pValueArray1.GetValue("ExploreLayerSavedConnect");
+                    var pExploreSavedConnection = (string)savedResults.GetValue("ExploreLayerSavedConnect");
                     if (pParamSaveExists)
                     {
                         // For an explore dataset that already existed, the connection is resolved
@@ -262,7 +262,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                         pExploreSavedConnection = await pSAUtil.GetDatasetConnectionFromLayerOrDatasetAsync(null, pParamSaveDatapath);
                     }
 
-                    var pExploreBGSavedConnection = (string)pValueArray1.GetValue("ExploreBGSavedConnect");
+                    var pExploreBGSavedConnection = (string)savedResults.GetValue("ExploreBGSavedConnect");
                     if (pBGExists)
                     {
                         pExploreBGSavedConnection = await pSAUtil.GetDatasetConnectionFromLayerOrDatasetAsync(null, pBGSavePath);
@@ -270,7 +270,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 
                     await UpdateExploreParametersSavedConnections(pParamStats, pExploreSavedConnection, statisticMapDatapath, pExploreBGSavedConnection, statisticParamMapDatapath);
 
-                    var pStatisticSavedConnections = (string[])pValueArray1.GetValue("StatisticSavedConnects");
+                    var pStatisticSavedConnections = (string[])savedResults.GetValue("StatisticSavedConnects");
                     // Indexes line up with the queued lists only when the counts match. On a
                     // mismatch no statistic is marked saved, and the outputs stay queued for the
                     // next save.

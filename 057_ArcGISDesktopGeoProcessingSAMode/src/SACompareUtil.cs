@@ -556,13 +556,12 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 
                 // CreateText truncates the file before anything is written. A failure after this
                 // point can leave the file empty.
-                using (System.IO.StreamWriter file1 = System.IO.File.CreateText(path))
+                using (System.IO.StreamWriter writer = System.IO.File.CreateText(path))
                 {
                     try
                     {
                         // The whole tree is written back with indented formatting.
-                        string file = JsonConvert.SerializeObject(jObj, Newtonsoft.Json.Formatting.Indented);
-                        file1.Write(file);
+                        writer.Write(JsonConvert.SerializeObject(jObj, Newtonsoft.Json.Formatting.Indented));
 
                         // The saved flag is set only after the write succeeds, so a failed write
                         // leaves the comparison marked as unsaved.

@@ -329,10 +329,10 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
       {
         parameterListVM.ForceDispose();
       }
-      var parameterListVM2 = GetPanelParameters("EvaluateLocate") as EvaluateLocateParameters;
-      if (parameterListVM2 != null)
+      var locateParameterListVM = GetPanelParameters("EvaluateLocate") as EvaluateLocateParameters;
+      if (locateParameterListVM != null)
       {
-        parameterListVM2.ForceDispose();
+        locateParameterListVM.ForceDispose();
       }
     }
 
@@ -383,10 +383,10 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
       {
         parameterListVM.ForceDispose();
       }
-      var parameterListVM2 = GetPanelParameters("EvaluateLocate") as EvaluateLocateParameters;
-      if (parameterListVM2 != null)
+      var locateParameterListVM = GetPanelParameters("EvaluateLocate") as EvaluateLocateParameters;
+      if (locateParameterListVM != null)
       {
-        parameterListVM2.ForceDispose();
+        locateParameterListVM.ForceDispose();
       }
 
       // The panels and URI dictionaries are already cleared by this point, so a false return here
@@ -401,10 +401,10 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
         await MappingInternal.RemoveMapAsync(internalMap.URI, Progressor.None);
       }
 
-      var internalMap2 = await FindInternalMap(sdvm.EvaluateRightMapView.ViewMap);
-      if (internalMap2 != null)
+      var rightInternalMap = await FindInternalMap(sdvm.EvaluateRightMapView.ViewMap);
+      if (rightInternalMap != null)
       {
-        await MappingInternal.RemoveMapAsync(internalMap2.URI, Progressor.None);
+        await MappingInternal.RemoveMapAsync(rightInternalMap.URI, Progressor.None);
       }
 
       // These references are dropped only after both maps have been removed, because
@@ -438,10 +438,10 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
       {
         parameterListVM.ForceDispose();
       }
-      var parameterListVM2 = GetPanelParameters("EvaluateLocate") as EvaluateLocateParameters;
-      if (parameterListVM2 != null)
+      var locateParameterListVM = GetPanelParameters("EvaluateLocate") as EvaluateLocateParameters;
+      if (locateParameterListVM != null)
       {
-        parameterListVM2.ForceDispose();
+        locateParameterListVM.ForceDispose();
       }
 
       if ((sdvm.EvaluateLeftMapView == null) || (sdvm.EvaluateRightMapView == null))

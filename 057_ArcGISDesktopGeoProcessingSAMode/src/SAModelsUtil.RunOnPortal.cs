@@ -153,9 +153,9 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 				if (restrictedQueriesJson != null)
 				{
 					restrictedQueries = new ObservableCollection<RestrictedItemsQueryClause>();
-					foreach (JToken item in restrictedQueriesJson)
+					foreach (JToken queryJson in restrictedQueriesJson)
 					{
-						RestrictedItemsQueryClause restrictedItemsQueryClause = JsonConvert.DeserializeObject<RestrictedItemsQueryClause>(item.ToString());
+						RestrictedItemsQueryClause restrictedItemsQueryClause = JsonConvert.DeserializeObject<RestrictedItemsQueryClause>(queryJson.ToString());
 						restrictedQueries.Add(restrictedItemsQueryClause);
 					}
 				}
@@ -164,10 +164,10 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 				if (restrictedAppliedQueriesJson != null)
 				{
 					restrictedAppliedQueries = new ObservableCollection<RestrictedItemsQueryClause>();
-					foreach (JToken item2 in restrictedAppliedQueriesJson)
+					foreach (JToken appliedQueryJson in restrictedAppliedQueriesJson)
 					{
-						RestrictedItemsQueryClause restrictedItemsQueryClause2 = JsonConvert.DeserializeObject<RestrictedItemsQueryClause>(item2.ToString());
-						restrictedAppliedQueries.Add(restrictedItemsQueryClause2);
+						RestrictedItemsQueryClause appliedQueryClause = JsonConvert.DeserializeObject<RestrictedItemsQueryClause>(appliedQueryJson.ToString());
+						restrictedAppliedQueries.Add(appliedQueryClause);
 					}
 				}
 				// scaleFrom and scaleTo are parallel arrays, and they match the keys of
@@ -553,28 +553,28 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 						// continuous transform properties below.
 						return suitabilityRow.ContinuousFunctions.FirstOrDefault((FuncItemContainer x) => x.FuncName == funcName || x.FuncName == altFuncName).ParamContainer.FirstOrDefault((ParameterContainer x) => x.ParamName == paramName).ParamValue;
 					}
-					foreach (SuitabilityRow item3 in suitabilityRows)
+					foreach (SuitabilityRow criterionRow in suitabilityRows)
 					{
 						INativePropertySet transformProperties = null;
 						// Only rows with a transform category of 0 or more and a transform
 						// connection get a transform entry. With criteria input, other rows are
 						// skipped too, so the data connections and weights stay aligned with the
 						// transform lists.
-						if (item3.TransformCategory >= 0 && !string.IsNullOrEmpty(item3.XmlXfmConn))
+						if (criterionRow.TransformCategory >= 0 && !string.IsNullOrEmpty(criterionRow.XmlXfmConn))
 						{
 							transformProperties = GeoprocessingModule.SAService.CreateNativePropertySet();
 							if (transformProperties == null)
 							{
 								continue;
 							}
-							if (item3.TransformCategory == 0 || item3.TransformCategory == 1)
+							if (criterionRow.TransformCategory == 0 || criterionRow.TransformCategory == 1)
 							{
 								string[] inputStrings = null;
 								double[] inputFrom = null;
 								double[] inputTo = null;
 								int[] outputVals = null;
 								string transformFieldName = string.Empty;
-								GetValueRanges(item3, out inputStrings, out inputFrom, out inputTo, out outputVals, out transformFieldName);
+								GetValueRanges(criterionRow, out inputStrings, out inputFrom, out inputTo, out outputVals, out transformFieldName);
 								// A row is skipped when there are no string inputs and no complete
 								// from/to pair, or when there are no output values. A skipped row
 								// also adds no data connection or weight.
@@ -583,22 +583,22 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 									continue;
 								}
 								bool useStringField = false;
-								if (item3.TransformCategory == 0)
+								if (criterionRow.TransformCategory == 0)
 								{
 									// A unique transform needs its field to be listed in the saved
 									// field items. A type code of 4 in the matching position marks
 									// a string field, which sends StringValues in place of numeric
 									// ranges.
-									int fieldIndex = item3.UniqueTransformFieldItems.IndexOf(transformFieldName);
+									int fieldIndex = criterionRow.UniqueTransformFieldItems.IndexOf(transformFieldName);
 									if (fieldIndex < 0)
 									{
 										continue;
 									}
-									useStringField = (item3.UniqueTransformFieldTypes[fieldIndex] == 4);
+									useStringField = (criterionRow.UniqueTransformFieldTypes[fieldIndex] == 4);
 								}
-								transformProperties.AddKeyValue("HasJoins", item3.HasJoin);
-								transformProperties.AddKeyValue("TableConnection", item3.XmltblConn);
-								transformProperties.AddKeyValue("TransformCategory", item3.TransformCategory);
+								transformProperties.AddKeyValue("HasJoins", criterionRow.HasJoin);
+								transformProperties.AddKeyValue("TableConnection", criterionRow.XmltblConn);
+								transformProperties.AddKeyValue("TransformCategory", criterionRow.TransformCategory);
 								transformProperties.AddKeyValue("UseStringField", useStringField);
 								transformProperties.AddKeyValue("StringValues", inputStrings);
 								transformProperties.AddKeyValue("FromValues", inputFrom);
@@ -608,94 +608,94 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 								transformProperties.AddKeyValue("FromScale", fromScale);
 								transformProperties.AddKeyValue("ToScale", toScale);
 							}
-							else if (item3.TransformCategory == 2)
+							else if (criterionRow.TransformCategory == 2)
 							{
 								transformProperties = GeoprocessingModule.SAService.CreateNativePropertySet();
 								if (transformProperties == null)
 								{
 									continue;
 								}
-								XForm continuousTransformType = item3.ContinuousTransformType;
+								XForm continuousTransformType = criterionRow.ContinuousTransformType;
 								transformProperties.AddKeyValue("TransformType", continuousTransformType);
 								if (continuousTransformType == XForm.Gaussian)
 								{
-									transformProperties.AddKeyValue("MidPoint", GetFunctionParameter(item3, "Gaussian", LocalResources.SaModelsResources.ContFuncGaussian, "MidPoint"));
-									transformProperties.AddKeyValue("PointSpread", GetFunctionParameter(item3, "Gaussian", LocalResources.SaModelsResources.ContFuncGaussian, "PointSpread"));
+									transformProperties.AddKeyValue("MidPoint", GetFunctionParameter(criterionRow, "Gaussian", LocalResources.SaModelsResources.ContFuncGaussian, "MidPoint"));
+									transformProperties.AddKeyValue("PointSpread", GetFunctionParameter(criterionRow, "Gaussian", LocalResources.SaModelsResources.ContFuncGaussian, "PointSpread"));
 								}
 								if (continuousTransformType == XForm.Near)
 								{
-									transformProperties.AddKeyValue("MidPoint", GetFunctionParameter(item3, "Near", LocalResources.SaModelsResources.ContFuncNear, "MidPoint"));
-									transformProperties.AddKeyValue("PointSpread", GetFunctionParameter(item3, "Near", LocalResources.SaModelsResources.ContFuncNear, "PointSpread"));
+									transformProperties.AddKeyValue("MidPoint", GetFunctionParameter(criterionRow, "Near", LocalResources.SaModelsResources.ContFuncNear, "MidPoint"));
+									transformProperties.AddKeyValue("PointSpread", GetFunctionParameter(criterionRow, "Near", LocalResources.SaModelsResources.ContFuncNear, "PointSpread"));
 								}
 								if (continuousTransformType == XForm.Small)
 								{
-									transformProperties.AddKeyValue("MidPoint", GetFunctionParameter(item3, "Small", LocalResources.SaModelsResources.ContFuncSmall, "MidPoint"));
-									transformProperties.AddKeyValue("PointSpread", GetFunctionParameter(item3, "Small", LocalResources.SaModelsResources.ContFuncSmall, "PointSpread"));
+									transformProperties.AddKeyValue("MidPoint", GetFunctionParameter(criterionRow, "Small", LocalResources.SaModelsResources.ContFuncSmall, "MidPoint"));
+									transformProperties.AddKeyValue("PointSpread", GetFunctionParameter(criterionRow, "Small", LocalResources.SaModelsResources.ContFuncSmall, "PointSpread"));
 								}
 								if (continuousTransformType == XForm.Large)
 								{
-									transformProperties.AddKeyValue("MidPoint", GetFunctionParameter(item3, "Large", LocalResources.SaModelsResources.ContFuncLarge, "MidPoint"));
-									transformProperties.AddKeyValue("PointSpread", GetFunctionParameter(item3, "Large", LocalResources.SaModelsResources.ContFuncLarge, "PointSpread"));
+									transformProperties.AddKeyValue("MidPoint", GetFunctionParameter(criterionRow, "Large", LocalResources.SaModelsResources.ContFuncLarge, "MidPoint"));
+									transformProperties.AddKeyValue("PointSpread", GetFunctionParameter(criterionRow, "Large", LocalResources.SaModelsResources.ContFuncLarge, "PointSpread"));
 								}
 								else if (continuousTransformType == XForm.Linear)
 								{
-									transformProperties.AddKeyValue("MinimumValue", GetFunctionParameter(item3, "Linear", LocalResources.SaModelsResources.ContFuncLinear, "MinimumValue"));
-									transformProperties.AddKeyValue("MaximumValue", GetFunctionParameter(item3, "Linear", LocalResources.SaModelsResources.ContFuncLinear, "MaximumValue"));
+									transformProperties.AddKeyValue("MinimumValue", GetFunctionParameter(criterionRow, "Linear", LocalResources.SaModelsResources.ContFuncLinear, "MinimumValue"));
+									transformProperties.AddKeyValue("MaximumValue", GetFunctionParameter(criterionRow, "Linear", LocalResources.SaModelsResources.ContFuncLinear, "MaximumValue"));
 								}
 								else if (continuousTransformType == XForm.Symmetric_Linear)
 								{
-									transformProperties.AddKeyValue("MinimumValue", GetFunctionParameter(item3, "SymmetricLinear", LocalResources.SaModelsResources.ContFuncSymLinear, "MinimumValue"));
-									transformProperties.AddKeyValue("MaximumValue", GetFunctionParameter(item3, "SymmetricLinear", LocalResources.SaModelsResources.ContFuncSymLinear, "MaximumValue"));
+									transformProperties.AddKeyValue("MinimumValue", GetFunctionParameter(criterionRow, "SymmetricLinear", LocalResources.SaModelsResources.ContFuncSymLinear, "MinimumValue"));
+									transformProperties.AddKeyValue("MaximumValue", GetFunctionParameter(criterionRow, "SymmetricLinear", LocalResources.SaModelsResources.ContFuncSymLinear, "MaximumValue"));
 								}
 								else if (continuousTransformType == XForm.Logistic_Growth)
 								{
-									transformProperties.AddKeyValue("MinimumValue", GetFunctionParameter(item3, "LogisticGrowth", LocalResources.SaModelsResources.ContFuncLogGrow, "MinimumValue"));
-									transformProperties.AddKeyValue("MaximumValue", GetFunctionParameter(item3, "LogisticGrowth", LocalResources.SaModelsResources.ContFuncLogGrow, "MaximumValue"));
-									transformProperties.AddKeyValue("YInterceptPct", GetFunctionParameter(item3, "LogisticGrowth", LocalResources.SaModelsResources.ContFuncLogGrow, "YInterceptPct"));
+									transformProperties.AddKeyValue("MinimumValue", GetFunctionParameter(criterionRow, "LogisticGrowth", LocalResources.SaModelsResources.ContFuncLogGrow, "MinimumValue"));
+									transformProperties.AddKeyValue("MaximumValue", GetFunctionParameter(criterionRow, "LogisticGrowth", LocalResources.SaModelsResources.ContFuncLogGrow, "MaximumValue"));
+									transformProperties.AddKeyValue("YInterceptPct", GetFunctionParameter(criterionRow, "LogisticGrowth", LocalResources.SaModelsResources.ContFuncLogGrow, "YInterceptPct"));
 								}
 								else if (continuousTransformType == XForm.Logistic_Decay)
 								{
-									transformProperties.AddKeyValue("MinimumValue", GetFunctionParameter(item3, "LogisticDecay", LocalResources.SaModelsResources.ContFuncLogDecay, "MinimumValue"));
-									transformProperties.AddKeyValue("MaximumValue", GetFunctionParameter(item3, "LogisticDecay", LocalResources.SaModelsResources.ContFuncLogDecay, "MaximumValue"));
-									transformProperties.AddKeyValue("YInterceptPct", GetFunctionParameter(item3, "LogisticDecay", LocalResources.SaModelsResources.ContFuncLogDecay, "YInterceptPct"));
+									transformProperties.AddKeyValue("MinimumValue", GetFunctionParameter(criterionRow, "LogisticDecay", LocalResources.SaModelsResources.ContFuncLogDecay, "MinimumValue"));
+									transformProperties.AddKeyValue("MaximumValue", GetFunctionParameter(criterionRow, "LogisticDecay", LocalResources.SaModelsResources.ContFuncLogDecay, "MaximumValue"));
+									transformProperties.AddKeyValue("YInterceptPct", GetFunctionParameter(criterionRow, "LogisticDecay", LocalResources.SaModelsResources.ContFuncLogDecay, "YInterceptPct"));
 								}
 								else if (continuousTransformType == XForm.Exponential)
 								{
-									transformProperties.AddKeyValue("InputShift", GetFunctionParameter(item3, "Exponential", LocalResources.SaModelsResources.ContFuncExpo, "InputShift"));
-									transformProperties.AddKeyValue("BaseFactor", GetFunctionParameter(item3, "Exponential", LocalResources.SaModelsResources.ContFuncExpo, "BaseFactor"));
+									transformProperties.AddKeyValue("InputShift", GetFunctionParameter(criterionRow, "Exponential", LocalResources.SaModelsResources.ContFuncExpo, "InputShift"));
+									transformProperties.AddKeyValue("BaseFactor", GetFunctionParameter(criterionRow, "Exponential", LocalResources.SaModelsResources.ContFuncExpo, "BaseFactor"));
 								}
 								else if (continuousTransformType == XForm.Logarithm)
 								{
-									transformProperties.AddKeyValue("InputShift", GetFunctionParameter(item3, "Logarithm", LocalResources.SaModelsResources.ContFuncLog, "InputShift"));
-									transformProperties.AddKeyValue("Factor", GetFunctionParameter(item3, "Logarithm", LocalResources.SaModelsResources.ContFuncLog, "Factor"));
+									transformProperties.AddKeyValue("InputShift", GetFunctionParameter(criterionRow, "Logarithm", LocalResources.SaModelsResources.ContFuncLog, "InputShift"));
+									transformProperties.AddKeyValue("Factor", GetFunctionParameter(criterionRow, "Logarithm", LocalResources.SaModelsResources.ContFuncLog, "Factor"));
 								}
 								else if (continuousTransformType == XForm.Power)
 								{
-									transformProperties.AddKeyValue("InputShift", GetFunctionParameter(item3, "Power", LocalResources.SaModelsResources.ContFuncPower, "InputShift"));
-									transformProperties.AddKeyValue("Exponent", GetFunctionParameter(item3, "Power", LocalResources.SaModelsResources.ContFuncPower, "Exponent"));
+									transformProperties.AddKeyValue("InputShift", GetFunctionParameter(criterionRow, "Power", LocalResources.SaModelsResources.ContFuncPower, "InputShift"));
+									transformProperties.AddKeyValue("Exponent", GetFunctionParameter(criterionRow, "Power", LocalResources.SaModelsResources.ContFuncPower, "Exponent"));
 								}
 								else if (continuousTransformType == XForm.MSSmall)
 								{
-									transformProperties.AddKeyValue("MeanMultiplier", GetFunctionParameter(item3, "MSSmall", LocalResources.SaModelsResources.ContFuncMSSmall, "MeanMultiplier"));
-									transformProperties.AddKeyValue("StdvMultiplier", GetFunctionParameter(item3, "MSSmall", LocalResources.SaModelsResources.ContFuncMSSmall, "StdvMultiplier"));
+									transformProperties.AddKeyValue("MeanMultiplier", GetFunctionParameter(criterionRow, "MSSmall", LocalResources.SaModelsResources.ContFuncMSSmall, "MeanMultiplier"));
+									transformProperties.AddKeyValue("StdvMultiplier", GetFunctionParameter(criterionRow, "MSSmall", LocalResources.SaModelsResources.ContFuncMSSmall, "StdvMultiplier"));
 								}
 								else if (continuousTransformType == XForm.MSLarge)
 								{
-									transformProperties.AddKeyValue("MeanMultiplier", GetFunctionParameter(item3, "MSLarge", LocalResources.SaModelsResources.ContFuncMSLarge, "MeanMultiplier"));
-									transformProperties.AddKeyValue("StdvMultiplier", GetFunctionParameter(item3, "MSLarge", LocalResources.SaModelsResources.ContFuncMSLarge, "StdvMultiplier"));
+									transformProperties.AddKeyValue("MeanMultiplier", GetFunctionParameter(criterionRow, "MSLarge", LocalResources.SaModelsResources.ContFuncMSLarge, "MeanMultiplier"));
+									transformProperties.AddKeyValue("StdvMultiplier", GetFunctionParameter(criterionRow, "MSLarge", LocalResources.SaModelsResources.ContFuncMSLarge, "StdvMultiplier"));
 								}
-								string xfmName = item3.ContinuousTransformName;
-								string xfmName2 = GetAlternateTransformName(xfmName);
-								transformProperties.AddKeyValue("LowerThreshold", GetFunctionParameter(item3, xfmName, xfmName2, "LowerThreshold"));
-								transformProperties.AddKeyValue("BelowThreshold", GetFunctionParameter(item3, xfmName, xfmName2, "BelowThreshold"));
-								transformProperties.AddKeyValue("UpperThreshold", GetFunctionParameter(item3, xfmName, xfmName2, "UpperThreshold"));
-								transformProperties.AddKeyValue("AboveThreshold", GetFunctionParameter(item3, xfmName, xfmName2, "AboveThreshold"));
+								string xfmName = criterionRow.ContinuousTransformName;
+								string altXfmName = GetAlternateTransformName(xfmName);
+								transformProperties.AddKeyValue("LowerThreshold", GetFunctionParameter(criterionRow, xfmName, altXfmName, "LowerThreshold"));
+								transformProperties.AddKeyValue("BelowThreshold", GetFunctionParameter(criterionRow, xfmName, altXfmName, "BelowThreshold"));
+								transformProperties.AddKeyValue("UpperThreshold", GetFunctionParameter(criterionRow, xfmName, altXfmName, "UpperThreshold"));
+								transformProperties.AddKeyValue("AboveThreshold", GetFunctionParameter(criterionRow, xfmName, altXfmName, "AboveThreshold"));
 								double transformFromScale = fromScale;
 								double transformToScale = toScale;
 								// When the function's InvertFunction parameter is set, the output
 								// scale is swapped. With a 1 to 10 scale the transform is sent
 								// FromScale 10 and ToScale 1, so high inputs score low.
-								if (item3.ContinuousFunctions.FirstOrDefault((FuncItemContainer x) => x.FuncName == xfmName || x.FuncName == xfmName2).ParamContainer.FirstOrDefault((ParameterContainer x) => x.ParamName == "InvertFunction").UseInvert)
+								if (criterionRow.ContinuousFunctions.FirstOrDefault((FuncItemContainer x) => x.FuncName == xfmName || x.FuncName == altXfmName).ParamContainer.FirstOrDefault((ParameterContainer x) => x.ParamName == "InvertFunction").UseInvert)
 								{
 									transformFromScale = toScale;
 									transformToScale = fromScale;
@@ -710,17 +710,17 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 							// transformCategoryList and transformPropertiesList grow together, so
 							// the category at each index describes the property set at the same
 							// index.
-							transformCategoryList.Add(item3.TransformCategory);
+							transformCategoryList.Add(criterionRow.TransformCategory);
 							transformPropertiesList.Add(transformProperties);
 						}
 						else if (useCriteria)
 						{
 							continue;
 						}
-						dataConnections.Add(item3.XmlDataConn);
+						dataConnections.Add(criterionRow.XmlDataConn);
 						// The stored weight is used as is when WeightByIndex is 0; any other index
 						// treats it as a percentage, so 25 becomes 0.25.
-						double weight = (weightByIndex == 0) ? item3.WeightValue : (item3.WeightValue / 100.0);
+						double weight = (weightByIndex == 0) ? criterionRow.WeightValue : (criterionRow.WeightValue / 100.0);
 						weights.Add(weight);
 					}
 					runContext.pProperties.AddKeyValue("ModelName", modelName);
@@ -889,15 +889,15 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 					}
 					locateOutputName = locateOutputName.Replace(' ', '_');
 					dynamic locateSettings = new ObservableDynamicObject();
-					runContext.outputWebItemInfo2 = new ObservableDynamicObject();
-					runContext.outputWebItemInfo2.IsRegistered = false;
-					runContext.outputWebItemInfo2.URI = locateOutputName;
-					runContext.outputWebItemInfo2.TagsText = "Add Tag(s)";
-					runContext.outputWebItemInfo2.Tags = new ObservableCollection<string>();
-					runContext.outputWebItemInfo2.Description = string.Empty;
-					runContext.outputWebItemInfo2.SharingInfoJSON = string.Empty;
-					runContext.outputWebItemInfo2.TilesOnly = false;
-					locateSettings.OutputWebItemInfo = runContext.outputWebItemInfo2;
+					runContext.locateOutputWebItemInfo = new ObservableDynamicObject();
+					runContext.locateOutputWebItemInfo.IsRegistered = false;
+					runContext.locateOutputWebItemInfo.URI = locateOutputName;
+					runContext.locateOutputWebItemInfo.TagsText = "Add Tag(s)";
+					runContext.locateOutputWebItemInfo.Tags = new ObservableCollection<string>();
+					runContext.locateOutputWebItemInfo.Description = string.Empty;
+					runContext.locateOutputWebItemInfo.SharingInfoJSON = string.Empty;
+					runContext.locateOutputWebItemInfo.TilesOnly = false;
+					locateSettings.OutputWebItemInfo = runContext.locateOutputWebItemInfo;
 					locateSettings.SettingsJSON = string.Empty;
 					cancelableProgressorSource.Status = LocalResources.SaModelsResources.BuildSVCItem;
 					DateTime locateStartTime = DateTime.Now;
@@ -936,85 +936,85 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 						}
 						islandsAllowed = Convert.ToBoolean(islandsAllowed) ? "TRUE" : "FALSE";
 						string locateContextJson = locateTemplate.SettingsJSON;
-						locateContext.toolParamsPS2 = GeoprocessingModule.SAService.CreateNativePropertySet();
-						if (locateContext.toolParamsPS2 == null)
+						locateContext.toolParamsPS = GeoprocessingModule.SAService.CreateNativePropertySet();
+						if (locateContext.toolParamsPS == null)
 						{
 							locateContext.runContext.progDlg.Hide();
 							return;
 						}
-						locateContext.toolParamsPS2.AddKeyValue("inputRaster", inputRaster);
-						locateContext.toolParamsPS2.AddKeyValue("outputName", outputServiceItemName);
+						locateContext.toolParamsPS.AddKeyValue("inputRaster", inputRaster);
+						locateContext.toolParamsPS.AddKeyValue("outputName", outputServiceItemName);
 						// Optional numeric parameters are added only when present. Text that does
 						// not parse as a number throws here.
 						if (!string.IsNullOrEmpty(totalArea))
 						{
-							locateContext.toolParamsPS2.AddKeyValue("totalArea", Convert.ToDouble(totalArea));
+							locateContext.toolParamsPS.AddKeyValue("totalArea", Convert.ToDouble(totalArea));
 						}
-						locateContext.toolParamsPS2.AddKeyValue("AreaUnits", areaUnits);
+						locateContext.toolParamsPS.AddKeyValue("AreaUnits", areaUnits);
 						if (!string.IsNullOrEmpty(regionCount))
 						{
-							locateContext.toolParamsPS2.AddKeyValue("numberOfRegions", Convert.ToInt32(regionCount));
+							locateContext.toolParamsPS.AddKeyValue("numberOfRegions", Convert.ToInt32(regionCount));
 						}
-						locateContext.toolParamsPS2.AddKeyValue("regionShape", regionShape);
+						locateContext.toolParamsPS.AddKeyValue("regionShape", regionShape);
 						if (!string.IsNullOrEmpty(regionOrientation))
 						{
-							locateContext.toolParamsPS2.AddKeyValue("regionOrientation", Convert.ToDouble(regionOrientation));
+							locateContext.toolParamsPS.AddKeyValue("regionOrientation", Convert.ToDouble(regionOrientation));
 						}
 						if (!string.IsNullOrEmpty(tradeOffPct))
 						{
-							locateContext.toolParamsPS2.AddKeyValue("shapeTradeoff", Convert.ToDouble(tradeOffPct));
+							locateContext.toolParamsPS.AddKeyValue("shapeTradeoff", Convert.ToDouble(tradeOffPct));
 						}
-						locateContext.toolParamsPS2.AddKeyValue("evaluationMethod", evalMethod);
+						locateContext.toolParamsPS.AddKeyValue("evaluationMethod", evalMethod);
 						if (!string.IsNullOrEmpty(regionMinArea))
 						{
-							locateContext.toolParamsPS2.AddKeyValue("minimumArea", Convert.ToDouble(regionMinArea));
+							locateContext.toolParamsPS.AddKeyValue("minimumArea", Convert.ToDouble(regionMinArea));
 						}
 						if (!string.IsNullOrEmpty(regionMaxArea))
 						{
-							locateContext.toolParamsPS2.AddKeyValue("maximumArea", Convert.ToDouble(regionMaxArea));
+							locateContext.toolParamsPS.AddKeyValue("maximumArea", Convert.ToDouble(regionMaxArea));
 						}
 						if (!string.IsNullOrEmpty(minDistance))
 						{
-							locateContext.toolParamsPS2.AddKeyValue("minimumDistance", Convert.ToDouble(minDistance));
+							locateContext.toolParamsPS.AddKeyValue("minimumDistance", Convert.ToDouble(minDistance));
 						}
 						if (!string.IsNullOrEmpty(maxDistance))
 						{
-							locateContext.toolParamsPS2.AddKeyValue("maximumDistance", Convert.ToDouble(maxDistance));
+							locateContext.toolParamsPS.AddKeyValue("maximumDistance", Convert.ToDouble(maxDistance));
 						}
-						locateContext.toolParamsPS2.AddKeyValue("distanceUnits", distanceUnits);
-						locateContext.toolParamsPS2.AddKeyValue("inExistingRegions", existingRegions);
-						locateContext.toolParamsPS2.AddKeyValue("numberOfNeighbors", neighborGrowth);
-						locateContext.toolParamsPS2.AddKeyValue("noIslands", islandsAllowed);
-						locateContext.toolParamsPS2.AddKeyValue("regionSeeds", seedCount);
-						locateContext.toolParamsPS2.AddKeyValue("regionResolution", resolutionGrowth);
-						locateContext.toolParamsPS2.AddKeyValue("selectionMethod", selectionMethod);
-						locateContext.toolParamsPS2.AddKeyValue("context", locateContextJson);
-						// toolParams2 carries the same values as strings for the job submission,
+						locateContext.toolParamsPS.AddKeyValue("distanceUnits", distanceUnits);
+						locateContext.toolParamsPS.AddKeyValue("inExistingRegions", existingRegions);
+						locateContext.toolParamsPS.AddKeyValue("numberOfNeighbors", neighborGrowth);
+						locateContext.toolParamsPS.AddKeyValue("noIslands", islandsAllowed);
+						locateContext.toolParamsPS.AddKeyValue("regionSeeds", seedCount);
+						locateContext.toolParamsPS.AddKeyValue("regionResolution", resolutionGrowth);
+						locateContext.toolParamsPS.AddKeyValue("selectionMethod", selectionMethod);
+						locateContext.toolParamsPS.AddKeyValue("context", locateContextJson);
+						// locateContext.toolParams carries the same values as strings for the job submission,
 						// including the empty ones that were left out of the property set.
-						locateContext.toolParams2 = new Dictionary<string, string>();
-						locateContext.toolParams2.Add("inputRaster", inputRaster);
-						locateContext.toolParams2.Add("outputName", locateTemplate.OutputName);
-						locateContext.toolParams2.Add("totalArea", totalArea);
-						locateContext.toolParams2.Add("AreaUnits", areaUnits);
-						locateContext.toolParams2.Add("numberOfRegions", regionCount);
-						locateContext.toolParams2.Add("regionShape", regionShape);
-						locateContext.toolParams2.Add("regionOrientation", regionOrientation);
-						locateContext.toolParams2.Add("shapeTradeoff", tradeOffPct);
-						locateContext.toolParams2.Add("evaluationMethod", evalMethod);
-						locateContext.toolParams2.Add("minimumArea", regionMinArea);
-						locateContext.toolParams2.Add("maximumArea", regionMaxArea);
-						locateContext.toolParams2.Add("minimumDistance", minDistance);
-						locateContext.toolParams2.Add("maximumDistance", maxDistance);
-						locateContext.toolParams2.Add("distanceUnits", distanceUnits);
-						locateContext.toolParams2.Add("inExistingRegions", existingRegions);
-						locateContext.toolParams2.Add("numberOfNeighbors", neighborGrowth);
-						locateContext.toolParams2.Add("noIslands", islandsAllowed);
-						locateContext.toolParams2.Add("regionSeeds", seedCount);
-						locateContext.toolParams2.Add("regionResolution", resolutionGrowth);
-						locateContext.toolParams2.Add("selectionMethod", selectionMethod);
-						locateContext.toolParams2.Add("context", locateTemplate.SettingsJSON);
-						locateContext.fxName2 = locateTemplate.ProcessingTemplateName;
-						locateContext.fxCategoryID2 = locateTemplate.ProcessingTemplateCategory;
+						locateContext.toolParams = new Dictionary<string, string>();
+						locateContext.toolParams.Add("inputRaster", inputRaster);
+						locateContext.toolParams.Add("outputName", locateTemplate.OutputName);
+						locateContext.toolParams.Add("totalArea", totalArea);
+						locateContext.toolParams.Add("AreaUnits", areaUnits);
+						locateContext.toolParams.Add("numberOfRegions", regionCount);
+						locateContext.toolParams.Add("regionShape", regionShape);
+						locateContext.toolParams.Add("regionOrientation", regionOrientation);
+						locateContext.toolParams.Add("shapeTradeoff", tradeOffPct);
+						locateContext.toolParams.Add("evaluationMethod", evalMethod);
+						locateContext.toolParams.Add("minimumArea", regionMinArea);
+						locateContext.toolParams.Add("maximumArea", regionMaxArea);
+						locateContext.toolParams.Add("minimumDistance", minDistance);
+						locateContext.toolParams.Add("maximumDistance", maxDistance);
+						locateContext.toolParams.Add("distanceUnits", distanceUnits);
+						locateContext.toolParams.Add("inExistingRegions", existingRegions);
+						locateContext.toolParams.Add("numberOfNeighbors", neighborGrowth);
+						locateContext.toolParams.Add("noIslands", islandsAllowed);
+						locateContext.toolParams.Add("regionSeeds", seedCount);
+						locateContext.toolParams.Add("regionResolution", resolutionGrowth);
+						locateContext.toolParams.Add("selectionMethod", selectionMethod);
+						locateContext.toolParams.Add("context", locateTemplate.SettingsJSON);
+						locateContext.fxName = locateTemplate.ProcessingTemplateName;
+						locateContext.fxCategoryID = locateTemplate.ProcessingTemplateCategory;
 						cancelableProgressorSource.Status = locateLayerName.Replace('_', ' ') + LocalResources.SaModelsResources.ServiceSubmit;
 						Task<SAMJob> locateRegionsJob = BackgroundTask.Run(TaskPriority.normal, (Func<SAMJob>)locateContext.SubmitLocateRegionsJob, BackgroundProgressor.None, TaskContinuationOptions.None);
 						cancelableProgressorSource.Status = LocalResources.SaModelsResources.WaitFor + locateLayerName.Replace('_', ' ') + LocalResources.SaModelsResources.ServiceToComp;

@@ -338,7 +338,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
       public ProgressDialog progDlg;
       public INativePropertySet pProperties;
       public dynamic outputWebItemInfo;
-      public dynamic outputWebItemInfo2;
+      public dynamic locateOutputWebItemInfo;
       public Dictionary<string, string> toolParams;
       public string fxName;
       public string fxCategoryID;
@@ -367,12 +367,12 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
     private sealed class LocateRegionsContext
     {
       public SuitabilityRunContext runContext;
-      public INativePropertySet toolParamsPS2;
-      public Dictionary<string, string> toolParams2;
-      public string fxName2;
-      public string fxCategoryID2;
+      public INativePropertySet toolParamsPS;
+      public Dictionary<string, string> toolParams;
+      public string fxName;
+      public string fxCategoryID;
 
-      public SAMJob SubmitLocateRegionsJob() => SuitabilityBase.SubmitLocateRegionsJob(toolParamsPS2, toolParams2, fxName2, fxCategoryID2);
+      public SAMJob SubmitLocateRegionsJob() => SuitabilityBase.SubmitLocateRegionsJob(toolParamsPS, toolParams, fxName, fxCategoryID);
     }
   }
 }

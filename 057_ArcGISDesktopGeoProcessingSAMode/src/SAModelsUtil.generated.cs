@@ -132,8 +132,8 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                 pProperties.AddKeyValue("StdvMultiplier", row.ContinuousFunctions.FirstOrDefault(funcItem => funcItem.FuncType == formType).ParamContainer.FirstOrDefault(paramContainer => paramContainer.ParamType == SuitabilityParameters.XFormParameter.MSProperty2).ParamValue);
             }
 
-            var xfmName1 = row.ContinuousTransformName;
-            var xfmName2 = GetAlternateTransformName(xfmName1);
+            var xfmName = row.ContinuousTransformName;
+            var altXfmName = GetAlternateTransformName(xfmName);
 
             // The threshold keys are added for every function type, read from the same function
             // entry as the parameters above.

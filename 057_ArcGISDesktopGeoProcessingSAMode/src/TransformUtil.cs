@@ -432,13 +432,13 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
         }
 
         /// <summary>
-        /// Decreasing curve 1 / (1 + (x / num1)^num2). Example: num1 10, num2 2 give 0.5 at x = 10
+        /// Decreasing curve 1 / (1 + (x / midpoint)^spread). Example: midpoint 10, spread 2 give 0.5 at x = 10
         /// and 0.2 at x = 20. Because the curve decreases, funcMax comes from lVal, funcMin from
         /// hVal, and the low-cut default receives funcMax.
         /// </summary>
-        internal double ComputeFunctionValue_Small(TransformUtil.ThresholdInfo threshInfo, double inValue, double num1, double num2)
+        internal double ComputeFunctionValue_Small(TransformUtil.ThresholdInfo threshInfo, double inValue, double midpoint, double spread)
         {
-            double funcLoCutVal = 1.0 / (1.0 + Math.Pow((inValue / num1), num2));
+            double funcLoCutVal = 1.0 / (1.0 + Math.Pow((inValue / midpoint), spread));
             // A negative base with a fractional exponent gives NaN. So when the range reaches zero
             // or below, the low cut moves to 0 and inputs at or below 0 take the curve's limit
             // value of 1.
@@ -460,7 +460,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
             }
             else
             {
-                threshInfo.funcMax = 1.0 / (1.0 + Math.Pow((threshInfo.lVal / num1), num2));
+                threshInfo.funcMax = 1.0 / (1.0 + Math.Pow((threshInfo.lVal / midpoint), spread));
             }
 
             double funcHiCutVal = threshInfo.funcMax;
@@ -474,7 +474,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
             }
             else
             {
-                threshInfo.funcMin = 1.0 / (1.0 + Math.Pow((threshInfo.hVal / num1), num2));
+                threshInfo.funcMin = 1.0 / (1.0 + Math.Pow((threshInfo.hVal / midpoint), spread));
             }
 
             double funcMinVal = threshInfo.funcMin;
@@ -482,12 +482,12 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
         }
 
         /// <summary>
-        /// Increasing mirror of Small, 1 / (1 + (x / num1)^-num2). Example: num1 10, num2 2 give
+        /// Increasing mirror of Small, 1 / (1 + (x / midpoint)^-spread). Example: midpoint 10, spread 2 give
         /// 0.8 at x = 20. When the low cut is at 0, inputs at or below 0 take 0.
         /// </summary>
-        internal double ComputeFunctionValue_Large(TransformUtil.ThresholdInfo threshInfo, double inValue, double num1, double num2)
+        internal double ComputeFunctionValue_Large(TransformUtil.ThresholdInfo threshInfo, double inValue, double midpoint, double spread)
         {
-            double funcLoCutVal = 1.0 / (1.0 + Math.Pow((inValue / num1), (-num2)));
+            double funcLoCutVal = 1.0 / (1.0 + Math.Pow((inValue / midpoint), (-spread)));
             if (threshInfo.lVal <= 0 && threshInfo.MinValue <= 0)
             {
                 if (!(threshInfo.bLowCutNodata) || threshInfo.lowCut < 0)
@@ -506,7 +506,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
             }
             else
             {
-                threshInfo.funcMin = 1.0 / (1.0 + Math.Pow((threshInfo.lVal / num1), (-num2)));
+                threshInfo.funcMin = 1.0 / (1.0 + Math.Pow((threshInfo.lVal / midpoint), (-spread)));
             }
 
             double funcMinVal = threshInfo.funcMin;
@@ -524,7 +524,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
             }
             else
             {
-                threshInfo.funcMax = 1.0 / (1.0 + Math.Pow((threshInfo.hVal / num1), (-num2)));
+                threshInfo.funcMax = 1.0 / (1.0 + Math.Pow((threshInfo.hVal / midpoint), (-spread)));
             }
 
             double funcHiCutVal = threshInfo.funcMax;
@@ -532,15 +532,15 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
         }
 
         /// <summary>
-        /// k = num1 * mean and aa = num2 * stdv. The curve is aa / (x - k + aa) above k and 1 at or
-        /// below it. Example: mean 50, stdv 10, num1 = num2 = 1 give k 50, aa 10, and 0.5 at x =
+        /// k = meanMultiplier * mean and aa = stdvMultiplier * stdv. The curve is aa / (x - k + aa) above k and 1 at or
+        /// below it. Example: mean 50, stdv 10, meanMultiplier = stdvMultiplier = 1 give k 50, aa 10, and 0.5 at x =
         /// 60. An end at or below k leaves that bound at the value InitFunctionParameters set: 1
         /// for funcMax, 0 for funcMin.
         /// </summary>
-        internal double ComputeFunctionValue_MSSmall(TransformUtil.ThresholdInfo threshInfo, double inValue, double num1, double num2, double mean, double stdv)
+        internal double ComputeFunctionValue_MSSmall(TransformUtil.ThresholdInfo threshInfo, double inValue, double meanMultiplier, double stdvMultiplier, double mean, double stdv)
         {
-            double k = num1 * mean;
-            double aa = num2 * stdv;
+            double k = meanMultiplier * mean;
+            double aa = stdvMultiplier * stdv;
             double denom = (inValue - k) + aa;
             double funcLCutVal = aa / denom;
             double funcLCutValSmall = (inValue > k) ? funcLCutVal : 1;
@@ -562,10 +562,10 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
         /// Rising mirror of MSSmall: 1 - aa / (x - k + aa) above k and 0 at or below it. With the
         /// same numbers it gives 0.5 at x = 60 and about 0.667 at x = 70.
         /// </summary>
-        internal double ComputeFunctionValue_MSLarge(TransformUtil.ThresholdInfo threshInfo, double inValue, double num1, double num2, double mean, double stdv)
+        internal double ComputeFunctionValue_MSLarge(TransformUtil.ThresholdInfo threshInfo, double inValue, double meanMultiplier, double stdvMultiplier, double mean, double stdv)
         {
-            double k = num1 * mean;
-            double aa = num2 * stdv;
+            double k = meanMultiplier * mean;
+            double aa = stdvMultiplier * stdv;
             double denom = (inValue - k) + aa;
             double funcLCutVal = 1 - (aa / denom);
             double funcLCutValSmall = (inValue > k) ? funcLCutVal : 0;
@@ -584,18 +584,18 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
         }
 
         /// <summary>
-        /// Gaussian curve exp(-num2 * (x - num1)^2). Example: num1 5, num2 0.5 give exp(-2), about
+        /// Gaussian curve exp(-spread * (x - midpoint)^2). Example: midpoint 5, spread 0.5 give exp(-2), about
         /// 0.135, at x = 7. lVal and hVal are overwritten with the curve values at the two ends and
-        /// put in ascending order. When num1 lies inside the range the peak is reached, so funcMax
+        /// put in ascending order. When midpoint lies inside the range the peak is reached, so funcMax
         /// is 1. The smaller end value becomes the low-cut default and the larger the high-cut
         /// default, whichever side each came from.
         /// </summary>
-        internal double ComputeFunctionValue_Gaussian(TransformUtil.ThresholdInfo threshInfo, double inValue, double num1, double num2)
+        internal double ComputeFunctionValue_Gaussian(TransformUtil.ThresholdInfo threshInfo, double inValue, double midpoint, double spread)
         {
-            double funcInVal = Math.Exp(-num2 * ((inValue - num1) * (inValue - num1)));
+            double funcInVal = Math.Exp(-spread * ((inValue - midpoint) * (inValue - midpoint)));
             double funcMinValue = double.NaN;
             double funcMaxValue = double.NaN;
-            int decreasing = (threshInfo.lVal > num1 || threshInfo.hVal < num1) ? 1 : 2;
+            int decreasing = (threshInfo.lVal > midpoint || threshInfo.hVal < midpoint) ? 1 : 2;
             // A threshold range lying wholly outside the data range turns scaling off.
             if (threshInfo.lVal > threshInfo.MaxValue || threshInfo.hVal < threshInfo.MinValue)
             {
@@ -603,13 +603,13 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
             }
             else
             {
-                double aa = Math.Pow((threshInfo.lVal - num1), 2);
+                double aa = Math.Pow((threshInfo.lVal - midpoint), 2);
                 // A non-finite squared distance maps that end to 0, the curve's value far from
-                // num1.
-                threshInfo.lVal = double.IsNaN(aa) || !double.IsFinite(aa) ? 0 : Math.Exp(-num2 * aa);
+                // midpoint.
+                threshInfo.lVal = double.IsNaN(aa) || !double.IsFinite(aa) ? 0 : Math.Exp(-spread * aa);
 
-                aa = Math.Pow((threshInfo.hVal - num1), 2);
-                threshInfo.hVal = double.IsNaN(aa) || !double.IsFinite(aa) ? 0 : Math.Exp(-num2 * aa);
+                aa = Math.Pow((threshInfo.hVal - midpoint), 2);
+                threshInfo.hVal = double.IsNaN(aa) || !double.IsFinite(aa) ? 0 : Math.Exp(-spread * aa);
 
                 double diff = threshInfo.hVal - threshInfo.lVal;
                 if (threshInfo.lVal > threshInfo.hVal)
@@ -628,26 +628,26 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
         }
 
         /// <summary>
-        /// Curve 1 / (1 + num2 * (x - num1)^2), with ends and bounds handled as in Gaussian.
-        /// Example: num1 5, num2 1 give 0.2 at x = 7.
+        /// Curve 1 / (1 + spread * (x - midpoint)^2), with ends and bounds handled as in Gaussian.
+        /// Example: midpoint 5, spread 1 give 0.2 at x = 7.
         /// </summary>
-        internal double ComputeFunctionValue_Near(TransformUtil.ThresholdInfo threshInfo, double inValue, double num1, double num2)
+        internal double ComputeFunctionValue_Near(TransformUtil.ThresholdInfo threshInfo, double inValue, double midpoint, double spread)
         {
-            double funcInVal = 1.0 / (1.0 + num2 * Math.Pow((inValue - num1), 2));
+            double funcInVal = 1.0 / (1.0 + spread * Math.Pow((inValue - midpoint), 2));
             double funcMinValue = double.NaN;
             double funcMaxValue = double.NaN;
-            int decreasing = (threshInfo.lVal > num1 || threshInfo.hVal < num1) ? 1 : 2;
+            int decreasing = (threshInfo.lVal > midpoint || threshInfo.hVal < midpoint) ? 1 : 2;
             if (threshInfo.lVal > threshInfo.MaxValue || threshInfo.hVal < threshInfo.MinValue)
             {
                 threshInfo.bScaleIt = false;
             }
             else
             {
-                double aa = Math.Pow((threshInfo.lVal - num1), 2);
-                threshInfo.lVal = double.IsNaN(aa) || !double.IsFinite(aa) ? 0 : 1.0 / (1.0 + num2 * aa);
+                double aa = Math.Pow((threshInfo.lVal - midpoint), 2);
+                threshInfo.lVal = double.IsNaN(aa) || !double.IsFinite(aa) ? 0 : 1.0 / (1.0 + spread * aa);
 
-                aa = Math.Pow((threshInfo.hVal - num1), 2);
-                threshInfo.hVal = double.IsNaN(aa) || !double.IsFinite(aa) ? 0 : 1.0 / (1.0 + num2 * aa);
+                aa = Math.Pow((threshInfo.hVal - midpoint), 2);
+                threshInfo.hVal = double.IsNaN(aa) || !double.IsFinite(aa) ? 0 : 1.0 / (1.0 + spread * aa);
 
                 double diff = threshInfo.hVal - threshInfo.lVal;
                 if (threshInfo.lVal > threshInfo.hVal)
@@ -666,54 +666,54 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
         }
 
         /// <summary>
-        /// Ramp from 0 at num1 to 1 at num2, clamped outside that span. num2 &lt; num1 gives a
-        /// falling ramp: 1 at or below num2 and 0 at or above num1. Example: num1 10, num2 30 give
-        /// 0.5 at x = 20; num1 30, num2 10 give 0.75 at x = 15.
+        /// Ramp from 0 at minimum to 1 at maximum, clamped outside that span. maximum &lt; minimum gives a
+        /// falling ramp: 1 at or below maximum and 0 at or above minimum. Example: minimum 10, maximum 30 give
+        /// 0.5 at x = 20; minimum 30, maximum 10 give 0.75 at x = 15.
         /// </summary>
-        internal double ComputeFunctionValue_Linear(TransformUtil.ThresholdInfo threshInfo, double inValue, double num1, double num2)
+        internal double ComputeFunctionValue_Linear(TransformUtil.ThresholdInfo threshInfo, double inValue, double minimum, double maximum)
         {
             double funcInVal = double.NaN;
             double funcMinValue = double.NaN;
             double funcMaxValue = double.NaN;
-            double diff = num2 - num1;
+            double diff = maximum - minimum;
             if (diff > 0)
             {
                 // If the threshold range misses the ramp, every output is the flat level it lies
                 // on, given directly as a suitability score: _toScale above the ramp, _fromScale
                 // below it. Scaling is off, so ApplyThresholds returns the score unmapped.
-                if (threshInfo.lVal > num2 || threshInfo.hVal < num1)
+                if (threshInfo.lVal > maximum || threshInfo.hVal < minimum)
                 {
                     threshInfo.bScaleIt = false;
-                    threshInfo.funcMin = (threshInfo.funcMax = (threshInfo.lVal > num2) ? _toScale : _fromScale);
+                    threshInfo.funcMin = (threshInfo.funcMax = (threshInfo.lVal > maximum) ? _toScale : _fromScale);
                 }
                 else
                 {
                     // Ends are clamped onto the ramp, so funcMin and funcMax stay within 0..1.
-                    threshInfo.lVal = (threshInfo.lVal < num1) ? num1 : threshInfo.lVal;
-                    threshInfo.hVal = (threshInfo.hVal < num2) ? threshInfo.hVal : num2;
-                    threshInfo.funcMin = (threshInfo.lVal - num1) / diff;
-                    threshInfo.funcMax = (threshInfo.hVal - num1) / diff;
+                    threshInfo.lVal = (threshInfo.lVal < minimum) ? minimum : threshInfo.lVal;
+                    threshInfo.hVal = (threshInfo.hVal < maximum) ? threshInfo.hVal : maximum;
+                    threshInfo.funcMin = (threshInfo.lVal - minimum) / diff;
+                    threshInfo.funcMax = (threshInfo.hVal - minimum) / diff;
 
-                    double aa = (inValue > num2) ? 1.0 : (inValue - num1) / diff;
-                    funcInVal = (inValue < num1) ? 0.0 : aa;
+                    double aa = (inValue > maximum) ? 1.0 : (inValue - minimum) / diff;
+                    funcInVal = (inValue < minimum) ? 0.0 : aa;
                 }
             }
             else
             {
-                if (threshInfo.lVal > num1 || threshInfo.hVal < num2)
+                if (threshInfo.lVal > minimum || threshInfo.hVal < maximum)
                 {
                     threshInfo.bScaleIt = false;
-                    threshInfo.funcMin = (threshInfo.funcMax = (threshInfo.lVal > num1 ? _fromScale : _toScale));
+                    threshInfo.funcMin = (threshInfo.funcMax = (threshInfo.lVal > minimum ? _fromScale : _toScale));
                 }
                 else
                 {
-                    threshInfo.lVal = (threshInfo.lVal < num2) ? num2 : threshInfo.lVal;
-                    threshInfo.hVal = (threshInfo.hVal < num1) ? threshInfo.hVal : num1;
-                    threshInfo.funcMax = (threshInfo.lVal - num1) / diff;
-                    threshInfo.funcMin = (threshInfo.hVal - num1) / diff;
+                    threshInfo.lVal = (threshInfo.lVal < maximum) ? maximum : threshInfo.lVal;
+                    threshInfo.hVal = (threshInfo.hVal < minimum) ? threshInfo.hVal : minimum;
+                    threshInfo.funcMax = (threshInfo.lVal - minimum) / diff;
+                    threshInfo.funcMin = (threshInfo.hVal - minimum) / diff;
 
-                    double aa = (inValue < num2) ? 1.0 : (inValue - num1) / diff;
-                    funcInVal = (inValue > num1) ? 0.0 : aa;
+                    double aa = (inValue < maximum) ? 1.0 : (inValue - minimum) / diff;
+                    funcInVal = (inValue > minimum) ? 0.0 : aa;
                 }
             }
             if (!(threshInfo.bScaleIt))
@@ -731,34 +731,34 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 
 
         /// <summary>
-        /// Triangle between num1 and num2 that peaks at 1 at their midpoint and is 0 outside. When
-        /// num2 &lt; num1 it becomes an inverted V, 0 at the midpoint and 1 outside. Example: num1
-        /// 0, num2 10 give 0.4 at both x = 2 and x = 8; with num1 10, num2 0 both give 0.6.
+        /// Triangle between minimum and maximum that peaks at 1 at their midpoint and is 0 outside. When
+        /// maximum &lt; minimum it becomes an inverted V, 0 at the midpoint and 1 outside. Example: minimum
+        /// 0, maximum 10 give 0.4 at both x = 2 and x = 8; with minimum 10, maximum 0 both give 0.6.
         /// </summary>
-        internal double ComputeFunctionValue_SymmetricLinear(TransformUtil.ThresholdInfo threshInfo, double inValue, double num1, double num2)
+        internal double ComputeFunctionValue_SymmetricLinear(TransformUtil.ThresholdInfo threshInfo, double inValue, double minimum, double maximum)
         {
             double funcInVal = double.NaN;
             double funcMinValue = double.NaN;
             double funcMaxValue = double.NaN;
 
-            double diff = num2 - num1;
+            double diff = maximum - minimum;
             double diffHalf = 0.5 * diff;
             double range = diffHalf;
-            double mid = num1 + range;
+            double mid = minimum + range;
 
             int goodRange;
             bool bWithinScaleLimits = true;
 
             if (diff > 0)
             {
-                double aa = (num2 - inValue) / diffHalf;
-                double bb = (inValue > num2) ? 0 : aa;
-                double cc = (inValue - num1) / diffHalf;
+                double aa = (maximum - inValue) / diffHalf;
+                double bb = (inValue > maximum) ? 0 : aa;
+                double cc = (inValue - minimum) / diffHalf;
                 double dd = (inValue < mid) ? cc : bb;
-                funcInVal = (inValue < num1) ? 0.0 : dd;
+                funcInVal = (inValue < minimum) ? 0.0 : dd;
 
                 // Both bounds become equal here, so ApplyThresholds turns scaling off.
-                if (threshInfo.lVal > num2 || threshInfo.hVal < num1)
+                if (threshInfo.lVal > maximum || threshInfo.hVal < minimum)
                 {
                     goodRange = 0;
                     threshInfo.funcMax = threshInfo.funcMin = _fromScale;
@@ -770,21 +770,21 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                     // (inverted case) is then reached, so funcMax becomes 1 or funcMin becomes 0.
                     goodRange = (threshInfo.lVal > mid || threshInfo.hVal < mid) ? 1 : 2;
 
-                    threshInfo.lVal = (threshInfo.lVal < num1) ? num1 : threshInfo.lVal;
-                    threshInfo.hVal = (threshInfo.hVal < num2) ? threshInfo.hVal : num2;
-                    threshInfo.lVal = (threshInfo.lVal < mid) ? (threshInfo.lVal - num1) / diffHalf : (num2 - threshInfo.lVal) / diffHalf;
-                    threshInfo.hVal = (threshInfo.hVal < mid) ? (threshInfo.hVal - num1) / diffHalf : (num2 - threshInfo.hVal) / diffHalf;
+                    threshInfo.lVal = (threshInfo.lVal < minimum) ? minimum : threshInfo.lVal;
+                    threshInfo.hVal = (threshInfo.hVal < maximum) ? threshInfo.hVal : maximum;
+                    threshInfo.lVal = (threshInfo.lVal < mid) ? (threshInfo.lVal - minimum) / diffHalf : (maximum - threshInfo.lVal) / diffHalf;
+                    threshInfo.hVal = (threshInfo.hVal < mid) ? (threshInfo.hVal - minimum) / diffHalf : (maximum - threshInfo.hVal) / diffHalf;
                 }
             }
             else
             {
                 double aa = (mid - inValue) / diffHalf;
-                double bb = (inValue > num1) ? 1 : aa;
+                double bb = (inValue > minimum) ? 1 : aa;
                 double cc = (inValue - mid) / diffHalf;
                 double dd = (inValue < mid) ? cc : bb;
-                funcInVal = (inValue < num2) ? 1.0 : dd;
+                funcInVal = (inValue < maximum) ? 1.0 : dd;
 
-                if (threshInfo.lVal > num1 || threshInfo.hVal < num2)
+                if (threshInfo.lVal > minimum || threshInfo.hVal < maximum)
                 {
                     goodRange = 0;
                     threshInfo.funcMax = threshInfo.funcMin = _toScale;
@@ -793,8 +793,8 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                 else
                 {
                     goodRange = (threshInfo.lVal > mid || threshInfo.hVal < mid) ? 1 : 2;
-                    threshInfo.lVal = (threshInfo.lVal < num2) ? num2 : threshInfo.lVal;
-                    threshInfo.hVal = (threshInfo.hVal < num1) ? threshInfo.hVal : num1;
+                    threshInfo.lVal = (threshInfo.lVal < maximum) ? maximum : threshInfo.lVal;
+                    threshInfo.hVal = (threshInfo.hVal < minimum) ? threshInfo.hVal : minimum;
                     threshInfo.lVal = (threshInfo.lVal < mid) ? (threshInfo.lVal - mid) / diffHalf : (mid - threshInfo.lVal) / diffHalf;
 
                     threshInfo.hVal = (threshInfo.hVal < mid) ? (threshInfo.hVal - mid) / diffHalf : (mid - threshInfo.hVal) / diffHalf;
@@ -825,12 +825,12 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 
 
         /// <summary>
-        /// Exponential curve exp((x - num1) * num2). Threshold ends and default cuts are shifted by
-        /// num1 while the bounds are computed, then shifted back before ApplyThresholds. The early
+        /// Exponential curve exp((x - inputShift) * baseFactor). Threshold ends and default cuts are shifted by
+        /// inputShift while the bounds are computed, then shifted back before ApplyThresholds. The early
         /// returns skip the shift back. This does not change the result, because those returns turn
         /// scaling off and ApplyThresholds reads lowCutDef and highCutDef only while scaling.
         /// </summary>
-        internal double ComputeFunctionValue_Exponential(TransformUtil.ThresholdInfo threshInfo, double inValue, double num1, double num2)
+        internal double ComputeFunctionValue_Exponential(TransformUtil.ThresholdInfo threshInfo, double inValue, double inputShift, double baseFactor)
         {
             double funcInVal = double.NaN;
             double funcMinValue = double.NaN;
@@ -839,27 +839,27 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
             double inputVal = inValue;
             double offset = 0;
             double difScales = Math.Abs(_toScale - _fromScale);
-            if (num1 != 0)
+            if (inputShift != 0)
             {
-                offset = num1;
+                offset = inputShift;
                 inputVal = inValue - offset;
             }
-            if (num2 == 1)
+            if (baseFactor == 1)
             {
                 funcInVal = Math.Exp(inputVal);
             }
             else
             {
-                funcInVal = Math.Exp(inputVal * num2);
+                funcInVal = Math.Exp(inputVal * baseFactor);
             }
 
             threshInfo.lVal -= offset;
             threshInfo.hVal -= offset;
             threshInfo.lowCutDef -= offset;
             threshInfo.highCutDef -= offset;
-            if (num2 > 0)
+            if (baseFactor > 0)
             {
-                threshInfo.funcMin = Math.Exp(threshInfo.lVal * num2);
+                threshInfo.funcMin = Math.Exp(threshInfo.lVal * baseFactor);
                 double locFuncMin = threshInfo.funcMin;
 
                 // If even the low end exceeds the cap or is NaN, no usable range remains, so
@@ -870,18 +870,18 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                     threshInfo.bScaleIt = false;
                     return ApplyThresholds(threshInfo, inValue, funcInVal, funcMinValue, funcMaxValue);
                 }
-                threshInfo.funcMax = Math.Exp(threshInfo.hVal * num2);
+                threshInfo.funcMax = Math.Exp(threshInfo.hVal * baseFactor);
                 double locFuncMax = threshInfo.funcMax;
                 // When the high end exceeds the cap, funcMax is capped. highCutDef becomes the
-                // shifted x at which the curve reaches the cap, ln(cap) / num2, unless the user's
-                // cut is lower. Example: num2 = 2 with a cap of 1000 gives about 3.45 above num1.
+                // shifted x at which the curve reaches the cap, ln(cap) / baseFactor, unless the user's
+                // cut is lower. Example: baseFactor = 2 with a cap of 1000 gives about 3.45 above inputShift.
                 if (UpdateFuncLimitRef(ref locFuncMax, threshInfo.limit, difScales) || threshInfo.bHighCutDefault)
                 {
                     threshInfo.funcMax = locFuncMax;
-                    defLimitEncoded = Math.Log(threshInfo.funcMax) / num2;
+                    defLimitEncoded = Math.Log(threshInfo.funcMax) / baseFactor;
                     threshInfo.highCutDef = threshInfo.bHighCutDefault ? (threshInfo.highCutDef < defLimitEncoded ? threshInfo.highCutDef : defLimitEncoded) : defLimitEncoded;
                     threshInfo.bHighCutDefault = true;
-                    funcMaxValue = Math.Exp(threshInfo.highCutDef * num2);
+                    funcMaxValue = Math.Exp(threshInfo.highCutDef * baseFactor);
                     if (UpdateFuncLimitRef(ref funcMaxValue, threshInfo.limit, difScales))
                     {
                         funcMaxValue = threshInfo.funcMax;
@@ -889,11 +889,11 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                 }
                 funcMinValue = threshInfo.funcMin;
             }
-            else if (num2 < 0)
+            else if (baseFactor < 0)
             {
                 // A negative rate makes the curve decrease, so the high end gives funcMin and the
                 // low end gives funcMax.
-                threshInfo.funcMin = (float)Math.Exp(threshInfo.hVal * num2);
+                threshInfo.funcMin = (float)Math.Exp(threshInfo.hVal * baseFactor);
                 double locFuncMin = threshInfo.funcMin;
 
                 if (UpdateFuncLimitRef(ref locFuncMin, threshInfo.limit, difScales))
@@ -902,15 +902,15 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                     threshInfo.bScaleIt = false;
                     return ApplyThresholds(threshInfo, inValue, funcInVal, funcMinValue, funcMaxValue);
                 }
-                threshInfo.funcMax = (float)Math.Exp(threshInfo.lVal * num2);
+                threshInfo.funcMax = (float)Math.Exp(threshInfo.lVal * baseFactor);
                 double locFuncMax = threshInfo.funcMax;
                 if (UpdateFuncLimitRef(ref locFuncMax, threshInfo.limit, difScales) || threshInfo.bLowCutDefault)
                 {
                     threshInfo.funcMax = locFuncMax;
-                    defLimitEncoded = Math.Log(threshInfo.funcMax) / num2;
+                    defLimitEncoded = Math.Log(threshInfo.funcMax) / baseFactor;
                     threshInfo.lowCutDef = threshInfo.bLowCutDefault ? (threshInfo.lowCutDef > defLimitEncoded ? threshInfo.lowCutDef : defLimitEncoded) : defLimitEncoded;
                     threshInfo.bLowCutDefault = true;
-                    funcMinValue = Math.Exp(threshInfo.lowCutDef * num2);
+                    funcMinValue = Math.Exp(threshInfo.lowCutDef * baseFactor);
                     if (UpdateFuncLimitRef(ref funcMinValue, threshInfo.limit, difScales))
                     {
                         funcMinValue = threshInfo.funcMax;
@@ -920,7 +920,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
             }
             else
             {
-                // num2 == 0 gives a constant curve of 1, which cannot be scaled.
+                // baseFactor == 0 gives a constant curve of 1, which cannot be scaled.
                 threshInfo.bScaleIt = false;
             }
 
@@ -930,9 +930,9 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
         }
 
         /// <summary>
-        /// Logarithm curve ln((x - num1) * num2), shifted by num1 in the same way as Exponential.
+        /// Logarithm curve ln((x - inputShift) * factor), shifted by inputShift in the same way as Exponential.
         /// </summary>
-        internal double ComputeFunctionValue_Logarithm(TransformUtil.ThresholdInfo threshInfo, double inValue, double num1, double num2)
+        internal double ComputeFunctionValue_Logarithm(TransformUtil.ThresholdInfo threshInfo, double inValue, double inputShift, double factor)
         {
             double funcInVal = double.NaN;
             double funcMinValue = double.NaN;
@@ -942,32 +942,32 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
             double MAX_FLOAT_VALUE = 1.7014117331926443e+38F;
             double offset = 0;
             double difScales = Math.Abs(_toScale - _fromScale);
-            if (num1 != 0)
+            if (inputShift != 0)
             {
-                offset = num1;
+                offset = inputShift;
                 inputVal = inValue - offset;
             }
-            if (num2 == 1)
+            if (factor == 1)
             {
                 funcInVal = Math.Log(inputVal);
             }
             else
             {
-                funcInVal = Math.Log(inputVal * num2);
+                funcInVal = Math.Log(inputVal * factor);
             }
             threshInfo.lVal -= offset;
             threshInfo.hVal -= offset;
             threshInfo.lowCutDef -= offset;
             threshInfo.highCutDef -= offset;
-            // The log is undefined at or left of num1. If the whole shifted range lies there,
+            // The log is undefined at or left of inputShift. If the whole shifted range lies there,
             // nothing can be scaled.
             if (threshInfo.hVal <= 0)
             {
                 threshInfo.bScaleIt = false;
                 return ApplyThresholds(threshInfo, inValue, funcInVal, funcMinValue, funcMaxValue);
             }
-            // A range crossing num1 is clipped at 0, and an inclusive NoData cut is placed at x =
-            // num1, so every input at or below num1 gives NaN. An existing NoData cut that is
+            // A range crossing inputShift is clipped at 0, and an inclusive NoData cut is placed at x =
+            // inputShift, so every input at or below inputShift gives NaN. An existing NoData cut that is
             // already higher is kept.
             if (threshInfo.lVal < 0)
             {
@@ -979,13 +979,13 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                 threshInfo.bLowCutNodata = true;
                 threshInfo.bLowCutNodataInclusive = true;
             }
-            if (num2 > 0)
+            if (factor > 0)
             {
-                threshInfo.funcMax = (float)Math.Log(threshInfo.hVal * num2);
+                threshInfo.funcMax = (float)Math.Log(threshInfo.hVal * factor);
                 // Placeholder only. threshInfo.limit holds the negative limit that
                 // GetFunctionLimit gives Logarithm.
                 threshInfo.funcMin = threshInfo.limit;
-                defLimitEncoded = Math.Exp(threshInfo.funcMin) / num2;
+                defLimitEncoded = Math.Exp(threshInfo.funcMin) / factor;
                 double locFuncMax = threshInfo.funcMax;
                 // funcMax is tested against the positive constant because threshInfo.limit is
                 // negative for this function.
@@ -996,18 +996,18 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                 }
                 else
                 {
-                    threshInfo.funcMin = (float)Math.Log(threshInfo.lVal * num2);
+                    threshInfo.funcMin = (float)Math.Log(threshInfo.lVal * factor);
                     double locFuncMin = threshInfo.funcMin;
-                    // ln(0) is negative infinity, so a low end at num1 is caught here with bNeg
+                    // ln(0) is negative infinity, so a low end at inputShift is caught here with bNeg
                     // and replaced by the negative cap. lowCutDef then becomes the x at which the
-                    // curve equals that cap, exp(funcMin) / num2, unless the user's cut is higher.
+                    // curve equals that cap, exp(funcMin) / factor, unless the user's cut is higher.
                     if (UpdateFuncLimitRef(ref locFuncMin, threshInfo.limit, difScales, true) || threshInfo.bLowCutDefault)
                     {
                         threshInfo.funcMin = locFuncMin;
-                        defLimitEncoded = Math.Exp(threshInfo.funcMin) / num2;
+                        defLimitEncoded = Math.Exp(threshInfo.funcMin) / factor;
                         threshInfo.lowCutDef = threshInfo.bLowCutDefault ? (threshInfo.lowCutDef > defLimitEncoded ? threshInfo.lowCutDef : defLimitEncoded) : defLimitEncoded;
                         threshInfo.bLowCutDefault = true;
-                        funcMinValue = Math.Log(threshInfo.lowCutDef * num2);
+                        funcMinValue = Math.Log(threshInfo.lowCutDef * factor);
                         if (UpdateFuncLimitRef(ref funcMinValue, threshInfo.limit, difScales, true))
                         {
                             funcMinValue = threshInfo.funcMin;
@@ -1019,7 +1019,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
             else
             {
                 // For positive inputs, the log of a zero or negative multiple is undefined, so
-                // num2 <= 0 disables scaling.
+                // factor <= 0 disables scaling.
                 threshInfo.bScaleIt = false;
             }
             threshInfo.lowCutDef += offset;
@@ -1028,13 +1028,13 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
         }
 
         /// <summary>
-        /// Power curve (x - num1)^num2. Threshold ends are shifted by num1 first, so every zero
-        /// test below refers to x = num1. The branches split on three things, because together they
+        /// Power curve (x - inputShift)^exponent. Threshold ends are shifted by inputShift first, so every zero
+        /// test below refers to x = inputShift. The branches split on three things, because together they
         /// decide whether the curve is monotonic, bottoms out at zero or has a pole there: the sign
         /// of the exponent, whether it is an integer (2.0 even, 3.0 odd, 2.5 neither), and whether
         /// the shifted range straddles zero.
         /// </summary>
-        internal double ComputeFunctionValue_Power(TransformUtil.ThresholdInfo threshInfo, double inValue, double num1, double num2)
+        internal double ComputeFunctionValue_Power(TransformUtil.ThresholdInfo threshInfo, double inValue, double inputShift, double exponent)
         {
             double funcInVal = double.NaN;
             double funcMinValue = double.NaN;
@@ -1045,8 +1045,8 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
             double inputVal = inValue;
             double difScales = Math.Abs(_toScale - _fromScale);
 
-            int intExp = (int)num2;
-            Boolean expIsInteger = intExp == num2;
+            int intExp = (int)exponent;
+            Boolean expIsInteger = intExp == exponent;
             Boolean expIsEvenInteger = expIsInteger && intExp % 2 == 0;
             Boolean expIsOddInteger = expIsInteger && !expIsEvenInteger;
 
@@ -1057,28 +1057,28 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
             int EVEN_INTEGER_EXP_ZERO_CENTERED_LOW = 3;
             int NEGATIVE_EVEN_INTEGER_EXP_ZERO_CENTERED_LOW = 5;
 
-            if (num1 != 0)
+            if (inputShift != 0)
             {
-                offset = num1;
+                offset = inputShift;
                 inputVal = inValue - offset;
             }
-            funcInVal = Math.Pow(inputVal, num2);
+            funcInVal = Math.Pow(inputVal, exponent);
 
             double locLVal = threshInfo.lVal;
             double locHVal = threshInfo.hVal;
             threshInfo.lVal -= offset;
             threshInfo.hVal -= offset;
 
-            // True when the threshold range or the data range reaches x = num1 from both sides.
-            // For negative integer exponents this marks the pole at num1.
+            // True when the threshold range or the data range reaches x = inputShift from both sides.
+            // For negative integer exponents this marks the pole at inputShift.
             Boolean threshLEpsilon =
               (threshInfo.lVal <= 0 || threshInfo.MinValue - offset <= 0)
                 && (threshInfo.hVal >= 0 || threshInfo.MaxValue - offset >= 0);
 
             double limit = threshInfo.limit;
             // For exponents within [-1, 1], the limit comes from the larger absolute threshold
-            // end, capped at MaxValue - num1, instead of from GetFunctionLimit.
-            if (Math.Abs(num2) <= 1)
+            // end, capped at MaxValue - inputShift, instead of from GetFunctionLimit.
+            if (Math.Abs(exponent) <= 1)
             {
                 locLVal = Math.Abs(locLVal + offset);
                 locHVal = Math.Abs(locHVal + offset);
@@ -1090,8 +1090,8 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
             }
 
             // Math.Pow of a negative base with a fractional exponent is NaN. A range wholly left
-            // of num1 therefore cannot be scaled, and a range crossing num1 is clipped there with
-            // a NoData cut at num1.
+            // of inputShift therefore cannot be scaled, and a range crossing inputShift is clipped there with
+            // a NoData cut at inputShift.
             if (!expIsInteger)
             {   // not integer exponent
                 if (threshInfo.hVal < 0)
@@ -1107,31 +1107,31 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                         threshInfo.lowCut = offset;
                     }
                     threshInfo.bLowCutNodata = true;
-                    // With a positive exponent, 0^num2 is 0, so x = num1 keeps its value. With a
-                    // zero or negative exponent the result is 1 or infinite, so x = num1 is
+                    // With a positive exponent, 0^exponent is 0, so x = inputShift keeps its value. With a
+                    // zero or negative exponent the result is 1 or infinite, so x = inputShift is
                     // dropped as well.
-                    threshInfo.bLowCutNodataInclusive = (num2 <= 0);
+                    threshInfo.bLowCutNodataInclusive = (exponent <= 0);
                 }
             }
 
             double locFuncMin = double.NaN;
             double locFuncMax = double.NaN;
-            if (num2 > 0)
+            if (exponent > 0)
             {   // positive exponent
                 // 2 when the shifted range straddles zero.
                 long histoThreshStatus = (threshInfo.lVal < 0 && threshInfo.hVal > 0)
                     ? 2
                     : 1;
 
-                threshInfo.funcMin = (float)Math.Pow(threshInfo.lVal, num2);
-                threshInfo.funcMax = (float)Math.Pow(threshInfo.hVal, num2);
-                defLimitEncoded = Math.Pow(limit, 1.0 / num2);
+                threshInfo.funcMin = (float)Math.Pow(threshInfo.lVal, exponent);
+                threshInfo.funcMax = (float)Math.Pow(threshInfo.hVal, exponent);
+                defLimitEncoded = Math.Pow(limit, 1.0 / exponent);
                 defLimitEncoded2 = -defLimitEncoded - offset;
                 defLimitEncoded -= offset;
                 threshInfo.lowCutDef -= offset;
                 threshInfo.highCutDef -= offset;
 
-                if (num2 < 1)
+                if (exponent < 1)
                 {
                     defLimitEncoded2 = threshInfo.lVal;
                     defLimitEncoded = threshInfo.hVal;
@@ -1145,12 +1145,12 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                             || threshInfo.bLowCutDefault)
                         {
                             threshInfo.funcMin = locFuncMin;
-                            defLimitEncoded2 = Math.Pow(threshInfo.funcMin, 1.0 / num2);
+                            defLimitEncoded2 = Math.Pow(threshInfo.funcMin, 1.0 / exponent);
                             threshInfo.lowCutDef = (threshInfo.bLowCutDefault && threshInfo.lowCutDef > defLimitEncoded2)
                                 ? threshInfo.lowCutDef
                                 : defLimitEncoded2;
                             threshInfo.bLowCutDefault = true;
-                            funcMinValue = Math.Pow(threshInfo.lowCutDef, num2);
+                            funcMinValue = Math.Pow(threshInfo.lowCutDef, exponent);
                             if (UpdateFuncLimitRef(ref funcMinValue, limit, difScales))
                             {
                                 funcMinValue = threshInfo.funcMin;
@@ -1162,19 +1162,19 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                             || threshInfo.bHighCutDefault)
                         {
                             threshInfo.funcMax = locFuncMax;
-                            defLimitEncoded = Math.Pow(threshInfo.funcMax, 1.0 / num2);
+                            defLimitEncoded = Math.Pow(threshInfo.funcMax, 1.0 / exponent);
                             threshInfo.highCutDef = (threshInfo.bHighCutDefault && threshInfo.highCutDef < defLimitEncoded)
                                 ? threshInfo.highCutDef
                                 : defLimitEncoded;
                             threshInfo.bHighCutDefault = true;
-                            funcMaxValue = Math.Pow(threshInfo.highCutDef, num2);
+                            funcMaxValue = Math.Pow(threshInfo.highCutDef, exponent);
                             if (UpdateFuncLimitRef(ref funcMaxValue, limit, difScales))
                             {
                                 funcMaxValue = threshInfo.funcMax;
                             }
                         }
                         // An even power over a range straddling zero bottoms out at 0 and peaks at
-                        // the larger end. Example: num2 = 2 with shifted ends -3 and 2 gives 9 and
+                        // the larger end. Example: exponent = 2 with shifted ends -3 and 2 gives 9 and
                         // 4, so funcMax is 9 and funcMin is 0.
                         threshInfo.funcMax = threshInfo.funcMax > threshInfo.funcMin
                             ? threshInfo.funcMax
@@ -1185,7 +1185,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                     else if (threshInfo.hVal < 0)
                     {
                         // Over a wholly negative range an even power decreases, so the end values
-                        // swap, with lVal reused as the temporary. Example: num2 = 2 with ends -4
+                        // swap, with lVal reused as the temporary. Example: exponent = 2 with ends -4
                         // and -1 gives funcMin 1 and funcMax 16.
                         threshInfo.lVal = threshInfo.funcMin;
                         threshInfo.funcMin = threshInfo.funcMax;
@@ -1203,12 +1203,12 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                             || threshInfo.bLowCutDefault)
                         {
                             threshInfo.funcMax = locFuncMax;
-                            defLimitEncoded = Math.Pow(threshInfo.funcMax, 1.0 / num2);
+                            defLimitEncoded = Math.Pow(threshInfo.funcMax, 1.0 / exponent);
                             threshInfo.lowCutDef = (threshInfo.bLowCutDefault && threshInfo.lowCutDef > defLimitEncoded2)
                                 ? threshInfo.lowCutDef
                                 : defLimitEncoded2;
                             threshInfo.bLowCutDefault = true;
-                            funcMinValue = Math.Pow(threshInfo.lowCutDef, num2);
+                            funcMinValue = Math.Pow(threshInfo.lowCutDef, exponent);
                             if (UpdateFuncLimitRef(ref funcMinValue, limit, difScales))
                             {
                                 funcMinValue = threshInfo.funcMax;
@@ -1233,7 +1233,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                                 ? threshInfo.highCutDef
                                 : defLimitEncoded;
                             threshInfo.bHighCutDefault = true;
-                            funcMaxValue = Math.Pow(threshInfo.highCutDef, num2);
+                            funcMaxValue = Math.Pow(threshInfo.highCutDef, exponent);
                             if (UpdateFuncLimitRef(ref funcMaxValue, limit, difScales))
                             {
                                 funcMaxValue = threshInfo.funcMax;
@@ -1256,7 +1256,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                         }
                         if (threshInfo.bLowCutDefault)
                         {
-                            funcMinValue = Math.Pow(threshInfo.lowCutDef, num2);
+                            funcMinValue = Math.Pow(threshInfo.lowCutDef, exponent);
                             if (UpdateFuncLimitRef(ref funcMinValue, limit, difScales))
                             {
                                 funcMinValue = threshInfo.funcMin;
@@ -1267,12 +1267,12 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                             || threshInfo.bHighCutDefault)
                         {
                             threshInfo.funcMax = locFuncMax;
-                            defLimitEncoded = Math.Pow(threshInfo.funcMax, 1.0 / num2);
+                            defLimitEncoded = Math.Pow(threshInfo.funcMax, 1.0 / exponent);
                             threshInfo.highCutDef = (threshInfo.bHighCutDefault && threshInfo.highCutDef < defLimitEncoded)
                                 ? threshInfo.highCutDef
                                 : defLimitEncoded;
                             threshInfo.bHighCutDefault = true;
-                            funcMaxValue = Math.Pow(threshInfo.highCutDef, num2);
+                            funcMaxValue = Math.Pow(threshInfo.highCutDef, exponent);
                             if (UpdateFuncLimitRef(ref funcMaxValue, limit, difScales))
                             {
                                 funcMaxValue = threshInfo.funcMax;
@@ -1294,12 +1294,12 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                         if (UpdateFuncLimitRef(ref locFuncMin, -limit, difScales))
                         {
                             threshInfo.funcMin = locFuncMin;
-                            defLimitEncoded2 = Math.Pow(threshInfo.funcMin, 1.0 / num2);
+                            defLimitEncoded2 = Math.Pow(threshInfo.funcMin, 1.0 / exponent);
                             threshInfo.lowCutDef = (threshInfo.bLowCutDefault && threshInfo.lowCutDef > defLimitEncoded2)
                                 ? threshInfo.lowCutDef
                                 : defLimitEncoded2;
                             threshInfo.bLowCutDefault = true;
-                            funcMinValue = Math.Pow(threshInfo.lowCutDef, num2);
+                            funcMinValue = Math.Pow(threshInfo.lowCutDef, exponent);
                             if (UpdateFuncLimitRef(ref funcMinValue, -limit, difScales))
                             {
                                 funcMinValue = threshInfo.funcMax;
@@ -1322,12 +1322,12 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                             || threshInfo.bHighCutDefault)
                         {
                             threshInfo.funcMax = locFuncMax;
-                            defLimitEncoded = Math.Pow(threshInfo.funcMax, 1.0 / num2);
+                            defLimitEncoded = Math.Pow(threshInfo.funcMax, 1.0 / exponent);
                             threshInfo.highCutDef = (threshInfo.bHighCutDefault && threshInfo.highCutDef < defLimitEncoded)
                                 ? threshInfo.highCutDef
                                 : defLimitEncoded;
                             threshInfo.bHighCutDefault = true;
-                            funcMaxValue = Math.Pow(threshInfo.highCutDef, num2);
+                            funcMaxValue = Math.Pow(threshInfo.highCutDef, exponent);
                             if (UpdateFuncLimitRef(ref funcMaxValue, limit, difScales))
                             {
                                 funcMaxValue = threshInfo.funcMax;
@@ -1339,11 +1339,11 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                 threshInfo.lowCutDef += offset;
                 threshInfo.highCutDef += offset;
             }
-            else if (num2 < 0)
+            else if (exponent < 0)
             { // negative exponent
-                // Stays NaN unless an integer exponent has its pole at x = num1 inside the
+                // Stays NaN unless an integer exponent has its pole at x = inputShift inside the
                 // threshold or data range. In that case the final step turns an input exactly at
-                // num1 into NaN.
+                // inputShift into NaN.
                 double funcLoCutVal = double.NaN;
                 int evenIntervalStatus = THEORETICALLY_OK;
                 if (expIsInteger && threshLEpsilon)
@@ -1356,16 +1356,16 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                     : 1;
                 // A negative exponent reverses the order: the high end gives funcMin and the low
                 // end gives funcMax.
-                threshInfo.funcMin = (float)Math.Pow(threshInfo.hVal, num2);
-                threshInfo.funcMax = (float)Math.Pow(threshInfo.lVal, num2);
+                threshInfo.funcMin = (float)Math.Pow(threshInfo.hVal, exponent);
+                threshInfo.funcMax = (float)Math.Pow(threshInfo.lVal, exponent);
 
                 double negLimit = -limit;
                 double positLimit = limit;
                 // Only the capped value is used; the returned flag is ignored. defLimitEncoded is
-                // then the distance from num1 at which the curve reaches that cap. Example: num2 =
+                // then the distance from inputShift at which the curve reaches that cap. Example: exponent =
                 // -2 with a cap of 100 gives 100^(-1/2) = 0.1.
                 UpdateFuncLimitRef(ref positLimit, limit, difScales);
-                defLimitEncoded = Math.Pow(positLimit, 1.0 / num2);
+                defLimitEncoded = Math.Pow(positLimit, 1.0 / exponent);
                 defLimitEncoded2 = -defLimitEncoded;
 
                 if (expIsEvenInteger)
@@ -1530,7 +1530,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                 }
                 double locFuncLoCutVal = double.NaN;
                 // Near the pole the curve is replaced by the cap. In the example above, every x
-                // within 0.1 of num1 on the flagged side gets positLimit instead of a huge value;
+                // within 0.1 of inputShift on the flagged side gets positLimit instead of a huge value;
                 // the negative-side cases get negLimit.
                 if (evenIntervalStatus > THEORETICALLY_OK)
                 {
@@ -1589,29 +1589,29 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
         }
 
         /// <summary>
-        /// yMin = 100 / num3 - 1 and rate = -ln(yMin) / ((num2 - num1) / 2), so the curve passes
-        /// num3 at num1, 50 midway, and 100 - num3 at num2. Example: num1 0, num2 10, num3 1 give
-        /// yMin 99, rate about -0.919, and values 1, 50 and 99 at x = 0, 5 and 10. num3 must lie in
-        /// (0, 100) for the log to be defined. num3 = 50 gives rate 0 and a flat 50. num2 equal to
-        /// num1 leaves the rate non-finite.
+        /// yMin = 100 / yInterceptPercent - 1 and rate = -ln(yMin) / ((maximum - minimum) / 2), so the curve passes
+        /// yInterceptPercent at minimum, 50 midway, and 100 - yInterceptPercent at maximum. Example: minimum 0, maximum 10, yInterceptPercent 1 give
+        /// yMin 99, rate about -0.919, and values 1, 50 and 99 at x = 0, 5 and 10. yInterceptPercent must lie in
+        /// (0, 100) for the log to be defined. yInterceptPercent = 50 gives rate 0 and a flat 50. maximum equal to
+        /// minimum leaves the rate non-finite.
         /// </summary>
-        internal double ComputeFunctionValue_LogisticGrowth(TransformUtil.ThresholdInfo threshInfo, double inValue, double num1, double num2, double num3)
+        internal double ComputeFunctionValue_LogisticGrowth(TransformUtil.ThresholdInfo threshInfo, double inValue, double minimum, double maximum, double yInterceptPercent)
         {
             double funcInVal = double.NaN;
             double inputVal = inValue;
-            double yMax = 100.0, yMin = 100.0 / (num3) - 1.0;
-            double rate = 0.5 * (num2 + num1);
-            rate -= num1;
+            double yMax = 100.0, yMin = 100.0 / (yInterceptPercent) - 1.0;
+            double rate = 0.5 * (maximum + minimum);
+            rate -= minimum;
             rate = 0 - Math.Log(yMin) / rate;
 
-            if (num1 != 0)
+            if (minimum != 0)
             {
-                inputVal = inValue - num1;
+                inputVal = inValue - minimum;
             }
             funcInVal = yMax / (1 + yMin * Math.Exp(rate * inputVal));
 
-            threshInfo.funcMin = yMax / (1 + yMin * Math.Exp(rate * (threshInfo.lVal - num1)));
-            threshInfo.funcMax = yMax / (1 + yMin * Math.Exp(rate * (threshInfo.hVal - num1)));
+            threshInfo.funcMin = yMax / (1 + yMin * Math.Exp(rate * (threshInfo.lVal - minimum)));
+            threshInfo.funcMax = yMax / (1 + yMin * Math.Exp(rate * (threshInfo.hVal - minimum)));
             double funcMin = threshInfo.funcMin;
             double funcMax = threshInfo.funcMax;
 
@@ -1619,27 +1619,27 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
         }
 
         /// <summary>
-        /// Same formula as LogisticGrowth; with num3 above 50 the curve falls. Example: num1 0,
-        /// num2 10, num3 99 give 99, 50 and 1 at x = 0, 5 and 10. funcMin comes from hVal and
+        /// Same formula as LogisticGrowth; with yInterceptPercent above 50 the curve falls. Example: minimum 0,
+        /// maximum 10, yInterceptPercent 99 give 99, 50 and 1 at x = 0, 5 and 10. funcMin comes from hVal and
         /// funcMax from lVal, and the low-cut default receives funcMax.
         /// </summary>
-        internal double ComputeFunctionValue_LogisticDecay(TransformUtil.ThresholdInfo threshInfo, double inValue, double num1, double num2, double num3)
+        internal double ComputeFunctionValue_LogisticDecay(TransformUtil.ThresholdInfo threshInfo, double inValue, double minimum, double maximum, double yInterceptPercent)
         {
             double funcInVal = double.NaN;
             double inputVal = inValue;
-            double yMax = 100.0, yMin = 100.0 / (num3) - 1.0;
-            double rate = 0.5 * (num2 + num1);
-            rate -= num1;
+            double yMax = 100.0, yMin = 100.0 / (yInterceptPercent) - 1.0;
+            double rate = 0.5 * (maximum + minimum);
+            rate -= minimum;
             rate = (0 - Math.Log(yMin)) / rate;
 
-            if (num1 != 0)
+            if (minimum != 0)
             {
-                inputVal = inValue - num1;
+                inputVal = inValue - minimum;
             }
             funcInVal = yMax / (1 + yMin * Math.Exp(rate * inputVal));
 
-            threshInfo.funcMin = yMax / (1 + yMin * Math.Exp(rate * (threshInfo.hVal - num1)));
-            threshInfo.funcMax = yMax / (1 + yMin * Math.Exp(rate * (threshInfo.lVal - num1)));
+            threshInfo.funcMin = yMax / (1 + yMin * Math.Exp(rate * (threshInfo.hVal - minimum)));
+            threshInfo.funcMax = yMax / (1 + yMin * Math.Exp(rate * (threshInfo.lVal - minimum)));
 
             double funcMax = threshInfo.funcMax;
             double funcMin = threshInfo.funcMin;
@@ -1802,7 +1802,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                 locFuncValue = double.NaN;
 
                 // Inclusive mode also sends a value equal to lowCut to NaN. Logarithm turns it on
-                // so that x = num1, where the log is undefined, is dropped.
+                // so that x = inputShift, where the log is undefined, is dropped.
                 if (threshInfo.bLowCutNodataInclusive)
                 {
                     locFuncValue = inValue <= threshInfo.lowCut
