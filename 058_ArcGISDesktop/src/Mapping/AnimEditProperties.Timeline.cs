@@ -249,49 +249,49 @@ namespace ArcGIS.Desktop.Mapping
           return _vm.TransitionTimeSpan(SelectedKeyframes[0]);
         // Several keyframes report one duration only if all their non-zero spans agree to the
         // millisecond. Zero spans are ignored, and any disagreement yields null.
-        TimeSpan? timeSpan1 = null;
+        TimeSpan? sharedSpan = null;
         var totalSeconds = 0.0;
         for (var index = 0; index < count; ++index)
         {
-          var timeSpan2 = _vm.TransitionTimeSpan(SelectedKeyframes[index]);
-          if (timeSpan2.HasValue)
+          var span = _vm.TransitionTimeSpan(SelectedKeyframes[index]);
+          if (span.HasValue)
           {
-            if (count > 0 && timeSpan2.Value == TimeSpan.Zero)
+            if (count > 0 && span.Value == TimeSpan.Zero)
               continue;
-            if (!timeSpan1.HasValue)
+            if (!sharedSpan.HasValue)
             {
-              timeSpan1 = timeSpan2;
-              totalSeconds = Math.Round(Math.Abs(timeSpan2.Value.TotalSeconds), 3);
+              sharedSpan = span;
+              totalSeconds = Math.Round(Math.Abs(span.Value.TotalSeconds), 3);
             }
-            else if (totalSeconds != Math.Round(Math.Abs(timeSpan2.Value.TotalSeconds), 3))
+            else if (totalSeconds != Math.Round(Math.Abs(span.Value.TotalSeconds), 3))
               return null;
           }
         }
-        return timeSpan1;
+        return sharedSpan;
       }
       set
       {
         if (SelectedKeyframes.Count == 0 || !value.HasValue)
           return;
-        var numList = new List<double>();
+        var newTimes = new List<double>();
         var index = Keyframes.IndexOf(SelectedKeyframes[0]);
-        var num1 = 0.0;
-        var num2 = 0.0;
-        bool flag = false;
+        var shift = 0.0;
+        var previousTime = 0.0;
+        bool hasVisibleBefore = false;
         for (int i = 0; i < index; i++)
         {
           if (!Keyframes[i].FilteredOut)
           {
-            num2 = Keyframes[i].Keyframe.TrackTime;
-            flag = true;
+            previousTime = Keyframes[i].Keyframe.TrackTime;
+            hasVisibleBefore = true;
           }
         }
         // The duration is clamped to 1 ms only when something precedes it, meaning several are
         // selected or an earlier visible keyframe exists. A lone first keyframe may keep 0.
-        var num3 = Math.Round(Math.Abs(value.Value.TotalSeconds), 3);
-        if (num3 < 0.001 && (SelectedKeyframes.Count > 1 || flag))
-          num3 = 0.001;
-        bool flag2 = false;
+        var duration = Math.Round(Math.Abs(value.Value.TotalSeconds), 3);
+        if (duration < 0.001 && (SelectedKeyframes.Count > 1 || hasVisibleBefore))
+          duration = 0.001;
+        bool anyShifted = false;
 
         for (int i = index; i < Keyframes.Count; i++)
         {
@@ -299,49 +299,49 @@ namespace ArcGIS.Desktop.Mapping
           {
             if (i < 1)
             {
-              numList.Add(0.0);
+              newTimes.Add(0.0);
             }
             else if (SelectedKeyframes.Contains(Keyframes[i]))
             {
               // The shift is the desired gap minus the current gap to the previous visible
               // keyframe, and it accumulates. For example, with the previous keyframe at 2 s, this
-              // one at 5 s and a value of 1 s, num1 becomes -2. The keyframe moves to 3 s and
+              // one at 5 s and a value of 1 s, shift becomes -2. The keyframe moves to 3 s and
               // later ones move back 2 s.
-              num1 += num3 - (Keyframes[i].Keyframe.TrackTime - num2);
-              numList.Add(Math.Round(Keyframes[i].Keyframe.TrackTime + num1, 3));
+              shift += duration - (Keyframes[i].Keyframe.TrackTime - previousTime);
+              newTimes.Add(Math.Round(Keyframes[i].Keyframe.TrackTime + shift, 3));
             }
             else
-              numList.Add(Math.Round(Keyframes[i].Keyframe.TrackTime + num1, 3));
-            num2 = Keyframes[i].Keyframe.TrackTime;
-            if (num1 != 0)
-              flag2 = true;
+              newTimes.Add(Math.Round(Keyframes[i].Keyframe.TrackTime + shift, 3));
+            previousTime = Keyframes[i].Keyframe.TrackTime;
+            if (shift != 0)
+              anyShifted = true;
           }
         }
         // Nothing moved, so no keyframe is rewritten.
-        if (!flag2)
+        if (!anyShifted)
           return;
         // The keyframes are parked past the end first, for the same reason as in the total
         // duration setter.
-        var t = Math.Max((double)numList[numList.Count - 1], Keyframes[Keyframes.Count - 1].Keyframe.TrackTime) + 1.0;
+        var t = Math.Max(newTimes[newTimes.Count - 1], Keyframes[Keyframes.Count - 1].Keyframe.TrackTime) + 1.0;
         for (int i = Keyframes.Count - 1; i >= index; i--)
         {
           if (!Keyframes[i].FilteredOut)
             _vm.SetFilteredTrackTime(Keyframes[i], t + i);
         }
-        int num4 = 0;
-        var array = Keyframes.ToArray();
-        for (int i = index; i < array.Count(); i++)
+        int newTimeIndex = 0;
+        var keyframeArray = Keyframes.ToArray();
+        for (int i = index; i < keyframeArray.Count(); i++)
         {
-          if (!array[i].FilteredOut)
+          if (!keyframeArray[i].FilteredOut)
           {
-            _vm.SetFilteredTrackTime(array[i], numList[num4]);
-            num4++;
+            _vm.SetFilteredTrackTime(keyframeArray[i], newTimes[newTimeIndex]);
+            newTimeIndex++;
           }
         }
         if (UseRibbonSelection)
         {
           // Keeps the playhead on the first selected keyframe's new time.
-          _vm.SetCurrentTimeInternal(array[index].Keyframe.TrackTime);
+          _vm.SetCurrentTimeInternal(keyframeArray[index].Keyframe.TrackTime);
         }
         _vm.UpdateDuration();
         NotifyTrackEditor();

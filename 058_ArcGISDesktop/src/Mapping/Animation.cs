@@ -261,9 +261,9 @@ namespace ArcGIS.Desktop.Mapping
         // Frame stays 0 for a single-frame animation, a zero duration or a time of zero.
         if (NumberOfFrames > 1 && dur != TimeSpan.Zero && map.AnimationVM.CurrentTime != TimeSpan.Zero)
         {
-          var num = Math.Round(Math.Abs(map.AnimationVM.CurrentTime.TotalSeconds), 3);
+          var seconds = Math.Round(Math.Abs(map.AnimationVM.CurrentTime.TotalSeconds), 3);
           // The cast truncates, so a time between two frames reports the earlier one.
-          frame = (long)(num * map.AnimationVM.FrameRate);
+          frame = (long)(seconds * map.AnimationVM.FrameRate);
         }
 
         map.AnimationVM.CurrentViewerID = -1; //Any updates to the animation value from within the API are not sent to Ui's

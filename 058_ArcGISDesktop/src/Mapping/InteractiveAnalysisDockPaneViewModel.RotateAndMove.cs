@@ -135,20 +135,20 @@ namespace ArcGIS.Desktop.Mapping
 		/// </summary>
 		internal double ToAzimuth(double heading)
 		{
-			double num = heading;
-			if (!double.IsNaN(num))
+			double angle = heading;
+			if (!double.IsNaN(angle))
 			{
-				while (num < -180.0)
+				while (angle < -180.0)
 				{
-					num += 360.0;
+					angle += 360.0;
 				}
-				while (num > 180.0)
+				while (angle > 180.0)
 				{
-					num -= 360.0;
+					angle -= 360.0;
 				}
-				num = ((!(num > 0.0)) ? (num * -1.0) : (360.0 - num));
+				angle = ((!(angle > 0.0)) ? (angle * -1.0) : (360.0 - angle));
 			}
-			return num;
+			return angle;
 		}
 
 		/// <summary>
@@ -161,17 +161,17 @@ namespace ArcGIS.Desktop.Mapping
 			{
 				return azimuth;
 			}
-			double num = azimuth;
-			while (num < 0.0)
+			double angle = azimuth;
+			while (angle < 0.0)
 			{
-				num += 360.0;
+				angle += 360.0;
 			}
-			while (num > 360.0)
+			while (angle > 360.0)
 			{
-				num -= 360.0;
+				angle -= 360.0;
 			}
-			num = ((!(num < 180.0)) ? (360.0 - num) : (num * -1.0));
-			return num;
+			angle = ((!(angle < 180.0)) ? (360.0 - angle) : (angle * -1.0));
+			return angle;
 		}
 
 		public void RotateAngles(bool rotateUp, bool rotateDown, bool rotateLeft, bool rotateRight)
@@ -182,10 +182,10 @@ namespace ArcGIS.Desktop.Mapping
 				return;
 			}
 			// The step is 5° per key press, or 1° with Shift.
-			double num = 5.0;
+			double step = 5.0;
 			if (Keyboard.IsKeyDown(Key.LeftShift) || Keyboard.IsKeyDown(Key.RightShift))
 			{
-				num = 1.0;
+				step = 1.0;
 			}
 			if (LatestToolType == ExploratoryAnalysisType.Viewshed)
 			{
@@ -195,14 +195,14 @@ namespace ArcGIS.Desktop.Mapping
 				{
 					return;
 				}
-				int[] array = ((SelectedAllType == ExploratoryAnalysisType.Viewshed) ? _viewshedItemsList.ToArray() : new int[1] { SelectedItemId });
+				int[] itemIds = ((SelectedAllType == ExploratoryAnalysisType.Viewshed) ? _viewshedItemsList.ToArray() : new int[1] { SelectedItemId });
 				CameraInfo cameraInfo = default(CameraInfo);
 				WKSPoint wkspoint = default(WKSPoint);
-				double num2 = 0.0;
-				double num3 = 0.0;
-				foreach (int num4 in array)
+				double minDistance = 0.0;
+				double maxDistance = 0.0;
+				foreach (int itemId in itemIds)
 				{
-					activeMapViewInternal.Controls.GetExploratoryAnalysisViewshed(num4, ref cameraInfo, ref wkspoint, ref num2, ref num3);
+					activeMapViewInternal.Controls.GetExploratoryAnalysisViewshed(itemId, ref cameraInfo, ref wkspoint, ref minDistance, ref maxDistance);
 					// NaN is passed for every field this update does not change. Only pitch and/or
 					// heading are sent, so the eye and target stay where they are.
 					cameraInfo.EyeXYZ.X = double.NaN;
@@ -212,7 +212,7 @@ namespace ArcGIS.Desktop.Mapping
 					wkspoint.Y = double.NaN;
 					if (rotateUp)
 					{
-						cameraInfo.Pitch += num;
+						cameraInfo.Pitch += step;
 						// Each press moves at most 5°, so from a value inside [-180,180] one wrap
 						// is enough. For example, a pitch of 178 plus 5 gives 183, which wraps to
 						// -177.
@@ -223,7 +223,7 @@ namespace ArcGIS.Desktop.Mapping
 					}
 					else if (rotateDown)
 					{
-						cameraInfo.Pitch -= num;
+						cameraInfo.Pitch -= step;
 						if (cameraInfo.Pitch < -180.0)
 						{
 							cameraInfo.Pitch += 360.0;
@@ -237,7 +237,7 @@ namespace ArcGIS.Desktop.Mapping
 					}
 					if (rotateRight)
 					{
-						cameraInfo.Heading -= num;
+						cameraInfo.Heading -= step;
 						if (cameraInfo.Heading < -180.0)
 						{
 							cameraInfo.Heading += 360.0;
@@ -245,7 +245,7 @@ namespace ArcGIS.Desktop.Mapping
 					}
 					else if (rotateLeft)
 					{
-						cameraInfo.Heading += num;
+						cameraInfo.Heading += step;
 						if (cameraInfo.Heading > 180.0)
 						{
 							cameraInfo.Heading -= 360.0;
@@ -255,7 +255,7 @@ namespace ArcGIS.Desktop.Mapping
 					{
 						cameraInfo.Heading = double.NaN;
 					}
-					activeMapViewInternal.Controls.UpdateExploratoryAnalysisViewshed(num4, cameraInfo, wkspoint, double.NaN, double.NaN);
+					activeMapViewInternal.Controls.UpdateExploratoryAnalysisViewshed(itemId, cameraInfo, wkspoint, double.NaN, double.NaN);
 				}
 			}
 			else if (LatestToolType == ExploratoryAnalysisType.LineOfSight && (rotateLeft || rotateRight))
@@ -301,7 +301,7 @@ namespace ArcGIS.Desktop.Mapping
 				// keeps them NaN, and no update branch below matches.
 				if (rotateUp)
 				{
-					yAngle += num;
+					yAngle += step;
 					if (yAngle > 180.0)
 					{
 						yAngle -= 360.0;
@@ -309,7 +309,7 @@ namespace ArcGIS.Desktop.Mapping
 				}
 				else if (rotateDown)
 				{
-					yAngle -= num;
+					yAngle -= step;
 					if (yAngle < -180.0)
 					{
 						yAngle += 360.0;
@@ -317,7 +317,7 @@ namespace ArcGIS.Desktop.Mapping
 				}
 				if (rotateRight)
 				{
-					zAngle -= num;
+					zAngle -= step;
 					if (zAngle < -180.0)
 					{
 						zAngle += 360.0;
@@ -325,7 +325,7 @@ namespace ArcGIS.Desktop.Mapping
 				}
 				else if (rotateLeft)
 				{
-					zAngle += num;
+					zAngle += step;
 					if (zAngle > 180.0)
 					{
 						zAngle -= 360.0;
@@ -357,29 +357,28 @@ namespace ArcGIS.Desktop.Mapping
 			{
 				return;
 			}
-			int[] array = ((SelectedAllType == ExploratoryAnalysisType.LineOfSight) ? _lineOfSightItemsList.ToArray() : new int[1] { SelectedItemId });
-			if (array.Count() == 0)
+			int[] itemIds = ((SelectedAllType == ExploratoryAnalysisType.LineOfSight) ? _lineOfSightItemsList.ToArray() : new int[1] { SelectedItemId });
+			if (itemIds.Count() == 0)
 			{
 				return;
 			}
 			// The step is in radians: 0.087266 is about 5° and 0.0087266 is about 0.5° with Shift.
 			// Rotating right negates the angle, so targets turn clockwise.
-			double num = (Keyboard.IsKeyDown(Key.LeftShift) || Keyboard.IsKeyDown(Key.RightShift)) ? 0.0087266 : 0.087266;
+			double angle = (Keyboard.IsKeyDown(Key.LeftShift) || Keyboard.IsKeyDown(Key.RightShift)) ? 0.0087266 : 0.087266;
 			if (rotateRight)
 			{
-				num *= -1.0;
+				angle *= -1.0;
 			}
 			// These are the entries of the 2D rotation matrix [[cos, -sin], [sin, cos]].
-			double num2 = Math.Cos(num);
-			double num3 = Math.Sin(num) * -1.0;
-			double num4 = Math.Sin(num);
-			double num5 = Math.Cos(num);
-			int[] array2 = array;
-			foreach (int num6 in array2)
+			double m11 = Math.Cos(angle);
+			double m12 = Math.Sin(angle) * -1.0;
+			double m21 = Math.Sin(angle);
+			double m22 = Math.Cos(angle);
+			foreach (int itemId in itemIds)
 			{
 				// Skips ids that are negative or not line-of-sight items. This covers a single
 				// SelectedItemId of another type.
-				if (num6 < 0 || !_lineOfSightItemsList.Contains(num6))
+				if (itemId < 0 || !_lineOfSightItemsList.Contains(itemId))
 				{
 					continue;
 				}
@@ -387,37 +386,37 @@ namespace ArcGIS.Desktop.Mapping
 				double[] targetsXYZ = new double[0];
 				double lineWidth = 0.0;
 				double noVisibilityColour = 0.0;
-				activeMapViewInternal.Controls.GetExploratoryAnalysisLineOfSight(num6, ref eyeXYZ, ref targetsXYZ, ref lineWidth, ref noVisibilityColour);
+				activeMapViewInternal.Controls.GetExploratoryAnalysisLineOfSight(itemId, ref eyeXYZ, ref targetsXYZ, ref lineWidth, ref noVisibilityColour);
 				// If no target array comes back, the item is left untouched.
 				if (targetsXYZ != null)
 				{
 					// Rotates each target about the eye in the XY plane: t' = R(t - eye) + eye,
-					// with the eye term folded into num7/num8. Z is never changed. For example, at
-					// 90° an eye at (10,0) and a target at (20,0) give num7 = 10 and num8 = -10,
+					// with the eye term folded into offsetX/offsetY. Z is never changed. For example, at
+					// 90° an eye at (10,0) and a target at (20,0) give offsetX = 10 and offsetY = -10,
 					// and the target moves to (10,10).
-					double num7 = eyeXYZ.X * -1.0 * num2 + eyeXYZ.Y * -1.0 * num3 + eyeXYZ.X;
-					double num8 = eyeXYZ.X * -1.0 * num4 + eyeXYZ.Y * -1.0 * num5 + eyeXYZ.Y;
+					double offsetX = eyeXYZ.X * -1.0 * m11 + eyeXYZ.Y * -1.0 * m12 + eyeXYZ.X;
+					double offsetY = eyeXYZ.X * -1.0 * m21 + eyeXYZ.Y * -1.0 * m22 + eyeXYZ.Y;
 					if (SelectedTargetId >= 0 && targetsXYZ.Length > SelectedTargetId * 3 + 2)
 					{
 						// targetsXYZ is a flat array of x,y,z triples, so target k starts at k*3.
 						// The length check above keeps k*3+2 in range.
-						int num9 = SelectedTargetId * 3;
-						double num10 = num2 * targetsXYZ[num9] + num3 * targetsXYZ[num9 + 1] + num7;
-						double num11 = num4 * targetsXYZ[num9] + num5 * targetsXYZ[num9 + 1] + num8;
-						targetsXYZ[num9] = num10;
-						targetsXYZ[num9 + 1] = num11;
+						int targetStart = SelectedTargetId * 3;
+						double newX = m11 * targetsXYZ[targetStart] + m12 * targetsXYZ[targetStart + 1] + offsetX;
+						double newY = m21 * targetsXYZ[targetStart] + m22 * targetsXYZ[targetStart + 1] + offsetY;
+						targetsXYZ[targetStart] = newX;
+						targetsXYZ[targetStart + 1] = newY;
 					}
 					else
 					{
 						for (int j = 0; j + 2 < targetsXYZ.Length; j += 3)
 						{
-							double num10 = num2 * targetsXYZ[j] + num3 * targetsXYZ[j + 1] + num7;
-							double num11 = num4 * targetsXYZ[j] + num5 * targetsXYZ[j + 1] + num8;
-							targetsXYZ[j] = num10;
-							targetsXYZ[j + 1] = num11;
+							double newX = m11 * targetsXYZ[j] + m12 * targetsXYZ[j + 1] + offsetX;
+							double newY = m21 * targetsXYZ[j] + m22 * targetsXYZ[j + 1] + offsetY;
+							targetsXYZ[j] = newX;
+							targetsXYZ[j + 1] = newY;
 						}
 					}
-					activeMapViewInternal.Controls.UpdateExploratoryAnalysisLineOfSight(num6, eyeXYZ, targetsXYZ, lineWidth, noVisibilityColour);
+					activeMapViewInternal.Controls.UpdateExploratoryAnalysisLineOfSight(itemId, eyeXYZ, targetsXYZ, lineWidth, noVisibilityColour);
 				}
 			}
 		}
@@ -440,210 +439,203 @@ namespace ArcGIS.Desktop.Mapping
 			{
 				return;
 			}
-			List<double> list = new List<double>();
-			List<int> list3 = new List<int>();
-			foreach (int num in ii)
+			List<double> elevations = new List<double>();
+			List<int> movedItemIds = new List<int>();
+			foreach (int itemId in ii)
 			{
 				// Negative ids are skipped in both passes.
-				if (num < 0)
+				if (itemId < 0)
 				{
 					continue;
 				}
-				int count = list.Count;
+				int count = elevations.Count;
 				WKSPointZ eyeXYZ = default(WKSPointZ);
 				double width = 0.0;
 				double height = 0.0;
 				WKSPointZ targetXYZ = default(WKSPointZ);
-				double width2 = 0.0;
-				double num2 = 0.0;
+				double minDistance = 0.0;
+				double maxDistance = 0.0;
 				double zAngle = 0.0;
 				ExploratoryAnalysisCullDirection cullInfo = ExploratoryAnalysisCullDirection.Camera;
 				// Each id is matched against the lists in the same fixed order in both passes, so
 				// the same item type is read here and written below.
-				if (_lineOfSightItemsList.Contains(num))
+				if (_lineOfSightItemsList.Contains(itemId))
 				{
 					double[] targetsXYZ = new double[0];
-					activeMapViewInternal.Controls.GetExploratoryAnalysisLineOfSight(num, ref eyeXYZ, ref targetsXYZ, ref width, ref height);
+					activeMapViewInternal.Controls.GetExploratoryAnalysisLineOfSight(itemId, ref eyeXYZ, ref targetsXYZ, ref width, ref height);
 					// A negative SelectedTargetId moves the eye. Otherwise only the Z (offset +2)
 					// of the selected target triple moves.
 					if (SelectedTargetId < 0)
 					{
-						list.Add(eyeXYZ.Z);
+						elevations.Add(eyeXYZ.Z);
 					}
 					else if (targetsXYZ?.Length > SelectedTargetId * 3 + 2)
 					{
-						list.Add(targetsXYZ[SelectedTargetId * 3 + 2]);
+						elevations.Add(targetsXYZ[SelectedTargetId * 3 + 2]);
 					}
 				}
-				else if (_threatDomeItemsList.Contains(num))
+				else if (_threatDomeItemsList.Contains(itemId))
 				{
-					activeMapViewInternal.Controls.GetExploratoryAnalysisThreatDome(num, ref targetXYZ, ref width2, ref num2);
-					list.Add(targetXYZ.Z);
+					activeMapViewInternal.Controls.GetExploratoryAnalysisThreatDome(itemId, ref targetXYZ, ref minDistance, ref maxDistance);
+					elevations.Add(targetXYZ.Z);
 				}
-				else if (_viewshedItemsList.Contains(num))
+				else if (_viewshedItemsList.Contains(itemId))
 				{
 					CameraInfo cameraInfo = default(CameraInfo);
 					WKSPoint wkspoint = default(WKSPoint);
-					activeMapViewInternal.Controls.GetExploratoryAnalysisViewshed(num, ref cameraInfo, ref wkspoint, ref width2, ref num2);
-					list.Add(cameraInfo.EyeXYZ.Z);
+					activeMapViewInternal.Controls.GetExploratoryAnalysisViewshed(itemId, ref cameraInfo, ref wkspoint, ref minDistance, ref maxDistance);
+					elevations.Add(cameraInfo.EyeXYZ.Z);
 				}
-				else if (_sliceRectItemsList.Contains(num))
+				else if (_sliceRectItemsList.Contains(itemId))
 				{
-					WKSPointZ targetXYZ2 = default(WKSPointZ);
-					activeMapViewInternal.Controls.GetExploratoryAnalysisSliceRect(num, ref eyeXYZ, ref targetXYZ2, ref height, ref zAngle, ref cullInfo);
-					list.Add(eyeXYZ.Z);
+					WKSPointZ sliceTargetXYZ = default(WKSPointZ);
+					activeMapViewInternal.Controls.GetExploratoryAnalysisSliceRect(itemId, ref eyeXYZ, ref sliceTargetXYZ, ref height, ref zAngle, ref cullInfo);
+					elevations.Add(eyeXYZ.Z);
 				}
-				else if (_sliceBoxItemsList.Contains(num))
+				else if (_sliceBoxItemsList.Contains(itemId))
 				{
 					WKSPointZ origin = default(WKSPointZ);
-					double width3 = 0.0;
+					double length = 0.0;
 					bool isCube = false;
-					activeMapViewInternal.Controls.GetExploratoryAnalysisSliceBox(num, ref eyeXYZ, ref origin, ref width3, ref cullInfo, ref isCube);
-					list.Add(eyeXYZ.Z);
+					activeMapViewInternal.Controls.GetExploratoryAnalysisSliceBox(itemId, ref eyeXYZ, ref origin, ref length, ref cullInfo, ref isCube);
+					elevations.Add(eyeXYZ.Z);
 				}
-				else if (_sliceCylinderItemsList.Contains(num))
+				else if (_sliceCylinderItemsList.Contains(itemId))
 				{
-					WKSPointZ targetXYZ3 = default(WKSPointZ);
-					activeMapViewInternal.Controls.GetExploratoryAnalysisSliceCylinder(num, ref eyeXYZ, ref targetXYZ3, ref height, ref zAngle, ref cullInfo);
-					list.Add(eyeXYZ.Z);
+					WKSPointZ sliceTargetXYZ = default(WKSPointZ);
+					activeMapViewInternal.Controls.GetExploratoryAnalysisSliceCylinder(itemId, ref eyeXYZ, ref sliceTargetXYZ, ref height, ref zAngle, ref cullInfo);
+					elevations.Add(eyeXYZ.Z);
 				}
-				else if (_sliceSphereItemsList.Contains(num))
+				else if (_sliceSphereItemsList.Contains(itemId))
 				{
-					double num4 = 0.0;
-					activeMapViewInternal.Controls.GetExploratoryAnalysisSliceSphere(num, ref eyeXYZ, ref num4, ref cullInfo);
-					list.Add(eyeXYZ.Z);
+					double radius = 0.0;
+					activeMapViewInternal.Controls.GetExploratoryAnalysisSliceSphere(itemId, ref eyeXYZ, ref radius, ref cullInfo);
+					elevations.Add(eyeXYZ.Z);
 				}
-				if (list.Count > count)
+				if (elevations.Count > count)
 				{
-					list3.Add(num);
+					movedItemIds.Add(itemId);
 				}
 			}
-			if (list.Count == 0)
+			if (elevations.Count == 0)
 			{
 				return;
 			}
 			// The vertical step is 2% of the camera distance, or 0.2% with Shift. For example, at
 			// 1000 units it is 20, or 2 with Shift.
-			double num5 = ((Keyboard.IsKeyDown(Key.LeftShift) || Keyboard.IsKeyDown(Key.RightShift)) ? 0.002 : 0.02);
-			double num6 = distanceFromCamera * num5;
-			for (int j = 0; j < list.Count; j++)
+			double stepFraction = ((Keyboard.IsKeyDown(Key.LeftShift) || Keyboard.IsKeyDown(Key.RightShift)) ? 0.002 : 0.02);
+			double step = distanceFromCamera * stepFraction;
+			for (int j = 0; j < elevations.Count; j++)
 			{
-				List<double> list2;
-				int index;
-				// Same as list[j] += num6 or list[j] -= num6.
 				if (moveUp)
 				{
-					list2 = list;
-					index = j;
-					list2[index] += num6;
+					elevations[j] += step;
 				}
 				else
 				{
-					list2 = list;
-					index = j;
-					list2[index] -= num6;
+					elevations[j] -= step;
 				}
 			}
-			int num7 = 0;
-			foreach (int num8 in list3)
+			int elevationIndex = 0;
+			foreach (int itemId in movedItemIds)
 			{
-				if (num8 < 0)
+				if (itemId < 0)
 				{
 					continue;
 				}
-				if (_lineOfSightItemsList.Contains(num8))
+				if (_lineOfSightItemsList.Contains(itemId))
 				{
-					WKSPointZ eyeXYZ2 = default(WKSPointZ);
+					WKSPointZ eyeXYZ = default(WKSPointZ);
 					double[] targetsXYZ = new double[0];
 					// When the eye moves, X/Y are NaN and an empty target array is passed. When a
 					// target moves, the eye is read back so it is sent with its current
 					// coordinates.
 					if (SelectedTargetId < 0)
 					{
-						eyeXYZ2.X = double.NaN;
-						eyeXYZ2.Y = double.NaN;
-						eyeXYZ2.Z = list[num7];
+						eyeXYZ.X = double.NaN;
+						eyeXYZ.Y = double.NaN;
+						eyeXYZ.Z = elevations[elevationIndex];
 					}
 					else
 					{
-						double width4 = 0.0;
-						double height2 = 0.0;
-						activeMapViewInternal.Controls.GetExploratoryAnalysisLineOfSight(num8, ref eyeXYZ2, ref targetsXYZ, ref width4, ref height2);
+						double minDistance = 0.0;
+						double maxDistance = 0.0;
+						activeMapViewInternal.Controls.GetExploratoryAnalysisLineOfSight(itemId, ref eyeXYZ, ref targetsXYZ, ref minDistance, ref maxDistance);
                         if (targetsXYZ?.Length > SelectedTargetId * 3 + 2)
 						{
-							targetsXYZ[SelectedTargetId * 3 + 2] = list[num7];
+							targetsXYZ[SelectedTargetId * 3 + 2] = elevations[elevationIndex];
 						}
 					}
-					activeMapViewInternal.Controls.UpdateExploratoryAnalysisLineOfSight(num8, eyeXYZ2, targetsXYZ, double.NaN, double.NaN);
+					activeMapViewInternal.Controls.UpdateExploratoryAnalysisLineOfSight(itemId, eyeXYZ, targetsXYZ, double.NaN, double.NaN);
 				}
-				else if (_threatDomeItemsList.Contains(num8))
+				else if (_threatDomeItemsList.Contains(itemId))
 				{
-					WKSPointZ targetXYZ2 = default(WKSPointZ);
-					targetXYZ2.X = double.NaN;
-					targetXYZ2.Y = double.NaN;
-					targetXYZ2.Z = list[num7];
-					activeMapViewInternal.Controls.UpdateExploratoryAnalysisThreatDome(num8, targetXYZ2, double.NaN, double.NaN);
+					WKSPointZ targetXYZ = default(WKSPointZ);
+					targetXYZ.X = double.NaN;
+					targetXYZ.Y = double.NaN;
+					targetXYZ.Z = elevations[elevationIndex];
+					activeMapViewInternal.Controls.UpdateExploratoryAnalysisThreatDome(itemId, targetXYZ, double.NaN, double.NaN);
 				}
-				else if (_viewshedItemsList.Contains(num8))
+				else if (_viewshedItemsList.Contains(itemId))
 				{
 					CameraInfo cameraInfo = default(CameraInfo);
 					cameraInfo.EyeXYZ.X = double.NaN;
 					cameraInfo.EyeXYZ.Y = double.NaN;
-					cameraInfo.EyeXYZ.Z = list[num7];
+					cameraInfo.EyeXYZ.Z = elevations[elevationIndex];
 					cameraInfo.Heading = double.NaN;
 					cameraInfo.Pitch = double.NaN;
 					WKSPoint wkspoint = default(WKSPoint);
 					wkspoint.X = double.NaN;
 					wkspoint.Y = double.NaN;
-					activeMapViewInternal.Controls.UpdateExploratoryAnalysisViewshed(num8, cameraInfo, wkspoint, double.NaN, double.NaN);
+					activeMapViewInternal.Controls.UpdateExploratoryAnalysisViewshed(itemId, cameraInfo, wkspoint, double.NaN, double.NaN);
 				}
-				else if (_sliceRectItemsList.Contains(num8))
+				else if (_sliceRectItemsList.Contains(itemId))
 				{
-					WKSPointZ eyeXYZ3 = default(WKSPointZ);
-					eyeXYZ3.X = double.NaN;
-					eyeXYZ3.Y = double.NaN;
-					eyeXYZ3.Z = list[num7];
-					WKSPointZ targetXYZ3 = default(WKSPointZ);
-					targetXYZ3.X = double.NaN;
-					targetXYZ3.Y = double.NaN;
-					targetXYZ3.Z = double.NaN;
+					WKSPointZ eyeXYZ = default(WKSPointZ);
+					eyeXYZ.X = double.NaN;
+					eyeXYZ.Y = double.NaN;
+					eyeXYZ.Z = elevations[elevationIndex];
+					WKSPointZ targetXYZ = default(WKSPointZ);
+					targetXYZ.X = double.NaN;
+					targetXYZ.Y = double.NaN;
+					targetXYZ.Z = double.NaN;
 					// As with the NaN fields, the cast -1 is passed where this call sets no cull
 					// direction.
-					activeMapViewInternal.Controls.UpdateExploratoryAnalysisSliceRect(num8, eyeXYZ3, targetXYZ3, double.NaN, double.NaN, (ExploratoryAnalysisCullDirection)(-1));
+					activeMapViewInternal.Controls.UpdateExploratoryAnalysisSliceRect(itemId, eyeXYZ, targetXYZ, double.NaN, double.NaN, (ExploratoryAnalysisCullDirection)(-1));
 				}
-				else if (_sliceBoxItemsList.Contains(num8))
+				else if (_sliceBoxItemsList.Contains(itemId))
 				{
-					WKSPointZ eyeXYZ4 = default(WKSPointZ);
-					eyeXYZ4.X = double.NaN;
-					eyeXYZ4.Y = double.NaN;
-					eyeXYZ4.Z = list[num7];
-					WKSPointZ origin2 = default(WKSPointZ);
-					origin2.X = double.NaN;
-					origin2.Y = double.NaN;
-					origin2.Z = double.NaN;
-					activeMapViewInternal.Controls.UpdateExploratoryAnalysisSliceBox(num8, eyeXYZ4, origin2, double.NaN, (ExploratoryAnalysisCullDirection)(-1));
+					WKSPointZ eyeXYZ = default(WKSPointZ);
+					eyeXYZ.X = double.NaN;
+					eyeXYZ.Y = double.NaN;
+					eyeXYZ.Z = elevations[elevationIndex];
+					WKSPointZ origin = default(WKSPointZ);
+					origin.X = double.NaN;
+					origin.Y = double.NaN;
+					origin.Z = double.NaN;
+					activeMapViewInternal.Controls.UpdateExploratoryAnalysisSliceBox(itemId, eyeXYZ, origin, double.NaN, (ExploratoryAnalysisCullDirection)(-1));
 				}
-				else if (_sliceCylinderItemsList.Contains(num8))
+				else if (_sliceCylinderItemsList.Contains(itemId))
 				{
-					WKSPointZ eyeXYZ5 = default(WKSPointZ);
-					eyeXYZ5.X = double.NaN;
-					eyeXYZ5.Y = double.NaN;
-					eyeXYZ5.Z = list[num7];
-					WKSPointZ targetXYZ4 = default(WKSPointZ);
-					targetXYZ4.X = double.NaN;
-					targetXYZ4.Y = double.NaN;
-					targetXYZ4.Z = double.NaN;
-					activeMapViewInternal.Controls.UpdateExploratoryAnalysisSliceCylinder(num8, eyeXYZ5, targetXYZ4, double.NaN, double.NaN, (ExploratoryAnalysisCullDirection)(-1));
+					WKSPointZ eyeXYZ = default(WKSPointZ);
+					eyeXYZ.X = double.NaN;
+					eyeXYZ.Y = double.NaN;
+					eyeXYZ.Z = elevations[elevationIndex];
+					WKSPointZ targetXYZ = default(WKSPointZ);
+					targetXYZ.X = double.NaN;
+					targetXYZ.Y = double.NaN;
+					targetXYZ.Z = double.NaN;
+					activeMapViewInternal.Controls.UpdateExploratoryAnalysisSliceCylinder(itemId, eyeXYZ, targetXYZ, double.NaN, double.NaN, (ExploratoryAnalysisCullDirection)(-1));
 				}
-				else if (_sliceSphereItemsList.Contains(num8))
+				else if (_sliceSphereItemsList.Contains(itemId))
 				{
-					WKSPointZ eyeXYZ6 = default(WKSPointZ);
-					eyeXYZ6.X = double.NaN;
-					eyeXYZ6.Y = double.NaN;
-					eyeXYZ6.Z = list[num7];
-					activeMapViewInternal.Controls.UpdateExploratoryAnalysisSliceSphere(num8, eyeXYZ6, double.NaN, (ExploratoryAnalysisCullDirection)(-1));
+					WKSPointZ eyeXYZ = default(WKSPointZ);
+					eyeXYZ.X = double.NaN;
+					eyeXYZ.Y = double.NaN;
+					eyeXYZ.Z = elevations[elevationIndex];
+					activeMapViewInternal.Controls.UpdateExploratoryAnalysisSliceSphere(itemId, eyeXYZ, double.NaN, (ExploratoryAnalysisCullDirection)(-1));
 				}
-				num7++;
+				elevationIndex++;
 			}
 		}
 	}

@@ -182,8 +182,7 @@ namespace ArcGIS.Desktop.Mapping
                     return rowIndex - 1;
                 }
                 await ConvertMapViewAsync(projectID, inputMap.URI, conversionType, viewingMode);
-                int rowIndex2 = InternalMapContainer.Count;
-                return rowIndex2 - 1;
+                return InternalMapContainer.Count - 1;
             }
             else if (conversionType == ConversionType.ConversionType_MapType)
             {

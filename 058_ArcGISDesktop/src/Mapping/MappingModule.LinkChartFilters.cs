@@ -247,7 +247,7 @@ namespace ArcGIS.Desktop.Mapping
 
     #endregion
 
-    private sealed partial class abz
+    private sealed partial class DelayedSelectionRestore
     {
       internal async Task delayResetSelectabilityWithNoProgress()
       {
@@ -261,7 +261,7 @@ namespace ArcGIS.Desktop.Mapping
         // The query polygon runs from the origin to the scaled view size. For example, an 800 x
         // 600 view with M11 = M22 = 2 gives (0,0)–(1600,1200). If either product is zero, the
         // current view extent is used instead.
-        double dx = viewSize.Width * m.M11, dy = viewSize.Height * m.M22;
+        double dx = viewSize.Width * transform.M11, dy = viewSize.Height * transform.M22;
         if (dx == 0 || dy == 0)
           extent = mapView.GetExtent();
         else
@@ -299,7 +299,7 @@ namespace ArcGIS.Desktop.Mapping
                 // A mosaic layer is replaced by its selectable sub-layer before the support check.
                 if (_layer is MosaicLayer || _layer is ImageMosaicSubLayer)
                   _layer = GetSelectableMosaicSubLayer(_layer);
-                if (aaan.LayerSupportsSelection(_layer))
+                if (SelectionSupport.LayerSupportsSelection(_layer))
                 {
                   long[] selForLayer = new long[1];
                   if (ss.MapMembers.Contains(_layer) && ss[_layer].Count() > 0)

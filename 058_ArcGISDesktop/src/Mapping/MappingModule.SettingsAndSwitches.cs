@@ -325,14 +325,14 @@ namespace ArcGIS.Desktop.Mapping
               // traces it, so the pane is not shown.
               if (colorizer == null)
                 throw new Exception("SetRasterCustomColorizerInSymbology DeserializeXMLEx failed");
-              string colorizerName1 = colorizer.Name;
-              if (colorizerName1.StartsWith(heading[1]))
+              string candidateName = colorizer.Name;
+              if (candidateName.StartsWith(heading[1]))
               {
                 colorizerXml = toComparecustomColorizers[i];
                 // For names with more than three backslash parts, the third part decides the
                 // meaning of the second. For example, "a\Temp\Variable\b" sets VariableName to
                 // "Temp", while "a\Slope\fn\b" sets RFTName to "Slope".
-                string[] partNames = colorizerName1.Split('\\');
+                string[] partNames = candidateName.Split('\\');
                 if (partNames.Length > 3)
                 {
                   if (partNames[2].ToLower() == "variable")

@@ -174,18 +174,18 @@ namespace ArcGIS.Desktop.Mapping
     /// whose selection it restores, the layers made selectable for it, and the view's size and
     /// transform (the query polygon is the view's area in device units).
     /// </summary>
-    private sealed partial class abz
+    private sealed partial class DelayedSelectionRestore
     {
       internal MapViewInternal mapView;
       internal Map map;
       internal IEnumerable<Layer> layers;
       internal List<Layer> resetLayers = new List<Layer>();
       internal System.Windows.Size viewSize;
-      internal System.Windows.Media.Matrix m;
+      internal System.Windows.Media.Matrix transform;
     }
 
     /// <summary>Which layers the restore of a selection sets a selection on.</summary>
-    private static class aaan
+    private static class SelectionSupport
     {
       internal static bool LayerSupportsSelection(Layer layer) => layer != null && layer.SupportsSelection;
     }

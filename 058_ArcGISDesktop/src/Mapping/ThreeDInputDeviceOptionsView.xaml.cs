@@ -58,13 +58,13 @@ namespace ArcGIS.Desktop.Mapping {
             if (e.RemovedItems.Count <= 0 || !(e.RemovedItems[0] is KeyValuePair<MouseType, string>))
                 return;
             KeyValuePair<MouseType, string> removedItem = (KeyValuePair<MouseType, string>)e.RemovedItems[0];
-            MouseType key1 = removedItem.Key;
-            DevType deviceType = this._vm.GetDeviceType(key1);
+            MouseType removedMouseType = removedItem.Key;
+            DevType deviceType = this._vm.GetDeviceType(removedMouseType);
             if (!MappingModule.Current.DeviceManager.Devices.Keys.Contains(deviceType))
                 return;
             // Iterates over a copy of the button map.
             foreach (KeyValuePair<ButtonID, Entry> keyValuePair in MappingModule.Current.DeviceManager.Devices[deviceType].ButMap.ToList<KeyValuePair<ButtonID, Entry>>())
-                this.FlashEntry(keyValuePair.Value, true, key1);
+                this.FlashEntry(keyValuePair.Value, true, removedMouseType);
         }
 
         /// <summary>
@@ -77,7 +77,7 @@ namespace ArcGIS.Desktop.Mapping {
             if (entry == null)
                 return;
             ButtonID bid = entry.BID;
-            string[] strArray = bid.ToString().Split('_');
+            string[] idParts = bid.ToString().Split('_');
             if (mouseType == MouseType.Unknown)
                 mouseType = this._vm.MouseType;
 
@@ -93,14 +93,14 @@ namespace ArcGIS.Desktop.Mapping {
             }
 
 
-            foreach (string str in strArray) {
-                string name = str;
-                if (str == "LS")
+            foreach (string part in idParts) {
+                string name = part;
+                if (part == "LS")
                     name = "LShift";
-                else if (str == "RS")
+                else if (part == "RS")
                     name = "RShift";
-                string name1 = name + "_" + index.ToString();
-                this.HighlightButton(name1, stop);
+                string rectangleName = name + "_" + index.ToString();
+                this.HighlightButton(rectangleName, stop);
             }
         }
 

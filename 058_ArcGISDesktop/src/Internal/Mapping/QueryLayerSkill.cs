@@ -140,8 +140,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
       }
       if (propertySet != null)
       {
-        int num = propertySet.Count();
-        for (int index = 0; index < num; ++index)
+        int propertyCount = propertySet.Count();
+        for (int index = 0; index < propertyCount; ++index)
         {
           string key;
           object property;
@@ -157,12 +157,12 @@ namespace ArcGIS.Desktop.Internal.Mapping
       {
         // With no property set, UnableToValidateSql comes first, followed by any message caught
         // during validation.
-        string str;
+        string fullMessage;
         if (!string.IsNullOrEmpty(validationErrorMessage))
-          str = QueryTableRes.UnableToValidateSql + "\n" + validationErrorMessage;
+          fullMessage = QueryTableRes.UnableToValidateSql + "\n" + validationErrorMessage;
         else
-          str = QueryTableRes.UnableToValidateSql ?? "";
-        validationErrorMessage = str;
+          fullMessage = QueryTableRes.UnableToValidateSql ?? "";
+        validationErrorMessage = fullMessage;
       }
       // Order of precedence: an exception or cancel message wins, then the DBMS error description,
       // then the generic InvalidQuery text. A property set without ISVALID leaves valid false, so
@@ -171,13 +171,13 @@ namespace ArcGIS.Desktop.Internal.Mapping
         validationErrorMessage = valid ? string.Empty : (!string.IsNullOrEmpty(dbmsError) ? dbmsError : QueryTableRes.InvalidQuery);
       // A valid query gets both add-to-map commands and the edit command. An invalid one gets only
       // the edit command.
-      List<string> stringList = new List<string>();
+      List<string> commandIds = new List<string>();
       if (string.IsNullOrEmpty(validationErrorMessage))
       {
         item.ValidationMessage = QueryTableRes.ValidQuery;
-        stringList.Add("esri_aiassistant_addQueryToCurrentMapButton");
-        stringList.Add("esri_aiassistant_addQueryToNewMapButton");
-        stringList.Add("esri_aiassistant_editQueryButton");
+        commandIds.Add("esri_aiassistant_addQueryToCurrentMapButton");
+        commandIds.Add("esri_aiassistant_addQueryToNewMapButton");
+        commandIds.Add("esri_aiassistant_editQueryButton");
       }
       else
       {
@@ -185,18 +185,18 @@ namespace ArcGIS.Desktop.Internal.Mapping
           ++retryCount;
         else
         {
-          string str1 = this._viewModel.SelectedTables.Count == 0 ? QueryTableRes.TablesNotSelected + "\n" : string.Empty;
+          string tablesPrefix = this._viewModel.SelectedTables.Count == 0 ? QueryTableRes.TablesNotSelected + "\n" : string.Empty;
           // The InvalidQuery prefix is left out for a cancel, because the query was never judged,
           // and when the message already holds that text.
-          string str2 = isCanceled || validationErrorMessage.Contains(QueryTableRes.InvalidQuery) ? string.Empty : QueryTableRes.InvalidQuery + "\n";
-          item.ValidationMessage = str1 + str2 + validationErrorMessage;
+          string invalidPrefix = isCanceled || validationErrorMessage.Contains(QueryTableRes.InvalidQuery) ? string.Empty : QueryTableRes.InvalidQuery + "\n";
+          item.ValidationMessage = tablesPrefix + invalidPrefix + validationErrorMessage;
           retryCount = 0L;
         }
-        stringList.Add("esri_aiassistant_editQueryButton");
+        commandIds.Add("esri_aiassistant_editQueryButton");
       }
       return new AIResponseOverride()
       {
-        Commands = stringList,
+        Commands = commandIds,
         ConversationItem = item
       };
     }
@@ -215,24 +215,23 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// </summary>
     private static bool HasDifferentSrids(List<SqlTable> tables)
     {
-      List<Field[]> list = tables.Select<SqlTable, Field[]>((Func<SqlTable, Field[]>) (t => t.Fields)).ToList<Field[]>();
-      List<int?> nullableList = new List<int?>();
-      foreach (IEnumerable<Field> source in list)
+      List<Field[]> tableFields = tables.Select<SqlTable, Field[]>((Func<SqlTable, Field[]>) (t => t.Fields)).ToList<Field[]>();
+      List<int?> srids = new List<int?>();
+      foreach (IEnumerable<Field> source in tableFields)
       {
-        List<int?> nullList = source.ToList<Field>().Select<Field, int?>((Func<Field, int?>) (g =>
+        List<int?> tableSrids = source.ToList<Field>().Select<Field, int?>((Func<Field, int?>) (g =>
         {
           FieldGeometryDef geometryDef = g.GeometryDef;
           return geometryDef != null ? geometryDef.SpatialReference.Wkid : new int?();
         })).Where<int?>((Func<int?, bool>) (wkid =>
         {
           int? nullable = wkid;
-          int num = -1;
-          return nullable.GetValueOrDefault() > num & nullable.HasValue;
+          return nullable.GetValueOrDefault() > -1 & nullable.HasValue;
         })).ToList<int?>();
-        switch (nullList.Count<int?>())
+        switch (tableSrids.Count<int?>())
         {
           case 1:
-            nullableList.Add(nullList.First<int?>());
+            srids.Add(tableSrids.First<int?>());
             continue;
           case 0:
             continue;
@@ -242,7 +241,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
             throw new Exception(QueryTableRes.SelectedTableArcgisRelationalSchemaHasMoreThanOneSpatialColumn);
         }
       }
-      return nullableList.Distinct<int?>().Count<int?>() > 1;
+      return srids.Distinct<int?>().Count<int?>() > 1;
     }
   }
 }

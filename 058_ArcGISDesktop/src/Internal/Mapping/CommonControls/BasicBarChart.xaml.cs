@@ -71,12 +71,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
     /// </summary>
     private static void OnPropertiesChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
-      BasicBarChart obj = d as BasicBarChart;
-      if (obj != null)
+      BasicBarChart chart = d as BasicBarChart;
+      if (chart != null)
       {
-        if (obj._basicBarCharViewModel != null)
+        if (chart._basicBarCharViewModel != null)
         {
-          obj._basicBarCharViewModel.SetInfos(e.NewValue as ObservableCollection<BasicBarChartInfo>);
+          chart._basicBarCharViewModel.SetInfos(e.NewValue as ObservableCollection<BasicBarChartInfo>);
         }
       }
     }
@@ -105,12 +105,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
 
     private static void OnLeftLabelChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
-      BasicBarChart obj = d as BasicBarChart;
-      if (obj != null)
+      BasicBarChart chart = d as BasicBarChart;
+      if (chart != null)
       {
-        if (obj._basicBarCharViewModel != null)
+        if (chart._basicBarCharViewModel != null)
         {
-          obj._basicBarCharViewModel.SetLeftLabel(e.NewValue as string);
+          chart._basicBarCharViewModel.SetLeftLabel(e.NewValue as string);
         }
       }
     }
@@ -135,12 +135,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
 
     private static void OnRightLabelChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
-      BasicBarChart obj = d as BasicBarChart;
-      if (obj != null)
+      BasicBarChart chart = d as BasicBarChart;
+      if (chart != null)
       {
-        if (obj._basicBarCharViewModel != null)
+        if (chart._basicBarCharViewModel != null)
         {
-          obj._basicBarCharViewModel.SetRightLabel(e.NewValue as string);
+          chart._basicBarCharViewModel.SetRightLabel(e.NewValue as string);
         }
       }
     }

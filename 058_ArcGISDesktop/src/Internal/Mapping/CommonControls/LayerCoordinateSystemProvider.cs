@@ -69,12 +69,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
         for (int i = 0; i < count; i++)
         {
           string Key = string.Empty;
-          object obj;
+          object value;
           // The key is looked up as a layer anywhere in the map, nested layers included. Entries
           // with no matching layer or no coordinate system info are dropped, and the layer's
           // display name is used as the label.
-          qryInterface.GetKeyValue(i, out Key, out obj);
-          var csInfo = obj as ICoordinateSystemInfoInterop;
+          qryInterface.GetKeyValue(i, out Key, out value);
+          var csInfo = value as ICoordinateSystemInfoInterop;
           var lyr = map.FindLayer(Key, true);
           if (lyr != null && csInfo != null)
             layerCsMap.Add(new Tuple<string, ICoordinateSystemInfoInterop>(lyr.Name, csInfo));
@@ -88,9 +88,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
         for (int i = 0; i < qryInterface.Count(); i++)
         {
           string key = string.Empty;
-          object obj;
-          qryInterface.GetKeyValue(i, out key, out obj);
-          var csInfo = obj as ICoordinateSystemInfoInterop;
+          object value;
+          qryInterface.GetKeyValue(i, out key, out value);
+          var csInfo = value as ICoordinateSystemInfoInterop;
           // Here the key itself is the label, so entries with an empty key are skipped.
           if (csInfo != null && !string.IsNullOrEmpty(key))
             layerCsMap.Add(new Tuple<string, ICoordinateSystemInfoInterop>(key, csInfo));

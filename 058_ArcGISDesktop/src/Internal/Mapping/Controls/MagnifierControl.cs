@@ -70,14 +70,14 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls
 			MinWidth = 80;
 			View = mapView;
 
-			var mapView2 = new CIMMapView { InstanceID = -1 };
-			mapView.QueryDefinition(mapView2);
+			var viewDefinition = new CIMMapView { InstanceID = -1 };
+			mapView.QueryDefinition(viewDefinition);
 
 			_parentMapView = mapView;
 
-			var mapView3 = _parentMapView.ToMapView();
-			if (mapView3 != null)
-				mapView3.ViewSizeChanged += MapView_ViewSizeChanged;
+			var parentView = _parentMapView.ToMapView();
+			if (parentView != null)
+				parentView.ViewSizeChanged += MapView_ViewSizeChanged;
 
 			_scaleBtn.Visibility = mapView.Is2D ? Visibility.Visible : Visibility.Collapsed;
 			_heightBtn.Visibility = mapView.Is2D ? Visibility.Collapsed : Visibility.Visible;

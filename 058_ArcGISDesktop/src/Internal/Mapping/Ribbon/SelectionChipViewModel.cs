@@ -101,10 +101,10 @@ namespace ArcGIS.Desktop.Internal.Mapping.Ribbon
           Enumerable.Where<ValueTuple<Layer, IEnumerable<long>>>(this.CurrentPointSelection.GetLayerSelection(), (Func<ValueTuple<Layer, IEnumerable<long>>, bool>) (layerSel => (object) layerSel.Item1 != null && layerSel.Item2 != null)))
         {
           tempList.Add(new SelectedItemViewModel(this, layer, -1L, true));
-          foreach (long num in oiDs)
+          foreach (long oid in oiDs)
           {
-            tempList.Add(new SelectedItemViewModel(this, layer, num, false));
-            list.Add(Tuple.Create<int, int>(((IInternalMapMember) layer).ID, (int) num));
+            tempList.Add(new SelectedItemViewModel(this, layer, oid, false));
+            list.Add(Tuple.Create<int, int>(((IInternalMapMember) layer).ID, (int) oid));
           }
         }
         // -1 makes the next forward step land on index 1, the first feature row, since index 0 is
@@ -141,11 +141,11 @@ namespace ArcGIS.Desktop.Internal.Mapping.Ribbon
     public void FlashFeature(object dataContext)
     {
       SelectedItemViewModel selectedItemViewModel = dataContext as SelectedItemViewModel;
-      MapViewInternal internal1 = MappingModule.ActiveMapViewInternal;
+      MapViewInternal mapView = MappingModule.ActiveMapViewInternal;
       // Header rows, a missing active view or disabled flash effects make this a no-op.
-      if (selectedItemViewModel?.Layer == null || selectedItemViewModel.IsLayer || internal1 == null || FrameworkApplication.ApplicationProperties.FlashEffectsDisabled)
+      if (selectedItemViewModel?.Layer == null || selectedItemViewModel.IsLayer || mapView == null || FrameworkApplication.ApplicationProperties.FlashEffectsDisabled)
         return;
-      internal1.FlashFeature(((IInternalMapMember) selectedItemViewModel.Layer).ID, selectedItemViewModel.OID, new bool?(), true);
+      mapView.FlashFeature(((IInternalMapMember) selectedItemViewModel.Layer).ID, selectedItemViewModel.OID, new bool?(), true);
     }
 
     public FrameworkElement Control
@@ -200,16 +200,16 @@ namespace ArcGIS.Desktop.Internal.Mapping.Ribbon
       this.CurrentItemIndex = currentItemIndex;
       if (currentItemIndex >= this.SelectedItemsList.Count)
         this.CurrentItemIndex = 0;
-      SelectedItemViewModel selectedItemViewModel1 = this.SelectedItemsList[this.CurrentItemIndex];
-      if (selectedItemViewModel1.IsLayer)
+      SelectedItemViewModel nextItem = this.SelectedItemsList[this.CurrentItemIndex];
+      if (nextItem.IsLayer)
       {
         currentItemIndex = this.CurrentItemIndex + 1;
         this.CurrentItemIndex = currentItemIndex;
-        selectedItemViewModel1 = this.SelectedItemsList[currentItemIndex];
+        nextItem = this.SelectedItemsList[currentItemIndex];
       }
-      this.FlashFeature((object) selectedItemViewModel1);
+      this.FlashFeature((object) nextItem);
       this.NotifyPropertyChanged("CurrentItemIndex");
-      return selectedItemViewModel1;
+      return nextItem;
     }
 
     private async Task UpdateSelection(Layer layer, long oid)

@@ -235,36 +235,36 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.QueryBuilder
       }
 
       // Remove any formatting that may be on this in preparation for inserting it into the predicate's formatted value.
-      string value2 = string.Empty;
+      string unformattedValue = string.Empty;
       // Numeric and OID fields keep the typed text unchanged. All other types have the field's
       // value formatting and the SQL quotes removed.
       if (clause.Field.TypeInfo.Type == esriFieldType.esriFieldTypeDouble)
       {
-        value2 = clause.Value;
+        unformattedValue = clause.Value;
       }
       else if (clause.Field.TypeInfo.Type == esriFieldType.esriFieldTypeSingle)
       {
-        value2 = clause.Value;
+        unformattedValue = clause.Value;
       }
       else if (clause.Field.TypeInfo.Type == esriFieldType.esriFieldTypeInteger)
       {
-        value2 = clause.Value;
+        unformattedValue = clause.Value;
       }
       else if (clause.Field.TypeInfo.Type == esriFieldType.esriFieldTypeBigInteger)
       {
-        value2 = clause.Value;
+        unformattedValue = clause.Value;
       }
       else if (clause.Field.TypeInfo.Type == esriFieldType.esriFieldTypeSmallInteger)
       {
-        value2 = clause.Value;
+        unformattedValue = clause.Value;
       }
       else if (clause.Field.TypeInfo.Type == esriFieldType.esriFieldTypeOID)
       {
-        value2 = clause.Value;
+        unformattedValue = clause.Value;
       }
       else
       {
-        value2 = QueryBuilderUtils.UnQuotedText(_sqlSyntax,
+        unformattedValue = QueryBuilderUtils.UnQuotedText(_sqlSyntax,
           clause.Field.RemoveFieldValueFormatting(clause.Value));
       }
 
@@ -273,7 +273,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.QueryBuilder
       QueryBuilderPredicateInfo predicate = clause.Predicate;
       // An empty value skips every rewrite, so the clause keeps its predicate and gets an empty
       // value.
-      if (!String.IsNullOrEmpty(value2))
+      if (!String.IsNullOrEmpty(unformattedValue))
       {
         switch (_predicate)
         {
@@ -297,44 +297,44 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.QueryBuilder
             {
               // Tells whether the last character is escaped. An escaped trailing wildcard is
               // literal text, so the pattern must not be read as "begins with".
-              bool charEscaped = _sqlSyntax.IsCharEscaped(value2, clause.EscapeCharacter, (value2.Length - 1));
+              bool charEscaped = _sqlSyntax.IsCharEscaped(unformattedValue, clause.EscapeCharacter, (unformattedValue.Length - 1));
               string wildcard = _sqlSyntax.GetSpecialCharacter(esriSQLSpecialCharacters.esriSQL_WildcardManyMatch);
-              bool startsWithWildcard = value2.StartsWith(wildcard);
-              bool endsWithWildcard = value2.EndsWith(wildcard);
+              bool startsWithWildcard = unformattedValue.StartsWith(wildcard);
+              bool endsWithWildcard = unformattedValue.EndsWith(wildcard);
               bool NOT = (_predicate == ServiceContracts.QueryBuilderPredicates.esriSQL_NOT_LIKE);
               // Reads a typed LIKE pattern back into the narrower choices. With % as the wildcard,
               // %abc% stays LIKE with abc, abc% becomes LIKE_BEGINS with abc, and %abc becomes
               // LIKE_ENDS with abc. The length guard keeps a lone % from reaching Substring with a
               // negative length. That value falls to the next branch and becomes an empty
               // LIKE_BEGINS value.
-              if (startsWithWildcard && endsWithWildcard && !charEscaped && value2.Length > 1)
-                value2 = value2.Substring(wildcard.Length, value2.Length - (2 * wildcard.Length));
+              if (startsWithWildcard && endsWithWildcard && !charEscaped && unformattedValue.Length > 1)
+                unformattedValue = unformattedValue.Substring(wildcard.Length, unformattedValue.Length - (2 * wildcard.Length));
               else if (endsWithWildcard && !charEscaped)
               {
-                value2 = value2.Substring(0, value2.Length - (wildcard.Length));
+                unformattedValue = unformattedValue.Substring(0, unformattedValue.Length - (wildcard.Length));
                 predicate = clause.Field.TypeInfo.GetPredicateInfo(NOT ? ServiceContracts.QueryBuilderPredicates.esriSQL_NOT_LIKE_BEGINS :
                   ServiceContracts.QueryBuilderPredicates.esriSQL_LIKE_BEGINS);
               }
               else if (startsWithWildcard)
               {
-                value2 = value2.Substring(wildcard.Length);
+                unformattedValue = unformattedValue.Substring(wildcard.Length);
                 predicate = clause.Field.TypeInfo.GetPredicateInfo(NOT ? ServiceContracts.QueryBuilderPredicates.esriSQL_NOT_LIKE_ENDS :
                   ServiceContracts.QueryBuilderPredicates.esriSQL_LIKE_ENDS);
               }
               // Escape characters are removed only after the wildcards are trimmed, because the
               // trimming depends on whether the final wildcard was escaped. With \ as the escape,
               // ab\% keeps LIKE and yields ab%.
-              value2 = RemoveEscapeCharacters(value2, clause.EscapeCharacter);
+              unformattedValue = RemoveEscapeCharacters(unformattedValue, clause.EscapeCharacter);
               break;
             }
           case ServiceContracts.QueryBuilderPredicates.esriSQL_LIKE_BEGINS:
           case ServiceContracts.QueryBuilderPredicates.esriSQL_NOT_LIKE_BEGINS:
             {
-              bool charEscaped = _sqlSyntax.IsCharEscaped(value2, clause.EscapeCharacter, (value2.Length - 1));
+              bool charEscaped = _sqlSyntax.IsCharEscaped(unformattedValue, clause.EscapeCharacter, (unformattedValue.Length - 1));
               string wildcard = _sqlSyntax.GetSpecialCharacter(esriSQLSpecialCharacters.esriSQL_WildcardManyMatch);
-              if (value2.EndsWith(wildcard) && !charEscaped)
-                value2 = value2.Substring(0, value2.Length - (wildcard.Length));
-              value2 = RemoveEscapeCharacters(value2, clause.EscapeCharacter);
+              if (unformattedValue.EndsWith(wildcard) && !charEscaped)
+                unformattedValue = unformattedValue.Substring(0, unformattedValue.Length - (wildcard.Length));
+              unformattedValue = RemoveEscapeCharacters(unformattedValue, clause.EscapeCharacter);
               break;
             }
           case ServiceContracts.QueryBuilderPredicates.esriSQL_LIKE_ENDS:
@@ -343,47 +343,47 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.QueryBuilder
               string wildcard = _sqlSyntax.GetSpecialCharacter(esriSQLSpecialCharacters.esriSQL_WildcardManyMatch);
               // A leading wildcard cannot be preceded by an escape character, so no escape test is
               // needed here.
-              if (value2.StartsWith(wildcard))
-                value2 = value2.Substring(wildcard.Length);
-              value2 = RemoveEscapeCharacters(value2, clause.EscapeCharacter);
+              if (unformattedValue.StartsWith(wildcard))
+                unformattedValue = unformattedValue.Substring(wildcard.Length);
+              unformattedValue = RemoveEscapeCharacters(unformattedValue, clause.EscapeCharacter);
               break;
             }
           case ServiceContracts.QueryBuilderPredicates.esriSQL_IN:
             {
               // The PERCENT form is tested first because "SELECT TOP 10" is also a prefix of
               // "SELECT TOP 10 PERCENT".
-              if (value2.StartsWith("SELECT TOP 10 PERCENT", StringComparison.InvariantCultureIgnoreCase))
+              if (unformattedValue.StartsWith("SELECT TOP 10 PERCENT", StringComparison.InvariantCultureIgnoreCase))
                 predicate = clause.Field.TypeInfo.GetPredicateInfo(ServiceContracts.QueryBuilderPredicates.esriSQL_IN_TOP_10_PCT);
-              else if (value2.StartsWith("SELECT TOP 10", StringComparison.InvariantCultureIgnoreCase))
+              else if (unformattedValue.StartsWith("SELECT TOP 10", StringComparison.InvariantCultureIgnoreCase))
                 predicate = clause.Field.TypeInfo.GetPredicateInfo(ServiceContracts.QueryBuilderPredicates.esriSQL_IN_TOP_10);
 
-              // The list is rebuilt from clause.Value, not from value2, so each item goes through
+              // The list is rebuilt from clause.Value, not from unformattedValue, so each item goes through
               // the field's own unformatting instead of the unquoting above.
-              value2 = RemoveFormattingFromList(clause);
+              unformattedValue = RemoveFormattingFromList(clause);
               break;
             }
           case ServiceContracts.QueryBuilderPredicates.esriSQL_NOT_IN:
             {
-              value2 = RemoveFormattingFromList(clause);
+              unformattedValue = RemoveFormattingFromList(clause);
               break;
             }
           case ServiceContracts.QueryBuilderPredicates.esriSQL_LT:
             {
-              if (IsAverageSubClause(value2))
+              if (IsAverageSubClause(unformattedValue))
               {
                 predicate = clause.Field.TypeInfo.GetPredicateInfo(ServiceContracts.QueryBuilderPredicates.esriSQL_LT_AVG);
                 // The typed subquery is replaced by one generated for the current field and table,
                 // so any other text in it is not kept.
-                value2 = GetAverageSubClause(clause);
+                unformattedValue = GetAverageSubClause(clause);
               }
               break;
             }
           case ServiceContracts.QueryBuilderPredicates.esriSQL_GT:
             {
-              if (IsAverageSubClause(value2))
+              if (IsAverageSubClause(unformattedValue))
               {
                 predicate = clause.Field.TypeInfo.GetPredicateInfo(ServiceContracts.QueryBuilderPredicates.esriSQL_GT_AVG);
-                value2 = GetAverageSubClause(clause);
+                unformattedValue = GetAverageSubClause(clause);
               }
               break;
             }
@@ -391,20 +391,20 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.QueryBuilder
             {
               // A typed null cannot be compared with =, so the clause becomes IS NULL and the
               // value is cleared. NeedsValue is false for IS NULL.
-              if (value2.ToLower() == "null")
+              if (unformattedValue.ToLower() == "null")
               {
                 // This needs to be IS NULL
-                value2 = string.Empty;
+                unformattedValue = string.Empty;
                 predicate = clause.Field.TypeInfo.GetPredicateInfo(ServiceContracts.QueryBuilderPredicates.esriSQL_IS_NULL);
               }
               break;
             }
           case ServiceContracts.QueryBuilderPredicates.esriSQL_NOT_EQ:
             {
-              if (value2.ToLower() == "null")
+              if (unformattedValue.ToLower() == "null")
               {
                 // This needs to be IS NOT NULL
-                value2 = string.Empty;
+                unformattedValue = string.Empty;
                 predicate = clause.Field.TypeInfo.GetPredicateInfo(ServiceContracts.QueryBuilderPredicates.esriSQL_IS_NOT_NULL);
               }
               break;
@@ -414,7 +414,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.QueryBuilder
 
         }
       }
-      clause.Value = value2;
+      clause.Value = unformattedValue;
       clause.Predicate = predicate;
     }
 

@@ -569,9 +569,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.TimeSlider
 			// An unlisted unit returns 1.
 			duration = 1;
 
-			var endTime2 = TimeSliderUtilities.GetDateTime(endTime);
-			var startTime2 = TimeSliderUtilities.GetDateTime(startTime);
-			var timeSpan = endTime2.Subtract(startTime2);
+			var endDate = TimeSliderUtilities.GetDateTime(endTime);
+			var startDate = TimeSliderUtilities.GetDateTime(startTime);
+			var timeSpan = endDate.Subtract(startDate);
 
 			switch (unit)
 			{
@@ -598,19 +598,19 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.TimeSlider
 				case TimeUnit.Months:
 					// Months and years compare calendar fields only and ignore days. Jan 31 to Feb
 					// 1 is 1 month, and Jan 1 to Dec 31 of the same year is 0 years.
-					duration = (((double)endTime2.Year - (double)startTime2.Year) * 12.0) + ((double)endTime2.Month - (double)startTime2.Month);
+					duration = (((double)endDate.Year - (double)startDate.Year) * 12.0) + ((double)endDate.Month - (double)startDate.Month);
 					break;
 
 				case TimeUnit.Years:
-					duration = ((double)endTime2.Year - (double)startTime2.Year) * 1.0;
+					duration = ((double)endDate.Year - (double)startDate.Year) * 1.0;
 					break;
 
 				case TimeUnit.Decades:
-					duration = (((double)endTime2.Year - (double)startTime2.Year) * 1.0) / 10.0;
+					duration = (((double)endDate.Year - (double)startDate.Year) * 1.0) / 10.0;
 					break;
 
 				case TimeUnit.Centuries:
-					duration = (((double)endTime2.Year - (double)startTime2.Year) * 1.0) / 100.0;
+					duration = (((double)endDate.Year - (double)startDate.Year) * 1.0) / 100.0;
 					break;
 			}
 		}

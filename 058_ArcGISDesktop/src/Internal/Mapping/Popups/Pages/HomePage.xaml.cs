@@ -482,7 +482,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
 				return;
 			}
 
-			var result2 = false;
+			var found = false;
 
 			_popupGridSnapVM.EndSnap();
 
@@ -499,8 +499,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
 			{
 				SnapBound bound = new SnapBound();
 
-				(result2, bound) = GetLowerBound(e, sourceData);
-				if (!result2)
+				(found, bound) = GetLowerBound(e, sourceData);
+				if (!found)
 				{
 					_popupGridSnapVM.CanStartSnap = false;
 					return;
@@ -525,8 +525,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
 			{
 				SnapBound bound = new SnapBound();
 
-				(result2, bound) = GetUpperBound(e, sourceData);
-				if (!result2)
+				(found, bound) = GetUpperBound(e, sourceData);
+				if (!found)
 				{
 					_popupGridSnapVM.CanStartSnap = false;
 					return;

@@ -103,16 +103,16 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPage
         if (value == _mapUpdateHints[0] || _mapUpdateHints[0] == MapUpdateHint.Other)
           return;
 
-        var value2 = value;
+        var hint = value;
 
         if (_mapUpdateHints[0] != MapUpdateHint.None)
-          value2 = MapUpdateHint.Other;
+          hint = MapUpdateHint.Other;
 
         //One update is persisted to all. Same map update hint
         //is used for all. Any change is applied to all.
         for (int i = 0; i < _mapUpdateHints.Count; i++)
         {
-          _mapUpdateHints[i] = value2;
+          _mapUpdateHints[i] = hint;
         }
       }
     }

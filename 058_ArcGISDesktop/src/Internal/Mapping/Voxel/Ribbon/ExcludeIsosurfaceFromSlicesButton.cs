@@ -47,10 +47,10 @@ namespace ArcGIS.Desktop.Internal.Mapping.Voxel.Ribbon
 
 			// Any null entry, or any entry whose flag differs, makes the state indeterminate
 			// (null).
-			var flag = (bool?)selectedIsosurfaces[0]?.GetPropertyValue(VoxelIsosurfaceProperty.Sliceable);
+			var firstSliceable = (bool?)selectedIsosurfaces[0]?.GetPropertyValue(VoxelIsosurfaceProperty.Sliceable);
 			for (var i = 1; i < selectedIsosurfaces.Count; ++i)
 			{
-				if (selectedIsosurfaces[i] != null && flag == (bool?)selectedIsosurfaces[i].GetPropertyValue(VoxelIsosurfaceProperty.Sliceable))
+				if (selectedIsosurfaces[i] != null && firstSliceable == (bool?)selectedIsosurfaces[i].GetPropertyValue(VoxelIsosurfaceProperty.Sliceable))
 				{
 					continue;
 				}
@@ -58,7 +58,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Voxel.Ribbon
 				return Task.FromResult(default(bool?));
 			}
 
-			return Task.FromResult(!flag);
+			return Task.FromResult(!firstSliceable);
 		}
 
 		public override Task ApplyAsync(bool flag)

@@ -167,12 +167,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.Layer
             string tmpKey;
             object tmpValue;
             baseNetworkProperty.GetKeyValue(number, out tmpKey, out tmpValue);
-            string tmpValue1 = tmpValue as string;
-            if (!string.IsNullOrEmpty(tmpValue1))
+            string stringValue = tmpValue as string;
+            if (!string.IsNullOrEmpty(stringValue))
             {
               if (tmpKey.StartsWith("DatasetUpgrade_"))
               {
-                _generalProperties.Add(new NameValuePairViewModel(LocalResources.NetworkPropertiesViewRes.Upgraded, tmpValue1, true));
+                _generalProperties.Add(new NameValuePairViewModel(LocalResources.NetworkPropertiesViewRes.Upgraded, stringValue, true));
                 Has_Upgraded++;
               }
             }
