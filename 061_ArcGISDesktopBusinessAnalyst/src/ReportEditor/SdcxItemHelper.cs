@@ -33,7 +33,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.ReportEditor
         public override string GetAllResourcesJson()
         {
             // Created is -1 and size is fixed at 12345 rather than read from the file.
-            string str = "{\"resource\":\"" + Path.GetFileName(path_) + "\",\"created\":-1,\"size\":12345,\"access\":\"inherit\"}";
+            string resourceJson = "{\"resource\":\"" + Path.GetFileName(path_) + "\",\"created\":-1,\"size\":12345,\"access\":\"inherit\"}";
             var total = 1;
             var num = 1;
             // Paged listing with one page: start 1, num 1 and nextStart -1, which marks no further
@@ -44,7 +44,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.ReportEditor
                     ""start"":1,
                     ""num"":{num},
                     ""nextStart"":-1,
-                    ""resources"":[{str}]
+                    ""resources"":[{resourceJson}]
                 }}";
             return r;
         }

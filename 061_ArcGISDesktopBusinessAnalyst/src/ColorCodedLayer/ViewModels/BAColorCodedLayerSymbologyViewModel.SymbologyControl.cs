@@ -70,14 +70,14 @@ namespace ArcGIS.Desktop.BusinessAnalyst.ColorCodedLayer.ViewModels
 							{
 							case FeatureRendererType.Unique:
 							{
-								ObservableCollection<ClassBreakContainer> breaksToDisplayWithNullOrNa2 = GetBreaksToDisplayWithNullOrNa((SelectedClassificationMethod as UniqueValueClassificationMethod).GetBreaks());
-								IEnumerable<ColorRampItem> source2 = _colorRampService.RetrieveColorRamps(context);
-								ColorRampItem selectedColorRamp2 = _selectedColorRampItem;
+								ObservableCollection<ClassBreakContainer> uniqueBreaks = GetBreaksToDisplayWithNullOrNa((SelectedClassificationMethod as UniqueValueClassificationMethod).GetBreaks());
+								IEnumerable<ColorRampItem> colorRamps = _colorRampService.RetrieveColorRamps(context);
+								ColorRampItem selectedColorRamp = _selectedColorRampItem;
 								// Keeps the user's ramp when it is still offered by the service,
 								// else falls back to the default ramp.
-								ColorRampItem colorRampItem = ((selectedColorRamp2 != null) ? source2.FirstOrDefault((ColorRampItem r) => r.Id == selectedColorRamp2.Id) : null) ?? source2.FirstOrDefault((ColorRampItem r) => r.IsDefault);
+								ColorRampItem colorRampItem = ((selectedColorRamp != null) ? colorRamps.FirstOrDefault((ColorRampItem r) => r.Id == selectedColorRamp.Id) : null) ?? colorRamps.FirstOrDefault((ColorRampItem r) => r.IsDefault);
 								// An empty break list leaves the ramp colors untouched.
-								if (breaksToDisplayWithNullOrNa2.Count > 0 && colorRampItem.UpdateColors(breaksToDisplayWithNullOrNa2.Count))
+								if (uniqueBreaks.Count > 0 && colorRampItem.UpdateColors(uniqueBreaks.Count))
 								{
 									updatedColorRamp = true;
 								}
@@ -85,19 +85,19 @@ namespace ArcGIS.Desktop.BusinessAnalyst.ColorCodedLayer.ViewModels
 								// into the existing collection.
 								if (_breaksToDisplayWithNullOrNa == null || _breaksToDisplayWithNullOrNa.Count == 0)
 								{
-									_breaksToDisplayWithNullOrNa = breaksToDisplayWithNullOrNa2;
+									_breaksToDisplayWithNullOrNa = uniqueBreaks;
 								}
 								else
 								{
-									Reconcile(breaksToDisplayWithNullOrNa2, ref _breaksToDisplayWithNullOrNa);
+									Reconcile(uniqueBreaks, ref _breaksToDisplayWithNullOrNa);
 								}
 								break;
 							}
 							case FeatureRendererType.ClassBreaks:
 							{
-								IEnumerable<ColorRampItem> source = _colorRampService.RetrieveColorRamps(context);
+								IEnumerable<ColorRampItem> colorRamps = _colorRampService.RetrieveColorRamps(context);
 								ColorRampItem selectedColorRamp = _selectedColorRampItem;
-								ColorRampItem colorRampItem = ((selectedColorRamp != null) ? source.FirstOrDefault((ColorRampItem r) => r.Id == selectedColorRamp.Id) : null) ?? source.FirstOrDefault((ColorRampItem r) => r.IsDefault);
+								ColorRampItem colorRampItem = ((selectedColorRamp != null) ? colorRamps.FirstOrDefault((ColorRampItem r) => r.Id == selectedColorRamp.Id) : null) ?? colorRamps.FirstOrDefault((ColorRampItem r) => r.IsDefault);
 								if (_classBreaksToDisplayWithNullOrNa.Count > 0 && colorRampItem.UpdateColors(_classBreaksToDisplayWithNullOrNa.Count))
 								{
 									updatedColorRamp = true;

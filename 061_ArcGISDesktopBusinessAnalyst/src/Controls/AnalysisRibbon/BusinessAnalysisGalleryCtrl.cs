@@ -476,8 +476,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.Controls.AnalysisRibbon
       this.InfographicsEditorVisible = dataSourceSettings.SourceType != DataSourceType.Online && File.Exists(InfographicEditorViewModel.WebAppPath);
       this.AddBADataVisible = dataSourceSettings.SourceType != DataSourceType.Online;
       // Availability is checked on the QueuedTask thread before the visibility property is set.
-      bool flag = await QueuedTask.Run<bool>((Func<bool>) (() => BAServicesManager.Instance.ColorCodedLayerService.IsColorCodedLayerAvailable()), TaskCreationOptions.None);
-      this.ColorCodedLayerVisible = flag;
+      this.ColorCodedLayerVisible = await QueuedTask.Run<bool>((Func<bool>) (() => BAServicesManager.Instance.ColorCodedLayerService.IsColorCodedLayerAvailable()), TaskCreationOptions.None);
       // The base open and focus run only after all visibility flags are set.
       base.OnDropDownOpened();
       ((UIElement) this.Content).Focus();
@@ -517,15 +516,15 @@ namespace ArcGIS.Desktop.BusinessAnalyst.Controls.AnalysisRibbon
         return;
       // Reads a ';'-separated list of group names from HKCU under the product's Settings key.
       // Names prefixed with '#' are hidden.
-      string str = string.Empty;
-            string name = "Software\\ESRI\\" + ArcGIS.Desktop.Internal.Framework.FrameworkApplication.ProductID + "\\Settings";
+      string savedGroups = string.Empty;
+            string settingsKeyPath = "Software\\ESRI\\" + ArcGIS.Desktop.Internal.Framework.FrameworkApplication.ProductID + "\\Settings";
 
       try
       {
                 RegistryKey currentUser = Microsoft.Win32.Registry.CurrentUser;
         // A missing key makes OpenSubKey return null; the exception this causes is swallowed,
         // leaving the string empty.
-        str = currentUser.OpenSubKey(name).GetValue("BusinessAnalystDropDownGroups") as string;
+        savedGroups = currentUser.OpenSubKey(settingsKeyPath).GetValue("BusinessAnalystDropDownGroups") as string;
       }
       catch
       {
@@ -538,11 +537,11 @@ namespace ArcGIS.Desktop.BusinessAnalyst.Controls.AnalysisRibbon
       VariableListsVisible = true;
       DataSourceVisible = true;
       // With no saved value, every group stays visible.
-      if (string.IsNullOrEmpty(str))
+      if (string.IsNullOrEmpty(savedGroups))
         return;
-      foreach (string str1 in str.Split(';'))
+      foreach (string groupEntry in savedGroups.Split(';'))
       {
-        switch (str1)
+        switch (groupEntry)
         {
           case "#TargetMarketing":
             this.TargetMarketingVisible = false;
@@ -594,24 +593,21 @@ namespace ArcGIS.Desktop.BusinessAnalyst.Controls.AnalysisRibbon
           values.Add("#DataSource");
         else
           values.Add("DataSource");
-                string name1 = "Software\\ESRI\\" + ArcGIS.Desktop.Internal.Framework.FrameworkApplication.ProductID + "\\Settings";
-                RegistryKey currentUser1 = Microsoft.Win32.Registry.CurrentUser;
-        RegistryKey registryKey = currentUser1.OpenSubKey(name1, true);
+                string settingsKeyPath = "Software\\ESRI\\" + ArcGIS.Desktop.Internal.Framework.FrameworkApplication.ProductID + "\\Settings";
+                RegistryKey currentUser = Microsoft.Win32.Registry.CurrentUser;
+        RegistryKey registryKey = currentUser.OpenSubKey(settingsKeyPath, true);
         // The key is created when absent so the first save succeeds. Any registry failure is
         // swallowed and the settings are not saved.
         if (registryKey == null)
         {
-          RegistryKey currentUser2 = Microsoft.Win32.Registry.CurrentUser;
-          string name2 = name1;
-          int num = 1;
-                    registryKey = currentUser2.CreateSubKey(name2,num != 0);
+                    registryKey = currentUser.CreateSubKey(settingsKeyPath, true);
         }
         RegistryKey userKey = registryKey;
-        string name3 = "BusinessAnalystDropDownGroups";
+        string valueName = "BusinessAnalystDropDownGroups";
         // The list always holds five items, so Aggregate never runs on an empty sequence.
         string AppName = values.Aggregate<string>((Func<string, string, string>) ((x, y) => x + ";" + y));
                 using (userKey)
-                  userKey.SetValue(name3, AppName);
+                  userKey.SetValue(valueName, AppName);
       }
       catch
       {

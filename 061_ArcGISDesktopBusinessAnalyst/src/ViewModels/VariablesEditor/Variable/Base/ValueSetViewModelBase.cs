@@ -31,8 +31,8 @@ namespace ArcGIS.Desktop.BusinessAnalyst.ViewModels.VariablesEditor.Variable.Bas
 
             // The expression must be a plain property access such as f => f.Name; any other shape
             // fails these casts when the object is built.
-            MemberExpression asd = (MemberExpression)valueProperty.Body;
-            _valuePropertyInfo = (PropertyInfo)asd.Member;
+            MemberExpression memberExpression = (MemberExpression)valueProperty.Body;
+            _valuePropertyInfo = (PropertyInfo)memberExpression.Member;
             DefaultValue = defaultValue;
             // The first selection comes from the fields themselves: their common value if they
             // agree, otherwise the default.
