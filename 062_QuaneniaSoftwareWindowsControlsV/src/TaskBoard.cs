@@ -669,7 +669,7 @@ namespace QuaneniaSoftware.Windows.Controls.Views {
 							// The scroll manager is given the card panel and the column panel so
 							// it can scroll either way; its callback re-runs drag processing after
 							// it scrolls.
-							processor.scrollManager = new TaskBoardDragScrollManager(panel, panel.Orientation, columnPanel, columnOrientation, e2 => processor.StartOrContinueChildDragIfApplicable(e2));
+							processor.scrollManager = new TaskBoardDragScrollManager(panel, panel.Orientation, columnPanel, columnOrientation, pointerArgs => processor.StartOrContinueChildDragIfApplicable(pointerArgs));
 							
 							// Dragging needs CanCardsDrag and a source column whose ItemsSource is
 							// either absent or an IList, since the commit edits the list by index.
@@ -965,11 +965,11 @@ namespace QuaneniaSoftware.Windows.Controls.Views {
 							}
 
 							var childSourceIndex = this.sourceColumn.IndexOfCard(this.draggedChild);
-							var e2 = new TaskCardEventArgs(this.draggedChild, this.sourceColumn, childSourceIndex, this.sourceColumn, childSourceIndex);
-							this.ownerBoard.RaiseCardDraggingEvent(e2);
+							var cardArgs = new TaskCardEventArgs(this.draggedChild, this.sourceColumn, childSourceIndex, this.sourceColumn, childSourceIndex);
+							this.ownerBoard.RaiseCardDraggingEvent(cardArgs);
 							// A host can veto the drag in CardDragging; the drag then ends without
 							// a drop event.
-							if (e2.Cancel) {
+							if (cardArgs.Cancel) {
 								this.StopChildDrag();
 								return;
 							}
@@ -1023,9 +1023,9 @@ namespace QuaneniaSoftware.Windows.Controls.Views {
 									this.lastTargetColumn = targetColumn;
 									this.lastTargetIndex = targetIndex_.Value;
 									var childSourceIndex = this.sourceColumn.IndexOfCard(this.draggedChild);
-									var e2 = new TaskCardEventArgs(this.draggedChild, this.sourceColumn, childSourceIndex, targetColumn, targetIndex_.Value);
-									this.ownerBoard.RaiseCardDragOverEvent(e2);
-									shouldNotifyColumnDragOverEvent = !e2.Cancel;
+									var cardArgs = new TaskCardEventArgs(this.draggedChild, this.sourceColumn, childSourceIndex, targetColumn, targetIndex_.Value);
+									this.ownerBoard.RaiseCardDragOverEvent(cardArgs);
+									shouldNotifyColumnDragOverEvent = !cardArgs.Cancel;
 								}
 
 								if (shouldNotifyColumnDragOverEvent) {
@@ -1199,7 +1199,7 @@ namespace QuaneniaSoftware.Windows.Controls.Views {
                         processor.dragChildRelativeStartLocation = e.GetPosition(child);
                         // Columns scroll only along the column panel's own orientation; no
                         // secondary panel is given.
-                        processor.scrollManager = new TaskBoardDragScrollManager(panel, panel.Orientation, null, System.Windows.Controls.Orientation.Horizontal, (e2) => processor.StartOrContinueChildDragIfApplicable(e2));
+                        processor.scrollManager = new TaskBoardDragScrollManager(panel, panel.Orientation, null, System.Windows.Controls.Orientation.Horizontal, (pointerArgs) => processor.StartOrContinueChildDragIfApplicable(pointerArgs));
                         processor.dragStartDateTime = DateTime.Now;
                         processor.isTouch = (e.DeviceKind == InputDeviceKind.Touch);
 
@@ -1408,9 +1408,9 @@ namespace QuaneniaSoftware.Windows.Controls.Views {
                             }
 
                             var childSourceIndex = this.owner.IndexOfColumn(this.draggedChild);
-                            var e2 = new TaskColumnEventArgs(this.draggedChild, childSourceIndex, childSourceIndex);
-                            this.owner.RaiseColumnDraggingEvent(e2);
-                            if (e2.Cancel) {
+                            var columnArgs = new TaskColumnEventArgs(this.draggedChild, childSourceIndex, childSourceIndex);
+                            this.owner.RaiseColumnDraggingEvent(columnArgs);
+                            if (columnArgs.Cancel) {
                                 this.StopChildDrag();
                                 return;
                             }
@@ -1444,9 +1444,9 @@ namespace QuaneniaSoftware.Windows.Controls.Views {
                         if (targetIndex != this.lastTargetIndex) {
                             this.lastTargetIndex = targetIndex;
                             var childSourceIndex = this.owner.IndexOfColumn(this.draggedChild);
-                            var e2 = new TaskColumnEventArgs(this.draggedChild, childSourceIndex, targetIndex);
-                            this.owner.RaiseColumnDragOverEvent(e2);
-                            shouldNotifyColumnDragOverEvent = !e2.Cancel;
+                            var columnArgs = new TaskColumnEventArgs(this.draggedChild, childSourceIndex, targetIndex);
+                            this.owner.RaiseColumnDragOverEvent(columnArgs);
+                            shouldNotifyColumnDragOverEvent = !columnArgs.Cancel;
                         }
                         if (shouldNotifyColumnDragOverEvent)
                             this.AdjustSortOrders(this.ownerPanel.Orientation);
