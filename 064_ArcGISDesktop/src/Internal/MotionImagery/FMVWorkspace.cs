@@ -205,7 +205,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery
 
           result.Add(Constants.Key_IsLiveStreamBufferingEnabled, s[Constants.Key_IsLiveStreamBufferingEnabled]);
           result.Add(Constants.Key_IsLiveStreamBufferSavingEnabled, s[Constants.Key_IsLiveStreamBufferSavingEnabled]);
-          result.Add(Constants.Key_CustomLiveStreamBufferSaveFolder, tz(s.UseCustomLiveStreamBufferSaveFolder, s[Constants.Key_CustomLiveStreamBufferSaveFolder], VideoDataDirectory, true));
+          result.Add(Constants.Key_CustomLiveStreamBufferSaveFolder, ResolveCustomSetting(s.UseCustomLiveStreamBufferSaveFolder, s[Constants.Key_CustomLiveStreamBufferSaveFolder], VideoDataDirectory, true));
 
           // The template layer files are resolved through Utilities, with the given file name as
           // the fallback.
@@ -215,32 +215,32 @@ namespace ArcGIS.Desktop.Internal.MotionImagery
 
           result.Add(Constants.Key_IsPlatformLabelDisplayed, s[Constants.Key_IsPlatformLabelDisplayed]);
 
-          result.Add(Constants.Key_CustomMISBExportFolder, tz(s.UseCustomMISBExportFolder, s[Constants.Key_CustomMISBExportFolder], MetadataDataDirectory, true));
+          result.Add(Constants.Key_CustomMISBExportFolder, ResolveCustomSetting(s.UseCustomMISBExportFolder, s[Constants.Key_CustomMISBExportFolder], MetadataDataDirectory, true));
           // Geodatabase defaults are the project's default geodatabase path, used as is with no
           // folder created.
-          result.Add(Constants.Key_CustomMISBExportGeodatabase, tz(s.UseCustomMISBExportGeodatabase, s[Constants.Key_CustomMISBExportGeodatabase], p.DefaultGeodatabasePath, false));
+          result.Add(Constants.Key_CustomMISBExportGeodatabase, ResolveCustomSetting(s.UseCustomMISBExportGeodatabase, s[Constants.Key_CustomMISBExportGeodatabase], p.DefaultGeodatabasePath, false));
 
           result.Add(Constants.Key_VMTIVideoDisplayAttribute, s[Constants.Key_VMTIVideoDisplayAttribute]);
           result.Add(Constants.Key_VMTIStyle, s[Constants.Key_VMTIStyle]);
           result.Add(Constants.Key_UseVMTIStyle, s[Constants.Key_UseVMTIStyle]);
           result.Add(Constants.Key_VMTISymbologyMetadataSelector, s[Constants.Key_VMTISymbologyMetadataSelector]);
           result.Add(Constants.Key_VMTILabelElementMetadataSelectors, s[Constants.Key_VMTILabelElementMetadataSelectors]);
-          result.Add(Constants.Key_CustomVMTIExportGeodatabase, tz(s.UseCustomVMTIExportGeodatabase, s[Constants.Key_CustomVMTIExportGeodatabase], p.DefaultGeodatabasePath, false));
+          result.Add(Constants.Key_CustomVMTIExportGeodatabase, ResolveCustomSetting(s.UseCustomVMTIExportGeodatabase, s[Constants.Key_CustomVMTIExportGeodatabase], p.DefaultGeodatabasePath, false));
           result.Add(Constants.Key_UsePreciseEndpoints, s[Constants.Key_UsePreciseEndpoints]);
 
-          result.Add(Constants.Key_CustomVideoExportFolder, tz(s.UseCustomVideoExportFolder, s[Constants.Key_CustomVideoExportFolder], VideoDataDirectory, true));
+          result.Add(Constants.Key_CustomVideoExportFolder, ResolveCustomSetting(s.UseCustomVideoExportFolder, s[Constants.Key_CustomVideoExportFolder], VideoDataDirectory, true));
 
           result.Add(Constants.Key_ImageFormat, s[Constants.Key_ImageFormat]);
           result.Add(Constants.Key_IsAddSingleFrameExportsToMapEnabled, s[Constants.Key_IsAddSingleFrameExportsToMapEnabled]);
           result.Add(Constants.Key_IsAddSingleFrameExportsToMosaicDatasetEnabled, s[Constants.Key_IsAddSingleFrameExportsToMosaicDatasetEnabled]);
           result.Add(Constants.Key_IsAddMultipleFrameExportsToMosaicDatasetEnabled, s[Constants.Key_IsAddMultipleFrameExportsToMosaicDatasetEnabled]);
-          result.Add(Constants.Key_CustomImageryExportFolder, tz(s.UseCustomImageryExportFolder, s[Constants.Key_CustomImageryExportFolder], ImageryDataDirectory, true));
+          result.Add(Constants.Key_CustomImageryExportFolder, ResolveCustomSetting(s.UseCustomImageryExportFolder, s[Constants.Key_CustomImageryExportFolder], ImageryDataDirectory, true));
           // With no custom mosaic dataset, the default is an empty string.
-          result.Add(Constants.Key_CustomImageryExportMosaicDataset, tz(s.UseCustomImageryExportMosaicDataset, s[Constants.Key_CustomImageryExportMosaicDataset], string.Empty));
+          result.Add(Constants.Key_CustomImageryExportMosaicDataset, ResolveCustomSetting(s.UseCustomImageryExportMosaicDataset, s[Constants.Key_CustomImageryExportMosaicDataset], string.Empty));
 
-          result.Add(Constants.Key_CustomPowerPointExportFolder, tz(s.UseCustomPowerPointExportFolder, s[Constants.Key_CustomPowerPointExportFolder], PowerPointDataDirectory, true));
+          result.Add(Constants.Key_CustomPowerPointExportFolder, ResolveCustomSetting(s.UseCustomPowerPointExportFolder, s[Constants.Key_CustomPowerPointExportFolder], PowerPointDataDirectory, true));
 
-          result.Add(Constants.Key_CustomVideoSearchGeodatabase, tz(s.UseCustomVideoSearchGeodatabase, s[Constants.Key_CustomVideoSearchGeodatabase], p.DefaultGeodatabasePath, false));
+          result.Add(Constants.Key_CustomVideoSearchGeodatabase, ResolveCustomSetting(s.UseCustomVideoSearchGeodatabase, s[Constants.Key_CustomVideoSearchGeodatabase], p.DefaultGeodatabasePath, false));
         }
 
         // AddOrUpdate replaces whatever was stored for the map, so stale values for this ID are
@@ -250,9 +250,9 @@ namespace ArcGIS.Desktop.Internal.MotionImagery
 
       Dictionary<string, object> DeserializeWorkspace(string x, XElement xml)
       {
-        // Each child element becomes one entry, named by the element and typed by uc. A map saved
+        // Each child element becomes one entry, named by the element and typed by ReadElementValue. A map saved
         // with no children therefore loads as an empty dictionary, not as defaults.
-        return _defaults.AddOrUpdate(x, xml.Elements().ToDictionary(by => by.Name.ToString(), cx => uc(cx)), (y, z) => xml.Elements().ToDictionary(bx => bx.Name.ToString(), cx => uc(cx))) as Dictionary<string, object>;
+        return _defaults.AddOrUpdate(x, xml.Elements().ToDictionary(element => element.Name.ToString(), element => ReadElementValue(element)), (y, z) => xml.Elements().ToDictionary(element => element.Name.ToString(), element => ReadElementValue(element))) as Dictionary<string, object>;
       }
 
       try
@@ -328,7 +328,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery
             if (w.Value is XElement xml) x.Add(xml);
             else if (!string.IsNullOrWhiteSpace(w.Key))
               if (w.Value is Dictionary<string, object> map)
-                x.Add(new XElement(w.Key, map.Select(by => new XElement(by.Key, by.Value))));
+                x.Add(new XElement(w.Key, map.Select(setting => new XElement(setting.Key, setting.Value))));
           return x;
         }
         catch { }
@@ -371,7 +371,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery
     /// project default is used; for folders this is a subfolder of FMV_Data under the project home
     /// folder.
     /// </summary>
-    internal static object tz(bool useOptional, object optional, string projectDefault, bool isFolder = false)
+    internal static object ResolveCustomSetting(bool useOptional, object optional, string projectDefault, bool isFolder = false)
     {
       if (useOptional) return optional;
       try
@@ -391,7 +391,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery
       return default;
     }
 
-    internal static object uc(XElement element)
+    internal static object ReadElementValue(XElement element)
     {
       // Order matters. Numeric text such as "1" comes back as int before the bool try, "true" as
       // bool, and anything else as string. A setting stored as an int therefore round-trips as

@@ -48,12 +48,12 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.Controls
 			// actually changed.
 			static bool NotEqual(double a, double b) => Math.Abs(a - b) > double.Epsilon;
 			// Must be read before _window is updated, or the old and new sizes would be the same.
-			Size sz1 = Size;
+			Size oldSize = Size;
 			_window = finalSize;
-			Size sz2 = Size;
-			OnRenderSizeChanged(new SizeChangedInfo(this, sz1, NotEqual(sz1.Width, sz2.Width), NotEqual(sz1.Height, sz2.Height)));
+			Size newSize = Size;
+			OnRenderSizeChanged(new SizeChangedInfo(this, oldSize, NotEqual(oldSize.Width, newSize.Width), NotEqual(oldSize.Height, newSize.Height)));
 
-			return sz2;
+			return newSize;
 		}
 		protected override HandleRef BuildWindowCore(HandleRef hParentWND)
 		{

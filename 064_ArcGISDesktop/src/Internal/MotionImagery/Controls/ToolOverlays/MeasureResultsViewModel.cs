@@ -178,8 +178,8 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.Controls.ToolOverlays
 				{
 					if (_measuredUnit is not AreaDisplayUnit sourceUnit)
 						return UpdateErrorMessage(MeasureResultsRes.Error_InvalidMeasurementUnit);
-					var der = GetInteractiveAreaDisplayUnit(sourceUnit);
-					if (der is not AreaDisplayUnit targetUnit)
+					var interactiveUnit = GetInteractiveAreaDisplayUnit(sourceUnit);
+					if (interactiveUnit is not AreaDisplayUnit targetUnit)
 						return UpdateErrorMessage(MeasureResultsRes.Error_InvalidDisplayUnit);
 					try
 					{
@@ -197,8 +197,8 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.Controls.ToolOverlays
 				{
 					if (_measuredUnit is not LinearDisplayUnit sourceUnit)
 						return UpdateErrorMessage(MeasureResultsRes.Error_InvalidMeasurementUnit);
-					var obj = GetInteractiveLinearDisplayUnit(sourceUnit);
-					if (obj is not LinearDisplayUnit targetUnit)
+					var interactiveUnit = GetInteractiveLinearDisplayUnit(sourceUnit);
+					if (interactiveUnit is not LinearDisplayUnit targetUnit)
 						return UpdateErrorMessage(MeasureResultsRes.Error_InvalidDisplayUnit);
 					try
 					{
@@ -215,8 +215,8 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.Controls.ToolOverlays
 					// Height is always measured in meters, whatever the map's spatial reference.
 					if (GetLinearDisplayUnit(9001 /* Meter */) is not LinearDisplayUnit sourceUnit)
 						return UpdateErrorMessage(MeasureResultsRes.Error_InvalidMeasurementUnit);
-					var obj = GetInteractiveLinearDisplayUnit(sourceUnit);
-					if (obj is not LinearDisplayUnit targetUnit)
+					var interactiveUnit = GetInteractiveLinearDisplayUnit(sourceUnit);
+					if (interactiveUnit is not LinearDisplayUnit targetUnit)
 						return UpdateErrorMessage(MeasureResultsRes.Error_InvalidDisplayUnit);
 					try
 					{
@@ -251,8 +251,8 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.Controls.ToolOverlays
 			// Height ignores the map and uses meters; with no map unit the result is null.
 			if (MotionImageryModule.MeasureType == MeasureType.Height)
 				return GetLinearDisplayUnit(9001 /* Meter */);
-			else if (_mapSR?.Unit?.FactoryCode is int uno)
-				return DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(uno, DisplayUnitType.MapUnits);
+			else if (_mapSR?.Unit?.FactoryCode is int unitCode)
+				return DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(unitCode, DisplayUnitType.MapUnits);
 			return null;
 		}
 
@@ -270,8 +270,8 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.Controls.ToolOverlays
 			DisplayUnit defaultUnit;
 			// A projected map's own unit decides the default; a geographic or unitless map falls
 			// back to the environment's default area unit.
-			if (!(_mapSR?.IsGeographic ?? false) && _mapSR?.Unit?.FactoryCode is int uno)
-				defaultUnit = IsMetricUnit(uno) ? metric : imperial;
+			if (!(_mapSR?.IsGeographic ?? false) && _mapSR?.Unit?.FactoryCode is int unitCode)
+				defaultUnit = IsMetricUnit(unitCode) ? metric : imperial;
 			else
 				defaultUnit = IsMetricUnit(DisplayUnitEnvironment.GetEnvironment.DefaultMapAreaUnit.PECode) ? metric : imperial;
 			return Tuple.Create<DisplayUnit, ReadOnlyCollection<DisplayUnit>>(defaultUnit, new ReadOnlyCollection<DisplayUnit>(units));
@@ -290,8 +290,8 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.Controls.ToolOverlays
 			// Height defaults to metric because it is measured in meters.
 			if (MotionImageryModule.MeasureType == MeasureType.Height)
 				defaultUnit = metric;
-			else if (!(_mapSR?.IsGeographic ?? false) && _mapSR?.Unit?.FactoryCode is int uno)
-				defaultUnit = IsMetricUnit(uno) ? metric : imperial;
+			else if (!(_mapSR?.IsGeographic ?? false) && _mapSR?.Unit?.FactoryCode is int unitCode)
+				defaultUnit = IsMetricUnit(unitCode) ? metric : imperial;
 			else
 				defaultUnit = IsMetricUnit(DisplayUnitEnvironment.GetEnvironment.DefaultMapLinearUnit.PECode) ? metric : imperial;
 			return Tuple.Create<DisplayUnit, ReadOnlyCollection<DisplayUnit>>(defaultUnit, new ReadOnlyCollection<DisplayUnit>(units));
