@@ -659,15 +659,15 @@ namespace OBVOZO.ElraVo.MOJImporter
                             case "図郭筆":
                                 ndLst = _ndMap.Select("ns:図郭", _mgr);
                                 ProgressReport(TraceLevel.Info, dataType + "を作成中（ " + ndLst.Count.ToString() + " 件）:" + tbldef.GetAliasName(), (int)_progval);
-                                foreach (XPathNavigator item1 in ndLst)
+                                foreach (XPathNavigator mapSheet in ndLst)
                                 {
-                                    var ndLst2 = item1.Select("ns:筆参照", _mgr);
-                                    foreach (XPathNavigator item2 in ndLst2)
+                                    var ndLst2 = mapSheet.Select("ns:筆参照", _mgr);
+                                    foreach (XPathNavigator parcelRef in ndLst2)
                                     {
                                         using (RowBuffer rowBuf = tbl.CreateRowBuffer())
                                         {
-                                            item1.SetNodeRow("ns:地図番号", _mgr, rowBuf, fieldname: "MapRefId", prefix: IsMerge && idxList > 0 ? idxList.ToString() + "_" : "");
-                                            item2.SetAttributeRow("idref", rowBuf, fieldname: "BoundaryRefId", prefix: IsMerge && idxList > 0 ? idxList.ToString() + "_" : "");
+                                            mapSheet.SetNodeRow("ns:地図番号", _mgr, rowBuf, fieldname: "MapRefId", prefix: IsMerge && idxList > 0 ? idxList.ToString() + "_" : "");
+                                            parcelRef.SetAttributeRow("idref", rowBuf, fieldname: "BoundaryRefId", prefix: IsMerge && idxList > 0 ? idxList.ToString() + "_" : "");
 
                                             using (Row row = tbl.CreateRow(rowBuf))
                                             {
@@ -729,27 +729,27 @@ namespace OBVOZO.ElraVo.MOJImporter
                                 // written per child, and each row carries its parent parcel id.
                                 ndLst = _ndRoot.Select("ns:筆[ns:筆界未定構成筆]", _mgr);
                                 ProgressReport(TraceLevel.Info, dataType + "を作成中（ " + ndLst.Count.ToString() + " 件）:" + tbldef.GetAliasName(), (int)_progval);
-                                foreach (XPathNavigator item1 in ndLst)
+                                foreach (XPathNavigator parcel in ndLst)
                                 {
-                                    var ndLst2 = item1.Select("ns:筆界未定構成筆", _mgr);
-                                    foreach (XPathNavigator item2 in ndLst2)
+                                    var ndLst2 = parcel.Select("ns:筆界未定構成筆", _mgr);
+                                    foreach (XPathNavigator memberParcel in ndLst2)
                                     {
                                         using (RowBuffer rowBuf = tbl.CreateRowBuffer())
                                         {
-                                            item1.SetAttributeRow("id", rowBuf, fieldname: "BoundaryRefId", prefix: IsMerge && idxList > 0 ? idxList.ToString() + "_" : "");
+                                            parcel.SetAttributeRow("id", rowBuf, fieldname: "BoundaryRefId", prefix: IsMerge && idxList > 0 ? idxList.ToString() + "_" : "");
 
                                             _ndMap.SetNodeRow("ns:市区町村コード", _mgr, rowBuf, fieldname: "CityCode");
                                             _ndMap.SetNodeRow("ns:市区町村名", _mgr, rowBuf, fieldname: "CityName");
 
-                                            item2.SetNodeRow("ns:大字コード", _mgr, rowBuf, fieldname: "SectionCode1");
-                                            item2.SetNodeRow("ns:丁目コード", _mgr, rowBuf, fieldname: "SectionCode2");
-                                            item2.SetNodeRow("ns:小字コード", _mgr, rowBuf, fieldname: "SectionCode3");
-                                            item2.SetNodeRow("ns:予備コード", _mgr, rowBuf, fieldname: "SectionCode4");
-                                            item2.SetNodeRow("ns:大字名", _mgr, rowBuf, fieldname: "SectionName1");
-                                            item2.SetNodeRow("ns:丁目名", _mgr, rowBuf, fieldname: "SectionName2");
-                                            item2.SetNodeRow("ns:小字名", _mgr, rowBuf, fieldname: "SectionName3");
-                                            item2.SetNodeRow("ns:予備名", _mgr, rowBuf, fieldname: "SectionName4");
-                                            item2.SetNodeRow("ns:地番", _mgr, rowBuf, fieldname: "LotNumber");
+                                            memberParcel.SetNodeRow("ns:大字コード", _mgr, rowBuf, fieldname: "SectionCode1");
+                                            memberParcel.SetNodeRow("ns:丁目コード", _mgr, rowBuf, fieldname: "SectionCode2");
+                                            memberParcel.SetNodeRow("ns:小字コード", _mgr, rowBuf, fieldname: "SectionCode3");
+                                            memberParcel.SetNodeRow("ns:予備コード", _mgr, rowBuf, fieldname: "SectionCode4");
+                                            memberParcel.SetNodeRow("ns:大字名", _mgr, rowBuf, fieldname: "SectionName1");
+                                            memberParcel.SetNodeRow("ns:丁目名", _mgr, rowBuf, fieldname: "SectionName2");
+                                            memberParcel.SetNodeRow("ns:小字名", _mgr, rowBuf, fieldname: "SectionName3");
+                                            memberParcel.SetNodeRow("ns:予備名", _mgr, rowBuf, fieldname: "SectionName4");
+                                            memberParcel.SetNodeRow("ns:地番", _mgr, rowBuf, fieldname: "LotNumber");
 
                                             using (Row row = tbl.CreateRow(rowBuf))
                                             {
