@@ -62,11 +62,11 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ChangeDetection
         {
             try
             {
-                if (o is string str)
+                if (o is string extentKey)
                 {
                     // Any string key other than DISPLAY_EXTENT, including FULL_EXTENT, clears the
                     // extent to null. With no active map view, DISPLAY_EXTENT also yields null.
-                    Settings.ProcessingExtent = (object)(string.Compare(str, "DISPLAY_EXTENT", true) == 0 ? DataSourcesRasterModule.MappingInternal.ActiveMapView?.GetExtent() : (Envelope)null);
+                    Settings.ProcessingExtent = (object)(string.Compare(extentKey, "DISPLAY_EXTENT", true) == 0 ? DataSourcesRasterModule.MappingInternal.ActiveMapView?.GetExtent() : (Envelope)null);
                     Settings.CanUseIndividualFeatures = (dynamic)false;
                 }
                 else if (o is Layer layer)
@@ -75,24 +75,24 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ChangeDetection
                     // MapURI is null when the layer has no map.
                     Settings.ProcessingExtent = (object)new LayerURI()
                     {
-                        ProjectID = ((Project)Project.Current).GetID(),
+                        ProjectID = Project.Current.GetID(),
                         MapURI = ((MapMember)layer).Map?.URI,
                         URI = ((MapMember)layer).URI
                     };
                     // Settings is captured before the await so the assignment after it goes to the
                     // same object.
                     dynamic settings = Settings;
-                    bool flag;
+                    bool isPolygonLayer;
                     if (layer is FeatureLayer featureLayer)
                     {
                         // The shape type is read on QueuedTask because feature class definitions
                         // are read on the worker thread; only polygon feature layers allow
                         // per-feature processing.
-                        flag = await QueuedTask.Run<GeometryType>((Func<GeometryType>)(() => featureLayer.GetFeatureClass().GetDefinition().GetShapeType()), TaskCreationOptions.None) == GeometryType.Polygon;
+                        isPolygonLayer = await QueuedTask.Run<GeometryType>((Func<GeometryType>)(() => featureLayer.GetFeatureClass().GetDefinition().GetShapeType()), TaskCreationOptions.None) == GeometryType.Polygon;
                     }
                     else
-                        flag = false;
-                    settings.CanUseIndividualFeatures = (dynamic)flag;
+                        isPolygonLayer = false;
+                    settings.CanUseIndividualFeatures = (dynamic)isPolygonLayer;
                 }
                 else if (o is ESRI.ArcGIS.ItemIndex.ItemInfoValue ivalue)
                 {

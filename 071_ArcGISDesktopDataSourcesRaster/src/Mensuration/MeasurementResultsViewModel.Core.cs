@@ -287,11 +287,11 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Mensuration
       var all = new Dictionary<string, object>();
       double total = 0.0;
       string unit = null;
-      int num = 0;
+      int segmentNumber = 0;
       foreach (var segment in segments)
       {
         var pairs = CreateMeasurementPropertyPairs(segment.GetMeasurementProperties());
-        all[string.Format("{0} {1}", LocalResources.MensurationResources.Segment, ++num)] = pairs;
+        all[string.Format("{0} {1}", LocalResources.MensurationResources.Segment, ++segmentNumber)] = pairs;
         if (pairs.TryGetValue("Measurement", out object measurement) && measurement != null)
           total += Convert.ToDouble(measurement, System.Globalization.CultureInfo.InvariantCulture);
         if (unit == null && pairs.TryGetValue("LinearUnit", out object linearUnit))

@@ -31,13 +31,13 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Mensuration
                     return;
                 // Segments are numbered from 1, so three results are labelled Segment 1, Segment 2
                 // and Segment 3.
-                int num = 0;
+                int segmentNumber = 0;
                 foreach (IMeasurementResultInterop result in results)
                 {
                     WriteMeasurementDetails(result, sw,
                       string.Format("{0} {1}",
                       LocalResources.MensurationResources.Segment,
-                      ++num));
+                      ++segmentNumber));
                     sw.WriteLine();
                 }
             }
@@ -68,14 +68,14 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Mensuration
                       (object)groupedResult.Key));
                     // The address and sensor details are taken from the first result only, on the
                     // rule that every result in a group shares them.
-                    dynamic obj1 = (dynamic)groupedResult.Values.FirstOrDefault();
-                    if (obj1 != null)
+                    dynamic firstResult = groupedResult.Values.FirstOrDefault();
+                    if (firstResult != null)
                     {
                         sw.WriteLine(string.Format("{0} : {1}",
                           LocalResources.MensurationResources.SourceURL,
-                          (object)obj1.SourceURL));
+                          (object)firstResult.SourceURL));
                         ObservableDynamicObject dynamicObject =
-                          obj1 as ObservableDynamicObject;
+                          firstResult as ObservableDynamicObject;
                         if (dynamicObject != null)
                         {
                             // Sensor fields are optional members of the dynamic object; reading an
@@ -83,11 +83,11 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Mensuration
                             if (dynamicObject.HasDynamicMember("SensorName"))
                                 sw.WriteLine(string.Format("{0} : {1}",
                                   (object)LocalResources.MensurationResources.SensorName,
-                                  (object)obj1.SensorName));
+                                  (object)firstResult.SensorName));
                             if (dynamicObject.HasDynamicMember("SensorModel"))
                                 sw.WriteLine(string.Format("{0} : {1}",
                                   (object)LocalResources.MensurationResources.SensorModel,
-                                  (object)obj1.SensorModel));
+                                  (object)firstResult.SensorModel));
                         }
                     }
                     sw.WriteLine(
@@ -97,26 +97,26 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Mensuration
                     int count = groupedResult.Values.Count;
                     for (int index = 0; index < count; ++index)
                     {
-                        var obj2 = groupedResult.Values[index];
-                        if (obj2 != null)
+                        var measurement = groupedResult.Values[index];
+                        if (measurement != null)
                         {
-                            if (obj2.IsMultiSegment)
+                            if (measurement.IsMultiSegment)
                             {
                                 sw.WriteLine(string.Format("     {0} : {1}",
-                                  (object)LocalResources.RasterResources.Name, (object)obj2.Tag));
+                                  (object)LocalResources.RasterResources.Name, (object)measurement.Tag));
                                 sw.WriteLine(string.Format("     {0} : {1}",
-                                  (object)LocalResources.RasterResources.Description, (object)obj2.Description));
+                                  (object)LocalResources.RasterResources.Description, (object)measurement.Description));
                                 sw.WriteLine(string.Format("     {0} : {1}",
                                   (object)LocalResources.MensurationResources.NumberOfSegments,
-                                  (object)obj2.ResultInfoInterops.Length));
+                                  (object)measurement.ResultInfoInterops.Length));
                                 sw.WriteLine();
                                 WriteMultiSegmentMeasurementDetails(
-                                  (IMeasurementResultInterop[])obj2.ResultInfoInterops, sw);
+                                  (IMeasurementResultInterop[])measurement.ResultInfoInterops, sw);
                             }
                             else
                             {
                                 WriteMeasurementDetails(
-                                  (IMeasurementResultInterop)obj2.ResultInfoInterop, sw,
+                                  (IMeasurementResultInterop)measurement.ResultInfoInterop, sw,
                                   "");
                             }
                             // Separators go only between results in a group, never after the last

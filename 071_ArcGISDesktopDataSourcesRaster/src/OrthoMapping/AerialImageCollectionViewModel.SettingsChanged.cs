@@ -157,7 +157,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
                         }
                         recs.Clear();
 
-                        var recs2 = new ObservableCollection<object>();
+                        var headerRecords = new ObservableCollection<object>();
 
                         // Builds one header row per camera, named from zero: a count of 3 gives
                         // "Camera-0", "Camera-1" and "Camera-2". The new rows are not subscribed
@@ -166,14 +166,14 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
                         {
                             string name = string.Format("Camera-{0}", i);
                             var x = this.CreateHeaderRecord(name, null, string.Empty);
-                            recs2.Add(x);
+                            headerRecords.Add(x);
                         }
 
                         // The new table is assigned on the UI thread because AuxInputs feeds a WPF
                         // binding.
                         DataSourcesRasterUtils.RunOnUIThread(() =>
                         {
-                            Settings.AuxInputs = new RFxTabularData(recs2);
+                            Settings.AuxInputs = new RFxTabularData(headerRecords);
                         });
                         break;
                 }

@@ -18,14 +18,14 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
     /// <summary>The folder being crawled and the page that crawls it.</summary>
     private sealed class CrawlSource
     {
-      internal DroneImageCollectionViewModel aisl;
+      internal DroneImageCollectionViewModel viewModel;
       internal string path;
     }
 
     /// <summary>One crawl's counts, its new cameras and the images already in the collection.</summary>
-    private sealed partial class doz
+    private sealed partial class CrawlState
     {
-      internal CrawlSource aisp;
+      internal CrawlSource source;
       internal HashSet<string> existingImages;
       internal List<dynamic> cameras = new List<dynamic>();
       internal List<string> invalidImages = new List<string>();
@@ -53,7 +53,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
       Settings.IsCrawling = true;
       try
       {
-        var crawl = new doz { aisp = new CrawlSource { aisl = this, path = path } };
+        var crawl = new CrawlState { source = new CrawlSource { viewModel = this, path = path } };
         lock (_imageCollectionSyncLock)
         {
           crawl.existingImages = new HashSet<string>(_imageCollection.Select(i => (string)i.ImageFile), StringComparer.OrdinalIgnoreCase);

@@ -5,7 +5,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 {
     internal partial class DroneImageCollectionViewModel : ImageCollectionViewModelBase
     {
-        private sealed partial class doz
+        private sealed partial class CrawlState
         {
             internal bool ProcessBatch(IEnumerable<ExifTags> batch)
             {
@@ -21,7 +21,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
                     }
                     else
                     {
-                        dynamic imageItemRecord = aisp.aisl.CreateImageItemRecord(imageRecord, existingImages, aisp.aisl.Settings.IsSourceTypeFolder ? aisp.path : "");
+                        dynamic imageItemRecord = source.viewModel.CreateImageItemRecord(imageRecord, existingImages, source.viewModel.Settings.IsSourceTypeFolder ? source.path : "");
                         // A null record means the photo is already in the collection; it is
                         // counted as existing and not added again.
                         if (imageItemRecord == null)
@@ -37,15 +37,15 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
                             else if (imageRecord.IsValidGeoTags == true)
                             {
                                 if (!imageRecord.HasLonRef || !imageRecord.HasLatRef || !imageRecord.HasAltRef)
-                                    aisp.aisl._nEXIFMissingGPSRefImages++;
+                                    source.viewModel._nEXIFMissingGPSRefImages++;
                             }
                         }
 
                         // Camera details are recorded for every valid image, including ones
                         // already in the collection.
-                        aisp.aisl.CreateCameraRecord(imageRecord, cameras, aisp.aisl.Settings.IsSourceTypeFolder ? aisp.path : "");
+                        source.viewModel.CreateCameraRecord(imageRecord, cameras, source.viewModel.Settings.IsSourceTypeFolder ? source.path : "");
 
-                        aisp.aisl.Settings.Status = $"Image: {imageRecord.ImageFile} ";
+                        source.viewModel.Settings.Status = $"Image: {imageRecord.ImageFile} ";
                     }
                 }
 
@@ -54,15 +54,15 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
                 {
                     // New records are added in one block under the lock, because the shared
                     // collection is also used by other threads.
-                    lock (aisp.aisl._imageCollectionSyncLock)
+                    lock (source.viewModel._imageCollectionSyncLock)
                     {
-                        newImages.ForEach(i => aisp.aisl._imageCollection.Add(i));
+                        newImages.ForEach(i => source.viewModel._imageCollection.Add(i));
                     }
-                    aisp.aisl._hasImages = true;
+                    source.viewModel._hasImages = true;
 
                     // Only a generic sensor whose camera properties the user has not edited is
                     // filled in, so manual edits are kept.
-                    if (OrthoUtils.IsGenericUAVSensorType(aisp.aisl.Settings.RasterType) && !aisp.aisl.Settings.EditedCameraProperties)
+                    if (OrthoUtils.IsGenericUAVSensorType(source.viewModel.Settings.RasterType) && !source.viewModel.Settings.EditedCameraProperties)
                     {
                         // Camera settings come from the first valid image record of the batch;
                         // it is taken only when this batch added at
@@ -71,15 +71,15 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 
                         if (imageRecord != null)
                         {
-                            aisp.aisl.Settings.CameraMake = imageRecord.CameraMaker;
-                            aisp.aisl.Settings.CameraModel = imageRecord.CameraModel;
-                            aisp.aisl.Settings.CameraID = imageRecord.CameraID;
+                            source.viewModel.Settings.CameraMake = imageRecord.CameraMaker;
+                            source.viewModel.Settings.CameraModel = imageRecord.CameraModel;
+                            source.viewModel.Settings.CameraID = imageRecord.CameraID;
 
-                            aisp.aisl.Settings.Columns = imageRecord.ImageWidth;
-                            aisp.aisl.Settings.Rows = imageRecord.ImageHeight;
+                            source.viewModel.Settings.Columns = imageRecord.ImageWidth;
+                            source.viewModel.Settings.Rows = imageRecord.ImageHeight;
 
-                            aisp.aisl.Settings.FocalLength = imageRecord.FocalLength;
-                            aisp.aisl.Settings.PixelSize = imageRecord.PixelSize;
+                            source.viewModel.Settings.FocalLength = imageRecord.FocalLength;
+                            source.viewModel.Settings.PixelSize = imageRecord.PixelSize;
                         }
                     }
                 }

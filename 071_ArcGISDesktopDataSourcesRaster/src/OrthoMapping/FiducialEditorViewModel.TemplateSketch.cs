@@ -69,13 +69,13 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
                             _cameraTemplateCoords[camera] = new Dictionary<int, Tuple<int, MapPoint>>();
                         // Converts the map center into pixel coordinates of the first layer's
                         // image; indexes 0 and 1 of the result are read as X and Y.
-                        double[] numArray = await DataSourcesRasterModule.MappingInternal.QueryImageCoordsFromMapAsync(MapControlView.TempProjectId,
+                        double[] imageCoords = await DataSourcesRasterModule.MappingInternal.QueryImageCoordsFromMapAsync(MapControlView.TempProjectId,
                             mapControlView.MapDefinition.URI, mapControlView.LayerDefinitions?.First().URI, this._templateCenter.X, this._templateCenter.Y, true);
                         var oid = _templatesTable[_templateIndex].OID;
                         _templatesTable[_templateIndex].ImageId = imageID;
                         // Pixel coordinates have no map frame, so the point is built with a null
                         // spatial reference.
-                        _cameraTemplateCoords[camera][oid] = new Tuple<int, MapPoint>(imageID, MapPointBuilder.CreateMapPoint(numArray[0], numArray[1], (SpatialReference) null));
+                        _cameraTemplateCoords[camera][oid] = new Tuple<int, MapPoint>(imageID, MapPointBuilder.CreateMapPoint(imageCoords[0], imageCoords[1], (SpatialReference) null));
                         // Later sketches for the same template OID overwrite the earlier entry,
                         // here and in the per-camera dictionary.
                         _templateCoords[oid] = this._templateCenter;

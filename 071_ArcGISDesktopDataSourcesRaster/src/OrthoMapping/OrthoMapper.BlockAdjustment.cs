@@ -43,20 +43,18 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 
 					{
 
-						ValueTuple<Nullable<bool>, Nullable<bool>> valueTuple = await this.ShowBlockAdjustmentOptionsAsync();
+						ValueTuple<Nullable<bool>, Nullable<bool>> dialogChoices = await this.ShowBlockAdjustmentOptionsAsync();
 
-						Nullable<bool> valueTuple2 = valueTuple.Item1;
+						Nullable<bool> choice = dialogChoices.Item1;
 
-						showBlockAdjustmentOptions = valueTuple2;
+						showBlockAdjustmentOptions = choice;
 
-						bool? flag = valueTuple2;
-
-						bool flag2 = false;
+						bool? proceed = choice;
 
 						// A null first item does not cancel. Only an explicit false from the
 						// options dialog returns early, and that early return still passes through
 						// the finally block.
-						if (flag.GetValueOrDefault() == flag2 & flag != null)
+						if (proceed.GetValueOrDefault() == false & proceed != null)
 
 						{
 
@@ -64,9 +62,9 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 
 						}
 
-						valueTuple2 = valueTuple.Item2;
+						choice = dialogChoices.Item2;
 
-						reuseControlPoints = valueTuple2;
+						reuseControlPoints = choice;
 					}
 
 					// Without reused control points the inspection step is skipped, so the run
@@ -238,9 +236,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 
 									computeGCPsParams = this.WorkspaceInfo.GetProcessingParameters(esriOrthoWksProcessingParamsType.ComputeGCPsParams);
 								}
-								Tuple<List<GPToolInfo>, IDictionary<esriOrthoWksItemType, string>, string> result2 = await this.PreparePostEditToolInfos(adjustmentParams, computeGCPsParams);
-
-								Tuple<List<GPToolInfo>, IDictionary<esriOrthoWksItemType, string>, string> blockAdjustmentTool = result2;
+								Tuple<List<GPToolInfo>, IDictionary<esriOrthoWksItemType, string>, string> blockAdjustmentTool = await this.PreparePostEditToolInfos(adjustmentParams, computeGCPsParams);
 								wksSubItems = blockAdjustmentTool.Item2;
 
 								tempFolder = blockAdjustmentTool.Item3;

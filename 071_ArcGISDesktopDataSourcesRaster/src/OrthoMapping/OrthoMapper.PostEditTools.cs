@@ -15,8 +15,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 		{
 			public async Task<Tuple<List<GPToolInfo>, IDictionary<esriOrthoWksItemType, string>, string>> PreparePostEditToolInfos(INativePropertySet blkAdjParams, INativePropertySet compGCPsParams)
 			{
-				string text = string.Empty;
-				string text2 = string.Empty;
+				string solutionDsmPath = string.Empty;
+				string tempFolder = string.Empty;
 				esriOrthoWksType type = WorkspaceInfo.GetType();
 				// The state after this run is Adjustment_Refined if the workspace has already
 				// reached Adjustment_Estimated, otherwise Adjustment_Estimated.
@@ -33,34 +33,34 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 				// block even on the first adjustment.
 				if ((type == esriOrthoWksType.Satellite || type == esriOrthoWksType.AerialDigital) && nextState == esriOrthoWksState.Adjustment_Refined || isExternallyAdjusted)
 				{
-					string text3 = string.Empty;
+					string tempTiePoints = string.Empty;
 					string input = itemPaths[esriOrthoWksItemType.ControlPoints];
 					// Tie points are computed only with more than one source image and
 					// GenerateTiePoints not turned off, or always when the sources are externally
 					// adjusted.
 					if (((OrthoUtils.GetSourceCollectionSize(WorkspaceInfo) > 1 && OrthoUtils.GetValue(blkAdjParams, "GenerateTiePoints", defaultVal: true)) ? true : false) || isExternallyAdjusted)
 					{
-						// With existing GCPs, tie points go to a temporary shapefile and text2
+						// With existing GCPs, tie points go to a temporary shapefile and tempFolder
 						// receives its path; without GCPs they are written straight to the control
 						// points path.
-						text3 = (OrthoUtils.HasGCPs(WorkspaceInfo) ? OrthoUtils.GetTempShapeFilePath(WorkspaceInfo, genTempAlways: true, out text2) : null);
-						mdlPst.Add(PrepareComputeTiePointsToolInfo(blkAdjParams, text3 ?? input, false));
+						tempTiePoints = (OrthoUtils.HasGCPs(WorkspaceInfo) ? OrthoUtils.GetTempShapeFilePath(WorkspaceInfo, genTempAlways: true, out tempFolder) : null);
+						mdlPst.Add(PrepareComputeTiePointsToolInfo(blkAdjParams, tempTiePoints ?? input, false));
 					}
 					string referenceImage = (compGCPsParams == null) ? null : OrthoUtils.GetValue(compGCPsParams, "ReferenceImage", "");
 					if (string.IsNullOrWhiteSpace(referenceImage))
 					{
-						if (!string.IsNullOrEmpty(text3))
+						if (!string.IsNullOrEmpty(tempTiePoints))
 						{
 							// Merges the temporary tie points into the control points so the
 							// adjustment sees both.
-							mdlPst.Add(PrepareAppendControlPointsToolInfo(input, text3, string.Empty, string.Empty, getsCalc: true, addsCorresGCPOverlay: false, "", ""));
+							mdlPst.Add(PrepareAppendControlPointsToolInfo(input, tempTiePoints, string.Empty, string.Empty, getsCalc: true, addsCorresGCPOverlay: false, "", ""));
 						}
 					}
 					else
 					{
-						// This out argument replaces any temporary path set above, so text2 ends
+						// This out argument replaces any temporary path set above, so tempFolder ends
 						// up holding the last one assigned.
-						mdlPst.AddRange(PrepareComputeAndAppendGCPsToolInfos(compGCPsParams, input, out text2));
+						mdlPst.AddRange(PrepareComputeAndAppendGCPsToolInfos(compGCPsParams, input, out tempFolder));
 					}
 				}
 				// The adjustment must come after every step that writes control points.
@@ -70,25 +70,25 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 				{
 					if (type == esriOrthoWksType.AerialScanned)
 					{
-						text = string.Empty;
+						solutionDsmPath = string.Empty;
 					}
 					else if (type == esriOrthoWksType.Drone && GenerateSolutionDSM)
 					{
-						text = WorkspaceInfo.GetRecommendedPathForProcessData(nextState, esriOrthoWksItemType.SolutionDSM);
+						solutionDsmPath = WorkspaceInfo.GetRecommendedPathForProcessData(nextState, esriOrthoWksItemType.SolutionDSM);
 						INativePropertySet dEMParams = await DataSourcesRasterModule.CreatePropertySetAsync();
 						dEMParams.AddKeyValue("Cellsize", 5.0);
 						dEMParams.AddKeyValue("Compression", "NONE");
 						dEMParams.AddKeyValue("InterpolationMethod", "TRIANGULATION");
 						dEMParams.AddKeyValue("SmoothingMethod", "GAUSS5x5");
 						dEMParams.AddKeyValue("FillDEM", "");
-						mdlPst.Add(PrepareInterpolateDEMFromPointCloudToolInfo(dEMParams, outputAppxDEM: true, itemPaths[esriOrthoWksItemType.SolutionPoints], "", text));
+						mdlPst.Add(PrepareInterpolateDEMFromPointCloudToolInfo(dEMParams, outputAppxDEM: true, itemPaths[esriOrthoWksItemType.SolutionPoints], "", solutionDsmPath));
 					}
 				}
-				// An empty text means no solution DSM is passed to the apply step.
-				mdlPst.Add(PrepareApplyBlockAdjustmentToolInfo("ADJUST", itemPaths[esriOrthoWksItemType.SolutionTable], text, itemPaths[esriOrthoWksItemType.ControlPoints], itemPaths[esriOrthoWksItemType.SolutionPoints], isApplyAttitude: false, "#", "#", OrthoUtils.GetValue(blkAdjParams, "AdjustTiePoints", defaultVal: false)));
+				// An empty solutionDsmPath means no solution DSM is passed to the apply step.
+				mdlPst.Add(PrepareApplyBlockAdjustmentToolInfo("ADJUST", itemPaths[esriOrthoWksItemType.SolutionTable], solutionDsmPath, itemPaths[esriOrthoWksItemType.ControlPoints], itemPaths[esriOrthoWksItemType.SolutionPoints], isApplyAttitude: false, "#", "#", OrthoUtils.GetValue(blkAdjParams, "AdjustTiePoints", defaultVal: false)));
 				dictionary = itemPaths;
-				// text2 stays empty when no temporary file was made.
-				return Tuple.Create(mdlPst, dictionary, text2);
+				// tempFolder stays empty when no temporary file was made.
+				return Tuple.Create(mdlPst, dictionary, tempFolder);
 			}
 		}
 	}

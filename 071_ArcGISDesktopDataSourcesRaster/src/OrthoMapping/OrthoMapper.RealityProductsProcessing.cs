@@ -82,22 +82,22 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
             INativePropertySet propertySet = OrthoUtils.GetValue<INativePropertySet>(processingParams, "SharedAdvancedProductGenerationParameters", null);
             // The DTM mask is the shared product boundary, or null when there are no shared
             // advanced parameters.
-            string str = propertySet != null ? OrthoUtils.GetValue<string>(propertySet, "ProductBoundary", "") : (string) null;
-            genDTMParams1.SetValue("Mask", (object) str);
+            string productBoundary = propertySet != null ? OrthoUtils.GetValue<string>(propertySet, "ProductBoundary", "") : (string) null;
+            genDTMParams1.SetValue("Mask", (object) productBoundary);
           }
           if (this.IsRemoteProcessingMode)
           {
             // The product list is split on ";", so the order of URIs matches the order in which
             // products were appended above.
-            string[] strArray = realityProducts.Split(";");
-            for (int i = 0; i < strArray.Length; ++i)
+            string[] products = realityProducts.Split(";");
+            for (int i = 0; i < products.Length; ++i)
             {
-              esriOrthoWksItemType productItemType = this.GetProductItemType(strArray[i]);
+              esriOrthoWksItemType productItemType = this.GetProductItemType(products[i]);
               // Only raster products (DSM, DTM, true ortho) need an image service created up
               // front; other products are recorded with empty paths.
               if (productItemType == esriOrthoWksItemType.ProductDSM || productItemType == esriOrthoWksItemType.ProductDTM || productItemType == esriOrthoWksItemType.ProductDSMOrthomosaic)
               {
-                OrthoMapper.OrthoMapperSession.WksProdItemURI wksProdItemURI = await this.CreateAndSharePSAIS(strArray[i]);
+                OrthoMapper.OrthoMapperSession.WksProdItemURI wksProdItemURI = await this.CreateAndSharePSAIS(products[i]);
                 // If one image service fails, the method stops with false. URIs already added stay
                 // in prodURIs and no task is queued.
                 if (wksProdItemURI == null)

@@ -45,11 +45,11 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
         string k1 = lyrSrcPath.Replace("\\", "_");
         string k2 = lyrSrcPath.Replace("\\\\", "_");
         string k3 = lyrSrcPath.Replace("/", "_");
-        var layers1 = DataSourcesRasterModule.MappingInternal.ActiveMapView?.Map?.Layers?.ToList();
-        if (layers1 == null)
+        var mapLayers = DataSourcesRasterModule.MappingInternal.ActiveMapView?.Map?.Layers?.ToList();
+        if (mapLayers == null)
           return Task.FromResult<ArcGIS.Desktop.Mapping.Layer>(null).Result;
 
-        foreach (var lyr in layers1)
+        foreach (var lyr in mapLayers)
         {
           CIMStandardDataConnection dbCon = lyr.GetDataConnection() as CIMStandardDataConnection;
           if (dbCon == null)

@@ -40,17 +40,17 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
     }
 		public static string CreateGPMultiValueString(IEnumerable<string> gpValue)
     {
-      string str = string.Empty;
+      string multiValue = string.Empty;
       if (gpValue == null)
         return string.Empty;
-      foreach (string str1 in gpValue)
+      foreach (string value in gpValue)
       {
         // The separator is added only after non-empty text, so ["", "a", "", "b"] gives "a;;b".
-        if (!string.IsNullOrEmpty(str))
-          str += ";";
-        str += str1;
+        if (!string.IsNullOrEmpty(multiValue))
+          multiValue += ";";
+        multiValue += value;
       }
-      return str;
+      return multiValue;
     }
 	}
 }

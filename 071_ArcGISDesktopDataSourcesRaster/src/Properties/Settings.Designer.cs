@@ -15,7 +15,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("True")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public bool Georef_ResidualForward {
             get {
                 return ((bool)(this["Georef_ResidualForward"]));
@@ -28,7 +28,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public bool Georef_ResidualInverse {
             get {
                 return ((bool)(this["Georef_ResidualInverse"]));
@@ -41,7 +41,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public bool Georef_ResidualForwardInverse {
             get {
                 return ((bool)(this["Georef_ResidualForwardInverse"]));
@@ -54,7 +54,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public bool Georef_AutoComplete {
             get {
                 return ((bool)(this["Georef_AutoComplete"]));
@@ -67,7 +67,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("true")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public bool Georef_AutoAdjust {
             get {
                 return ((bool)(this["Georef_AutoAdjust"]));
@@ -80,7 +80,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public string Georef_FromPointSymbol {
             get {
                 return ((string)(this["Georef_FromPointSymbol"]));
@@ -93,7 +93,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public string Georef_ToPointSymbol {
             get {
                 return ((string)(this["Georef_ToPointSymbol"]));
@@ -106,7 +106,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public string Georef_LinkSymbol {
             get {
                 return ((string)(this["Georef_LinkSymbol"]));
@@ -119,7 +119,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("9")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public int Mensuration_DistanceUnit {
             get {
                 return ((int)(this["Mensuration_DistanceUnit"]));
@@ -132,7 +132,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("2")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public int Mensuration_AngleUnit {
             get {
                 return ((int)(this["Mensuration_AngleUnit"]));
@@ -145,7 +145,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("9")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public int Mensuration_AreaUnit {
             get {
                 return ((int)(this["Mensuration_AreaUnit"]));
@@ -158,7 +158,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("109")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public int Mensuration_PointUnit {
             get {
                 return ((int)(this["Mensuration_PointUnit"]));
@@ -171,7 +171,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public string Mensuration_PointSymbol {
             get {
                 return ((string)(this["Mensuration_PointSymbol"]));
@@ -184,7 +184,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public string Mensuration_LineSymbol {
             get {
                 return ((string)(this["Mensuration_LineSymbol"]));
@@ -197,7 +197,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public string Mensuration_TextSymbol {
             get {
                 return ((string)(this["Mensuration_TextSymbol"]));
@@ -210,7 +210,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public string Mensuration_Elevation {
             get {
                 return ((string)(this["Mensuration_Elevation"]));
@@ -223,7 +223,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public string Mensuration_PolygonSymbol {
             get {
                 return ((string)(this["Mensuration_PolygonSymbol"]));
@@ -236,7 +236,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public string Mensuration_Polygon {
             get {
                 return ((string)(this["Mensuration_Polygon"]));
@@ -249,7 +249,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public string Mensuration_ElevationDataConnection {
             get {
                 return ((string)(this["Mensuration_ElevationDataConnection"]));
@@ -262,7 +262,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("4")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public int Mensuration_LevelOfPrecision {
             get {
                 return ((int)(this["Mensuration_LevelOfPrecision"]));
@@ -275,7 +275,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public bool Mensuration_EnableHeightConstraints {
             get {
                 return ((bool)(this["Mensuration_EnableHeightConstraints"]));
@@ -288,7 +288,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public string Mensuration_VolumePolygonSymbol {
             get {
                 return ((string)(this["Mensuration_VolumePolygonSymbol"]));
@@ -301,7 +301,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("0")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public int Mensuration_VolumeUnit {
             get {
                 return ((int)(this["Mensuration_VolumeUnit"]));
@@ -314,7 +314,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("1")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public int Mensuration_VolumeBaseSurfaceType {
             get {
                 return ((int)(this["Mensuration_VolumeBaseSurfaceType"]));
@@ -327,7 +327,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("0")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public double Mensuration_VolumeBaseConstantZ {
             get {
                 return ((double)(this["Mensuration_VolumeBaseConstantZ"]));
@@ -340,7 +340,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public string InspectionViewer_DefaultSchema {
             get {
                 return ((string)(this["InspectionViewer_DefaultSchema"]));
@@ -353,7 +353,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("8000")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public uint InspectionViewer_ReportOverviewMapScale {
             get {
                 return ((uint)(this["InspectionViewer_ReportOverviewMapScale"]));
@@ -370,7 +370,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
             "\": \"CIMRGBColor\", \"values\": [255, 255, 255, 100]}, \"enable\": true, \"height3D\": 1, \"joinStyle\": \"Round\", \"lineStyle3D\": \"Strip\", \"miterLimit\": 10, \"type\": \"CIMSolidStroke\", \"width\": 0.75}, {" +
             "\"color\": {\"type\": \"CIMRGBColor\", \"values\": [188, 39, 50, 100]}, \"enable\": true, \"type\": \"CIMSolidFill\"}], \"type\": \"CIMPolygonSymbol\"}, \"type\": \"CIMMarkerGraphic\"}], \"respectFrame\": true, " +
             "\"scaleSymbolsProportionally\": true, \"size\": 22, \"type\": \"CIMVectorMarker\"}], \"type\": \"CIMPointSymbol\"}")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public string InspectionViewer_PointSymbolJson {
             get {
                 return ((string)(this["InspectionViewer_PointSymbolJson"]));
@@ -393,7 +393,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
             "\": true, \"type\": \"CIMSolidFill\"}], \"type\": \"CIMPolygonSymbol\"}, \"symbol3DProperties\": {\"dominantSizeAxis3D\": \"Z\", \"rotationOrder3D\": \"Y" +
             "XZ\", \"scaleY\": 1, \"scaleZ\": 1, \"type\": \"CIM3DSymbolProperties\"}, \"textCase\": \"Normal\", \"textDirection\": \"LTR\", \"type\": \"CIMTextSymbol" +
             "\", \"verticalAlignment\": \"Bottom\", \"verticalGlyphOrientation\": \"Right\", \"wordSpacing\": 100}")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public string InspectionViewer_LabelSymbolJson {
             get {
                 return ((string)(this["InspectionViewer_LabelSymbolJson"]));
@@ -416,7 +416,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
             "\": true, \"type\": \"CIMSolidFill\"}], \"type\": \"CIMPolygonSymbol\"}, \"symbol3DProperties\": {\"dominantSizeAxis3D\": \"Z\", \"rotationOrder3D\": \"Y" +
             "XZ\", \"scaleY\": 1, \"scaleZ\": 1, \"type\": \"CIM3DSymbolProperties\"}, \"textCase\": \"Normal\", \"textDirection\": \"LTR\", \"type\": \"CIMTextSymbol" +
             "\", \"verticalAlignment\": \"Bottom\", \"verticalGlyphOrientation\": \"Right\", \"wordSpacing\": 100}")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public string InspectionViewer_MeasurementLabelSymbolJson {
             get {
                 return ((string)(this["InspectionViewer_MeasurementLabelSymbolJson"]));
@@ -429,7 +429,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public string InspectionViewer_ReportTile {
             get {
                 return ((string)(this["InspectionViewer_ReportTile"]));
@@ -442,7 +442,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public string InspectionViewer_ReportLogo {
             get {
                 return ((string)(this["InspectionViewer_ReportLogo"]));
@@ -455,7 +455,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Properties
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        [global::System.Configuration.SettingsManageability((global::System.Configuration.SettingsManageability)0)]
+        [global::System.Configuration.SettingsManageability(global::System.Configuration.SettingsManageability.Roaming)]
         public bool InspectionViewer_AttachSnapshotsToFeatures {
             get {
                 return ((bool)(this["InspectionViewer_AttachSnapshotsToFeatures"]));

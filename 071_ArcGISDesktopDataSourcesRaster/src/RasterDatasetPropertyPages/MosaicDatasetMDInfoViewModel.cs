@@ -357,9 +357,9 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterDatasetPropertyPages
 				// Create MDInfoItem with the changed variable properties
 				var mdimInfoItems = new List<object>();
 
-				foreach (KeyValuePair<string, Dictionary<string, object>> kvp2 in variableChanges)
+				foreach (KeyValuePair<string, Dictionary<string, object>> variableChange in variableChanges)
 				{
-					mdimInfoItems.Add(kvp2.Value);
+					mdimInfoItems.Add(variableChange.Value);
 				}
 
 				// Check if there were any updates to the default variable

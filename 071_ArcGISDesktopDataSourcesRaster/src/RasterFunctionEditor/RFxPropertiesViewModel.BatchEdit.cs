@@ -40,23 +40,23 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
 					return ifc;
 				}
 
-				var pair1 = new List<object>();
-				pair1.Add(MakeIfc("RFx_Name", RasterResources.RFxName));
-				pair1.Add(MakeIfc("RFx_Description", RasterResources.RFxDesc));
-				pair1.Add(MakeIfc("RFx_OutputPixelType", RasterResources.RFxOutputPixelType));
+				var propsList = new List<object>();
+				propsList.Add(MakeIfc("RFx_Name", RasterResources.RFxName));
+				propsList.Add(MakeIfc("RFx_Description", RasterResources.RFxDesc));
+				propsList.Add(MakeIfc("RFx_OutputPixelType", RasterResources.RFxOutputPixelType));
 
-				var pair2 = new List<object>();
+				var argsList = new List<object>();
 				// With no editable arguments the argument list stays empty rather than null.
 				if (_definition.HasEditableArguments())
 				{
 					foreach (var name in _definition.GetEditableArgumentNames())
-						pair2.Add(MakeIfc(name, _definition.GetArgumentInfo(name).DisplayName));
+						argsList.Add(MakeIfc(name, _definition.GetArgumentInfo(name).DisplayName));
 				}
 
 				dynamic dic = new ObservableDynamicObject();
 
-				dic.RFxArgsList = pair2;
-				dic.RFxPropsList = pair1;
+				dic.RFxArgsList = argsList;
+				dic.RFxPropsList = propsList;
 
 				// Need to set the props and args to update
 				Sections.PropsAndArgsToBatchUpdate = dic;

@@ -127,8 +127,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterProcessing
         return;
       // Only changed keys are visited; unknown keys are skipped, but content is always refreshed
       // once after the loop, even if nothing matched.
-      int num = pUpdatedProps.Count();
-      for (int index = 0; index < num; ++index)
+      int propertyCount = pUpdatedProps.Count();
+      for (int index = 0; index < propertyCount; ++index)
       {
         string key;
         object val;
@@ -386,8 +386,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterProcessing
         {
           ArcGIS.Core.CIM.MapType mapType = ArcGIS.Core.CIM.MapType.Map;
           ArcGIS.Core.CIM.MapViewingMode mapSurfaceType = ArcGIS.Core.CIM.MapViewingMode.Map;
-          var newMap2 = await mediator.OpenCreateNewMapAsync(mapType, mapSurfaceType);
-          mapURI = newMap2.URI;
+          var createdMap = await mediator.OpenCreateNewMapAsync(mapType, mapSurfaceType);
+          mapURI = createdMap.URI;
         }
       }
       // Needs an open project and a target map; with newMap set, the map URI comes from the newly

@@ -438,8 +438,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterTypePropertyPages
       
       if (allVarNames != null)
       {
-        int num = allVarNames.Count();
-        for (int i = 0; i < num; i++)
+        int varCount = allVarNames.Count();
+        for (int i = 0; i < varCount; i++)
         {
           string varName = allVarNames[i];
 

@@ -47,16 +47,16 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Utils
 			_title = title;
 			// Items live on a dynamic property bag, so the XAML binds to Properties.List.
 			_properties = new ObservableDynamicObject();
-			List<ToggleCheckBoxListItemViewModel> list = new List<ToggleCheckBoxListItemViewModel>();
+			List<ToggleCheckBoxListItemViewModel> items = new List<ToggleCheckBoxListItemViewModel>();
 			foreach (var value in values)
 			{
 				// Every item shares OnChecked, so each toggle re-evaluates the limit and
 				// IsOKEnabled.
 				var item = new ToggleCheckBoxListItemViewModel(value.Key, value.Value, OnChecked);
-				list.Add(item);
+				items.Add(item);
 			}
 
-			_properties.List = new ReadOnlyCollection<ToggleCheckBoxListItemViewModel>(list);
+			_properties.List = new ReadOnlyCollection<ToggleCheckBoxListItemViewModel>(items);
 			_maxAllowed = maxAllowed;
 			this.NotifyPropertyChanged(() => Title);
 			this.NotifyPropertyChanged(() => Properties);
@@ -102,7 +102,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Utils
 			DialogResult = false;
 		}
 
-		private void OnChecked(CheckBoxListItemViewModel model, bool arg2, bool arg3)
+		private void OnChecked(CheckBoxListItemViewModel model, bool isChecked, bool useSelection)
 		{
 			var values = _properties.List as ReadOnlyCollection<ToggleCheckBoxListItemViewModel>;
 			if (values == null)

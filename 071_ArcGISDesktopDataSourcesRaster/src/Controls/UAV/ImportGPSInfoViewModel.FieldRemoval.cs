@@ -17,8 +17,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Controls.UAV
         {
             if (OrientationParameters.LoadStdInfo)
                 return;
-            List<string> list = new List<string> { "StdX", "StdY", "StdZ", "StdOmega", "StdPhi", "StdKappa" };
-            list?.ForEach(rec =>
+            List<string> stdFields = new List<string> { "StdX", "StdY", "StdZ", "StdOmega", "StdPhi", "StdKappa" };
+            stdFields?.ForEach(rec =>
             {
                 RemoveFieldMappingFields(rec);
                 RemoveSampleRecordFields(rec);

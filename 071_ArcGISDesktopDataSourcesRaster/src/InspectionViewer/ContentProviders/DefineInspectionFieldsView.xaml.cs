@@ -25,8 +25,8 @@ internal abstract class DefineInspectionFieldsViewModelBase : InspectionViewerCo
 	{
 		if (InspectionConfig?.InspectionFields != null)
 		{
-			int num = InspectionConfig.InspectionFields.Select((InspectionFeatureAttribute x) => x.Name).Distinct().Count();
-			if (InspectionConfig.InspectionFields.Count != num)
+			int distinctNameCount = InspectionConfig.InspectionFields.Select((InspectionFeatureAttribute x) => x.Name).Distinct().Count();
+			if (InspectionConfig.InspectionFields.Count != distinctNameCount)
 			{
 				DialogManager.ShowMessageBox(InspectionViewerResources.ThereCannotBeDuplicateFieldNamesInAnInspection, InspectionViewerResources.Error, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Hand);
 				return false;

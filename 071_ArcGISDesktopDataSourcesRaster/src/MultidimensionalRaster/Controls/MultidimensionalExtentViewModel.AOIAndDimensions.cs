@@ -90,7 +90,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.MultidimensionalRaster.Controls
                 {
                     using var featureClass = layer.GetFeatureClass();
                     using var selCount = layer.GetSelection();
-                    List<Geometry> g2 = new();
+                    List<Geometry> geometries = new();
                     SpatialReference sref = null;
 
                     // If the layer has selected features, only they form the AOI. With no
@@ -104,7 +104,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.MultidimensionalRaster.Controls
                                 var geom = feature.GetShape();
                                 if (geom != null)
                                 {
-                                    g2.Add(geom);
+                                    geometries.Add(geom);
                                     // The bag takes the spatial reference of the first feature
                                     // that has a shape. If no feature has a shape, sref stays null
                                     // and the bag is built with no geometries.
@@ -116,15 +116,15 @@ namespace ArcGIS.Desktop.DataSourcesRaster.MultidimensionalRaster.Controls
 
                     using (var builder = new GeometryBagBuilder(sref))
                     {
-                        builder.AddGeometries(g2);
+                        builder.AddGeometries(geometries);
                         Settings.AOIGeometry = builder.ToGeometry();
                     }
                 }
-                catch (Exception e2)
+                catch (Exception ex)
                 {
                     // Failures are reported here and not rethrown, so the previous AOI stays in
                     // place.
-                    DataSourcesRasterUtils.ProcessException("MultidimensionalExtentViewModel", "OnFeatureLayerListSelectionChanged", e2);
+                    DataSourcesRasterUtils.ProcessException("MultidimensionalExtentViewModel", "OnFeatureLayerListSelectionChanged", ex);
                 }
             });
         }

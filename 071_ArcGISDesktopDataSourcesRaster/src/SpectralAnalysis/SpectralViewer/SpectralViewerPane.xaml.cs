@@ -504,9 +504,9 @@ namespace ArcGIS.Desktop.DataSourcesRaster.SpectralAnalysis.SpectralViewer
       }
 
       // Catch and display error information & log error information using a framework utility.
-      catch (Exception e2)
+      catch (Exception ex)
       {
-        DataSourcesRasterUtils.ProcessException("SpectralViewerViewModel", "OnWebViewInitializationCompleted", e2, "");
+        DataSourcesRasterUtils.ProcessException("SpectralViewerViewModel", "OnWebViewInitializationCompleted", ex, "");
       }
     }
 

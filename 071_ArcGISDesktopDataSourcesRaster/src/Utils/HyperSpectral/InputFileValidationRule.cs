@@ -85,12 +85,12 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Utils.HyperSpectral
 
                 return new ValidationResult(false, LocalResources.RasterResources.ErrorFileDoesNotExist);
             }
-            catch (Exception ex1)
+            catch (Exception ex)
             {
                 // Any exception becomes a validation error showing its message, with OK left
                 // disabled.
                 return new
-                ValidationResult(false, ex1.Message);
+                ValidationResult(false, ex.Message);
             }
         }
     }

@@ -93,14 +93,14 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Utils.STAC
 
             connInfo.TryGetValue("customheaders", out var customHeadersSection);
             connInfo.TryGetValue("authentication", out var authSection);
-            string str = authSection as string;
-            if (str != null)
-                _oAuthUID = str;
+            string authUID = authSection as string;
+            if (authUID != null)
+                _oAuthUID = authUID;
             //if there are custom headers in the json, add them to the headers
-            JObject obj = customHeadersSection as JObject;
-            if ((obj != null) && obj.Count > 0)
+            JObject customHeaders = customHeadersSection as JObject;
+            if ((customHeaders != null) && customHeaders.Count > 0)
             {
-                foreach (var kvp in obj)
+                foreach (var kvp in customHeaders)
                 {
                     // Add throws if a key repeats. Header names here are case-sensitive, so
                     // "Accept" and "accept" both go in.
@@ -118,10 +118,10 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Utils.STAC
             if (_url.Contains("https://cmr.earthdata.nasa.gov", StringComparison.OrdinalIgnoreCase))
             {
                 connInfo.TryGetValue("acsfiles", out var acsFilesSection);
-                JObject obj2 = acsFilesSection as JObject;
-                if ((obj2 != null) && obj2.Count > 0)
+                JObject acsFiles = acsFilesSection as JObject;
+                if ((acsFiles != null) && acsFiles.Count > 0)
                 {
-                    foreach (var kvp in obj2)
+                    foreach (var kvp in acsFiles)
                     {
                         _acsFiles.Add(kvp.Key);
                     }
@@ -264,10 +264,10 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Utils.STAC
             }
 
             keyValuePairs.TryGetValue("customparameters", out var customParamsObj);
-            JObject obj = customParamsObj as JObject;
-            if ((obj != null) && obj.Count > 0)
+            JObject customParameters = customParamsObj as JObject;
+            if ((customParameters != null) && customParameters.Count > 0)
             {
-                foreach (var kvp in obj)
+                foreach (var kvp in customParameters)
                 {
                     // Add throws if a custom parameter repeats a key already taken from the URL
                     // query, because both sources share this dictionary and its comparison is

@@ -978,20 +978,20 @@ namespace ArcGIS.Desktop.DataSourcesRaster.PulsarISD.SensorModel.CSM.ViewModels
 
           Dictionary<string, string> aBinaryFieldsMap = null;
           var iBinaryFieldCount = 0;
-          List<String> list = null;
+          List<String> binaryFields = null;
 
           if ((aStdMetadataModel).ContainsBinaryFields())
           {
-            if ((list = (aStdMetadataModel).GetBinaryFieldList()) != null)
+            if ((binaryFields = (aStdMetadataModel).GetBinaryFieldList()) != null)
             {
-              if ((iBinaryFieldCount = list.Count) > 0)
+              if ((iBinaryFieldCount = binaryFields.Count) > 0)
               {
                 if ((aBinaryFieldsMap = new Dictionary<string, string>()) != null)
                 {
                   string aTag = null;
                   for (var i = 0; i < iBinaryFieldCount; i++)
                   {
-                    aTag = list[i];
+                    aTag = binaryFields[i];
                     // A duplicate binary tag makes Add throw; it is not caught here, so it reaches
                     // the caller's catch.
                     aBinaryFieldsMap.Add(aTag, aTag);
@@ -1003,7 +1003,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.PulsarISD.SensorModel.CSM.ViewModels
 
           #endregion build and set binary fields map argument based on whether view model contains binary fields
 
-          list = null;
+          binaryFields = null;
           iBinaryFieldCount = 0;
 
           #region extract metadata as read from either NITF input files or each TRE

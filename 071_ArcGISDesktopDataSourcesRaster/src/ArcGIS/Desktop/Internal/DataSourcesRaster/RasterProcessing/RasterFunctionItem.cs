@@ -173,23 +173,23 @@ namespace ArcGIS.Desktop.Internal.DataSourcesRaster.RasterProcessing
             this.Tags = rfxDef.Tags;
             this.IsLicensed = rfxDef.HasLicense;
 
-            string img1 = "RasterFunctions16";
-            string img2 = "RasterFunctions32";
+            string smallImage = "RasterFunctions16";
+            string largeImage = "RasterFunctions32";
 
             // Image must not be null here, or Length throws.
             if (rfxDef.Image.Length > 0)
             {
-                img2 = rfxDef.Image;
+                largeImage = rfxDef.Image;
                 // Derives the 16-pixel name from the 32-pixel one, e.g. "Slope32.png" becomes
                 // "Slope16.png" and "Slope32" becomes "Slope16"; other names use the same image
                 // for both sizes.
-                img1 = rfxDef.Image.EndsWith(".png")
+                smallImage = rfxDef.Image.EndsWith(".png")
                     ? rfxDef.Image.EndsWith("32.png") ? rfxDef.Image.Replace("32.png", "16.png") : rfxDef.Image
                     : rfxDef.Image.EndsWith("32") ? rfxDef.Image.Replace("32", "16") : rfxDef.Image;
             }
 
-            this.LargeIconImage = img2;
-            this.SmallIconImage = img1;
+            this.LargeIconImage = largeImage;
+            this.SmallIconImage = smallImage;
 
             this.HelpContextID = rfxDef.HelpContextID;
         }
@@ -299,15 +299,15 @@ namespace ArcGIS.Desktop.Internal.DataSourcesRaster.RasterProcessing
 
                 if (propertySet != null)
                 {
-                    object obj = propertySet.GetValue("NumberOfInputs");
+                    object propertyValue = propertySet.GetValue("NumberOfInputs");
                     // The casts assume the property set stores these as int and bool; another type
                     // throws and is reported through the catch below.
-                    if (obj != null)
-                        NumberOfInputs = (int)obj;
+                    if (propertyValue != null)
+                        NumberOfInputs = (int)propertyValue;
 
-                    obj = propertySet.GetValue("AcceptsRasterArray");
-                    if (obj != null)
-                        AcceptsRasterArray = (bool)obj;
+                    propertyValue = propertySet.GetValue("AcceptsRasterArray");
+                    if (propertyValue != null)
+                        AcceptsRasterArray = (bool)propertyValue;
                 }
             }
             catch (Exception ex)
