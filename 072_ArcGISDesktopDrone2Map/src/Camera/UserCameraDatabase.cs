@@ -87,11 +87,11 @@ namespace ArcGIS.Desktop.Drone2Map.Camera
                 string filename = string.IsNullOrEmpty(filePath) ? _userDBFileName : filePath;
                 if (File.Exists(filename))
                 {
-                    string str = File.ReadAllText(filename);
+                    string json = File.ReadAllText(filename);
                     // If the file holds invalid JSON, this throws and the list keeps its previous
                     // content. If the file holds the literal null, the list becomes null, and the
                     // second block below replaces it with an empty list.
-                    _userCameraDB = JsonConvert.DeserializeObject<List<UserCameraDatabaseEntry>>(str);
+                    _userCameraDB = JsonConvert.DeserializeObject<List<UserCameraDatabaseEntry>>(json);
                     if (isImport)
                     {
                         // Trailing underscores are stripped from imported identifiers, so "ABC_"
@@ -295,10 +295,10 @@ namespace ArcGIS.Desktop.Drone2Map.Camera
                 {
                     //is this is no camera with the same camera ID in the
                     //database, set the default to true
-                    List<UserCameraDatabaseEntry> list = FindCameras(camera.CameraID);
+                    List<UserCameraDatabaseEntry> sameCameras = FindCameras(camera.CameraID);
                     // The first profile for an identifier becomes its default. Any later one stays
                     // non-default unless isDefault was requested.
-                    entry.IsDefault = !list.Any(x => x.IsDefault);
+                    entry.IsDefault = !sameCameras.Any(x => x.IsDefault);
                 }
 
                 _userCameraDB.Add(entry);
@@ -344,10 +344,10 @@ namespace ArcGIS.Desktop.Drone2Map.Camera
                 }
                 else
                 {
-                    List<UserCameraDatabaseEntry> list = FindCameras(camera.CameraID);
+                    List<UserCameraDatabaseEntry> sameCameras = FindCameras(camera.CameraID);
                     // If the updated profile was the only default and isDefault is false, it stays
                     // default, because no other default remains.
-                    entry.IsDefault = !list.Any(x => x.IsDefault);
+                    entry.IsDefault = !sameCameras.Any(x => x.IsDefault);
                 }
 
                 _userCameraDB.Add(entry);

@@ -249,7 +249,7 @@ namespace ArcGIS.Desktop.Drone2Map.Elevation
             }
         }
 
-        private CIMUniqueValueClass CreateEPClassLine(CIMColor color, string label, string value1)
+        private CIMUniqueValueClass CreateEPClassLine(CIMColor color, string label, string value)
         {
             var cl = new CIMUniqueValueClass();
             cl.Description = Strings.ElevationProfiles;
@@ -258,7 +258,7 @@ namespace ArcGIS.Desktop.Drone2Map.Elevation
             {
                 Symbol = CreateLineSymbol(color) as CIMSymbol
             };
-            cl.Values = new CIMUniqueValue[] { SingleValue(value1) };
+            cl.Values = new CIMUniqueValue[] { SingleValue(value) };
             return cl;
         }
 

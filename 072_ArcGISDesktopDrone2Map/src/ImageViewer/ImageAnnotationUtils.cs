@@ -141,7 +141,7 @@ namespace ArcGIS.Desktop.Drone2Map.ImageViewer
 
     internal List<UIElement> RetrieveImageAnnotationsForImage(string annotationFile)
     {
-      List<UIElement> list = new List<UIElement>();
+      List<UIElement> annotationElements = new List<UIElement>();
 
       if (File.Exists(annotationFile))
       {
@@ -164,7 +164,7 @@ namespace ArcGIS.Desktop.Drone2Map.ImageViewer
                   Canvas.SetTop(t, (t.Tag as AnnotationSettings).OriginalLocation.Y - t.ActualHeight);
                   t.InvalidateVisual();
                 }
-                list.Add(p);
+                annotationElements.Add(p);
               }
             }
           }
@@ -183,7 +183,7 @@ namespace ArcGIS.Desktop.Drone2Map.ImageViewer
         }
       }
 
-      return list;
+      return annotationElements;
     }
 
     internal void ExportImageWithAnnotations1(string imagename, string imageFullPath, double height, double width, string outputPath)
@@ -324,9 +324,9 @@ namespace ArcGIS.Desktop.Drone2Map.ImageViewer
       ((Panel)c).Children.Add(im);
 
       //annotations visual tree is second
-      var list = RetrieveImageAnnotationsForImage(annotationPath);
+      var annotationElements = RetrieveImageAnnotationsForImage(annotationPath);
       double multiplyer = c.Width / 672;
-      foreach (var el in list)
+      foreach (var el in annotationElements)
       {
         if (el != null)
         {

@@ -116,7 +116,7 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
                             {
                                 var calibratedPointStyle = SymbolFactory.Instance.ConstructMarker(
                                     ColorFactory.Instance.CreateRGBColor(76d, 230, 0, 100d),
-                                    _pointSize, (SimpleMarkerStyle) 0) as CIMVectorMarker;
+                                    _pointSize, SimpleMarkerStyle.Circle) as CIMVectorMarker;
 
                                 // If the marker's first graphic is not a polygon symbol, the
                                 // outline change is skipped and the marker keeps its default
@@ -134,7 +134,7 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
                                 // points are matched by the renderer but drawn invisibly.
                                 var uncalibratedPointStyle = SymbolFactory.Instance.ConstructMarker(
                                     CIMColor.NoColor(),
-                                    _pointSize, (SimpleMarkerStyle) 0) as CIMVectorMarker;
+                                    _pointSize, SimpleMarkerStyle.Circle) as CIMVectorMarker;
 
                                 try
                                 {

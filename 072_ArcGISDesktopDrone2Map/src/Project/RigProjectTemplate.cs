@@ -181,9 +181,9 @@ namespace ArcGIS.Desktop.Drone2Map.Project
                     // BandNames.
                     var temp = w.Split('-');
                     // A piece with no '-' is skipped like any other entry that does not parse.
-                    if(temp.Length >= 2 && double.TryParse(temp[0], out double val1) && double.TryParse(temp[1], out double val2))
+                    if(temp.Length >= 2 && double.TryParse(temp[0], out double low) && double.TryParse(temp[1], out double high))
                     {
-                        wavelengths.Add(new Tuple<double, double>(val1, val2));
+                        wavelengths.Add(new Tuple<double, double>(low, high));
                     }
                 }
                 var reqStats = bool.Parse(items[12]);
@@ -200,17 +200,17 @@ namespace ArcGIS.Desktop.Drone2Map.Project
                 if (rgbString.Count == 3)
                 {
                     // Each index is parsed on its own, so one bad value nulls only that band.
-                    if(int.TryParse(rgbString[0], out int num1))
+                    if(int.TryParse(rgbString[0], out int red))
                     {
-                        redIndex = num1;
+                        redIndex = red;
                     }
-                    if (int.TryParse(rgbString[1], out int num2))
+                    if (int.TryParse(rgbString[1], out int green))
                     {
-                        greenIndex = num2;
+                        greenIndex = green;
                     }
-                    if (int.TryParse(rgbString[2], out int num3))
+                    if (int.TryParse(rgbString[2], out int blue))
                     {
-                        blueIndex = num3;
+                        blueIndex = blue;
                     }
                 }
 

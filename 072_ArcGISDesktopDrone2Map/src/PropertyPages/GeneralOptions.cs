@@ -370,11 +370,10 @@ namespace ArcGIS.Desktop.Drone2Map.PropertyPages
             var currentCPUPercentage = 100;
             try
             {
-                var t1 = ((double)ResourcesCPUs / MaxCPUs);
+                var cpuFraction = ((double)ResourcesCPUs / MaxCPUs);
                 // e.g. 5 of 8 CPUs is 0.625, which rounds up to 63 percent and is stored as 0.63;
                 // on load 8 * 0.63 = 5.04 truncates back to 5.
-                var t2 = (int)(Math.Ceiling(t1 * 100.0));
-                currentCPUPercentage = t2;
+                currentCPUPercentage = (int)(Math.Ceiling(cpuFraction * 100.0));
                 savedCPUPercentage = (int)(Math.Ceiling(Properties.Settings.Default.ResourceCPUPercentage * 100.0)); //ResourceCPUPercentage is in the range of 0.x so we need to convert it to a percentage
             }
             catch(Exception e)

@@ -95,11 +95,11 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks
             // Set only when applying succeeded.
             mdOutput.AddProperty("BlockAdjustSource", "DenseDSM");
           }
-          catch (Exception e2)
+          catch (Exception ex)
           {
             // An apply failure is reported in the response as well as logged.
-            res.AddError(e2.Message);
-            Drone2MapLogger.Error(e2, nameof(GenerateAndApplySolutionPointsToMosaicDatasetTask), nameof(ExecuteAsync), ServiceContracts.ApplicationLoggerType.Main);
+            res.AddError(ex.Message);
+            Drone2MapLogger.Error(ex, nameof(GenerateAndApplySolutionPointsToMosaicDatasetTask), nameof(ExecuteAsync), ServiceContracts.ApplicationLoggerType.Main);
           }
         }
       }

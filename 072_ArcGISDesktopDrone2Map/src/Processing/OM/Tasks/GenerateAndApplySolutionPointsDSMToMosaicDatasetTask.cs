@@ -182,9 +182,9 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks
                   // Records the surface source only when applying succeeded.
                   mdOutput.AddProperty("BlockAdjustSource", "Solution Point Table");
                 }
-                catch (Exception e2)
+                catch (Exception ex)
                 {
-                  Drone2MapLogger.Error(e2, nameof(GenerateAndApplySolutionPointsDSMToMosaicDatasetTask), nameof(ExecuteAsync), ServiceContracts.ApplicationLoggerType.Main);
+                  Drone2MapLogger.Error(ex, nameof(GenerateAndApplySolutionPointsDSMToMosaicDatasetTask), nameof(ExecuteAsync), ServiceContracts.ApplicationLoggerType.Main);
                   response.AddError(ArcGIS.Desktop.Drone2Map.Properties.OMProcessingTasks.ThereWasAnErrorGeneratingTheDEM);
                 }
               }

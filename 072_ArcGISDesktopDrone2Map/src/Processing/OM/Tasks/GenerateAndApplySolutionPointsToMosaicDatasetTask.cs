@@ -133,10 +133,10 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks
             // Records the surface source only when applying succeeded.
             mdOutput.AddProperty("BlockAdjustSource", "SparsePointCloud");
           }
-          catch (Exception e2)
+          catch (Exception ex)
           {
-            res.AddError(e2.Message);
-            Drone2MapLogger.Error(e2, nameof(GenerateAndApplySolutionPointsToMosaicDatasetTask), nameof(ExecuteAsync), ServiceContracts.ApplicationLoggerType.Main);
+            res.AddError(ex.Message);
+            Drone2MapLogger.Error(ex, nameof(GenerateAndApplySolutionPointsToMosaicDatasetTask), nameof(ExecuteAsync), ServiceContracts.ApplicationLoggerType.Main);
           }
         }
       }

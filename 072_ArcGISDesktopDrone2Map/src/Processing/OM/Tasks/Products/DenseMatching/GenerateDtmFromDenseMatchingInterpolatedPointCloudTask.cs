@@ -74,16 +74,16 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks.Products.DenseMatching
                 var parentProcIdUsedToCreateCurrentOutput = string.Empty;
                 // A missing or null ProcId becomes an empty string, so two products that both lack
                 // one compare as equal.
-                if (requiredInputProduct.Properties.TryGetValue("ProcId", out var value))
+                if (requiredInputProduct.Properties.TryGetValue("ProcId", out var parentProcId))
                 {
-                    parentProcIdUsedToCreateCurrentOutput = value?.ToString() ?? string.Empty;
+                    parentProcIdUsedToCreateCurrentOutput = parentProcId?.ToString() ?? string.Empty;
                 }
 
                
                 var childProcIdUsedToCreateCurrentOutput = string.Empty;
-                if (dsmOuput.Properties.TryGetValue("ProcId", out var value2))
+                if (dsmOuput.Properties.TryGetValue("ProcId", out var childProcId))
                 {
-                    childProcIdUsedToCreateCurrentOutput = value2?.ToString() ?? string.Empty;
+                    childProcIdUsedToCreateCurrentOutput = childProcId?.ToString() ?? string.Empty;
                 }
 
                 if (!childProcIdUsedToCreateCurrentOutput.Equals(parentProcIdUsedToCreateCurrentOutput))
