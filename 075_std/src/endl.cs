@@ -198,14 +198,14 @@ namespace AvDLL.Renderer
             }
         }
 
-        protected virtual void raise_ImageSourceChanged(IRenderer value0)
+        protected virtual void raise_ImageSourceChanged(IRenderer renderer)
         {
             // The delegate is copied first so that a concurrent remove cannot null it between the
             // check and the call.
             IRenderer.ImageSourceChangedHandler handler = this._ImageSourceChanged;
             if (handler != null)
             {
-                handler(value0);
+                handler(renderer);
             }
         }
 
@@ -892,12 +892,12 @@ namespace AvDLL.Renderer
             }
         }
 
-        private void raise_PropertyChanged(object value0, PropertyChangedEventArgs value1)
+        private void raise_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             PropertyChangedEventHandler handler = this._PropertyChanged;
             if (handler != null)
             {
-                handler(value0, value1);
+                handler(sender, e);
             }
         }
 
@@ -1035,12 +1035,12 @@ namespace AvDLL.Renderer
             }
         }
 
-        protected virtual void raise_ImageSourceChanged(IRenderer value0)
+        protected virtual void raise_ImageSourceChanged(IRenderer renderer)
         {
             IRenderer.ImageSourceChangedHandler handler = this._ImageSourceChanged;
             if (handler != null)
             {
-                handler(value0);
+                handler(renderer);
             }
         }
 
