@@ -76,7 +76,7 @@ namespace OBVOZO.ElraVo
             var dockPane = FrameworkApplication.DockPaneManager.DockPanes.FirstOrDefault(v => v.Caption.Contains(vm.Caption));
             // The dock state value 5 is compared as a raw number; when it matches, or the pane can
             // no longer be found, any running import is cancelled and the form reset.
-            if (dockPane == null || dockPane.DockState == (ArcGIS.Desktop.Framework.Contracts.DockPaneState)5)
+            if (dockPane == null || dockPane.DockState == ArcGIS.Desktop.Framework.Contracts.DockPaneState.Hidden)
             {
                 vm.CancelCommand.Execute(null);
                 if (vm.ResetCommand.CanExecute(null))
