@@ -550,9 +550,9 @@ namespace ArcGIS.Desktop.FullMotionVideo
       Player.SetTrickplayEnabled(enable);
     }
 
-    internal override void KeyFrameOnly(bool flag)
+    internal override void KeyFrameOnly(bool keyFramesOnly)
     {
-      Player.FrameSkip = flag ? FrameSkip.Any : FrameSkip.None;
+      Player.FrameSkip = keyFramesOnly ? FrameSkip.Any : FrameSkip.None;
     }
 
     internal override void PanZoom(Rectangle regionOfInterest, Size videoSize)

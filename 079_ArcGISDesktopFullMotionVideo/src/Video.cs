@@ -281,7 +281,7 @@ namespace ArcGIS.Desktop.FullMotionVideo
         {
         }
 
-        internal virtual void KeyFrameOnly(bool flag)
+        internal virtual void KeyFrameOnly(bool keyFramesOnly)
         {
         }
 

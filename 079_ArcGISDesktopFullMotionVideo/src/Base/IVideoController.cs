@@ -79,7 +79,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Base
     /// </summary>
     void Slice(long startTime, long endTime, string filePath);
 
-    void KeyFrameOnly(bool flag);
+    void KeyFrameOnly(bool keyFramesOnly);
 
     event EventHandler<VideoPlayerFunctionEventArgs> OnPlayerFunctionCalled;
 

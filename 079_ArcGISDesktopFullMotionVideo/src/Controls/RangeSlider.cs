@@ -321,16 +321,16 @@ namespace ArcGIS.Desktop.FullMotionVideo.Controls
             IsInternalUpdate = true;
             if (minimum)
             {
-                double num = GetOrientedValue(_decreaseRB.Width, _decreaseRB.Height);
+                double buttonSize = GetOrientedValue(_decreaseRB.Width, _decreaseRB.Height);
                 // Example: 50 px on a 200 px track over range 100 gives RangeMinimum of Minimum
                 // plus 25.
-                RangeMinimum = num == 0.0 ? Minimum : Math.Max(Minimum, Minimum + _movableRange * num / _movableSize);
+                RangeMinimum = buttonSize == 0.0 ? Minimum : Math.Max(Minimum, Minimum + _movableRange * buttonSize / _movableSize);
             }
 
             if (maximum)
             {
-                double num = GetOrientedValue(_increaseRB.Width, _increaseRB.Height);
-                RangeMaximum = num == 0.0 ? Maximum : Math.Min(Maximum, Maximum - _movableRange * num / _movableSize);
+                double buttonSize = GetOrientedValue(_increaseRB.Width, _increaseRB.Height);
+                RangeMaximum = buttonSize == 0.0 ? Maximum : Math.Min(Maximum, Maximum - _movableRange * buttonSize / _movableSize);
             }
 
             IsInternalUpdate = false;
@@ -343,7 +343,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Controls
         /// </summary>
         private void MoveThumb(FrameworkElement x, FrameworkElement y, double delta)
         {
-            double num1 = 0.0;
+            double change = 0.0;
 
             double GetPositiveChange(double size, double increment)
             {
@@ -355,30 +355,30 @@ namespace ArcGIS.Desktop.FullMotionVideo.Controls
             if (Orientation == Orientation.Horizontal)
             {
                 if (delta < 0.0)
-                    num1 = GetPositiveChange(x.Width, delta);
+                    change = GetPositiveChange(x.Width, delta);
                 else if (delta > 0.0)
-                    num1 = -GetPositiveChange(y.Width, -delta);
+                    change = -GetPositiveChange(y.Width, -delta);
                 // Dropping rather than clamping means a step that would cross the minimum interval
                 // has no effect at all.
-                if (x == _rangeThumb && x.Width + num1 < x.MinWidth ||
-                    _rangeThumb == y && y.Width - num1 < y.MinWidth)
+                if (x == _rangeThumb && x.Width + change < x.MinWidth ||
+                    _rangeThumb == y && y.Width - change < y.MinWidth)
                     return;
-                x.Width += num1;
-                y.Width -= num1;
+                x.Width += change;
+                y.Width -= change;
             }
             else
             {
                 if (Orientation != Orientation.Vertical)
                     return;
                 if (delta < 0.0)
-                    num1 = GetPositiveChange(x.Height, delta);
+                    change = GetPositiveChange(x.Height, delta);
                 else if (delta > 0.0)
-                    num1 = -GetPositiveChange(y.Height, -delta);
-                if (x == _rangeThumb && x.Height + num1 < x.MinHeight ||
-                    _rangeThumb == y && y.Height - num1 < y.MinHeight)
+                    change = -GetPositiveChange(y.Height, -delta);
+                if (x == _rangeThumb && x.Height + change < x.MinHeight ||
+                    _rangeThumb == y && y.Height - change < y.MinHeight)
                     return;
-                x.Height += num1;
-                y.Height -= num1;
+                x.Height += change;
+                y.Height -= change;
             }
         }
 

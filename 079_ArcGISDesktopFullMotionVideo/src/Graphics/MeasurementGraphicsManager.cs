@@ -499,17 +499,17 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
 						Bitmap image;
 						using (GeometryBagBuilder geometryBagBuilder = new GeometryBagBuilder(WGS84))
 						{
-							List<string> list = new List<string>();
-							List<GraphicType> list2 = new List<GraphicType>();
+							List<string> labels = new List<string>();
+							List<GraphicType> graphicTypes = new List<GraphicType>();
 							foreach (Graphic graphic in graphics)
 							{
-								list2.Add(graphic.GraphicType);
+								graphicTypes.Add(graphic.GraphicType);
 								graphic.GetGeometry(geometryBagBuilder);
-								list.Add(graphic.Label);
+								labels.Add(graphic.Label);
 							}
 							string[] burnedIn = Array.Empty<string>();
 							IntPtr handle = Interop.GetHandle(geometryBagBuilder);
-							VideoPaneVM.Video.CameraTransform.UpdateGraphicsOnVideoOverlay(ProjectID, MapID, VideoID, videoViewParams, list2.ToArray(), handle, backBuffer, burnedIn, list.ToArray());
+							VideoPaneVM.Video.CameraTransform.UpdateGraphicsOnVideoOverlay(ProjectID, MapID, VideoID, videoViewParams, graphicTypes.ToArray(), handle, backBuffer, burnedIn, labels.ToArray());
 						}
 						// The Bitmap wraps the back buffer without copying it, so it must be drawn
 						// before Unlock.
@@ -568,7 +568,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
 			{
 				if (!_isMeasuringComplete)
 				{
-					double num = double.NaN;
+					double height = double.NaN;
 					// For height, the vertical measure works from the fixed start point and moves
 					// destCoord. The cursor is then snapped back to the adjusted point, so the map
 					// coordinate below is taken from the corrected position.
@@ -576,24 +576,24 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
 					{
 						if (GetWKSPointFromVideoPoint(cursorPosition) is WKSPoint destCoord)
 						{
-							num = VideoPaneVM.Video.CameraTransform.VerticalMeasure(hSC, ref destCoord);
+							height = VideoPaneVM.Video.CameraTransform.VerticalMeasure(hSC, ref destCoord);
 							cursorPosition = VideoPaneVM.VideoPanZoomUtility.ConvertVideoCoordToVideoPoint(destCoord);
 						}
 					}
 					WKSPointZ? mapCoordFromVideoPoint = GetMapCoordFromVideoPoint(cursorPosition);
-					bool flag;
+					bool isError;
 					// An off-map cursor is an error only when no height was computed. A valid
 					// vertical measure overrides an invalid ground point.
 					if (mapCoordFromVideoPoint.HasValue && IsInvalid(mapCoordFromVideoPoint.Value))
 					{
-						flag = double.IsNaN(num);
+						isError = double.IsNaN(height);
 					}
 					else
 					{
-						flag = false;
+						isError = false;
 					}
 					// The assignment both records the error state and tests it.
-					if (IsMeasuringError = flag)
+					if (IsMeasuringError = isError)
 					{
 						MeasuringErrorInfo = FMVToolResources.FMVMeasureResultsErrorInvalidPoint;
 						NotifyPropertyChanged("FormattedMeasurement");
@@ -612,7 +612,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
 						{
 							// A NaN height becomes 0 so the drawn segment collapses onto the start
 							// point instead of carrying NaN into the geometry.
-							num = (double.IsNaN(num) ? 0.0 : num);
+							height = (double.IsNaN(height) ? 0.0 : height);
 							Graphic.UpdateMapGeometry(new WKSPointZ[2]
 							{
 								mapHSC,
@@ -620,10 +620,10 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
 								{
 									X = mapHSC.X,
 									Y = mapHSC.Y,
-									Z = mapHSC.Z + num
+									Z = mapHSC.Z + height
 								}
 							});
-							UpdateMeasurementResults(num);
+							UpdateMeasurementResults(height);
 						}
 						Graphic.Label = FormattedMeasurement;
 					}
@@ -695,10 +695,10 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
 			_areaUnits.Clear();
 			// These two entries come first and stand for automatic metric or imperial scaling.
 			// Their names are matched in GetInteractiveAreaDisplayUnit.
-			AreaDisplayUnit item = new AreaDisplayUnit(FMVToolResources.FMVMeasureResultsUnitMetric, FMVToolResources.FMVMeasureResultsUnitMetric, FMVToolResources.FMVMeasureResultsUnitMetric, 109404);
-			AreaDisplayUnit item2 = new AreaDisplayUnit(FMVToolResources.FMVMeasureResultsUnitImperial, FMVToolResources.FMVMeasureResultsUnitImperial, FMVToolResources.FMVMeasureResultsUnitImperial, 109405);
-			_areaUnits.Add(item);
-			_areaUnits.Add(item2);
+			AreaDisplayUnit metricUnit = new AreaDisplayUnit(FMVToolResources.FMVMeasureResultsUnitMetric, FMVToolResources.FMVMeasureResultsUnitMetric, FMVToolResources.FMVMeasureResultsUnitMetric, 109404);
+			AreaDisplayUnit imperialUnit = new AreaDisplayUnit(FMVToolResources.FMVMeasureResultsUnitImperial, FMVToolResources.FMVMeasureResultsUnitImperial, FMVToolResources.FMVMeasureResultsUnitImperial, 109405);
+			_areaUnits.Add(metricUnit);
+			_areaUnits.Add(imperialUnit);
 			foreach (AreaDisplayUnit mapAreaUnit in DisplayUnitEnvironment.GetEnvironment.MapAreaUnits)
 			{
 				_areaUnits.Add(mapAreaUnit);
@@ -711,11 +711,11 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
 				bool? isGeographic = MapSR?.IsGeographic;
 				if (isGeographic == true || isGeographic is null || MapSR?.Unit is not Unit unit)
 				{
-					SelectedAreaUnit = (IsMetricUnit(DisplayUnitEnvironment.GetEnvironment.DefaultMapAreaUnit.PECode) ? item : item2);
+					SelectedAreaUnit = (IsMetricUnit(DisplayUnitEnvironment.GetEnvironment.DefaultMapAreaUnit.PECode) ? metricUnit : imperialUnit);
 				}
 				else
 				{
-					SelectedAreaUnit = (IsMetricUnit(unit.FactoryCode) ? item : item2);
+					SelectedAreaUnit = (IsMetricUnit(unit.FactoryCode) ? metricUnit : imperialUnit);
 				}
 			}
 		}
@@ -723,10 +723,10 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
 		private void UpdateLinearUnits()
 		{
 			_linearUnits.Clear();
-			LinearDisplayUnit item = new LinearDisplayUnit(FMVToolResources.FMVMeasureResultsUnitMetric, FMVToolResources.FMVMeasureResultsUnitMetric, FMVToolResources.FMVMeasureResultsUnitMetric, 9001);
-			LinearDisplayUnit item2 = new LinearDisplayUnit(FMVToolResources.FMVMeasureResultsUnitImperial, FMVToolResources.FMVMeasureResultsUnitImperial, FMVToolResources.FMVMeasureResultsUnitImperial, 9002);
-			_linearUnits.Add(item);
-			_linearUnits.Add(item2);
+			LinearDisplayUnit metricUnit = new LinearDisplayUnit(FMVToolResources.FMVMeasureResultsUnitMetric, FMVToolResources.FMVMeasureResultsUnitMetric, FMVToolResources.FMVMeasureResultsUnitMetric, 9001);
+			LinearDisplayUnit imperialUnit = new LinearDisplayUnit(FMVToolResources.FMVMeasureResultsUnitImperial, FMVToolResources.FMVMeasureResultsUnitImperial, FMVToolResources.FMVMeasureResultsUnitImperial, 9002);
+			_linearUnits.Add(metricUnit);
+			_linearUnits.Add(imperialUnit);
 			foreach (LinearDisplayUnit mapLinearUnit in DisplayUnitEnvironment.GetEnvironment.MapLinearUnits)
 			{
 				_linearUnits.Add(mapLinearUnit);
@@ -735,18 +735,18 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
 			// in the list.
 			if (MeasureType == MeasureType.Height)
 			{
-				SelectedLinearUnit = item;
+				SelectedLinearUnit = metricUnit;
 			}
 			if ((_selectedLinearUnit = LinearUnits.SingleOrDefault((LinearDisplayUnit au) => au.DisplayNamePlural == _selectedLinearUnit?.DisplayNamePlural)) == null)
 			{
 				bool? isGeographic = MapSR?.IsGeographic;
 				if (isGeographic == true || isGeographic is null || MapSR?.Unit is not Unit unit)
 				{
-					SelectedLinearUnit = (IsMetricUnit(DisplayUnitEnvironment.GetEnvironment.DefaultMapLinearUnit.PECode) ? item : item2);
+					SelectedLinearUnit = (IsMetricUnit(DisplayUnitEnvironment.GetEnvironment.DefaultMapLinearUnit.PECode) ? metricUnit : imperialUnit);
 				}
 				else
 				{
-					SelectedLinearUnit = (IsMetricUnit(unit.FactoryCode) ? item : item2);
+					SelectedLinearUnit = (IsMetricUnit(unit.FactoryCode) ? metricUnit : imperialUnit);
 				}
 			}
 		}
@@ -874,11 +874,11 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
 			{
 				return areaDisplayUnit;
 			}
-			string text = string.Empty;
-			string text2 = string.Empty;
-			string text3 = string.Empty;
-			GeodesyUtilities.GeodesyService.QueryAreaUnitNameValues(peCode, ref text, ref text2, ref text3);
-			return new AreaDisplayUnit(text, text2, text3, peCode);
+			string displayName = string.Empty;
+			string pluralName = string.Empty;
+			string abbrevName = string.Empty;
+			GeodesyUtilities.GeodesyService.QueryAreaUnitNameValues(peCode, ref displayName, ref pluralName, ref abbrevName);
+			return new AreaDisplayUnit(displayName, pluralName, abbrevName, peCode);
 		}
 
 		private AreaDisplayUnit GetInteractiveAreaDisplayUnit()
@@ -905,11 +905,11 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
 			{
 				return linearDisplayUnit;
 			}
-			string text = string.Empty;
-			string text2 = string.Empty;
-			string text3 = string.Empty;
-			GeodesyUtilities.GeodesyService.QueryLinearUnitNameValues(peCode, ref text, ref text2, ref text3);
-			return new LinearDisplayUnit(text, text2, text3, peCode);
+			string displayName = string.Empty;
+			string pluralName = string.Empty;
+			string abbrevName = string.Empty;
+			GeodesyUtilities.GeodesyService.QueryLinearUnitNameValues(peCode, ref displayName, ref pluralName, ref abbrevName);
+			return new LinearDisplayUnit(displayName, pluralName, abbrevName, peCode);
 		}
 
 		private LinearDisplayUnit GetInteractiveLinearDisplayUnit()

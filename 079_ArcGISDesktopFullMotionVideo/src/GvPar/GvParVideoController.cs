@@ -820,9 +820,9 @@ namespace ArcGIS.Desktop.FullMotionVideo.GvPar
       _player.Slice(filePath, startTime, endTime);
     }
 
-    public void KeyFrameOnly(bool flag)
+    public void KeyFrameOnly(bool keyFramesOnly)
     {
-      if (flag)
+      if (keyFramesOnly)
       {
         _player.FrameSkip = AvDLL.FrameSkip.KeyFrameOnly;
       }

@@ -165,9 +165,9 @@ namespace ArcGIS.Desktop.FullMotionVideo.Videos
 					}
 					else
 					{
-						List<StandaloneVideo> list = new List<StandaloneVideo>();
-						list.Add(standaloneVideo);
-						AddVideos(list);
+						List<StandaloneVideo> videos = new List<StandaloneVideo>();
+						videos.Add(standaloneVideo);
+						AddVideos(videos);
 					}
 				}
 			}

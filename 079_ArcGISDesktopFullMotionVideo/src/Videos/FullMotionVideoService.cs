@@ -132,13 +132,13 @@ namespace ArcGIS.Desktop.FullMotionVideo.Videos
                 {
                     // The native call reports success through this ref flag; it stays false if the
                     // call throws.
-                    var flag = false;
+                    var succeeded = false;
                     Service.CameraTransformImage(imagePath, averageElevation, horizontalFOV, verticalFOV,
                         relativeAzimuth, relativeDip, imageColumns, imageRows,
                         platformLongitude, platformLatitude, platformAltitude, platformRoll, platformPitch,
-                        platformHeading, ref flag);
+                        platformHeading, ref succeeded);
 
-                    return flag;
+                    return succeeded;
                 }
                 catch (AggregateException)
                 {
