@@ -56,22 +56,22 @@ namespace Geoprocessing.Controls
 					// "URL\0" becomes "URL//0".
 					if (value.IndexOf("http:") == 0 || value.IndexOf("https:") == 0)
 					{
-						string value2 = null;
+						string serviceUrl = null;
 						var split = value.Split("\\", StringSplitOptions.RemoveEmptyEntries); // e.g. a service URL followed by "\Sublayer"
 						if (split.Length > 1)
-							value2 = split[0] + "//" + string.Join('/', split.Skip(1).ToArray());
+							serviceUrl = split[0] + "//" + string.Join('/', split.Skip(1).ToArray());
 						else
-							value2 = value;
+							serviceUrl = value;
 						// For ImageServer, the connection uses the original value cut right after
 						// "/ImageServer", dropping anything that follows.
-						var isImageServer = value2.IndexOf("/ImageServer");
+						var isImageServer = serviceUrl.IndexOf("/ImageServer");
 						if (isImageServer != -1)
 						{
 							dc_xml = await ItemInfoHelper.GetDataConnectionFromUrlAsync(value.Substring(0, isImageServer + "/ImageServer".Length));
 						}
 						else
 						{
-							dc_xml = await ItemInfoHelper.GetDataConnectionFromUrlAsync(value2);
+							dc_xml = await ItemInfoHelper.GetDataConnectionFromUrlAsync(serviceUrl);
 						}
 					}
 				}

@@ -2670,14 +2670,12 @@ namespace Geoprocessing.Controls
                 browseEnv.SaveLocation = true;
                 browseEnv.IsMultipleSelect = false;
                 browseEnv.IsSaveMode = false;
-                bool? nullable = ArcGIS.Desktop.Internal.Core.BrowseDialog.ShowDialog(browseEnv);
-                if (nullable.HasValue)
+                bool? dialogResult = ArcGIS.Desktop.Internal.Core.BrowseDialog.ShowDialog(browseEnv);
+                if (dialogResult.HasValue)
                 {
-                    bool? flag = nullable;
-                    bool flag1 = false;
                     // A false result, meaning the dialog was cancelled, stops here; a null result
                     // carries on.
-                    if (flag.GetValueOrDefault() == flag1 & flag.HasValue) return;
+                    if (dialogResult.GetValueOrDefault() == false & dialogResult.HasValue) return;
 
                     SaveLocation(browseEnv);
                     if (browseEnv.SelectedParent == null)
@@ -2711,12 +2709,10 @@ namespace Geoprocessing.Controls
                 browseEnv.OverwritePrompt = true;
                 // Default file name stamped with the current time.
                 browseEnv.SelectedText = DateTime.Now.ToString("MMddyyyy_hhmmtt") + ".fieldmap";
-                bool? nullable = ArcGIS.Desktop.Internal.Core.BrowseDialog.ShowDialog(browseEnv);
-                if (nullable.HasValue)
+                bool? dialogResult = ArcGIS.Desktop.Internal.Core.BrowseDialog.ShowDialog(browseEnv);
+                if (dialogResult.HasValue)
                 {
-                    bool? flag = nullable;
-                    bool flag1 = false;
-                    if (flag.GetValueOrDefault() == flag1 & flag.HasValue) return;
+                    if (dialogResult.GetValueOrDefault() == false & dialogResult.HasValue) return;
 
                     SaveLocation(browseEnv);
                     if (browseEnv.SelectedParent == null)

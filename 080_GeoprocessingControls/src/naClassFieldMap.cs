@@ -490,9 +490,9 @@ namespace Geoprocessing.Controls
         /// </summary>
         private void FillUIList(bool addLocationFields, bool bRefresh)
         {
-            List<row_item> list1 = new List<row_item>();
-            list1.Clear();
-            list1.AddRange(this._rows_regular);
+            List<row_item> uiRows = new List<row_item>();
+            uiRows.Clear();
+            uiRows.AddRange(this._rows_regular);
             if (addLocationFields)
             {
                 List<Tuple<string, string>> location_default_domain = null;
@@ -501,10 +501,10 @@ namespace Geoprocessing.Controls
                 // The label row has no field domain and no defaults. HasValueToOutput keeps it out
                 // of the output.
                 row_item rowLabelitem = new row_item(null, lfLabel, location_default_domain, "label");
-                list1.Add(rowLabelitem);
-                list1.AddRange(this._rows_locations);
+                uiRows.Add(rowLabelitem);
+                uiRows.AddRange(this._rows_locations);
             }
-            _rows_UI = list1;
+            _rows_UI = uiRows;
             if (bRefresh)
             {
                 if (!addLocationFields)

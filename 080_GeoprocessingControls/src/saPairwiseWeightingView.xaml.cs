@@ -88,9 +88,9 @@ namespace Geoprocessing.Controls
 					grid.RowDefinitions.Add(new RowDefinition {
 						Height = GridLength.Auto
 					});
-					RowDefinition newRowDefinition2 = new RowDefinition();
-					newRowDefinition2.Height = new GridLength(1.0, GridUnitType.Star);
-					grid.RowDefinitions.Add(newRowDefinition2);
+					RowDefinition starRow = new RowDefinition();
+					starRow.Height = new GridLength(1.0, GridUnitType.Star);
+					grid.RowDefinitions.Add(starRow);
 				}
 			}
 		}

@@ -715,10 +715,10 @@ namespace Geoprocessing.Controls
 
             //transfer dataset layer path to layer display name
             string[] splitted = expression.Split('"');
-            int num = splitted.Count();
+            int partCount = splitted.Count();
             List<string> replaceList = new List<string>();
             List<string> pathList = new List<string>();
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < partCount; i++)
             {
                 string line = splitted[i];
                 foreach (RasterItem raster in _allRasters)

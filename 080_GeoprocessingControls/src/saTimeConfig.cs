@@ -146,22 +146,22 @@ namespace Geoprocessing.Controls
             public static int ToDayOfYear(DateTime dateTime)
             {
                 int[] days = new[] { 31, 28, 31, 30, 31, 30, 31, 31, 30, 31, 30, 31 };
-                int flag = 0;
+                int leapYear = 0;
 
                 var year = dateTime.Year;
                 if ((year % 4) == 0)
                 {
-                    flag = 1;
+                    leapYear = 1;
                 }
                 if ((year % 100) == 0)
                 {
-                    flag = 0;
+                    leapYear = 0;
                 }
                 if ((year % 400) == 0)
                 {
-                    flag = 1;
+                    leapYear = 1;
                 }
-                if (flag == 1)
+                if (leapYear == 1)
                 {
                     days[1] += 1;
                 }
@@ -182,28 +182,28 @@ namespace Geoprocessing.Controls
             public static DateTime FromDayOfYear(int year, int yearDay)
             {
                 int[] days = new[] { 31, 28, 31, 30, 31, 30, 31, 31, 30, 31, 30, 31 };
-                int flag = 0;
+                int leapYear = 0;
                 var yyyy = year;
                 if ((yyyy % 4) == 0)
                 {
-                    flag = 1;
+                    leapYear = 1;
                 }
                 if ((yyyy % 100) == 0)
                 {
-                    flag = 0;
+                    leapYear = 0;
                 }
                 if ((yyyy % 400) == 0)
                 {
-                    flag = 1;
+                    leapYear = 1;
                 }
-                if (flag == 1)
+                if (leapYear == 1)
                 {
                     days[1] += 1;
                 }
 
                 // 337 is the day total of every month but February, so the limit is 365 or 366;
                 // out-of-range day numbers are clamped to 1 or to that limit.
-                int max_day_of_year = ((flag == 1) ? 29 : 28) + 337;
+                int max_day_of_year = ((leapYear == 1) ? 29 : 28) + 337;
                 int day_of_year = yearDay;
                 if (day_of_year < 1)
                 {

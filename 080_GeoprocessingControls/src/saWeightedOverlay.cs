@@ -579,11 +579,11 @@ namespace Geoprocessing.Controls
 
     public void RevertScaleEntry()
     {
-      var scaleEN = _evalScaleItems.ElementAt(_evalScaleIndex);
-      string oldText = GetScaleItem(scaleEN);
+      var currentScale = _evalScaleItems.ElementAt(_evalScaleIndex);
+      string oldText = GetScaleItem(currentScale);
       string oldItem = ParseScale(oldText, "-", " ", "1");
-      var scaleEN2 = _evalScaleItems.ElementAt(_prevScaleIndex);
-      string newText = GetScaleItem(scaleEN2);
+      var previousScale = _evalScaleItems.ElementAt(_prevScaleIndex);
+      string newText = GetScaleItem(previousScale);
       string newItem = ParseScale(newText, "-", " ", "1");
       if (oldText == newText || string.IsNullOrEmpty(oldItem) || string.IsNullOrEmpty(newItem))
         return;
@@ -1441,10 +1441,10 @@ namespace Geoprocessing.Controls
           {
             if (evalItems.Count() == 3)
             {
-              EvaluationScaleEntry pEntry2 = new EvaluationScaleEntry(evalItems[0],
+              EvaluationScaleEntry newEntry = new EvaluationScaleEntry(evalItems[0],
               evalItems[1], evalItems[2]);
-              _evalScaleItems.Add(pEntry2);
-              pEntry = pEntry2;
+              _evalScaleItems.Add(newEntry);
+              pEntry = newEntry;
             }
           }
           _evalScaleIndex = _evalScaleItems.IndexOf(pEntry);

@@ -71,9 +71,9 @@ namespace Geoprocessing.Controls
         // the ones selected when the key is pressed.
         if (e.Key == System.Windows.Input.Key.Delete && _host != null)
         {
-          DataGrid dataGrid1 = sender as DataGrid;
-          if (dataGrid1 != null)
-            _host._selectedRows = dataGrid1.SelectedItems;
+          DataGrid grid = sender as DataGrid;
+          if (grid != null)
+            _host._selectedRows = grid.SelectedItems;
           _host.DeleteOverlayTableRows();
         }
         else
@@ -289,13 +289,13 @@ namespace Geoprocessing.Controls
       System.Windows.Input.Key key = args.Key;
       // Numeric-keypad digits and the keypad minus key count as allowed keys along with the
       // top-row digits.
-      bool flag = key == System.Windows.Input.Key.NumPad0 || key == System.Windows.Input.Key.NumPad1 || key == System.Windows.Input.Key.NumPad2 || key == System.Windows.Input.Key.NumPad3 || key == System.Windows.Input.Key.NumPad4 || key == System.Windows.Input.Key.NumPad5 || key == System.Windows.Input.Key.NumPad6 || key == System.Windows.Input.Key.NumPad7 || key == System.Windows.Input.Key.NumPad8 || key == System.Windows.Input.Key.NumPad9 || key == System.Windows.Input.Key.Subtract;
+      bool isKeypadKey = key == System.Windows.Input.Key.NumPad0 || key == System.Windows.Input.Key.NumPad1 || key == System.Windows.Input.Key.NumPad2 || key == System.Windows.Input.Key.NumPad3 || key == System.Windows.Input.Key.NumPad4 || key == System.Windows.Input.Key.NumPad5 || key == System.Windows.Input.Key.NumPad6 || key == System.Windows.Input.Key.NumPad7 || key == System.Windows.Input.Key.NumPad8 || key == System.Windows.Input.Key.NumPad9 || key == System.Windows.Input.Key.Subtract;
       // Only digits, minus, space, backspace, delete and tab reach the scale box; any other key is
       // swallowed. Each accepted key sets _enteringText, which blocks the scale transform in
       // EvalScale_SelectionChanged while the user is still typing.
       if (key < System.Windows.Input.Key.D0 || key > System.Windows.Input.Key.D9)
       {
-        if (key != System.Windows.Input.Key.OemMinus && key != System.Windows.Input.Key.Space && (key != System.Windows.Input.Key.Back && key != System.Windows.Input.Key.Delete) && (key != System.Windows.Input.Key.Tab && !flag))
+        if (key != System.Windows.Input.Key.OemMinus && key != System.Windows.Input.Key.Space && (key != System.Windows.Input.Key.Back && key != System.Windows.Input.Key.Delete) && (key != System.Windows.Input.Key.Tab && !isKeypadKey))
         {
           args.Handled = true;
           return;
@@ -314,13 +314,13 @@ namespace Geoprocessing.Controls
       ComboBox cboBox = sender as ComboBox;
       if (cboBox == null || _host == null || cboBox.SelectedItem == null)
         return;
-      string text = cboBox.Text;
-      string str = cboBox.SelectedItem.ToString();
+      string boxText = cboBox.Text;
+      string fieldName = cboBox.SelectedItem.ToString();
       // A selection with empty text or an empty item string is ignored, so the host never receives
       // an empty field name.
-      if (string.IsNullOrEmpty(text) || string.IsNullOrEmpty(str))
+      if (string.IsNullOrEmpty(boxText) || string.IsNullOrEmpty(fieldName))
         return;
-      _host.ApplyFieldChanges(str);
+      _host.ApplyFieldChanges(fieldName);
     }
 
     private void RemapScale_ValueModified(object sender, SelectionChangedEventArgs e)
@@ -409,71 +409,71 @@ namespace Geoprocessing.Controls
     {
       if (_thumb == null || _dgOverlay == null || (_txtSumInflu == null || _lblSumInflu == null) || (_bdProps == null || _lblField == null || (_cboFieldList == null || _cboEvalScale == null)) || (_lblScales == null || _dgRemap == null) || e.HorizontalChange == 0.0)
         return;
-      bool flag = e.HorizontalChange < 0.0;
+      bool draggingLeft = e.HorizontalChange < 0.0;
       // Stops the drag once the grid that would shrink is 50 pixels wide or less; dragging left
       // shrinks the overlay grid and dragging right shrinks the remap grid.
-      if (flag && _dgOverlay.ActualWidth <= 50.0 || !flag && _dgRemap.ActualWidth <= 50.0)
+      if (draggingLeft && _dgOverlay.ActualWidth <= 50.0 || !draggingLeft && _dgRemap.ActualWidth <= 50.0)
         return;
       // Thickness is a struct, so each margin is copied, edited and assigned back; changing a
       // field on the copy alone has no effect on the element.
-      Thickness margin1 = _thumb.Margin;
-      Thickness margin2 = _dgOverlay.Margin;
-      Thickness margin3 = _txtSumInflu.Margin;
-      Thickness margin4 = _lblSumInflu.Margin;
-      Thickness margin5 = _bdProps.Margin;
-      Thickness margin6 = _lblField.Margin;
-      Thickness margin7 = _cboFieldList.Margin;
-      Thickness margin8 = _cboEvalScale.Margin;
-      Thickness margin9 = _lblScales.Margin;
-      Thickness margin10 = _dgRemap.Margin;
-      if (flag)
+      Thickness thumbMargin = _thumb.Margin;
+      Thickness overlayMargin = _dgOverlay.Margin;
+      Thickness sumInfluTextMargin = _txtSumInflu.Margin;
+      Thickness sumInfluLabelMargin = _lblSumInflu.Margin;
+      Thickness propsMargin = _bdProps.Margin;
+      Thickness fieldLabelMargin = _lblField.Margin;
+      Thickness fieldListMargin = _cboFieldList.Margin;
+      Thickness evalScaleMargin = _cboEvalScale.Margin;
+      Thickness scalesLabelMargin = _lblScales.Margin;
+      Thickness remapMargin = _dgRemap.Margin;
+      if (draggingLeft)
       {
         // The thumb moves left by shifting both its left and right margins. The left-hand elements
         // grow their right margin, and the right-hand elements shrink their left margin by the
         // same 2 pixels, so the gap between the grids stays constant.
-        margin1.Left -= 2.0;
-        margin1.Right -= 2.0;
-        margin2.Right += 2.0;
-        margin3.Right += 2.0;
-        margin3.Left -= 2.0;
-        margin4.Right += 2.0;
-        margin5.Left -= 2.0;
-        margin6.Right += 2.0;
-        margin6.Left -= 2.0;
-        margin7.Left -= 2.0;
-        margin8.Left -= 2.0;
-        margin9.Right += 2.0;
-        margin9.Left -= 2.0;
-        margin10.Left -= 2.0;
+        thumbMargin.Left -= 2.0;
+        thumbMargin.Right -= 2.0;
+        overlayMargin.Right += 2.0;
+        sumInfluTextMargin.Right += 2.0;
+        sumInfluTextMargin.Left -= 2.0;
+        sumInfluLabelMargin.Right += 2.0;
+        propsMargin.Left -= 2.0;
+        fieldLabelMargin.Right += 2.0;
+        fieldLabelMargin.Left -= 2.0;
+        fieldListMargin.Left -= 2.0;
+        evalScaleMargin.Left -= 2.0;
+        scalesLabelMargin.Right += 2.0;
+        scalesLabelMargin.Left -= 2.0;
+        remapMargin.Left -= 2.0;
       }
       else
       {
         // Mirror image of the left branch: every margin moves by 2 pixels the opposite way.
-        margin1.Left += 2.0;
-        margin1.Right += 2.0;
-        margin2.Right -= 2.0;
-        margin3.Right -= 2.0;
-        margin3.Left += 2.0;
-        margin4.Right -= 2.0;
-        margin5.Left += 2.0;
-        margin6.Right -= 2.0;
-        margin6.Left += 2.0;
-        margin7.Left += 2.0;
-        margin8.Left += 2.0;
-        margin9.Right -= 2.0;
-        margin9.Left += 2.0;
-        margin10.Left += 2.0;
+        thumbMargin.Left += 2.0;
+        thumbMargin.Right += 2.0;
+        overlayMargin.Right -= 2.0;
+        sumInfluTextMargin.Right -= 2.0;
+        sumInfluTextMargin.Left += 2.0;
+        sumInfluLabelMargin.Right -= 2.0;
+        propsMargin.Left += 2.0;
+        fieldLabelMargin.Right -= 2.0;
+        fieldLabelMargin.Left += 2.0;
+        fieldListMargin.Left += 2.0;
+        evalScaleMargin.Left += 2.0;
+        scalesLabelMargin.Right -= 2.0;
+        scalesLabelMargin.Left += 2.0;
+        remapMargin.Left += 2.0;
       }
-      _thumb.Margin = margin1;
-      _dgOverlay.Margin = margin2;
-      _txtSumInflu.Margin = margin3;
-      _lblSumInflu.Margin = margin4;
-      _bdProps.Margin = margin5;
-      _lblField.Margin = margin6;
-      _cboFieldList.Margin = margin7;
-      _cboEvalScale.Margin = margin8;
-      _lblScales.Margin = margin9;
-      _dgRemap.Margin = margin10;
+      _thumb.Margin = thumbMargin;
+      _dgOverlay.Margin = overlayMargin;
+      _txtSumInflu.Margin = sumInfluTextMargin;
+      _lblSumInflu.Margin = sumInfluLabelMargin;
+      _bdProps.Margin = propsMargin;
+      _lblField.Margin = fieldLabelMargin;
+      _cboFieldList.Margin = fieldListMargin;
+      _cboEvalScale.Margin = evalScaleMargin;
+      _lblScales.Margin = scalesLabelMargin;
+      _dgRemap.Margin = remapMargin;
     }
   }
 }
