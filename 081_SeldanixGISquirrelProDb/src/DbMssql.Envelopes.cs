@@ -24,11 +24,11 @@ namespace Seldanix.GISquirrel.Pro.Db
         SqlDbType>
     {
         /// <summary>
-        /// These token codes come from the parser's Tokens enum and are cast from raw numbers.
+        /// These token codes come from the parser's Tokens enum.
         /// RemoveComments strips only tokens with these two codes.
         /// </summary>
-        private const Tokens CommentToken = (Tokens)1005;
-        private const Tokens SimpleCommentToken = (Tokens)1004;
+        private const Tokens CommentToken = Tokens.LEX_MULTILINE_COMMENT;
+        private const Tokens SimpleCommentToken = Tokens.LEX_END_OF_LINE_COMMENT;
 
         #region Override Parent
 
