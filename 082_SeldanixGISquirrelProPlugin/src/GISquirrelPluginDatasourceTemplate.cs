@@ -77,7 +77,7 @@ namespace Seldanix.GISquirrel.Pro.Plugin
 
         public override PluginTableTemplate OpenTable(string tablePath)
         {
-            bool flag = false;
+            bool hasCachedTables = false;
             GISquirrelTableInfo table = null;
 
             if (TableInfos != null)
@@ -85,7 +85,7 @@ namespace Seldanix.GISquirrel.Pro.Plugin
                 // Tables are looked up by Name, which is what GetTableNames returns, but cached
                 // below under TableName.
                 table = TableInfos.Where(ti => ti.Name == tablePath).FirstOrDefault();
-                flag = _tableInfos.Count > 0;
+                hasCachedTables = _tableInfos.Count > 0;
             }
 
             if (table == null)
@@ -93,7 +93,7 @@ namespace Seldanix.GISquirrel.Pro.Plugin
                 // If a non-empty cached list lacks the table, the cache is dropped and reloaded
                 // once. This picks up tables added after the list was read; a miss after the
                 // reload throws.
-                if (flag)
+                if (hasCachedTables)
                 {
                     _tableInfos.Clear();
                     table = TableInfos.Where(ti => ti.Name == tablePath).FirstOrDefault();
