@@ -111,7 +111,7 @@ internal class OpenMap
     public string[] Execute(string[] args)
     {
         //Parse the job ID
-        if (!int.TryParse(args[0], out var num))
+        if (!int.TryParse(args[0], out var jobID))
         {
             // Argument layout: 0 job ID, 1 bookmark flag, 2 connection file, 3 task, 4 task item,
             // 5 and later map names. Indexes 1 to 4 are read without a length check, so at least
@@ -119,10 +119,10 @@ internal class OpenMap
             throw new ArgumentException(Resources.InvalidJobID);
         }
 
-        var currentJob = WorkflowModule.GetManager<JobsManager>(WorkflowModule.Path).GetJobAsync(num.ToString())
+        var currentJob = WorkflowModule.GetManager<JobsManager>(WorkflowModule.Path).GetJobAsync(jobID.ToString())
             .Result;
         //Parse Flags
-        bool.TryParse(args[1], out var flag);
+        bool.TryParse(args[1], out var useBookmark);
         var connectionFile = args[2];
         var task = args[3];
         var item = args[4];
@@ -154,7 +154,7 @@ internal class OpenMap
             mapNames.Reverse();
 
             //Open Maps!
-            mapPaths = OpenMaps(num, mapNames, flag, connectionFile, currentJob).ToArray();
+            mapPaths = OpenMaps(jobID, mapNames, useBookmark, connectionFile, currentJob).ToArray();
         }
 
         //Try to open Task
@@ -293,8 +293,8 @@ internal class OpenMap
             throw new ArgumentException(Resources.InvalidJobID);
         }
 
-        var flag = false;
-        bool.TryParse(args[1], out flag);
+        var closeMapViews = false;
+        bool.TryParse(args[1], out closeMapViews);
 
         var job = WorkflowModule.GetManager<JobsManager>(WorkflowModule.Path).GetJobAsync(jobID.ToString()).Result;
 
@@ -424,7 +424,7 @@ internal class OpenMap
             }
 
             //Close map views
-            if (flag)
+            if (closeMapViews)
             {
                 Logger.Log(() => $"Closing map views for job map {map.Name} (job ID = {jobID})");
                 try
