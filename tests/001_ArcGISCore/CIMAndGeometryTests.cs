@@ -25,6 +25,16 @@ namespace Tests.ArcGISCore
     }
 
     [Fact]
+    public void MapTimelinesReadBackFromItsXmlForm()
+    {
+      var map = new CIMMap { Name = "Events", Timelines = new[] { "CIMPATH=timeline/events.json" } };
+
+      var fromXml = (CIMMap)ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeCIMObject(map.ToXml());
+
+      Assert.Equal(new[] { "CIMPATH=timeline/events.json" }, fromXml.Timelines);
+    }
+
+    [Fact]
     public void CIMColorReadsBackFromItsXmlAndJsonForms()
     {
       var color = new CIMRGBColor { R = 10, G = 20, B = 30, Alpha = 50 };

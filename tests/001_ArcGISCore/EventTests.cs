@@ -1,7 +1,9 @@
 using System;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using System.Threading.Tasks;
 using ArcGIS.Core.Events;
+using ArcGIS.Core.Internal.Threading;
 using Xunit;
 
 namespace Tests.ArcGISCore
@@ -77,6 +79,24 @@ namespace Tests.ArcGISCore
       await numberEvent.BroadcastAsync(5);
 
       Assert.Equal(5, total);
+    }
+
+    [Fact]
+    public void MutexTakenOverFromAnExitedOwnerIsReleasedOnDispose()
+    {
+      var mutex = new Mutex();
+      var owner = new Thread(() => mutex.WaitOne());
+      owner.Start();
+      owner.Join();
+
+      using (var wrapper = new AutoReleaseMutex(mutex))
+        Assert.Throws<AbandonedMutexException>(() => wrapper.WaitOne());
+
+      bool taken = false;
+      var next = new Thread(() => { taken = mutex.WaitOne(0); if (taken) mutex.ReleaseMutex(); });
+      next.Start();
+      next.Join();
+      Assert.True(taken);
     }
   }
 }

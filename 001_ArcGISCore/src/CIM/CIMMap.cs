@@ -457,7 +457,7 @@ namespace ArcGIS.Core.CIM
 
 		[XmlArray(_xml_element_Timelines)]
 		[XmlArrayItem(CIMDataConnection.ElementName)]
-		private string[] Timelines
+		public string[] Timelines
 		{
 			get { return _timelines; }
 			set

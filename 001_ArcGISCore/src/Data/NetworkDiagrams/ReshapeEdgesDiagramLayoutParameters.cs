@@ -62,11 +62,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
     /// </summary>
     private bool _preservePath = true;
     private bool _preserveContainers = false;
-    /// <summary>
-    /// The default 0.5 lies outside the [5..500] range documented on EdgeSpacing; nothing here
-    /// checks the range.
-    /// </summary>
-    private double _edgeSpacing = .50;
+    private double _edgeSpacing = 5;
     private double _segmentSpacing = 5;
     private double _breakpointSpacing = 8.66;
     /// <summary>

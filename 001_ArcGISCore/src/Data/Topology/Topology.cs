@@ -389,7 +389,7 @@ namespace ArcGIS.Core.Data.Topology
 			{
 				// The error is identified to the native layer by its rule ID and error ID,
 				// together with the geometry type of its shape.
-				ArcGIS.Core.Internal.Interop.Topology.Topology_MarkAsException(Handle, error.RuleID, error.ID, GeodatabaseUtil.TranslateGeometryType(error.Shape.GeometryType));
+				ArcGIS.Core.Internal.Interop.Topology.Topology_MarkAsException(Handle, error.RuleID, error.ID, GeodatabaseUtil.TranslateGeometryType(error.Shape?.GeometryType ?? GeometryType.Unknown));
 			}
 			catch (COMException ex)
 			{
@@ -418,7 +418,7 @@ namespace ArcGIS.Core.Data.Topology
 			{
 				// Unmarking identifies the error the same way as marking: rule ID, error ID and
 				// shape geometry type.
-				ArcGIS.Core.Internal.Interop.Topology.Topology_UnmarkAsException(Handle, error.RuleID, error.ID, GeodatabaseUtil.TranslateGeometryType(error.Shape.GeometryType));
+				ArcGIS.Core.Internal.Interop.Topology.Topology_UnmarkAsException(Handle, error.RuleID, error.ID, GeodatabaseUtil.TranslateGeometryType(error.Shape?.GeometryType ?? GeometryType.Unknown));
 			}
 			catch (COMException ex)
 			{

@@ -24,12 +24,20 @@ namespace ArcGIS.Core.Internal.Threading
     {
       if (_muxEntered)
         throw new Exception("Mutex already entered");
-      // An AbandonedMutexException from a previous owner thread propagates out, and _muxEntered
-      // stays false.
-      if (_mux.WaitOne(timeout))
+      // An AbandonedMutexException from a previous owner thread propagates out, but the wait
+      // has taken the mutex, so _muxEntered is set and Dispose still releases it.
+      try
+      {
+        if (_mux.WaitOne(timeout))
+        {
+          _muxEntered = true;
+          return true;
+        }
+      }
+      catch (AbandonedMutexException)
       {
         _muxEntered = true;
-        return true;
+        throw;
       }
       return false;
     }

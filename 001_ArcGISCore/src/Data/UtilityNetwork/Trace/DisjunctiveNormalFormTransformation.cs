@@ -26,6 +26,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Trace
       // full pass finds none left, which means the tree is in DNF.
       do
       {
+        _rootNode.Parent = null;
         hasTransformed = TransformTree(ref _rootNode);
       } while (hasTransformed);
 
@@ -50,16 +51,20 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Trace
       }
 
       var leftExp = ((IBinaryExpression)node).LeftExpression;
+      leftExp.Parent = node;
       if (TransformTree(ref leftExp))
       {
-        node = leftExp;
+        node = IsInConjunctiveForm(((IBinaryExpression)node).LeftExpression) ? leftExp
+          : node is And ? new And(leftExp, ((IBinaryExpression)node).RightExpression) : new Or(leftExp, ((IBinaryExpression)node).RightExpression);
         return true;
       }
 
       var rightExp = ((IBinaryExpression)node).RightExpression;
+      rightExp.Parent = node;
       if (TransformTree(ref rightExp))
       {
-        node = rightExp;
+        node = IsInConjunctiveForm(((IBinaryExpression)node).RightExpression) ? rightExp
+          : node is And ? new And(((IBinaryExpression)node).LeftExpression, rightExp) : new Or(((IBinaryExpression)node).LeftExpression, rightExp);
         return true;
       }
 
