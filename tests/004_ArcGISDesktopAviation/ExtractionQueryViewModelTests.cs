@@ -29,6 +29,18 @@ namespace Tests.ArcGISDesktopAviation
       Assert.False(vm.Modified);
     }
 
+    // Job: a complete advanced query joining two tables is committed and its record keeps both table names.
+    [Fact]
+    public void CommittedAdvancedQueryKeepsItsJoinTables()
+    {
+      var record = ExtractionQueryFactory.CreateExtractionQuery("RUNWAY", "ID > 1", "RUNWAY,APRON", "A", "Joined", QueryType.ADVANCED_QUERY);
+      var vm = new ExtractionQueryViewModel(record, null);
+      Assert.True(vm.Complete);
+
+      vm.CommitChanges();
+      Assert.Equal("RUNWAY,APRON", record.FromClause);
+    }
+
     // Job: several queries copied as text, one with no tag and one whose filter holds a '|', paste back field for field.
     [Fact]
     public void CopiedQueriesPasteBackFieldForField()

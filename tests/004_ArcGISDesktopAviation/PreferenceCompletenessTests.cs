@@ -16,6 +16,14 @@ namespace Tests.ArcGISDesktopAviation
       Assert.True(new PreferenceModel(row).IsComplete);
     }
 
+    // Job: a preference pasted from the clipboard gets its details view model, complete like its row.
+    [Fact]
+    public void ClipboardPreferenceBuildsItsViewModel()
+    {
+      var row = new Preference { Name = "P", Description = "d", Tags = new List<string> { "a" } };
+      Assert.True(new ArcGIS.Desktop.Aviation.ViewModels.PreferenceViewModel(row).Complete);
+    }
+
     // Job: a summary table preference read without field map and key fields is not complete.
     [Fact]
     public void SummaryWithoutFieldsIsIncomplete()

@@ -29,5 +29,19 @@ namespace Tests.ArcGISDesktopAviation
       signs.SignPanes[0].SignPaneText = "";
       Assert.False(signs.IsValid);
     }
+
+    // Job: on a direction panel the East and West buttons insert their arrows at the caret.
+    [Fact]
+    public void EastAndWestButtonsInsertTheirArrows()
+    {
+      var panel = new SignsPanelViewModel(4, "A", new ObservableCollection<SignTypeCVDomain> { new("Direction [4]", "4") }, "Front")
+      {
+        CurrentPaneEditText = "A", SelectionStart = 1
+      };
+      panel.AddEast.Execute(null);
+      Assert.Equal("A\u2192", panel.SignPaneText);
+      panel.AddWest.Execute(null);
+      Assert.Equal("A\u2190", panel.SignPaneText);
+    }
   }
 }

@@ -312,14 +312,14 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
                 List<string> temp1 = new List<string>();
                 foreach (var s in temp)
                 {
-                    if (!TableNameValid(s))
+                    if (TableNameValid(s))
                     {
                         temp1.Add(s);
                     }
                 }
 
-                // For example, "A,B C,D" saves "B C".
-                froms = string.Join(",", temp1); // stores the table names that weren't valid from the advanced query
+                // For example, "A,B C,D" saves "A,D".
+                froms = string.Join(",", temp1); // stores the valid table names from the advanced query
             }
 
             ExtractionQuery.Tag = Tag;

@@ -58,6 +58,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
 
     public PreferenceViewModel(Preference clipBoard)
     {
+      Model = new PreferenceModel(clipBoard);
       _OID = clipBoard.ObjectID;
       _Type = clipBoard.Type;
       _Deleted = false;

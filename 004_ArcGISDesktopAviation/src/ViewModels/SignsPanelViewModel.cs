@@ -123,7 +123,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
     }
     public ICommand AddEast => new RelayCommand(() =>
     {
-      AddUnicode("2190");
+      AddUnicode("2192");
     }, () =>
     {
       return can_add_arrow();
@@ -144,7 +144,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
     });
     public ICommand AddWest => new RelayCommand(() =>
     {
-      AddUnicode("2192");
+      AddUnicode("2190");
     }, () =>
     {
       return can_add_arrow();
