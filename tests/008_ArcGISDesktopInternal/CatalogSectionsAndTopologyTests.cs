@@ -81,5 +81,14 @@ namespace Tests.Catalog
     {
       Assert.Equal(keyword, TopologyModel.ToRuleKeyword(System.Enum.Parse<TopologyRuleType>(ruleType)));
     }
+
+    // The relationship class rules page adds a rule through the add rule tool, named as its remove rule sibling is.
+    [Fact]
+    public void AddRelationshipRuleOperationNamesTheTool()
+    {
+      var doc = new System.Xml.XmlDocument();
+      var operation = new ArcGIS.Desktop.Internal.Catalog.Geodatabase.RelationshipRules.AddRuleToRelationshipClassOperation("1", "0", "1", "2", "0", "1");
+      Assert.Equal("AddRuleToRelationshipClass", operation.GetXmlElement(ref doc).Name);
+    }
   }
 }

@@ -8,8 +8,8 @@ namespace Tests.Catalog
 {
   public class GnToUnMigrationTests
   {
-    private static TableViewModel Table(string name) =>
-      new TableViewModel(name, name, default(esriFeatureType), mitaDorType.mitaDorNull, false, null, new List<FieldViewModel>(), null, null, true);
+    private static TableViewModel Table(string name, GeometricNetworkViewModel network = null) =>
+      new TableViewModel(name, name, default(esriFeatureType), mitaDorType.mitaDorNull, false, null, new List<FieldViewModel>(), network, null, true);
 
     // The mapping page of a wizard opened again starts with no tables selected, so delete is off.
     [Fact]
@@ -36,6 +36,15 @@ namespace Tests.Catalog
 
       Assert.True(table.HasValidationError);
       Assert.Contains(nameof(TableViewModel.HasValidationError), raised);
+    }
+
+    // A table takes its path beside its network's; a blank network, or a path without the network's name, leaves it as it is.
+    [Fact]
+    public void ATableIsBuiltForANetworkWhosePathLacksItsName()
+    {
+      Assert.Equal(@"C:\a.gdb\Water\Valves", Table("Valves", new GeometricNetworkViewModel("WaterNet", @"C:\a.gdb\Water\WaterNet")).Path);
+      Assert.Equal(string.Empty, Table("Valves", new GeometricNetworkViewModel("Renamed", @"C:\a.gdb\Water\WaterNet")).Path);
+      Assert.Equal(string.Empty, Table("Valves", new GeometricNetworkViewModel()).Path);
     }
   }
 }

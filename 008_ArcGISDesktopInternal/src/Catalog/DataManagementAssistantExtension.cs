@@ -101,11 +101,18 @@ namespace ArcGIS.Desktop.Internal.Catalog
             $"'{iiv.type}', '{aiItemInfo.Name}'.");
 
         // The properties call is made on the UI thread. Its outcome comes back only through
-        // onPropertiesPageReady, not through StartOnUIThread.
+        // onPropertiesPageReady, not through StartOnUIThread, so a failure reports false there.
         Action showProperties = async () =>
         {
-          await DatabaseModule.Current.GetDatabaseProperties(currentWorkspace,
-            pageId: "", onPropertiesPageReady);
+          try
+          {
+            await DatabaseModule.Current.GetDatabaseProperties(currentWorkspace,
+              pageId: "", onPropertiesPageReady);
+          }
+          catch
+          {
+            onPropertiesPageReady(false);
+          }
         };
         await Utilities.StartOnUIThread(showProperties, DispatcherPriority.Normal, true);
 

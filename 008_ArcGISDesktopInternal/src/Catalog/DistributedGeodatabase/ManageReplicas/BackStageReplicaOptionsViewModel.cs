@@ -55,16 +55,15 @@ namespace ArcGIS.Desktop.Internal.Catalog.DistributedGeodatabase.ManageReplicas
 		private void SetLoggingProperties()
 		{
 			var values = ReplicationUtilities.GetLogFilePathAndLevel();
-			// Set the path before the original value and the locked flag are stored, so the setter
-			// is not blocked by the lock and any change flag set here is compared against an
-			// earlier value.
-			LogFilePath = values.LogFilePath;
+			// Store the original before setting the path, so loading does not mark the page
+			// modified, and set the path before the locked flag, so the setter is not blocked.
 			_originalLogPath = values.OriginalLogPath;
+			LogFilePath = values.LogFilePath;
 			IsLogFilePathLocked = values.IsLogFilePathLocked;
 			// The level is likewise set before its lock flag is read, so a level locked by group
 			// policy still shows the stored value.
-			SelectedLogLevel = values.LogLevel;
 			_originalLogLevel = values.OriginalLogLevel;
+			SelectedLogLevel = values.LogLevel;
 			IsLogLevelLocked = values.IsLogLevelLocked;
 		}
 

@@ -6,7 +6,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.Geodatabase.RelationshipRules
 {
   internal class AddRuleToRelationshipClassOperation : GPOperation
   {
-    private const string AddRuleToRelationshipClassTag = "GPAddRuleToRelationshipClass";
+    private const string AddRuleToRelationshipClassTag = "AddRuleToRelationshipClass";
 
     private const string OriginSubtypeTag = "origin_subtype";
 

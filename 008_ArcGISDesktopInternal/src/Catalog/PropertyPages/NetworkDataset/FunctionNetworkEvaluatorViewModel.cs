@@ -70,18 +70,15 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 
 			string nameToSubst = this.ArgNStringToObject(this.Arg1AttributeNameOrConstantValue) as string;
 
-			if (string.IsNullOrWhiteSpace(nameToSubst))
+			if (string.IsNullOrWhiteSpace(nameToSubst) || nameToSubst != fromName)
 				return;
 
-			// Replace works on substrings, so renaming "Cost" to "Time" also turns an argument
-			// "CostMinutes" into "TimeMinutes".
-			string newValue = nameToSubst.Replace(fromName, toName);
-			this.Arg1AttributeNameOrConstantValue = newValue;
+			this.Arg1AttributeNameOrConstantValue = toName;
 		}
 
 		/// <summary>
-		/// Unlike attribute renaming, equal names are not filtered out here; Replace then leaves
-		/// the value unchanged, so SetProperty reports no change.
+		/// Unlike attribute renaming, equal names are not filtered out here; the value then stays
+		/// the same, so SetProperty reports no change.
 		/// </summary>
 		public override void SubstituteDependsOnGeneralParameterName(string fromName, string toName)
 		{
@@ -92,11 +89,10 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 			// are never renamed.
 			string nameToSubst = this.ArgNStringToObject(this.Arg2ParameterNameOrConstantValue) as string;
 
-			if (string.IsNullOrWhiteSpace(nameToSubst))
+			if (string.IsNullOrWhiteSpace(nameToSubst) || nameToSubst != fromName)
 				return;
 
-			string newValue = nameToSubst.Replace(fromName, toName);
-			this.Arg2ParameterNameOrConstantValue = newValue;
+			this.Arg2ParameterNameOrConstantValue = toName;
 		}
 
 		/// <summary>

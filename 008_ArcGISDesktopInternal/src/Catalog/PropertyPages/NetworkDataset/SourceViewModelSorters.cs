@@ -185,10 +185,10 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 						// ascending order; see the local function below.
 						result = CheckReverseForDescendingSort(b, result, isDescendingSortDirection);
 						break;
-					case nameof(VerticalConnectivityFieldsModeNetworkSourceViewModel.SourceField):
+					case "DataSourceField":
 						var aValue = a.SourceField?.Name;
 						var bValue = b.SourceField?.Name;
-						// The SourceField case has no pair tie-break, and a null field compares
+						// The DataSourceField case has no pair tie-break, and a null field compares
 						// through the same empty-last string comparer.
 						result = this.StringsComparer.Compare(aValue, bValue);
 						break;

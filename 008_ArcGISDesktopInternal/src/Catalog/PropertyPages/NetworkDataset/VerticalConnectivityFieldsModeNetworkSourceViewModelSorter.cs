@@ -35,7 +35,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 							if (isDescendingSortDirection) r *= -1;
 						}
 						break;
-					case "SourceField":
+					case "DataSourceField":
 						r = StringsComparer.Compare(a.SourceField?.Name, b.SourceField?.Name);
 						break;
 					default:

@@ -87,13 +87,16 @@ namespace ArcGIS.Desktop.Internal.Catalog.Wizards.GnToUnMigration.Models
       {
         if (SetProperty(ref _parentNetwork, value, () => ParentNetwork) && _parentNetwork != null)
         {
-          // The network path must contain NetworkName. Everything before its last occurrence is
+          // Where the network path contains NetworkName, everything before its last occurrence is
           // kept, and the table name is appended to it. For example, "C:\a.gdb\Water\WaterNet"
-          // with "WaterNet" gives "C:\a.gdb\Water\" + Name.
-          int idx = _parentNetwork.Path.LastIndexOf(_parentNetwork.NetworkName);
-          string trimmedPath = _parentNetwork.Path.Substring(0, idx);
+          // with "WaterNet" gives "C:\a.gdb\Water\" + Name. Otherwise Path stays as it is.
+          int idx = string.IsNullOrEmpty(_parentNetwork.NetworkName) ? -1 : _parentNetwork.Path?.LastIndexOf(_parentNetwork.NetworkName) ?? -1;
+          if (idx >= 0)
+          {
+            string trimmedPath = _parentNetwork.Path.Substring(0, idx);
 
-          Path = trimmedPath + Name;
+            Path = trimmedPath + Name;
+          }
         }
         
       }

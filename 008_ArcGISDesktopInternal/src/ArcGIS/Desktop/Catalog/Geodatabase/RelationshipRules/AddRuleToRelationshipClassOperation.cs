@@ -9,7 +9,7 @@ namespace ArcGIS.Desktop.Catalog.Geodatabase.RelationshipRules
   /// </summary>
   internal class AddRuleToRelationshipClassOperation : GPOperation
   {
-    private const string AddRuleToRelationshipClassTag = "GPAddRuleToRelationshipClass";
+    private const string AddRuleToRelationshipClassTag = "AddRuleToRelationshipClass";
     private const string OriginSubtypeTag = "origin_subtype";
     private const string OriginMinimumTag = "origin_min";
     private const string OriginMaximumTag = "origin_max";
