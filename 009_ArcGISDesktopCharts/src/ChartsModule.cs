@@ -283,10 +283,10 @@ namespace ArcGIS.Desktop.Charts
 		}
 
 		// this is called in all OnChartxx functions to update the cache for the changed chart so when the UI fetches the CIMChart it will be the new one
-		private async void UpdateCIMChartCache(string layerURI, string chartName)
+		private async Task UpdateCIMChartCache(string layerURI, string chartName)
 		{
-			// Callers do not await this. The cache for the member is replaced only after both
-			// lookups finish, and it is left unchanged when the service returns null.
+			// The cache for the member is replaced only after both lookups finish, and it is left
+			// unchanged when the service returns null.
 			CIMChart[] cimCharts = await ChartUtils.GetChartsAsyncSvc(await MappingInternal.GetMapMemberAsync(layerURI));
 			if (cimCharts != null)
 				CacheCIMCharts(layerURI, cimCharts); // cache all CIMCharts
@@ -346,7 +346,7 @@ namespace ArcGIS.Desktop.Charts
 			if (repositoryID != Project.Current.GetID())
 				return;
 
-			UpdateCIMChartCache(layerURI, chartName);
+			await UpdateCIMChartCache(layerURI, chartName);
 
 			HashSet<ChartPropertiesChangedHint> hintSet = new HashSet<ChartPropertiesChangedHint>();
 			bool noFire = false, noFireUI = false, updateCimOnly = false, miniplotSelectionChanged = false;
@@ -379,7 +379,7 @@ namespace ArcGIS.Desktop.Charts
 				}
 			}
 
-			// The cache refresh above has already started. NoFire only suppresses the events.
+			// The cache refresh above has already finished. NoFire only suppresses the events.
 			if (noFire)
 				return;
 
@@ -398,8 +398,8 @@ namespace ArcGIS.Desktop.Charts
 				}));
 			}
 
-			// This is whatever is cached at this moment. If it is null, the properties event is
-			// skipped, but the UI event below is still sent with a null chart.
+			// The refreshed chart. If it is null, the properties event is skipped, but the UI event
+			// below is still sent with a null chart.
 			CIMChart chart = FindCachedCIMChart(layerURI, chartName);
 			if (chart != null && !updateCimOnly)
 			{
