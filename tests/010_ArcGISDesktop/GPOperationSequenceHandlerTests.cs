@@ -41,5 +41,20 @@ namespace Tests.ArcGISDesktopCore
       Assert.Null(empty.CommitError);
       Assert.Equal("Field missing", added.CommitError);
     }
+
+    // With several items, the errors of a workflow go to its items in order, the first to the first.
+    [Fact]
+    public void ErrorsGoToTheItemsInOrderFromTheFirst()
+    {
+      var first = new Rule();
+      var second = new Rule();
+      var handler = new GPOperationSequenceHandler();
+      handler.AddWorkflow(Tuple.Create<IEnumerable<IGPOperationItem>, IEnumerable<IGPOperation>>(new[] { first, second }, new IGPOperation[] { new AddRule() }));
+
+      handler.ProcessResult("<operationSequence><workflow><addRule><message type=\"error\">Field missing</message><message type=\"error\">Subtype missing</message></addRule></workflow></operationSequence>");
+
+      Assert.Equal("Field missing", first.CommitError);
+      Assert.Equal("Subtype missing", second.CommitError);
+    }
   }
 }

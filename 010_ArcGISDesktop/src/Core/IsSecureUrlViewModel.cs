@@ -12,10 +12,11 @@ namespace ArcGIS.Desktop.Core
     private RelayCommand _onYesPressedCmd;
 
     /// <summary>
-    /// The info argument is not read. Message starts empty.
+    /// Message is taken from the info's message.
     /// </summary>
     public IsSecureURLViewModel(IsSecureURLInfo info)
     {
+      _message = info.message;
       _onYesPressedCmd = new RelayCommand(() => { OnYesPressed(); }, () => true);
     }
 

@@ -118,7 +118,6 @@ namespace ArcGIS.Desktop.Internal.Core
       // there.
       switch (peCode)
       {
-        case 9101:
         case 909003:
         case 909004:
         case 909005:
@@ -128,6 +127,7 @@ namespace ArcGIS.Desktop.Internal.Core
               _squareMetersPerUnit = unit.StandardUnitsPerUnit;
           }
           break;
+        case 9101:
         case 9102:
           break;
         case 909000:

@@ -193,13 +193,15 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
       _bUpdatingSpheroidValues = true;
 
       double invf = CoordinateSystemUtil.ParseDouble(_inverseFlattening.FieldValue);
-      // An inverse flattening of 0 or less leaves semi-minor unchanged. For example, a = 6378137
-      // and invF = 298.257223563 give b ≈ 6356752.3142.
+      // An inverse flattening of 0 or less is a sphere, so semi-minor takes semi-major. For example,
+      // a = 6378137 and invF = 298.257223563 give b ≈ 6356752.3142.
       if (invf > 0.0)
       {
         double semiMajor = CoordinateSystemUtil.ParseDouble(_semiMajorAxis.FieldValue);
         SemiMinorAxis.FieldValue = semiMajor * (1.0 - 1.0 / invf);
       }
+      else
+        SemiMinorAxis.FieldValue = CoordinateSystemUtil.ParseDouble(_semiMajorAxis.FieldValue);
 
       _bUpdatingSpheroidValues = false;
     }

@@ -146,11 +146,11 @@ namespace ArcGIS.Desktop.Internal.Core.Geoprocessing
                 }
                 else
                 {
-                  // With items [A, B, C], the first error goes to B and the next to C; a third is
-                  // dropped. An item that already has an error keeps it.
+                  // With items [A, B, C], the first error goes to A, the next to B and the third to
+                  // C; a fourth is dropped. An item that already has an error keeps it.
                   try
                   {
-                    currentItem = itemEnumerator[++index];
+                    currentItem = itemEnumerator[index++];
                     if(currentItem != null && !currentItem.HasCommitError)
                       currentItem.CommitError = child.InnerText;
                   }
