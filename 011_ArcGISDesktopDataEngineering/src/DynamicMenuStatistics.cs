@@ -257,7 +257,7 @@ namespace ArcGIS.Desktop.DataEngineering
 			return string.Format("{0} " + op + " {1}", fld.FieldName, ParseInfo(fld, value));
 		}
 
-		private static string ParseInfo(DEField fld, string value)
+		private static string ParseInfo(DEField fld, string value, CultureInfo numberCulture = null)
 		{
 			if (fld.TreatFieldAs == DataEngineeringTreatFieldAsType.TimestampType)
 			{
@@ -281,10 +281,11 @@ namespace ArcGIS.Desktop.DataEngineering
 			{
 				try
 				{
-					// The statistic is stored as invariant text, but it is re-emitted with the
-					// current culture. Text that does not parse falls through unchanged.
+					// The statistic is stored as invariant text and is re-emitted invariant for a
+					// query, or with the culture given. Text that does not parse falls through
+					// unchanged.
 					double val = double.Parse(value, CultureInfo.InvariantCulture);
-					return val.ToString();
+					return val.ToString(numberCulture ?? CultureInfo.InvariantCulture);
 				}
 				catch
 				{
@@ -836,17 +837,17 @@ namespace ArcGIS.Desktop.DataEngineering
 									double mean = double.Parse(fromField.Mean, CultureInfo.InvariantCulture);
 									double std = double.Parse(fromField.StandardDeviation, CultureInfo.InvariantCulture);
 									// Bounds are computed with double arithmetic and formatted
-									// with the current culture, so a comma-decimal locale yields
-									// text like "12,5". Example: mean 10 and std 2.5 give the open
+									// with the invariant culture, so the query keeps its decimal
+									// point. Example: mean 10 and std 2.5 give the open
 									// interval 7.5 to 12.5 for one deviation, 5 to 15 for two, and
 									// 2.5 to 17.5 for three.
-									string query1 = $"{fromField.FieldName} > {mean - 1 * std} and {fromField.FieldName} < {mean + 1 * std} ";
+									string query1 = string.Create(CultureInfo.InvariantCulture, $"{fromField.FieldName} > {mean - 1 * std} and {fromField.FieldName} < {mean + 1 * std} ");
 									AddSelection("WithinOneStandardDeviation", query1, false, true);
 
-									string query2 = $"{fromField.FieldName} > {mean - 2 * std} and {fromField.FieldName} < {mean + 2 * std} ";
+									string query2 = string.Create(CultureInfo.InvariantCulture, $"{fromField.FieldName} > {mean - 2 * std} and {fromField.FieldName} < {mean + 2 * std} ");
 									AddSelection("WithinTwoStandardDeviations", query2, false, true);
 
-									string query3 = $"{fromField.FieldName} > {mean - 3 * std} and {fromField.FieldName} < {mean + 3 * std} ";
+									string query3 = string.Create(CultureInfo.InvariantCulture, $"{fromField.FieldName} > {mean - 3 * std} and {fromField.FieldName} < {mean + 3 * std} ");
 									AddSelection("WithinThreeStandardDeviations", query3, false, true);
 								}
 								catch
@@ -1494,7 +1495,7 @@ namespace ArcGIS.Desktop.DataEngineering
 			}
 			else
 			{
-				valueFinal = ParseInfo(fld, valueStat);
+				valueFinal = ParseInfo(fld, valueStat, CultureInfo.CurrentCulture);
 			}
 			return valueFinal;
 		}
