@@ -27,5 +27,16 @@ namespace Tests.ArcGISDesktopEditing
 
       Assert.Equal(30.0, course.ToCourseDetails().deflection, 9);
     }
+
+    // Job: the chord of a curve given by its entrance tangent bearing turns to the curve's side, as
+    // from its radial bearing: heading east, a right curve (positive radius) bears south of east and a
+    // left one north of east.
+    [Fact]
+    public void AChordBearingFromATangentTurnsToTheCurvesSide()
+    {
+      Assert.Equal(120.0, new CircularArcDefinition { TangentDirection = 90, ChordLength = 10, Radius = 10 }.CalculateChordDirection(), 9);
+      Assert.Equal(60.0, new CircularArcDefinition { TangentDirection = 90, ChordLength = 10, Radius = -10 }.CalculateChordDirection(), 9);
+      Assert.Equal(120.0, new CircularArcDefinition { RadialDirection = 180, ChordLength = 10, Radius = 10 }.CalculateChordDirection(), 9);
+    }
   }
 }

@@ -650,12 +650,12 @@ namespace ArcGIS.Desktop.Internal.Editing.COGO
 
 			double chordDirection;
 
-			// A negative radius is treated as a curve to the left, so the chord offset is added
-			// instead of subtracted.
+			// A negative radius is treated as a curve to the left, so the chord offset is
+			// subtracted from the north azimuth instead of added.
 			if (radius < 0)
-				chordDirection = tangentDirection + theta;
-			else
 				chordDirection = tangentDirection - theta;
+			else
+				chordDirection = tangentDirection + theta;
 			return chordDirection;
 		}
 
