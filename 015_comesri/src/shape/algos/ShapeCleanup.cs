@@ -361,8 +361,8 @@ namespace com.esri.shape.algos
         /// <param name="affectedFaces">The affected faces.</param>
         /// <param name="allowTopologyChanges">True to allow topology changes, false to disallow.</param>
         /// <param name="remappedFacesIn">The remapped faces in.</param>
-        /// <param name="ramappedFacesOut">The ramapped faces out.</param>
-        internal static void RunSplitSelfIntersect(ToolShape c, IntList affectedFaces, bool allowTopologyChanges, int[] remappedFacesIn, int[] ramappedFacesOut)
+        /// <param name="ramappedFacesOut">The ramapped faces out, replaced by the spliced mapping.</param>
+        internal static void RunSplitSelfIntersect(ToolShape c, IntList affectedFaces, bool allowTopologyChanges, int[] remappedFacesIn, ref int[] ramappedFacesOut)
         {
             try 
             { 
@@ -378,8 +378,9 @@ namespace com.esri.shape.algos
                 if (!IsValidMesh(geometry))
                     throw new ArgumentException("Invalid mesh after removing colliniear vs");
 
-                // remappedFacesIn is shifted in place to account for the faces added by the split.
-                UpdateFaceMappingAddedFaces(addedFaces, nAddedFaces, remappedFacesIn, ramappedFacesOut);
+                // remappedFacesIn is shifted in place to account for the faces added by the split,
+                // and ramappedFacesOut is replaced by the spliced copy.
+                ramappedFacesOut = UpdateFaceMappingAddedFaces(addedFaces, nAddedFaces, remappedFacesIn, ramappedFacesOut);
                 c.Set(geometry, false);
             }
             catch (Exception e) {
@@ -449,9 +450,9 @@ namespace com.esri.shape.algos
                 // in this order for the mapping to track each change.
                 RunMergeVertices(c);
                 RunIntersectEdge(c, edgeIntersectFilter);
-                // The split is given the instance's mapping arrays, and it shifts faceMappingIn in
-                // place.
-                RunSplitSelfIntersect(c, edgeIntersectFilter, false, faceMappingIn, faceMappingOut);
+                // The split is given the instance's mapping arrays; it shifts faceMappingIn in
+                // place and replaces faceMappingOut.
+                RunSplitSelfIntersect(c, edgeIntersectFilter, false, faceMappingIn, ref faceMappingOut);
                 RunRemoveCollinearVertices(c);
                 // edgeIntersectFilter is also used as the set of faces to keep when duplicate
                 // faces are removed.
