@@ -45,5 +45,16 @@ namespace Tests.ArcGISDesktopGeoProcessing
       Assert.Equal("AREA", field.Name);
       Assert.Equal(FieldType.Double, field.FieldType);
     }
+
+    // A predefined rule hands out its fields on every call, and a field renamed for one queued tool stays as given.
+    [Fact]
+    public void PredefinedOutputRule_GivesItsFieldsOnEveryCall()
+    {
+      var rule = new PredefinedOutputParameterDE("Tool", -1, new List<DEField> { new DEField("A", FieldType.Double, "Tool"), new DEField("B", FieldType.Double, "Tool") });
+      Assert.True(rule.GetInformation(null, new string[0], "Tool"));
+      rule.InfoFieldOutput[0].SetInternalName(1);
+      Assert.True(rule.GetInformation(null, new string[0], "Tool"));
+      Assert.Equal(new[] { "A", "B" }, rule.InfoFieldOutput.Select(f => f.Name));
+    }
   }
 }

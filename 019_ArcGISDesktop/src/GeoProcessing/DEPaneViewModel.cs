@@ -1983,7 +1983,6 @@ namespace ArcGIS.Desktop.GeoProcessing
               if (!outputFields.Any(fld => fld.Name == _fields[i].Name))
               {
                 outputFieldsDelete.Add(_fields[i]);
-                _fields.Remove(_fields[i]);
               }
             }
             else
@@ -1996,6 +1995,10 @@ namespace ArcGIS.Desktop.GeoProcessing
 
       if (outputFieldsDelete.Count > 0)
       {
+        foreach (var field in outputFieldsDelete)
+        {
+          _fields.Remove(field);
+        }
         _helperDataset.DeleteFields(outputFieldsDelete);
 
         for (int i = 0; i < outputFields.Count; ++i)

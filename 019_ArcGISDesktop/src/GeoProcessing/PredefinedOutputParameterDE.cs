@@ -30,9 +30,8 @@ namespace ArcGIS.Desktop.GeoProcessing
         public override bool GetInformation(XElement node, string[] param_list, string value)
         {
             this.InfoFieldOutput.Clear();
-            // Shares the list instead of copying it, so changes made through InfoFieldOutput also
-            // change _dic.
-            this.InfoFieldOutput = this._dic;
+            // Hands out copies, so changes made through InfoFieldOutput leave _dic as given.
+            this.InfoFieldOutput = this._dic?.ConvertAll(field => field.cloneUnlinkToolQueue());
             return true;
         }
     }
