@@ -68,7 +68,7 @@ namespace ArcGIS.Desktop.Geostatistics.Views
             return Task.CompletedTask;
         }
 
-        protected override async void set_selected_item(int new_val, GALayer gaLayer)
+        protected override async System.Threading.Tasks.Task set_selected_item(int new_val, GALayer gaLayer)
         {
             var disp_name = this.SelectedItem.ToString();
             // Matching is by display name. A missing match leaves the default struct with a null

@@ -32,7 +32,7 @@ namespace ArcGIS.Desktop.Geostatistics.Views
             }
         }
 
-        protected override async void set_selected_item(int new_val, GALayer gaLayer)
+        protected override async System.Threading.Tasks.Task set_selected_item(int new_val, GALayer gaLayer)
         {
             gaLayer.setIsContours(new_val == 0, false);
             await gaLayer.CommitAsync();

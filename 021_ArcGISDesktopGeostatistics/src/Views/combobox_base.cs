@@ -29,7 +29,7 @@ namespace ArcGIS.Desktop.Geostatistics.Views
             eHandler_GALayerChanged = new EventHandler<GALayerChangedEventArgs>(on_galayer_changed_internal);
         }
 
-        protected override void OnSelectionChange(ComboBoxItem item)
+        protected override async void OnSelectionChange(ComboBoxItem item)
         {
             int new_val = this.ItemCollection.IndexOf(item);
             // Writes to the layer only on a real user change while no layer-changed refresh is
@@ -42,7 +42,7 @@ namespace ArcGIS.Desktop.Geostatistics.Views
 
                 try
                 {
-                    set_selected_item(new_val, gaLayer);
+                    await set_selected_item(new_val, gaLayer);
                 }
                 catch { }
                 finally
@@ -115,6 +115,6 @@ namespace ArcGIS.Desktop.Geostatistics.Views
         }
 
         protected abstract void update_cursel();
-        protected abstract void set_selected_item(int idx, GALayer gaLayer);
+        protected abstract Task set_selected_item(int idx, GALayer gaLayer);
     }
 }
