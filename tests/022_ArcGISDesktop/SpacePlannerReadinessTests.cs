@@ -55,5 +55,21 @@ namespace Tests.ArcGISDesktop.Indoors
       Assert.Contains("* OptionalSitesLayer", report);
       Assert.Contains("floorplaneditor_agol", report);
     }
+
+    // Without a Units layer the search lists Units last; each symbology check still reads its own layer.
+    [Fact]
+    public void FloorPlanEditorSymbology_ChecksTheNamedLayers()
+    {
+      var layers = MapContentsSearch.Find<Layer>(out _, null, FloorPlanEditorReadiness.RequiredLayers,
+        (_, name) => name == "Units" ? new Layer[0] : new Layer[] { new FeatureLayer() }, (_, _) => true);
+      var check = new FloorPlanEditorReadiness(new EmptyMapModel());
+      var status = new AssistantCheckStatus("Required", "Optional");
+      check.CheckUnitsSymbology(ref status, layers);
+      check.CheckDetailsSymbology(ref status, layers);
+
+      var report = status.OptionalMessages.GenerateMessage();
+      Assert.DoesNotContain("UnitsFPESymbology", report);
+      Assert.Contains("DetailsSymbology", report);
+    }
   }
 }

@@ -26,8 +26,8 @@ namespace ArcGIS.Desktop.Internal.Indoors.Assistant
         }
 
         /// <summary>
-        /// Positions in the list returned by CheckRequiredLayers; the symbology checks index by
-        /// these, so they rely on the search returning Units first and Details second.
+        /// Positions of Units and Details in RequiredLayers; the symbology checks look up the search
+        /// result by the name at these positions, as a missing or duplicate layer shifts the order.
         /// </summary>
         internal static int UnitsIndex = 0;
         internal static int DetailsIndex = 1;
@@ -78,8 +78,8 @@ namespace ArcGIS.Desktop.Internal.Indoors.Assistant
             List<MapContentsSearch.SearchResult<Layer>> optionalSiteslayers = CheckOptionalLayers(ref status, out potentialSitesIssueFound);
             if (!potentialSitesIssueFound && optionalSiteslayers.Count == 1)
             {
-                // Appended after the four required results, so UnitsIndex and DetailsIndex still
-                // point at the right entries.
+                // Appended after the required results; the symbology checks find Units and Details
+                // by name.
                 requiredlayersList.Add(optionalSiteslayers[0]);
             }
 
@@ -139,15 +139,14 @@ namespace ArcGIS.Desktop.Internal.Indoors.Assistant
 
         internal void CheckDetailsSymbology(ref AssistantCheckStatus status, List<MapContentsSearch.SearchResult<Layer>> layers)
         {
-            // Indexes by position, so the list must hold at least two entries in the
-            // RequiredLayers order.
-            var detailsLayerResult = layers[DetailsIndex];
+            // The search gives every required name a result, so one named Details is always there.
+            var detailsLayerResult = layers.First(result => result.Name == RequiredLayers.Keys.ElementAt(DetailsIndex));
             CheckOptionalSymbology(ref status, detailsLayerResult, "USE_TYPE", AIAssistantRes.DetailsSymbology);
         }
 
         internal void CheckUnitsSymbology(ref AssistantCheckStatus status, List<MapContentsSearch.SearchResult<Layer>> layers)
         {
-            var unitLayerResult = layers[UnitsIndex];
+            var unitLayerResult = layers.First(result => result.Name == RequiredLayers.Keys.ElementAt(UnitsIndex));
             CheckOptionalSymbology(ref status, unitLayerResult, "USE_TYPE", AIAssistantRes.UnitsFPESymbology);
         }
 
