@@ -2231,11 +2231,15 @@ namespace ArcGIS.Desktop.Intelligence.Services
           var currentLeftNode = true;
           foreach (var child in graph.Successors(root)) {
             // This list is used as a stack. Items are taken from the end, so each subtree is
-            // walked depth first.
+            // walked depth first. A node already walked in this subtree is skipped, so a cycle
+            // below the root ends the walk.
             var @queue = new List<INode> {child};
+            var visited = new HashSet<INode>();
             while (@queue.Count > 0) {
               var item = @queue[@queue.Count - 1];
               @queue.RemoveAt(@queue.Count - 1);
+              if (!visited.Add(item))
+                continue;
               if (currentLeftNode)
                 leftNodes.Add(item);
               @queue.AddRange(graph.Successors(item));

@@ -190,10 +190,9 @@ internal static class ExtensionsForTimeline
                 return;
             }
 
-            // The URI is set only when the created URI differs from both the generated one and the
-            // current one, so an unchanged reference is not assigned again.
-            if (string.Equals(selectionSetURI, newSelectionSetURI)
-                || string.Equals(currentTimelineSelectionSetURI, newSelectionSetURI))
+            // The URI is set only when the created URI differs from the current one, so an
+            // unchanged reference is not assigned again.
+            if (string.Equals(currentTimelineSelectionSetURI, newSelectionSetURI))
             {
                 ProDiagnosticsEventLogger.Instance?.EventLogWrite(Framework.Utilities.EventLog.EventType.Debug, $"Timeline selection set binary reference URI matches existing value");
                 return;

@@ -268,8 +268,8 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Helpers
       // cachedTimeRanges unchanged.
       switch (keys)
       {
-        // This branch edits cachedTimeRanges in place; the dictionary returned is still the newly
-        // gathered one.
+        // This branch reduces the newly gathered ranges to those cachedTimeRanges also holds and
+        // leaves cachedTimeRanges unchanged.
         case ModifierKeys.Control | ModifierKeys.Shift:
 
           // intersect
@@ -290,7 +290,7 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Helpers
 
               foreach (var rr in removeSet)
               {
-                rrSet.Remove(rr);
+                timeSet.Value.Remove(rr);
               }
 
               continue;
@@ -303,7 +303,7 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Helpers
 
           foreach (var kvp in removeKeys)
           {
-            _ = cachedTimeRanges.Remove(kvp);
+            _ = timeDictionary.Remove(kvp);
           }
 
           break;

@@ -51,6 +51,7 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels
     private readonly HashSet<TimeRange> _selectedTimeRanges = [];
 
     private readonly DebounceDispatcher _refreshTemporalItemsNonAwaitCallDebouncer = new DebounceDispatcher();
+    private Action? _refreshTemporalItemsAfterwards;
 
     #endregion
 
@@ -419,11 +420,15 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels
     {
       // Bursts of change events arrive together, so requests within the 500 ms delay are meant to
       // end in one refresh. ApplicationIdle priority lets pending UI work run first. The refresh
-      // is not awaited; use afterwards for any follow-up, such as clearing IsLoading.
+      // is not awaited; use afterwards for any follow-up, such as clearing IsLoading. The
+      // afterwards of every request in a burst are kept and run after that one refresh.
+      _refreshTemporalItemsAfterwards += afterwards;
       _refreshTemporalItemsNonAwaitCallDebouncer.Debounce(disp: null, priority: DispatcherPriority.ApplicationIdle, delay: 500,
         action: () =>
         {
-          ProHelper.NonAwaitCall(RefreshTemporalItemsAsync(), afterwards);
+          var pendingAfterwards = _refreshTemporalItemsAfterwards;
+          _refreshTemporalItemsAfterwards = null;
+          ProHelper.NonAwaitCall(RefreshTemporalItemsAsync(), pendingAfterwards);
         });
     }
 
