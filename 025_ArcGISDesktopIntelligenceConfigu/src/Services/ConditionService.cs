@@ -246,8 +246,8 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Services
           else
           {
             ConditionsCollection.Add(conditionNew);
-            ConditionEvent.Publish(new ConditionEventArgs(conditionNew, ConditionEventType.Add));
           }
+          ConditionEvent.Publish(new ConditionEventArgs(conditionNew, ConditionEventType.Add));
         }
       }
     }
