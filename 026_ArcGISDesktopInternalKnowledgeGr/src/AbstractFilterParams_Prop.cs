@@ -114,9 +114,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph {
           .Append(wei.Op == FilterOperator.NotEqual ? "` IS NOT NULL" : "` IS NULL");
 
       } else {
-        // The value types are walked only when a value is set, so this loop needs AddValueType to
-        // have been called before; with no value types recorded, ValueTypes is null here.
-        foreach (var vt in ValueTypes) {
+        // The value types are walked only when a value is set. With no value types recorded,
+        // ValueTypes is null and no clause is added.
+        foreach (var vt in ValueTypes ?? Enumerable.Empty<esriFieldType>()) {
           // Each type after the first is joined as an alternative: OR for equality (any type's
           // literal may match) and AND for NotEqual (the property must differ from every literal).
           var wcl = (sb.Length == 0 ? string.Empty : wei.Op == FilterOperator.NotEqual ? " AND " : " OR ") +

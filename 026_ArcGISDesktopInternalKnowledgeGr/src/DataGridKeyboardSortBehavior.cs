@@ -109,6 +109,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                                     var dataColumn = dataGrid.Columns[index];
                                     if ((dataColumn != null) && (dataColumn.CanUserSort) && (!string.IsNullOrEmpty(dataColumn.SortMemberPath)))
                                     {
+                                        // The key is marked handled only when a sort runs, and
+                                        // before the await, while the event is still routing.
+                                        // Otherwise S goes on to the grid as normal.
+                                        e.Handled = true;
                                         await sortableGrid.PerformSortAsync(dataColumn.SortMemberPath, !KeyboardHelpers.IsShiftDown());
                                         // since the collection was reordered, put the highlighted item back into view
                                         if ((dataGrid.DataContext is ISupportAdvancedSelection sel) && (sel.CurrentRowIndex >= 0))
@@ -131,9 +135,6 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                                                 },System.Windows.Threading.DispatcherPriority.Loaded);
                                             }
                                         }
-                                        // The key is marked handled only when a sort has run.
-                                        // Otherwise S goes on to the grid as normal.
-                                        e.Handled = true;
                                     }
                                 }
                             }
