@@ -245,6 +245,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 							// checked above.
 							serviceURI = linkChartMapPathForStyle = null;
 						}
+						if (linkChart == null)
+							return FindPathsResult.WarningNoOp;
 
 						// Only get the tree structure if not passed in precomputed
 						PathsEntitiesAndRelationshipsInternal entitiesAndRelationships;
@@ -358,6 +360,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 										lc.ActiveLayout.SetStyle(style);
 									}
 								}
+
+								var linkChartRef = lc.ToLinkChartStruct();
+								KnowledgeLinkChartService.AddPathsToLinkChart(progressKey, ref linkChartRef, entitiesAndRelationships, entitiesAndRelationships.canUseOriginsAsTreeRoots,
+									out _, out _, out _);
 
 								// The first call passes topologyChanged false and the second
 								// passes true.

@@ -281,8 +281,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             Mapping.Controls.TextExpressionBuilder.BasicExpressionViewModel vm =
                 new(
                     _kgvm.DataConnection,
-                    _valueExpressionInfo.Expression,
-                    _valueExpressionInfo.Title,
+                    _valueExpressionInfo?.Expression,
+                    _valueExpressionInfo?.Title,
                     [LabelExpressionEngine.Arcade],
                     LabelExpressionEngine.Arcade)
                 {
@@ -329,7 +329,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                     return;
 
                 IsModified = true;
-                FieldPickerProps.SelectedFieldName = displayName;
+                FieldPickerProps?.SelectedFieldName = displayName;
                 if (!string.IsNullOrEmpty(_valueExpressionInfo?.Expression))
                 {
                     ResetAdditionalDisplayValue(FieldPickerProps);

@@ -8,10 +8,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     private bool _hasQuotes = false;
 
     /// <summary>
-    /// The cast selects the object overload; without it this constructor would call itself.
+    /// The contained value is shown, not the wrapper; a null wrapper shows as Null.
     /// </summary>
     public QueryResultValue_Primitive(esriDataSourcesGDB.IGraphPrimitiveValue value, esriDataSourcesGDB.esriGraphDataValueType dataType)
-      : this((object)value, dataType)
+      : this(value?.Value, dataType)
     {
     }
 

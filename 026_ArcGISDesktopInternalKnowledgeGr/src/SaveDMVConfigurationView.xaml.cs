@@ -76,10 +76,11 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 		{
 			if (_viewmodel != null)
 			{
-                // Save needs an existing or new configuration name, a target investigation and no
-                // design errors. Any view-model change re-checks this.
+                // Save needs an existing or new configuration name that the view model accepts, a
+                // target investigation and no design errors. Any view-model change re-checks this.
                 bool emptyConfigName = string.IsNullOrEmpty(_viewmodel.Configuration) && string.IsNullOrEmpty(_viewmodel.NewConfigurationName);
-                SaveButton.IsEnabled = !(emptyConfigName || _viewmodel.TargetInvestigation == null || _viewmodel.DesignHasErrors);
+                SaveButton.IsEnabled = !(emptyConfigName || _viewmodel.TargetInvestigation == null || _viewmodel.DesignHasErrors ||
+                    !string.IsNullOrEmpty(_viewmodel["NewConfigurationName"]));
 			}
 		}
 	}

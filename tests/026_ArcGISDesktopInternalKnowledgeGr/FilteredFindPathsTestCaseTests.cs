@@ -44,5 +44,20 @@ namespace Tests.ArcGISDesktopKnowledgeGraph
       Assert.Equal(new[] { "{AB-12}" }, config.DestinationEntities.Select(e => e.ID));
       Assert.Equal(new[] { "Person", "Knows" }, config.PathFilters.Select(f => f.ItemTypeName));
     }
+
+    [Fact]
+    public void TestCaseWithOnlyTheDefaultTraversalAppliesThatDirection()
+    {
+      var json = "{\"ffp_partial_config\":{" +
+        "\"origin\":" + Empty + ",\"destination\":" + Empty + "," +
+        "\"include\":{\"entities\":" + Empty + ",\"relationships\":" + Empty + "}," +
+        "\"exclude\":{\"entities\":" + Empty + ",\"relationships\":" + Empty + "}," +
+        "\"relationship_traversal\":{\"default_traversal\":\"Forward\"}}}";
+
+      var config = FFPTestCase.FromJSON(json).ffp_partial_config.ToPartialCIMFilteredFindPathsConfiguration();
+
+      Assert.Equal("Forward", config.DefaultTraversalDirectionType.ToString());
+      Assert.Empty(config.TraversalDirections);
+    }
   }
 }

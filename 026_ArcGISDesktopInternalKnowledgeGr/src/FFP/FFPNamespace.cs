@@ -26,7 +26,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.FFP
         /// <summary>
         /// Builds the configuration from origin, destination, include/exclude filters and traversal
         /// settings. The item sets, filters and traversal settings must be non-null; a null selector
-        /// list inside an item set is skipped.
+        /// list inside an item set, or a null per-type traversal dictionary, is skipped.
         /// </summary>
         internal CIMFilteredFindPathsConfiguration ToPartialCIMFilteredFindPathsConfiguration()
         {
@@ -57,12 +57,13 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.FFP
         }
 
         /// <summary>
-        /// One CIM entry per relationship type, in dictionary order; an empty dictionary gives an
-        /// empty array.
+        /// One CIM entry per relationship type, in dictionary order; a null or empty dictionary gives
+        /// an empty array.
         /// </summary>
         private CIMKGTraversalDirection[] ToCIMKGTraversalDirection(Dictionary<string, TraversalDirectionType> traversalByType)
         {
             var lst = new List<CIMKGTraversalDirection>();
+            if (traversalByType != null)
             foreach (var kvp in traversalByType)
                 lst.Add(new CIMKGTraversalDirection { RelationshipTypeName = kvp.Key, TraversalDirectionType = ConvertEnum(kvp.Value) });
             return lst.ToArray();

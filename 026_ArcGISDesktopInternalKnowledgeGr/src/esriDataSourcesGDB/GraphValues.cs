@@ -85,12 +85,12 @@ namespace esriDataSourcesGDB {
 
     public interface IGraphPrimitiveValue : IGraphValue
     {
+        object Value { get; set; }
     }
 
     /// <summary>The engine's primitive value, made by its class id, with the value a query binds.</summary>
     public interface GraphPrimitiveValue : IGraphPrimitiveValue
     {
-        object Value { get; set; }
     }
 
     public interface IGraphArrayValue : IGraphValue
