@@ -1,5 +1,9 @@
+using System.Collections.Generic;
+using System.Linq;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Internal.Reports;
+using ArcGIS.Desktop.Internal.Reports.Wizard;
+using ArcGIS.Desktop.Reports;
 using Xunit;
 
 namespace Tests.Layouts
@@ -32,6 +36,20 @@ namespace Tests.Layouts
 
       Assert.True(found);
       Assert.Same(details, section);
+    }
+
+    // Template tokens sorted by field index put the ones that refer to the last field (-1) after all others.
+    [Fact]
+    public void TokensOfTheLastFieldSortAfterTheNumberedOnes()
+    {
+      var tokens = new List<TemplateTokenFieldInfo>
+      {
+        new TemplateTokenFieldInfo { FieldIndex = 2 }, new TemplateTokenFieldInfo { FieldIndex = -1 }, new TemplateTokenFieldInfo { FieldIndex = 1 }
+      };
+
+      tokens.Sort(new TemplateTokenFieldIndexComparer());
+
+      Assert.Equal(new long[] { 1, 2, -1 }, tokens.Select(t => t.FieldIndex));
     }
   }
 }

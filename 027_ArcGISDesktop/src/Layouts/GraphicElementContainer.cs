@@ -27,7 +27,7 @@ namespace ArcGIS.Desktop.Layouts
 		{
 			// Reads the active view's own container. This is used for selection and can be null
 			// when no element view is active.
-			return LayoutsModule.ActiveElementView.ElementContainerInternal;
+			return LayoutsModule.ActiveElementView?.ElementContainerInternal;
 		}
 
 		internal IElementContainerInternal GetContainerForAddingGraphics()
@@ -56,9 +56,9 @@ namespace ArcGIS.Desktop.Layouts
 		/// <returns>An empty array if there are no graphics or no active view. The top element is found at index zero in the returned array.</returns>
 		public IReadOnlyList<Element> GetElements()
 		{
-			// The cast and dereference assume a non-null container that implements
-			// IElementCollectionInternal. OfType drops anything that is not an Element.
-			return (GetContainerForAddingGraphics() as IElementCollectionInternal).Elements.OfType<Element>().ToList();
+			// No container (no active view) gives an empty list. OfType drops anything that is not an
+			// Element.
+			return (GetContainerForAddingGraphics() as IElementCollectionInternal)?.Elements.OfType<Element>().ToList() ?? new List<Element>();
 		}
 
 		/// <summary>
@@ -68,7 +68,7 @@ namespace ArcGIS.Desktop.Layouts
 		/// <returns>An empty array if there are no graphics or no active view. The top element is found at index zero in the returned array.</returns>
 		public IReadOnlyList<Element> GetElementsAsFlattenedList()
 		{
-			return (GetContainerForAddingGraphics() as IElementCollectionInternal).FlattenedElements.OfType<Element>().ToList();
+			return (GetContainerForAddingGraphics() as IElementCollectionInternal)?.FlattenedElements.OfType<Element>().ToList() ?? new List<Element>();
 		}
 
 		/// <summary>
@@ -78,7 +78,7 @@ namespace ArcGIS.Desktop.Layouts
 		public IReadOnlyList<Element> GetSelectedElements()
 		{
 			// A null selection collection gives an empty list rather than null.
-			return (GetContainer().SelectedElementCollection?.Cast<Element>()?.ToList()) ?? new List<Element>();
+			return (GetContainer()?.SelectedElementCollection?.Cast<Element>()?.ToList()) ?? new List<Element>();
 		}
 
 		/// <summary>
@@ -139,7 +139,7 @@ namespace ArcGIS.Desktop.Layouts
 			// name and not by reference.
 			var filtered_elements = ElementUtil.FilterMultilevel(elements);
 			// The selection is replaced by the names passed in here.
-			view.SelectElements(filtered_elements.Select(e => e.Name).ToArray(), true, true);
+			view?.SelectElements(filtered_elements.Select(e => e.Name).ToArray(), true, true);
 		}
 
 		/// <summary>
@@ -232,7 +232,7 @@ namespace ArcGIS.Desktop.Layouts
 				throw new ArgumentNullException(nameof(elementName));
 
 			// Passing true makes the search reach into groups, as the remarks say.
-			return (GetContainerForAddingGraphics() as IElementCollectionInternal).FindElement(elementName, true) as Element;
+			return (GetContainerForAddingGraphics() as IElementCollectionInternal)?.FindElement(elementName, true) as Element;
 		}
 
 		/// <summary>
@@ -254,7 +254,7 @@ namespace ArcGIS.Desktop.Layouts
 			if (!elementNames.Any())
 				return new List<Element>();
 
-			var flattened_elements_list = (GetContainerForAddingGraphics() as IElementCollectionInternal).FlattenedElements.OfType<Element>().ToList();
+			var flattened_elements_list = (GetContainerForAddingGraphics() as IElementCollectionInternal)?.FlattenedElements.OfType<Element>().ToList() ?? new List<Element>();
 			// Elements are matched by exact name. The input is enumerated again for every element,
 			// so a lazy sequence is evaluated many times.
 			return flattened_elements_list.Where(e => elementNames.Any(name => name == e.Name)).ToList();
@@ -285,9 +285,9 @@ namespace ArcGIS.Desktop.Layouts
 			var view = GetContainerForAddingGraphics();
 			var container = (view as IElementCollectionInternal);
 
-			// With Elements null, the comparison is false and execution carries on. Only an empty
-			// collection returns early.
-			if (container.Elements?.Count() == 0)
+			// No container (no active view) returns early. With Elements null, the comparison is
+			// false and execution carries on; an empty collection returns early.
+			if (container == null || container.Elements?.Count() == 0)
 				return;
 
 			// A null argument deletes every top-level element. A given list is filtered first.

@@ -1584,7 +1584,7 @@ namespace ArcGIS.Desktop.Layouts
 
       return ElementFactory.CreateElement(elementContainer as ArcGIS.Desktop.Internal.Mapping.IElementCollectionInternal,
         ServiceContracts.LayoutElementType.Table, null, polygon.ToXML(),
-        new ElementFactory.TableFrameInfo(mapFrame.Name, mapMember.URI, fieldNames), Progressor.None) as TableFrame;
+        new ElementFactory.TableFrameInfo(mapFrame?.Name, mapMember?.URI, fieldNames), Progressor.None) as TableFrame;
     }
     #endregion
     #region ChartFrame

@@ -965,15 +965,13 @@ namespace ArcGIS.Desktop.Internal.Layouts
       set
       {
         _mapFrameActivated = value;
-        // The state name is deactivated when a frame is activated and activated when none is. This
-        // is the reverse of what its name suggests.
         if (_mapFrameActivated == true)
         {
-          FrameworkApplication.State.Deactivate(@"esri_layouts_mapFrameActivated");
+          FrameworkApplication.State.Activate(@"esri_layouts_mapFrameActivated");
         }
         else
         {
-          FrameworkApplication.State.Activate(@"esri_layouts_mapFrameActivated");
+          FrameworkApplication.State.Deactivate(@"esri_layouts_mapFrameActivated");
         }
 
         ActivatedMapFrame = _mapFrameActivated ? DefaultMapFrame : null;

@@ -542,6 +542,10 @@ namespace ArcGIS.Desktop.Internal.Presentations
       try
       {
         IsLoadingMaps = true;
+        // Marked current as the fill starts, so an event that marks the gallery stale during the
+        // fill keeps its mark. It stays set when the fill throws, so Initialize will not fill
+        // again until an event marks the gallery stale.
+        IsInitialized = true;
 
         var mapItems = new List<PresentationMapItem>();
         var mapFilters = new List<PresentationMapFilter>();
@@ -713,9 +717,6 @@ namespace ArcGIS.Desktop.Internal.Presentations
       }
       finally
       {
-        // This is set even when the fill throws, so Initialize will not fill again until an event
-        // marks the gallery stale.
-        IsInitialized = true;
         IsLoadingMaps = false;
         NotifyPropertyChanged(nameof(CanInsert));
       }

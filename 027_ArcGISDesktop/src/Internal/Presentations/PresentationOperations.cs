@@ -55,6 +55,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
         /// </summary>
         public async Task<ArcGIS.Desktop.Mapping.Map> LockMap(IMapLock mapLock)
         {
+            IMapLock previous;
             lock (Lock)
             {
                 if (mapLock == null)
@@ -74,17 +75,17 @@ namespace ArcGIS.Desktop.Internal.Presentations
                         return TargetMap;
                     }
                 }
+
+                previous = MapLock;
+                MapLock = mapLock;
             }
 
             // The previous holder is released outside the monitor, because await is not allowed
-            // inside a lock block.
-            await MapLock.UnlockMap();
+            // inside a lock block; the new holder has claimed the map already, so a caller that
+            // comes meanwhile displaces the new holder.
+            await previous.UnlockMap();
 
-            lock (Lock)
-            {
-                MapLock = mapLock;
-                return TargetMap;
-            }
+            return TargetMap;
         }
 
         /// <summary>

@@ -95,10 +95,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
               {
                 tsym.FontStyleName = fontStyle;
               }
-              FontType? fontType = fontTypes?.ElementAtOrDefault(i);
-              // ElementAtOrDefault on a list of the enum type gives the enum's default value, not
-              // null, when the index is past the end, so HasValue is true whenever fontTypes is
-              // non-null.
+              FontType? fontType = i < fontTypes?.Count ? fontTypes[i] : null;
               if (fontType.HasValue)
               {
                 tsym.FontType = fontType.Value;

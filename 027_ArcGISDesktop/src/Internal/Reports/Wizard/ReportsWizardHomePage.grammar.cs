@@ -28,16 +28,16 @@ namespace ArcGIS.Desktop.Internal.Reports.Wizard
   }
 
   /// <summary>
-  /// Entries whose x.FieldIndex is -1 always compare greater, so they sort after y; otherwise
-  /// entries order by ascending FieldIndex.
+  /// Entries whose FieldIndex is -1 compare greater than all others, so they sort last;
+  /// otherwise entries order by ascending FieldIndex.
   /// </summary>
   internal class TemplateTokenFieldIndexComparer : IComparer<TemplateTokenFieldInfo>
   {
     int IComparer<TemplateTokenFieldInfo>.Compare(TemplateTokenFieldInfo x, TemplateTokenFieldInfo y)
     {
-      if (x.FieldIndex != -1)
+      if (x.FieldIndex != -1 && y.FieldIndex != -1)
         return x.FieldIndex.CompareTo(y.FieldIndex);
-      return 1;
+      return (x.FieldIndex == -1).CompareTo(y.FieldIndex == -1);
     }
   }
 }

@@ -211,8 +211,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 					{
 						foreach (PanelSection section in _sections)
 						{
-							// Not awaited; sections may still be filling in when
-							// FinalizeSectionValues runs below.
+							// Runs to its end before returning (no section's override is async), so
+							// every section is filled when FinalizeSectionValues runs below.
 							section.SetComponentValuesAsync(northingLine, eastingLine, component.ElementType);
 						}
 					}
