@@ -353,6 +353,22 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 				    DialogManager.ShowMessageBox(RelationshipManagerRes.CreateCollectionInvalidSelection,
 						    RelationshipManagerRes.Error, MessageBoxButton.OK, MessageBoxImage.Error);
 		    }
+
+		    // The tree is updated only when the edit committed; each new member takes the OID that
+		    // the committed row token now holds.
+		    if (bEditCommitted)
+		    {
+			    lock (_lockObj)
+			    {
+				    foreach (Tuple<RowToken, S57RelationshipChild> newMember in newMemberList)
+				    {
+					    newMember.Item2.RelationshipRowOID = newMember.Item1.ObjectID.Value;
+					    collection.Members.Add(newMember.Item2);
+				    }
+				    RelationshipCreationCount = iRelationshipCreationCount;
+				    AddRelationshipCompleted = true;
+			    }
+		    }
 	    }
 	    }
 }
