@@ -363,20 +363,22 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 		internal CircuitSection Clone()
 		{
 			// The setters below change SectionTraceStatus and clear the inferred locations, so
-			// their order decides the clone's final state. GlobalID, the inferred locations and
-			// the invalid flags are not carried over. Subcircuits is the same collection instance
-			// as the original's.
+			// their order decides the clone's final state: SectionTraceStatus is set after them.
+			// The inferred locations and the invalid flags are not carried over. Subcircuits is
+			// the same collection instance as the original's.
 			CircuitSection clone = new(SectionID, new List<CircuitAttribute>(UserAttributes))
 			{
+				GlobalID = GlobalID,
 				SelectedCircuitSectionType = SelectedCircuitSectionType,
 				InferConnectivity = InferConnectivity,
-				SectionTraceStatus = SectionTraceStatus,
 				IsUsingTrace = IsUsingTrace,
 				StartLocation = StartLocation,
 				StopLocation = StopLocation,
-				Subcircuits = Subcircuits,
 				CircuitToSubcircuitsDictionary = new ObservableDictionary<string, ObservableCollection<SubcircuitNameIDPair>>(CircuitToSubcircuitsDictionary),
+				SelectedCircuitKeyValuePair = SelectedCircuitKeyValuePair,
+				Subcircuits = Subcircuits,
 				SelectedSubcircuit = SelectedSubcircuit,
+				SectionTraceStatus = SectionTraceStatus,
 				Header1 = Header1,
 				Header2 = Header2,
 			};
