@@ -1481,7 +1481,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation
 					case NAPropertyType.DaySynchronizeUsageType:
 
 						NASynchronizeUsageType syncUsageType = NAEnumConverter.ConvertToEnum<NASynchronizeUsageType>(value);
-						done = (syncUsageType != NASynchronizeUsageType.None);
+						done = (syncUsageType != NASynchronizeUsageType.Undefined);
 						bool isTimeProperty = (naPropertyType == NAPropertyType.TimeSynchronizeUsageType);
 						cvalue = syncUsageType;
 						svalue = NAEnumConverter.SynchronizeUsageTypeToString(syncUsageType, isTimeProperty);

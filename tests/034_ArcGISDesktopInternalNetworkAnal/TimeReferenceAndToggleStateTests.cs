@@ -28,5 +28,15 @@ namespace Tests.ArcGISDesktopNetworkAnalysisTransportation
       Assert.False(string.IsNullOrEmpty(on));
       Assert.Equal(on, NAEnumConverter.OutputToggleItemStateFlagToString(NAToggleItemStateFlag.On | NAToggleItemStateFlag.DisableTri, NAPropertyType.OutputDirectionsToggleItemStateFlag));
     }
+
+    // A named toggle item stored as on and read-only comes back on and in the read-only list.
+    [Fact]
+    public void ReadOnlyToggleItemIsDecodedAsReadOnly()
+    {
+      string encoded = "Minutes\u0010" + (int)(NAToggleItemStateFlag.On | NAToggleItemStateFlag.ReadOnly);
+      NAStringExtensions.ToggleItemStateFlagUtility.Decode(new[] { encoded, "Miles" }, out _, out var onNames, out _, out var readOnlyNames);
+      Assert.Equal(new[] { "Minutes", "Miles" }, onNames);
+      Assert.Equal(new[] { "Minutes" }, readOnlyNames);
+    }
   }
 }

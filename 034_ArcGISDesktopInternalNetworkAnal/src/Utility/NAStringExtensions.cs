@@ -400,7 +400,8 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
         if (!isInvalid)
         {
           // The read-only bit is masked off before matching, so it never changes the on/off
-          // result; isReadOnly itself is not set from it.
+          // result; isReadOnly is set from it alone.
+          isReadOnly = (stateFlag & NAToggleItemStateFlag.ReadOnly) != 0;
           var switchFlag = stateFlag & ~NAToggleItemStateFlag.ReadOnly;
           switch (switchFlag)
           {

@@ -324,7 +324,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
             // parameterless overload only where Undefined is 0 in these enums.
             result.ItemType = (NDAttributeItemType)(ndxAttributeInterop?.GetItemTypeEnumValue() ?? 0);
             result.DataType = (NDAttributeDataType)(ndxAttributeInterop?.GetDataTypeEnumValue() ?? 0);
-            result.UnitsDomain = (NDAttributeUnitsDomainType)(ndxAttributeInterop?.GetDataTypeEnumValue() ?? 0);
+            result.UnitsDomain = (NDAttributeUnitsDomainType)(ndxAttributeInterop?.GetUnitsDomainEnumValue() ?? 0);
             result.Units = (NDAttributeUnitsType) (ndxAttributeInterop?.GetUnitsEnumValue() ?? 0);
             result.IsTimeAware = ndxAttributeInterop?.GetIsTimeAware() ?? false;
             result.IsNonAdjustableTemporal= ndxAttributeInterop?.GetIsNonAdjustableTemporal() ?? false;

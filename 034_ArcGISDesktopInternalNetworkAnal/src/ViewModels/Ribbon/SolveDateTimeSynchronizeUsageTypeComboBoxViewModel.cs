@@ -147,9 +147,9 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
                         bool timeOfDayRelevant = (NetworkAnalysisTransportationModule.AnalysisContext.SolveType != NASolveType.VehicleRoutingProblem);
                         NASynchronizeUsageType newValue = NAEnumConverter.ParseSynchronizeUsageType(newValueText, timeOfDayRelevant);
 
-                        // None maps to no write. Picking an entry that parses to None leaves the
-                        // analysis unchanged.
-                        if (newValue != NASynchronizeUsageType.None)
+                        // Text that parses to no usage type (Undefined) maps to no write and
+                        // leaves the analysis unchanged; None is written like any other entry.
+                        if (newValue != NASynchronizeUsageType.Undefined)
                         {
                             AnalysisContext.SetSolverPropertyNotify(timeOfDayRelevant ? NAPropertyType.TimeSynchronizeUsageType : NAPropertyType.DaySynchronizeUsageType, newValue);
                         }
