@@ -463,14 +463,14 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls.Primitives
 		{
 			get
 			{
-				// Scrolling requires an owner, and neither scroll bar may be Hidden or Disabled.
-				// One hidden bar turns off scrolling on both axes.
+				// Scrolling requires an owner and at least one scroll bar that is neither Hidden nor
+				// Disabled, so a vertical-only owner still scrolls vertically.
 				return 
 					(scrollOwner != null) && 
-					!(scrollOwner.VerticalScrollBarVisibility == ScrollBarVisibility.Hidden ||
-					scrollOwner.VerticalScrollBarVisibility == ScrollBarVisibility.Disabled ||
-					scrollOwner.HorizontalScrollBarVisibility == ScrollBarVisibility.Hidden || 
-					scrollOwner.HorizontalScrollBarVisibility == ScrollBarVisibility.Disabled);
+					!((scrollOwner.VerticalScrollBarVisibility == ScrollBarVisibility.Hidden ||
+					scrollOwner.VerticalScrollBarVisibility == ScrollBarVisibility.Disabled) &&
+					(scrollOwner.HorizontalScrollBarVisibility == ScrollBarVisibility.Hidden || 
+					scrollOwner.HorizontalScrollBarVisibility == ScrollBarVisibility.Disabled));
 			}
 		}
 
@@ -526,7 +526,7 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls.Primitives
 
 		protected override Size MeasureOverride(Size constraint)
 		{
-			// Scroll handling applies only when the owner allows both scroll bars. Otherwise the
+			// Scroll handling applies only when the owner allows a scroll bar. Otherwise the
 			// constraint passes through unchanged and extent, viewport and computedOffset are left
 			// as they are.
 			if (IsScrolling)
@@ -535,10 +535,11 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls.Primitives
 				var size = base.MeasureOverride(new Size(Double.MaxValue, Double.MaxValue));
 
 				// Calculate measurement variables
-				var canGrowHorizontally = (size.Width == Double.MaxValue);
-				// A child that reports Double.MaxValue fills whatever it gets, so that axis starts
-				// at the constraint. Any other axis starts probing at 100.
-				var canGrowVertically = (size.Height == Double.MaxValue);
+				var canGrowHorizontally = (size.Width == Double.MaxValue) || !canHorizontallyScroll;
+				// A child that reports Double.MaxValue fills whatever it gets, and an axis that the
+				// owner cannot scroll keeps its size, so that axis starts at the constraint. Any
+				// other axis starts probing at 100.
+				var canGrowVertically = (size.Height == Double.MaxValue) || !canVerticallyScroll;
 
 				// Set the starting size
 				var startSize = new Size(
