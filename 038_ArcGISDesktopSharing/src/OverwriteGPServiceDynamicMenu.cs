@@ -11,7 +11,7 @@ namespace ArcGIS.Desktop.Sharing
 {
   /// <summary>
   /// Context menu that adds the overwrite command only for a single valid geoprocessing service
-  /// under a Query-mode server connection.
+  /// under an admin or publisher (AGS4Admin or AGS4NonAdmin) server connection.
   /// </summary>
   internal class OverwriteGPServiceDynamicMenu: DynamicMenu
   {
@@ -47,9 +47,8 @@ namespace ArcGIS.Desktop.Sharing
         if (string.IsNullOrWhiteSpace(xmlConn))
           return;                    
         var serverConnection = ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXML<CIMProjectServerConnection>(xmlConn, false);
-        // Only Query mode qualifies here, which is narrower than the publish button's
-        // Publish-or-Query check.
-        if (serverConnection == null || serverConnection.ConnectionMode != ConnectionMode.Query)
+        // Only the two AGS4 modes qualify, the ones that the overwrite command goes on with.
+        if (serverConnection == null || (serverConnection.ConnectionMode != ConnectionMode.AGS4Admin && serverConnection.ConnectionMode != ConnectionMode.AGS4NonAdmin))
           return;
       }
       catch
