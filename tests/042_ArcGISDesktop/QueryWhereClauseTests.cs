@@ -61,5 +61,19 @@ namespace Tests.Workflow
         System.Globalization.CultureInfo.CurrentCulture = saved;
       }
     }
+
+    // A stored clause that a new helper starts from reads its date back as a date, whatever the DBMS wraps it in.
+    [Fact]
+    public void AStoredDateClauseIsReadBackAsADate()
+    {
+      var helper = new QueryFilterHelper(1);
+      var walker = (SchemaXMLWalker)typeof(QueryFilterHelper).GetField("m_schemaWalker", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(helper);
+      typeof(SchemaXMLWalker).GetField("_fields", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+        .SetValue(walker, new List<SchemaField> { new SchemaField { FieldFullName = "JTX_JOBS.DUE_DATE", FieldType = "datetime" } });
+
+      List<QueryFilterArgs> rows = helper.InitializeSQL("JTX_JOBS.DUE_DATE > TO_DATE('02-01-2020 13:05:00', 'MM-DD-YYYY HH24:MI:SS')");
+
+      Assert.Equal(new System.DateTime(2020, 2, 1, 13, 5, 0).ToString(), Assert.Single(rows).Value);
+    }
   }
 }

@@ -224,8 +224,8 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels
 			var currentUser = WorkflowModule.GetUser(parentVM.Path); 
 			bool hasAJobOnHold = job.ActiveHolds.Any();
 			bool canUpdatePropsForHeldJobs = currentUser != null && currentUser.HasPrivilege("CanUpdatePropsForHeldJobs");
-			// The result is ANDed with the current value, so once editing is turned off for one
-			// job it stays off for later jobs on this panel.
+			// BindExtProp, run by ReadJobExtPropAsync above, has just reset the flag from the
+			// user's privileges, so the AND only narrows that for this job's state.
 			CanUpdateExtendedProperties = CanUpdateExtendedProperties && (!job.IsJobClosed() && !bIsOffline && (!hasAJobOnHold || canUpdatePropsForHeldJobs));
 		}
 

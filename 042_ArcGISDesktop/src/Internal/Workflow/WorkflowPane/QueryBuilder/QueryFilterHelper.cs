@@ -51,13 +51,13 @@ namespace ArcGIS.Desktop.Internal.Workflow.WorkflowPane.QueryBuilder
         }
 
         /// <summary>
-        /// Parses first, then fills both field lookups, which ConvertGridToSQL and GetFieldDomain
-        /// read afterwards.
+        /// Fills both field lookups first, which the parse and later ConvertGridToSQL and
+        /// GetFieldDomain read, then parses.
         /// </summary>
         internal List<QueryFilterArgs> InitializeSQL(string sql)
         {
-            List<QueryFilterArgs> argsList = ConvertSQLToGrid(sql);
             LoadFieldSchema();
+            List<QueryFilterArgs> argsList = ConvertSQLToGrid(sql);
             return argsList;
         }
 
@@ -375,8 +375,9 @@ namespace ArcGIS.Desktop.Internal.Workflow.WorkflowPane.QueryBuilder
                             if (whereCondn != "IN")
                             {
                                 // Single dates are stored back as DateTime.ToString text in the
-                                // current culture.
-                                DateTime dt = JTXUtilities.GenerateDateString(dbConnectionType, value, true);
+                                // current culture. ParseSQLString has already stripped any DBMS
+                                // wrapper, so only the quotes are cut, as for IN entries.
+                                DateTime dt = JTXUtilities.GenerateDateString(dbConnectionType, value, false);
                                 value = dt.ToString();
                             }
                             else
