@@ -1737,9 +1737,9 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.JobDetailsPanel
 						WorkflowClientModule.JobsManagerInternal.UpdateJob(this.SelectedJob.Id, overrides);
 
 					// Reassignment is a separate call made after UpdateJob. Its failure is
-					// reported, but the refresh below still runs. SelectedAssignee must be set
-					// here.
-					if (this.SelectedCurrentStepProperty.AssignedTo != this.SelectedAssignee.UserName)
+					// reported, but the refresh below still runs. With no assignee selected, the
+					// step is not reassigned.
+					if (this.SelectedAssignee != null && this.SelectedCurrentStepProperty.AssignedTo != this.SelectedAssignee.UserName)
 					{
 						try
 						{

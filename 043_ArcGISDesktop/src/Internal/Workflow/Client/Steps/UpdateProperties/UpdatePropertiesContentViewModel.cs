@@ -144,6 +144,8 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Steps.UpdateProperties
             else if (response.Identifier == "jobs.owned_by")
             {
                response.Required = true;
+               // Assigning Value again validates it as required, so an empty owner is flagged.
+               response.Value = response.Value;
             }
 
             // Known job columns get a localized label; any other property shows its alias.
