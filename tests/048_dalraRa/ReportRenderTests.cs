@@ -117,5 +117,15 @@ namespace Tests.dalraRa
             nav.MoveToFirstChild();
             Assert.Equal(".", global::HTMLext.Converters.XParser.UParser.FormatNumber(".", nav, false));
         }
+
+        [Fact]
+        public void ProxyAssemblyResolveAnswersFromLoadedAssemblies()
+        {
+            var assembly = typeof(RendererProxy).Assembly;
+            var resolve = assembly.GetType("dalraRa.ReportingCore.RemoteLoader")
+                .GetMethod("CurrentDomain_AssemblyResolve", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            Assert.Same(assembly, resolve.Invoke(null, new object[] { null, new ResolveEventArgs(assembly.FullName) }));
+            Assert.Null(resolve.Invoke(null, new object[] { null, new ResolveEventArgs("Missing.Reports, Version=1.0.0.0") }));
+        }
     }
 }

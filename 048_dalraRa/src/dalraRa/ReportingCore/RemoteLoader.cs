@@ -19,7 +19,7 @@ namespace dalraRa.ReportingCore
 
 		private static Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args)
 		{
-			return Assembly.Load(args.Name);
+			return Array.Find(AppDomain.CurrentDomain.GetAssemblies(), assembly => assembly.FullName == args.Name);
 		}
 	}
 }
