@@ -17,9 +17,9 @@ namespace dalraRa.ReportingCoreBase
         /// Which property bound to this binding
         /// </summary>
         public ReportProperty? Property { get; set; }
-        public VariableBinding Clone()
+        public ReportPropertyBinding Clone()
         {
-            return (VariableBinding)MemberwiseClone();
+            return (ReportPropertyBinding)MemberwiseClone();
         }
 
         /// <summary>

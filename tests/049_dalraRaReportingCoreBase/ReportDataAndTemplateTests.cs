@@ -142,5 +142,17 @@ namespace Tests.dalraRaReportingCoreBase
 
             Assert.Equal(TextAlignment.Right, cell.Align);
         }
+
+        [Fact]
+        public void CellWithFieldBindingIsCloned()
+        {
+            var cell = new TableCell();
+            cell.Bindings.Add(new FieldBinding { Property = TableCell.AlignProperty });
+
+            var copy = cell.Clone();
+
+            Assert.IsType<FieldBinding>(copy.Bindings.Single());
+            Assert.NotSame(cell.Bindings[0], copy.Bindings[0]);
+        }
     }
 }
