@@ -1,5 +1,7 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;
+using System.Collections.Generic;
+using System.Reflection;
 using ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules;
 using Xunit;
 
@@ -85,6 +87,21 @@ namespace Tests.ArcGISDesktopDataReviewer
       var same = new DuplicateFeatureRuleVM(new CIMDuplicateFeatureRule() { FieldsToCompare = new[] { "NAME" }, ParticipatingLayers = new[] { Layer("CIMPATH=map/roads.xml") } });
 
       Assert.Equal(0, rule.CompareTo(same));
+    }
+
+    // Job: a perimeter check on segments reports its findings under codes of its own, not those of the
+    // parts perimeter check.
+    [Fact]
+    public void SegmentsPerimeterFindingsHaveTheirOwnCode()
+    {
+      var lookup = typeof(ReviewerRulesUtilities).GetMethod("GetEvaluatePolygonPerimeterAreaErrorParameters", BindingFlags.NonPublic | BindingFlags.Static);
+      (string Key, int Index) Code(string basis) => ((string, int))lookup.Invoke(null, new object[]
+      {
+        new Dictionary<string, string> { ["polygonevaluationtype"] = "evaluateperimeter", ["polygonevaluationgeometry"] = basis, ["evaluationgoal"] = ReviewerRulesUtilities.EVALUATE_OPERATOR_LT },
+      });
+
+      Assert.Equal(142, Code(ReviewerRulesUtilities.PARTS).Index);
+      Assert.Equal(132, Code(ReviewerRulesUtilities.SEGMENTS).Index);
     }
   }
 }

@@ -29,8 +29,8 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 			var lineFilter = new LineFilter();
 			var polygonFilter = new PolygonFilter();
 
-			// Point, line and polygon filters must all pass for a layer to be offered, as the
-			// combined filter is all-true.
+			// A point, line or polygon layer is offered: the all-true root passes a layer when
+			// any one of its child filters does.
 			_ruleResourceFilter.AddRuleResourceFilter(pointFilter);
 			_ruleResourceFilter.AddRuleResourceFilter(lineFilter);
 			_ruleResourceFilter.AddRuleResourceFilter(polygonFilter);

@@ -286,41 +286,41 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 							}
 							break;
 
-						// Segments share codes 142 to 151 with parts perimeter, so only the
-						// message text tells the two apart. A segments basis under "evaluatearea"
-						// is not handled and falls through to the generic result.
+						// Segments take codes 132 to 141, between polygon and parts perimeter. A
+						// segments basis under "evaluatearea" is not handled and falls through to
+						// the generic result.
 						case SEGMENTS:
 							switch (evaluationGoal)
 							{
 								case EVALUATE_OPERATOR_EQ:
-									return (ReviewerRulesRes.EPPA_SegmentsPerimeterEqual_ErrMsg, 151);
+									return (ReviewerRulesRes.EPPA_SegmentsPerimeterEqual_ErrMsg, 141);
 
 								case EVALUATE_OPERATOR_NEQ:
-									return (ReviewerRulesRes.EPPA_SegmentsPerimeterNotEqual_ErrMsg, 150);
+									return (ReviewerRulesRes.EPPA_SegmentsPerimeterNotEqual_ErrMsg, 140);
 
 								case EVALUATE_OPERATOR_LT:
-									return (ReviewerRulesRes.EPPA_SegmentsPerimeterUnderMin_ErrMsg, 142);
+									return (ReviewerRulesRes.EPPA_SegmentsPerimeterUnderMin_ErrMsg, 132);
 
 								case EVALUATE_OPERATOR_LTE:
-									return (ReviewerRulesRes.EPPA_SegmentsPerimeterUnderEqMin_ErrMsg, 143);
+									return (ReviewerRulesRes.EPPA_SegmentsPerimeterUnderEqMin_ErrMsg, 133);
 
 								case EVALUATE_OPERATOR_GT:
-									return (ReviewerRulesRes.EPPA_SegmentsPerimeterOverMax_ErrMsg, 144);
+									return (ReviewerRulesRes.EPPA_SegmentsPerimeterOverMax_ErrMsg, 134);
 
 								case EVALUATE_OPERATOR_GTE:
-									return (ReviewerRulesRes.EPPA_SegmentsPerimeterOverEqMax_ErrMsg, 145);
+									return (ReviewerRulesRes.EPPA_SegmentsPerimeterOverEqMax_ErrMsg, 135);
 
 								case EVALUATE_OPERATOR_BI:
-									return (ReviewerRulesRes.EPPA_SegmentsPerimeterInRangeEq_ErrMsg, 146);
+									return (ReviewerRulesRes.EPPA_SegmentsPerimeterInRangeEq_ErrMsg, 136);
 
 								case EVALUATE_OPERATOR_BE:
-									return (ReviewerRulesRes.EPPA_SegmentsPerimeterInRange_ErrMsg, 147);
+									return (ReviewerRulesRes.EPPA_SegmentsPerimeterInRange_ErrMsg, 137);
 
 								case EVALUATE_OPERATOR_NBI:
-									return (ReviewerRulesRes.EPPA_SegmentsPerimeterOutRangeEq_ErrMsg, 148);
+									return (ReviewerRulesRes.EPPA_SegmentsPerimeterOutRangeEq_ErrMsg, 138);
 
 								case EVALUATE_OPERATOR_NBE:
-									return (ReviewerRulesRes.EPPA_SegmentsPerimeterOutRange_ErrMsg, 149);
+									return (ReviewerRulesRes.EPPA_SegmentsPerimeterOutRange_ErrMsg, 139);
 							}
 							break;
 
