@@ -437,7 +437,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                 return string.Empty;
 
             SAModelsUtil sauti = new SAModelsUtil();
-            var str = sauti.GetJObjectStringValue(obj, param);
+            var str = sauti.GetJObjectStringValue(obj, param) ?? string.Empty;
             var resultString = str;
             if (param == "SeedCount" || param == "ResolutionGrowth")
             {
@@ -456,9 +456,8 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
             else
             {
                 var tempStr = str.Replace('_', ' ');
-                // This assumes a string that is not empty. An empty value throws on Substring, and
-                // that exception fails the whole model load through its caller's catch.
-                resultString = tempStr.Substring(0, 1).ToUpper() + tempStr.Substring(1).ToLower();
+                // An empty value stays empty.
+                resultString = tempStr.Length > 0 ? tempStr.Substring(0, 1).ToUpper() + tempStr.Substring(1).ToLower() : tempStr;
             }
 
             return resultString;

@@ -82,13 +82,13 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                             // Merge adds the new name's template next to the comparisons already
                             // in the file. It leaves those existing entries in place.
                             temp.Merge(modObj);
-                            // The rebuilt root holds only the SAComparisonModels node, and every
-                            // later lookup goes through this new root.
-                            var r = new JObject(new JProperty("SAComparisonModels", temp));
+                            // The rebuilt root is a copy of the whole file's root, so its other
+                            // top-level sections are kept, and every later lookup goes through this
+                            // new root.
+                            var r = new JObject(jObj);
                             jObj = r;
-                            // Newtonsoft copies a token that already has a parent when it is added
-                            // to a new one. The node is therefore looked up again, so that later
-                            // edits reach the tree that gets written.
+                            // The copy holds copies of the nodes. The node is therefore looked up
+                            // again, so that later edits reach the tree that gets written.
                             modObj = (JObject)jObj["SAComparisonModels"][name];
                         }
                         if (modObj == null)

@@ -31,9 +31,9 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 
       bool customSum = false;
       string strModelFile = cp.ModelPath;
-      using (System.IO.StreamReader model_reader = new System.IO.StreamReader(strModelFile))
+      try
       {
-        try
+        using (System.IO.StreamReader model_reader = new System.IO.StreamReader(strModelFile))
         {
           var jobj = JObject.Parse(model_reader.ReadToEnd());
 
@@ -62,10 +62,10 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
             }
           }
         }
-        catch
-        {
-          return false;
-        }
+      }
+      catch
+      {
+        return false;
       }
 
       return customSum;
