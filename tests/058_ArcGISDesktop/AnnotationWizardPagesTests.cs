@@ -1,5 +1,9 @@
+using System.Reflection;
+using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Internal.DesktopService;
+using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Catalog.Wizards.CreateFeatureClass;
 using ArcGIS.Desktop.Internal.Catalog.Wizards.CreateFeatureClass.AnnoAndDimsUtil;
 using ArcGIS.Desktop.Internal.Mapping.Annotation.Wizards;
@@ -30,6 +34,41 @@ namespace Tests.ArcGISDesktopMapping
 
       Assert.IsType<CIMStandardGeneralPlacementProperties>(wizard.GeneralplacementProperties);
       Assert.False(page.IsMaplex);
+    }
+
+    // Job: linking the annotation feature class to features before a feature class is picked leaves the default
+    // annotation class without a label expression or query, so the annotation classes page is not valid.
+    [Fact]
+    public async Task LinkedClassWithoutExpressionLeavesTheClassesPageInvalid()
+    {
+      // A stand-in for the engine's labeling service: the default class takes no placement properties from it.
+      ServiceManager.Register(DispatchProxy.Create<ILabelingService, LabelingService>());
+      try
+      {
+        var wizard = new CreateFeatureClassWizardModel(null);
+        var page = new AnnotationClassesViewModel();
+        _ = new WizardViewModel(new WizardPage[] { page }, wizard);
+        wizard.FeatureClassType = AnnoUtil.AnnotationFeatureClass;
+        for (int i = 0; i < 100 && wizard.AnnoClasses == null; i++)
+          await Task.Delay(20);
+        Assert.Single(wizard.AnnoClasses);
+        Assert.True(page.IsValid);
+
+        wizard.IsFeatureLinked = true;
+        for (int i = 0; i < 100 && page.IsValid; i++)
+          await Task.Delay(20);
+
+        Assert.False(page.IsValid);
+      }
+      finally
+      {
+        ServiceManager.Register<ILabelingService>(null);
+      }
+    }
+
+    public class LabelingService : DispatchProxy
+    {
+      protected override object Invoke(MethodInfo method, object[] args) => null;
     }
   }
 }

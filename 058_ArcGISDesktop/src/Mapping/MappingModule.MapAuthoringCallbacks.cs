@@ -678,7 +678,7 @@ namespace ArcGIS.Desktop.Mapping
     #region Selection
 
     /// <summary>The selection of the map is complete: the map's selection is announced.</summary>
-    public void OnSelectionComplete(int repositoryID, string mapPath, bool bPointSelection, long[] selection, string selectionIdentifier) =>
+    public void OnSelectionComplete(int repositoryID, string mapPath, bool bPointSelection, int[] selection, string selectionIdentifier) =>
       PublishMapSelection(mapPath, bPointSelection, selectionIdentifier);
 
     /// <summary>As <see cref="OnSelectionComplete"/>; the engine's selection handle is not read, the map's selection is; the count it gives is announced too.</summary>

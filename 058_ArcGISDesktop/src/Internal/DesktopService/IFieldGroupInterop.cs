@@ -14,7 +14,7 @@ namespace ArcGIS.Desktop.Internal.DesktopService
     string[] GetFields();
     void SetFields(string[] fields);
     bool GetIsEditingRestrictive();
-    void SetIsEditingRestrictive();
+    void SetIsEditingRestrictive(bool isEditingRestrictive);
   }
   #endregion
 }

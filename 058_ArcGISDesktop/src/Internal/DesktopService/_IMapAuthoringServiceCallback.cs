@@ -245,14 +245,13 @@ namespace ArcGIS.Desktop.Internal.DesktopService
       [In] [MarshalAs(UnmanagedType.Interface)] ICIMPayload pFieldDescription);
 
 		/// <summary>
-		/// The managed array is long[] but the SAFEARRAY subtype is VT_I4, so each element crosses
-		/// as a 32-bit value.
+		/// The SAFEARRAY subtype is VT_I4, so the selected ids cross as 32-bit values.
 		/// </summary>
 		void OnSelectionComplete(
 		  [In] int repositoryID,
       [In] [MarshalAs(UnmanagedType.BStr)] string mapPath,
       [In] [MarshalAs(UnmanagedType.VariantBool)] bool bPointSelection,
-      [In] [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType=VarEnum.VT_I4)] long[] selection,
+      [In] [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType=VarEnum.VT_I4)] int[] selection,
       [In] [MarshalAs(UnmanagedType.BStr)] string selectionIdentifier);
 
     void OnLayerRangeDefinitionChanged(

@@ -146,7 +146,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// </summary>
     /// <param name="element"></param>
     /// <param name="value"></param>
-    public static void SetActivateCommand(FrameworkElement element, bool value)
+    public static void SetActivateCommand(FrameworkElement element, ICommand value)
     {
       element.SetValue(ActivateCommandProperty, value);
     }
@@ -176,7 +176,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// </summary>
     /// <param name="element"></param>
     /// <param name="value"></param>
-    public static void SetApplyEditCommand(FrameworkElement element, bool value)
+    public static void SetApplyEditCommand(FrameworkElement element, ICommand value)
     {
       element.SetValue(ApplyEditCommandProperty, value);
     }
@@ -211,7 +211,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// </summary>
     /// <param name="element"></param>
     /// <param name="value"></param>
-    public static void SetCancelEditCommand(FrameworkElement element, bool value)
+    public static void SetCancelEditCommand(FrameworkElement element, ICommand value)
     {
       element.SetValue(CancelEditCommandProperty, value);
     }

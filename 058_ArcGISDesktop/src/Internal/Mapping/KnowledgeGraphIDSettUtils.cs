@@ -82,7 +82,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
                     namedObjectTypeAndActualIDs.Add(typeName, oids);
             }
 
-            return (kgLayer, namedObjectTypeAndActualIDs, namedObjectTypeAndEncodedIDs);
+            return (kgLayer, namedObjectTypeAndEncodedIDs, namedObjectTypeAndActualIDs);
         }
    }
 }

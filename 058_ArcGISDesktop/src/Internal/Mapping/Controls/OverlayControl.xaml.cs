@@ -157,7 +157,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls
 					return _flashTimer;
 				else
 				{
-					_flashTimer = new DispatcherTimer();
+					_flashTimer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(500) };
 					_flashTimer.Tick += new EventHandler(DispatcherTimerCallback);
 					return _flashTimer;
 				}

@@ -71,16 +71,20 @@ namespace ArcGIS.Desktop.Internal.Mapping.Operations
     protected override async Task DoAsync()
     {
       _map.AddingMemberViaOperation = true;
-
-      ArcGIS.Desktop.Internal.DesktopService.ILayerInterop[] LayerInterops =
-        ClipboardLayerInterop.ToILayerInterops(_layerInterops);
-
-      using (ProgressorSource ps = new ProgressorSource(Mapping.LocalResources.OperationsRes.PastingLayers, true))
+      try
       {
-        _newLayerPaths = await _map.InsertLayersAsync(LayerInterops, ps.Progressor, _sceneLayerType);
-      }
+        ArcGIS.Desktop.Internal.DesktopService.ILayerInterop[] LayerInterops =
+          ClipboardLayerInterop.ToILayerInterops(_layerInterops);
 
-      _map.AddingMemberViaOperation = false;
+        using (ProgressorSource ps = new ProgressorSource(Mapping.LocalResources.OperationsRes.PastingLayers, true))
+        {
+          _newLayerPaths = await _map.InsertLayersAsync(LayerInterops, ps.Progressor, _sceneLayerType);
+        }
+      }
+      finally
+      {
+        _map.AddingMemberViaOperation = false;
+      }
 
       // The undo name shows a layer name only when exactly one layer was pasted.
       if (_newLayerPaths.Length == 1)

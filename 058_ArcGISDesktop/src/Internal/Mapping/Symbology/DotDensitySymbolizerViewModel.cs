@@ -297,15 +297,16 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 			bool errorMessage = false;
 			CIMDotDensityRenderer dotDensityRenderer = null;
 			IDotDensityInterop dotDensityResult = null;
-			// Stays true only for the duration of this method; the finally block clears it.
-			_intializingFromRenderer = true;
 			string appendErrorMessage;
 			bool busySet = false;
+			// This returns before the try block, so nothing is cleared, released or reported when
+			// busy was never acquired.
+			if (!SetBusy()) return;
+			busySet = true;
+			// Stays true only for the duration of this method; the finally block clears it.
+			_intializingFromRenderer = true;
 			try
 			{
-				if (!SetBusy()) return;
-				busySet = true;
-
 				// init with no busy checks
 				bool currentValueOfViewModelInitialized = ViewModelInitialized;
 

@@ -408,6 +408,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Annotation.Wizards
                 }
 
                 // check expressions
+                var valid = true;
                 if (FeatureClassWizardContent.IsFeatureLinked)
                 {
                     foreach (var annoClass in _annoClasses)
@@ -418,11 +419,11 @@ namespace ArcGIS.Desktop.Internal.Mapping.Annotation.Wizards
                             expValid = await annoClass.ExpressionVM.VerifyExpression();
 
                         if (!expValid)
-                            IsValid = false;
+                            valid = false;
 
                         if (annoClass?.QueryBuilderExpression is null)
                         {
-                            IsValid = false;
+                            valid = false;
                             continue;
                         }
 
@@ -433,12 +434,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.Annotation.Wizards
                             queryValid = await annoClass.QueryBuilderExpression.ValidateExpressionAsync(VerifyAction.eVerifyActionAll, Progressor.None);
 
                         if (!queryValid)
-                            IsValid = false;
+                            valid = false;
                     }
 
                 }
 
-                IsValid = true;
+                IsValid = valid;
             }
             catch (Exception ex)
             {

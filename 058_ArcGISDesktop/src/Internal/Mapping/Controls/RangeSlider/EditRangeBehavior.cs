@@ -164,7 +164,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.RangeSlider
         public static readonly DependencyProperty EditValuesCommandProperty =
            DependencyProperty.RegisterAttached("EditValuesCommand", typeof(ICommand), typeof(EditRangeBehavior));
 
-        public static void SetEditValuesCommand(FrameworkElement element, bool value)
+        public static void SetEditValuesCommand(FrameworkElement element, ICommand value)
         {
             element.SetValue(EditValuesCommandProperty, value);
         }
@@ -177,7 +177,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.RangeSlider
         public static readonly DependencyProperty ApplyEditCommandProperty =
            DependencyProperty.RegisterAttached("ApplyEditCommand", typeof(ICommand), typeof(EditRangeBehavior));
 
-        public static void SetApplyEditCommand(FrameworkElement element, bool value)
+        public static void SetApplyEditCommand(FrameworkElement element, ICommand value)
         {
             element.SetValue(ApplyEditCommandProperty, value);
         }
@@ -190,7 +190,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.RangeSlider
         public static readonly DependencyProperty CancelEditCommandProperty =
            DependencyProperty.RegisterAttached("CancelEditCommand", typeof(ICommand), typeof(EditRangeBehavior));
 
-        public static void SetCancelEditCommand(FrameworkElement element, bool value)
+        public static void SetCancelEditCommand(FrameworkElement element, ICommand value)
         {
             element.SetValue(CancelEditCommandProperty, value);
         }
@@ -203,7 +203,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.RangeSlider
         public static readonly DependencyProperty DeleteCommandProperty =
           DependencyProperty.RegisterAttached("DeleteCommand", typeof(ICommand), typeof(EditRangeBehavior));
 
-        public static void SetDeleteCommand(FrameworkElement element, bool value)
+        public static void SetDeleteCommand(FrameworkElement element, ICommand value)
         {
             element.SetValue(DeleteCommandProperty, value);
         }

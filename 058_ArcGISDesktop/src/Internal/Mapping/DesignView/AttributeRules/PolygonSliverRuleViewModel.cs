@@ -535,6 +535,13 @@ namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules
 
         private void LoadProperties(INativePropertySet properties)
         {
+            // An unknown unit token leaves the current selection in place. The unit is set
+            // before the area, which is saved in that unit and so is not converted.
+            if (properties.GetValue(_checkParameterKeys[Const.areaUnit]) is string unit && TryParseUnit(unit, out AreaUnit selectedUnit))
+            {
+                SelectedAreaUnit = selectedUnit;
+            }
+
             // Only string values are read. A comma is turned into a dot so that "0,5" parses as
             // 0.5 under the invariant culture. A missing or unparsable value keeps the default.
             if (properties.GetValue(_checkParameterKeys[Const.maximumArea]) is string maximumArea && double.TryParse(maximumArea.Replace(',', '.'), NumberStyles.Any, CultureInfo.InvariantCulture, out double areaVal))
@@ -545,12 +552,6 @@ namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules
             if (properties.GetValue(_checkParameterKeys[Const.thinnessRatio]) is string thinnessRatio && double.TryParse(thinnessRatio.Replace(',', '.'), NumberStyles.Any, CultureInfo.InvariantCulture, out double thinnessVal))
             {
                 ThinnessRatio = thinnessVal;
-            }
-
-            // An unknown unit token leaves the current selection in place.
-            if (properties.GetValue(_checkParameterKeys[Const.areaUnit]) is string unit && TryParseUnit(unit, out AreaUnit selectedUnit))
-            {
-                SelectedAreaUnit = selectedUnit;
             }
         }
 
